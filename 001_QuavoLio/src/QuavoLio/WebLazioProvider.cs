@@ -1,0 +1,13 @@
+namespace QuavoLio
+{
+    internal class WebLazioProvider : AbstractLazioProvider
+    {
+        public override string GetSMS_EndPoint()
+        {
+            // The endpoint comes from regional properties; a null result falls back to the default
+            // in Init.
+            return (string)DAO.Sylenor.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SMS_Endpoint", "120");
+        }
+    }
+
+}

@@ -1,0 +1,62 @@
+using System.Linq;
+
+namespace Elvetia.NORVATEC.Model
+{    
+    /// <summary>
+    /// Represents all the statuses that a prescription can assume.
+    /// </summary>
+    public enum PrescriptionStatus
+    {
+        /// <summary>
+        /// Represents a prescription that is predisposed by secretery and wait validation by doctor.
+        /// </summary>
+        N,
+
+        /// <summary>
+        /// Represents a prescription sent by doctor.
+        /// </summary>
+        S,
+
+        /// <summary>
+        /// Represents a prescription printed.
+        /// </summary>
+        P,
+
+        /// <summary>
+        /// Represents a prescription deleted.
+        /// </summary>
+        D,
+
+        /// <summary>
+        /// Represents a prescription with error.
+        /// </summary>
+        E,
+
+        /// <summary>
+        /// I = Invalid operation
+        /// </summary>
+        I,
+
+        /// <summary>
+        /// W = warning (like if prescription exists yet from queue data base)
+        /// </summary>
+        W,
+
+        /// <summary>
+        /// O = notify
+        /// </summary>
+        O,
+
+        /// <summary>
+        /// U =  Operation waiting for validation.
+        /// </summary>
+        U,
+
+        /// <summary>
+        /// L =  Locked
+        /// </summary>
+
+        L
+
+    }
+}

@@ -1,0 +1,356 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+using System.Xml;
+using Eu.Teltaza.MilleCommons.Beans;
+using Eu.Teltaza.MilleCommons.Beans.Beans;
+using Eu.Teltaza.MilleCommons.Utility;
+using Eu.Teltaza.MilleDemat.ePrescriptionService;
+
+namespace Eu.Teltaza.MilleDemat
+{
+    public partial class DEMAT_TOSCANA : DEMAT_BASE
+    {
+        private ServerResponseStatusType AnnullaPrescrizione(string cfmedico, string nre, string utente, GenesisType genesisType, out string dematStringCode, out string dematStringMessage, out string dematDetailMessage, bool test)
+        {
+            // Every out parameter must be assigned before any throw or return, so all three start
+            // as null.
+            dematStringCode = (dematStringMessage = (dematDetailMessage = null));
+            ServerResponseStatusType result = ServerResponseStatusType.NONE;
+            base.LogDebug(LOG_BEGIN, null, "");
+            base.LogDebug(this.xmlExternalPrescription, null, "");
+            string parameter = this.responseMetadata.RegionalParameters.GetParameter("ACCESSTOKEN");
+            // A token or a client certificate is required. Without a token, BoolDemat() must be
+            // true, because the certificate path below is used instead.
+            if (string.IsNullOrEmpty(parameter) && !this.BoolDemat())
+            {
+                throw new DematException(ErrorCode.E_GENERICERROR, ErrorMessage.E_CLIENT_CERTIFICATE_MANDATORY_INTERNAL);
+            }
+            // These are process-wide ServicePointManager settings, so they apply to every HTTPS
+            // call in the app domain, not just this one. The callback accepts a server certificate
+            // only when there are no SSL policy errors.
+            ServicePointManager.ServerCertificateValidationCallback = ((object o, X509Certificate c, X509Chain ch, SslPolicyErrors e) => e == SslPolicyErrors.None);
+            ServicePointManager.SecurityProtocol = (SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13);
+            MCCI_MT000200UV01AcknowledgementDetail[] array = null;
+            Dictionary<string, string> dictionary = null;
+            ServerResponseStatusType result2;
+            try
+            {
+                using (GestionePrescription_Service gestionePrescription_Service = new GestionePrescription_Service())
+                {
+                    string text = this.responseMetadata.RegionalParameters.GetParameter("HTTP_CALL_URL");
+                    if (string.IsNullOrEmpty(text))
+                    {
+                        // With no URL configured, the call goes to the production endpoint.
+                        text = DEMAT_BASE.Prod_Call_URL;
+                    }
+                    gestionePrescription_Service.Url = text;
+                    // The token is cleared first, so an empty parameter never leaves an earlier
+                    // value in place.
+                    gestionePrescription_Service.AccessToken = string.Empty;
+                    if (!string.IsNullOrEmpty(parameter))
+                    {
+                        gestionePrescription_Service.AccessToken = parameter;
+                    }
+                    else
+                    {
+                        gestionePrescription_Service.ClientCertificates.Add(this.ycNPK1ldT);
+                    }
+                    gestionePrescription_Service.Timeout = this.GetTimeout();
+                    string proxyServer = null;
+                    string proxyUsername = null;
+                    string proxyPassword = null;
+                    if (this.credenzialiPerDemat.ProxyEnabled)
+                    {
+                        proxyServer = this.credenzialiPerDemat.ProxyServer;
+                        proxyUsername = this.credenzialiPerDemat.ProxyUsername;
+                        proxyPassword = this.credenzialiPerDemat.ProxyPassword;
+                        if (!string.IsNullOrEmpty(proxyServer))
+                        {
+                            // The second argument set to true means local addresses bypass the
+                            // proxy.
+                            WebProxy webProxy = new WebProxy(proxyServer, true);
+                            if (!string.IsNullOrEmpty(proxyUsername))
+                            {
+                                // Credentials are attached only when a username is set. The
+                                // password may then be null or empty.
+                                webProxy.Credentials = new NetworkCredential(proxyUsername, proxyPassword);
+                            }
+                            gestionePrescription_Service.Proxy = webProxy;
+                        }
+                    }
+                    RCMR_IN000023UV02 rcmr_IN000023UV = this.getXmlAnnullamentoPrescrizione(cfmedico, nre, utente, test);
+                    // Only the details of the first acknowledgement are examined. Any further
+                    // acknowledgements are ignored.
+                    array = gestionePrescription_Service.GestioneAnnullamentoPrescrizione(rcmr_IN000023UV).acknowledgement.FirstOrDefault<MCCI_MT000200UV01Acknowledgement>()?.acknowledgementDetail;
+                    // The headers are read inside the using block so the finally block can still
+                    // log them after the service is disposed.
+                    dictionary = gestionePrescription_Service.Headers;
+                }
+                // The first text of the FATAL_STD001 detail becomes the outcome code (text5),
+                // which is compared against OK, OK_WARNING and KO below.
+                MCCI_MT000200UV01AcknowledgementDetail fatalDetail = array.FirstOrDefault((MCCI_MT000200UV01AcknowledgementDetail x) => x.code.code.Equals("FATAL_STD001"));
+                string text2;
+                if (fatalDetail == null)
+                {
+                    text2 = null;
+                }
+                else
+                {
+                    ED text3 = fatalDetail.text;
+                    if (text3 == null)
+                    {
+                        text2 = null;
+                    }
+                    else
+                    {
+                        string[] text4 = text3.Text;
+                        text2 = ((text4 == null) ? null : text4.FirstOrDefault<string>());
+                    }
+                }
+                string text5 = text2;
+                string text6 = string.Empty;
+                // Type "I" details are gathered into text6, except those whose PARENT_CODE equals
+                // DATA_INFO_PARENT_CODE_VALUE. text6 reaches the user only in the OK_WARNING case.
+                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail in (from s in array.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
+                where s.type.Equals("I")
+                select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
+                {
+                    string text7 = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
+                    if (!text7.Equals(DATA_INFO_PARENT_CODE_VALUE))
+                    {
+                        string text8 = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
+                        text6 += string.Format("Errore: {0} - Description: {1}\n", text7, text8);
+                    }
+                }
+                string text9 = string.Empty;
+                // Type "W" details whose PARENT_CODE is not "OK" are gathered into text9, which
+                // also feeds the KO message.
+                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail2 in (from s in array.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
+                where s.type.Equals("W")
+                select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
+                {
+                    string text10 = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
+                    if (!text10.Equals("OK"))
+                    {
+                        string text11 = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
+                        text9 += string.Format("Warning: {0} - Description: {1}\n", text10, text11);
+                    }
+                }
+                bool flag = false;
+                // Type "E" details count only when no outcome code was found. Their code and first
+                // text go into text9, and the outcome is forced to KO.
+                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail3 in (from s in array.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
+                where s.type.Equals("E")
+                select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
+                {
+                    if (string.IsNullOrEmpty(text5))
+                    {
+                        text9 += string.Format("Error: {0} - Description: {1}\n", mcci_MT000200UV01AcknowledgementDetail3.code.code, mcci_MT000200UV01AcknowledgementDetail3.text.Text[0]);
+                        flag = true;
+                    }
+                }
+                if (flag)
+                {
+                    text5 = "KO";
+                }
+                // A newline that prefixes the detail message.
+                string text12 = "\n";
+                // OK and OK_WARNING count as success. KO is an error explained by text9. Any other
+                // value, including none, is an error that echoes the raw code.
+                if (!(text5 == "OK") && !(text5 == "OK_WARNING"))
+                {
+                    if (!(text5 == "KO"))
+                    {
+                        dematDetailMessage = "ERROR: " + text5;
+                        dematStringMessage = dematDetailMessage;
+                        dematStringCode = string.Empty;
+                        result = ServerResponseStatusType.ERROR;
+                    }
+                    else
+                    {
+                        if (string.IsNullOrWhiteSpace(text9))
+                        {
+                            dematStringMessage = "Esito negativo da Regione; dettaglio non disponibile; Codice esito: " + text12 + " .";
+                        }
+                        else
+                        {
+                            dematStringMessage = ((text9 != null) ? text9 : "");
+                        }
+                        dematDetailMessage = string.Concat(new string[]
+                        {
+                            text12,
+                            ") Errore intercettato. Codice esito: ",
+                            (!string.IsNullOrWhiteSpace(text9)) ? string.Concat("dettaglio avviso: ", text9) : string.Empty
+                        });
+                        dematStringCode = string.Empty;
+                        result = ServerResponseStatusType.ERROR;
+                    }
+                }
+                else
+                {
+                    dematDetailMessage = string.Empty;
+                    dematStringMessage = string.Empty;
+                    result = ServerResponseStatusType.OK;
+                    if (text5.Equals("OK_WARNING"))
+                    {
+                        // Warnings come first, then info lines. Blank parts are skipped so no
+                        // empty line appears between them.
+                        string text14 = string.Join(Environment.NewLine, new string[] { text9, text6 }.Where((string x) => !string.IsNullOrWhiteSpace(x)));
+                        if (string.IsNullOrWhiteSpace(text14))
+                        {
+                            dematStringMessage = "Esito negativo da Regione; dettaglio non disponibile; Codice esito: " + text12 + " .";
+                        }
+                        else
+                        {
+                            dematStringMessage = ((text14 != null) ? text14 : "");
+                        }
+                        dematDetailMessage = string.Concat(new string[]
+                        {
+                            text12,
+                            ") Avviso intercettato. Codice esito: ",
+                            (!string.IsNullOrWhiteSpace(text14)) ? string.Concat("dettaglio avviso: ", text14) : string.Empty
+                        });
+                        result = ServerResponseStatusType.OK_WITH_ERROR;
+                    }
+                    Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
+                    // Both entries take the same value: the first text of the first detail whose
+                    // code is "OK", or null if there is none.
+                    dictionary2.Add("esitoValidazione", (from x in array
+                    where x.code.code.Equals("OK")
+                    select x).FirstOrDefault<MCCI_MT000200UV01AcknowledgementDetail>()?.text?.Text?.FirstOrDefault<string>());
+                    dictionary2.Add("esitoValidazioneDescrizione", (from x in array
+                    where x.code.code.Equals("OK")
+                    select x).FirstOrDefault<MCCI_MT000200UV01AcknowledgementDetail>()?.text?.Text?.FirstOrDefault<string>());
+                    // Local time in the sortable "s" format, yyyy-MM-ddTHH:mm:ss, with no offset.
+                    dictionary2.Add("dataTimeRisposta", DateTime.Now.ToString("s"));
+                    Dictionary<string, string> xmlParameters = dictionary2;
+                    // dematStringCode carries the XML response only on success. Error paths leave
+                    // it empty.
+                    dematStringCode = MilleUtils.GetXmlInternalResponse(xmlParameters);
+                }
+                if (genesisType == GenesisType.Type2)
+                {
+                    // Type2 always reports OK here, whatever the regional outcome, but the out
+                    // messages computed above are still passed back.
+                    return ServerResponseStatusType.OK;
+                }
+                return result;
+            }
+            catch (Exception ex)
+            {
+                base.LogError(ex.Message, ex, "");
+                base.LogResponse(ex.Message, "ePresScrittura", "NRE=");
+                this.SaveDebugOutput(utente, "ANNULLA", PRIORITY.PRIORITY_HIGH, ex.Message, false);
+                if (genesisType == GenesisType.Type2)
+                {
+                    dematStringCode = string.Empty;
+                    dematStringMessage = string.Empty;
+                    dematDetailMessage = string.Empty;
+                    // For Type2 a failure is also reported as OK, with all three messages cleared,
+                    // so the caller sees no error.
+                    result2 = ServerResponseStatusType.OK;
+                }
+                else if (ex.Message.ToLower().Contains("timeout"))
+                {
+                    dematDetailMessage = ex.Message;
+                    result2 = ServerResponseStatusType.ERROR;
+                }
+                else if (ex.Message.ToLower().Contains("http"))
+                {
+                    dematDetailMessage = ex.Message;
+                    result2 = ServerResponseStatusType.ERROR;
+                }
+                else if (ex.Message.ToLower().Contains("named expression is not found"))
+                {
+                    dematDetailMessage = ex.Message;
+                    result2 = ServerResponseStatusType.ERROR;
+                }
+                else if (ex.Message.ToLower().Contains("no such host is known") || ex.Message.ToLower().Contains("name resolution failure"))
+                {
+                    dematDetailMessage = ex.Message;
+                    result2 = ServerResponseStatusType.ERROR;
+                }
+                else if (ex.Message.ToLower().Contains("element has mixed"))
+                {
+                    // This message text maps to Timeout_Second rather than ERROR.
+                    dematDetailMessage = ex.Message;
+                    result2 = ServerResponseStatusType.Timeout_Second;
+                }
+                else if (ex.Message.ToLower().Contains("internal server error"))
+                {
+                    XmlDocument xmlDocument = new XmlDocument();
+                    // Setting XmlResolver to null stops external resources from being resolved
+                    // while the exception text is parsed as XML.
+                    xmlDocument.XmlResolver = null;
+                    xmlDocument.LoadXml(ex.Message);
+                    XmlNamespaceManager xmlNamespaceManager = new XmlNamespaceManager(xmlDocument.NameTable);
+                    xmlNamespaceManager.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
+                    // When a SOAP Fault is present, the inner XML of its Detail becomes both the
+                    // user message and the detail message.
+                    if (xmlDocument.SelectSingleNode("//soap:Fault", xmlNamespaceManager) != null)
+                    {
+                        dematStringMessage = (dematDetailMessage = xmlDocument.SelectSingleNode("//soap:Detail", xmlNamespaceManager).InnerXml);
+                        result2 = ServerResponseStatusType.ERROR;
+                    }
+                    else
+                    {
+                        dematDetailMessage = ex.Message;
+                        // Keeps a null message from reaching the caller on internal errors.
+                        dematStringMessage = dematStringMessage ?? string.Empty;
+                        result2 = ServerResponseStatusType.INTERNAL_ERROR;
+                    }
+                }
+                else
+                {
+                    dematDetailMessage = ex.Message;
+                    dematStringMessage = dematStringMessage ?? string.Empty;
+                    result2 = ServerResponseStatusType.INTERNAL_ERROR;
+                }
+            }
+            finally
+            {
+                // Logging lives in finally so the request and response captured by TraceExtension
+                // are recorded on success and on failure.
+                if (TraceExtension.TraceExtension.XmlRequest != null)
+                {
+                    base.LogRequest(TraceExtension.TraceExtension.XmlRequest.InnerXml, "ePresScrittura", "NRE=");
+                    this.SaveDebugOutput(utente, "ANNULLA", PRIORITY.PRIORITY_LOW, TraceExtension.TraceExtension.XmlRequest.InnerXml, false);
+                }
+                string text13 = string.Empty;
+                // dictionary stays null if the call failed before the headers were read. The
+                // swallowed exception then lets logging go on with an empty header text.
+                try
+                {
+                    foreach (KeyValuePair<string, string> keyValuePair in dictionary)
+                    {
+                        text13 = string.Concat(new string[]
+                        {
+                            text13,
+                            keyValuePair.Key,
+                            ": ",
+                            keyValuePair.Value,
+                            s_br
+                        });
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                // Headers are saved under the current user's CodiceFiscale, while the request and
+                // response are saved under utente.
+                this.SaveDebugOutput(this.utenteCorrente.CodiceFiscale, "ANNULLA", PRIORITY.PRIORITY_MEDIUM, text13, false);
+                if (TraceExtension.TraceExtension.XmlResponse != null)
+                {
+                    base.LogResponse(TraceExtension.TraceExtension.XmlResponse.InnerXml, "ePresScrittura", "NRE=");
+                    this.SaveDebugOutput(utente, "ANNULLA", PRIORITY.PRIORITY_HIGH, TraceExtension.TraceExtension.XmlResponse.InnerXml, false);
+                }
+            }
+            // Only the catch block assigns result2; the try block always returns on its own.
+            return result2;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace Eu.Teltaza.MilleDemat.ePrescriptionService
+{
+	/// <remarks />
+	[GeneratedCode("System.Xml", "4.8.9037.0")]
+	[Serializable]
+	[XmlType(Namespace="urn:hl7-org:v3")]
+	public enum NullFlavor
+	{
+		/// <remarks />
+		ASKU,
+		/// <remarks />
+		DER,
+		/// <remarks />
+		INV,
+		/// <remarks />
+		MSK,
+		/// <remarks />
+		NA,
+		/// <remarks />
+		NASK,
+		/// <remarks />
+		NAV,
+		/// <remarks />
+		NI,
+		/// <remarks />
+		NINF,
+		/// <remarks />
+		OTH,
+		/// <remarks />
+		PINF,
+		/// <remarks />
+		QS,
+		/// <remarks />
+		TRC,
+		/// <remarks />
+		UNC,
+		/// <remarks />
+		UNK,
+	}
+}

@@ -1,0 +1,13 @@
+namespace Eu.Teltaza.MilleFseCommons.Utility
+{
+    /// <summary>
+    /// Operation codes for the kind of action performed on a record.
+    /// </summary>
+    public enum ActionIdEnum
+    {
+        CREATE,
+        READ,
+        UPDATE,
+        DELETE
+    }
+}

@@ -1,0 +1,9 @@
+namespace FSEINI.Access.Responses
+{
+    /// <summary>
+    /// Mille Access 1.0.4 - Contiene dati di risposta atti a raccogliere gli esiti del servizio di <see cref="Access.ConsentsReport(Requests.ConsentsReportRequestData)" />
+    /// </summary>
+    public class ConsentsReportResponseData : BaseResponseData
+    {
+    }
+}

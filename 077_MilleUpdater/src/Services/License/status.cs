@@ -1,0 +1,12 @@
+namespace MilleUpdater.Services.License
+{
+   /// <summary>
+   /// Outcome reported by a license service call.
+   /// </summary>
+   public enum status
+   {
+      SUCCESS,
+
+      FAILURE
+   }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace HemaParser.Entities
+{
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    [GeneratedCode("xsd", "4.6.1055.0")]
+    [Serializable]
+    [XmlRoot(ElementName = "trxCartellaPDTATrxPrescrizioneFarmaco")]
+    public class prescrizioniFarmaci
+    {
+        public string trxDataPrescrizione { get; set; }
+        public string trxCodAIC { get; set; }
+        public string trxDexFarmaco { get; set; }
+        public string trxCodICD { get; set; }
+        public string trxContinuativo { get; set; }
+        public string trxConfezione { get; set; }
+        public string trxDexDiagnosi { get; set; }
+        public string trxNotaAIFA { get; set; }
+        public string trxQuantita { get; set; }
+        public string trxClasse { get; set; }
+        public string trxPosologia { get; set; }
+        public string trxCosto { get; set; }
+        public string trxCodEsenzione { get; set; }
+        public string trxCodRegionaleEsenzione { get; set; }
+        public string codInvioSA { get; set; }
+        public string codNRE { get; set; }
+        public string codEsterno { get; set; }
+        public string contatorePAI { get; set; }
+        public string codiceArruolamento { get; set; }
+        public string trxNote { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RemoteServicesCommons.Exceptions.ErrorMappers
+{
+    /// <summary>
+    /// Called once by ErrorMapperFactory.Initialize to fill the mapper cache.
+    /// </summary>
+    public interface IErrorMapperRegistrar
+    {
+        void RegisterErrorMappers();
+    }
+}

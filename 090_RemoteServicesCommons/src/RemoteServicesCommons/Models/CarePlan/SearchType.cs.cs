@@ -1,0 +1,11 @@
+namespace RemoteServicesCommons.Models.CarePlan
+{
+
+    /// <summary>
+    /// Selects all, those in a range, or only the last.
+    /// </summary>
+    public enum SearchTypeEnum
+    {
+        All, InRange, OnlyLast
+    }
+}

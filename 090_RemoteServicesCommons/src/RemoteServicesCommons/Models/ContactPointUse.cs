@@ -1,0 +1,13 @@
+namespace RemoteServicesCommons.Models
+{
+    /// <summary>
+    /// UNKNOWN covers uses not otherwise listed.
+    /// </summary>
+    public enum ContactPointUse
+    {
+        OFFICIAL,
+        WORK,
+        HOME,
+        UNKNOWN
+    }
+}

@@ -1,0 +1,10 @@
+namespace RemoteServicesCommons.Models
+{
+    /// <summary>
+    /// Exemption codes used as given by the remote services.
+    /// </summary>
+    public enum ExemptionType
+    {
+        P, Q, R, I, A
+    }
+}

@@ -1,0 +1,10 @@
+namespace RemoteServicesCommons.Models.Immunization
+{
+    /// <summary>
+    /// NOT_AVAILABLE differs from NONE, which means no previous infection.
+    /// </summary>
+    public enum PreviousCovidInfectionCategoryEnum
+    {
+        NONE, PRESENT, NOT_AVAILABLE
+    }
+}

@@ -1,0 +1,10 @@
+namespace RemoteServicesCommons.Requests.CarePlan
+{
+    /// <summary>
+    /// Views the care plan identified by its protocol number.
+    /// </summary>
+    public class CarePlanViewRequestData : BaseRequestData
+    {
+        public string ProtocolNumber { get; set; }
+    }
+}

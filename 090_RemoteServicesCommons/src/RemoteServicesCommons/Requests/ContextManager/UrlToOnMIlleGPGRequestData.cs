@@ -1,0 +1,6 @@
+namespace RemoteServicesCommons.Requests.ContextManager
+{
+    public class UrlToOnMIlleGPGRequestData : UrlRequestData
+    {
+    }
+}

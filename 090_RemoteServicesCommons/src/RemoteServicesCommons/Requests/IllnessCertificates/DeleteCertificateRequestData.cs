@@ -1,0 +1,13 @@
+using RemoteServicesCommons.Models.IllnessCertificates;
+
+namespace RemoteServicesCommons.Requests.IllnessCertificates
+{
+    public class DeleteCertificateRequestData : BaseIllnessCertiicatesRequestData
+    {
+        public IllnessCertificateInfo IllnessCertificateInfo { get; set; }
+        /// <summary>
+        /// OnlyPatientCopy limits the operation to the patient copy.
+        /// </summary>
+        public bool OnlyPatientCopy { get; set; }
+    }
+}

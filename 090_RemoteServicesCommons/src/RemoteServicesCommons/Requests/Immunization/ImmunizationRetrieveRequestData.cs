@@ -1,0 +1,8 @@
+using RemoteServicesCommons.Requests;
+
+namespace RemoteServicesCommons.Requests.Immunization
+{
+    public class ImmunizationRetrieveRequestData : BaseRequestData
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace RemoteServicesCommons.Responses.Anag
+{
+    /// <summary>
+    /// Reply that carries the patient's Mpi value.
+    /// </summary>
+    public class GetPatientMpiResponseData : BaseResponseData
+    {
+        public string Mpi { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RemoteServicesCommons.Responses.ContextManager
+{
+    /// <summary>
+    /// URL reply with no extra fields.
+    /// </summary>
+    public class UrlToSissAuthResponseData : UrlResponseData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RemoteServicesCommons.Responses.FSEINI
+{
+    /// <summary>
+    /// Metadata report outcome reply; it adds nothing to the base response.
+    /// </summary>
+    public class MetadataReportOutcomeResponseData : BaseResponseData
+    {
+    }
+}

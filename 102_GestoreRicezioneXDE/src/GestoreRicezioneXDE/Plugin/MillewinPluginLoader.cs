@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Reflection;
+using log4net;
+using Microsoft.Win32;
+using Elvetia.Millewin.Contract;
+
+namespace GestoreRicezioneXDE.Plugin
+{
+	internal class MillewinPluginLoader
+	{
+		public MillewinPluginLoader(ILog log)
+		{
+			this.log = log;
+		}
+
+		public IMillewin LoadMillewin()
+		{
+			// Utils.Init runs only when an instance was created. A null result is returned
+			// unchanged.
+			IMillewin millewin = this.FindPlugin("PluginCampiMillewinCommon.PluginStart");
+			bool flag = millewin != null;
+			if (flag)
+			{
+				Utils.Init(millewin);
+			}
+			return millewin;
+		}
+
+		private IMillewin FindPlugin(string pluginTypeName)
+		{
+			IMillewin result = null;
+			DirectoryInfo directoryInfo = new DirectoryInfo(this.GetMillewinPath());
+			// Only the top folder is scanned, since GetFiles without a SearchOption does not
+			// recurse.
+			FileInfo[] files = directoryInfo.GetFiles("*.dll");
+			bool flag = false;
+			foreach (FileInfo fileInfo in files)
+			{
+				try
+				{
+					foreach (Type type in Assembly.LoadFrom(fileInfo.FullName).GetTypes())
+					{
+						bool flag2 = typeof(IMillewin).IsAssignableFrom(type) && !type.IsAbstract;
+						if (flag2)
+						{
+							string[] array = type.FullName.Split(new char[]
+							{
+								'.'
+							});
+							// The match is case-insensitive and uses only the first two
+							// dot-separated parts of the full type name. Any further parts are
+							// ignored.
+							bool flag3 = array[0].ToUpper().Equals("PLUGINCAMPIMILLEWIN") && array[1].ToUpper().Equals("PLUGINSTART");
+							if (flag3)
+							{
+								result = (Activator.CreateInstance(type) as IMillewin);
+								flag = true;
+								break;
+							}
+						}
+					}
+					// The search stops at the first matching type, so later DLLs are never loaded.
+					bool flag4 = flag;
+					if (flag4)
+					{
+						break;
+					}
+				}
+				catch (FileLoadException ex)
+				{
+					this.log.Warn("Impossibile importare il plugin : " + fileInfo.FullName + ex);
+				}
+				catch (ReflectionTypeLoadException ex2)
+				{
+					foreach (Exception ex3 in ex2.LoaderExceptions)
+					{
+						this.log.Warn("Problemi nel caricare il plugin : " + ex3.Message + ex2);
+					}
+				}
+				catch (BadImageFormatException ex4)
+				{
+					this.log.Debug("Impossibile importare la dll : " + fileInfo.FullName + ex4);
+				}
+				catch (Exception ex5)
+				{
+					this.log.Error("Impossibile caricare nessuna dll : " + fileInfo.FullName + ex5);
+					bool flag5 = ex5.InnerException != null;
+					if (flag5)
+					{
+						this.log.Error("Inner exception è\n " + ex5);
+					}
+				}
+			}
+			return result;
+		}
+
+		private string GetMillewinPath()
+		{
+			string text = (string)((RegistryKey)Registry.LocalMachine.OpenSubKey("Software\\Elvetia\\Millewin", false)).GetValue("DATA_PATH");
+			// Keeps everything before the first "BIN", so "C:\App\BIN\data" gives "C:\App\". If
+			// "BIN" is absent, IndexOf returns -1 and Substring throws.
+			int num = text.IndexOf("BIN");
+			return text.Substring(0, num);
+		}
+
+		private ILog log;
+	}
+}

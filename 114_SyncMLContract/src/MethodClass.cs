@@ -1,0 +1,17 @@
+namespace SyncMLContract
+{
+    /// <summary>
+    /// Values are explicit, so reordering members keeps their numbers; never reuse or renumber one.
+    /// </summary>
+    public enum MethodClass
+    {
+        PATIENT = 0,
+        USER = 1,
+        TOKENS = 2,
+        DELSTORY = 3,
+        DELSTORYPATIENT = 4,
+        PRESCRIPTIONS = 5,
+        AGENDAE = 6,
+        DELSTORYTABLE = 7,
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+
+
+using Elvetia.Millewin.Contract;
+
+using Queue.Consumer.Contract;
+using Queue.Consumer.Consumer.Bean;
+
+namespace LACN
+{
+    public class XmlManager107: XmlManagerBase
+    {
+        /// <summary>
+        /// No custom PPIP decoding for this format; returns null.
+        /// </summary>
+        protected override string CustomDecodePpip()
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace GestioneAllegatiLib.Tipi
+{
+    /// <summary>
+    /// Attachment class derived from the file extension; altro is the default value.
+    /// </summary>
+    public enum TipiDiAllegato
+    {
+        altro,
+        testo,
+        rtf,
+        documento,
+        pdf,
+        immagine,
+        excel,
+        html,
+        odt
+    }
+
+    public enum TipiVisualizzazione
+    {
+        larghezza,
+        pagina,
+        centoPerCento
+    }
+}

@@ -1,0 +1,56 @@
+namespace GarroRex.AnnullaDematDogeServiceReference {
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName = "PID.39.CONTENT", Namespace = "urn:hl7-org:v2xml")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2556.0")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class PID39CONTENT : CWE {
+        private string ItemField;
+        private string TypeField;
+        private string TableField;
+        private string LongNameField;
+        public PID39CONTENT() {
+            IjGtmykMVUc3gdLBgSFm.BWGTs6kMFWpKPtuQ7coD.ALakzw0gPIW();
+            this.ItemField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(-1029809575 << 2 ^ 175663594);
+            this.TypeField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(-1399673538 ^ -1399694970);
+            this.TableField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(1550010269 >> 1 ^ 774973626);
+            this.LongNameField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(121016912 << 2 ^ 484133338);
+        }
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Item {
+            get {
+                return this.ItemField;
+            }
+            set {
+                this.ItemField = value;
+            }
+        }
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Type {
+            get {
+                return this.TypeField;
+            }
+            set {
+                this.TypeField = value;
+            }
+        }
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Table {
+            get {
+                return this.TableField;
+            }
+            set {
+                this.TableField = value;
+            }
+        }
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string LongName {
+            get {
+                return this.LongNameField;
+            }
+            set {
+                this.LongNameField = value;
+            }
+        }
+    }
+}

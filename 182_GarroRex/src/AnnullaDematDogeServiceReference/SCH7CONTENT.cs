@@ -1,0 +1,67 @@
+namespace GarroRex.AnnullaDematDogeServiceReference {
+    using System.Xml.Serialization;
+    
+    
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2556.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [XmlTypeAttribute(TypeName="SCH.7.CONTENT", Namespace="urn:hl7-org:v2xml")]
+    public class SCH7CONTENT : CE {
+        
+        private string itemField;
+
+        private string typeField;
+
+        private string tableField;
+
+        private string longNameField;
+
+        public SCH7CONTENT() {
+            itemField = "SCH7";
+            typeField = "CE";
+            tableField = "TS011";
+            longNameField = "IDProtocollo";
+        }
+
+        [XmlAttribute()]
+        public string Item {
+            get {
+                return this.itemField;
+            }
+            set {
+                this.itemField = value;
+            }
+        }
+
+        [XmlAttribute()]
+        public string Type {
+            get {
+                return this.typeField;
+            }
+            set {
+                this.typeField = value;
+            }
+        }
+
+        [XmlAttribute()]
+        public string Table {
+            get {
+                return this.tableField;
+            }
+            set {
+                this.tableField = value;
+            }
+        }
+
+        [XmlAttribute()]
+        public string LongName {
+            get {
+                return this.longNameField;
+            }
+            set {
+                this.longNameField = value;
+            }
+        }
+    }
+}

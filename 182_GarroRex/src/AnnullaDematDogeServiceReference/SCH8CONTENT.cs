@@ -1,0 +1,67 @@
+namespace GarroRex.AnnullaDematDogeServiceReference {
+    using System.Xml.Serialization;
+    
+    
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [XmlTypeAttribute(TypeName="SCH.8.CONTENT", Namespace="urn:hl7-org:v2xml")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2556.0")]
+    public class SCH8CONTENT : CE {
+        
+        private string itemField;
+
+        private string typeField;
+
+        private string tableField;
+
+        private string longNameField;
+
+        public SCH8CONTENT() {
+            itemField = "SCH8";
+            typeField = "CE";
+            tableField = "TS011";
+            longNameField = "TipoInvioContenuto";
+        }
+
+        [XmlAttribute()]
+        public string Item {
+            get {
+                return this.itemField;
+            }
+            set {
+                this.itemField = value;
+            }
+        }
+
+        [XmlAttribute()]
+        public string Type {
+            get {
+                return this.typeField;
+            }
+            set {
+                this.typeField = value;
+            }
+        }
+
+        [XmlAttribute()]
+        public string Table {
+            get {
+                return this.tableField;
+            }
+            set {
+                this.tableField = value;
+            }
+        }
+
+        [XmlAttribute()]
+        public string LongName {
+            get {
+                return this.longNameField;
+            }
+            set {
+                this.longNameField = value;
+            }
+        }
+    }
+}

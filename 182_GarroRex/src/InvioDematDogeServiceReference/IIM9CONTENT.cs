@@ -1,0 +1,53 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace GarroRex.InvioDematDogeServiceReference
+{/// <remarks/>
+[GeneratedCode("System.Xml", "4.7.2612.0")]
+[DebuggerStepThrough]
+[DesignerCategory("code")]
+[XmlType(TypeName = "IIM.9.CONTENT", Namespace = "urn:hl7-org:v2xml", IncludeInSchema = true)]
+[Serializable]
+public class IIM9CONTENT : CWE
+{
+  private string itemField;
+
+  private string typeField;
+
+  private string longNameField;
+
+  public IIM9CONTENT()
+  {
+    itemField ="";
+    typeField ="";
+    longNameField ="";
+  }
+
+  /// <remarks/>
+  [XmlAttribute]
+  public string Item
+  {
+    get => itemField;
+      set => itemField = value;
+  }
+
+  /// <remarks/>
+  [XmlAttribute]
+  public string Type
+  {
+    get => typeField;
+      set => typeField = value;
+  }
+
+  /// <remarks/>
+  [XmlAttribute]
+  public string LongName
+  {
+    get => longNameField;
+      set => longNameField = value;
+  }
+}
+}

@@ -1,0 +1,84 @@
+using MKTB0akrgtV1vNyqucEh;
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace GarroRex.InvioDematDogeServiceReference
+{
+	[GeneratedCode("System.Xml", "4.7.2612.0")]
+	[DesignerCategory("code")]
+	[XmlType(Namespace = "urn:hl7-org:v2xml", TypeName = "IN2.17.CONTENT")]
+	[Serializable]
+	[DebuggerStepThrough]
+	public class IN217CONTENT
+	{
+		[XmlAttribute]
+		public string Item
+		{
+			get
+			{
+				return this.itemField;
+			}
+			set
+			{
+				this.itemField = value;
+			}
+		}
+
+		[XmlAttribute]
+		public string Type
+		{
+			get
+			{
+				return this.typeField;
+			}
+			set
+			{
+				this.typeField = value;
+			}
+		}
+
+		[XmlAttribute]
+		public string LongName
+		{
+			get
+			{
+				return this.longNameField;
+			}
+			set
+			{
+				this.longNameField = value;
+			}
+		}
+
+		[XmlText]
+		public string Value
+		{
+			get
+			{
+				return this.valueField;
+			}
+			set
+			{
+				this.valueField = value;
+			}
+		}
+
+		public IN217CONTENT()
+		{
+			this.itemField = PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(~2063075403 ^ -2063190540);
+			this.typeField = PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(~537366944 ^ -537315899);
+			this.longNameField = PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(1521350827 ^ -832567789 ^ -1798554382);
+		}
+
+		private string itemField;
+
+		private string typeField;
+
+		private string longNameField;
+
+		private string valueField;
+	}
+}

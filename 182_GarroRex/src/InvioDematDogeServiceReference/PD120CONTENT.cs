@@ -1,0 +1,97 @@
+using IjGtmykMVUc3gdLBgSFm;
+using MKTB0akrgtV1vNyqucEh;
+
+namespace GarroRex.InvioDematDogeServiceReference
+{
+	[System.Xml.Serialization.XmlType(Namespace = "urn:hl7-org:v2xml", TypeName = "PD1.20.CONTENT")]
+	[System.CodeDom.Compiler.GeneratedCode("System.Xml", "4.7.2612.0")]
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.ComponentModel.DesignerCategory("code")]
+	[System.Serializable]
+	public class PD120CONTENT
+	{
+		private string itemField;
+
+		private string typeField;
+
+		private string tableField;
+
+		private string longNameField;
+
+		private string valueField;
+
+		[System.Xml.Serialization.XmlAttribute]
+		public string Item
+		{
+			get
+			{
+				return itemField;
+			}
+			set
+			{
+				itemField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlAttribute]
+		public string Type
+		{
+			get
+			{
+				return typeField;
+			}
+			set
+			{
+				typeField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlAttribute]
+		public string Table
+		{
+			get
+			{
+				return tableField;
+			}
+			set
+			{
+				tableField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlAttribute]
+		public string LongName
+		{
+			get
+			{
+				return longNameField;
+			}
+			set
+			{
+				longNameField = value;
+			}
+		}
+
+		[System.Xml.Serialization.XmlText]
+		public string Value
+		{
+			get
+			{
+				return valueField;
+			}
+			set
+			{
+				valueField = value;
+			}
+		}
+
+		public PD120CONTENT()
+		{
+			BWGTs6kMFWpKPtuQ7coD.ALakzw0gPIW();
+			itemField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(~2045895236 ^ -2045780985);
+			typeField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(unchecked(-(-1064657163)) ^ 1064646141);
+			tableField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(960355711 ^ -486084179 ^ -633672428);
+			longNameField = MKTB0akrgtV1vNyqucEh.PEKrAHkrEkXxYaZDnNhP.esSkadvWjoL(1503809014 ^ 1503890478);
+		}
+	}
+}

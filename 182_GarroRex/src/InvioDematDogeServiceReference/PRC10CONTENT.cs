@@ -1,0 +1,57 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+using System.ComponentModel;
+
+namespace GarroRex.InvioDematDogeServiceReference {
+    [GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [DebuggerStepThroughAttribute()]
+    [XmlTypeAttribute(TypeName="PRC.10.CONTENT", Namespace="urn:hl7-org:v2xml")]
+    public class PRC10CONTENT : MO1 {
+        
+        private string itemField;
+        
+        private string typeField;
+        
+        private string longNameField;
+        
+        public PRC10CONTENT() {
+            this.itemField = "10";
+            this.typeField = "MO";
+            this.longNameField = "Cost of Goods Sold";
+        }
+        
+        [XmlAttributeAttribute()]
+        public string Item {
+            get {
+                return this.itemField;
+            }
+            set {
+                this.itemField = value;
+            }
+        }
+        
+        [XmlAttributeAttribute()]
+        public string Type {
+            get {
+                return this.typeField;
+            }
+            set {
+                this.typeField = value;
+            }
+        }
+        
+        [XmlAttributeAttribute()]
+        public string LongName {
+            get {
+                return this.longNameField;
+            }
+            set {
+                this.longNameField = value;
+            }
+        }
+    }
+}

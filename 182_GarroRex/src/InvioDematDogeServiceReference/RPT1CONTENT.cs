@@ -1,0 +1,72 @@
+namespace GarroRex.InvioDematDogeServiceReference {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System;
+    
+    
+    /// <remarks/>
+    [GeneratedCodeAttribute("System.Xml", "4.7.2612.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(TypeName="RPT.1.CONTENT", Namespace="urn:hl7-org:v2xml")]
+    public class RPT1CONTENT : CWE {
+        
+        private string typeField;
+        
+        private string tableField;
+        
+        private string longNameField;
+
+        public RPT1CONTENT() 
+        {
+            this.typeField = "IS";
+            this.tableField = "0328";
+            this.longNameField = "Report_Priority";
+        }
+
+        /// <remarks/>
+        [XmlAttributeAttribute()]
+        public string Type
+        {
+            get
+            {
+                return this.typeField;
+            }
+            set
+            {
+                this.typeField = value;
+            }
+        }
+
+        /// <remarks/>
+        [XmlAttributeAttribute()]
+        public string Table
+        {
+            get
+            {
+                return this.tableField;
+            }
+            set
+            {
+                this.tableField = value;
+            }
+        }
+
+        /// <remarks/>
+        [XmlAttributeAttribute()]
+        public string LongName
+        {
+            get
+            {
+                return this.longNameField;
+            }
+            set
+            {
+                this.longNameField = value;
+            }
+        }
+    }
+}

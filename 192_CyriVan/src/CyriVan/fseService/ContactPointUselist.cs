@@ -1,0 +1,17 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace CyriVan.fseService;
+
+[Serializable]
+[GeneratedCode("System.Xml", "4.7.2117.0")]
+[XmlType(TypeName = "ContactPointUse-list", Namespace = "http://obdalindigitale.it/fse/rlfseOnFire")]
+public enum ContactPointUselist
+{
+	home,
+	work,
+	temp,
+	old,
+	mobile
+}

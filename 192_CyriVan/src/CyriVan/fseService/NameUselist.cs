@@ -1,0 +1,19 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace CyriVan.fseService;
+
+[Serializable]
+[GeneratedCode("System.Xml", "4.7.2117.0")]
+[XmlType(TypeName = "NameUse-list", Namespace = "http://obdalindigitale.it/fse/rlfseOnFire")]
+public enum NameUselist
+{
+	usual,
+	official,
+	temp,
+	nickname,
+	anonymous,
+	old,
+	maiden
+}

@@ -1,0 +1,14 @@
+namespace DefaultGates
+{
+    /// <summary>
+    /// Passes prescriptions through the base gate with no extra handling.
+    /// </summary>
+    class DefaultGate : Elvetia.NORVATEC.Gate.NorvatecGate
+    {
+        public DefaultGate() : base()
+        {
+        }
+
+
+    }
+}
