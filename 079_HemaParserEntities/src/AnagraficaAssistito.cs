@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Xml.Serialization;
 
 namespace HemaParser.Entities;
@@ -25,4 +26,10 @@ public class AnagraficaAssistito
     /// </summary>
     [XmlElement(ElementName = "DT_PRENOT_PIC")]
     public string DT_PRENOT_PIC { get; set; }
+
+    /// <summary>
+    /// Prescribed items of a PRESCRIZIONI_REQUEST, as repeated prestazione elements with no wrapper.
+    /// </summary>
+    [XmlElement(ElementName = "prestazione")]
+    public List<Prestazione> Prestazione { get; set; }
 }

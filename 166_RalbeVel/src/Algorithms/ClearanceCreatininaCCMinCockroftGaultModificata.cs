@@ -58,10 +58,8 @@ namespace RalbeVel.Algorithms
                 }
                 if (results.applicabile)
                 {
-                    // The ideal weight comes from PesoIdeale1.Do, whose output must be a bare
-                    // number for double.Parse. Otherwise this throws and is caught as missing
-                    // data.
-                    valori.peso_ideale = double.Parse(PesoIdeale1.Do(parameters));
+                    // The ideal weight is the numeric result of PesoIdeale1.Do's JSON.
+                    valori.peso_ideale = JsonConvert.DeserializeObject<Results>(PesoIdeale1.Do(parameters)).risultato_numerico;
                     valori.peso_considerato = valori.peso_in_kg;
 
                     // Weight is capped at 120% of ideal. For example, an ideal weight of 60 kg

@@ -1,6 +1,10 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace SingleInstance
 {
@@ -12,6 +16,24 @@ namespace SingleInstance
         private static Mutex mutex;
         public SingleApplication() {}
 
+        [DllImport("user32.dll")]
+        private static extern int ShowWindow(IntPtr hWnd, int nCmdShow);
+
+        /// <summary>
+        /// Runs the form as the application's main window, unless another copy is running: then
+        /// that copy's window is restored and the form is not shown.
+        /// </summary>
+        public static bool Run(Form frmMain)
+        {
+            if (IsAlreadyRunning())
+            {
+                SwitchToCurrentInstance();
+                return false;
+            }
+            Application.Run(frmMain);
+            return true;
+        }
+
         public static bool Run()
         {
             if (IsAlreadyRunning())
@@ -21,9 +43,23 @@ namespace SingleInstance
             return true;
         }
 
+        private static void SwitchToCurrentInstance()
+        {
+            var current = Process.GetCurrentProcess();
+            foreach (var process in Process.GetProcessesByName(current.ProcessName))
+            {
+                // A copy without a window yields a zero handle and is passed over.
+                if (process.Id != current.Id && process.MainWindowHandle != IntPtr.Zero)
+                {
+                    ShowWindow(process.MainWindowHandle, SW_RESTORE);
+                    return;
+                }
+            }
+        }
+
         private static bool IsAlreadyRunning()
         {
-            var str = Assembly.GetExecutingAssembly().Location;
+            var str = Assembly.GetEntryAssembly().Location;
             FileSystemInfo fileInfo = new FileInfo(str);
 
             var onlyname = fileInfo.Name;
