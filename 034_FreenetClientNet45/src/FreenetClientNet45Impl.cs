@@ -210,17 +210,17 @@ namespace FreenetClient.Net45
             // Parameters go as a URL-encoded form body, the shape a client_credentials token
             // request expects.
             restRequest.AddHeader("Content-Type", "application/x-www-form-urlencoded");
-            restRequest.AddParameter("applicant", applicant, replaceExisting: true);
+            restRequest.AddOrUpdateParameter("applicant", applicant);
             // Owner is sent only when given; applicant is always sent.
             if (!string.IsNullOrEmpty(owner))
             {
-                restRequest.AddParameter("owner", owner, replaceExisting: true);
+                restRequest.AddOrUpdateParameter("owner", owner);
             }
 
-            restRequest.AddParameter("client_id", clientId, replaceExisting: true);
-            restRequest.AddParameter("client_secret", clientSecret, replaceExisting: true);
-            restRequest.AddParameter("scope", scope, replaceExisting: true);
-            restRequest.AddParameter("grant_type", "client_credentials", replaceExisting: true);
+            restRequest.AddOrUpdateParameter("client_id", clientId);
+            restRequest.AddOrUpdateParameter("client_secret", clientSecret);
+            restRequest.AddOrUpdateParameter("scope", scope);
+            restRequest.AddOrUpdateParameter("grant_type", "client_credentials");
             RestResponse restResponse = restClient.Execute(restRequest);
             if (restResponse.StatusCode != HttpStatusCode.OK)
             {

@@ -14,7 +14,7 @@ namespace MyHealthBook.Client
     /// Sends one JSON request per Execute call and folds every outcome, including transport
     /// failures, into an HbRestResponse instead of throwing.
     /// </summary>
-    public class HbRestClient
+    public partial class HbRestClient
     {
         private static ILog log;
         private string baseUrl;
@@ -106,7 +106,7 @@ namespace MyHealthBook.Client
         /// Never throws for network or server errors; failures come back as a status code plus
         /// ErrorMessage.
         /// </summary>
-        public HbRestResponse Execute(object body, string method = "POST")
+        public HbRestResponse Execute(object body = null, string method = "POST")
         {
             // build url
             var url = baseUrl + resource;

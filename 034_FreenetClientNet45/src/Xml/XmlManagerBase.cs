@@ -57,39 +57,39 @@ namespace FreenetClient.Net45.Xml
             int num = 0;
             switch (err)
             {
-                case Errore.NoErrore:
+                case Errore.OK_no_error:
                     num = 0;
                     msg_personalizzato_999 = "";
                     break;
-                case Errore.Xml_Non_Correttamente_Formattato:
+                case Errore.E001_Xml_non_correttamente_formattato:
                     num = 1;
                     msg_personalizzato_999 = "Xml non correttamente formattato";
                     break;
-                case Errore.Xml_Parametri_Ricerca_Insufficienti:
+                case Errore.E002_Xml_parametri_di_ricerca_insufficienti:
                     num = 2;
                     msg_personalizzato_999 = "Xml parametri di ricerca insufficienti";
                     break;
-                case Errore.Versione_Non_Compatibile_Del_Server:
+                case Errore.E003_Versione_non_compatibile_del_server:
                     num = 3;
                     msg_personalizzato_999 = "Versione non compatibile del server";
                     break;
-                case Errore.Utente_Non_Autorizzato:
+                case Errore.E004_Utente_non_autorizzato:
                     num = 4;
                     msg_personalizzato_999 = "Utente non autorizzato";
                     break;
-                case Errore.CF_Del_Destinatario_Non_Riconosciuto:
+                case Errore.E005_Codice_Fiscale_del_destinatario_non_riconosciuto:
                     num = 5;
                     msg_personalizzato_999 = "Codice Fiscale del destinatario non riconosciuto";
                     break;
-                case Errore.Metodo_Non_Riconosciuto:
+                case Errore.E006_Metodo_non_riconosciuto:
                     num = 6;
                     msg_personalizzato_999 = "Metodo non riconosciuto";
                     break;
-                case Errore.IDCartella_non_valido:
+                case Errore.E007_IDCartella_non_valido:
                     num = 7;
                     msg_personalizzato_999 = "IDCartella non valido";
                     break;
-                case Errore.IDCartella_non_identificato:
+                case Errore.E008_IDCartella_non_identificato:
                     num = 8;
                     msg_personalizzato_999 = "IDCartella non identificato";
                     break;

@@ -1,0 +1,18 @@
+using System.Net;
+using System.Net.Sockets;
+
+namespace Clients.Tests
+{
+    /// <summary>The stand-ins' address: 127.0.0.1 on a port free at the time of the call.</summary>
+    static class Loopback
+    {
+        public static string NewUrl()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return "http://127.0.0.1:" + port + "/";
+        }
+    }
+}
