@@ -64,7 +64,7 @@ namespace Elvetia.Security
             }
         }
 
-        public static X509Certificate2 GetCertificateWithGui(enTipoCertificato? tipoCertificato)
+        public static X509Certificate2 GetCertificateWithGui(enTipoCertificato? tipoCertificato = null)
         {
             return GetCertificateWithGui(tipoCertificato, StoreName.My, StoreLocation.CurrentUser);
         }

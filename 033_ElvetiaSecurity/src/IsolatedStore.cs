@@ -11,7 +11,7 @@ namespace Elvetia.Security {
         /// </summary>
         public static void writeToFile(String data, String fileName) {
 
-            IsolatedStorageFile userstorage = IsolatedStorageFile.GetStore(IsolatedStorageScope.User, null, null);
+            IsolatedStorageFile userstorage = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
             StreamWriter writer = new StreamWriter(new IsolatedStorageFileStream(fileName, FileMode.Create, userstorage));
             writer.Write(data);
             writer.Close();
@@ -21,7 +21,7 @@ namespace Elvetia.Security {
         /// FileMode.Open throws if the file does not exist yet in the user's store.
         /// </summary>
         public static String readFromFile(String fileName) {
-            IsolatedStorageFile userstorage = IsolatedStorageFile.GetStore(IsolatedStorageScope.User, null, null);
+            IsolatedStorageFile userstorage = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
             StreamReader reader = new StreamReader(new IsolatedStorageFileStream(fileName, FileMode.Open, userstorage));
 
             String message = reader.ReadToEnd();
