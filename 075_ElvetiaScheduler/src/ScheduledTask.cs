@@ -203,10 +203,10 @@ namespace Elvetia.Scheduler
             string args = "";
             foreach (string s in this.Arguments) {
                 // impacchettamento e raddoppio eventuale dei doppi apici
-                if (s.Contains("") || s.Contains("\"")) {
-                    args += "\"" + s.Replace("\"", "\"\"") + "\"";
+                if (s.Contains(" ") || s.Contains("\"")) {
+                    args += "\"" + s.Replace("\"", "\"\"") + "\" ";
                 } else if (s.Length == 0) {
-                    args += "\"\"";
+                    args += "\"\" ";
                 } else {
                     args += s + " ";
                 }
