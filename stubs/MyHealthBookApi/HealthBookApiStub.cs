@@ -326,6 +326,7 @@ namespace MyHealthBookApi
             byte[] bytes = json == null ? new byte[0] : Encoding.UTF8.GetBytes(json.ToString(Formatting.None));
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = "application/json";
+            ctx.Response.KeepAlive = false;
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
             ctx.Response.Close();

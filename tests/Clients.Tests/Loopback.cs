@@ -1,5 +1,9 @@
 using System.Net;
 using System.Net.Sockets;
+using Xunit;
+
+// The stand-ins of one run share the process: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Clients.Tests
 {
