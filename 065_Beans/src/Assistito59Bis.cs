@@ -15,16 +15,16 @@ namespace Beans
         string comunedomiciliocodiceistat;
         string indirizzodomicilio;
         bool errore = false;
-        Beans.tipoErrore tipoErrore;
+        global::Beans.tipoErrore tipoErrore;
         string descErrore;
 
         /// <summary>
         /// The collections and the PDTA are created up front, so they are non-null unless a caller
         /// assigns null through the setters.
         /// </summary>
-        List<Beans.Ricovero> ricoveri= new List<Ricovero>();
-        List<Beans.PPIP> ppips= new List<PPIP> ();
-        List<Beans.Visita> visite= new List<Visita> ();
+        List<global::Beans.Ricovero> ricoveri= new List<Ricovero>();
+        List<global::Beans.PPIP> ppips= new List<PPIP> ();
+        List<global::Beans.Visita> visite= new List<Visita> ();
         PDTA pdta = new PDTA();
         #endregion
         #region costruttori
@@ -95,19 +95,19 @@ namespace Beans
 
         #region getter-setter
      
-        public List<Beans.Ricovero> Ricoveri
+        public List<global::Beans.Ricovero> Ricoveri
         {
             get { return ricoveri; }
             set { ricoveri = value; }
         }
 
-        public List<Beans.PPIP> Ppips
+        public List<global::Beans.PPIP> Ppips
         {
             get { return ppips; }
             set { ppips = value; }
         }
 
-        public List<Beans.Visita> Visite
+        public List<global::Beans.Visita> Visite
         {
             get { return visite; }
             set { visite = value; }
@@ -153,7 +153,7 @@ namespace Beans
             set { errore = value; }
         }
 
-        public Beans.tipoErrore TipoErrore
+        public global::Beans.tipoErrore TipoErrore
         {
             get { return this.tipoErrore; }
             set { this.tipoErrore = value; }
@@ -165,7 +165,7 @@ namespace Beans
             set { descErrore = value; }
         }
 
-        public Beans.PDTA PDTA
+        public global::Beans.PDTA PDTA
         {
             get { return pdta; }
             set { pdta = value; }

@@ -32,7 +32,7 @@ namespace Beans
         String DefaultPrinterDemat { get; set; }
         String DefaultPrinterDematColl { get; set; }
 
-        Eu.Teltaza.MilleCommons.Beans.Indirizzo Domicilio { get; set; }
+        Indirizzo Domicilio { get; set; }
         String Telefono { get; set; }
         String Cellulare { get; set; }
 
@@ -102,6 +102,7 @@ namespace Beans
 
     namespace Interface
     {
+#if REPEAT_OF_GINOAPP // IIdMw and IPazienteBase are built from GinoApp.cs, the fuller copies
         public interface IIdMw
         {
             String IdStr { get; set; }
@@ -144,6 +145,7 @@ namespace Beans
             string Istruzione { get; set; }
             string StatoCivile { get; set; }
         }
+#endif
     }
 
     public interface ICredenzialiManager
@@ -218,6 +220,7 @@ namespace Beans
     {
         AIC = 0,
         ICD9 = 1,
+        MINISTERIALE = 2,
     }
 
     #region ENUM
@@ -230,6 +233,14 @@ namespace Beans
         Libera_Professione = 1,
         Speciali = 2,
         Altro = 3,
+        // Values the callers name (numbered on from Altro)
+        Convenzionato,
+        S,
+        Regionale,
+        Straniero,
+        Privato,
+        Libera_Scelta,
+        CostoStandardAziende,
     }
 
     /// <summary>
@@ -238,7 +249,11 @@ namespace Beans
     public enum Lingua
     {
         Italiano,
-        Tedesco
+        Tedesco,
+        // Values the callers name
+        ITALIANO,
+        TEDESCO,
+        Inglese
     }
 
     public enum TipoAssistito
@@ -342,20 +357,44 @@ namespace Beans
         Domicilio,
         Rsa,
         NonEseguito,
-        Altro_esecutore
+        Altro_esecutore,
+        // Values the callers name
+        Ambulatorio,
+        NonEsequitoGiàPrenotato,
+        EseguitoFuoriRegione,
+        AltraSede
     }
 
     public enum TipoAllegato
     {
         Dato,
         Immagine,
-        Blob
+        Blob,
+        // Values the callers name
+        VaccinazioneEstesa,
+        Json,
+        testo,
+        splittato,
+        unico,
+        JSON,
+        immagine,
+        generico,
+        TestoCertificato,
+        XMLCert,
+        PDF_SIGNED,
+        PDF,
+        ALLEG_IMMAGINE,
+        ALLEG_BLOB,
+        descr
     }
 
     public enum TipoAllergia
     {
         INTOLLERANZA,
-        ALLERGIA
+        ALLERGIA,
+        // Values the callers name
+        DaFarmaco,
+        Farmaco
     }
 
     /// <summary>
@@ -380,7 +419,9 @@ namespace Beans
     /// </summary>
     public enum SOVPType
     {
-        Soggettivita, Oggettivita, Valutazione, Piano, SeguitoDa
+        Soggettivita, Oggettivita, Valutazione, Piano, SeguitoDa,
+        // Values the callers name
+        RichAccertamenti
     };
 
     /// <summary>

@@ -44,7 +44,14 @@ namespace Beans
         Tutti,
         Eseguiti,
         DaFare,
-        EseguitiNonRifiutati
+        EseguitiNonRifiutati,
+        // Values the callers name
+        ComeInMillewin,
+        VISIBLE_SINTESI,
+        Eseguiti_Vuoti,
+        Rimanenti,
+        Pregresse,
+        Elenco
     }
 }
 namespace Beans
@@ -68,7 +75,66 @@ namespace Beans
         Macchina,
         Database,
         Sistema,
-        Titolare
+        Titolare,
+        // Values the callers name
+        VerbaleMisto,
+        Opzione_Utente,
+        ClientMille,
+        Opzione_PC,
+        opzioni,
+        Local,
+        Global,
+        Applicazione,
+        ProxyDisabilitato,
+        mil,
+        OPZIONI,
+        Configurazione,
+        Globale,
+        Processo,
+        HOST,
+        LaboratorioImpegnativa,
+        default_user,
+        DEMAT_CONFIG,
+        COMPUTER,
+        VALORE,
+        SISTEMA,
+        Strutture,
+        Personale,
+        Mixed,
+        licenza,
+        globale,
+        Tabella,
+        UTENTE,
+        OP_progPostazione,
+        Opzioni_Password_Utenti,
+        dati_personali_paziente,
+        tipoaziendale,
+        MILLEWIN,
+        Centrale,
+        Configuration,
+        OpzioneUtenteSingolo,
+        TITOLARE,
+        MACCHINA,
+        DATABASE,
+        MESSAGGISTICA_STD,
+        HLDv12,
+        userdata,
+        TabelleOmogenee,
+        SAR,
+        NET_PROXY_ENABLED,
+        Giornale,
+        OpzioniCliniche,
+        StampantiLabel,
+        PROXY,
+        Varie,
+        localizzazione_struttura,
+        Paziente,
+        Medico,
+        DB,
+        OpzioniSetupPostazione,
+        Desktop,
+        CONFIGURAZIONE,
+        DB_Dati_Amm
     }
 }
 namespace Beans
@@ -93,7 +159,21 @@ namespace Beans
         Programmato,
         Suggerito,
         SuggeritoEProgrammato,
-        Urgente
+        Urgente,
+        // Values the callers name
+        PrimaradUrgenza,
+        DiUrgenza,
+        InUrgenza,
+        Ordinario,
+        DayHospital,
+        DayService,
+        FlussoUnico,
+        Pronto,
+        Soluzione,
+        Umano,
+        Vita,
+        Offerta,
+        PostRicovero
     }
 }
 namespace Beans
@@ -108,7 +188,59 @@ namespace Beans
         Adp,
         Adt,
         Aap,
-        Rsa
+        Rsa,
+        // Values the callers name
+        PPIP,
+        AMBULATORIALE,
+        PrimoAccesso,
+        PNLS,
+        PNRR,
+        PAI,
+        VISI,
+        VisitaRichiesta,
+        PresUfficio,
+        DomiciliareSAMC,
+        PresUfficioScelta,
+        DomiciliareAssenza,
+        PresUfficioAssenza,
+        RinnovoNonProgrammato,
+        RinnovoPluriennale,
+        RinnovoProgrammato,
+        Ricetta,
+        PrimoAccessoCONTROPARTITA,
+        UCCP_ANNO_PRECEDENTE,
+        PIANI_RIABILITATIVI,
+        PIP,
+        NuovoProgetto,
+        NuovoBilancio,
+        Ctd,
+        ConsulenzaNeurologica,
+        FollowUp,
+        ADO,
+        DOMI,
+        AnamnesiRicovero,
+        Dimissione,
+        ECG,
+        Spir,
+        Polisonnnografia,
+        Holter,
+        VisitaAmbulCorrElenc,
+        PrestazioneAmbulCorrElenc,
+        Ambulatoriale,
+        PreDimissione,
+        Domicilio,
+        PS,
+        Ricovero,
+        Guardia,
+        ADInternistico,
+        RSADomiciliare,
+        ADPalliativaIntegrato,
+        ADIntegrato,
+        TVisita,
+        DentroOrarioStudio,
+        FuoriOrarioStudio,
+        FestOrarioStudio,
+        NotturnoOrarioNotturno
     }
 }
 namespace Beans
@@ -139,6 +271,7 @@ namespace Beans
     /// default(ePrescriptionErrorType) is ServerUnreachable (0). An unset or zero-initialised field
     /// therefore reads as a failure, not as success.
     /// </summary>
+#if REPEAT_OF_EPRESCRIPTIONEXCEPTION // ePrescriptionException uses the enum of ePrescriptionException.cs
     public enum ePrescriptionErrorType
     {
         ServerUnreachable,
@@ -150,6 +283,7 @@ namespace Beans
         PasswordExpired,
         UserDisabled
     }
+#endif
 }
 namespace Beans
 {
@@ -173,7 +307,17 @@ namespace Beans
         ErrCodiceICD9,
         ErrDtNascita,
         ErrComuneNascita,
-        ErrValueNonValido
+        ErrValueNonValido,
+        // Values the callers name
+        ValoriErrati,
+        Errore,
+        RicoveroIntraflusso,
+        MancanzaMotivoAccesso,
+        DatiPDTA,
+        Ok,
+        Avviso,
+        Richiamo,
+        Bloccante
     }
 }
 namespace Beans.Beans

@@ -8,7 +8,7 @@ namespace Beans
         string Cap { get; set; }
         string Provincia { get; set; }
     }
-    public class Indirizzo : IIndirizzo
+    public class Indirizzo : IIndirizzo, Eu.Teltaza.MilleCommons.Beans.IAddress
     {
         private string via;
         private string numero;

@@ -221,9 +221,9 @@ namespace Beans
         /// Fully qualified type name is needed because the class lives in the Beans.Schede
         /// namespace rather than Beans.
         /// </summary>
-        private List<Beans.Schede.SchedaGerontologica> schedeGerontologicheGalvevia = new List<Schede.SchedaGerontologica>();
+        private List<global::Beans.Schede.SchedaGerontologica> schedeGerontologicheGalvevia = new List<Schede.SchedaGerontologica>();
 
-        public List<Beans.Schede.SchedaGerontologica> SchedeGerontologicheGalvevia
+        public List<global::Beans.Schede.SchedaGerontologica> SchedeGerontologicheGalvevia
         {
             get { return schedeGerontologicheGalvevia; }
             set { schedeGerontologicheGalvevia = value; }

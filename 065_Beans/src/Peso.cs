@@ -74,11 +74,11 @@ namespace Beans
         /// <summary>
         /// Single backing store for both IdPaziente and IdPazienteMw, so the two never disagree.
         /// </summary>
-        private Beans.Interface.IIdMw _idPazienteMw;
+        private global::Beans.Interface.IIdMw _idPazienteMw;
         /// <summary>
         /// <id_paziente_mw>codice Mw</id_paziente_mw>
         /// </summary>
-        public Beans.Interface.IIdMw IdPazienteMw
+        public global::Beans.Interface.IIdMw IdPazienteMw
         {
             get { return _idPazienteMw; }
             set { this._idPazienteMw = value; }
@@ -96,11 +96,11 @@ namespace Beans
         }
 
         //modifiche introdotte in MW 4.6
-        private Beans.Interface.IIdMw _idMedico;
+        private global::Beans.Interface.IIdMw _idMedico;
         /// <summary>
         /// <id_medico>id del medico che ha effetuato la registrazione</id_medico>
         /// </summary>
-        public Beans.Interface.IIdMw IdMedico
+        public global::Beans.Interface.IIdMw IdMedico
         {
             get { return _idMedico; }
             set { _idMedico = value; }

@@ -33,7 +33,7 @@ namespace Beans
             }
             set {
                 if (Principio_Attivo == null) {
-                    Principio_Attivo = new Beans.PrincipioAttivo();
+                    Principio_Attivo = new global::Beans.PrincipioAttivo();
                 }
                 Principio_Attivo.CodicePrincipioAttivo = value;
             }

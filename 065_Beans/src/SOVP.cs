@@ -30,7 +30,7 @@ namespace Beans
         /// <iduser>codice utente che ha aperto il problema</iduser>
         /// </summary>
 
-        private Beans.Interface.IIdMw _idMedico;
+        private global::Beans.Interface.IIdMw _idMedico;
         /// <summary>
         /// String view over IdMedico. Null or empty clears it; any other text is wrapped as a user
         /// id, not a patient id.
@@ -59,17 +59,17 @@ namespace Beans
         /// <summary>
         /// <idmw>codice Mw</idmw>
         /// </summary>
-        public Beans.Interface.IIdMw IdMedico
+        public global::Beans.Interface.IIdMw IdMedico
         {
             get { return _idMedico; }
             set { this._idMedico = value; }
         }
 
-        private Beans.Interface.IIdMw _idPazienteMw;
+        private global::Beans.Interface.IIdMw _idPazienteMw;
         /// <summary>
         /// <codice_paziente>codice paziente</codice_paziente>
         /// </summary>
-        public Beans.Interface.IIdMw IdPazienteMw
+        public global::Beans.Interface.IIdMw IdPazienteMw
         {
             get { return _idPazienteMw; }
             set { this._idPazienteMw = value; }

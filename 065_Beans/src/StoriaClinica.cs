@@ -48,11 +48,11 @@ namespace Beans
         /// <summary>
         /// Shared store for IdPaziente and IdPazienteMw.
         /// </summary>
-        private Beans.Interface.IIdMw _idPazienteMw;
+        private global::Beans.Interface.IIdMw _idPazienteMw;
         /// <summary>
         /// <id_paziente_mw>codice Mw</id_paziente_mw>
         /// </summary>
-        public Beans.Interface.IIdMw IdPazienteMw
+        public global::Beans.Interface.IIdMw IdPazienteMw
         {
             get { return _idPazienteMw; }
             set { this._idPazienteMw = value; }
@@ -94,11 +94,11 @@ namespace Beans
             set { dataAggiornamento = value; }
         }
 
-        private Beans.Interface.IIdMw idMedico;
+        private global::Beans.Interface.IIdMw idMedico;
         /// <summary>
         /// <id_medico>id del medico che ha effetuato la registrazione</id_medico>
         /// </summary>
-        public Beans.Interface.IIdMw IdMedico
+        public global::Beans.Interface.IIdMw IdMedico
         {
             get { return idMedico; }
             set { idMedico = value; }

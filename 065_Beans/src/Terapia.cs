@@ -1,6 +1,4 @@
 using System;
-using Eu.Teltaza.MilleCommons.Entity;
-using Eu.Teltaza.MilleCommons.Services;
 using System.Xml.Serialization;
 using Beans.Interface;
 

@@ -52,7 +52,7 @@ namespace Beans
 
         public string Username { get => username; set => username = value; }
 
-        public Eu.Teltaza.MilleCommons.Beans.IdMwUser IdMw { get => idMw; set => idMw = value; }
+        public IdMwUser IdMw { get => idMw; set => idMw = value; }
         public string Cognome { get => cognome; set => cognome = value; }
         public string Nome { get => nome; set => nome = value; }
         public TipoUtente Tipo { get => tipo; set => tipo = value; }

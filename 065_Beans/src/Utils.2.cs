@@ -3,7 +3,7 @@ using System.Text;
 
 namespace Beans
 {
-    public class Utils
+    public partial class Utils
     {
         /// <summary>
         /// Converte una stringa in codifica esadecimale

@@ -9,7 +9,7 @@ namespace Beans
     /// enums used by the application. Most pairs round-trip, so a code changed in one direction
     /// must be changed in its reverse.
     /// </summary>
-    public class Utils
+    public partial class Utils
     {
         /// <summary>
         /// An unlisted value returns the literal "UNKNOWN", which StringToTipoUtente then reads as

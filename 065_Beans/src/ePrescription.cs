@@ -12,7 +12,7 @@ namespace Beans
         /// <summary>
         /// The requesting user. It can be null if the caller passes null.
         /// </summary>
-        private Beans.IdMwUser _id_user;
+        private global::Beans.IdMwUser _id_user;
 
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Beans
         /// <param name="vData">Data di prenotazione</param>
         /// <param name="vIdPrescription">ID di prescrizione in MillewinDB</param>
         /// <param name="vIdUser">ID dell'utente che ha richiesto la ePrescription</param>
-        public ePrescription(string vIdPaziente,string vData, string vIdPrescription, Beans.IdMwUser vIdUser)
+        public ePrescription(string vIdPaziente,string vData, string vIdPrescription, global::Beans.IdMwUser vIdUser)
         {
             // The values are stored without any checks, so null or empty ones are kept as given.
             _id_paziente = vIdPaziente;

@@ -15,7 +15,25 @@ namespace Beans
         /// <summary>
         /// Comportamento inaspettato, causato da inconsistenza dei dati
         /// </summary>
-        TreatmentBehaviour
+        TreatmentBehaviour,
+        // Values the callers name
+        FirmaNonValida,
+        ErroreValidazioneContenuto,
+        UserNameOrPasswordNotValid,
+        InvalidCertPin,
+        credentials_invalid,
+        NoCredentials,
+        UserError,
+        ClientCertificateAutenticationFailed,
+        PasswordExpired,
+        UserExpired,
+        ServerNotResponding,
+        InvalidCredentials,
+        InvalidCert,
+        rejected_by_policy,
+        password_expired,
+        user_disabled,
+        server_unreachable
     }
 
     /// <summary>

@@ -1,4 +1,4 @@
-public static partial class DEMAT_SELRIVO_to_PROMEMORIA {
+public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// <summary>
     /// This writes a thin bottom-bordered separator, the four-column exemption table, and then
     /// hands off to g. The table body is left to u, which receives the exemption text.

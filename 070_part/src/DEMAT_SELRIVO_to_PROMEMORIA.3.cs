@@ -1,4 +1,4 @@
-public static partial class DEMAT_SELRIVO_to_PROMEMORIA {
+public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// <summary>
     /// Writes the centred italic legal notice, then an optional bold title and an optional
     /// left-aligned note, each as its own fo:block, in that order.

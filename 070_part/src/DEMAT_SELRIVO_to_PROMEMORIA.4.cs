@@ -6,7 +6,7 @@ using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
 
-public static partial class DEMAT_SELRIVO_to_PROMEMORIA
+public static partial class DEMAT_VENETO_to_PROMEMORIA
 {
     /// <summary>
     /// Writes one prescription line as an fo:block. When tipo_impegnativa is "F" the line holds the

@@ -1,4 +1,4 @@
-public static partial class DEMAT_SELRIVO_to_PROMEMORIA {
+public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// <summary>
     /// Writes one fo:table-cell for the region line. Two layouts: text only, or a two-column nested
     /// table with the badge image. Hands on to z with the same context once the cell is closed.

@@ -1,4 +1,4 @@
-public static partial class DEMAT_SELRIVO_to_PROMEMORIA {
+public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// <summary>
     /// Writes the fo:flow for the body region of the reminder sheet. The calls must stay in this
     /// order because XmlQueryOutput streams markup forward: attributes and namespace declarations

@@ -694,8 +694,8 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
             output.WriteEndAttributeUnchecked();
             output.StartElementContentUnchecked();
             output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
-            // The table-body's attributes are written, but its content is not started here. v's
-            // output goes into this table-body, and the first WriteEndElement after v closes it.
+            // The table-body's attributes are written, but its content is not started here. WriteAddressRow's
+            // output goes into this table-body, and the first WriteEndElement after WriteAddressRow closes it.
             output.WriteStartElement("fo", "table-body", "http://www.w3.org/1999/XSL/Format");
             output.WriteStartAttributeUnchecked("start-indent");
             output.WriteStringUnchecked("0pt");
@@ -703,8 +703,8 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
             output.WriteStartAttributeUnchecked("end-indent");
             output.WriteStringUnchecked("0pt");
             output.WriteEndAttributeUnchecked();
-            v(runtime, input);
-            // This closes the table-body opened before v.
+            WriteAddressRow(runtime, input);
+            // This closes the table-body opened before WriteAddressRow.
             output.WriteEndElement();
             // This closes the second fo:table.
             output.WriteEndElement();

@@ -406,14 +406,14 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
                 output.WriteEndElementUnchecked("fo", "inline", "http://www.w3.org/1999/XSL/Format");
                 output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
                 output.WriteEndElementUnchecked("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");
-                // r runs after both cells and before the row closes, so its output becomes part of
+                // WriteCodeCell runs after both cells and before the row closes, so its output becomes part of
                 // this row.
-                r(runtime, itemIter.Current, programSuffixRtf, programRtf, prioritaRtf, qtaRtf, fillerHeightRtf, rowCountRtf, hasSeparatorRtf, esenzione, tipo_impegnativa, intestazionePrescrizione);
+                WriteCodeCell(runtime, itemIter.Current, programSuffixRtf, programRtf, prioritaRtf, qtaRtf, fillerHeightRtf, rowCountRtf, hasSeparatorRtf, esenzione, tipo_impegnativa, intestazionePrescrizione);
                 output.WriteEndElement();
             }
         }
-        // q runs once, after every row. It receives the filler height and row count that were
+        // WriteEmptyTableRow runs once, after every row. It receives the filler height and row count that were
         // computed before the loop, so it does not depend on the loop having written any rows.
-        q(runtime, fillerHeightRtf, rowCountRtf, hasSeparatorRtf, esenzione, tipo_impegnativa, intestazionePrescrizione);
+        WriteEmptyTableRow(runtime, fillerHeightRtf, rowCountRtf, hasSeparatorRtf, esenzione, tipo_impegnativa, intestazionePrescrizione);
     }
 }

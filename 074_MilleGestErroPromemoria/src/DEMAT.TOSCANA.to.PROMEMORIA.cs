@@ -319,12 +319,12 @@ public static partial class DEMAT_TOSCANA_to_PROMEMORIA {
 		af.WriteEndElementUnchecked("fo", "inline", "http://www.w3.org/1999/XSL/Format");
 		af.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
 		af.WriteEndElementUnchecked("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");
-		// ab runs after the second cell is closed and before the row is closed, so whatever it
+		// WriteBarcodeCell runs after the second cell is closed and before the row is closed, so whatever it
 		// writes lands inside this row, after the barcode cell. The row and table have to stay
 		// open across this call.
-		ab(ad, ae, altezza_fustella);
+		WriteBarcodeCell(ad, ae, altezza_fustella);
 		// This closes the table-row opened with the checked WriteStartElement. The checked form is
-		// used for the row because ab writes into it in between.
+		// used for the row because WriteBarcodeCell writes into it in between.
 		af.WriteEndElement();
 		af.WriteEndElementUnchecked("fo", "table-body", "http://www.w3.org/1999/XSL/Format");
 		// This closes the fo:table opened at the top. h is called only after the whole table is

@@ -3,7 +3,7 @@ using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
 using System.Xml.XPath;
 
-public static partial class DEMAT_TORNERIX_to_PROMEMORIA
+public static partial class DEMAT_TOSCANA_to_PROMEMORIA
 {
     /// <summary>
     /// Writes one complete fo:table-row with four label/value cells (INDIRIZZO, CAP, CITTA', PROV)
@@ -408,7 +408,7 @@ public static partial class DEMAT_TORNERIX_to_PROMEMORIA
 
     /// <summary>
     /// Writes one table cell with a barcode line and, under it, the same code as readable text.
-    /// Nothing in this part calls it, and the parameter altezza_fustella is not read here. Like the
+    /// The first header table calls it after its own barcode cell; the parameter altezza_fustella is not read here. Like the
     /// other writers it needs an open fo:table-row on runtime.Output.
     /// </summary>
     private static void WriteBarcodeCell(XmlQueryRuntime runtime, XPathNavigator input, XPathNavigator altezza_fustella)

@@ -4,8 +4,7 @@ using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
 using System.CodeDom.Compiler;
 
-[GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
-public static partial class DEMAT_TORNERIX_to_PROMEMORIA
+public static partial class DEMAT_TOSCANA_to_PROMEMORIA
 {
     private static void q(XmlQueryRuntime ad, XPathNavigator ae, XPathNavigator intestazionePrescrizione, XPathNavigator esenzione, XPathNavigator altezza_fustella, XPathNavigator tipo_impegnativa)
     {

@@ -382,8 +382,8 @@ public static partial class DEMAT_TOSCANA_to_PROMEMORIA {
         output.WriteEndAttributeUnchecked();
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
-        // The table-body is opened with the checked call and left open while y runs. Its content
-        // comes from y, so the attributes must be written before y is called.
+        // The table-body is opened with the checked call and left open while WriteAddressRow runs. Its content
+        // comes from WriteAddressRow, so the attributes must be written before WriteAddressRow is called.
         output.WriteStartElement("fo", "table-body", "http://www.w3.org/1999/XSL/Format");
         output.WriteStartAttributeUnchecked("start-indent");
         output.WriteStringUnchecked("0pt");
@@ -391,8 +391,8 @@ public static partial class DEMAT_TOSCANA_to_PROMEMORIA {
         output.WriteStartAttributeUnchecked("end-indent");
         output.WriteStringUnchecked("0pt");
         output.WriteEndAttributeUnchecked();
-        y(runtime, prescription, altezza_fustella);
-        // The first end call closes the table-body around y's output and the second closes the
+        WriteAddressRow(runtime, prescription, altezza_fustella);
+        // The first end call closes the table-body around WriteAddressRow's output and the second closes the
         // item table. Their order must match the start calls.
         output.WriteEndElement();
         output.WriteEndElement();

@@ -6,7 +6,6 @@ using System.Xml.Xsl.Runtime;
 using System.Xml.Schema;
 using System.CodeDom.Compiler;
 
-[GeneratedCode("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_MELSARIX_to_PROMEMORIA {
     private static void g(XmlQueryRuntime runtime, XPathNavigator context) {
         ElementContentIterator foreignIter = default(ElementContentIterator), euIter = default(ElementContentIterator), nonEuIter = default(ElementContentIterator), nxIter = default(ElementContentIterator), institutionIter = default(ElementContentIterator);

@@ -6,7 +6,6 @@ using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
 
-[GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_MELSARIX_to_PROMEMORIA {
     
     private static void x(XmlQueryRuntime runtime, XPathNavigator current, XPathNavigator esenzione, XPathNavigator indicazionePrescrizione) {

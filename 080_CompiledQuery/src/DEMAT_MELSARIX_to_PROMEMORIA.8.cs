@@ -6,7 +6,6 @@ using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
 using System.CodeDom.Compiler;
 
-[GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_MELSARIX_to_PROMEMORIA
 {
     private static void z(XmlQueryRuntime runtime, XPathNavigator context)

@@ -8,7 +8,6 @@ using System.Xml.XPath;
 using System.Xml.Schema;
 
 
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_SOLE
 {
     private static void g(XmlQueryRuntime runtime)

@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Schema;
 
-[GeneratedCode("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_X1V1 {
   private static void ag(
     XmlQueryRuntime runtime, XPathNavigator currentNode,

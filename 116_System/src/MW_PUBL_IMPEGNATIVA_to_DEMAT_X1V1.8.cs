@@ -1,4 +1,3 @@
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_X1V1 {
 
 	private static void am(

@@ -9,7 +9,6 @@ using System.Xml.Xsl.Runtime;
 using System.Xml.XPath;
 using System.CodeDom.Compiler;
 
-[GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_DOGE {
 
     private static void aj(XmlQueryRuntime runtime, XPathNavigator contextNode, XPathNavigator MutazioneSystemName, XPathNavigator FinalitaSystemName, XPathNavigator StadiazioneSystemName, XPathNavigator descTempistiche, XPathNavigator tempistiche, XPathNavigator TempisticaTipo, XPathNavigator TempisticaMax, XPathNavigator TempisticaMin, XPathNavigator descrTestoLiberoNote, XPathNavigator codice_icd9_cm_problema_mw, XPathNavigator diagnosi, XPathNavigator marca_r, XPathNavigator contratto_medico_intestatario, XPathNavigator codRegione, XPathNavigator io_id_paziente, XPathNavigator piano_AIFA, XPathNavigator tipo_indirizzo, XPathNavigator tipo_impegnativa, XPathNavigator marca_non_esente, XPathNavigator descrizione_icd9_cm_problema_mw, XPathNavigator marca_sra_s, XPathNavigator marca_sra_r, XPathNavigator marca_sra, XPathNavigator marca_urg_b, XPathNavigator marca_urg_d, XPathNavigator marca_urg_p, XPathNavigator marca_urg_u, XPathNavigator marca_urg, XPathNavigator nota_cuf_1, XPathNavigator nota_cuf_2, double num_riga, XPathNavigator nota_cuf, XPathNavigator io_id_prescrizione, XPathNavigator codice_nomenclatore_tariffario, IList<XPathNavigator> nome_prescrizione, XPathNavigator non_sostituibile, XPathNavigator motivo_per_non_sostituibile, XPathNavigator solo_principio_attivo) {

@@ -503,7 +503,7 @@ public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
     
     /// <summary>
     /// Applies templates starting from the given node. Only the document element whose name matches
-    /// atoms 45 and 1, with the document root as its parent, gets the notice template b. For every
+    /// atoms 45 and 1, with the document root as its parent, gets Text_Rtf_Container. For every
     /// other node, the built-in XSLT template rules apply.
     /// </summary>
     private static void ApplyRootTemplates(XmlQueryRuntime runtime, XPathNavigator context) {
@@ -534,7 +534,7 @@ public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
             templateIndex = -1;
         }
         if ((templateIndex == 0)) {
-            b(runtime, context);
+            Text_Rtf_Container(runtime, context);
         }
         else {
             // Bit n of these masks stands for XPathNodeType value n. The mask 508 has bits 2

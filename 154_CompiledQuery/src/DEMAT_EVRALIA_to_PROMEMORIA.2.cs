@@ -358,10 +358,10 @@ public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
         output.WriteEndAttributeUnchecked();
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
-        // ae is called only after all three table-column elements, because table content has to
+        // WriteHeaderBody is called only after all three table-column elements, because table content has to
         // follow the column definitions. It writes into this open fo:table and must leave the
         // element nesting balanced, otherwise the WriteEndElement below closes the wrong element.
-        ae(runtime, current);
+        WriteHeaderBody(runtime, current);
         // This closes the details table, so the spacer that follows becomes its sibling, not its
         // child.
         output.WriteEndElement();

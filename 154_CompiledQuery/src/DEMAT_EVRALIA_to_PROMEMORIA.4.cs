@@ -1,4 +1,3 @@
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
     private static void h(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator context) {
         System.Xml.Xsl.Runtime.ElementContentIterator notExemptIterator = new System.Xml.Xsl.Runtime.ElementContentIterator();
@@ -340,7 +339,7 @@ public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
         while (diagnosisNodeIterator.MoveNext()) {
             diagnosisNodes.AddClone(diagnosisNodeIterator.Current);
         }
-        c(runtime, diagnosisNodes, ".", "");
+        doReplace(runtime, diagnosisNodes, ".", "");
         System.Xml.XPath.XPathNavigator diagnosisText = runtime.EndRtfConstruction(out output);
         bool isType160 = false;
         typeIterator.Create(context, runtime.GetAtomizedName(10), runtime.GetAtomizedName(1));

@@ -3,7 +3,6 @@ using System.Xml.XPath;
 using System.Xml.Xsl.Runtime;
 
 
-[GeneratedCode("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_EVRALIA_to_PROMEMORIA
 {
 	private static void m(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator intestazionePrescrizioneTedesco, XPathNavigator esenzioneDE, XPathNavigator esenzione, XPathNavigator is_fascia_c, XPathNavigator tipo_impegnativa, XPathNavigator intestazionePrescrizione)

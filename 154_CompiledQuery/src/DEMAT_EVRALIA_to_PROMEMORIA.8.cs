@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
 using System.Xml.XPath;
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
 
             private static void p(XmlQueryRuntime runtimeParam, XPathNavigator xT_cachedNode, XPathNavigator intestazionePrescrizioneTedesco, XPathNavigator esenzioneDE, XPathNavigator esenzione, XPathNavigator is_fascia_c, XPathNavigator tipo_impegnativa, XPathNavigator intestazionePrescrizione) {
@@ -290,6 +289,6 @@ public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
             
             private static void r(XmlQueryRuntime runtimeParam, XPathNavigator intestazionePrescrizione, XPathNavigator tipo_impegnativa, XPathNavigator is_fascia_c, XPathNavigator esenzione, XPathNavigator esenzioneDE, XPathNavigator intestazionePrescrizioneTedesco) {
               XmlQueryOutput runtimeOutput = runtimeParam.Output;
-              DEMAT_EVRALIA_to_PROMEMORIA.w(runtimeParam, intestazionePrescrizioneTedesco, esenzioneDE, esenzione, is_fascia_c, tipo_impegnativa, intestazionePrescrizione);
+              DEMAT_EVRALIA_to_PROMEMORIA.Render5(runtimeParam, intestazionePrescrizioneTedesco, esenzioneDE, esenzione, is_fascia_c, tipo_impegnativa, intestazionePrescrizione);
             }
             }

@@ -25,7 +25,7 @@ public static partial class DEMAT_EVRALIA_to_PROMEMORIA {
     private static void Root(XmlQueryRuntime runtime) {
         XmlQueryOutput output = runtime.Output;
         output.WriteStartRoot();
-        Text_Rtf_Container(runtime, runtime.ExternalContext.DefaultDataSource);
+        ApplyRootTemplates(runtime, runtime.ExternalContext.DefaultDataSource);
         output.WriteEndRoot();
     }
     

@@ -295,7 +295,7 @@ public static partial class DEMAT_EVRALIA_to_PROMEMORIA
         output.WriteEndAttributeUnchecked();
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
-        ac(runtime, f_DATI_ASL);
+        WriteAddressTableBody(runtime, f_DATI_ASL);
         output.WriteEndElement();
     }
 }

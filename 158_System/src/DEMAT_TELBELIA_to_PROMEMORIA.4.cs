@@ -90,10 +90,10 @@ public static partial class DEMAT_TELBELIA_to_PROMEMORIA {
         ai.WriteStartAttributeUnchecked("end-indent");
         ai.WriteStringUnchecked("0pt");
         ai.WriteEndAttributeUnchecked();
-        // ab writes the rows into the open table-body.
-        ab(ag, ah);
+        // WriteAddressRow writes the rows into the open table-body.
+        WriteAddressRow(ag, ah);
         // The first call closes table-body and the second closes the table. The number of calls
-        // must match the number of elements opened here, because ab leaves them open.
+        // must match the number of elements opened here, because WriteAddressRow leaves them open.
         ai.WriteEndElement();
         ai.WriteEndElement();
         // Separator under the first table: a solid 0.75pt bottom border with 1pt padding and 3pt

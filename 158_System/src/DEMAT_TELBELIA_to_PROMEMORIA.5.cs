@@ -6,10 +6,9 @@ using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
 
 
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_TELBELIA_to_PROMEMORIA
 {
-    private static void Execute(XmlQueryRuntime runtime, XPathNavigator input, XPathNavigator esenzione)
+    private static void i(XmlQueryRuntime runtime, XPathNavigator input, XPathNavigator esenzione)
     {
         XmlQueryOutput output = runtime.Output;
         output.WriteStartElement("fo", "table", "http://www.w3.org/1999/XSL/Format");
@@ -244,9 +243,9 @@ public static partial class DEMAT_TELBELIA_to_PROMEMORIA
         output.WriteEndAttributeUnchecked();
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
-        HspAmbulanza(runtime, input, esenzione);
+        r(runtime, input, esenzione);
         output.WriteEndElement();
-        BustaInfoPaziente(runtime, input, esenzione);
+        j(runtime, input, esenzione);
     }
 }
 

@@ -365,10 +365,10 @@ public static partial class DEMAT_TELBELIA_to_PROMEMORIA
         output.WriteEndAttributeUnchecked();
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
-        // p writes the body rows of the first grid. It has to run after all table-column elements
+        // Execute_7_innerTable writes the body rows of the first grid. It has to run after all table-column elements
         // have been written, because in XSL-FO the column declarations must come before the
         // table's rows.
-        p(runtime, esenzione);
+        Execute_7_innerTable(runtime, esenzione);
         // Closes the first nested table. The caption blocks that follow are siblings of that table
         // inside the cell, not parts of it.
         output.WriteEndElement();

@@ -395,7 +395,7 @@ public static partial class DEMAT_TELBELIA_to_PROMEMORIA
         output.WriteEndElementUnchecked("fo", "leader", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "static-content", "http://www.w3.org/1999/XSL/Format");
-        Template_ContentBody_Part1_(runtime, current);
+        d(runtime, current);
         output.WriteEndElement();
     }
 }

@@ -494,8 +494,8 @@ public static partial class DEMAT_TELBELIA_to_PROMEMORIA {
     }
     
     /// <summary>
-    /// Opens a table body with zero indents and delegates its rows to x using the same context and
-    /// exemption navigator. The body is closed only after x returns, so x must leave its own
+    /// Opens a table body with zero indents and delegates its rows to ad using the same context.
+    /// The body is closed only after ad returns, so ad must leave its own
     /// elements balanced.
     /// </summary>
     private static void w(
@@ -523,7 +523,7 @@ public static partial class DEMAT_TELBELIA_to_PROMEMORIA {
         output.WriteStartAttributeUnchecked("end-indent");
         output.WriteStringUnchecked("0pt");
         output.WriteEndAttributeUnchecked();
-        x(runtime, current, esenzione);
+        ad(runtime, current);
         output.WriteEndElement();
     }
 }

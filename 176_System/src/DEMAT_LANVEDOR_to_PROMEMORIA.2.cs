@@ -7,7 +7,6 @@ using System.Xml.Xsl.Runtime;
 using System.Xml.XPath;
 
 
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_LANVEDOR_to_PROMEMORIA {
     
     #pragma warning restore 1591

@@ -4,7 +4,6 @@ using System.Xml.Xsl;
 using System.Xml.XPath;
 using System.Xml.Xsl.Runtime;
 
-[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_LANVEDOR_to_PROMEMORIA {
     private static void f(XmlQueryRuntime runtime, XPathNavigator context) {
         XmlQueryOutput output = runtime.Output;

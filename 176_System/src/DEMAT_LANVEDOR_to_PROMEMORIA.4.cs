@@ -1,7 +1,6 @@
 using System.Xml.XPath;
 using System.Xml.Xsl.Runtime;
 
-[System.CodeDom.Compiler.GeneratedCode("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_LANVEDOR_to_PROMEMORIA
 {
     private static void h(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator esenzione)
@@ -277,7 +276,7 @@ public static partial class DEMAT_LANVEDOR_to_PROMEMORIA
         output.WriteEndElementUnchecked("fo", "inline", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");
-        ad(runtime, context, esenzione);
+        WriteRegionalProvisionsCell(runtime, context, esenzione);
         output.WriteEndElement();
         output.WriteEndElementUnchecked("fo", "table-body", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElement();
@@ -336,7 +335,7 @@ public static partial class DEMAT_LANVEDOR_to_PROMEMORIA
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
 
-        ac(runtime, context, esenzione);
+        WritePrescriptionTableBody(runtime, context, esenzione);
 
         output.WriteEndElement();
         output.WriteStartElement("fo", "block", "http://www.w3.org/1999/XSL/Format");

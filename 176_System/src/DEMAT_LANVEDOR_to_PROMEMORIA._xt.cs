@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Xml.XPath;
 using System.Xml.Xsl.Runtime;
 
-[GeneratedCode("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
 public static partial class DEMAT_LANVEDOR_to_PROMEMORIA {
 
   private const string FoNamespace = "http://www.w3.org/1999/XSL/Format";

@@ -297,7 +297,7 @@ public static partial class PrilaVia {
                 string tariffCode = "";
                 tariffCodeIterator.Create(prescriptionIterator.Current, runtime.GetAtomizedName(36), runtime.GetAtomizedName(1));
                 while (tariffCodeIterator.MoveNext()) {
-                    tariffCodeNavigator = XmlQueryRuntime.SyncToNavigator(tariffCodeNavigator, tariffCodeIterator.Current);
+                    tariffCodeNavigator = SyncToNavigator(tariffCodeNavigator, tariffCodeIterator.Current);
                     // Only the first code whose type attribute is "minsan" fills the tariff code.
                     // If there is none, an empty element is written.
                     if (tariffCodeNavigator.MoveToAttribute(runtime.GetAtomizedName(12), runtime.GetAtomizedName(1)) && string.Equals(tariffCodeNavigator.Value, "minsan")) {
@@ -315,7 +315,7 @@ public static partial class PrilaVia {
                 output.WriteEndElementUnchecked("tipo_codice_esterno");
                 prescriptionCodeIterator.Create(prescriptionIterator.Current, runtime.GetAtomizedName(36), runtime.GetAtomizedName(1));
                 while (prescriptionCodeIterator.MoveNext()) {
-                    prescriptionCodeNavigator = XmlQueryRuntime.SyncToNavigator(prescriptionCodeNavigator, prescriptionCodeIterator.Current);
+                    prescriptionCodeNavigator = SyncToNavigator(prescriptionCodeNavigator, prescriptionCodeIterator.Current);
                     // Every code with a type attribute other than "minsan" becomes its own
                     // CODICE_PRESCRIZIONE. Codes with no type attribute are left out of both the
                     // tariff code and this list.

@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace MW_PUBL_IMPEGNATIVA_to_DEMAT_NORNEZA_2019
-{
     using System;
     using System.Xml.Schema;
     using System.Xml.Xsl;
@@ -393,4 +391,3 @@ namespace MW_PUBL_IMPEGNATIVA_to_DEMAT_NORNEZA_2019
             ax(var, context, tmp_4, tmp_2, nome_prodotto, versione_prodotto, id_prescrizione, tipo_di_prescrizione, tipologia_della_ricetta_mw, concessa, tipologia_della_ricetta_siss, tipo_modulo, flagRicElettronica, generaPromemoria, tipo_medico_firmatario_impegnativa, medico_titolare_cf, medico_firmatario_cf, tipo_visita, urgenza_codice, numero_tessera, codice_identificativo_istituzione, data_nascita_assistito, codice_regione_asl_assistito, codice_asl_assistito, quesito, quesito_diagnostico, nota_prescizione, scheda_ammissione, codice_motivo_per_non_sostituibile, oscurata, isEsenzionePerPatologia, flagEsenzionePatologia, codiceEsenzioneConICD9, codiceEsenzione, io_id_prescrizione_accertamento, prescrizioni_quantita, numero_sedute);
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace MW_PUBL_IMPEGNATIVA_to_DEMAT_TOSCANA {
     
     
     public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_TOSCANA {
@@ -148,4 +147,3 @@ namespace MW_PUBL_IMPEGNATIVA_to_DEMAT_TOSCANA {
             return "";
         }
     }
-}

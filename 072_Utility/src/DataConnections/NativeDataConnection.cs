@@ -1,5 +1,4 @@
 using System;
-using Eu.Teltaza.MilleCommons.Utility;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using Utility.Schema;

@@ -164,6 +164,38 @@ namespace Utility
             }
         }
 
+        /// <summary>
+        /// HttpPost for the local bus: the cookie is bound to the host of url, so it reaches it.
+        /// </summary>
+        public string HttpPostImproved(string url, string post, string refer = "", string auth = "", Cookie cookie = null, int timeout = 60000, WebProxy proxy = null)
+        {
+            HttpWebRequest WEBClient = (HttpWebRequest)WebRequest.Create(url);
+            WEBClient.Proxy = proxy;
+            WEBClient.Timeout = timeout;
+            WEBClient.Method = "POST";
+            WEBClient.ContentType = (refer == string.Empty) ? "application/x-www-form-urlencoded" : refer;
+            WEBClient.KeepAlive = false;
+            WEBClient.ServicePoint.Expect100Continue = false;
+            if (!string.IsNullOrEmpty(auth))
+                WEBClient.Headers.Add("Authorization", auth);
+            if (cookie != null)
+            {
+                WEBClient.CookieContainer = new CookieContainer();
+                WEBClient.CookieContainer.Add(new Uri(url), cookie);
+            }
+            using (StreamWriter writer = new StreamWriter(WEBClient.GetRequestStream()))
+            {
+                writer.Write(post);
+            }
+            using (var response = this._HttpWebResponse(WEBClient))
+            {
+                if (!response.StatusCode.Equals(HttpStatusCode.OK))
+                    throw new Exception(this._CheckWebResponseError(response));
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                    return reader.ReadToEnd();
+            }
+        }
+
         private string _CheckWebResponseError(HttpWebResponse response)
         {
             var message = response.StatusDescription;

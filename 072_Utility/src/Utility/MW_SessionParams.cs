@@ -1,4 +1,3 @@
-using Eu.Teltaza.MilleCommons.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 
-namespace XSLLib {
     
     
     public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_X1V1 {
@@ -161,4 +160,3 @@ namespace XSLLib {
             return ((double)(runtime.GetGlobalValue(39)));
         }
     }
-}

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 
-namespace xslt_extension_classes
-{
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
     public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_X1V1
     {
 
@@ -350,4 +347,3 @@ namespace xslt_extension_classes
             }
         }
     }
-}

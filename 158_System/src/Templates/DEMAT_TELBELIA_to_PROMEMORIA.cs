@@ -1,4 +1,3 @@
-namespace Templates {
 	using System.Xml;
 	using System.Xml.Xsl;
 	using System.Xml.Xsl.Runtime;
@@ -444,4 +443,3 @@ namespace Templates {
 			output.WriteEndElement();
 		}
 	}
-}

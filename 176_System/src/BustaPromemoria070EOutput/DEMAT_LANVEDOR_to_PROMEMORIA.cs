@@ -3,8 +3,6 @@ using System.IO;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using System.Xml;
-namespace BustaPromemoria070EOutput
-{
     public static partial class DEMAT_LANVEDOR_to_PROMEMORIA {
 
         /// <summary>
@@ -434,4 +432,3 @@ namespace BustaPromemoria070EOutput
             return false;
         }
     }
-}

@@ -1,4 +1,3 @@
-namespace MilleGestErro_Promemoria.DEMAT_TOSCANA_to_PROMEMORIA {
     using System.Xml.Xsl;
     using System.Xml.XPath;
     using System.Xml.Xsl.Runtime;
@@ -378,4 +377,3 @@ namespace MilleGestErro_Promemoria.DEMAT_TOSCANA_to_PROMEMORIA {
             output.WriteEndElement();
         }
     }
-}

@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 
-namespace Eu.Teltaza.MilleCommons.Utility {
     using System;
     using System.Xml.Xsl;
     using System.Xml.XPath;
@@ -241,6 +240,5 @@ namespace Eu.Teltaza.MilleCommons.Utility {
             }
         }
     }
-}
 
 #pragma warning restore 1591

@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace System.Xml.Xsl.CompiledQuery
-{
     using System.Xml;
     using System.Xml.Xsl;
     using System.Xml.Xsl.Runtime;
@@ -101,4 +99,3 @@ namespace System.Xml.Xsl.CompiledQuery
             output.WriteEndElement();
         }
     }
-}

@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace System.Xml.Xsl.CompiledQuery
-{
     using System.Xml;
     using System.Xml.Schema;
     using System.Xml.XPath;
@@ -422,6 +420,5 @@ namespace System.Xml.Xsl.CompiledQuery
             output.WriteEndElement();
         }
     }
-}
 
 #pragma warning restore 1591

@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 
-namespace Eu.Teltaza.MilleCommons.Utility {
     
     
     public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX {
@@ -434,4 +433,3 @@ namespace Eu.Teltaza.MilleCommons.Utility {
             bv(runtime, current, codice_nomenclatore_tariffario, io_id_prescrizione, marca_urg_u, marca_urg_p, marca_urg_d, marca_urg_b, marca_sra, marca_sra_r, marca_sra_s, urgenza, diagnosi, marca_r, marca_non_esente, tipo_impegnativa, tipo_indirizzo, piano_AIFA, testata_2, codice_pacc, motivo, io_id_paziente, codRegione, referring_doctor_contratto, codEsenzione, opzione_icd9, farmaci_lista_56, farmaci_lista_antibiotici, farmaci_stampa_icd9, diagnosiConRao, marca_urg, nota_cuf_1, nota_cuf_2);
         }
     }
-}

@@ -7,8 +7,6 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Xml.Xsl.Runtime;
-namespace Microsoft.Xml.Xsl.CompiledQuery
-{
     public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_X1V1
     {
         /// <summary>
@@ -222,4 +220,3 @@ namespace Microsoft.Xml.Xsl.CompiledQuery
                 id_univoco_delle_revisioni, id_univoco_del_documento);
         }
     }
-}

@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace System.Xml.Xsl.CompiledQuery
-{
     using System.Xml;
     using System.Xml.XPath;
     using System.Xml.Xsl;
@@ -282,5 +280,4 @@ namespace System.Xml.Xsl.CompiledQuery
             }
         }
     }
-}
 #pragma warning restore 1591

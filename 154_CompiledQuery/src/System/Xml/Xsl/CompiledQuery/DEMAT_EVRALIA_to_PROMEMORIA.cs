@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 
-namespace System.Xml.Xsl.CompiledQuery {
     using System;
     using System.Xml.Schema;
     using System.Xml.XPath;
@@ -280,4 +279,3 @@ namespace System.Xml.Xsl.CompiledQuery {
             output.WriteEndElement();
         }
     }
-}

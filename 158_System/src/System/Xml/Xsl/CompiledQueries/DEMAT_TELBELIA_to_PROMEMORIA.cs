@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 
-namespace System.Xml.Xsl.CompiledQueries {
     using System;
     using System.Xml;
     using System.Xml.Schema;
@@ -466,4 +465,3 @@ namespace System.Xml.Xsl.CompiledQueries {
             output.WriteEndElement();
         }
     }
-}

@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace System.Xml.Xsl.CompiledQuery
-{
     using System.Xml;
     using System.Xml.Schema;
     using System.Xml.XPath;
@@ -475,6 +473,5 @@ namespace System.Xml.Xsl.CompiledQuery
             aj.WriteEndElement();
         }
     }
-}
 
 #pragma warning restore 1591

@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace System.Xml.Xsl.CompiledQuery
-{
     using System;
     using System.Xml;
     using System.Xml.Schema;
@@ -10,7 +8,6 @@ namespace System.Xml.Xsl.CompiledQuery
     using System.Xml.Xsl.Runtime;
     
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Xsl.XslCompiledTransform", "4.0.0.0")]
     public static partial class DEMAT_LANVEDOR_to_PROMEMORIA
     {
         
@@ -287,4 +284,3 @@ namespace System.Xml.Xsl.CompiledQuery
             }
         }
     }
-}

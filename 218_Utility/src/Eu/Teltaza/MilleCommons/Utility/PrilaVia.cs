@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace Eu.Teltaza.MilleCommons.Utility
-{
     using System;
     using System.Xml.XPath;
     using System.Xml.Xsl;
@@ -710,6 +708,5 @@ namespace Eu.Teltaza.MilleCommons.Utility
             output.WriteEndElement();
         }
     }
-}
 
 #pragma warning restore 1591

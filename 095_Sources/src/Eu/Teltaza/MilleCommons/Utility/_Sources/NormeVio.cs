@@ -4,7 +4,6 @@
 
 #pragma warning disable 1591
 
-namespace Eu.Teltaza.MilleCommons.Utility._Sources {
     using System;
     using System.Xml;
     using System.Xml.Schema;
@@ -269,6 +268,5 @@ namespace Eu.Teltaza.MilleCommons.Utility._Sources {
             af(runtime, current, confezioni_quantita, io_id_prescrizione_farmaco, nome_equivalenza, codice_equivalenza, modo_farmaco_stampato, descrizione_farmaco, descrizione_farmaco_temp, descrizione_farmaco_full, codice_aic_farmaco, id_prescrizione, tipologia_della_ricetta_mw, tipologia_della_ricetta_siss, quesito, quesito_diagnostico, codice_motivo_per_non_sostituibile, nota_prescizione);
         }
     }
-}
 
 #pragma warning restore 1591

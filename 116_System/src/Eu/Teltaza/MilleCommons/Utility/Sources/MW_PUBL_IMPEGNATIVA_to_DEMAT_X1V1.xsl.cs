@@ -1,7 +1,5 @@
 #pragma warning disable 1591
 
-namespace Eu.Teltaza.MilleCommons.Utility.Sources
-{
     using System;
     using System.Xml.Xsl.Runtime;
 
@@ -244,4 +242,3 @@ namespace Eu.Teltaza.MilleCommons.Utility.Sources
             }
         }
     }
-}
