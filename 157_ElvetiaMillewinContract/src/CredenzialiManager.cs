@@ -1,5 +1,5 @@
 using System;
-using Elvetia.Millewin.Beans;
+using Beans;
 
 namespace Elvetia.Millewin.Contract
 {
@@ -145,7 +145,7 @@ namespace Elvetia.Millewin.Contract
             {
                 if (millewin.Dparameters.ContainsKey("sogei_pwd"))
                 {
-                    Queue.Consumer.QueueParameter qParam = millewin.Dparameters["sogei_pwd"];
+                    Beans.Commons.QueueParameter qParam = millewin.Dparameters["sogei_pwd"];
                     if (qParam != null)
                     {
                         string val = qParam.Value;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Utility;
-using Elvetia.Common.Beans;
+using Beans;
 
 namespace Elvetia.Millewin.Contract
 {

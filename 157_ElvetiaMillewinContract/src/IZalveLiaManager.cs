@@ -3,7 +3,7 @@ using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
 using Elvetia.Millewin.Contract;
-using Elvetia.Millewin.Beans;
+using Beans;
 
 namespace Elvetia.Millewin.Contract
 {

@@ -12,6 +12,7 @@ using DAO.Millewin;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using DialogResult = System.Windows.Forms.DialogResult;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 
 namespace DAO_BASE
 {

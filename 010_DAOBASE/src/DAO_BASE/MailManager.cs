@@ -16,7 +16,7 @@ namespace DAO_BASE
     {
         static string GetSmtpPortByRegistry()
         {
-            return ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "smtpMailServerPort");
+            return (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "smtpMailServerPort");
         }
 
         #region send mail normal

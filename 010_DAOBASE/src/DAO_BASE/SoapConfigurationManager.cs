@@ -9,6 +9,8 @@ using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using Utility.Model;
 using Utility.SoapClient;
+using CertificateManager = Elvetia.Security.CertificateManager;
+using enTipoCertificato = Elvetia.Security.enTipoCertificato;
 
 namespace DAO_BASE
 {

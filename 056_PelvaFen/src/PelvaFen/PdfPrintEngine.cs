@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Eu.Teltaza.MilleCommons.Utility;
+using ElvaTor;
 using System.Security.Cryptography;
 
 namespace PelvaFen

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
-using Eu.Teltaza.MilleCommons.Utility;
+using ElvaTor;
 using MilleText;
 
 

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using System.ComponentModel.Design;
-using Eu.Teltaza.MilleCommons.Utility;
 using System.Security.Policy;
 using System.Windows.Forms;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;

@@ -21,6 +21,7 @@ using Beans.Utility;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Elvetia.Log;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 using Microsoft.Win32;
 using System.Net;
 using System.Data.Common;
@@ -571,7 +572,7 @@ namespace DAO.Millewin
         /// <param name="documentTypes"></param>
         /// <param name="regParams"></param>
         /// <returns></returns>
-        public static string GetMetadatiIHE(string idAssistitoMw, string xmlAssistitoMw, IPractitioner intestatarioMw, string idProgetto, string servizio, string document, DocumentTypes documentTypes, Dictionary<string, string> regParams)
+        public static string GetMetadatiIHE(string idAssistitoMw, string xmlAssistitoMw, Practitioner intestatarioMw, string idProgetto, string servizio, string document, DocumentTypes documentTypes, Dictionary<string, string> regParams)
         {
             #region Controlli preliminari
 
@@ -2103,7 +2104,7 @@ namespace DAO.Millewin
                     toRet.Add(new Contact()
                     {
                         fullName =
-                            (paziente?.Descendants("PERSONA")?.Descendants("nome_persona").FirstOrDefault()?.Value.Trim()).CapitalizeWords() + " " +
+                            Tools.CapitalizeWords(paziente?.Descendants("PERSONA")?.Descendants("nome_persona").FirstOrDefault()?.Value.Trim()) + " " +
                             paziente?.Descendants("PERSONA")?.Descendants("cognome").FirstOrDefault()?.Value?.Trim().ToUpper(),
                         idMw =
                             (paziente?.Descendants("id_paziente_mw").FirstOrDefault()?.Value ??
@@ -2128,7 +2129,7 @@ namespace DAO.Millewin
                             toRet.Add(new Contact()
                             {
                                 fullName =
-                                    (r?.Descendants("PERSONA")?.Descendants("nome_persona").FirstOrDefault()?.Value?.Trim()).CapitalizeWords() + " " +
+                                    Tools.CapitalizeWords(r?.Descendants("PERSONA")?.Descendants("nome_persona").FirstOrDefault()?.Value?.Trim()) + " " +
                                     r?.Descendants("PERSONA")?.Descendants("cognome").FirstOrDefault()?.Value?.Trim()?.ToUpper(),
                                 idMw =
                                     r?.Descendants("id_paziente_mw").FirstOrDefault()?.Value?.Trim(),

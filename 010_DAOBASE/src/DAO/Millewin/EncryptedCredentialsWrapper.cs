@@ -147,8 +147,8 @@ namespace DAO.Millewin
                         var numeroSeriale = Utility.MW_SessionParams.Get("SC_SERIAL_NUMBER");
                         if (!string.IsNullOrEmpty(pin) && !string.IsNullOrEmpty(numeroSeriale))
                         {
-                            authCert = Utility.SoapClient.CertificateManager.GetCertificateWithSerialNumber(numeroSeriale);
-                            Utility.SoapClient.X509Certificate2Extension.SetPinForPrivateKey(authCert, pin);
+                            authCert = Elvetia.Security.CertificateManager.GetCertificateWithSerialNumber(numeroSeriale);
+                            Elvetia.Security.X509Certificate2Extension.SetPinForPrivateKey(authCert, pin);
                         }
                     }
 

@@ -1,5 +1,4 @@
-using Sylenor.System.Core.Managers.Collections;
-using Sylenor.System.Utils.Managers.Collections;
+using DAO.Millewin;
 
 
 namespace DAO.Sylenor

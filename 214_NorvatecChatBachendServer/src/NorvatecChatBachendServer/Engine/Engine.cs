@@ -99,6 +99,19 @@ namespace NorvatecChatBachendServer.Engine
 			}
 		}
 
+		public void StartX1V1Engine(int port)
+		{
+			listeningPort = port;
+			server = new HttpServer.HttpServer();
+			server.Add(new NorvatecX1V1Module());
+			server.ExceptionThrown += OnExceptionThrown;
+			if (ShowLog)
+			{
+				server.LogWriter = ConsoleLogWriter.Instance;
+			}
+			server.Start(IPAddress.Any, port);
+		}
+
 		private void OnExceptionThrown(object source, Exception exception)
 		{
 			Console.WriteLine();
