@@ -60,7 +60,11 @@ namespace Beans
     {
         ACC,
         TER,
-        RIA
+        RIA,
+        // Longer names the DAO and plug-ins use for the same kinds (issue 6)
+        Specialistica = ACC,
+        Farmaceutica = TER,
+        Riabilitativa = RIA
     }
 }
 namespace Beans

@@ -1,0 +1,17 @@
+using System;
+
+namespace MilleBridge.DBModel
+{
+    /// <summary>Row of the host database table cart_righe_impegnative; property names are its column names.</summary>
+    public class cart_righe_impegnative
+    {
+        public string rowid { get; set; }
+        public string codice { get; set; }
+        public string rowid_imp { get; set; }
+        public string rowid_tar { get; set; }
+        public string userid { get; set; }
+        public DateTime? data_open { get; set; }
+        public DateTime? data_upd { get; set; }
+        public DateTime? time_last { get; set; }
+    }
+}

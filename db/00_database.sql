@@ -1,0 +1,5 @@
+-- The host program database and the role its DSN logs in with (see db/registry/).
+CREATE ROLE millewin LOGIN PASSWORD 'millewin';
+CREATE DATABASE millewin OWNER millewin ENCODING 'UTF8' TEMPLATE template0;
+\connect millewin
+ALTER SCHEMA public OWNER TO millewin;

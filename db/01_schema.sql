@@ -1,0 +1,621 @@
+-- Tables and columns of the host program database that MilleBridge and the parts read or write.
+\connect millewin
+
+CREATE TABLE users (
+    userid text NOT NULL,
+    nomeuser text,
+    cognomeuser text,
+    nomepass text,
+    ut_cf text,
+    email text,
+    codice_regionale text,
+    tipo_utente text,
+    sono_ospite text,
+    mw_attivazione text,
+    time_sincro timestamp,
+    datalog timestamp,
+    datapass timestamp,
+    time_accesso timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    abilitazione text,
+    provincia text,
+    accesso_pubblico text,
+    indirizzo text,
+    citta text,
+    ut_usl text,
+    distretto_usl text,
+    parola text,
+    ut_pi text,
+    PRIMARY KEY (userid)
+);
+
+CREATE TABLE pazienti (
+    codice text NOT NULL,
+    cognome text,
+    nome text,
+    codice_fiscale text,
+    decesso timestamp,
+    sesso text,
+    nascita timestamp,
+    comune_di_nascita text,
+    codice_comune_nasc text,
+    provincia_nascita text,
+    pa_convenzione text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (codice)
+);
+
+CREATE TABLE nos_002 (
+    codice text NOT NULL,
+    pa_medi text,
+    cod_fam text,
+    app_usl text,
+    pa_dscelta timestamp,
+    pa_drevoca timestamp,
+    pa_usl text,
+    pa_uslcode text,
+    pa_usl_pro text,
+    pa_ind text,
+    pa_cap text,
+    pa_cit text,
+    pa_cit_codice text,
+    pa_pro text,
+    pa_tel text,
+    tel_cell text,
+    email text,
+    domi_civico text,
+    comu_resid text,
+    resid_indi text,
+    resid_civico text,
+    resid_cap text,
+    resid_codice text,
+    resid_pro text,
+    userid text,
+    rowid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (codice)
+);
+
+CREATE TABLE agenda (
+    rowid text NOT NULL,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE app_queue (
+    id text NOT NULL,
+    patient_id text,
+    prescription_id text,
+    dataset_version text,
+    status integer,
+    printed boolean,
+    time_last timestamp,
+    data_ext text,
+    data_int text,
+    print_buffer text,
+    iup text,
+    nre text,
+    note text,
+    project_name text,
+    date_upd timestamp,
+    concessossn text,
+    titolarecf text,
+    titolarenome text,
+    printed_by_sender boolean,
+    sender_id text,
+    receiver_id text,
+    info text,
+    q_data text,
+    q_response text,
+    q_mail_address text,
+    p_mobile_number text,
+    q_status text,
+    q_cerificate_name text,
+    q_blob bytea,
+    date_send timestamp,
+    q_protocol text,
+    q_type text,
+    q_subtype text,
+    q_userid text,
+    q_prescriptionid text,
+    date_ins timestamp,
+    q_data_send text,
+    q_project_name text,
+    PRIMARY KEY (id)
+);
+
+CREATE TABLE autorizzazioni (
+    codice text NOT NULL,
+    tipo text NOT NULL,
+    minorenne text,
+    attivata text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (codice, tipo)
+);
+
+CREATE TABLE cart_accert (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    ac_code text,
+    ac_des text,
+    ac_tipo text,
+    ac_val text,
+    ac_mem text,
+    ac_out text,
+    ac_nt_code text,
+    ac_ese text,
+    cod_ese text,
+    stampato text,
+    data_open timestamp,
+    data_richiesta timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_certif (
+    rowid text NOT NULL,
+    codice text,
+    pb_code text,
+    ce_code text,
+    ce_des text,
+    ce_memo text,
+    ce_progn text,
+    code_testo text,
+    ce_inimal timestamp,
+    data_open timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_concessioni_pip (
+    rowid text NOT NULL,
+    codice text,
+    incent_code text,
+    note text,
+    numero_massimo text,
+    data_autorizzazione timestamp,
+    data_fine_autorizz timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_consig (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_descriz (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    pb_code text,
+    de_code text,
+    de_descr text,
+    de_flag text,
+    ora text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_gero_camp (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_impegnative (
+    rowid text NOT NULL,
+    codice text,
+    cod_ese text,
+    tipo_operaz text,
+    totale_conf text,
+    data_open timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_incent (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    incent_code text,
+    tipo text,
+    descriz text,
+    diagnosi text,
+    ora text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_intoll (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    in_codes text,
+    in_codifa text,
+    co_atc text,
+    in_nota text,
+    in_attivo text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_mlocal (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_origine_accert (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_paz_ese (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    cp_code text,
+    cod_ese text,
+    numese text,
+    motese text,
+    dese timestamp,
+    sigla_si text,
+    dscdese timestamp,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_pazpbl (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    cp_code text,
+    cp_cod2 text,
+    pb_code text,
+    nome_pbl text,
+    pb_status text,
+    certezza text,
+    data_open timestamp,
+    data_close timestamp,
+    data_registr timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_press (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    p_max text,
+    p_min text,
+    p_terap text,
+    frequenza integer,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_problemi (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    cp_code text,
+    pb_code text,
+    pr_descr text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_profilo (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_registri (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_riabil (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_righe_impegnative (
+    rowid text NOT NULL,
+    codice text,
+    rowid_imp text,
+    rowid_tar text,
+    userid text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_scadenze (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    tabella text,
+    descr text,
+    data_scad timestamp,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_terap (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    co_codifa text,
+    co_des text,
+    po_des text,
+    te_c_flag text,
+    te_fascia text,
+    te_npezzi text,
+    te_tipo text,
+    te_tipo_o text,
+    te_ese text,
+    cod_ese text,
+    stampato text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_vaccini (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    va_code text,
+    va_tipo text,
+    co_codifa text,
+    co_des text,
+    lotto text,
+    dose text,
+    fatto_io text,
+    flag_reazioni_avverse text,
+    va_note text,
+    ora text,
+    va_data timestamp,
+    va_scad timestamp,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_virtual (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    virtual_id text,
+    virtual_sub_id text,
+    item_id text,
+    valore text,
+    ora text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE cart_visite (
+    rowid text NOT NULL,
+    codice text,
+    userid text,
+    tipo text,
+    ora text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (rowid)
+);
+
+CREATE TABLE delstory (
+    ds_id text NOT NULL,
+    tabella text,
+    codice text,
+    riga_id text,
+    userid text,
+    accorpato_su text,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (ds_id)
+);
+
+CREATE TABLE famiglie (
+    cod_fam text NOT NULL,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (cod_fam)
+);
+
+CREATE TABLE figure (
+    ut_code text NOT NULL,
+    fi_medi text NOT NULL,
+    fi_funz text,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (ut_code, fi_medi)
+);
+
+CREATE TABLE gettoni (
+    gettone_id text NOT NULL,
+    origine text NOT NULL,
+    tipo text NOT NULL,
+    time_rilascio timestamp,
+    PRIMARY KEY (gettone_id, origine, tipo)
+);
+
+CREATE TABLE paz_opzioni (
+    codice text NOT NULL,
+    opzione text NOT NULL,
+    valore text,
+    userid text,
+    data_upd timestamp,
+    PRIMARY KEY (codice, opzione)
+);
+
+CREATE TABLE transcod (
+    tipo_cod text NOT NULL,
+    codice_mw text NOT NULL,
+    codice_es text,
+    branca_mw text,
+    branca_es text,
+    gestione text,
+    codice_regione text,
+    PRIMARY KEY (tipo_cod, codice_mw)
+);
+
+CREATE TABLE user_opzioni (
+    userid text NOT NULL,
+    opzione text NOT NULL,
+    valore text,
+    chiave text,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (userid, opzione)
+);
+
+CREATE TABLE ut_story (
+    userid text NOT NULL,
+    nomeuser text,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (userid)
+);
+
+-- Installation settings (GetRecuperaCodiceRegione: tabella 'opzioni\regione').
+CREATE TABLE elenco_tabelle (
+    tabella text NOT NULL,
+    chiave1 text
+);
+
+-- History of the queue consumer's responses (QueueConsumerDao.UpdateHistory).
+CREATE TABLE response_history (
+    id text PRIMARY KEY,
+    parent text,
+    q_response text,
+    q_status text,
+    date_upd timestamp
+);
+
+-- Sync queue (QueueAdapter.SyncQueueDao).
+CREATE TABLE sync_queue (
+    id text PRIMARY KEY,
+    status text,
+    direction text,
+    type text,
+    subtype text,
+    patient_id text,
+    user_id text,
+    buffer text,
+    time_last timestamp,
+    date_upd timestamp
+);
+
+-- Sync locks (MilleDbStorage.SyncMLInProgress*).
+CREATE TABLE syncml_in_progress (
+    tipo text NOT NULL,
+    codice text NOT NULL,
+    scadenza timestamp,
+    PRIMARY KEY (tipo, codice)
+);
+
+-- Attachments of the clinical elements (AllegatiAdapter).
+CREATE TABLE cart_immagini (
+    codice text NOT NULL,
+    rowid text NOT NULL,
+    numero int NOT NULL DEFAULT 0,
+    tabella text NOT NULL,
+    indirizzo text,
+    note text,
+    tipo text,
+    dati text,
+    userid text,
+    ora text,
+    data_open timestamp,
+    data_upd timestamp,
+    time_last timestamp,
+    PRIMARY KEY (codice, rowid, tabella, numero)
+);
+
+-- Postal codes (CapManager; created as 100_QueueConsumer's CheckCapTable does).
+CREATE TABLE tab_cap (
+    id_cap int NOT NULL PRIMARY KEY,
+    prov_cap text,
+    comu_cap text,
+    com2_cap text,
+    fraz_cap text,
+    fra2_cap text,
+    topo_cap text,
+    top2_cap text,
+    dugt_cap text,
+    nciv_cap text,
+    capi_cap text
+);
+
+-- Names of the tables, as the parts' SQL asks them ("FROM systable WHERE table_name = ...").
+CREATE VIEW systable AS SELECT table_name::text AS table_name FROM information_schema.tables WHERE table_schema = 'public';
+
+GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA public TO millewin;
