@@ -205,7 +205,7 @@ namespace Elvetia.Security
       #endregion
   }
 
-  public static class TopMostMessageBox
+  public static partial class TopMostMessageBox
   {
       /// <summary>
       /// Shared by the three thread-based dialogs. The button click handlers set DialogResult on

@@ -480,7 +480,7 @@ namespace DAO_BASE
             {
                 // Only a case-insensitive match with LogCommon.REG_VAL_YES enables logging. A
                 // missing value or a read error counts as off.
-                string confLogEnableValue = ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "log");
+                string confLogEnableValue = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "log");
                 if (!string.IsNullOrEmpty(confLogEnableValue) && confLogEnableValue.ToLower().Equals(LogCommon.REG_VAL_YES))
                 {
                     return true;
@@ -501,7 +501,7 @@ namespace DAO_BASE
         {
             try
             {
-                string confLogEnableValue = ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "develop_log");
+                string confLogEnableValue = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "develop_log");
                 if (!string.IsNullOrEmpty(confLogEnableValue) && confLogEnableValue.ToLower().Equals(LogCommon.REG_VAL_YES))
                 {
                     return true;

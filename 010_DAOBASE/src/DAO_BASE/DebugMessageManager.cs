@@ -218,7 +218,7 @@ namespace DAO_BASE
         {
             try
             {
-                string confDebugEnableValue = ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "debug");
+                string confDebugEnableValue = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "debug");
                 if (!string.IsNullOrEmpty(confDebugEnableValue) && confDebugEnableValue.ToLower().Equals(LogCommon.REG_VAL_YES))
                 {
                     return true;
@@ -235,7 +235,7 @@ namespace DAO_BASE
         {
             try
             {
-                string confDevelopEnableValue = ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, LogCommon.REG_VAL_DEVELOP);
+                string confDevelopEnableValue = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, LogCommon.REG_VAL_DEVELOP);
                 if (!string.IsNullOrEmpty(confDevelopEnableValue) && confDevelopEnableValue.ToLower().Equals(LogCommon.REG_VAL_YES))
                 {
                     return true;
@@ -252,7 +252,7 @@ namespace DAO_BASE
         {
             try
             {
-                string confLogEnableValue = ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "log");
+                string confLogEnableValue = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation(LogCommon.OS_GATE_REG_NAME, "log");
                 if (!string.IsNullOrEmpty(confLogEnableValue) && confLogEnableValue.ToLower().Equals(LogCommon.REG_VAL_YES))
                 {
                     return true;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Elvetia.Millewin.Contract;
-using Elvetia.Security.Beans;
 
 namespace DAO_BASE
 {

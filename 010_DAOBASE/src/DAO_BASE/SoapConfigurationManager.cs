@@ -594,7 +594,7 @@ namespace DAO_BASE
                 }
                 else
                 {
-                    cert = CertificateManager.GetCertificateWithGui(enTipoCertificato.CF);
+                    cert = CertificateManager.GetCertificateWithGui(enTipoCertificato.CFValido);
 
                     // A cancelled dialog returns null; nothing is saved, and null is returned to
                     // the caller.

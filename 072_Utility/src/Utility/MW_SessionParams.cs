@@ -133,8 +133,8 @@ namespace Utility
             try
             {
 
-                // Requests always go to loopback port 10101, on the /bs/osm/Func.do? channel.
-                string bootstrapServerUrl = @"http://127.0.0.1:10101";
+                // Requests go to the host bus address (HostBusSettings.Url), on the /bs/osm/Func.do? channel.
+                string bootstrapServerUrl = HostBusSettings.Url;
                 bootstrapServerUrl += channel;
 
                 Cookie lCookie = new Cookie("__tiny_sessid", Guid.Empty.ToString());

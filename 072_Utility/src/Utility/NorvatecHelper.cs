@@ -34,10 +34,7 @@ namespace Utility
 
                 message.AddParamByRef(sParams.ToString());
 
-                string strUrl = "http://";
-                strUrl += "127.0.0.1";
-                strUrl += ":";
-                strUrl += @"10101";
+                string strUrl = HostBusSettings.Url;
                 strUrl += _cmd_Func;
 
                 // A new GUID on every call means no session id is shared between notifications.

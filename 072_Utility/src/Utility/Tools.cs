@@ -21,7 +21,7 @@ namespace Utility
     /// Registry, debug-message, XML and window helpers of the gates and plug-ins. The registry and
     /// debug part behaves as Elvetia.Security's internal Tools (the same HKLM keys and levels).
     /// </summary>
-    public static class Tools
+    public static partial class Tools
     {
         /// <summary>Ordered by severity: MsgDbg compares them with the registry debug_level.</summary>
         public enum ErrorLevelTypes { DEBUG = 0, INFO = 1, WARN = 2, ERROR = 3, CRITICAL = 4, Debug = DEBUG, Info = INFO, Warning = WARN, Error = ERROR, Fatal = CRITICAL }

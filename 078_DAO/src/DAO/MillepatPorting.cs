@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Eu.Teltaza.MilleCommons.Beans;
 using Beans;
+using Comune = Eu.Teltaza.MilleCommons.Beans.Comune;
 using MilleBridge.Adapter;
 using MilleBridge.DBModel;
 using MilleBridge.Adapter.Interface;

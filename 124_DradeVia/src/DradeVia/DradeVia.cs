@@ -13,13 +13,14 @@ using Beans.Interface;
 using DAO.Millewin;
 using DAO_BASE;
 using MilleBridge;
+using App.Login;
 
 namespace DradeVia
 {
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     [ProgId("DradeVia")]
-    public class DradeVia : IDradeVia
+    public partial class DradeVia : IDradeVia
     {
         #region Costructors
 

@@ -17,7 +17,6 @@ using Eu.Teltaza.MilleCommons.Utility;
 using Utility;
 using Beans;
 using Beans.Commons;
-using Beans.Utility;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Elvetia.Log;
@@ -25,18 +24,12 @@ using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 using Microsoft.Win32;
 using System.Net;
 using System.Data.Common;
-using Eu.Teltaza.MilleCommons.BL.Prescrizioni;
-using Rest.LIS;
-using Elvetia.Security.SecurePrescription.Tools;
 using Newtonsoft.Json;
 using Beans.Beans;
 using System.Linq;
 using System.Security.Authentication;
-using Elvetia.Security.SecurePrescription;
 using log4net;
 using System.Reflection;
-using Rest.LIS.Dto;
-using Eu.Teltaza.MilleCommons.BL.Prescrizioni.XML.NRE;
 
 namespace DAO.Millewin
 {
@@ -319,7 +312,7 @@ namespace DAO.Millewin
             User intestatarioCorrente = DaoTools.GetIntestatarioCorrente(IntestatarioTypes.INTESTATARIO_INVIO_FROM_NORVATEC, firmatarioEnteErogatore, firmatario, String.Empty, millewin);
 
             publImpegnativaXd = MilleUtils.GetMwPrescriptionPost(
-                servizioUpper, publImpegnativa, parametri.EncodeParameters().DecodeFromParamsXml(),
+                servizioUpper, publImpegnativa, parametri.EncodeParameters().DecodeParameters(),
                 UserExtensionMethods.GetUserDemat(firmatario),
                 UserExtensionMethods.GetUserDemat(firmatarioEnteErogatore),
                 UserExtensionMethods.GetUserDemat(intestatarioCorrente));

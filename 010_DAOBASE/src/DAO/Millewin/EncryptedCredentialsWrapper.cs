@@ -3,15 +3,9 @@ using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Beans;
 using DAO;
-using DAO.Cud;
-using DAO.ScriptEngine;
-using DAO.Services.Erogazioni;
-using DAO.Services.Erogazioni.Data;
-using DAO.Services.Velocizza_Ricetta;
 using Elvetia.Security.SmartcardLibrary;
 using MilleBridge;
 using MilleBridge.Adapter;
-using MilleBridge.Common;
 using MilleBridge.DBModel;
 using Utility;
 

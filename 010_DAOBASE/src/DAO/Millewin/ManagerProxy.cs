@@ -10,6 +10,18 @@ namespace DAO.Millewin
 {
     public class ManagerProxy
     {
+        #region setting names
+
+        // Names of the nation-level settings the cloud and SSO clients read (e.g. 133 SyncUtils).
+        public const string GLO_CLOUD_PREFIX = "GLO_CLOUD_";
+        public const string num_retry_str_JWT_validity_interval_val = "num_retry_JWT_validity_interval";
+        public const string SSO_URL_REWRITE_RESOURCE = "SSO_URL_REWRITE";
+        public const string LOG_WEBSERVICE = "LOG_WEBSERVICE";
+        // Path of the SSO service under the cloud address (CloudUtility.GetCloudUrl).
+        public const string SSO_URL_RESOURCE = "/sso";
+
+        #endregion setting names
+
         #region private members
 
         // resource manager*

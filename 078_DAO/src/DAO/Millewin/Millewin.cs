@@ -16,6 +16,7 @@ using System.Data;
 using DAO.Entity;
 using System.Globalization;
 using Beans;
+using Comune = Eu.Teltaza.MilleCommons.Beans.Comune;
 using DAO.Restful;
 using DAO.WS;
 using System.Linq;
@@ -69,7 +70,6 @@ namespace DAO.Millewin
         }
         private IIdMw _currentPatient;
         #endregion
-        private MillePat.Millepat millepat;
 
         #region Metodi che implementano l'accesso a DataTable
 
