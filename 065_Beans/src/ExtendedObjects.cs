@@ -221,6 +221,9 @@ namespace Beans
         AIC = 0,
         ICD9 = 1,
         MINISTERIALE = 2,
+        // Names the DAO uses for the same codes (issue 6)
+        MINSAN = AIC,
+        ICD9CM = ICD9,
     }
 
     #region ENUM
@@ -287,7 +290,11 @@ namespace Beans
     {
         IpotesiDiagnostica = 0,
 		DiagnosiAccertata = 1,
-		Problema = 2
+		Problema = 2,
+        // Kinds of the hospital and rehabilitation entries the DAO reads (issue 6)
+        Principale = 3,
+        Secondaria = 4,
+        Riabilitazione = 5
     }
 
     /// <summary>
@@ -345,7 +352,16 @@ namespace Beans
         Nessuno = 0,
         SoloMedico = 1,
         MedicoECollaboratori = 2,
-        Tutti = 3
+        Tutti = 3,
+        // Names the DAO gives the patient's privacy code (0 = none, 1-3 as stored; issue 6)
+        PrivacyNonCaricata = Nessuno,
+        PrivacyNonFirmata = Nessuno,
+        PrivacyAperta = SoloMedico,
+        PrivacyTipo1 = SoloMedico,
+        PrivacyChiusa = MedicoECollaboratori,
+        PrivacyTipo2 = MedicoECollaboratori,
+        PrivacyCriptata = Tutti,
+        PrivacyTipo3 = Tutti,
     }
 
     /// <summary>
@@ -499,7 +515,66 @@ namespace Beans
         messaggio_dopo_scelta_da_lista = 45,
         farmaco_potenzialmente_sostituibile = 46,
         rowid6_per_scadenza_piano = 47,
-        codice_tipo_prodotto = 48
+        codice_tipo_prodotto = 48,
+
+        // The DAO's names for the details (issue 6): the short ones of MillepatPorting's direct
+        // reading and the long ones of Millewin, each the detail it reads (by its comment); the
+        // details with no numbered member above get numbers from 2001.
+        ll = atc,
+        aad = tipo_prodotto,
+        pdl = contenitore,
+        pl = forma,
+        ppp = ragione_sociale_ditta,
+        prod = temperatura,
+        lst = prezzo_rif_generico,
+        lt = differenza_con_prezzo_rif,
+        lv = codice_forma,
+        lw = codice_principio_attivo,
+        hh = codice_atc,
+        lk = principio_attivo,
+        laa = classe,
+        llu = nome,
+        lap = tipo_ricetta,
+        laq = codice_nota_farmadati,
+        lav = commercio,
+        lal = euro,
+        lau = prescrivibilita,
+        fff = registro_usl,
+        hjb = descrizione_tipo_ricetta,
+        laj = descrizione_prescrivibilita,
+        lcc = descrizione_regime_ssn,
+        fk = codice_monografia,
+        ffg = composizione,
+        gf = particolarita,
+        gg = descrizione_particolarita,
+        gh = id_prescrivibilita,
+        gi = conferma_nota,
+        gj = conferma_prescrivibilita,
+        maj = codice_forma_ridotto,
+        lu = 2001,
+        mai = 2002,
+        laay = 2003,
+        gr = 2004,
+        xcl = 2005,
+        gk = 2006,
+        alt = 2007,
+        herr = 2008,
+        CodiceItalianoFarmaco = 2009,
+        CodiceForma = codice_forma,
+        CodiceParticolarita = particolarita,
+        CodicePrescrivibilita = id_prescrivibilita,
+        CodiceTabellaSSN = codice_tabella_ssn,
+        CodiceTipoRicetta = tipo_ricetta,
+        PrincipioAttivoDescrizione = principio_attivo,
+        CodiceNotaSSN = codice_nota_farmadati,
+        PrezzoRifGenerico = prezzo_rif_generico,
+        NotaStupefacente = registro_usl,
+        TipoProdotto = tipo_prodotto,
+        DESCRIZIONE = nome,
+        PRINCIPIO_ATTIVO = codice_principio_attivo,
+        CodiceAtcDalPiano = codice_atc,
+        CodiceClasseFarmaco = classe,
+        CodicePaDalPiano = codice_principio_attivo
     };
 
     /// <summary>

@@ -14,7 +14,7 @@ namespace MilleBridge.Queue
     /// database: the PostgreSQL counterpart of Elvetia.Queue.Consumer.Dao.SQLiteQueueDao, with the
     /// same filter rules (a leading "!" excludes, "&gt;"/"&lt;" compare, "between" takes two values).
     /// </summary>
-    public class QueueConsumerDao : IDisposable
+    public partial class QueueConsumerDao : IDisposable
     {
         private const string Columns = "q_data, q_response, q_mail_address, p_mobile_number, q_status, date_upd, id, q_cerificate_name, q_blob, date_send, q_protocol, q_type, q_subtype, q_userid, q_prescriptionid, date_ins, q_data_send, q_project_name";
         private const string ThalesProject = "THALES";

@@ -12,7 +12,7 @@ namespace MilleBridge.QueueAdapter
     /// The sync queue (table sync_queue) of Beans.Commons.SyncQueue rows: users and patients are
     /// held by their IdEsa. A row waits as "N", is taken ("P") by Pop and removed once done.
     /// </summary>
-    public class SyncQueueDao : IDisposable
+    public partial class SyncQueueDao : IDisposable
     {
         public const string StatusWaiting = "N";
         public const string StatusInProgress = "P";

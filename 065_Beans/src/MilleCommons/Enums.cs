@@ -192,7 +192,8 @@ namespace Eu.Teltaza.MilleCommons.Beans
         ERR,
         ErrorType,
         LOW,
-        WARNING
+        WARNING,
+        LL_ERROR
     }
 
     /// <summary>
@@ -279,7 +280,14 @@ namespace Eu.Teltaza.MilleCommons.Beans
         TITOLARE,
         USER,
         UtenteDoppioRuolo,
-        medico
+        medico,
+        // Roles the NORVATEC user and figure tables use (issue 12)
+        Admin,
+        Committente,
+        Ospite,
+        Tecnico,
+        Secretaria,
+        Chief
     }
 
     /// <summary>
@@ -357,6 +365,9 @@ namespace Eu.Teltaza.MilleCommons.Beans
         FEMMINA = F,
         Male = M,
         MALE = M,
-        Female = F
+        Female = F,
+        // Names the NORVATEC queue uses (issue 12)
+        maschio = M,
+        femmina = F
     }
 }

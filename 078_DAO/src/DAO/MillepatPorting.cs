@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Eu.Teltaza.MilleCommons.Beans;
+using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Beans;
 using Comune = Eu.Teltaza.MilleCommons.Beans.Comune;
 using MilleBridge.Adapter;
@@ -8,9 +9,7 @@ using MilleBridge.Adapter.Interface;
 using System;
 using System.Data;
 using Beans.Interface;
-using Eu.Teltaza.MilleCommons.Beans.Interface;
 using MilleBridge;
-using Millewin.Contract;
 using Microsoft.Win32;
 using System.Globalization;
 using MilleMessage;
@@ -23,7 +22,7 @@ using System.Windows.Forms;
 
 namespace DAO
 {
-    public class MillepatPorting
+    public partial class MillepatPorting
     {
         private const string prefix = @"SOFTWARE\Elvetia-Teltaza\";
 
@@ -183,7 +182,7 @@ namespace DAO
             if (chiave.ToUpper().StartsWith("DATA:"))
             {
                 bIsDate = true;
-                chiave = chiave.mid(6);
+                chiave = MillepatPortingStringUtils.mid(chiave, 6);
             }
 
             // A doubled backslash in the key is collapsed to one, so callers may pass either form
@@ -1124,7 +1123,7 @@ namespace DAO
                     u.Nome = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(u.Nome.ToLower());
                 }
 
-                List<IUser> al = userAdapter.GetTitolariACuiSonoAssociato(id);
+                List<IUser> al = userAdapter.GetTitolariACuiSonoAssociato(id.IdStr);
                 List<string> associati = new List<string>();
                 foreach (var ass in al)
                 {

@@ -13,7 +13,7 @@ using Beans.Interface;
 using DAO.Millewin;
 using DAO_BASE;
 using MilleBridge;
-using App.Login;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 
 namespace DradeVia
 {

@@ -1,4 +1,5 @@
 using Beans;
+using Utils = Beans.Utils;
 using Beans.Beans;
 using Beans.Interface;
 using DAO.MillePat;

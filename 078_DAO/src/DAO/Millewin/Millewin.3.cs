@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data.Odbc;
 using System.IO;
 using Elvetia.Millewin.Contract;
-using Log4NetLibrary;
 using MilleBridge.Adapter;
 using MilleBridge.Adapter.Interface;
 using Utility;
@@ -501,7 +500,7 @@ namespace DAO.Millewin
             try
             {
                 string cmd_select = "select * from ut_story where userid = " + Quote(user_id) + " and nomeuser = " + Quote(nome_utente);
-                List<Dictionary<string, string>> tab = this.ExecuteSelect(cmd_select);
+                List<string> tab = this.ExecuteSelect(cmd_select);
                 // A row is inserted only when no row matches both userid and nomeuser, so repeated
                 // calls for the same pair add nothing.
                 if (tab.Count == 0)

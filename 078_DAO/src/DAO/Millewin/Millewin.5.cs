@@ -1,10 +1,10 @@
 using Beans;
 using Beans.Interface;
-using Config;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using MilleBridge;
 using Elvetia.Millewin.Contract;
+using Utils = Elvetia.Millewin.Contract.Utils;
 using Elvetia.Security;
 
 using Newtonsoft.Json.Linq;

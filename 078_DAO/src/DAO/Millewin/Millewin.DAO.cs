@@ -4,7 +4,6 @@ using DAO.MillePat;
 using Microsoft.Win32;
 using System;
 using System.Data;
-using Logger;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Utility;

@@ -5,26 +5,17 @@ using Beans.Commons;
 using Beans.Interface;
 using Elvetia.Millewin.Contract;
 using Utility;
-using DAO.Util;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Utility;
-using Eu.Teltaza.MilleCommons.Utility.Util;
 using log4net;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
-using Beans.Ambienti;
 using System.Data;
-using DAO.Entity;
 using System.Globalization;
 using Beans;
+using Utils = Beans.Utils;
 using Comune = Eu.Teltaza.MilleCommons.Beans.Comune;
-using DAO.Restful;
-using DAO.WS;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
-using Eu.Teltaza.MilleCommons.Security;
-using Beans.ZalveLia;
-using Beans.SSO;
-using Beans.Slim;
 
 namespace DAO.Millewin
 {
