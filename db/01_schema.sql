@@ -618,4 +618,92 @@ CREATE TABLE tab_cap (
 -- Names of the tables, as the parts' SQL asks them ("FROM systable WHERE table_name = ...").
 CREATE VIEW systable AS SELECT table_name::text AS table_name FROM information_schema.tables WHERE table_schema = 'public';
 
+-- Read by the adapters of DAO.MillepatPorting (078): municipalities, drugs, measurements, allergies, nosology, generic tables.
+CREATE TABLE comuni (
+    codice_istat text PRIMARY KEY,
+    codice_catastale text,
+    nome text,
+    provincia text,
+    cap text,
+    codice_regione text
+);
+
+CREATE TABLE farmaci (
+    minsan text PRIMARY KEY,
+    nome text,
+    prezzo text,
+    atc text,
+    atc_des text,
+    ditta text,
+    forma text,
+    contenitore text,
+    tipo_prodotto text
+);
+
+CREATE TABLE misure (
+    rowid text PRIMARY KEY,
+    codice text,
+    userid text,
+    tipo text,
+    valore text,
+    unita text,
+    nota text,
+    id_problema text,
+    data_open timestamp,
+    data_upd timestamp
+);
+
+CREATE TABLE cart_allergie (
+    rowid text PRIMARY KEY,
+    codice text,
+    userid text,
+    al_code text,
+    al_tipo_codice text,
+    al_des text,
+    al_reazione text,
+    evidenza text,
+    data_open timestamp,
+    data_upd timestamp
+);
+
+CREATE TABLE nosologico (
+    codice text PRIMARY KEY,
+    descrizione text,
+    livello text
+);
+
+CREATE TABLE tabella_generica (
+    tipo text,
+    codice text,
+    descrizione text,
+    estesa text,
+    record_attivo text
+);
+
+ALTER TABLE cart_accert ADD COLUMN id_padre text, ADD COLUMN origine_spesa text;
+ALTER TABLE cart_pazpbl ADD COLUMN evidenza text;
+ALTER TABLE cart_impegnative ADD COLUMN tipo_demat text, ADD COLUMN nre text, ADD COLUMN nrbe text, ADD COLUMN pinnrbe text, ADD COLUMN xdimp text,
+    ADD COLUMN protocollo text, ADD COLUMN progetto text, ADD COLUMN bar1bar2 text, ADD COLUMN otto_per_regione text, ADD COLUMN data_upd timestamp;
+ALTER TABLE cart_incent ADD COLUMN stato text, ADD COLUMN esecutore text, ADD COLUMN prezzo text, ADD COLUMN id_concessione text;
+
 GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA public TO millewin;
+-- The NORVATEC queue store (145 AdoQueueDao) binds app_queue.id as a uuid; the column is text (issue 12).
+CREATE CAST (uuid AS text) WITH INOUT AS IMPLICIT;
+
+-- NewRRS sync (issue 22: 146 MilleRRS, Synchro): the doctor's sync id, the token's subject, the
+-- agenda/address-book tables it exchanges and the data_upd/time_last stamps its merge compares.
+ALTER TABLE users ADD COLUMN id_sincro text, ADD COLUMN provvisoria_pwd text;
+ALTER TABLE gettoni ADD COLUMN info_id text;
+ALTER TABLE agenda ADD COLUMN agenda_id text, ADD COLUMN codice text, ADD COLUMN data_upd timestamp, ADD COLUMN time_last timestamp;
+CREATE TABLE agendae (rowid text NOT NULL, data_upd timestamp, time_last timestamp, PRIMARY KEY (rowid));
+CREATE TABLE crossage (rowid text NOT NULL, agenda_id text, userid text, data_upd timestamp, time_last timestamp, PRIMARY KEY (rowid));
+CREATE TABLE phone (rowid text NOT NULL, utente text, data_upd timestamp, time_last timestamp, PRIMARY KEY (rowid));
+ALTER TABLE cart_certif ADD COLUMN data_upd timestamp, ADD COLUMN time_last timestamp;
+ALTER TABLE cart_impegnative ADD COLUMN time_last timestamp;
+ALTER TABLE app_queue ADD COLUMN data_upd timestamp;
+-- received_table clears pending deletions by each received row's rowid.
+ALTER TABLE pazienti ADD COLUMN rowid text;
+ALTER TABLE famiglie ADD COLUMN rowid text;
+ALTER TABLE autorizzazioni ADD COLUMN rowid text;
+ALTER TABLE app_queue ADD COLUMN rowid text;
+GRANT SELECT, INSERT, UPDATE, DELETE ON agendae, crossage, phone TO millewin;

@@ -60,7 +60,7 @@ namespace PianiTerapeuticiCom
                 // This is null only when the plugin returned null.
                 if (parServizio != null)
                 {
-                    this.SetErrorInXml(parServizio, ex.Message);
+                    SetErrorInXml(parServizio, ex.Message);
                     return parServizio.InnerXml;
                 }
                 else

@@ -97,7 +97,7 @@ namespace PianiTerapeutici_SISS
             {
                 int iGuiTimeout, iPrescriptionTimeout;
                 GetTimeouts(out iGuiTimeout, out iPrescriptionTimeout);
-                response = Eu.Teltaza.MilleCommons.Utility.SissRequest.SendData(request.ToString(), iGuiTimeout, iPrescriptionTimeout);
+                response = Utility.SissRequest.SendData(request.ToString(), iGuiTimeout, iPrescriptionTimeout);
             }
 
             ManagerProxy.getInstance().DebugLogManager.LogResponse(response,
@@ -295,7 +295,7 @@ namespace PianiTerapeutici_SISS
             {
                 int iGuiTimeout, iPrescriptionTimeout;
                 GetTimeouts(out iGuiTimeout, out iPrescriptionTimeout);
-                response = Eu.Teltaza.MilleCommons.Utility.SissRequest.SendData(request.ToString(), iGuiTimeout, iPrescriptionTimeout);
+                response = Utility.SissRequest.SendData(request.ToString(), iGuiTimeout, iPrescriptionTimeout);
             }
 
             ManagerProxy.getInstance().DebugLogManager.LogResponse(response,

@@ -25,7 +25,6 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Xml.Linq;
-using Beans.Paziente;
 using RestSharp;
 using System.Net;
 using log4net;
@@ -76,7 +75,7 @@ namespace PianiTerapeutici_MELSARIX
         {
             user = utente;
 
-            Credenziali creds = EncryptedCredentialsWrapper.GetCredenziali("sogei", true, string.Empty, utente, ref _authCert, "_uid", true);
+            Credenziali creds = EncryptedCredentialsWrapper.GetCredenziali("sogei", true, string.Empty, utente, out _authCert, "_uid", true);
 
             _username = creds.Username;
             _password = creds.Password;

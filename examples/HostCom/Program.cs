@@ -31,11 +31,19 @@ namespace HostCom
                 Console.Error.WriteLine("no method " + args[1] + " with " + values.Length + " arguments on " + type.FullName);
                 return 3;
             }
-            object[] arguments = method.GetParameters().Select((p, i) => Convert.ChangeType(values[i], p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)).ToArray();
+            object[] arguments = method.GetParameters().Select((p, i) => Argument(values[i], p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)).ToArray();
             object component = Activator.CreateInstance(type);
             object result = method.Invoke(component, arguments);
             Console.WriteLine(result);
             return 0;
+        }
+
+        private static object Argument(string value, Type type)
+        {
+            Type underlying = Nullable.GetUnderlyingType(type);
+            if (underlying != null)
+                return value.Length == 0 ? null : Convert.ChangeType(value, underlying);
+            return Convert.ChangeType(value, type);
         }
 
         private static Type FindComponent(string progId)

@@ -1,0 +1,196 @@
+using System;
+using System.IO;
+using System.Xml;
+using Beans;
+using DAO.Millewin;
+using Microsoft.Win32;
+using MilleBridge;
+using PianiTerapeuticiServer;
+using Utility;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TherapyPlans.Tests
+{
+    /// <summary>
+    /// The regional therapy-plan plug-ins as PianiTerapeuticiCom (030) calls them, against the
+    /// stand-in plan services. The settings they read (service addresses, database DSN) go into a
+    /// registry of this test run only.
+    /// </summary>
+    public class TherapyPlansTests
+    {
+        private const string Url = "http://127.0.0.1:18931/";
+        private static readonly PianiTerapeuticiStub Server;
+        private static readonly User Medico = new User { IdMw = new IdMwUser("PTTEST1"), CodiceFiscale = "VRDMRA70A01H501Z", CodiceRegione = "090", CodiceAsl = "101" };
+        private static readonly Paziente Assistito = new Paziente { CodiceFiscale = "NRELCU80A41H501Y" };
+
+        static TherapyPlansTests()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "therapyplans-tests-" + Guid.NewGuid().ToString("N")));
+            using (RegistryKey dsn = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ODBC\ODBC.INI\pt_tests"))
+            {
+                dsn.SetValue("Driver", "PostgreSQL Unicode");
+                dsn.SetValue("Servername", "127.0.0.1");
+                dsn.SetValue("Port", "5432");
+                dsn.SetValue("Database", "millewin");
+                dsn.SetValue("Username", "millewin");
+                dsn.SetValue("Password", "millewin");
+            }
+            using (RegistryKey db = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
+                db.SetValue("Connectstring", "DSN=pt_tests");
+            using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+            {
+                gate.SetValue("PT_invia", Url + "trasmissionePianoTerapeuticoAifa");
+                gate.SetValue("PT_elenco", Url + "elencoProtocolliPianiTerapeutici");
+                gate.SetValue("PT_visualizza", Url + "visualizzazionePianoTerapeuticoAifa");
+                gate.SetValue("PT_annulla", Url + "annullamentoPianoTerapeuticoAifa");
+                gate.SetValue("CREDENZIALI_sogei_attiva_criptazione", "no");
+                gate.SetValue("CREDENZIALI_sogei_attiva_criptazione_in_lettura", "no");
+            }
+            using (RegistryKey evralia = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate\X1V1_EVRALIA"))
+            {
+                evralia.SetValue("client_certificate_sap", "sapbz.sabes.pfx");
+                evralia.SetValue("client_certificate_password_sap", "prova");
+            }
+            Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SOGEI"));
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+
+            EncryptedCredentialsWrapper.SetCredenziali("sogei", true, string.Empty, Medico, new Credenziali { Username = "verdi", Password = "segreta", Pincode = "1234" });
+            using (var storage = new MilleDbStorage(GenericUtils.GetParamsFromMillePs_dsn("pt_tests")))
+            {
+                storage.SetUserOpzioni("PTTEST1", "verdi.bz", "EVRALIA_uid_1");
+                storage.SetUserOpzioni("PTTEST1", "segr", "EVRALIA_pwd_1");
+                storage.SetUserOpzioni("PTTEST1", "eta", "EVRALIA_pwd_2");
+            }
+            Server = new PianiTerapeuticiStub(Url);
+            // Under Mono the first SOAP call hands the configuration to System.Web, which no longer
+            // reads this assembly's .config: the provider list (Npgsql) is read before that.
+            System.Data.Common.DbProviderFactories.GetFactory("Npgsql");
+        }
+
+        private static XmlDocument Root()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<ElencoPianiTerapeutici />");
+            return doc;
+        }
+
+        private static string Plan => "<PianoTerapeutico><cfAssistito>" + Assistito.CodiceFiscale + "</cfAssistito><farmaco>" + Guid.NewGuid().ToString("N") + "</farmaco></PianoTerapeutico>";
+
+        private static string Send(dynamic plugin, string tipoPiano, string plan)
+        {
+            bool lockCredenziali;
+            XmlDocument sent = plugin.InviaPiano(Root(), Medico, Assistito, tipoPiano, "", "V", plan, "<DatiAggiuntivi />", out lockCredenziali);
+            return sent.SelectSingleNode("/ElencoPianiTerapeutici/numProtocollo").InnerText;
+        }
+
+        [Fact]
+        public void Melsarix_SendsAPlanAndListsIt()
+        {
+            var plugin = new PianiTerapeutici_MELSARIX.PTServiceManager();
+            string protocollo = Send(plugin, "AB12", Plan);
+
+            XmlDocument list = plugin.ElencoPT(Root(), Medico, Assistito, "AB12", "T", null, null, out bool lockCredenziali);
+
+            XmlNode piano = list.SelectSingleNode("//ElencoProtocolli/PianoTerapeutico[numProtocollo='" + protocollo + "']");
+            Assert.Equal("ATTIVO", piano["stato"].InnerText);
+            Assert.Equal("AB12", piano["argomento"].InnerText);
+            Assert.False(lockCredenziali);
+        }
+
+        [Fact]
+        public void Melsarix_ShowsTheSentPlan()
+        {
+            var plugin = new PianiTerapeutici_MELSARIX.PTServiceManager();
+            string plan = Plan;
+            string protocollo = Send(plugin, "AB12", plan);
+
+            XmlDocument view = plugin.VisualizzaPT(Root(), Medico, Assistito, protocollo, out bool lockCredenziali);
+
+            Assert.Contains(plan, System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(view.SelectSingleNode("//xmlPianoTerapeutico").InnerText)));
+        }
+
+        [Fact]
+        public void Melsarix_CancelsAPlanOnceAndInterruptsAnother()
+        {
+            var plugin = new PianiTerapeutici_MELSARIX.PTServiceManager();
+            string annullato = Send(plugin, "AB12", Plan), interrotto = Send(plugin, "AB12", Plan);
+
+            XmlDocument first = plugin.AnnullaPT(Root(), Medico, Assistito, annullato, out bool lockCredenziali);
+            XmlDocument again = plugin.AnnullaPT(Root(), Medico, Assistito, annullato, out lockCredenziali);
+            XmlDocument stop = plugin.InterrompiPT(Root(), Medico, Assistito, interrotto, out lockCredenziali);
+
+            Assert.Equal("Piano " + annullato + " annullato", first.SelectSingleNode("//Comunicazione/messaggio").InnerText);
+            Assert.Equal("0003", again.SelectSingleNode("//ElencoErrori/ErroreSac/codEsito").InnerText);
+            Assert.Equal("Piano " + interrotto + " interrotto", stop.SelectSingleNode("//Comunicazione/messaggio").InnerText);
+        }
+
+        [Fact]
+        public void Evralia_SendsAndShowsAPlanThroughMtom()
+        {
+            var plugin = new PianiTerapeutici_EVRALIA.PianiTerapeutici_EVRALIA();
+            string plan = Plan;
+            string protocollo = Send(plugin, "AB12", plan);
+
+            XmlDocument view = plugin.VisualizzaPT(Root(), Medico, Assistito, protocollo, out bool lockCredenziali);
+
+            Assert.Equal("verdi.bz", Server.LastUser);
+            Assert.Contains(plan, System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(view.SelectSingleNode("//xmlPianoTerapeutico").InnerText)));
+        }
+
+        [Fact]
+        public void Galvevia_SendsANota97FormListsShowsAndCancelsIt()
+        {
+            var plugin = new PianiTerapeutici_Galvevia.PianiTerapeutici_Galvevia();
+            string nota97 = "<PianoTerapeuticoNota97><schedaValutazioneNota97><cfAssistito>" + Assistito.CodiceFiscale + "</cfAssistito>" +
+                            "<fattRischioEmorr>1|4</fattRischioEmorr><specifNaoDoac>APIXABAN</specifNaoDoac></schedaValutazioneNota97></PianoTerapeuticoNota97>";
+            string protocollo = Send(plugin, "97", nota97);
+
+            XmlDocument list = plugin.ElencoPT(Root(), Medico, Assistito, "97", "T", null, null, out bool lockCredenziali);
+            XmlDocument view = plugin.VisualizzaPT(Root(), Medico, Assistito, protocollo, out lockCredenziali);
+            plugin.AnnullaPT(Root(), Medico, Assistito, protocollo, out lockCredenziali);
+
+            Assert.Equal("FANV", list.SelectSingleNode("//PianoTerapeutico[numProtocollo='" + protocollo + "']/argomento").InnerText);
+            Assert.Equal("APIXABAN", view.SelectSingleNode("//PianoTerapeutico/specifNaoDoac").InnerText);
+            Assert.Equal("[\"1\",\"4\"]", view.SelectSingleNode("//PianoTerapeutico/fattRischioEmorr").InnerText);
+            var again = Assert.Throws<Exception>(() => plugin.AnnullaPT(Root(), Medico, Assistito, protocollo, out lockCredenziali));
+            Assert.Contains("non attivo", again.Message);
+        }
+
+        [Fact]
+        public void ElencoPtRules_GiveOneElementPerFieldOfEachPlan()
+        {
+            var ricevuta = new PianiTerapeutici_MELSARIX.ElencoProtocolliPTReference.ElencoProtocolliPianiTerapeuticiRicevuta
+            {
+                listaProtocolliPT = new[] { new PianiTerapeutici_MELSARIX.ElencoProtocolliPTReference.listaProtocolliPTType { numProtocollo = "P1", stato = null } },
+                elencoErrori = new PianiTerapeutici_MELSARIX.ElencoProtocolliPTReference.erroreType[0],
+            };
+
+            XmlDocument doc = PianiTerapeuticiCom.PianiTerapeutici.ElencoPT_Melsarix_Rules(Root(), ricevuta);
+
+            Assert.Equal("P1", doc.SelectSingleNode("//PianoTerapeutico/numProtocollo").InnerText);
+            Assert.Equal(string.Empty, doc.SelectSingleNode("//PianoTerapeutico/stato").InnerText);
+            Assert.Null(doc.SelectSingleNode("//ElencoErrori"));
+        }
+
+        [Fact]
+        public void EncodeBase64_RoundTripsThroughDecodeBase64ToFile()
+        {
+            var com = new PianiTerapeuticiCom.PianiTerapeutici();
+            string file = Path.GetTempFileName();
+
+            com.DecodeBase64ToFile(com.EncodeBase64("piano è"), file);
+
+            Assert.Equal("piano è", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void ElencoPT_AsksForThePeriodBeforeAnyLookup()
+        {
+            string xml = new PianiTerapeuticiCom.PianiTerapeutici().ElencoPT("NESSUNO", "NESSUNO", "97", "P", DateTime.Today, null);
+
+            Assert.Equal("<ElencoPianiTerapeutici><ElencoErrori><Errore>Indicare il periodo in cui ricercare i piani terapeutici</Errore></ElencoErrori></ElencoPianiTerapeutici>", xml);
+        }
+    }
+}
