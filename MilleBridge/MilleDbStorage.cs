@@ -17,7 +17,7 @@ namespace MilleBridge
     /// Access to the host program's PostgreSQL database: plain SQL, user options, users, patients,
     /// transcodes, and storing DBModel rows (insert or update, all in one transaction).
     /// </summary>
-    public class MilleDbStorage : BaseDao, IDisposable
+    public partial class MilleDbStorage : BaseDao, IDisposable
     {
         public const string gettoni_origin_client = "C";
         public const string gettoni_origin_cloud = "R";

@@ -236,6 +236,9 @@ namespace MilleMessage {
         VERIFY_LENGHT_GREATER_THAN_3, //verifica che il numero di caratteri inseriti nel campo sia maggiore di 3
         VERIFY_LENGHT_LESS_THAN_11, //verifica che il numero di caratteri inseriti nel campo sia minore di 11
         VERIFY_NOT_WHITE_SPACES, //verifica che il campo non contenga white spaces
-        VERIFY_NOT_ACCENTED //verica che non ci siano caratteri accentati nel campo
+        VERIFY_NOT_ACCENTED, //verica che non ci siano caratteri accentati nel campo
+        // Values the callers name
+        VERIFY_FISCAL_CODE_ON_ASSO,
+        NONE
     }
 }

@@ -720,7 +720,7 @@ namespace MilleMessage
 
             }
             //MULTI-INFO WIZARD DEMO
-            if (milleMessageType.ToString().StartsWith("WIZARD_DEMO_INFO_MULTIPLE___")) { SetPageForMultiInfoDemo(milleMessageType); return; };
+            if (milleMessageType.ToString().StartsWith("MULTI_INFO_DEMO___")) { SetPageForMultiInfoDemo(milleMessageType); return; };
 
             //MULTI-INFO CERTIFICATE_SELECTION (VUOTO O CON PARAMETRI)
             if (milleMessageType.ToString().StartsWith("MULTI_INFO_CERTIFICATE_SELECTION___")) { SetPageForMultiInfoCertificateSelection(milleMessageType, parameters); return; };

@@ -1,5 +1,4 @@
 using Eu.Teltaza.MilleCommons.Beans;
-using Eu.Teltaza.MilleCommons.Beans.Utility;
 using Eu.Teltaza.MilleCommons.Utility;
 using Elvetia.Millewin.Contract;
 using MilleMessage.Properties;

@@ -1,7 +1,5 @@
 using Beans;
 using Eu.Teltaza.MilleCommons.Beans;
-using static MilleBridge.MilleBridge;
-using Sistema.Contratti;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -606,7 +604,7 @@ namespace MilleMessage
                             System.Windows.Forms.Timer timer1 = new System.Windows.Forms.Timer();
                             timer1.Tick += (sender1, ex) =>
                             {
-                                bc(btnText, postAction, splittedCountDownOption[1]);
+                                UpdateCountDown(btnText, postAction, splittedCountDownOption[1]);
                             };
                             // Any unit other than "S" gives a 60-second tick.
                             timer1.Interval = splittedCountDownOption[1].Equals("S") ? 1000 : 60000;

@@ -1,5 +1,5 @@
 using Beans;
-using Millewin.Contract;
+using Elvetia.Millewin.Contract;
 using MilleBridge;
 using Eu.Teltaza.MilleCommons.Utility;
 using System;

@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using ASSO;
 using Beans;
 using DAO_BASE;
-using Eu.Teltaza.MilleCommons.Beans.Utility;
 using Eu.Teltaza.MilleCommons.Utility;
 using MilleBridge;
-using MilleCommons.Beans.Enums;
-using MilleLibrary;
-using Eu.Teltaza.MilleCommons.Beans.Enums;
 
 namespace MilleMessage
 {

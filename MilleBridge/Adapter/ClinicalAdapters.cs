@@ -8,7 +8,7 @@ using Utility;
 namespace MilleBridge.Adapter
 {
     /// <summary>Requested examinations: cart_accert rows as Beans.Accertamento.</summary>
-    public class AccertamentoPrescrAdapter : CartAdapter<cart_accert, Accertamento>, IAccertamentoPrescrAdapter<Accertamento>
+    public partial class AccertamentoPrescrAdapter : CartAdapter<cart_accert, Accertamento>, IAccertamentoPrescrAdapter<Accertamento>
     {
         public AccertamentoPrescrAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 
@@ -25,7 +25,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Therapies: cart_terap rows as Beans.Terapia.</summary>
-    public class TerapiaAdapter : CartAdapter<cart_terap, Terapia>, ITerapiaAdapter<Terapia>
+    public partial class TerapiaAdapter : CartAdapter<cart_terap, Terapia>, ITerapiaAdapter<Terapia>
     {
         public TerapiaAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 
@@ -42,7 +42,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Prescription forms: cart_impegnative rows as Beans.Impegnativa.</summary>
-    public class ImpegnativaAdapter : CartAdapter<cart_impegnative, Impegnativa>, IImpegnativaAdapter<Impegnativa>
+    public partial class ImpegnativaAdapter : CartAdapter<cart_impegnative, Impegnativa>, IImpegnativaAdapter<Impegnativa>
     {
         public ImpegnativaAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 
@@ -73,7 +73,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Vaccinations: cart_vaccini rows as Beans.Vaccino.</summary>
-    public class VaccinoAdapter : CartAdapter<cart_vaccini, Vaccino>, IVaccinoAdapter<Vaccino>
+    public partial class VaccinoAdapter : CartAdapter<cart_vaccini, Vaccino>, IVaccinoAdapter<Vaccino>
     {
         public VaccinoAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 
@@ -90,7 +90,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Problems: cart_pazpbl rows as Beans.Problema.</summary>
-    public class ProblemaPrescrAdapter : CartAdapter<cart_pazpbl, Problema>, IProblemaPrescrAdapter<Problema>
+    public partial class ProblemaPrescrAdapter : CartAdapter<cart_pazpbl, Problema>, IProblemaPrescrAdapter<Problema>
     {
         public ProblemaPrescrAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 

@@ -88,6 +88,7 @@ namespace MilleBridge.Adapter
                 Nome = u.nomeuser,
                 Cognome = u.cognomeuser,
                 CodiceFiscale = u.ut_cf,
+                Password = u.parola,
                 Email = u.email,
                 CodiceRegionale = u.codice_regionale,
                 SonoOspite = u.sono_ospite == "S",

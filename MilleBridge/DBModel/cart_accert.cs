@@ -3,7 +3,7 @@ using System;
 namespace MilleBridge.DBModel
 {
     /// <summary>Row of the host database table cart_accert; property names are its column names.</summary>
-    public class cart_accert
+    public partial class cart_accert
     {
         public string rowid { get; set; }
         public string codice { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace MilleBridge.DBModel
 {
     /// <summary>Row of the host database table cart_impegnative; property names are its column names.</summary>
-    public class cart_impegnative
+    public partial class cart_impegnative
     {
         public string rowid { get; set; }
         public string codice { get; set; }

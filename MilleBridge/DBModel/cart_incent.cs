@@ -3,7 +3,7 @@ using System;
 namespace MilleBridge.DBModel
 {
     /// <summary>Row of the host database table cart_incent; property names are its column names.</summary>
-    public class cart_incent
+    public partial class cart_incent
     {
         public string rowid { get; set; }
         public string codice { get; set; }

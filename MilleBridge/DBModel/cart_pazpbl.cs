@@ -3,7 +3,7 @@ using System;
 namespace MilleBridge.DBModel
 {
     /// <summary>Row of the host database table cart_pazpbl; property names are its column names.</summary>
-    public class cart_pazpbl
+    public partial class cart_pazpbl
     {
         public string rowid { get; set; }
         public string codice { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace MilleBridge.DBModel
 {
     /// <summary>Row of the host database table users; property names are its column names.</summary>
-    public class users
+    public partial class users
     {
         public string userid { get; set; }
         public string nomeuser { get; set; }

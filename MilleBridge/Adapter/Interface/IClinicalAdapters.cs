@@ -4,34 +4,34 @@ using Beans;
 namespace MilleBridge.Adapter.Interface
 {
     /// <summary>Requested examinations (cart_accert) of a patient.</summary>
-    public interface IAccertamentoPrescrAdapter<T>
+    public partial interface IAccertamentoPrescrAdapter<T>
     {
         T GetAccertamentoByID(string id, string idPaziente);
         int Delete(List<T> accertamenti, IdMwUser user, bool writeStory);
     }
 
     /// <summary>Therapies (cart_terap) of a patient.</summary>
-    public interface ITerapiaAdapter<T>
+    public partial interface ITerapiaAdapter<T>
     {
         T GetTerapiaByID(string id, string idPaziente);
         int Delete(List<T> terapie, IdMwUser user, bool writeStory);
     }
 
     /// <summary>Prescription forms (cart_impegnative) of a patient.</summary>
-    public interface IImpegnativaAdapter<T>
+    public partial interface IImpegnativaAdapter<T>
     {
         T GetImpegnativaByID(string id, string idPaziente);
         int Delete(List<T> impegnative, IdMwUser user, bool writeStory);
     }
 
     /// <summary>Vaccinations (cart_vaccini) of a patient.</summary>
-    public interface IVaccinoAdapter<T>
+    public partial interface IVaccinoAdapter<T>
     {
         T GetVaccinoByID(string id, string idPaziente);
     }
 
     /// <summary>Problems (cart_pazpbl) of a patient.</summary>
-    public interface IProblemaPrescrAdapter<T>
+    public partial interface IProblemaPrescrAdapter<T>
     {
         T GetProblemaByID(string id, string idPaziente);
     }

@@ -5,7 +5,7 @@ using Beans;
 namespace MilleBridge.Adapter.Interface
 {
     /// <summary>Patients of the host database as beans of type T.</summary>
-    public interface IPatientAdapter<T>
+    public partial interface IPatientAdapter<T>
     {
         T GetPatientFromId(string id);
         T GetPatientFromCF(string idUser, string codiceFiscale);

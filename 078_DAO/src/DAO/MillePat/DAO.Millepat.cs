@@ -71,12 +71,11 @@ namespace DAO.MillePat
         {
             this.mwIdApplicazione = idApplicazione;
             this.mwSwChiamante = swChiamante;
-            // Resolves the registered automation server by ProgID. If it is not registered, the
-            // result is null and CreateInstance below throws, which is caught.
-            this.ole_millepatType = Type.GetTypeFromProgID("Millewin.Server");
-
             try
             {
+                // Resolves the registered automation server by ProgID. If it is not registered, the
+                // result is null (Mono: the lookup itself throws) and CreateInstance throws, which is caught.
+                this.ole_millepatType = Type.GetTypeFromProgID("Millewin.Server");
                 this.ole_millepat = Activator.CreateInstance(this.ole_millepatType);
                 this.log("'ole_millepat instance: " + this.ole_millepat.ToString() + "\n");
                 // The server needs an explicit "new" call after COM activation before any other

@@ -466,7 +466,9 @@ namespace DAO.Millewin
             {
                 mwUsername = username;
                 mwPassword = password;
-                millepat.Connetti(username, password);
+                // Only the local engine is signed in; with a backEnd the porting engine reads the database.
+                if (_backEnd == null)
+                    millepat.Connetti(username, password);
                 millepat.IsLogged = true;
                 Beans.User professionista=null;
                 if (_backEnd==null)

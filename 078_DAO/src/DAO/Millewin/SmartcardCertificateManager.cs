@@ -208,7 +208,7 @@ namespace DAO.Millewin
             else
             {
                 string keyInfo = enTipoCertificato.Firma.Equals(tipoCertificato) ? ProjectId + "_FIRMA" : ProjectId + "_AUTENTICAZIONE";
-                using (MilleWizard miniWizard = new MilleWizard(MilleWizardType.LOADING, new string[] {keyInfo}))
+                using (MilleWizard miniWizard = new MilleWizard(MilleWizardType.MULTI_INFO_CERTIFICATE_SELECTION, new string[] {keyInfo}))
                 {
                     miniWizard.ShowUntilDisposed("Seleziona certificato...");
                     certificato = CertificateManager.GetCertificateWithGui(tipoCertificato);
