@@ -118,10 +118,19 @@ namespace DAO_BASE
         {
             // Loads and frees the library on every check; the entry point is looked up each time
             // rather than remembered.
-            IntPtr hLib = LoadLibrary("rgregole.dll");
-            bool entryPointExists = GetProcAddress(hLib, procName) != UIntPtr.Zero;
-            UnloadLibrary(hLib);
-            return entryPointExists;
+            // Where kernel32 itself is missing (Mono on Linux) the library counts as absent, as a
+            // failed LoadLibrary does on Windows.
+            try
+            {
+                IntPtr hLib = LoadLibrary("rgregole.dll");
+                bool entryPointExists = GetProcAddress(hLib, procName) != UIntPtr.Zero;
+                UnloadLibrary(hLib);
+                return entryPointExists;
+            }
+            catch (DllNotFoundException)
+            {
+                return false;
+            }
         }
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace Eu.Teltaza.MilleCommons.Beans
 {
@@ -28,8 +29,10 @@ namespace Eu.Teltaza.MilleCommons.Beans
 
     /// <summary>
     /// Full patient record of a regional patient list; serialized and turned into the host
-    /// program's Anagrafica XML by MW_ANAGRAFICA_OBJ_to_XML.
+    /// program's Anagrafica XML by MW_ANAGRAFICA_OBJ_to_XML (the addresses' Comune is this
+    /// namespace's, named for the DataContract serializer).
     /// </summary>
+    [KnownType(typeof(Comune))]
     public class PatientFull : IPatientFull
     {
         public string AssistitoSsn { get; set; }

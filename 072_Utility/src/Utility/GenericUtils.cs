@@ -23,7 +23,7 @@ namespace Utility
     /// Helpers shared by the host program's add-ons: the host program database settings (its ODBC
     /// DSN), conversions of the host program's text formats, registry options and small checks.
     /// </summary>
-    public static class GenericUtils
+    public static partial class GenericUtils
     {
         public enum DbServerType { Local, PostgreSQL, Unknown }
         public enum UtilMgrStartMode { PRONTUARIO, TABELLE, SALVATAGGIO_SENZA_ALLEGATI, SALVATAGGIO_COMPLETO_CON_ALLEGATI, SALVATAGGIO_TESTI, SALVATAGGIO_PAZIENTI_UTENTE, RIPRISTINO_ALLEGATI }
@@ -408,10 +408,13 @@ namespace Utility
         public static bool IsProcessRunning(string name) =>
             Process.GetProcesses().Any(p => p.ProcessName.ToLower().Contains(name.ToLower()));
 
-        public static void FindAndKillProcess(string name)
+        /// <summary>Kills the processes of that name; true when at least one was found and killed.</summary>
+        public static bool FindAndKillProcess(string name)
         {
+            bool killed = false;
             foreach (var p in Process.GetProcessesByName(name))
-                try { p.Kill(); } catch { }
+                try { p.Kill(); killed = true; } catch { }
+            return killed;
         }
 
         /// <summary>Windows 7 / Server 2008 R2 (6.1) or later.</summary>

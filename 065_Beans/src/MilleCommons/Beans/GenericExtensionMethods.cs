@@ -6,7 +6,7 @@ namespace Eu.Teltaza.MilleCommons.Beans.Beans
     /// Helpers the older callers reach under this name. The hex conversions are Beans.Utils'
     /// ConvertToHex/ConvertHexToString under their older names.
     /// </summary>
-    public static class GenericExtensionMethods
+    public static partial class GenericExtensionMethods
     {
         public static string StringToHex(this string value)
         {
