@@ -1,4 +1,4 @@
-using DAO.Sylenor;
+using DAO.Millewin;
 using System.Windows.Forms;
 using System;
 using Beans;
@@ -6,13 +6,11 @@ using Beans.Commons;
 using MilleBridge.Queue;
 using System.Collections.Generic;
 using Utility;
-using Elvetia.Sylenor.Contract;
+using Elvetia.Millewin.Contract;
 using System.IO;
 using log4net;
 using log4net.Config;
-using Sylenor.Singleton;
 using System.IO.Pipes;
-using Elvetia.DAO;
 using log4net.Core;
 
 namespace QueueMonitor
@@ -231,13 +229,13 @@ namespace QueueMonitor
         private void QueueActivity_Load(object sender, EventArgs e)
         {
             InitLog();
-            Utils.Init(new DAO.Sylenor.Sylenor());
-            DAO.Sylenor.ManagerProxy.InitMW();
+            Elvetia.Millewin.Contract.Utils.Init(new DAO.Millewin.Millewin());
+            DAO.Millewin.ManagerProxy.InitMW();
 
 
             // A login is asked for only when the practice software is installed. If the dialog is
             // not confirmed, the form closes before the user name is read.
-            if (Globals.SylenorInstalled)
+            if (Globals.MillewinInstalled)
             {
                 if (!DisplayLoginScreen())
                 {
@@ -304,7 +302,7 @@ namespace QueueMonitor
 
         private void _disconnect()
         {
-            Globals.Sylenor.Disconnetti();
+            Globals.Millewin.Disconnetti();
         }
 
         public new void Dispose()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Xml;
+using Beans.Commons;
 using log4net;
 
 namespace Elvetia.Queue.Consumer
@@ -134,9 +135,13 @@ namespace Elvetia.Queue.Consumer
         }
     }
 
+    // Left out of the build: an older, smaller repeat of Eu.Teltaza.MilleCommons.Beans.NotifyType,
+    // which BaseQueuePlugin and MainQueuePlugin import and the plug-ins use beside this namespace.
+#if QUEUEUTILS_NOTIFYTYPE
     public enum NotifyType
     {
         Info,
         Error
     }
+#endif
 }

@@ -28,6 +28,7 @@ using Beans;
 using Elvetia.Queue.Consumer;
 using Beans.Commons;
 using Utils = Utility.GenericUtils;
+using Elvetia.Security;
 using MilleBridge.Adapter;
 
 namespace QueueConsumer

@@ -4,7 +4,8 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using Beans;
-using Elvetia.Queue.Consumer.Contract;
+using Elvetia.Queue.Consumer;
+using Beans.Commons;
 
 namespace Elvetia.Queue.Consumer.Dao
 {
@@ -35,7 +36,7 @@ namespace Elvetia.Queue.Consumer.Dao
         ///Crea una nuova entita'
         ///</summary>
         ///<param name="Entry">Entita' da creare</param>
-        public QueueEntry Create(Beans.QueueEntry Entry)
+        public QueueEntry Create(QueueEntry Entry)
         {
             // A new row takes the ID from Entry.Id when it is set. Otherwise a new Guid is
             // generated and written back into Entry, so the caller can use the returned object to
@@ -141,7 +142,7 @@ namespace Elvetia.Queue.Consumer.Dao
         /// This never updates anything. Each call adds a new response_history row with its own
         /// Guid, and parent points to Entry.Id, so the history keeps every response in turn.
         /// </summary>
-        public void UpdateHistory(Beans.QueueEntry Entry)
+        public void UpdateHistory(QueueEntry Entry)
         {
 
             using (var Connection = this.CreateConnection())
@@ -172,7 +173,7 @@ namespace Elvetia.Queue.Consumer.Dao
         ///Metodo di Update
         ///</summary>
         ///<param name="Entry">Entita' da aggiornare</param>
-        public QueueEntry Update(Beans.QueueEntry Entry)
+        public QueueEntry Update(QueueEntry Entry)
         {
             // An update needs an existing identifier. The row is matched only by ID.
             if (string.IsNullOrEmpty(Entry.Id))
@@ -419,10 +420,10 @@ namespace Elvetia.Queue.Consumer.Dao
         }
 
         ///<summary>
-        /// Recupera dalla sorgente dati une entity di tipo Beans.QueueEntry
+        /// Recupera dalla sorgente dati une entity di tipo QueueEntry
         ///</summary>
         ///<param name="Id">Identificativo della entity</param>
-        public Beans.QueueEntry Get(string Id)
+        public QueueEntry Get(string Id)
         {
             if (string.IsNullOrEmpty(Id))
                 throw new Exception("Entita' non trovata");
@@ -459,7 +460,7 @@ namespace Elvetia.Queue.Consumer.Dao
         /// Recupera dalla sorgente dati il protocollo passato come parametro e lo restituisce
         ///</summary>
         ///<param name="Id">Identificativo del protocollo</param>
-        public Beans.QueueEntry GetByProtocol(string Id)
+        public QueueEntry GetByProtocol(string Id)
         {
             if (string.IsNullOrEmpty(Id))
                 throw new Exception("Entita' non trovata");
@@ -497,7 +498,7 @@ namespace Elvetia.Queue.Consumer.Dao
         /// Recupera dalla sorgente dati il protocollo passato come parametro e lo restituisce
         ///</summary>
         ///<param name="Id">Identificativo del protocollo</param>
-        public Beans.QueueEntry GetByProtocolAndProject(string Id, string Project)
+        public QueueEntry GetByProtocolAndProject(string Id, string Project)
         {
             if (string.IsNullOrEmpty(Id))
                 throw new Exception("Entita' non trovata");
@@ -538,7 +539,7 @@ namespace Elvetia.Queue.Consumer.Dao
         /// "". NULL dates and a NULL blob are left at the entry's defaults instead. q_blob must
         /// hold bytes, or the cast throws.
         /// </summary>
-        private static Beans.QueueEntry RetrieveEntry(DbDataReader reader)
+        private static QueueEntry RetrieveEntry(DbDataReader reader)
         {
             QueueEntry Entry = new QueueEntry();
             Entry.Id = Convert.ToString(reader["ID"]);

@@ -13,7 +13,7 @@ namespace MilleBridge.Adapter
         /// Patients by any of the given lists (a null or empty list does not filter), in care of the
         /// practitioners between <paramref name="dataDa"/> and <paramref name="dataA"/> (chosen by the
         /// end, not revoked nor dead before the start), with that convention; at most
-        /// <paramref name="max"/> rows when positive.
+        /// <paramref name="max"/> rows when positive (ordered by code; <paramref name="ordine"/> is not read).
         /// </summary>
         public List<T> GetPatient(List<string> codiciFiscali, List<string> idMedici, List<string> codici, string cognome, string nome,
             DateTime dataDa, DateTime? dataA = null, int max = -1, string ordine = null, Convenzione? convenzione = null)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Elvetia.NORVATEC.Model;
 using System.Data;
 using Beans;
+using QueueRow = Elvetia.NORVATEC.Model.QueueRow;
 
 namespace Elvetia.NORVATEC.Dao
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Elvetia.NORVATEC.Model;
 using Beans;
+using Eu.Teltaza.MilleCommons.Beans;
 
 namespace Elvetia.NORVATEC.Dao
 {

@@ -56,7 +56,11 @@ namespace Elvetia.NORVATEC.Model
         /// L =  Locked
         /// </summary>
 
-        L
+        L,
+        /// <summary>
+        /// The name the queue gives a cancelled (deleted) prescription.
+        /// </summary>
+        CANCELLATA = D
 
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Beans;
+using Beans.Commons;
 
 namespace Elvetia.Queue.Consumer.Dao
 {

@@ -1,0 +1,9 @@
+using System;
+
+namespace Elvetia.NORVATEC.Contract
+{
+    /// <summary>Arguments of IMemoryMessage.BeforeClear.</summary>
+    public class MessageClearedArgs : EventArgs
+    {
+    }
+}
