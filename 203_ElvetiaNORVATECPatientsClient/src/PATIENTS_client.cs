@@ -24,6 +24,7 @@ using System.Linq;
 using System.Diagnostics;
 using System.Configuration;
 using Beans;
+using Practitioner = RemoteServicesCommons.Models.Practitioner;
 
 
 namespace Elvetia.NORVATEC.PatientsClient
@@ -535,7 +536,7 @@ namespace Elvetia.NORVATEC.PatientsClient
                 ContactPoints = new List<ContactPoint>
                 {
                     new ContactPoint { Type = ContactPointType.EMAIL, Value = user.Email },
-                    new ContactPoint { Type = ContactPointType.PHONE, Value = !string.IsNullOrWhiteSpace(user.Cellulare)? user.Cellulare : user.Telefono },
+                    new ContactPoint { Type = ContactPointType.TELEPHONE, Value = !string.IsNullOrWhiteSpace(user.Cellulare)? user.Cellulare : user.Telefono },
                 },
                 Addresses = new List<RemoteServicesCommons.Models.Address>
                 {
@@ -620,7 +621,7 @@ namespace Elvetia.NORVATEC.PatientsClient
                         Cap = residenza?.PostalCode,
                         Provincia = residenza?.District
                     },
-                    Telefono = patient_PS.ContactPoints.FirstOrDefault(cp => cp.Type.Equals(ContactPointType.PHONE))?.Value,
+                    Telefono = patient_PS.ContactPoints.FirstOrDefault(cp => cp.Type.Equals(ContactPointType.TELEPHONE))?.Value,
                     Email = patient_PS.ContactPoints.FirstOrDefault(cp => cp.Type.Equals(ContactPointType.EMAIL))?.Value,
                     DataSceltaMMG = patient_PS.PractitionerChoiceDate,
                     DataRevocaMMG = patient_PS.PractitionerRevocationDate,

@@ -5,11 +5,11 @@ namespace Eu.Teltaza.MilleCommons.Beans
     /// as IDemat names them; their members (Actors, PrescriptionMetadata, PrescriptionData,
     /// ResponseMetadata, SessionParameters...) come with the rest of the demat data classes.
     /// </summary>
-    public class PrescriptionDemat
+    public partial class PrescriptionDemat
     {
     }
 
-    public class PrescriptionResponse
+    public partial class PrescriptionResponse
     {
     }
 }

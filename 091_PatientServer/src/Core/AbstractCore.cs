@@ -1,14 +1,10 @@
 using CommonUtils.Utils.SOAP;
-using Eu.Teltaza.MilleCommons.Beans.Entities;
 using log4net;
-using PatientServer.Core.Utils.Http;
 using PatientServer.Entities;
 using RemoteServicesCommons.Exceptions.ErrorMappers;
 using RemoteServicesCommons.Models.Anag;
-using RemoteServicesCommons.Models.Events;
 using RemoteServicesCommons.Models;
 using RemoteServicesCommons.Responses.Anag;
-using RemoteServicesCommons.Responses.Events;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http.Headers;
@@ -16,9 +12,6 @@ using System.Net.Http;
 using System.Net;
 using System.Text;
 using RemoteServicesCommons.Exceptions;
-using static Eu.Teltaza.MilleCommons.Beans.Logic.MpiLogic;
-using Patients = Eu.Teltaza.MillePatients.Patients;
-using CommonUtils.Utils.Httpclient;
 using System.Xml.Serialization;
 
 namespace PatientServer.Core

@@ -1,5 +1,4 @@
 using System;
-using PatientServer.Exceptions;
 using PatientServer.Utils.ErrorMappers;
 using RemoteServicesCommons.Exceptions.ErrorMappers;
 using System.Collections.Generic;

@@ -16,7 +16,7 @@ namespace PatientServer.Core
     /// Portal-backed patient core: each call downloads the practitioner's full portal list and does
     /// all filtering, paging and comparison in memory.
     /// </summary>
-    public class MELSARIXCore : AbstractCore
+    public partial class MELSARIXCore : AbstractCore
     {
         private static readonly ILog logger = LogManager.GetLogger(typeof(MELSARIXCore));
 

@@ -1,8 +1,5 @@
 using CommonUtils.Utils.SOAP;
-using Eu.Teltaza.MilleCommons.Beans.Entities;
-using Eu.Teltaza.MilleCommons.Beans.Logic;
 using log4net;
-using PatientServer.Core.Utils.Http;
 using PatientServer.Core.Utils.SOAP;
 using PatientServer.Entities;
 using RemoteServicesCommons.Exceptions.ErrorMappers;
@@ -11,7 +8,6 @@ using RemoteServicesCommons.Models.Anag;
 using RemoteServicesCommons.Responses.Anag;
 using System.Collections.Generic;
 using System.Configuration;
-using static Eu.Teltaza.MilleCommons.Beans.Logic.MpiLogic;
 
 namespace PatientServer.Core
 {

@@ -3,6 +3,7 @@ using RemoteServicesCommons.Models;
 using RemoteServicesCommons.Models.Anag;
 using RemoteServicesCommons.Responses.Anag;
 using System;
+using Asl = RemoteServicesCommons.Models.Asl;
 
 namespace PatientServer.Utils
 {
@@ -66,7 +67,7 @@ namespace PatientServer.Utils
             // response is empty.
             Address domicile = new Address
             {
-                AddressType= AddressType.Domicile,
+                AddressType= AddressType.DOMICILE,
                 IstatCode = assistitoResponse.DomicilioIstat,
                 City = assistitoResponse.DomicilioDescrizione,
                 District= assistitoResponse.DomicilioProvinciaSigla,
@@ -77,7 +78,7 @@ namespace PatientServer.Utils
 
             Address residence = new Address
             {
-                AddressType = AddressType.Residence,
+                AddressType = AddressType.RESIDENCE,
                 IstatCode = assistitoResponse.ResidenzaIstat,
                 City = assistitoResponse.ResidenzaDescrizione,
                 District = assistitoResponse.ResidenzaProvinciaSigla,
@@ -96,8 +97,8 @@ namespace PatientServer.Utils
                 var contactPoint = new ContactPoint
                 {
                     Value = assistitoResponse.RecapitoTelefonico,
-                    Type = ContactPointType.Phone,
-                    Use = ContactPointUse.Mobile
+                    Type = ContactPointType.TELEPHONE,
+                    Use = ContactPointUse.MOBILE
                 };
                 result.ContactPoints.Add(contactPoint);
             }
@@ -107,8 +108,8 @@ namespace PatientServer.Utils
                 var contactPoint = new ContactPoint
                 {
                     Value = assistitoResponse.RecapitoTelefonicoSecondario,
-                    Type = ContactPointType.Phone,
-                    Use = ContactPointUse.Home
+                    Type = ContactPointType.TELEPHONE,
+                    Use = ContactPointUse.HOME
                 };
                 result.ContactPoints.Add(contactPoint);
             }

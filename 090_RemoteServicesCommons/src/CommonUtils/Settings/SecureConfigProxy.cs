@@ -19,7 +19,9 @@ namespace CommonUtils.Settings
             NameValueCollection c = ConfigurationManager.AppSettings;
             // Replaces the static field that ConfigurationManager reads from, so every later
             // lookup is routed through this proxy.
-            FieldInfo fi = typeof(ConfigurationManager).GetField("s_configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            // (named s_configSystem in .NET Framework, configSystem in Mono)
+            FieldInfo fi = typeof(ConfigurationManager).GetField("s_configSystem", BindingFlags.Static | BindingFlags.NonPublic)
+                ?? typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
             fi.SetValue(null, new SecureConfigProxy((IInternalConfigSystem)fi.GetValue(null)));
         }
 

@@ -8,6 +8,7 @@ namespace RemoteServicesCommons.Models
         HOME,
         WORK,
         TEMPORARY,
-        DOMICILE
+        DOMICILE,
+        RESIDENCE
     }
 }

@@ -8,6 +8,7 @@ namespace RemoteServicesCommons.Models
         OFFICIAL,
         WORK,
         HOME,
+        MOBILE,
         UNKNOWN
     }
 }

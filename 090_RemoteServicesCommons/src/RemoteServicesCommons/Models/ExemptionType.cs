@@ -5,6 +5,7 @@ namespace RemoteServicesCommons.Models
     /// </summary>
     public enum ExemptionType
     {
-        P, Q, R, I, A
+        P, Q, R, I, A,
+        Patology, IncomeAndAge, Income, Population, Other
     }
 }

@@ -1,4 +1,4 @@
-using RemoteServicesCommons.Models.MedicalPrescription;
+using RemoteServicesCommons.Models.Prescription;
 using System.Net.Http;
 
 namespace RemoteServicesCommons.Responses.Prescription

@@ -287,7 +287,7 @@ namespace PatientServer.Core.Utils.SOAP
             }
             patient.BirthDistrict = GetXmlValue(parentNode, "child::provinciaNascitaCittadino");
             Address residenceAddress = new Address();
-            residenceAddress.AddressType = AddressType.Residence;
+            residenceAddress.AddressType = AddressType.RESIDENCE;
             residenceAddress.StreetNumber = GetXmlValue(parentNode, "child::civicoResidenzaCittadino");
             residenceAddress.IstatCode = GetXmlValue(parentNode, "child::idComuneResidenzaCittadino");
             residenceAddress.City = GetXmlValue(parentNode, "child::comuneResidenzaCittadino");
@@ -297,7 +297,7 @@ namespace PatientServer.Core.Utils.SOAP
             // Residence is always index 0 and domicile index 1, even when every field is empty.
             patient.Addresses = new List<Address> { residenceAddress };
             Address domicileAddress = new Address();
-            domicileAddress.AddressType = AddressType.Domicile;
+            domicileAddress.AddressType = AddressType.DOMICILE;
             domicileAddress.StreetNumber = GetXmlValue(parentNode, "child::civicoDomicilioCittadino");
             domicileAddress.IstatCode = GetXmlValue(parentNode, "child::idComuneDomicilioCittadino");
             domicileAddress.Street = GetXmlValue(parentNode, "child::indirizzoDomicilioCittadino");
