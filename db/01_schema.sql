@@ -707,3 +707,15 @@ ALTER TABLE famiglie ADD COLUMN rowid text;
 ALTER TABLE autorizzazioni ADD COLUMN rowid text;
 ALTER TABLE app_queue ADD COLUMN rowid text;
 GRANT SELECT, INSERT, UPDATE, DELETE ON agendae, crossage, phone TO millewin;
+
+-- 167 Calsavio BELVATO: the vaccine products (AIC code to the regional vaccine association) and the host's
+-- brand-to-association table it falls back on
+CREATE TABLE vaccini (
+    codiceaic varchar(20),
+    priorityid varchar(20)
+);
+CREATE TABLE marcheassvaccinale (
+    assvacfarmaco varchar(20),
+    assvaccinalemw varchar(20)
+);
+GRANT SELECT, INSERT, UPDATE, DELETE ON vaccini, marcheassvaccinale TO millewin;

@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Resources;
 using System.IO;
 using DAO.Millewin;
-using Eu.Teltaza.MilleCommons.Contract;
+using Eu.Teltaza.MilleCommons.Beans;
 using log4net;
 using Lga6XTJv903gT7MGwp;
 
@@ -71,7 +71,7 @@ namespace X1V1
 
         #endregion
 
-        private void WriteDebug(string message, Eu.Teltaza.MilleCommons.Contract.LogLevel level, string className="", string methodName="", int line = 0)
+        private void WriteDebug(string message, Eu.Teltaza.MilleCommons.Beans.LogLevel level, string className="", string methodName="", int line = 0)
         {
             if (DelegateMsgDbg != null)
             {
@@ -136,7 +136,7 @@ namespace X1V1
             {
                 // Failures are reported to the shared debug message manager and to log4net, then
                 // rethrown with the same message so callers see the original text.
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-(-1729294245) ^ 1729293709) + ex.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1334187336 ^ -1334187782), HisOaZohJ1VU71qv1U.YkOEyg3oJ(763247576 ^ 763246998), 137);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-(-1729294245) ^ 1729293709) + ex.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1334187336 ^ -1334187782), HisOaZohJ1VU71qv1U.YkOEyg3oJ(763247576 ^ 763246998), 137);
                 log.Error(ex.Message);
                 throw new Exception(ex.Message, ex);
             }
@@ -159,11 +159,11 @@ namespace X1V1
             try
             {
                 MetodoLogin = CallJavaInt(javaObjectHandle, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1604655986 ^ -1604655536));
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(MetodoLogin.ToString(), Eu.Teltaza.MilleCommons.Contract.LogLevel.INFO, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1379443906 ^ -1379444288), HisOaZohJ1VU71qv1U.YkOEyg3oJ(-600684648 ^ -600685098), 172);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(MetodoLogin.ToString(), Eu.Teltaza.MilleCommons.Beans.LogLevel.INFO, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1379443906 ^ -1379444288), HisOaZohJ1VU71qv1U.YkOEyg3oJ(-600684648 ^ -600685098), 172);
             }
             catch (Exception ex)
             {
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(1024293452 ^ 1024292964) + ex.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-375054651 ^ -375055301), HisOaZohJ1VU71qv1U.YkOEyg3oJ(987035238 ^ 987034664), 177);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(1024293452 ^ 1024292964) + ex.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-375054651 ^ -375055301), HisOaZohJ1VU71qv1U.YkOEyg3oJ(987035238 ^ 987034664), 177);
                 log.Error(ex.Message);
                 throw new Exception(ex.Message, ex);
             }
@@ -183,7 +183,7 @@ namespace X1V1
             }
             catch (Exception ex)
             {
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(~23842800 ^ -23842265) + ex.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1547658932 ^ -1547658656), HisOaZohJ1VU71qv1U.YkOEyg3oJ(1411507902 << 5 ^ -2076387954), 210);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(~23842800 ^ -23842265) + ex.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1547658932 ^ -1547658656), HisOaZohJ1VU71qv1U.YkOEyg3oJ(1411507902 << 5 ^ -2076387954), 210);
                 log.Error(ex.Message);
                 throw new Exception(ex.Message, ex);
             }
@@ -195,7 +195,7 @@ namespace X1V1
             try
             {
                 risultato = CallJavaTwoStringsInt(javaObjectHandle, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1379443906 ^ -1379444732), username, password);
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-898854480 ^ -898854168) + risultato.ToString(), Eu.Teltaza.MilleCommons.Contract.LogLevel.INFO, HisOaZohJ1VU71qv1U.YkOEyg3oJ(864976329 >> 6 ^ 13515411), HisOaZohJ1VU71qv1U.YkOEyg3oJ(~2121677123 ^ -2121677582), 230);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-898854480 ^ -898854168) + risultato.ToString(), Eu.Teltaza.MilleCommons.Beans.LogLevel.INFO, HisOaZohJ1VU71qv1U.YkOEyg3oJ(864976329 >> 6 ^ 13515411), HisOaZohJ1VU71qv1U.YkOEyg3oJ(~2121677123 ^ -2121677582), 230);
                 // Only 0 counts as success. Any other code is handed back to the caller unchanged
                 // instead of being thrown.
                 if (!risultato.Equals(0))
@@ -207,7 +207,7 @@ namespace X1V1
             }
             catch (Exception ex)
             {
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-521690964 ^ -521690492) + ex.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1604655986 ^ -1604655126), HisOaZohJ1VU71qv1U.YkOEyg3oJ(1411507902 << 5 ^ -2076387954), 244);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-521690964 ^ -521690492) + ex.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1604655986 ^ -1604655126), HisOaZohJ1VU71qv1U.YkOEyg3oJ(1411507902 << 5 ^ -2076387954), 244);
                 log.Error(ex.Message);
                 throw new Exception(ex.Message, ex);
             }
@@ -223,13 +223,13 @@ namespace X1V1
             }
             catch (Exception ex)
             {
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(2087199871 ^ 2087200343) + ex.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(814501260 << 3 ^ -2073923588), HisOaZohJ1VU71qv1U.YkOEyg3oJ(489318951 ^ 489318505), 268);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(2087199871 ^ 2087200343) + ex.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(814501260 << 3 ^ -2073923588), HisOaZohJ1VU71qv1U.YkOEyg3oJ(489318951 ^ 489318505), 268);
                 log.Error(ex.Message);
                 throw new Exception(ex.Message, ex);
             }
         }
 
-        public unsafe String SendMsg(String parametroChiamataAsl, string documento, string allegato, string relatedExtrinsicObject)
+        public unsafe String SendMsg(String parametroChiamataAsl, string documento, string allegato, string relatedDocumentEntryUniqueId, string relatedExtrinsicObject)
         {
             try
             {
@@ -251,7 +251,7 @@ namespace X1V1
                 }
             }
             catch (Exception ex) {
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1336692625 ^ -1336692153) + ex.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1604655986 ^ -1604657110), HisOaZohJ1VU71qv1U.YkOEyg3oJ(2106065457 ^ -437318761 ^ -1738077208), 314);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1336692625 ^ -1336692153) + ex.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1604655986 ^ -1604657110), HisOaZohJ1VU71qv1U.YkOEyg3oJ(2106065457 ^ -437318761 ^ -1738077208), 314);
                 log.Error(ex.Message);
                 throw new Exception(ex.Message, ex);
             }
@@ -268,7 +268,7 @@ namespace X1V1
             }
             catch (Exception ex)
             {
-                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1782931027 ^ -868275966 ^ 1501923975) + ex.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(1020231604 ^ 1020230504), HisOaZohJ1VU71qv1U.YkOEyg3oJ(unchecked(-1943552442 - 1881514662) ^ 469899758), 339);
+                DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg(HisOaZohJ1VU71qv1U.YkOEyg3oJ(-1782931027 ^ -868275966 ^ 1501923975) + ex.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.ERROR, HisOaZohJ1VU71qv1U.YkOEyg3oJ(1020231604 ^ 1020230504), HisOaZohJ1VU71qv1U.YkOEyg3oJ(unchecked(-1943552442 - 1881514662) ^ 469899758), 339);
                 log.Error(ex.Message);
                 throw new Exception(ex.Message, ex);
             }

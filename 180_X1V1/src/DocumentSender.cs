@@ -495,6 +495,12 @@ return documento;
         /// A new token is requested only when the current login has expired. Otherwise the cached
         /// assertion is returned.
         /// </summary>
+        public bool Init(string projectId, string regionCode)
+        {
+            x1v1Gateway = GetGatewayX1V1(projectId, regionCode);
+            return x1v1Gateway != null;
+        }
+
         public string GetToken(string username, string password)
         {
             if (x1v1Gateway.IsLoginExpired())

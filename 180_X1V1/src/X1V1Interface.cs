@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using X1V1Common;
 
 namespace X1V1
 {

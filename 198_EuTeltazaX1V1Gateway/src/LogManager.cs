@@ -14,7 +14,7 @@ namespace Eu.Teltaza.X1V1Gateway
 	/// saranno gestiti tramite quel log manager invece che quello di default di sistema.
 	/// </summary>
 	[Serializable]
-    public abstract class LogManager : IDisposable
+    internal abstract class LogManager : IDisposable
     {
         /// <summary>
         /// Subclasses must map these parameters onto their own log sink; Dispose below does

@@ -52,7 +52,7 @@ namespace Eu.Teltaza.X1V1Gateway
 			logInitialized = true;
 		}
 
-		internal void LogMessage(string Msg, LoggingLevel Lev, string FunctName = null)
+		internal void LogMessage(string Msg, LoggingLevel Lev = LoggingLevel.Trace, string FunctName = null)
 		{
 			// Setup Logger a seconda dei parametri
 			LogManager logger = null;

@@ -42,7 +42,7 @@ namespace Eu.Teltaza.X1V1Gateway
                                                 "\t</soap:Header>" +
                                                 "\t<soap:Body>" +
                                                 "\t\tPLACEHOLDER_BODY" +
-                                                "\t</soap:Body></soap:Envelope>", (soapVersion == SoapVersion.Soap11 ? @"http://schemas.xmlsoap.org/soap/envelope/" : @"http://www.w3.org/2003/05/soap-envelope"), (useSecurity ? @"http://schemas.xmlsoap.org/ws/2004/08/addressing" : @"http://server.service.tx.wgs"), wsaAction);
+                                                "\t</soap:Body></soap:Envelope>", (soapVersion == SoapVersion.SOAP11 ? @"http://schemas.xmlsoap.org/soap/envelope/" : @"http://www.w3.org/2003/05/soap-envelope"), (useSecurity ? @"http://schemas.xmlsoap.org/ws/2004/08/addressing" : @"http://server.service.tx.wgs"), wsaAction);
 
                 //--- Costruzione Body
                 //

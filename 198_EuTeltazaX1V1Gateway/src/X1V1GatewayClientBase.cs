@@ -349,7 +349,7 @@ namespace Eu.Teltaza.X1V1Gateway
         /// <param name="message">SOAP message da inviare</param>
         /// <param name="action">Nome del metodo da invocare</param>
         /// <returns>SOAP message di risposta</returns>
-        protected string SendSoapMessage(string message, string action, EndpointConfiguration endpoint, List<byte[]> soapAttachmentList)
+        protected string SendSoapMessage(string message, string action, EndpointConfiguration endpoint, List<byte[]> soapAttachmentList = null)
         {
             string cleanedMessage;
             string response = string.Empty;
@@ -855,7 +855,7 @@ namespace Eu.Teltaza.X1V1Gateway
                 responseEnvelope = inputMessg;
                 // eccezione static error
                 throw new X1V1GatewayException(ExceptionLevel.Error, ExceptionOrigin.X1V1,
-                    inputMessg, x, faultString: faultstring, faultCode: faultcode, faultSubCode: faultsubcode, faultDetail: faultdetails);
+                    inputMessg, x, faultstring: faultstring, faultcode: faultcode, faultsubcode: faultsubcode, faultdetail: faultdetails);
             }
             catch (X1V1GatewayException) { throw; }
             catch (Exception ex)

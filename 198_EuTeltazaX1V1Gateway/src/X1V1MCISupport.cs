@@ -272,7 +272,7 @@ namespace Eu.Teltaza.X1V1Gateway
                 string securedSOAPMessage = this.HandleSecurity(xdoc.InnerXml);
 
                 //-- invio del messaggio
-                string SOAPResponse = this.SendSoapMessage(securedSOAPMessage, string.Empty, this.WebServiceEndpoint, this.SecurityToken, null);
+                string SOAPResponse = this.SendSoapMessage(securedSOAPMessage, string.Empty, this.WebServiceEndpoint, null);
 
                 //-- parsing della risposta
                 XmlDocument xdocResp = new XmlDocument();

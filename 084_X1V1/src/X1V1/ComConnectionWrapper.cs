@@ -27,7 +27,7 @@ namespace X1V1
         /// ClassName, Method and RowNo are accepted but not forwarded; the delegate always receives
         /// empty strings and 0.
         /// </summary>
-        private void MsgDbg(string msg, Eu.Teltaza.MilleCommons.Contract.LogLevel loglevel, string ClassName = "", string Method = "", int RowNo = 0)
+        private void MsgDbg(string msg, Eu.Teltaza.MilleCommons.Beans.LogLevel loglevel, string ClassName = "", string Method = "", int RowNo = 0)
         {
             if (_DelegateMsgDbg != null)
             {
@@ -51,7 +51,7 @@ namespace X1V1
                 //try once again, but before, sleep for some seconds, waiting for launcher to be started
                 Boolean started = false;
                 //X1_V1_CONNECTOR_WAITFORLOGIN_TIMEOUT -> Timeout di questo tipo
-                int polling_seconds = X1V1Gateway.GatewayUtils.GetTimeoutFromRegistry(System.Environment.MachineName, regionCode);
+                int polling_seconds = X1V1Gateway.X1V1GatewayUtils.GetTimeoutFromPropertyManager(System.Environment.MachineName, regionCode);
                 // Registry value is in milliseconds and becomes one retry per second. Example:
                 // 15000 gives 15 retries, about 15 s in all. Zero or negative falls back to 1000,
                 // so one retry; a value under 1000 also gives zero retries and the first exception
@@ -118,7 +118,7 @@ namespace X1V1
             }
             catch (Exception e)
             {
-                MsgDbg("INIZIALIZZAZIONE -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.LL_ERROR);
+                MsgDbg("INIZIALIZZAZIONE -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.LL_ERROR);
                 m_logger.Error(e.Message);
                 throw new Exception(e.Message, e);
             }
@@ -156,7 +156,7 @@ namespace X1V1
             }
             catch (Exception e)
             {
-                MsgDbg(@"GetLoginMethod -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.LL_ERROR);
+                MsgDbg(@"GetLoginMethod -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.LL_ERROR);
                 m_logger.Error(e.Message);
                 throw new Exception(e.Message, e);
             }
@@ -187,7 +187,7 @@ namespace X1V1
             }
             catch (Exception e)
             {
-                MsgDbg(@"Login -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.LL_ERROR);
+                MsgDbg(@"Login -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.LL_ERROR);
                 m_logger.Error(e.Message);
                 throw new Exception(e.Message, e);
             }
@@ -219,7 +219,7 @@ namespace X1V1
             }
             catch (Exception e)
             {
-                MsgDbg(@"Login -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.LL_ERROR);
+                MsgDbg(@"Login -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.LL_ERROR);
                 m_logger.Error(e.Message);
                 throw new Exception(e.Message, e);
             }
@@ -242,7 +242,7 @@ namespace X1V1
             }
             catch (Exception e)
             {
-                MsgDbg(@"Login -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.LL_ERROR);
+                MsgDbg(@"Login -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.LL_ERROR);
                 m_logger.Error(e.Message);
                 throw new Exception(e.Message, e);
             }
@@ -260,7 +260,7 @@ namespace X1V1
         /// <param name="allegato"></param>
         /// <param name="relatedExtrinsicObject"></param>
         /// <returns></returns>
-        public string SendMsg(string parametroChiamataAsl, string documento, string allegato, string relatedExtrinsicObject)
+        public string SendMsg(string parametroChiamataAsl, string documento, string allegato, string relatedDocumentEntryUniqueId, string relatedExtrinsicObject)
         {
             // The result is the URI the connector returns for the sent message; empty only if the
             // connector returns empty.
@@ -272,7 +272,7 @@ namespace X1V1
             }
             catch (Exception e)
             {
-                MsgDbg(@"SendMsg -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.LL_ERROR);
+                MsgDbg(@"SendMsg -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.LL_ERROR);
                 m_logger.Error(e.Message);
                 throw new Exception(e.Message, e);
             }
@@ -297,7 +297,7 @@ namespace X1V1
             }
             catch (Exception e)
             {
-                MsgDbg(@"_GetLastLoginError -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Contract.LogLevel.LL_ERROR);
+                MsgDbg(@"_GetLastLoginError -- EXCEPTION: " + e.Message, Eu.Teltaza.MilleCommons.Beans.LogLevel.LL_ERROR);
                 m_logger.Error(e.Message);
                 throw new Exception(e.Message, e);
             }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using X1V1Gateway;
 using Elvetia.Log;
-using Eu.Teltaza.MilleCommons.ExtensionMethods;
 using log4net;
 
 namespace X1V1
@@ -36,7 +35,7 @@ namespace X1V1
         }
         private MsgDbgFunction _DelegateMsgDbg = null;
 
-        private void MsgDbg(string msg, Eu.Teltaza.MilleCommons.Contract.LogLevel loglevel, string ClassName = "", string Method = "", int RowNo = 0)
+        private void MsgDbg(string msg, Eu.Teltaza.MilleCommons.Beans.LogLevel loglevel, string ClassName = "", string Method = "", int RowNo = 0)
         {
             if (_DelegateMsgDbg != null)
             {
@@ -331,7 +330,7 @@ namespace X1V1
                         allegati = System.Text.Encoding.GetEncoding(codecPage).GetString(compressedContent);
                     }
 
-                    inputOutput.RetValue = SendMsg(parametroChiamataAsl, documento, allegati, idEo);
+                    inputOutput.RetValue = SendMsg(parametroChiamataAsl, documento, allegati, string.Empty, idEo);
                     inputOutput.ParametersByRef[i++] = m_sLastError;
                     result = inputOutput.Serialize();
                 }
@@ -544,13 +543,13 @@ namespace X1V1
         /// <param name="allegato"></param>
         /// <param name="relatedExtrinsicObject"></param>
         /// <returns></returns>
-        public string SendMsg(string parametroChiamataAsl, string documento, string allegato, string relatedExtrinsicObject)
+        public string SendMsg(string parametroChiamataAsl, string documento, string allegato, string relatedDocumentEntryUniqueId, string relatedExtrinsicObject)
         {
             string dmsgURI = string.Empty;
 
             try
             {
-                dmsgURI = m_OConnection.SendMsg(parametroChiamataAsl, documento, allegato, relatedExtrinsicObject);
+                dmsgURI = m_OConnection.SendMsg(parametroChiamataAsl, documento, allegato, relatedDocumentEntryUniqueId, relatedExtrinsicObject);
                 // Only SendMsg clears the last error on success.
                 m_sLastError = string.Empty;
             }

@@ -11,7 +11,7 @@ using System.Runtime.Remoting.Channels;
 using Elvetia.NORVATEC.RemotableObjects;
 using Utility;
 
-using LogLevel = Eu.Teltaza.MilleCommons.Contract.LogLevel;
+using LogLevel = Eu.Teltaza.MilleCommons.Beans.LogLevel;
 
 namespace X1V1
 {

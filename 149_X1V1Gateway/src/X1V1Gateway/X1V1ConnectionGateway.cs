@@ -84,7 +84,7 @@ namespace X1V1Gateway
             string logFile = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log"), "DedaLog.log");
             LoggerManager.AddToLogger("DLML_HL7", new FileInfo(logFile));
 
-            _connectionLogger = LogManager.GetLogger("X1V1ConnectionGateway", "X1V1ConnectionGateway");
+            _connectionLogger = LogManager.GetLogger("DLML_HL7", "X1V1ConnectionGateway");
             try
             {
                 x1v1GatewayClient = new X1V1GatewayClientBase();
@@ -93,7 +93,7 @@ namespace X1V1Gateway
                 x1v1XdsbManager = new X1V1XDSbManager();
                 x1v1XdsbManager.DelegateLogCall = x1v1GatewayClient.DelegateLogCall;
                 x1v1XdsbManager.LogLevel_Database = LoggingLevel.CONTROLSONLY;
-                x1v1XdsbManager.LogLevel_File = LoggingLevel.OFF;
+                x1v1XdsbManager.LogLevel_File = LoggingLevel.Off;
                 x1v1XdsbManager.SSLCertificateValidation = true;
                 x1v1GatewayClient.SSLForceSsl3Protocol = X1V1GatewayUtils.GetSSLForceSsl3Protocol(_projectId, _regionCode);
                 x1v1XdsbManager.SSLForceSsl3Protocol = x1v1GatewayClient.SSLForceSsl3Protocol;
@@ -541,7 +541,7 @@ namespace X1V1Gateway
             ret.Pop3UseSSL = bool.TryParse(valBool, out bool valBoolVal) ? valBoolVal : false;
             ret.Pop3AccountName = loggedUsername;
             ret.Pop3Password = loggedPassword;
-            ret.LogLevel_File = LoggingLevel.OFF;
+            ret.LogLevel_File = LoggingLevel.Off;
             ret.LogLevel_Database = LoggingLevel.CONTROLSONLY;
             return ret;
         }

@@ -17,6 +17,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Utility;
 using X1V1;
+using X1V1Gateway.Utilities;
 
 namespace X1V1Gateway
 {
@@ -560,14 +561,14 @@ namespace X1V1Gateway
         }
         else if (parametroChiamataAsl.Equals("2.2"))
         {
-          soapVersion = SoapVersion.Soap11;
+          soapVersion = SoapVersion.SOAP11;
         }
         else if (parametroChiamataAsl.Equals("CHECK-SCP-CF")
                  || parametroChiamataAsl.Equals("CHECK-UC5-CF")
                  || parametroChiamataAsl.Equals("2.2.2.2")
                  || parametroChiamataAsl.Equals("NAVIGAZIONE"))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else if (X1V1GatewayUtils.IsProvideAndRegisterService(parametroChiamataAsl))
         {
@@ -576,42 +577,42 @@ namespace X1V1Gateway
           if (!string.IsNullOrEmpty(x1V1Resource1) && Enum.IsDefined(typeof (SoapVersion), x1V1Resource1))
             soapVersion = (SoapVersion) Enum.Parse(typeof (SoapVersion), x1V1Resource1, true);
           else
-            soapVersion = SoapVersion.Soap12;
+            soapVersion = SoapVersion.SOAP12;
         }
         else if (parametroChiamataAsl.Equals("2.2.1.1"))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else if (parametroChiamataAsl.Equals("2.2.1.2"))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else if (parametroChiamataAsl.Equals("2.2.2.1") || parametroChiamataAsl.Equals("2.2.2.3"))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else if (parametroChiamataAsl.Equals("2.2.6.1") || parametroChiamataAsl.Equals("2.2.6.2"))
         {
-          soapVersion = SoapVersion.Soap11;
+          soapVersion = SoapVersion.SOAP11;
         }
         else if (parametroChiamataAsl.Equals("2.2.5.3") || parametroChiamataAsl.Equals(X1V1.X1V1Gateway.XDSRetrieveInitiatingGatewaySetService))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else if (parametroChiamataAsl.Equals("2.16.840.1.113883.2.9.2.80.3.2.1.4"))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else if (parametroChiamataAsl.Equals("2.2.12.2"))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else if (parametroChiamataAsl.Equals("2.2.13"))
         {
-          soapVersion = SoapVersion.Soap12;
+          soapVersion = SoapVersion.SOAP12;
         }
         else
-          soapVersion = SoapVersion.Soap11;
+          soapVersion = SoapVersion.SOAP11;
       }
       catch (Exception ex)
       {
@@ -637,11 +638,11 @@ namespace X1V1Gateway
         }
         else if (parametroChiamataAsl.Equals("2.2"))
         {
-          samlVersion = SAMLVersion.Saml11;
+          samlVersion = SAMLVersion.SAML11;
         }
         else if (parametroChiamataAsl.Equals("2.2.11"))
         {
-          samlVersion = SAMLVersion.Saml20;
+          samlVersion = SAMLVersion.SAML20;
         }
         else
         {
@@ -652,10 +653,10 @@ namespace X1V1Gateway
             if (!string.IsNullOrEmpty(x1V1Resource1) && Enum.IsDefined(typeof (SAMLVersion), x1V1Resource1))
               samlVersion = (SAMLVersion) Enum.Parse(typeof (SAMLVersion), x1V1Resource1, true);
             else
-              samlVersion = SAMLVersion.Saml20;
+              samlVersion = SAMLVersion.SAML20;
           }
           else
-            samlVersion = SAMLVersion.Saml20;
+            samlVersion = SAMLVersion.SAML20;
         }
       }
       catch (Exception ex)

@@ -1,6 +1,5 @@
 using DAO.Millewin;
 using Eu.Teltaza.MilleCommons.Beans;
-using Eu.Teltaza.MilleCommons.Beans.Utils;
 using Eu.Teltaza.MilleCommons.Utility;
 using Eu.Teltaza.Utility;
 using Eu.Teltaza.X1V1Gateway;

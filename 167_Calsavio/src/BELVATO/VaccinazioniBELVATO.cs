@@ -1,7 +1,6 @@
 using Beans;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Utility;
-using Eu.Teltaza.MilleCommons.Utility.Storage.BD;
 using MilleBridge;
 using MilleBridge.Adapter;
 using MilleBridge.Adapter.Interface;

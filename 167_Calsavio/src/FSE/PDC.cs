@@ -6,7 +6,7 @@ using System.Net.Security;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
-using Millewin.Contract;
+using Elvetia.Millewin.Contract;
 using System.Xml;
 using System.Security.Cryptography.X509Certificates;
 using log4net;
@@ -37,7 +37,7 @@ namespace Calsavio.FSE
     [ProgId("Calsavio.FSE")]
     public class PDC : X1V1Gateway.IX1V1Gateway, Elvetia.NORVATEC.Contract.INorvatecNotification
     {
-        private static readonly ILog logger = LogManager.GetLogger(typeof(CustomX1V1Gateway));
+        private static readonly ILog logger = LogManager.GetLogger(typeof(PDC));
 
         private DBConnectionParams MilleConnectionsParams = null;
 

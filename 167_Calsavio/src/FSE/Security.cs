@@ -20,7 +20,7 @@ namespace Calsavio.FSE
         /// <summary>
         /// Log4Net
         /// </summary>
-        private static readonly ILog logger = LogManager.GetLogger(typeof(CustomX1V1Gateway));
+        private static readonly ILog logger = LogManager.GetLogger(typeof(Security));
 
         public static string GetFedCohesionToken(string username, string password,string pin, string projectId, string regionCode, CohesionType type)
         {
@@ -95,7 +95,7 @@ namespace Calsavio.FSE
                 // The prefix is bound to the tempuri.org namespace so the value lookup can match
                 // the service's error node.
                 ns.AddNamespace("MessaggioErrore", @"http://tempuri.org/");
-                toReturn = MilleUtils.GetValue(doc, ns, MilleCommons.Utility.Constant.STR_NODE_PARAMETERVALUE);
+                toReturn = MilleUtils.GetValue(doc, ns, Eu.Teltaza.MilleCommons.Utility.Constant.STR_NODE_PARAMETERVALUE);
             }
             return toReturn;
         }
@@ -154,7 +154,7 @@ namespace Calsavio.FSE
                 doc.LoadXml(PDFXml);
                 XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
                 ns.AddNamespace("MessaggioErrore", @"http://tempuri.org/");
-                toReturn = MilleUtils.GetValue(doc, ns, MilleCommons.Utility.Constant.STR_NODE_PARAMETERVALUE);
+                toReturn = MilleUtils.GetValue(doc, ns, Eu.Teltaza.MilleCommons.Utility.Constant.STR_NODE_PARAMETERVALUE);
             }
             return toReturn;
         }

@@ -1,4 +1,4 @@
-namespace ELDEREL
+namespace X1V1
 {
     /// <summary>
     /// interfaccia del wrapper dell'API di ELDEREL metodo di login direct del connettore regionale SOLE - Norneza

@@ -1,6 +1,6 @@
 using System;
 
-namespace ELDEREL
+namespace X1V1
 {
     /// <summary>
     /// interfaccia del wrapper dell'API di ELDEREL getionale del connettore regionale SOLE - Norneza

@@ -1,6 +1,6 @@
 using Eu.Teltaza.MilleCommons.Beans;
 
-namespace ELDEREL
+namespace X1V1
 {
     /// <summary>
     /// Function name, file path and source line default to empty and 0 when callers omit them.

@@ -88,7 +88,7 @@ namespace X1V1
         /// <summary>
         /// Aggiunge i parametri necessari alle operazioni IHE
         /// </summary>
-        public static Dictionary<string, QueueParameter> GetParametriFull(Dictionary<string, QueueParameter> parametri, bool isForDemat, string idProgetto, string document, DaoTools.DocumentTypes documentType, IPractitioner intestatarioMw, string xmlAssistitoMw)
+        public static Dictionary<string, QueueParameter> GetParametriFull(Dictionary<string, QueueParameter> parametri, bool isForDemat, string idProgetto, string document, DaoTools.DocumentTypes documentType, Practitioner intestatarioMw, string xmlAssistitoMw)
         {
             IdMwUser codiceFiscaleAssistito = IdMwUser.GetIdMw(parametri.GetParameter(X1V1.X1V1Consts.CodiceFiscaleAssistito));
             string idMwAppUserIntestatario = parametri.GetParameter(X1V1.X1V1Consts.IdMwAppUserIntestatarioMw);

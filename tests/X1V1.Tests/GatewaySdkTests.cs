@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using Eu.Teltaza.X1V1Gateway;
+using X1V1GatewayServer;
+using Xunit;
+
+namespace X1V1.Tests
+{
+    public class GatewaySdkTests
+    {
+        [Fact]
+        public void SecurityTokenIsIssuedForTheUser()
+        {
+            string url = Loopback.NewUrl();
+            using (new X1V1GatewayStub(url, new Dictionary<string, string> { { "RSSMRA80A01H501U", "secret" } }))
+            {
+                var client = new X1V1XDSbManager();
+                client.SecurityEndpoint = new EndpointConfiguration(url, SoapVersion.SOAP12, 10000);
+                client.WebServiceEndpoint = new EndpointConfiguration(url, SoapVersion.SOAP12, 10000);
+
+                X1V1SecurityToken token = client.RequestSecurityToken("RSSMRA80A01H501U", "secret", SAMLVersion.SAML20);
+                client.SecurityToken = token;
+                X1V1SecurityToken role = client.AttributeAuthorityQuery("RSSMRA80A01H501U", "MMG");
+
+                Assert.Equal("RSSMRA80A01H501U", token.Username);
+                Assert.False(token.IsExpired);
+                Assert.Contains("RSSMRA80A01H501U", token.Assertion);
+                Assert.Equal("RSSMRA80A01H501U", role.Username);
+                Assert.Contains(">MMG<", role.Assertion);
+            }
+        }
+
+        [Fact]
+        public void DepositedDocumentIsFoundAndRetrieved()
+        {
+            string url = Loopback.NewUrl();
+            using (new X1V1GatewayStub(url, new Dictionary<string, string> { { "RSSMRA80A01H501U", "secret" } }))
+            {
+                var client = new X1V1XDSbManager();
+                client.SecurityEndpoint = new EndpointConfiguration(url, SoapVersion.SOAP12, 10000);
+                client.WebServiceEndpoint = new EndpointConfiguration(url, SoapVersion.SOAP12, 10000);
+                client.SecurityToken = client.RequestSecurityToken("RSSMRA80A01H501U", "secret", SAMLVersion.SAML20);
+                var set = new XDSbDocumentSet { SourceId = "2.16.840.1.113883.2.9.2.80", SubmissionUniqueId = "2.16.840.1.113883.2.9.2.80.4.1" };
+                var document = new XDSbDocument { FileByteStream = System.Text.Encoding.UTF8.GetBytes("<ClinicalDocument/>"), mimeType = "text/xml", DocumentUniqueId = "2.16.840.1.113883.2.9.2.80.4.4^DOC0001" };
+                document.patientId.ID = "VRDLGU70B02F205X";
+                document.patientId.AuthorityDomainId = "2.16.840.1.113883.2.9.4.3.2";
+                set.DocumentEntries.Add(document);
+
+                client.ProvideAndRegisterDocumentSet(set);
+                var filter = new XDSbStoredQueryFilter();
+                filter.XDSDocumentEntryPatientId.ID = "VRDLGU70B02F205X";
+                filter.XDSDocumentEntryPatientId.AuthorityDomainId = "2.16.840.1.113883.2.9.4.3.2";
+                var found = client.FindDocuments(filter);
+                filter.XDSDocumentEntryPatientId.ID = "BNCGVN75C41L219Y";
+                var none = client.FindDocuments(filter);
+                XDSbDocument retrieved = client.RetrieveDocumentSet("2.16.840.1.113883.2.9.2.80.4.4^DOC0001", "2.16.840.1.113883.2.9.2.80.4.2");
+
+                Assert.Single(found);
+                Assert.Equal("2.16.840.1.113883.2.9.2.80.4.4^DOC0001", found[0].DocumentUniqueId);
+                Assert.Equal(XDSbStatus.Approved, found[0].Status);
+                // No document: the SDK answers null, not an empty list.
+                Assert.Null(none);
+                Assert.Equal("<ClinicalDocument/>", System.Text.Encoding.UTF8.GetString(retrieved.FileByteStream));
+                Assert.Equal("text/xml", retrieved.mimeType);
+            }
+        }
+    }
+}
