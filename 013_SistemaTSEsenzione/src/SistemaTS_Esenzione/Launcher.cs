@@ -41,7 +41,7 @@ namespace SistemaTS_Esenzione
             string proxyUsr = string.Empty;
             // Credentials and certificate are looked up by the user's IdMw, under this fixed
             // prefix.
-            Credenziali val2 = EncryptedCredentialsWrapper.GetCredenziali(typeof(Credenziali), true, userFromId.IdMw.IdStr, out userX509Cert, "SISTEMA TS - INTERFACCIAVISITE - ");
+            Credenziali val2 = EncryptedCredentialsWrapper.GetCredenziali(nameof(Credenziali), true, userFromId.IdMw.IdStr, out userX509Cert, "SISTEMA TS - INTERFACCIAVISITE - ");
             string password = val2.Password;
             string username = val2.Username;
             string pincode = val2.Pincode;

@@ -222,7 +222,7 @@ namespace SistemaTS_Esenzione.gui
             btnAnnulla.TabIndex = 2;
             btnAnnulla.Text = "Annulla";
             btnAnnulla.UseVisualStyleBackColor = true;
-            btnAnnulla.Click += btnOk_Click;
+            btnAnnulla.Click += btnAnnulla_Click;
 
             // btnConferma
             btnConferma.Location = new Point(209, 259);
@@ -231,7 +231,7 @@ namespace SistemaTS_Esenzione.gui
             btnConferma.TabIndex = 3;
             btnConferma.Text = "Conferma";
             btnConferma.UseVisualStyleBackColor = true;
-            btnConferma.Click += btnAnnulla_Click;
+            btnConferma.Click += btnOk_Click;
 
             // frmAdd
             AutoScaleDimensions = new SizeF(6F, 13F);
@@ -273,6 +273,8 @@ namespace SistemaTS_Esenzione.gui
         public TextBox txtNome;
         public TextBox txtCognome;
         private Label lblCausale;
+        private Label lblRedditoCompl;
+        private Label lblPatologia;
         public ComboBox cmbCausale;
         #endregion
     }
