@@ -32,7 +32,7 @@ namespace MilleBridge
             return cnn;
         }
 
-        protected static void AddParameter(DbCommand command, string name, DbType type, object value)
+        public static void AddParameter(DbCommand command, string name, DbType type, object value)
         {
             var p = command.CreateParameter();
             p.ParameterName = name;

@@ -185,7 +185,7 @@ namespace PCS
                     case enIntegrationType.PCSv2:
 
                     default:
-                        SetProxy(new PcsTeltazaProxy(this.GetUsername(), this.GetPassword(), ((INorvatecUser)this.GetUser()).CodiceFiscale, log));
+                        SetProxy(new PcsDedalusProxy(this.GetUsername(), this.GetPassword(), ((INorvatecUser)this.GetUser()).CodiceFiscale, log));
                     break;
                 }
                 
