@@ -362,6 +362,8 @@ namespace Beans
         PrivacyTipo2 = MedicoECollaboratori,
         PrivacyCriptata = Tutti,
         PrivacyTipo3 = Tutti,
+        // Named by the attachments' cloud check (172): a patient whose documents stay out of the cloud
+        privacy_con_consenso = 4,
     }
 
     /// <summary>
@@ -401,7 +403,10 @@ namespace Beans
         PDF,
         ALLEG_IMMAGINE,
         ALLEG_BLOB,
-        descr
+        descr,
+        // Kinds the patient export (073) selects
+        ACR,
+        BACHECA
     }
 
     public enum TipoAllergia

@@ -19,6 +19,9 @@ using Beans;
 using Utility;
 using ServerResponseStatusTypes = Utility.Tools.ServerResponseStatusTypes;
 using C128StartType = Utility.GenericUtils.C128StartType;
+using TipoUtente = Eu.Teltaza.MilleCommons.Beans.TipoUtente;
+using NotifyType = Eu.Teltaza.MilleCommons.Beans.NotifyType;
+using LogLevel = Eu.Teltaza.MilleCommons.Beans.LogLevel;
 
 namespace Elvetia.NORVATEC.Gate
 {
@@ -94,7 +97,7 @@ namespace Elvetia.NORVATEC.Gate
         protected DAO.CredenzialiManager cm;
 
         protected GateParameters glb_params;                        // proprietà protetta con dizionario dei parametri di installazione
-        protected Beans.Interface.QueueRow prescriptionRow;         // impegnativa dematerializzazione
+        protected Elvetia.NORVATEC.Model.QueueRow prescriptionRow;         // impegnativa dematerializzazione
         protected User titolare;                                    // medico titolare
         protected User firmatario;                                  // firmatario impegnativa
         protected User intestatario;                                // intestatario impegnativa
@@ -399,7 +402,7 @@ namespace Elvetia.NORVATEC.Gate
         /// Metodo utilizzato per processare la prescrizione corrente passata come parametro dal gate <code>Elvetia.NORVATEC.Gate.BALDematDotNet</code>
         /// </summary>
         /// <param name="prescription">informazioni sulla prescrizione corrente</param>
-        public void Main(Beans.Interface.QueueRow prescription)
+        public void Main(Elvetia.NORVATEC.Model.QueueRow prescription)
         {
             // Every field set for each prescription is reset, so that nothing from the previous
             // row leaks into this run of Main.
@@ -583,7 +586,7 @@ namespace Elvetia.NORVATEC.Gate
             {
                 // inizializzazze variabili
                 prescriptionRow.ProjectName = QueueUtils.GetParametro(queue_parameters, "Progetto");
-                prescriptionRow.Status = Beans.Interface.PrescriptionStatus.INSERITA;
+                prescriptionRow.Status = Elvetia.NORVATEC.Model.PrescriptionStatus.INSERITA;
                 prescriptionRow.Printed = false;
                 // Version step for red prescriptions: 2.x becomes 1.x. Then, unless it is "0.0",
                 // ".0" becomes ".1" when both barcodes are required, or is forced to "1.0" when
@@ -671,7 +674,7 @@ namespace Elvetia.NORVATEC.Gate
                             prescriptionRow.DataExt = QueueUtils.EncodeParameters(queue_parameters);
                             prescriptionRow.Iup = nre;
                             // inserisco nre ricetta rossa ex demat al posto dello IUP solo ai fini di stampa
-                            prescriptionRow.PrintBuffer = MwPrint.SetIupPrintBuffer(nre, prescriptionRow.PrintBuffer);
+                            prescriptionRow.PrintBuffer = Eu.Teltaza.MilleCommons.Utility.MilleUtils.SetIupPrintBuffer(nre, prescriptionRow.PrintBuffer);
                             prescriptionRow.PrintBuffer = MwPrint.GetPrintStreamValue(prescriptionRow.PrintBuffer);
                         }
                         else
@@ -927,7 +930,7 @@ namespace Elvetia.NORVATEC.Gate
 
         protected void DoRedCancellation(GenesisTypes genesisType)
         {
-            prescriptionRow.Status = Beans.Interface.PrescriptionStatus.ANNULLATA_ALTRO_METODO;
+            prescriptionRow.Status = Elvetia.NORVATEC.Model.PrescriptionStatus.ANNULLATA_ALTRO_METODO;
             prescriptionRow.Printed = true;
             prescriptionRow.Note = "CANCELLATA CON SUCCESSO";
             MarkPrescriptionAsDeleted();
@@ -1137,9 +1140,9 @@ namespace Elvetia.NORVATEC.Gate
                 // shown only for 2.1.
                 if (prescriptionRow.DataSetVersion == "2.1" || prescriptionRow.DataSetVersion == "2.2")
                 {
-                    if (prescriptionRow.Status != Beans.Interface.PrescriptionStatus.ANNULLATA_STAMPATA_INVIATA)
+                    if (prescriptionRow.Status != Elvetia.NORVATEC.Model.PrescriptionStatus.ANNULLATA_STAMPATA_INVIATA)
                     {
-                        prescriptionRow.Status = Beans.Interface.PrescriptionStatus.ANNULLATA_ALTRO_METODO;
+                        prescriptionRow.Status = Elvetia.NORVATEC.Model.PrescriptionStatus.ANNULLATA_ALTRO_METODO;
                         if (prescriptionRow.DataSetVersion == "2.1")
                         {
                             DEMAT_utility.ShowAuthenticationCode(authenticationCode);
@@ -1245,7 +1248,7 @@ namespace Elvetia.NORVATEC.Gate
             try
             {
                 // salvo in tabella impegnativa millewin
-                prescriptionRow.Status = Beans.Interface.PrescriptionStatus.ANNULLATA_ALTRO_METODO;
+                prescriptionRow.Status = Elvetia.NORVATEC.Model.PrescriptionStatus.ANNULLATA_ALTRO_METODO;
                 prescriptionRow.Printed = true;
                 // stampo indicazione cancellazione avvenuta con successo nel comando stampa
                 prescriptionRow.Note = "CANCELLATA CON SUCCESSO";

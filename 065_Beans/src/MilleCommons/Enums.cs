@@ -162,7 +162,8 @@ namespace Eu.Teltaza.MilleCommons.Beans
         INFO,
         INFORMATION,
         NotifyNone,
-        Success
+        Success,
+        Notification
     }
 
     /// <summary>
@@ -287,7 +288,8 @@ namespace Eu.Teltaza.MilleCommons.Beans
         Ospite,
         Tecnico,
         Secretaria,
-        Chief
+        Chief,
+        SOSTITUTO
     }
 
     /// <summary>

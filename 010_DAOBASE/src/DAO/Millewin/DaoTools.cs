@@ -33,7 +33,7 @@ using System.Reflection;
 
 namespace DAO.Millewin
 {
-    public static class DaoTools
+    public static partial class DaoTools
     {
         private static log4net.ILog toolsLogger;
 
@@ -2201,7 +2201,8 @@ namespace DAO.Millewin
             INTESTATARIO_MELSARIX,
             INTESTATARIO_INVIO_FROM_NORVATEC,
             INTESTATARIO_CREDENZIALI_EFFETTIVO,
-            INTESTATARIO_CREDENZIALI_POTENZIALE
+            INTESTATARIO_CREDENZIALI_POTENZIALE,
+            SAT59BIS
         }
 
         public enum DocumentTypes

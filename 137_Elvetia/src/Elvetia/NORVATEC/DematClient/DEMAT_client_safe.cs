@@ -4,11 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Utility;
 using Beans;
 using Beans.Commons;
 using PCS.LOTTI;
-using Elvetia.NORVATEC.DematClient.DAO.Millewin;
+using DAO.Millewin;
 
 namespace Elvetia.NORVATEC.DematClient
 {
@@ -651,12 +652,12 @@ namespace Elvetia.NORVATEC.DematClient
                     }
                     else
                     {
-                        string idCredenziali = Elvetia.NORVATEC.DematClient.DAO.Millewin.DaoTools.GetIdCredenzialiPerDemat(project_id, concessoSsn);
+                        string idCredenziali = DAO.Millewin.DaoTools.GetIdCredenzialiPerDemat(project_id, concessoSsn);
                         //chiamata mw
-                        intestatario = Elvetia.NORVATEC.DematClient.DAO.Millewin.DaoTools.GetIntestatarioCorrente(Elvetia.NORVATEC.DematClient.DAO.Millewin.DaoTools.IntestatarioTypes.TitolareDiSc, idUtente, titolareAssistito, idCredenziali, IMw); 
+                        intestatario = DAO.Millewin.DaoTools.GetIntestatarioCorrente(DAO.Millewin.DaoTools.IntestatarioTypes.TitolareDiSc, idUtente, titolareAssistito, idCredenziali, IMw); 
                     }                        
                     //chiamata mw
-                    credenziali = Elvetia.NORVATEC.DematClient.DAO.Millewin.DaoTools.GetCredenzialiPerDemat(project_id, concessoSsn, intestatario.CodiceFiscale, IMw);
+                    credenziali = DAO.Millewin.DaoTools.GetCredenzialiPerDemat(project_id, concessoSsn, intestatario.CodiceFiscale, IMw);
                 }
             }
             catch (Exception e)
@@ -679,7 +680,7 @@ namespace Elvetia.NORVATEC.DematClient
 
                     string project_id = parametri.GetParameter("Progetto").ToUpper();
                     bool concessoSsn = parametri.GetParameter("ConcessoSsn").Trim().ToLower() == "false";
-                    string idCredenziali = Elvetia.NORVATEC.DematClient.DAO.Millewin.DaoTools.GetIdCredenzialiPerNRx(project_id, concessoSsn);
+                    string idCredenziali = DAO.Millewin.DaoTools.GetIdCredenzialiPerNRx(project_id, concessoSsn);
                     //chiamata mw
                     long[] ids = DaoTools.GetCredenzialsWithProxyByMillewin(idCredenziali, titolareDellImpegnativa.CodiceFiscale, true, IMw);
 

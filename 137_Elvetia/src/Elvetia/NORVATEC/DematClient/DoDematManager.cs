@@ -8,7 +8,6 @@ using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Eu.Teltaza.MilleCommons.Contract;
 using Eu.Teltaza.MilleCommons.SOLE;
 using Eu.Teltaza.MilleCommons.Utility;
-using Elvetia.Multiware;
 using MilleAuth;
 using MilleAuth.Auth2FConstants;
 using TeldeMex.TeldeMexClient;
@@ -19,6 +18,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Utility;
+using Elvetia.Security;
 
 namespace Elvetia.NORVATEC.DematClient
 {
@@ -258,7 +258,7 @@ namespace Elvetia.NORVATEC.DematClient
             if (projectId.Equals("SOLE"))
             {
                 // SOLE via WS: parametri richiesta
-                string sole_endpoint = ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SOLE_WS_attiva_demat_no_legacy");
+                string sole_endpoint = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SOLE_WS_attiva_demat_no_legacy");
                 // Any value other than "no" starts a new SOLE delegated port on every call, and a
                 // failed start throws. With "no", the instance saved by an earlier response under
                 // "drasario" is reused.

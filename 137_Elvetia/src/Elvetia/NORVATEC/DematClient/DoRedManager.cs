@@ -207,7 +207,7 @@ namespace Elvetia.NORVATEC.DematClient
                     // Whether a prescription number must be obtained depends only on the project
                     // and the concessoSsn flag. When it is not required, nre stays empty, and no
                     // "Nre" parameter or NRE database entry is written.
-                    if (Eu.Teltaza.MilleDemat.PrescriptionDematExtensionMethods.IsNrxRequiredForRed(progetto, concessoSsn))
+                    if (PrescriptionDematExtensionMethods.IsNrxRequiredForRed(progetto, concessoSsn))
                     {
                         // recupero nre
                         string notifyMessage = string.Empty;
@@ -1382,9 +1382,9 @@ namespace Elvetia.NORVATEC.DematClient
             return false;
         }
         //---------------------------------------------------------------------
-        private static Eu.Teltaza.MilleCommons.Contract.iNorvatecLanvedor LANVEDOR_GetInstance(GateParameters glb_params)
+        private static Elvetia.NORVATEC.Contract.iNorvatecLanvedor LANVEDOR_GetInstance(GateParameters glb_params)
         {
-            Eu.Teltaza.MilleCommons.Contract.iNorvatecLanvedor result = null;
+            Elvetia.NORVATEC.Contract.iNorvatecLanvedor result = null;
 
             IMillewin mwin = glb_params.GetParameter("datamanager") as IMillewin;
             User utenteCorrente = DEMAT_client_safe.safe_GetUtenteCorrente(glb_params);
@@ -1434,9 +1434,9 @@ namespace Elvetia.NORVATEC.DematClient
             return result;
         }
         //---------------------------------------------------------------------
-        private static Eu.Teltaza.MilleCommons.Contract.iNorvatecLanvedor LANVEDOR_CreateInstance()
+        private static Elvetia.NORVATEC.Contract.iNorvatecLanvedor LANVEDOR_CreateInstance()
         {
-            Eu.Teltaza.MilleCommons.Contract.iNorvatecLanvedor LanvedorInstance = null;
+            Elvetia.NORVATEC.Contract.iNorvatecLanvedor LanvedorInstance = null;
             try
             {
                 // The library is loaded by file path from the application folder, and a new
@@ -1448,7 +1448,7 @@ namespace Elvetia.NORVATEC.DematClient
 
                 // A type that does not implement the interface makes the cast throw. A missing
                 // type makes CreateInstance throw, which is wrapped below.
-                LanvedorInstance = (Eu.Teltaza.MilleCommons.Contract.iNorvatecLanvedor)
+                LanvedorInstance = (Elvetia.NORVATEC.Contract.iNorvatecLanvedor)
                                         Activator.CreateInstance(System.Reflection.Assembly.LoadFile(
                                         System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Lanvedor.Services.dll"))
                                         .GetType("Elvetia.Lanvedor.Services.LanvedorNORVATEC"));
@@ -1467,7 +1467,7 @@ namespace Elvetia.NORVATEC.DematClient
             return LanvedorInstance;
         }
         //---------------------------------------------------------------------
-        private static void LANVEDOR_InitializeInstance(Eu.Teltaza.MilleCommons.Contract.iNorvatecLanvedor LanvedorInstance, string codiceFiscaleMedico, string codiceAsl, string cardData)
+        private static void LANVEDOR_InitializeInstance(Elvetia.NORVATEC.Contract.iNorvatecLanvedor LanvedorInstance, string codiceFiscaleMedico, string codiceAsl, string cardData)
         {
             // Both stay null unless card data supplies them. Null pin and serial number select the
             // other login path.

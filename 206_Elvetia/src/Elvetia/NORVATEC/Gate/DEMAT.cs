@@ -14,6 +14,7 @@ using MilleBridge.Queue;
 using Eu.Teltaza.MilleCommons.Contract.Exceptions;
 using System.Reflection;
 using Elvetia.NORVATEC.DematClient;
+using IDemat = Eu.Teltaza.MilleCommons.Contract.IDemat;
 
 namespace Elvetia.NORVATEC.Gate
 {

@@ -2,11 +2,12 @@ using Beans;
 using Eu.Teltaza.MilleCommons.Utility;
 using log4net;
 using System.Windows.Forms;
+using Elvetia.Security;
 using DMesss = Eu.Teltaza.MilleCommons.Beans.DialogManagerActionType;
 
  namespace Elvetia.NORVATEC.Gate
 {
-    public static class DEMAT_utility
+    public static partial class DEMAT_utility
     {
         /// <summary>
         /// Yes maps to Print; any other answer maps to Cancel.

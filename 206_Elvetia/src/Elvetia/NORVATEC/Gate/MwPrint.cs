@@ -263,7 +263,7 @@ namespace Elvetia.NORVATEC.Gate
                                 printerWhite.Default.Name, printerWhite.Default.SourceName, printerWhite.Default.Orientamento);
                             ret = string.Format("STAMPA DISABILITATA DA REGISTRO per la stampante: {0} Vassoio: {1} Orientamento: {2}",
                                 printerWhite.Default.Name, printerWhite.Default.SourceName, printerWhite.Default.Orientamento);
-                            Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show(
+                            Elvetia.Security.TopMostMessageBox.Show(
                                 strStampaDiDeclaratoria, "STAMPA DISABILITATA DA REGISTRO",
                                 System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                         }
@@ -289,7 +289,7 @@ namespace Elvetia.NORVATEC.Gate
                         {
                             ret = string.Format("STAMPA DISABILITATA DA REGISTRO per la stampante: {0} Vassoio: {1} Orientamento: {2}",
                                 printerWhite.Default.Name, printerWhite.Default.SourceName, printerWhite.Default.Orientamento);
-                            Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show(
+                            Elvetia.Security.TopMostMessageBox.Show(
                                 string.Format("STAMPA DISABILITATA DA REGISTRO\n\nNome stampante: {0}\nVassoio: {1}\nOrientamento: {2}",
                                 printerWhite.Default.Name, printerWhite.Default.SourceName, printerWhite.Default.Orientamento), "STAMPA DISABILITATA DA REGISTRO",
                                 System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
@@ -670,7 +670,7 @@ namespace Elvetia.NORVATEC.Gate
                             ret = string.Format("STAMPA DISABILITATA DA REGISTRO per la stampante: {0} Vassoio: {1} Orientamento: {2}",
                                 selectedPrinter.Default.Name, selectedPrinter.Default.SourceName,
                                 selectedPrinter.Default.Orientamento);
-                            Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show(
+                            Elvetia.Security.TopMostMessageBox.Show(
                                 string.Format("STAMPA DISABILITATA DA REGISTRO\n\nNome stampante: {0}\nVassoio: {1}\nOrientamento: {2}",
                                 selectedPrinter.Default.Name, selectedPrinter.Default.SourceName,
                                 selectedPrinter.Default.Orientamento), "STAMPA DISABILITATA DA REGISTRO",
@@ -873,7 +873,7 @@ namespace Elvetia.NORVATEC.Gate
             using (System.Drawing.Printing.PrintDocument doc = new System.Drawing.Printing.PrintDocument())
             {
                 doc.PrinterSettings.PrinterName = printerName;
-                System.Drawing.Printing.PaperSourceCollection paperSourceCol = doc.PrinterSettings.PaperSources;
+                System.Drawing.Printing.PrinterSettings.PaperSourceCollection paperSourceCol = doc.PrinterSettings.PaperSources;
                 foreach (System.Drawing.Printing.PaperSource ps in paperSourceCol)
                 {
                     if (ps.SourceName == sourceName)
@@ -893,7 +893,7 @@ namespace Elvetia.NORVATEC.Gate
             using (System.Drawing.Printing.PrintDocument doc = new System.Drawing.Printing.PrintDocument())
             {
                 doc.PrinterSettings.PrinterName = printerName;
-                System.Drawing.Printing.PaperSizeCollection paperSizes = doc.PrinterSettings.PaperSizes;
+                System.Drawing.Printing.PrinterSettings.PaperSizeCollection paperSizes = doc.PrinterSettings.PaperSizes;
                 foreach (System.Drawing.Printing.PaperSize ps in paperSizes)
                 {
                     if (ps.PaperName == papersize)
@@ -956,7 +956,7 @@ namespace Elvetia.NORVATEC.Gate
                                 }
                                 else
                                 {
-                                    Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show(
+                                    Elvetia.Security.TopMostMessageBox.Show(
                                         string.Format("Nome stampante: {0}\nVassoio: {1}\nOrientamento: {2}", 
                                                         printDoc.PrinterSettings.PrinterName, source, orientamento), "STAMPA DISABILITATA DA REGISTRO",
                                         System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);

@@ -10,7 +10,7 @@ namespace Eu.Teltaza.MilleCommons.Utility
     /// Extension forms of the MilleUtils transforms, and XML (de)serialization of the beans that
     /// the gateways log and hand on. Written from its callers.
     /// </summary>
-    public static class MilleUtilsExtensionMethods
+    public static partial class MilleUtilsExtensionMethods
     {
         public static string TransformXml(this string xml, Type xslType, XmlResolver resolver)
         {

@@ -1,0 +1,15 @@
+namespace Eu.Teltaza.MilleCommons.Utility
+{
+    // Added for issue 10 (PluginBASE.ModifyMwPrescription): the software identifier in the prescription XML.
+    public static partial class MilleUtils
+    {
+        /// <summary>
+        /// Writes the sending software's identifier under Intestazione/SOFTWARE_INVIANTE/mcchn_idntfctr.
+        /// "_NOT_SAFE": a malformed document throws to the caller.
+        /// </summary>
+        public static string AddSoftwareInvianteToMwPrescriptionXml_NOT_SAFE(string xml, string softwareIdentifier)
+        {
+            return SetValue(xml, DocumentElement(xml) + "/Intestazione/SOFTWARE_INVIANTE/mcchn_idntfctr", softwareIdentifier);
+        }
+    }
+}
