@@ -155,7 +155,7 @@ namespace Elvetia.NORVATEC.Dao
         }
 
         /// <summary>
-        /// Adds an input parameter; a null value is passed as is, not converted to DBNull.
+        /// Adds an input parameter; a null value is stored as NULL (Npgsql refuses a parameter left unset).
         /// </summary>
         public static void AddParameter(DbCommand command, string name, DbType type, object value)
         {
@@ -163,7 +163,7 @@ namespace Elvetia.NORVATEC.Dao
             parameter.DbType = type;
             parameter.Direction = ParameterDirection.Input;
             parameter.ParameterName = name;
-            parameter.Value = value;
+            parameter.Value = value ?? DBNull.Value;
             command.Parameters.Add(parameter);
         }
     }

@@ -120,9 +120,9 @@ namespace Elvetia.NORVATEC.Dao
             Model.QueueRow queueRow = Newtonsoft.Json.JsonConvert.DeserializeObject<Model.QueueRow>((string)fields["queueRow"]);
             // Each handler opens its own DAO and disposes it before building the reply, so no
             // connection outlives the call.
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                queueRow = _qdao.PushQ(queueRow);
+                queueRow = _qdao.Push(queueRow);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("queueRow", Newtonsoft.Json.JsonConvert.SerializeObject(queueRow));
@@ -141,9 +141,9 @@ namespace Elvetia.NORVATEC.Dao
             bool bRet = false;
             Newtonsoft.Json.Linq.JObject fields = _getParametes(func);
             string id = (string)fields["id"];
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                bRet = _qdao.DiscardS(id);
+                bRet = _qdao.Discard(id);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("bRet", bRet);
@@ -157,9 +157,9 @@ namespace Elvetia.NORVATEC.Dao
             string prescription_id = (string)fields["prescription_id"];
             string patient_id = (string)fields["patient_id"];
             string note = (string)fields["note"];
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                bRet = _qdao.DeleteSSS(prescription_id, patient_id, note);
+                bRet = _qdao.Delete(prescription_id, patient_id, note);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("bRet", bRet);
@@ -176,9 +176,9 @@ namespace Elvetia.NORVATEC.Dao
             Model.PrescriptionStatus status = Newtonsoft.Json.JsonConvert.DeserializeObject<Model.PrescriptionStatus>((string)fields["status"]);
             Beans.IdMwUser senderIdMw = Newtonsoft.Json.JsonConvert.DeserializeObject<Beans.IdMwUser>((string)fields["senderIdMw"]);
             string projectName = (string)fields["projectName"];
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                queueRows = _qdao.GetListBySenderBPMP(Today, status, senderIdMw, projectName);
+                queueRows = _qdao.GetListBySender(Today, status, senderIdMw, projectName);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("queueRows", Newtonsoft.Json.JsonConvert.SerializeObject(queueRows));
@@ -198,9 +198,9 @@ namespace Elvetia.NORVATEC.Dao
             // opened.
             int printedStatus = (int)fields["printedStatus"];
             int mounthBefore = (int)fields["mounthBefore"];
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                queueRows = _qdao.GetListBLLSSII(Today, status, receiverIdMw, projectName, patient_id, printedStatus, mounthBefore);
+                queueRows = _qdao.GetList(Today, status, receiverIdMw, projectName, patient_id, printedStatus, mounthBefore, 0);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("queueRows", Newtonsoft.Json.JsonConvert.SerializeObject(queueRows));
@@ -213,9 +213,9 @@ namespace Elvetia.NORVATEC.Dao
             int iRet = 0;
             Newtonsoft.Json.Linq.JObject fields = _getParametes(func);
             Beans.IdMwUser receiverIdMw = Newtonsoft.Json.JsonConvert.DeserializeObject<Beans.IdMwUser>((string)fields["receiverIdMw"]);
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                iRet = _qdao.GetWaitingPrescriptionFromReceiverM(receiverIdMw);
+                iRet = _qdao.GetWaitingPrescriptionFromReceiver(receiverIdMw);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("iRet", iRet);
@@ -228,9 +228,9 @@ namespace Elvetia.NORVATEC.Dao
             Newtonsoft.Json.Linq.JObject fields = _getParametes(func);
             Model.PrescriptionStatus status = Newtonsoft.Json.JsonConvert.DeserializeObject<Model.PrescriptionStatus>((string)fields["status"]);
             Beans.IdMwUser receiverIdMw = Newtonsoft.Json.JsonConvert.DeserializeObject<Beans.IdMwUser>((string)fields["receiverIdMw"]);
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                queueRows = _qdao.GetWaitingPrescriptionListFromSecretaryPM(status, receiverIdMw);
+                queueRows = _qdao.GetWaitingPrescriptionListFromSecretary(status, receiverIdMw);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("queueRows", Newtonsoft.Json.JsonConvert.SerializeObject(queueRows));
@@ -245,9 +245,9 @@ namespace Elvetia.NORVATEC.Dao
             string fieldValue = (string)fields["fieldValue"];
             // The DbType comes as a JSON string token, either an enum name in quotes or a number.
             DbType fieldType = Newtonsoft.Json.JsonConvert.DeserializeObject<DbType>((string)fields["fieldType"]);
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                queueRow = _qdao.SelectSingleByFieldSSD(fieldName, fieldValue, fieldType);
+                queueRow = _qdao.SelectSingleByField(fieldName, fieldValue, fieldType);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             // A row that is not found serializes as "null" inside the reply, not as an absent key.
@@ -260,9 +260,9 @@ namespace Elvetia.NORVATEC.Dao
             Model.QueueRow queueRow = null;
             Newtonsoft.Json.Linq.JObject fields = _getParametes(func);
             string id = (string)fields["id"];
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                queueRow = _qdao.FindByIdS(id);
+                queueRow = _qdao.FindById(id);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("queueRow", Newtonsoft.Json.JsonConvert.SerializeObject(queueRow));
@@ -276,9 +276,9 @@ namespace Elvetia.NORVATEC.Dao
             Newtonsoft.Json.Linq.JObject fields = _getParametes(func);
             List<string> prescriptionList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<string>>((string)fields["prescriptionList"]);
             string patientId = (string)fields["patientId"];
-            using (IQueueDao _qdao = DaoFactory.getQueueDao(true))
+            using (IQueueDao _qdao = DaoFactory.getQueueDao())
             {
-                queueRows = _qdao.FindAllQueueRowLS(prescriptionList, patientId);
+                queueRows = _qdao.FindAllQueueRow(prescriptionList, patientId);
             }
             fields = new Newtonsoft.Json.Linq.JObject();
             fields.Add("queueRows", Newtonsoft.Json.JsonConvert.SerializeObject(queueRows));

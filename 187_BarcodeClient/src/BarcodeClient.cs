@@ -100,7 +100,7 @@ namespace Barcode.Client
             try
             {
                 // Restituisce la risposta
-                BReq reqAST = new BReq();
+                Utility.BReq reqAST = new Utility.BReq();
 
                 string httpRequest = Eu.Teltaza.MilleCommons.Beans.BarcodeBeans.HTTP_PATH;
                 httpRequest += m_ip;
@@ -270,11 +270,11 @@ namespace Barcode.Client
             int nRet = 0;
             bool ordineInverso = false;
 
-            DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg("BarcodeClient", "Prelevo il blocchetto per la stampante: " + nomeStampante);
+            DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg("BarcodeClient", "Prelevo il blocchetto per la stampante: " + nomeStampante, Eu.Teltaza.MilleCommons.Beans.LogLevel.DEBUG);
 
             string sBarcode = this.DammiBarcode(nomeStampante, out ordineInverso, out nRet);
 
-            DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg("BarcodeClient", "Blocchetto: " + sBarcode);
+            DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg("BarcodeClient", "Blocchetto: " + sBarcode, Eu.Teltaza.MilleCommons.Beans.LogLevel.DEBUG);
 
             if (nRet != 0)
             {

@@ -229,7 +229,7 @@ namespace Barcode.Client
                 using (DbCommand cmd = conn.CreateCommand())
                 {
                     cmd.CommandText = "SELECT COUNT(*) FROM sqlite_master where type='table' and upper(name)='BARCODE'";
-                    fileDiForma = Convert.ToString(cmd.ExecuteScalar()).ToUpper() == "SQLITE_MASTER";
+                    fileDiForma = Convert.ToInt32(cmd.ExecuteScalar()) > 0;
                 }
             }
             if (!fileDiForma)

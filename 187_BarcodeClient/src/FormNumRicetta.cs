@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Elvetia.Sylenor.Contract;
+using Elvetia.Millewin.Contract;
 
 namespace Barcode.Client
 {
@@ -17,7 +17,7 @@ namespace Barcode.Client
         private string _codiceRegione;
         private string _annoCorrente;
         private string _user;
-        private ISylenor _sylenor;
+        private IMillewin _sylenor;
 
         #endregion
 
@@ -27,7 +27,7 @@ namespace Barcode.Client
         /// The client, printer name and user are needed when OK saves and logs the barcode; the
         /// region and year only prefill the fields when the form is shown.
         /// </summary>
-        public FormNumRicetta(IBarcodeClient client, string nomeStampante, string codiceRegione, string anno, string user, ISylenor sylenor)
+        public FormNumRicetta(IBarcodeClient client, string nomeStampante, string codiceRegione, string anno, string user, IMillewin sylenor)
         {
             InitializeComponent();
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using log4net;
 using Elvetia.NORVATEC.Contract;
 using Beans;
+using Eu.Teltaza.MilleCommons.Beans;
 
 namespace Elvetia.NORVATEC.Dao.implAdo
 {

@@ -7,6 +7,8 @@ using System.Data.SqlClient;
 
 
 using Beans;
+using QueueRow = Elvetia.NORVATEC.Model.QueueRow;
+using Sesso = Eu.Teltaza.MilleCommons.Beans.Sesso;
 using Elvetia.NORVATEC.Model;
 using Elvetia.NORVATEC.Dao;
 
@@ -1952,7 +1954,7 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                 QueueRow queueRow = new QueueRow();
                 // The id column is read back as a Guid and turned into its string form. Other
                 // methods rely on that string parsing with new Guid.
-                queueRow.Id = ((Guid)reader["id"]).ToString();
+                queueRow.Id = reader["id"].ToString();
                 queueRow.DataExt = reader["data_ext"] is DBNull ? null : (string)reader["data_ext"];
                 queueRow.DataInt = reader["data_int"] is DBNull ? null : (string)reader["data_int"];
                 queueRow.PrintBuffer = reader["print_buffer"] is DBNull ? null : (string)reader["print_buffer"];

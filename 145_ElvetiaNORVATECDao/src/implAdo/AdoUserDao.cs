@@ -5,6 +5,8 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using Elvetia.NORVATEC.Contract;
 using Beans;
+using Eu.Teltaza.MilleCommons.Beans;
+using Beans.ConfigManager;
 
 using Utility;
 using log4net;

@@ -10,7 +10,7 @@ using Elvetia.NORVATEC.Contract;
 using Elvetia.NORVATEC.Framework;
 using Elvetia.SendGrid.Utility;
 using QuavoLio;
-using Millewin.Contract;
+using Elvetia.Millewin.Contract;
 using MyHealthBook.Client;
 using MyHealthBook.Web.Api.Dto;
 using System;

@@ -561,7 +561,7 @@ namespace Elvetia.NORVATEC.Framework
                             }
                             else
                             {
-                                isMillelight = !StringToLogic(deprecated_servizio);
+                                isMillelight = !deprecated_servizio.StringToLogic();
                             }
 
 
@@ -636,7 +636,7 @@ namespace Elvetia.NORVATEC.Framework
                                 // NRE). Any other status is not sent, but it still gets a summary.
                                 if (row.Status == PrescriptionStatus.RECEIVED || row.Status == PrescriptionStatus.SENT || row.Status == PrescriptionStatus.ERRORE_RIPRISTINABILE && !string.IsNullOrEmpty(row.Nre))
                                 {
-                                    ag.SendPrescription(row, ref _glbParams);
+                                    ag.SendPrescription(row, ref _glbParams, false);
                                 }
 
                                 using (AdoQueueDao dao = new AdoQueueDao(_backEnd.CloneToDbConnectionParams()))
@@ -696,7 +696,7 @@ namespace Elvetia.NORVATEC.Framework
                     // The batch is published in the shared gate parameters under a key built from
                     // the first row's Id while it is sent. The finally block always removes it.
                     string ep = "prescription_rows" + prescription_rows[0].Id;
-                    this._glbParams.Parameter.AddParameter(ep, prescription_rows);
+                    this._glbParams.AddParameter(ep, prescription_rows);
                 }
 
                 promemoriaList = InviaPrescrizioniSelezionate(prescription_rows);

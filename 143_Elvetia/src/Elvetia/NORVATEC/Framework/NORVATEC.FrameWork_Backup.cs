@@ -2,6 +2,7 @@ namespace Elvetia.NORVATEC.Framework
 {
 	using Beans;
 	using Beans.Commons;
+	using static Eu.Teltaza.MilleCommons.Beans.PrescriptionStatusExtensionMethods;
 	using Elvetia.NORVATEC.BusinessLogic;
 	using Elvetia.NORVATEC.Contract;
 	using Utility;
@@ -353,5 +354,6 @@ namespace Elvetia.NORVATEC.Framework
 	{
 		SATPE,
 		SAASPE,
+		MG,
 	}
 }
