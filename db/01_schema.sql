@@ -719,3 +719,10 @@ CREATE TABLE marcheassvaccinale (
     assvaccinalemw varchar(20)
 );
 GRANT SELECT, INSERT, UPDATE, DELETE ON vaccini, marcheassvaccinale TO millewin;
+-- The program's role owns its tables, as in an installation: CheckER (146) reads primary keys
+-- through information_schema.constraint_column_usage, which shows only the owner's tables.
+DO $$ DECLARE t text; BEGIN
+  FOR t IN SELECT tablename FROM pg_tables WHERE schemaname = 'public' LOOP
+    EXECUTE format('ALTER TABLE %I OWNER TO millewin', t);
+  END LOOP;
+END $$;

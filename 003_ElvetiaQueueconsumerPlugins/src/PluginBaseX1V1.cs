@@ -7,6 +7,7 @@ using Elvetia.Millewin.Contract;
 using Beans.Commons;
 using DAO;
 using DAO.Millewin;
+using CredenzialiManager = DAO.CredenzialiManager;
 using System.Data;
 using Eu.Teltaza.MilleCommons.Beans;
 using System.Reflection;

@@ -1378,7 +1378,7 @@ namespace FSEINI
         
         private string ReadValueRegistry(String pKey)
         {
-            var key = Registry.LocalMachine.OpenSubKey("SOFTWAREäMedicalMedic_Millewin_Config", false);
+            var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\MedicalMedic_Millewin_Config", false);
             if (key != null)
             {
                 Object o = key.GetValue(pKey);

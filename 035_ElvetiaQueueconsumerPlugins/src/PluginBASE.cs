@@ -4,6 +4,7 @@ using Beans;
 using Beans.Commons;
 using DAO;
 using DAO.Millewin;
+using CredenzialiManager = DAO.CredenzialiManager;
 using Elvetia.Log;
 using Elvetia.Millewin.Contract;
 using Elvetia.Queue.Consumer;
@@ -833,7 +834,7 @@ namespace Elvetia.Queueconsumer.Plugins
                                         pdfBytes = row.Blob;
                                     }
                                     File.WriteAllBytes(tempFile, pdfBytes);
-                                    Globals.Millewin.InserisciCertificatoConAllegato(idPatient, "Patient Summary", "XX-EDC", "Patient Summary", tempFile, DateTime.Now, null);
+                                    Globals.Millewin.InserisciCertificatoConAllegato(idPatient, "Patient Summary", "XX-EDC", "Patient Summary", tempFile, DateTime.Now, null, null, null);
                                     File.Delete(tempFile);
                                 }
                                 catch (Exception e)
@@ -1198,7 +1199,7 @@ namespace Elvetia.Queueconsumer.Plugins
 				retOperationSuccess = false;
                 retWorkflowInstanceId = string.Empty;
                 retErrorCause = "invio al fasciolo non effettuato: il Patient Summary nella coda di invio è obsoleto";
-                retErrorSeverity = SoapManager.Severity.ERROR;
+                retErrorSeverity = SoapManager.Severity.Error;
             }
 
             // DataSend is decoded again rather than reusing the caller's dictionary, so the
@@ -1231,7 +1232,7 @@ namespace Elvetia.Queueconsumer.Plugins
         /// </summary>
         private static bool IsTimeoutError(string retErrorMessage, SoapManager.Severity retErrorSeverity)
         {
-            return retErrorSeverity == SoapManager.Severity.WARNING;
+            return retErrorSeverity == SoapManager.Severity.Warning;
         }
 
 		/// <summary>

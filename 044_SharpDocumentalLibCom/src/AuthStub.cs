@@ -119,9 +119,9 @@ namespace SharpDocumentalLibCom
             bool httpsCloud = false;
             // Server, port and https flag are filled in by reference from stored cloud properties.
             // They are read even when cloud use turns out to be disabled.
-            CloudUtility.ReadCloudProperties(ref serverCloud, 
-                                             ref portCloud, 
-                                             ref httpsCloud);
+            CloudUtility.ReadCloudProperties(out serverCloud, 
+                                             out portCloud, 
+                                             out httpsCloud);
             // The service client is created only when cloud use is enabled for this user.
             // Otherwise _wsSharpDocumentalAuth stays null, and every later method reports
             // "Servizio Documentale non raggiungibile." or returns its default.

@@ -16,6 +16,11 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_JALVEBEX
             base.SetUserMessages(base.projectId);
         }
 
+        protected override string GetProjectId()
+        {
+            return PROJECT_ID;
+        }
+
         public override bool Get_LockService()
         {
             return Settings.Default.LockService;

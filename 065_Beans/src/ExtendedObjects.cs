@@ -283,7 +283,13 @@ namespace Beans
         Sordita = 2,
         Handicap = 3,
         Disabilita = 4,
-        Sordocecita = 5
+        Sordocecita = 5,
+        // Values the invalidity certificate (127 LACN) names
+        Civile = 6,
+        Collocamento = 7,
+        Lavoro = 8,
+        Accompagnamento = 9,
+        Impotenza = 10
     }
 
     public enum TipoDiagnosi
@@ -294,7 +300,11 @@ namespace Beans
         // Kinds of the hospital and rehabilitation entries the DAO reads (issue 6)
         Principale = 3,
         Secondaria = 4,
-        Riabilitazione = 5
+        Riabilitazione = 5,
+        // Values the 59-bis flows (127 LACN) name
+        Accessoria = 6,
+        Prima = 7,
+        Seconda = 8
     }
 
     /// <summary>
@@ -364,6 +374,8 @@ namespace Beans
         PrivacyTipo3 = Tutti,
         // Named by the attachments' cloud check (172): a patient whose documents stay out of the cloud
         privacy_con_consenso = 4,
+        // Named by the 59-bis flows (127 LACN): the patient gave the single consent to electronic processing
+        PrivacyElettronicaUnicoConsenso = 5,
     }
 
     /// <summary>

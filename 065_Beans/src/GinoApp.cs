@@ -177,7 +177,11 @@ namespace Beans
         Umano,
         Vita,
         Offerta,
-        PostRicovero
+        PostRicovero,
+        // Values the 59-bis flows (127 LACN) name
+        Straordinario,
+        Day,
+        DayAmbulatoriale
     }
 }
 namespace Beans

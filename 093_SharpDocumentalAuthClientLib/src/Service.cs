@@ -10,6 +10,7 @@ using System.IO;
 using CommonLib.Exceptions;
 using System.Collections.Generic;
 using SharpDocumentalAuthClientLib.ReferenceToAuthenticatedService;
+using UserQuota = SharpDocumentalAuthClientLib.ReferenceToAuthenticatedService.UserQuota;
 
 
 namespace SharpDocumentalAuthClientLib

@@ -9,7 +9,6 @@ using log4net;
 using MilleBridge.Adapter;
 using MilleBridge.Adapter.Interface;
 using Elvetia.Queue.Consumer;
-using Elvetia.Queueconsumer.Plugins.X1V1;
 using Utility;
 
 namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE

@@ -91,8 +91,8 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_Basilicata_LUMIR
 					false,
 					string.Empty,
 					Globals.Millewin.User,
-					ref certificato,
-					PluginSettings.Plugin_MaxFalilure_Valid,
+					out certificato,
+					"_uid",
 					true);
 				string user_login = cred.Username;
 				string password_login = cred.Password;

@@ -106,7 +106,7 @@ namespace GestioneAllegatiLib
             bool iscloud = false;
 
             // The three values are filled in by reference and passed on to GetCloudUrl below.
-            CloudUtility.ReadCloudProperties(ref cloudFile, ref user, ref iscloud);
+            CloudUtility.ReadCloudProperties(out cloudFile, out user, out iscloud);
 
             // When the cloud is not enabled for this user, _service stays null, and every later
             // call reports CLOUD_DISABLED instead of reaching the service.

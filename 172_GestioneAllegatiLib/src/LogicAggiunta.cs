@@ -1171,7 +1171,7 @@ namespace GestioneAllegatiLib
 				{
 					Allegato all = eAtt.AllegatoOriginario;
 					string nota = all.Annotazione;
-					string riferimento = AllegatiUtils.GetRiferimento(all.Riferimento);
+					RiferimentoAllegato riferimento = AllegatiUtils.GetRiferimento(all.Riferimento);
 					bool goodStory = true;
 					goodStory = CheckDelStory(eAtt.AllegatoOriginario);
 					// CheckDelStory reports false when the element has more than one page, and

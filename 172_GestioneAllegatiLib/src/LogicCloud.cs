@@ -99,7 +99,7 @@ namespace GestioneAllegatiLib
                 // cloudEnabled is set from the database here. The checks that follow can only turn
                 // it off again.
                 cloudEnabled = IsCloudEnabled(userLogged);
-                CloudUtility.ReadCloudProperties(ref url, ref urlPwd, ref cloudPublic);
+                CloudUtility.ReadCloudProperties(out url, out urlPwd, out cloudPublic);
                 // The value returned is not kept here.
                 CloudUtility.GetCloudUrl(cloudPublic, url, urlPwd);
                 // A doctor with no fiscal code cannot own a user folder, so the cloud is switched

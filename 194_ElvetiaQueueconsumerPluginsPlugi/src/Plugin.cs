@@ -7,14 +7,8 @@ using Beans;
 using Beans.Commons;
 using Eu.Teltaza.MilleCommons.Beans;
 
-using Soleconfig_Google;
 
-using Elvetia.Queueconsumer.Plugins.Plugin_MPI_Shared;
-using Plugin_BASE_V02;
-using Client_RPC;
 
-using DOTNETSOLEV8_RESTFUL.Helpers;
-using DTO;
 using SoleRpcClient;
 using System.IO.Compression;
 using System.Data.Common;

@@ -72,7 +72,7 @@ namespace MilleECG
             {
                 bigInt = (bigInt * 36) + "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ".IndexOf(c);
             }
-            return bigInt.ToByteArray().Reverse().Skip(1).ToArray();
+            return Enumerable.Reverse(bigInt.ToByteArray()).Skip(1).ToArray();
         }
     }
 }

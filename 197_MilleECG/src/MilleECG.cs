@@ -237,7 +237,7 @@ namespace MilleECG
 
             try
             {
-                string GIMA_day_To_Retrieve_Accertamento = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "GIMA_day_To_Retrieve_Accertamento", "");
+                string GIMA_day_To_Retrieve_Accertamento = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "GIMA_day_To_Retrieve_Accertamento", "") as string;
                 if (!string.IsNullOrEmpty(GIMA_day_To_Retrieve_Accertamento) && GIMA_day_To_Retrieve_Accertamento != "0" && GenericUtils.IsNumeric(GIMA_day_To_Retrieve_Accertamento))
                 {
                     giorniDaLeggere = Convert.ToInt32(GIMA_day_To_Retrieve_Accertamento);

@@ -16,7 +16,7 @@ namespace Lumir
     /// <summary>
     /// Classe di gestione dei servizi Web.
     /// </summary>
-    public class Servizi
+    public partial class Servizi
     {
         /// <summary>
         /// Costruttore della classe che gestisce i servizi.

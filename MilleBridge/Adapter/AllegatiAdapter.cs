@@ -15,7 +15,7 @@ namespace MilleBridge.Adapter
     /// numero): the first page of an element's attachment shares the element's rowid, the other
     /// pages have their own rowid and the element's rowid in note.
     /// </summary>
-    public class AllegatiAdapter : AbstractAdapter, IAllegatiAdapter<Allegato>
+    public partial class AllegatiAdapter : AbstractAdapter, IAllegatiAdapter<Allegato>
     {
         private const string Select = "SELECT codice, rowid, numero, tabella, indirizzo, note, tipo, dati, userid, data_open, data_upd FROM cart_immagini ";
 

@@ -249,7 +249,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Subjective/objective/assessment/plan notes of the patient's problems (cart_descriz).</summary>
-    public class DescrizioniAdpater : AbstractAdapter, IDescrizioniAdapter<SOVP>
+    public partial class DescrizioniAdpater : AbstractAdapter, IDescrizioniAdapter<SOVP>
     {
         public DescrizioniAdpater(DBConnectionParams connectionParams) : base(connectionParams) { }
 

@@ -68,3 +68,53 @@ namespace MilleBridge.Adapter
         };
     }
 }
+
+namespace MilleBridge.Adapter
+{
+    using Beans.Interface;
+    using Npgsql;
+
+    public partial class DescrizioniAdpater
+    {
+        public SOVP GetDescrizioneByID(string id, string idPaziente) => GetDescrizioniByPatient(idPaziente, null, null).FirstOrDefault(d => d.Id == id);
+
+        public List<SOVP> GetDescrizioniByPatient(string idPaziente) => GetDescrizioniByPatient(idPaziente, null, null);
+    }
+
+    public partial class AccertamentoPrescrAdapter
+    {
+        /// <summary>
+        /// The examinations of the patients (see the one-patient form), opened up to <paramref name="dataA"/>, of the doctor when
+        /// given; with <paramref name="soloConAllegati"/> only those with an attachment row.
+        /// </summary>
+        public List<Accertamento> GetAccertamenti(List<IIdMw> pazienti, DateTime? dataDa, DateTime? dataA, DateTime? dataRichiesta, List<string> codici, string idMedico,
+            bool escludiFigli, bool soloDaStampare, bool soloRefertati, bool soloConAllegati)
+        {
+            var result = new List<Accertamento>();
+            foreach (IIdMw p in pazienti ?? new List<IIdMw>())
+                result.AddRange(GetAccertamenti(p?.IdStr, dataDa, dataRichiesta, codici, escludiFigli, soloDaStampare, soloRefertati).Where(a =>
+                    (dataA == null || a.DataEsecuzione == null || a.DataEsecuzione <= dataA) &&
+                    (idMedico == null || a.IdMedico?.IdStr == idMedico) &&
+                    (!soloConAllegati || Storage.Scalar("SELECT 1 FROM cart_immagini WHERE codice = @c AND (rowid = @r OR note = @r) LIMIT 1",
+                        MilleDbStorage.P("c", a.IdPaziente), MilleDbStorage.P("r", a.Id)) != null)));
+            return result;
+        }
+
+        /// <summary>An examination without a result gets one that points to its attachment, under the user.</summary>
+        public void AggiungiAllegatoARisultato(IIdMw idPaziente, string idAccertamento, string risultatoPrecedente, IIdMw idUser)
+        {
+            Storage.Scalar("UPDATE cart_accert SET ac_mem = @m, data_upd = now(), time_last = now() WHERE rowid = @r AND codice = @c AND coalesce(ac_mem, '') = coalesce(@p, '') RETURNING rowid",
+                MilleDbStorage.P("m", "Vedi allegato"), MilleDbStorage.P("r", idAccertamento), MilleDbStorage.P("c", idPaziente?.IdStr), MilleDbStorage.P("p", risultatoPrecedente));
+        }
+    }
+
+    public abstract partial class PatientAdapterCore<T>
+    {
+        /// <summary>As the ten-value form; no start date means patients in care today. <paramref name="stato"/> is not read.</summary>
+        public List<T> GetPatient(List<string> codiciFiscali, List<string> idMedici, List<string> codici, string cognome, string nome,
+            DateTime? dataDa, DateTime? dataA, int max, string ordine, Convenzione? convenzione, string stato)
+        {
+            return GetPatient(codiciFiscali, idMedici, codici, cognome, nome, dataDa ?? DateTime.Now, dataA, max, ordine, convenzione);
+        }
+    }
+}

@@ -11,7 +11,7 @@ using TipoUtente = Eu.Teltaza.MilleCommons.Beans.TipoUtente;
 namespace MilleBridge.Adapter
 {
     /// <summary>Reads users (table users, with their holders from figure) as Beans.User.</summary>
-    public class UserAdapter : AbstractAdapter, IUserAdapter<IUser>
+    public partial class UserAdapter : AbstractAdapter, IUserAdapter<IUser>
     {
         private const string TitolariSql = "SELECT fi_medi FROM figure WHERE ut_code = @id";
         public UserAdapter(DBConnectionParams connectionParams) : base(connectionParams)
@@ -81,13 +81,18 @@ namespace MilleBridge.Adapter
         private IUser ToUser(users u)
         {
             var titolari = Storage.Query<figure>("SELECT * FROM figure WHERE ut_code = @id", MilleDbStorage.P("id", u.userid));
+            string rrsUser = null, rrsPassword = null;
+            Storage.GetCredenzialiRRSNet(u.userid, ref rrsUser, ref rrsPassword);
             return new User
             {
+                RrsnetUsername = rrsUser,
+                RrsnetPassword = rrsPassword,
                 IdMw = new IdMwUser(u.userid),
                 Username = u.nomepass,
                 Nome = u.nomeuser,
                 Cognome = u.cognomeuser,
                 CodiceFiscale = u.ut_cf,
+                PartitaIva = u.ut_pi,
                 Password = u.parola,
                 Email = u.email,
                 CodiceRegionale = u.codice_regionale,

@@ -18,7 +18,7 @@ namespace DAO_BASE
     /// GET accounts?cf= -> account (404 when none); POST accounts {account}.
     /// A refused call throws an Exception carrying the service's "error" text.
     /// </summary>
-    public class SSOAccountManager : IDisposable
+    public partial class SSOAccountManager : IDisposable
     {
         /// <summary>How the access token of the user is kept in ManagerProxy's token manager.</summary>
         public enum CachingMode
@@ -28,7 +28,9 @@ namespace DAO_BASE
             /// <summary>Uses a kept token, but does not keep a new one.</summary>
             ReadOnly = 1,
             /// <summary>Uses a kept token and keeps each new one.</summary>
-            ReadWrite = 2
+            ReadWrite = 2,
+            /// <summary>Keeps the token in this process only, per user and project.</summary>
+            InMemory = 3
         }
 
         private const string TokenName = "SSO_ACCESS_TOKEN";

@@ -11,7 +11,7 @@ namespace MilleFSE
         CREATE,
         READ,
         UPDATE,
-        DELETE
+        DELETE, CREA, DELE, UPDT
     }
 
     /// <summary>
@@ -57,7 +57,6 @@ namespace MilleFSE
     {
         ATTACHMENT,
         RESOURCE
-
     }
 
     /// <summary>
@@ -76,7 +75,7 @@ namespace MilleFSE
         PERSONAL,
         UPDATE,
         CONSENT,
-        ADMINISTRATIVE
+        ADMINISTRATIVE, AGGDC, EROGAZEROG
     }
 
     /// <summary>
@@ -97,7 +96,10 @@ namespace MilleFSE
         RECUPERO_STATO_TRANSAZIONE_PER_TRACEID,
         FIND_DOCUMENTS,
         RETRIEVE_DOCUMENT,
-        GET_FSE_STATUS
+        GET_FSE_STATUS,
+        CreaDocumento,
+        SostituisciDocumento,
+        AnnullaDocumento
     }
 
     /// <summary>
@@ -118,6 +120,6 @@ namespace MilleFSE
     public enum TokenEnum
     {
         AUTHORIZATION,
-        SIGNATURE
+        SIGNATURE, Auth, Signature
     }
 }

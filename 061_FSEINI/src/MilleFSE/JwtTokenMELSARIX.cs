@@ -17,12 +17,12 @@ using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Asn1;
 
-using static CommonUtils.Utils.FSEINI;
+using CommonUtils.Utils.FSEINI;
 using System.Security.Cryptography.X509Certificates;
 
 namespace MilleFSE
 {
-    class JwtTokenMELSARIX
+    partial class JwtTokenMELSARIX
     {
         string Token { get; set; }
         string Subject { get; set; }
@@ -42,7 +42,7 @@ namespace MilleFSE
             // parsed counts as expired and a new one is minted.
             if (string.IsNullOrWhiteSpace(Token) || !Token.IsValid())
             {
-                Token = JwtTokenMELSARIX.CreateJwt(FSEINI.TokenEnum.Auth, Subject, Audience, SignCertificate);
+                Token = JwtTokenMELSARIX.CreateJwt(TokenEnum.Auth, Subject, Audience, SignCertificate);
             }
             return Token;
         }
@@ -52,7 +52,7 @@ namespace MilleFSE
             // unexpired, whatever arguments are passed in.
             if (string.IsNullOrWhiteSpace(Token) || !Token.IsValid())
             {
-                Token = JwtTokenMELSARIX.CreateJwt(FSEINI.TokenEnum.Signature, Subject, Audience, SignCertificate,service,senderRegion,senderAsl, senderApp,patientId,documentType,documentData);
+                Token = JwtTokenMELSARIX.CreateJwt(TokenEnum.Signature, Subject, Audience, SignCertificate,service,senderRegion,senderAsl, senderApp,patientId,documentType,documentData);
             }
             return Token;
         }

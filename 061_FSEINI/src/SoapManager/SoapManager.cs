@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Linq;
 using Utility;
-using static CommonUtils.Utils.FSEINI;
+using CommonUtils.Utils.FSEINI;
 using X509CertificatesValidation;
 using CommonUtils.Utils;
 using Eu.Teltaza.MilleCommons.Business.CDA;

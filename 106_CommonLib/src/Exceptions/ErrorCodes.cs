@@ -69,6 +69,8 @@ namespace CommonLib.Exceptions
         /// Add new codes after this last member so existing numbers keep their meaning wherever
         /// codes are stored or sent by value.
         /// </summary>
-        NOSPACELEFT
+        NOSPACELEFT,
+        WEBSERVICE_INVALID_CERT,
+        BAD_FORMAT
     }
 }

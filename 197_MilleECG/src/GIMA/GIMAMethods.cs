@@ -41,7 +41,7 @@ namespace MilleECG.GIMA
                 byte[] referto_png = Convert.FromBase64String(refertoBase64);
                 // 'result' indica l'indice del bottone premuto o -1 per il (Close)
                 int result = mbf.ShowDialogBytes( referto_png, "Rapporto generato dal dispositivo",
-                                                    buttonNames: buttonNames);
+                                                    customButtonNames: buttonNames);
                 // The wait cursor is set only after the viewer returns; the finally block restores
                 // the default cursor on every exit.
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;

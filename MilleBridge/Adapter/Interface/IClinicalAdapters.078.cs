@@ -59,7 +59,7 @@ namespace MilleBridge.Adapter.Interface
     }
 
     /// <summary>SOVP notes of a patient.</summary>
-    public interface IDescrizioniAdapter<T>
+    public partial interface IDescrizioniAdapter<T>
     {
         List<T> GetDescrizioniByPatient(string idPaziente, DateTime? dataDa, string codiceProblema);
     }

@@ -37,7 +37,7 @@ namespace MilleBridge.Adapter.Interface
     }
 
     /// <summary>Attachments (cart_immagini) of a patient's clinical elements.</summary>
-    public interface IAllegatiAdapter<T>
+    public partial interface IAllegatiAdapter<T>
     {
         T GetAllegatoByID(string idPaziente, string id);
         T GetAllegatoByID(string idPaziente, string id, int pagina, TipoAllegato tipo);

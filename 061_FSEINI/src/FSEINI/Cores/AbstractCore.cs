@@ -16,6 +16,8 @@ using FSEINI.Interface;
 using log4net;
 using CommonUtils.Utils.FSEINI;
 using FSEINI.Utils;
+using Practitioner = FSEINI.Entities.Practitioner;
+using Patient = FSEINI.Entities.Patient;
 
 namespace FSEINI.Cores
 { 

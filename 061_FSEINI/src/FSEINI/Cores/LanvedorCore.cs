@@ -2,6 +2,8 @@ using CommonUtils.Utils.FSEINI;
 using Eu.Teltaza.MilleCommons.Utility;
 using FSEINI.Entities;
 using MilleFSE;
+using ServiceEnum = CommonUtils.Utils.FSEINI.ServiceEnum;
+using CertificateTypeEnum = CommonUtils.Utils.FSEINI.CertificateTypeEnum;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +14,7 @@ namespace FSEINI.Cores
     /// Regional core that talks XDS.b over SAML-signed SOAP 1.2, with endpoints, certificates and
     /// signing settings drawn from the regional params.
     /// </summary>
-    public class LanvedorCore : AbstractCore
+    public partial class LanvedorCore : AbstractCore
     {
 
         #region paths

@@ -2,6 +2,7 @@ namespace SoapManager.Extensions
 {
     using System;
     using System.IdentityModel.Tokens;
+    using System.IdentityModel.Tokens.Jwt;
     using System.Security.Cryptography;
     using System.Security.Cryptography.X509Certificates;
 

@@ -19,7 +19,7 @@ namespace Eu.Teltaza.MilleCommons.Beans.Beans
         }
 
         /// <summary>Hex ("esa") form to plain text; the same as HexToString.</summary>
-        public static string esa2string(string esa)
+        public static string esa2string(this string esa)
         {
             return global::Beans.Utils.ConvertHexToString(esa);
         }

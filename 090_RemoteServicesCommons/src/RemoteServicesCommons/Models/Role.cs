@@ -8,6 +8,6 @@ namespace RemoteServicesCommons.Models
         SSN,
         PLS,
         PRIVATE,
-        UNKNOWN
+        UNKNOWN, MSP, Other = UNKNOWN
     }
 }

@@ -24,6 +24,8 @@ using TSRemoteServiceFSE;
 using Role = RemoteServicesCommons.Models.Role;
 using Practitioner = FSEINI.Entities.Practitioner;
 using Patient = FSEINI.Entities.Patient;
+using Proxy = FSEINI.Entities.Proxy;
+using RemoteServicesCommons.Responses;
 using FSEINI.Managers;
 using RemoteServicesCommons.Requests.Immunization;
 using RemoteServicesCommons.Responses.Immunization;
@@ -1430,7 +1432,7 @@ namespace FSEINI.Access.Dao
             // empty Author is returned, with no Institution.
             if (documentInfo.AuthorFiscalCode != null)
             {
-                XCNDecoder decoder = new XCNBasicInfoDecoder();
+                XCNDecoder decoder = new XCNDecoder(new XCNBasicInfoDecoder());
                 XCNData xcnData = decoder.Decode(documentInfo.AuthorFiscalCode);
                 author.FiscalCode = xcnData.PersonIdentifier;
                 author.Name = xcnData.GivenName;

@@ -9,20 +9,22 @@ namespace CommonUtils.Utils.FSEINI
     /// </summary>
     public enum ActionIdEnum
     {
-        CREATE, READ, UPDATE, DELETE
+        CREATE, READ, UPDATE, DELETE, Create, Read, Update, Delete
     }
 
     public enum ActivityEnum
     {
         VERIFICA,
-        VALIDATION
+        VALIDATION,
+        VALIDATE_AND_SIGN
     }
 
     public enum CertificateTypeEnum
     {
         AUTHENTICATION,
         SIGNATURE,
-        PADES // PER "FIRMA DEL DOCUMENTO MARCA PADES"
+        PADES, // PER "FIRMA DEL DOCUMENTO MARCA PADES"
+        AUTH, SIGN, AUTENTICATION
     }
 
     public enum DocumentType
@@ -33,12 +35,12 @@ namespace CommonUtils.Utils.FSEINI
 
     public enum InjectionModeEnum
     {
-        ATTACHMENT, RESOURCE
+        ATTACHMENT, RESOURCE, none
     }
 
     public enum PurposeofUseEnum
     {
-        TREATMENT, EMERGENCY, PUBEMERGENCY, SYSADMIN, PERSONAL, UPDATE, CONSENT, ADMINISTRATIVE
+        TREATMENT, EMERGENCY, PUBEMERGENCY, SYSADMIN, PERSONAL, UPDATE, CONSENT, ADMINISTRATIVE, NORMAL, PATIENT_CONSENT_OVERRIDE
     }
 
     public enum ValidationType
@@ -46,7 +48,7 @@ namespace CommonUtils.Utils.FSEINI
         /// <summary>
         /// NONE is marked special and is listed after the credential-named types.
         /// </summary>
-        DEFAULT, MELSARIX, SAR, /* SPECIAL */ NONE
+        DEFAULT, MELSARIX, SAR, /* SPECIAL */ NONE, SAR_then_MELSARIX, none
     }
 
     /// <summary>

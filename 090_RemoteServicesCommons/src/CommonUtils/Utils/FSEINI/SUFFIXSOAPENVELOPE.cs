@@ -7,7 +7,7 @@ namespace CommonUtils.Utils.FSEINI
     /// </summary>
     public enum ServiceEnum
     {
-        NONE, VALIDATE, PUBLISH, UPDATE, UPDATE_METADATA, DELETE, RECUPERO_STATO_TRANSAZIONE_PER_WORKFLOWINSTANCEID, RECUPERO_STATO_TRANSAZIONE_PER_TRACEID, FIND_DOCUMENTS, RETRIEVE_DOCUMENT, GET_FSE_STATUS
+        NONE, VALIDATE, PUBLISH, UPDATE, UPDATE_METADATA, DELETE, RECUPERO_STATO_TRANSAZIONE_PER_WORKFLOWINSTANCEID, RECUPERO_STATO_TRANSAZIONE_PER_TRACEID, FIND_DOCUMENTS, RETRIEVE_DOCUMENT, GET_FSE_STATUS, Document_Provide, Document_Recovery, Document_Remove, Document_Retrieval, Document_Search, Document_Update, FSE_Status, PATIENT_METADATA_UPDATE, REPLACE, STATUS_BY_TID, STATUS_BY_WID
     }
 
     /// <summary>
@@ -15,7 +15,7 @@ namespace CommonUtils.Utils.FSEINI
     /// </summary>
     public enum TipoDocAltoLivEnum
     {
-        SUM
+        SUM, ps_referti
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ namespace CommonUtils.Utils.FSEINI
     /// </summary>
     public enum HealthDataFormatEnum
     {
-        CDA
+        CDA, CDA_ORDINARY
     }
 
 

@@ -5,6 +5,6 @@ namespace RemoteServicesCommons.Models.Immunization
     /// </summary>
     public enum PaymentTypeEnum
     {
-        ON_SSN, CO_PAYMENT, ON_PATIENT
+        ON_SSN, CO_PAYMENT, ON_PATIENT, NoPayment = ON_SSN, Other = ON_PATIENT
     }
 }

@@ -5,6 +5,6 @@ namespace RemoteServicesCommons.Models.Immunization
     /// </summary>
     public enum PreviousCovidInfectionCategoryEnum
     {
-        NONE, PRESENT, NOT_AVAILABLE
+        NONE, PRESENT, NOT_AVAILABLE, NoInfection = NONE, ConfirmedInfection = PRESENT, NoInformation = NOT_AVAILABLE
     }
 }

@@ -11,7 +11,7 @@ namespace Eu.Teltaza.MilleCommons.Utility
     /// key derived from a fixed pass phrase, random IV in front, Base64 out. The product's own key
     /// is not in the code.
     /// </summary>
-    public static class Crypto
+    public static partial class Crypto
     {
         private static readonly byte[] Salt = Encoding.ASCII.GetBytes("Eu.Teltaza.MilleCommons");
         private const string PassPhrase = "Eu.Teltaza.MilleCommons.Utility.Crypto";

@@ -1,0 +1,11 @@
+namespace Eu.Teltaza.MilleCommons.Utility
+{
+    // Added for issue 10 (plug-in 142): the extension form of MilleUtils.RemoveXmlInvalidChar.
+    public static partial class MilleUtilsExtensionMethods
+    {
+        public static string RemoveXmlInvalidChar(this string xml)
+        {
+            return MilleUtils.RemoveXmlInvalidChar(xml);
+        }
+    }
+}
