@@ -726,3 +726,5 @@ DO $$ DECLARE t text; BEGIN
     EXECUTE format('ALTER TABLE %I OWNER TO millewin', t);
   END LOOP;
 END $$;
+-- Register entries (165 IsPazienteArruolato, 221, 210, 039 RegistriAdapter).
+ALTER TABLE cart_registri ADD COLUMN numero_registro text, ADD COLUMN data_inizio timestamp, ADD COLUMN data_fine timestamp, ADD COLUMN note text;

@@ -38,7 +38,7 @@ namespace MilleAuth
                 // The professional is looked up by the holder's fiscal code, and the one who acts
                 // is chosen from user and professional.
                 Beans.User professionista = millewin.GetProfessionistaByCf(cfTitolare);
-                Beans.User intestatario = DaoTools.GetIntestatarioCorrente(DaoTools.IntestatarioTypes.Esecutore, user, professionista, projectId, millewin);
+                Beans.User intestatario = DaoTools.GetIntestatarioCorrente(DaoTools.IntestatarioTypes.INTESTATARIO_CREDENZIALI_EFFETTIVO, user, professionista, projectId, millewin);
                 string codiceAslForLoadConfiguration = millewin.GetOpzionePerAssociante(intestatario.CodiceFiscale, GenericConstants.CODICE_ASL_PRE_ACCORPAMENTO_KEY);
                 Beans.Credenziali credenzialiWithProxy = DAO.Millewin.DaoTools.GetCredenzialsWithProxyByMillewin(projectId, intestatario.CodiceFiscale, false, millewin);
                 // The code is requested for the logged-in user, while the assertion is issued for

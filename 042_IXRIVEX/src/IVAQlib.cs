@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 
-using Elvetia.Model;
 using Elvetia.Log;
-using Elvetia.Common;
-using Elvetia.Component;
 
 
-using Elvetia.Blob;
 
 using Utility;
 using log4net;
@@ -18,7 +14,6 @@ using DAO;
 using IXRIVEX.Resources;
 using IXRIVEX.IVAQfunc;
 using System.Xml.Serialization;
-using Elvetia.Component.IXRIVEX;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using System.Xml.XPath;
 using System.Xml.Xsl;

@@ -1,6 +1,5 @@
 using System;
 using Elvetia.Log;
-using Elvetia.Common;
 using IXRIVEX.Resources;
 
 namespace IXRIVEX

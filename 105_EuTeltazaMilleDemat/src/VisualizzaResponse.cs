@@ -1,4 +1,3 @@
-using Eu.Teltaza.MilleDemat.Tipo.GENERALI.GetPrescrizioneOnLine;
 using System.Collections.Generic;
 
 namespace Eu.Teltaza.MilleDemat

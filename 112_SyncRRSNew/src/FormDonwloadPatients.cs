@@ -11,13 +11,14 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using NewRRS.Settings;
+using static NewRRS.Settings;
 using Npgsql;
-using static IMVC_Doctor.Interfacce;
-using static NewRRS.RRSGrpc;
+
+
 using Google.Protobuf.Collections;
 using System.Diagnostics;
 using ClientLibNewRRS;
+using Utility;
 using Microsoft.Extensions.Logging;
 using LibNewRRS;
 using Serilog;
@@ -70,7 +71,7 @@ namespace SyncRRS_New
                 .CreateLogger();
             serilogLoggerTarget.Information($"Loglevel = {logLevel}");
 
-            _logger = LoggerFactory.Create(builder => builder.AddSerilog(serilogLoggerTarget)).CreateLogger<global::Logger>();
+            _logger = LoggerFactory.Create(builder => builder.AddSerilog(serilogLoggerTarget)).CreateLogger<LibNewRRS.Logger>();
 
             dataGridViewListPatients.CellFormatting += dataGridViewListPatients_CellFormatting;
             Text = "Scarico dei pazienti dalla medicina di rete";
@@ -78,16 +79,16 @@ namespace SyncRRS_New
             try
             {
                 // RECUPERO IL CODICE FISCALE DEL TITOLARE E LA CHIAVE
-                string connectionString = SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString() + ";" + "Include Error Detail=True";
+                string connectionString = GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString();
 
                 _SourceConnection = new NpgsqlConnection(connectionString);
                 _SourceConnection.Open();
 
                 // The database singleton is created only once per process, on the first connection
                 // that reaches here.
-                if (MillewinDB.GetIstance() is null)
+                if (NewRRS.MillewinDB.GetIstance() is null)
                 {
-                    MillewinDB.GetIstance(_SourceConnection, new view(), _logger);
+                    NewRRS.MillewinDB.GetIstance(_SourceConnection, new view(), _logger);
                 }
 
                 string? result = null;
@@ -442,7 +443,7 @@ namespace SyncRRS_New
                         // order of this column list. Disposing the writer completes the copy.
                         using (var writer = _SourceConnection.BeginRawBinaryCopy("COPY list_patients_memory( privacy, nominativo, nascita, codice_fiscale, titolare, codice, userid, revoca ) FROM  STDin BINARY"))
                         {
-                            writer.Write(result.Data["list_patients"].ToByteArray());
+                            byte[] list = result.Data["list_patients"].ToByteArray(); writer.Write(list, 0, list.Length);
                         }
 
                         // A new search can return a patient who is already checked from an earlier
@@ -1023,7 +1024,7 @@ namespace SyncRRS_New
 
             }
 
-            string IView_Doctor.title_text { set { } }
+            void IView_Doctor.set_title_text(string text) { }
 
             public void set_view_name(string name)
             {

@@ -19,7 +19,7 @@ namespace SyncRRS_New
         /// retitle or close this window.
         /// </summary>
         void IView_Doctor.Show() { }
-        String IView_Doctor.title_text { set { } }
+        void IView_Doctor.set_title_text(String text) { }
         void IView_Doctor.Close() { }
         public void set_label_description(string text)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using NewRRS;
+using interop.UnmanagedLib;
 
 namespace SyncRRS_New
 {
@@ -14,6 +15,7 @@ namespace SyncRRS_New
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            SyncRRS_New.Start();
             ExecutableComServer.Instance.Run();
         }
     }

@@ -29,6 +29,8 @@ using Serilog.Extensions.Logging;
 using Serilog.Sinks.File;
 using ILogger = Microsoft.Extensions.Logging.ILogger;
 using Properties = SyncNewRRSExe.Properties;
+using Logger = LibNewRRS.Logger;
+using Utility;
 
 namespace SyncRRS_New
 {
@@ -249,6 +251,8 @@ namespace SyncRRS_New
             return null;
         }
 
+        // COM creates the class through its parameterless constructor.
+        public SyncRRS_New() : this(true) { }
         public SyncRRS_New(bool inc_lock = true)
         {
             // Each COM instance keeps the server process alive; the finalizer releases the lock,
@@ -269,7 +273,7 @@ namespace SyncRRS_New
                 // formatting in this class rely on it.
                 AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
                 filePathHook = new CaptureFilePathHook();
-                _connectionParams = SQLUtility.GetParamsFromMillePs_dsn(SQLUtility.MilleDbCnnString());
+                _connectionParams = GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString());
 
                 notifyIcon1 = new NotifyIcon(new Container());
                 notifyIcon1.Icon = Properties.Resources.NewRRS;
@@ -540,7 +544,7 @@ namespace SyncRRS_New
                     bool UseridIsNull = true;
                     ClientLibNewRRS.ClientNewRRS downloader = null;
                     aTimer.Enabled = true;
-                    string MilleConnectionString = $"{SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString()};Include Error Detail=True";
+                    string MilleConnectionString = $"{GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString()}";
                     notifyIcon1.Visible = true;
 
                     using (var local = new NpgsqlConnection(MilleConnectionString))
@@ -581,8 +585,8 @@ namespace SyncRRS_New
                             logger.LogError($"Impossibile connettersi al Cloud per il medico {username}");
                         }
 
-                        mille_RRS.logger = logger;
-                        downloader.logger = logger;
+                        mille_RRS.set_logger(logger);
+                        downloader.set_logger(logger);
 
                         Synchro upload_pa = new Synchro(logger, viewSynchro);
                         Synchro.synchro_type synchro_type = Synchro.synchro_type.NOT_DEFINED; //tipo di sincronizzazione NewRRS o NewRPTC, default NOT_DEFINED
@@ -667,7 +671,7 @@ namespace SyncRRS_New
                         logger.LogError($"Impossibile connettersi al Cloud per il medico {username}");
                     }
 
-                    downloader.logger = logger;
+                    downloader.set_logger(logger);
 
                     Synchro upload_pa = new Synchro(logger, viewSynchro);
                     upload_pa.Backup_Doctor_DB(userid, downloader, username, Path).Wait();
@@ -699,7 +703,7 @@ namespace SyncRRS_New
             {
                 try
                 {
-                    string MilleConnectionString = $"{SQLUtility.GetParamsFromDSN(SQLUtility.MilleDbCnnString()).ConnectionString()};Include Error Detail=True";
+                    string MilleConnectionString = $"{GenericUtils.GetParamsFromDnsName(GenericUtils.MilleDbCnnString()).ConnectionString()}";
                     notifyIcon1.Visible = true;
                     using (var local = new NpgsqlConnection(MilleConnectionString))
                     {
@@ -728,7 +732,7 @@ namespace SyncRRS_New
                             MessageBox.Show("Impossibile aprire il db locale", "Attenzione", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             return;
                         }
-                        mille_RRS.logger = logger;
+                        mille_RRS.set_logger(logger);
                         Synchro Syncrhonizer = new Synchro(logger, viewSynchro);
                         Syncrhonizer.Restore_Doctor_DB(mille_RRS, path).Wait();
 
@@ -852,7 +856,7 @@ namespace SyncRRS_New
             try
             {
                 aTimer.Enabled = true;
-                string MilleConnectionString = $"{SQLUtility.GetParamsFromDSN(SyncMLCredential).ConnectionString()};Include Error Detail=True";
+                string MilleConnectionString = $"{GenericUtils.GetParamsFromDnsName(SyncMLCredential).ConnectionString()}";
                 notifyIcon1.Visible = true;
                 using (var local = new NpgsqlConnection(MilleConnectionString))
                 {
@@ -884,7 +888,7 @@ namespace SyncRRS_New
                         MessageBox.Show("Impossibile aprire il db locale", "Attenzione", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
                     }
-                    mille_RRS.logger = log1;
+                    mille_RRS.set_logger(log1);
                     log1.LogInformation($"Status: {mille_RRS.isEnabled()}");
                     Synchro upload_pa = new Synchro(log1, viewSynchro);
                     // First pass only counts; fixing needs a second call with the last flag set,
@@ -944,7 +948,7 @@ namespace SyncRRS_New
             try
             {
                 aTimer.Enabled = true;
-                string MilleConnectionString = $"{SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString()};Include Error Detail=True";
+                string MilleConnectionString = $"{GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString()}";
                 notifyIcon1.Visible = true;
                 using (var local = new NpgsqlConnection(MilleConnectionString))
                 {
@@ -989,7 +993,7 @@ namespace SyncRRS_New
             try
             {
                 aTimer.Enabled = true;
-                string MilleConnectionString = $"{SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString()};Include Error Detail=True";
+                string MilleConnectionString = $"{GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString()}";
                 notifyIcon1.Visible = true;
                 using (var local = new NpgsqlConnection(MilleConnectionString))
                 {
@@ -1016,7 +1020,7 @@ namespace SyncRRS_New
                         MessageBox.Show("Impossibile aprire il db locale", "Attenzione", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
                     }
-                    mille_RRS.logger = log1;
+                    mille_RRS.set_logger(log1);
                     NewRRS.Box pars = new NewRRS.Box();
                     pars.Parameters["table"] = "pazienti";
                     // Epoch-style release time so every patient of the doctor is returned, not
@@ -1080,7 +1084,7 @@ namespace SyncRRS_New
             try
             {
                 aTimer.Enabled = true;
-                string MilleConnectionString = $"{SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString()};Include Error Detail=True";
+                string MilleConnectionString = $"{GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString()}";
                 notifyIcon1.Visible = true;
                 using (var local = new NpgsqlConnection(MilleConnectionString))
                 {
@@ -1107,7 +1111,7 @@ namespace SyncRRS_New
                         MessageBox.Show("Impossibile aprire il db locale", "Attenzione", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
                     }
-                    mille_RRS.logger = log1;
+                    mille_RRS.set_logger(log1);
 
                     NewRRS.Box pars = new NewRRS.Box();
                     pars.Parameters["tipo"] = type;
@@ -1174,17 +1178,17 @@ namespace SyncRRS_New
             {
                 // Portable mode applies only when the synced DSN differs from the main one; the
                 // exact and the case-insensitive compare both return when they are the same.
-                if (SQLUtility.MilleDbCnnString() == SyncMLCredential) return;
+                if (GenericUtils.MilleDbCnnString() == SyncMLCredential) return;
 
-                if (SQLUtility.MilleDbCnnString().ToLower() == SyncMLCredential.ToLower()) return;
+                if (GenericUtils.MilleDbCnnString().ToLower() == SyncMLCredential.ToLower()) return;
 
                 aTimer.Enabled = true;
 
-                DBConnectionParams source_params = SQLUtility.GetParamsFromDSN(SyncMLCredential);
-                DBConnectionParams target_params = SQLUtility.GetParamsFromDSN(SQLUtility.MilleDbCnnString());
+                DBConnectionParams source_params = GenericUtils.GetParamsFromDnsName(SyncMLCredential);
+                DBConnectionParams target_params = GenericUtils.GetParamsFromDnsName(GenericUtils.MilleDbCnnString());
 
-                string mfConnectionString = $"{source_params.ConnectionString()};Include Error Detail=True";
-                string mportConnectionString = $"{target_params.ConnectionString()};Include Error Detail=True";
+                string mfConnectionString = $"{source_params.ConnectionString()}";
+                string mportConnectionString = $"{target_params.ConnectionString()}";
                 notifyIcon1.Visible = true;
                 using (var local = new NpgsqlConnection(mfConnectionString))
                 {
@@ -1233,8 +1237,8 @@ namespace SyncRRS_New
                         return;
                     }
 
-                    mille_RRS.logger = logger1;
-                    mille_RRS_Port.logger = log2;
+                    mille_RRS.set_logger(logger1);
+                    mille_RRS_Port.set_logger(log2);
 
                     // Reset medici non sincronizzati da più di 24h
                     Reset_NoSync_IdSincro(target);
@@ -1271,7 +1275,7 @@ namespace SyncRRS_New
 
                 aTimer.Enabled = true;
 
-                string MilleConnectionString = $"{SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString()};Include Error Detail=True";
+                string MilleConnectionString = $"{GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString()}";
                 notifyIcon1.Visible = true;
                 using var local = new NpgsqlConnection(MilleConnectionString);
                 local.Open();
@@ -1559,8 +1563,8 @@ namespace SyncRRS_New
                             continue;
                         }
 
-                        mille_RRS.logger = logger;
-                        cloud_rrs.logger = logger;
+                        mille_RRS.set_logger(logger);
+                        cloud_rrs.set_logger(logger);
 
                         // NetMed is filled once per process from the cloud, the first time the "T"
                         // owner syncs; later rounds reuse it. Since the owner is ordered first in

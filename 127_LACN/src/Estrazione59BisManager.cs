@@ -12,6 +12,7 @@ using LACN.Lordanor59BisServiceReference;
 using Elvetia.Log;
 using System.Xml.Serialization;
 using Utility;
+using QueueParameter = Beans.Commons.QueueParameter;
 
 namespace LACN
 {
@@ -301,12 +302,12 @@ namespace LACN
             foreach (Visita V in visite)
             {
                 Logger.Debug(this, "ID PAZIENTE: " + V.IdPaziente);
-                ass59Bis = GetAssistito(V.IdPaziente, Assistiti);
+                ass59Bis = GetAssistito(V.IdPaziente.IdStr, Assistiti);
                 // A null from CreaAssistito means a non-SSN patient. That patient is not added, so
                 // each later item for the same id queries Millewin again and is skipped again.
                 if (ass59Bis == null)
                 {
-                    ass59Bis = CreaAssistito(V.IdPaziente);
+                    ass59Bis = CreaAssistito(V.IdPaziente.IdStr);
                     if (ass59Bis != null)
                     {
                         Assistiti.Add(ass59Bis);
@@ -356,10 +357,10 @@ namespace LACN
             Assistito59Bis ass59Bis = null;
             foreach (Visita V in visite)
             {
-                ass59Bis = GetAssistito(V.IdPaziente, Assistiti);
+                ass59Bis = GetAssistito(V.IdPaziente.IdStr, Assistiti);
                 if (ass59Bis == null)
                 {
-                    ass59Bis = CreaAssistito(V.IdPaziente);
+                    ass59Bis = CreaAssistito(V.IdPaziente.IdStr);
                     if (ass59Bis != null)
                     {
                         Assistiti.Add(ass59Bis);
@@ -417,10 +418,10 @@ namespace LACN
             Assistito59Bis ass59Bis = null;
             foreach (Ricovero R in ricoveri)
             {
-                ass59Bis = GetAssistito(R.IdPaziente, Assistiti);
+                ass59Bis = GetAssistito(R.IdPaziente.IdStr, Assistiti);
                 if (ass59Bis == null)
                 {
-                    ass59Bis = CreaAssistito(R.IdPaziente);
+                    ass59Bis = CreaAssistito(R.IdPaziente.IdStr);
                     if (ass59Bis != null)
                     {
                         Assistiti.Add(ass59Bis);
@@ -470,7 +471,7 @@ namespace LACN
             // none, both codes stay unset and the report gets empty values.
             if (!string.IsNullOrEmpty(a.ComuneNascita))
             {
-                List<Comune> comuni = millewin.GetComuni(paz.ComuneNascita);
+                List<Eu.Teltaza.MilleCommons.Beans.Comune> comuni = millewin.GetComuni(paz.ComuneNascita);
                 if (comuni.Count > 0)
                 {
                     a.ComuneNascitaCodiceCatastale = comuni[0].CodiceCatastale;
@@ -612,13 +613,13 @@ namespace LACN
             X1V1.LoginMode loginMode = X1V1Proxy.GetLoginMode();
             switch (loginMode)
             {
-                case X1V1.LoginMode.None:
+                case X1V1.LoginMode.Auto:
                     loginType = LoginType.None;
                     break;
-                case X1V1.LoginMode.UsernameAndPassword:
+                case X1V1.LoginMode.UsernamePassword:
                     loginType = LoginType.UsernamePassword;
                     break;
-                case X1V1.LoginMode.PasswordOnly:
+                case X1V1.LoginMode.Pincode:
                     loginType = LoginType.PasswordOnly;
                     break;
             }
@@ -788,7 +789,7 @@ namespace LACN
                 entry.Data = doc.InnerXml;
                 // The doctor's code is stored hex-encoded, so any lookup of entries by user must
                 // encode the same way.
-                entry.Userid = GenericUtils.ConvertToHex(Globals.User.Codice);
+                entry.UserIdMw = Globals.User.IdMw;
                 dao.Create(entry);
             }
 
@@ -1161,7 +1162,7 @@ namespace LACN
                 Medico.CodiceRegionale = Globals.User.CodiceRegionale;
                 Medico.Cognome = Globals.User.Cognome;
                 Medico.Nome = Globals.User.Nome;
-                X1V1Proxy.SendDocument(Medico, "PATIENT_ACN", "rv_tc_200000", packed);
+                X1V1Proxy.SendDocumentAndCheckResponse59bis(Medico, "PATIENT_ACN", "rv_tc_200000", packed);
             }
         }
 

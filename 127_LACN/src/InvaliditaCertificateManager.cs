@@ -4,6 +4,7 @@ using Elvetia.Millewin.Contract;
 using System.Xml;
 using System.Text.RegularExpressions;
 using Beans;
+using Sesso = Eu.Teltaza.MilleCommons.Beans.Sesso;
 
 namespace LACN
 {
@@ -231,11 +232,11 @@ namespace LACN
             rptCertificatomedico.AppendChild(xtpcertificatomedicoIsControindicazioni);
 
             XmlElement xtpcertificatomedicoIsNonDeambulante = doc.CreateElement("IsNonDeambulante");
-            xtpcertificatomedicoIsNonDeambulante.InnerText = Data.NonDeambulante ? "true" : "false";
+            xtpcertificatomedicoIsNonDeambulante.InnerText = Data.NonDeambulante == "1" ? "true" : "false";
             rptCertificatomedico.AppendChild(xtpcertificatomedicoIsNonDeambulante);
 
             XmlElement xtpcertificatomedicoIsAssistenza = doc.CreateElement("IsAssistenza");
-            xtpcertificatomedicoIsAssistenza.InnerText = Data.Assistenza ? "true" : "false";
+            xtpcertificatomedicoIsAssistenza.InnerText = Data.Assistenza == "1" ? "true" : "false";
             rptCertificatomedico.AppendChild(xtpcertificatomedicoIsAssistenza);
 
             XmlElement xtpcertificatomedicoIsNeoplastica = doc.CreateElement("IsNeoplastica");

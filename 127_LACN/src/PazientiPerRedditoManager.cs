@@ -54,7 +54,7 @@ namespace LACN
 					}
 
 					// Credenziali utente
-					Elvetia.Millewin.Contract.CredenzialiManager credm = new Elvetia.Millewin.Contract.CredenzialiManager ();
+					Elvetia.Millewin.Contract.CredenzialiManager credm = new Elvetia.Millewin.Contract.CredenzialiManager (millewin);
 					Credenziali cred = credm.GetCredenziali();
 						
 					string proxyServer = null;
@@ -410,7 +410,7 @@ namespace LACN
 							if (q == null) {
 								// Looks up only among patients whose titolare is the current user.
 								// An empty result marks the patient as unknown.
-								assistito.IdPaziente = millewin.GetIdPazienteByCodiceFiscaleAndTitolare(assistito.CodiceFiscale, Globals.User.Codice);
+								assistito.IdPaziente = millewin.GetIdPazienteByCodiceFiscaleAndTitolare(assistito.CodiceFiscale, Globals.User.IdMw);
 					
 								if (String.IsNullOrEmpty(assistito.IdPaziente)) {
 									sconosciuti.Add(assistito);

@@ -13,7 +13,12 @@ namespace LACN
         Nothing,
         LoadData,
         CreateXml,
-        DecodePpip
+        DecodePpip,
+        // Steps of the income-exempt patient import (PazientiPerRedditoManager)
+        SendRequest,
+        ReceivedData,
+        SaveData,
+        FillData
     }
    
     /// <summary>

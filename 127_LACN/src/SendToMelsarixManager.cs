@@ -29,7 +29,7 @@ using Utility.Behavior;
 
 namespace LACN
 {
-    public class SendToMelsarixManager : IDisposable
+    public partial class SendToMelsarixManager : IDisposable
     {
         #region const
 
@@ -710,6 +710,11 @@ namespace LACN
 
         public string PrepareForSendDeleteToMelsarix(string IdAggiuntivo, string ProtocolloSAC)
         {
+            return PrepareForSendDeleteToMelsarix(IdAggiuntivo, ProtocolloSAC, new CredenzialiManager(millewin).GetCredenziali().Pincode);
+        }
+
+        public string PrepareForSendDeleteToMelsarix(string IdAggiuntivo, string ProtocolloSAC, string Pincode)
+        {
             Barcode barcodeOb = null;
             barcodeOb = new Barcode();
             barcodeOb.Bar1 = IdAggiuntivo.Substring(0, 5);
@@ -722,10 +727,7 @@ namespace LACN
 
             RSACryptoServiceProvider myKey = GenericUtils.GetCryptoProvider(certPath);
 
-            CredenzialiManager cm = new CredenzialiManager();
-            Credenziali myCred = cm.GetCredenziali();
-
-            string pincodeCifrato = GenericUtils.EncryptBase64(myKey, myCred.Pincode);
+            string pincodeCifrato = GenericUtils.EncryptBase64(myKey, Pincode);
 
             stringaDiInvio = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>";
             stringaDiInvio += "<RicetteMIR xmlns=\"http://ricettamir.xsd.mirsac.sanita.finanze.it\">";
@@ -791,8 +793,8 @@ namespace LACN
 
             Logger.Debug(this, "url di chiamata: " + endpointAddress);        
 
-            CredenzialiManager cM = new CredenzialiManager();
-            Credenziali cred = cM.GetCredenziali();
+            CredenzialiManager cM = new CredenzialiManager(millewin);
+            Credenziali cred = handedCredenziali ?? cM.GetCredenziali();
 
             InvioMelsarixServiceReference.invioTelematicoSanitaClient clientInvioMelsarix = new InvioMelsarixServiceReference.invioTelematicoSanitaClient();
             clientInvioMelsarix.Endpoint.Address = new EndpointAddress(endpointAddress);
@@ -834,7 +836,11 @@ namespace LACN
                 clientInvioMelsarix.Endpoint.Binding = b;
 
                 System.Security.Cryptography.X509Certificates.X509Certificate2 certificate;
-                if (!CertificateManager.PersonalCertStore.ContainsKey(millewin.User.CodiceFiscale))
+                if (handedCertificate != null)
+                {
+                    certificate = handedCertificate;
+                }
+                else if (!CertificateManager.PersonalCertStore.ContainsKey(millewin.User.CodiceFiscale))
                 {
                     certificate = CertificateManager.GetCertificateWithGui(null);
                     CertificateManager.PersonalCertStore.Add(millewin.User.CodiceFiscale, certificate);
@@ -915,8 +921,8 @@ namespace LACN
             
             RSACryptoServiceProvider myKey = GenericUtils.GetCryptoProvider(certPath);
 
-            CredenzialiManager cM = new CredenzialiManager();
-            Credenziali cred = cM.GetCredenziali();
+            CredenzialiManager cM = new CredenzialiManager(millewin);
+            Credenziali cred = handedCredenziali ?? cM.GetCredenziali();
             
             string pincodeCifrato = GenericUtils.EncryptBase64(myKey, cred.Pincode);
 
@@ -1035,8 +1041,8 @@ namespace LACN
 
             RSACryptoServiceProvider myKey = GenericUtils.GetCryptoProvider(certificate);
 
-            CredenzialiManager cM = new CredenzialiManager();
-            Credenziali cred = cM.GetCredenziali();
+            CredenzialiManager cM = new CredenzialiManager(millewin);
+            Credenziali cred = handedCredenziali ?? cM.GetCredenziali();
             string pincodeCifrato = string.Empty;
 
             if (!string.IsNullOrEmpty(cred.Pincode))
@@ -1137,8 +1143,8 @@ namespace LACN
 
             RSACryptoServiceProvider myKey = GenericUtils.GetCryptoProvider(certificate);
 
-            CredenzialiManager cM = new CredenzialiManager();
-            Credenziali cred = cM.GetCredenziali();
+            CredenzialiManager cM = new CredenzialiManager(millewin);
+            Credenziali cred = handedCredenziali ?? cM.GetCredenziali();
             string pincodeCifrato = Globals.User.CodiceFiscale;
 
             XmlDocument docTot = new XmlDocument();
@@ -1433,7 +1439,7 @@ namespace LACN
             String dir_sogei = Path.Combine(currDir, "SOGEI");
             String certPath = Path.Combine(dir_sogei, "SanitelCF.cer");                        
             RSACryptoServiceProvider myKey = GenericUtils.GetCryptoProvider(certPath);
-            CredenzialiManager credenzialiManager = new CredenzialiManager();
+            CredenzialiManager credenzialiManager = new CredenzialiManager(millewin);
             Credenziali cred = credenzialiManager.GetCredenziali();
 
             string pincodeCifrato = GenericUtils.EncryptBase64(myKey, cred.Pincode);
@@ -1516,7 +1522,7 @@ namespace LACN
             String certPath = Path.Combine(dir_sogei, "SanitelCF.cer");
 
             RSACryptoServiceProvider myKey = GenericUtils.GetCryptoProvider(certPath);
-            CredenzialiManager credenzialiManager = new CredenzialiManager();
+            CredenzialiManager credenzialiManager = new CredenzialiManager(millewin);
             Credenziali cred = credenzialiManager.GetCredenziali();
 
             string pincodeCifrato = GenericUtils.EncryptBase64(myKey, cred.Pincode);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Beans;
+using Sesso = Eu.Teltaza.MilleCommons.Beans.Sesso;
 
 namespace LACN
 {

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using Elvetia.Millewin.Contract;
-using Queue.Consumer.Contract;
-using Queue.Consumer.Consumer.Bean;
+using Elvetia.Queue.Consumer;
+using Elvetia.Queue.Consumer.Dao;
 using Beans;
+using Sesso = Eu.Teltaza.MilleCommons.Beans.Sesso;
 
 namespace LACN
 {

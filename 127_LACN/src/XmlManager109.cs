@@ -1,4 +1,5 @@
 using Beans;
+using Sesso = Eu.Teltaza.MilleCommons.Beans.Sesso;
 using System.Xml;
 using System;
 using System.Collections.Generic;

@@ -3,8 +3,8 @@ using System.Windows.Forms;
 
 using Elvetia.Millewin.Contract;
 
-using Queue.Consumer.Contract;
-using Queue.Consumer.Consumer.Bean;
+using Elvetia.Queue.Consumer;
+using Elvetia.Queue.Consumer.Dao;
 
 namespace LACN
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using Beans;
+using Sesso = Eu.Teltaza.MilleCommons.Beans.Sesso;
 using System;
 
 namespace LACN

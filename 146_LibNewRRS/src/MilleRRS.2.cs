@@ -10,7 +10,7 @@ using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
-using Log = Logger.Log;
+
 using Task = System.Threading.Tasks.Task;
 
 
@@ -52,7 +52,7 @@ public partial class MilleRRS : RRS
                     // two columns in this order: varchar(22), then timestamp. A duplicate
                     // gettone_id breaks the primary key and aborts the call.
                     query_sql = @"COPY gettoni_memory( gettone_id, time_rilascio  ) from  STDin BINARY";
-                    await using (NpgsqlRawCopyStream outStream = await connection.BeginRawBinaryCopyAsync(query_sql))
+                    using (NpgsqlRawCopyStream outStream = await connection.BeginRawBinaryCopyAsync(query_sql))
                     {
                         await outStream.WriteAsync((b.Data["gettoni"].ToByteArray()));
                     }
@@ -213,7 +213,7 @@ public partial class MilleRRS : RRS
                     // to the full listing below.
                     if ((table == "pazienti") && (time_rilascio != "1800-01-01 00:00:00-00:00"))
                     {
-                        if (db_type == MillewinDB.db_type_values.MILLEWIN)
+                        if (db_type == RRS.type.LOCAL)
                         {
                             //controlla sui dati delle varie tabelle
                             //e controlla i cambiamenti su time

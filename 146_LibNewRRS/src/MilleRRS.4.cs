@@ -16,7 +16,7 @@ using Microsoft.Extensions.Logging;
 using Npgsql;
 using NpgsqlTypes;
 
-using LibSylenor.Model;
+
 
 using Newtonsoft.Json;
 
@@ -34,7 +34,7 @@ public partial class MilleRRS : RRS
         NewRRS.Box return_value = new NewRRS.Box();
         string rowid = "";
         DateTime start = DateTime.Now;
-        SylenorDB DB = SylenorDB.GetIstance();
+        NewRRS.MillewinDB DB = NewRRS.MillewinDB.GetIstance();
         string table = b.Parameters["table"];
         bool on_memory = b.Parameters.ContainsKey("on_memory");
         NpgsqlCommand command = null;
@@ -76,7 +76,7 @@ public partial class MilleRRS : RRS
 
             NpgsqlRawCopyStream outStream = await connection.BeginRawBinaryCopyAsync(copy_command);
             try { await outStream.WriteAsync(b.Data[table].ToByteArray()); }
-            finally { if (outStream != null) await outStream.DisposeAsync(); }
+            finally { if (outStream != null) outStream.Dispose(); }
            
 
             // With on_memory set, the data stays only in the staging table and nothing is merged.
@@ -366,8 +366,8 @@ public partial class MilleRRS : RRS
     private static bool IsPlainIdentifier(string name)
     {
         return !string.IsNullOrEmpty(name)
-            && !char.IsAsciiDigit(name[0])
-            && name.All(c => char.IsAsciiLetterOrDigit(c) || c == '_');
+            && !(name[0] >= '0' && name[0] <= '9')
+            && name.All(c => (c < 128 && char.IsLetterOrDigit(c)) || c == '_');
     }
 
     public override async Task<NewRRS.Box> delete_patients(NewRRS.Box b)
@@ -383,7 +383,7 @@ public partial class MilleRRS : RRS
         // With no codes, nothing runs and the result is logged with the placeholder text.
         if (b.Codes.Count > 0)
         {
-            SylenorDB DB = SylenorDB.GetIstance();
+            NewRRS.MillewinDB DB = NewRRS.MillewinDB.GetIstance();
             NpgsqlTransaction transaction = null;
 
             // A transaction is used only when the caller asks for one. Otherwise each statement in

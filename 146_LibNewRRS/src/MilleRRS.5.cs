@@ -11,9 +11,9 @@ using Microsoft.Extensions.Logging;
 using CSharpVitamins;
 using System.Diagnostics;
 using System.Text;
-using static NewRRS.RRS;
+using static RRS;
 using System.Runtime.InteropServices.ComTypes;
-using System.Reflection.Metadata;
+
 using System.Threading.Tasks;
 
 public partial class MilleRRS : RRS
@@ -32,7 +32,7 @@ public partial class MilleRRS : RRS
 			{
 				// A query with no match returns no rows, so this logs the zero that the loop would
 				// never write.
-				if (reader.Rows == 0)
+				if (!reader.HasRows)
 				{
 					LogDebug($"{countDebugCheckTable++} {sMsg} Count(*): 0");
 				}
@@ -59,7 +59,7 @@ public partial class MilleRRS : RRS
 		await command.ExecuteNonQueryAsync();
 		sql = $"COPY {tableName}_memory({DB.get_DDL_Columns(tableName)}) from  STDin BINARY";
 		command.CommandText = sql;
-		await using (var outStream = await connection.BeginRawBinaryCopyAsync($"{sql}"))
+		using (var outStream = await connection.BeginRawBinaryCopyAsync($"{sql}"))
 		{
 			// The payload must already be in PostgreSQL binary COPY format with the columns in the
 			// order given by get_DDL_Columns.

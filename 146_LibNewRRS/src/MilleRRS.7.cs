@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Frozen;
+
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics.Metrics;
@@ -10,7 +10,7 @@ using Google.Protobuf;
 using Google.Protobuf.Collections;
 using Microsoft.Extensions.Logging;
 using Npgsql;
-using Npgsql.Internal;
+
 using Npgsql.PostgresTypes;
 using NpgsqlTypes;
 
@@ -24,7 +24,7 @@ public partial class MilleRRS : RRS
      /// and new rows are logged. The stored tables are only read here, and all writes go to the
      /// "_memory" copies.
      /// </summary>
-     private async Task<NewRRS.Box> check_patients(NewRRS.Box box)
+     public override async Task<NewRRS.Box> check_patients(NewRRS.Box box)
         {
             string username = box.Parameters["userid"];
             bool searchdup = true;
@@ -36,7 +36,7 @@ public partial class MilleRRS : RRS
             // key and the kept code is the value). It is filled only by the cross-database query,
             // and its size is returned as CountDupPatBetweenDB.
             var codesduplicates = new Dictionary<string, string>();
-            MillewinDB mw = MillewinDB.GetIstance();
+            NewRRS.MillewinDB mw = NewRRS.MillewinDB.GetIstance();
             // Deletes that are deferred per table name. They come from delstory rows read while
             // processing an earlier table, and they run once that table's "_memory" copy is
             // loaded. This only works when delstory comes before those tables in the sync list.
@@ -82,7 +82,7 @@ public partial class MilleRRS : RRS
                     // the whole check rolls back.
                     query = $"COPY {TableName}_memory({mw.get_DDL_Columns(TableName)}) from  STDin BINARY";
                     cmd.CommandText = query;
-                    await using (var writer = await connection.BeginRawBinaryCopyAsync(query))
+                    using (var writer = await connection.BeginRawBinaryCopyAsync(query))
                     {
                         await writer.WriteAsync(box.Data[TableName].ToByteArray()); 
                     }
@@ -399,7 +399,7 @@ AND n.pa_medi = m.pa_medi
                             /// in caso sia nessario trasferiremo i dati.
                             query = $"COPY {TableName}_memory({mw.get_DDL_Columns(TableName)}) from STDin BINARY";
                             cmd.CommandText = query;
-                            await using (var writer = await connection.BeginRawBinaryCopyAsync(query ))
+                            using (var writer = await connection.BeginRawBinaryCopyAsync(query ))
                             {
                                 await writer.WriteAsync(box.Data[TableName].ToByteArray()); 
                             }

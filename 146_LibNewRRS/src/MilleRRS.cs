@@ -9,9 +9,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using Npgsql;
 using NpgsqlTypes;
-using MillewinDB;
-using static MillewinDB.classUpdate;
-using static NewRRS.NewRRS;
+using NewRRS;
+using static NewRRS.MillewinDB;
+
+
 using Newtonsoft.Json;
 using CSharpVitamins;
 using static NewRRS.Settings;
@@ -248,7 +249,7 @@ public partial class MilleRRS : RRS
 
             try
             {
-                await using (NpgsqlCommand cmd = connection.CreateCommand())
+                using (NpgsqlCommand cmd = connection.CreateCommand())
                 {
                     cmd.Transaction = transaction;
                     cmd.CommandText = "SET TRANSACTION READ ONLY;";
@@ -325,7 +326,7 @@ public partial class MilleRRS : RRS
                     else info = " ";
                     sql = $"COPY(select gettone_id, time_rilascio from gettoni where {info} tipo =  '{token_type_sql}'  and origine = 'E'  order by time_rilascio DESC )  to STDout  BINARY;";
                 }
-                await using (NpgsqlRawCopyStream inStream = await connection.BeginRawBinaryCopyAsync(sql))
+                using (NpgsqlRawCopyStream inStream = await connection.BeginRawBinaryCopyAsync(sql))
                 {
                     return_value.Parameters["tipo"] = token_type;
                     return_value.Parameters["info_id"] = info_id;
@@ -368,7 +369,7 @@ public partial class MilleRRS : RRS
         {
             try
             {
-                MillewinDB.classUpdate.mwDB.GetIstance();
+                MillewinDB.GetIstance();
 
                 // The temp table lives for the whole session, so it is created once and truncated
                 // here. The truncate clears leftovers from an earlier call on the same connection.
@@ -382,7 +383,7 @@ public partial class MilleRRS : RRS
 
                     sql = "COPY gettoni_memory( gettone_id, time_rilascio  ) from  STDin BINARY";
                     command.CommandText = sql;
-                    await using (NpgsqlRawCopyStream outStream = await connection.BeginRawBinaryCopyAsync(sql))
+                    using (NpgsqlRawCopyStream outStream = await connection.BeginRawBinaryCopyAsync(sql))
                     {
                         // The payload must be in COPY binary format with exactly two columns in
                         // this order: gettone_id (at most 22 chars, unique) and time_rilascio. A

@@ -1,7 +1,7 @@
 using Google.Protobuf.Collections;
 using Microsoft.Extensions.Logging;
 using NewRRS;
-using Protocol;
+
 using System.Threading.Tasks;
 
 /// <summary>

@@ -195,7 +195,11 @@ public class Synchro
         SQL_SCRIPT = 10,
         SQL_QUERY = 11,
         ANALYZE_PATIENTS = 12,
-        RRS_CONVERTER = 13
+        RRS_CONVERTER = 13,
+        // passed by the sync component (112): a cloud run, a multi-guest download, a first download
+        NOT_DEFINED = 14,
+        Guest_Multi = 15,
+        Primo_Download = 16
     }
 
     
@@ -1045,7 +1049,7 @@ public class Synchro
         string full = Path.GetFullPath(folder.Length == 0 ? filename : folder + filename);
         if (!full.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase) || full.Length <= baseFull.Length)
             return false;
-        return baseFull.EndsWith(Path.DirectorySeparatorChar) || baseFull.EndsWith(Path.AltDirectorySeparatorChar)
+        return baseFull.EndsWith(Path.DirectorySeparatorChar.ToString()) || baseFull.EndsWith(Path.AltDirectorySeparatorChar.ToString())
             || !folder.EndsWith("\\") && folder.Length > 0
             || full[baseFull.Length] == Path.DirectorySeparatorChar || full[baseFull.Length] == Path.AltDirectorySeparatorChar;
     }

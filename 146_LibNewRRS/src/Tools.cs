@@ -26,7 +26,7 @@ using Npgsql;
 /// network queries and UI-thread dispatch. It holds no instance state; the only shared state is the
 /// static table-existence cache.
 /// </summary>
-public class Tools
+public static class Tools
 {
 
 
@@ -238,7 +238,7 @@ public class Tools
          /// present in two schemas counts 2 and returns false. A null tablename is sent as an empty
          /// string.
          /// </summary>
-         public static bool checkTableExists(NpgsqlConnection connection, string tablename)
+         public static bool checkTableExists(this NpgsqlConnection connection, string tablename)
      {
          bool found = false;
          
@@ -666,7 +666,7 @@ public class Tools
 
             cc_prefisso(codiceMille, ref codiceDaComparare);
 
-            string subCode = codeConcentratore[..5];
+            string subCode = codeConcentratore.Substring(0, 5);
 
             // Contains is a substring test on the '|'-joined list, not a match against whole
             // entries.

@@ -11,7 +11,7 @@ using CSharpVitamins;
 using Npgsql;
 using Npgsql.PostgresTypes;
 using NpgsqlTypes;
-using ZenvevanReplicaService;
+
 
 /*****************************************************************
  * Miller methods
@@ -20,7 +20,7 @@ using ZenvevanReplicaService;
 /// <summary>
 /// Emit patient
 /// </summary>
-public partial class ZenvevanRRS
+public partial class MilleRRS
 {
     public override async Task<Box> emit_patients(Box b)
     {
@@ -408,7 +408,7 @@ public partial class ZenvevanRRS
                         var sqlCopyIn = $"COPY {table}_memory({DB.get_DDL_Columns(table)}) from  STDin BINARY";
                         command.CommandText = sqlCopyIn;
                         // Prepara il comando per la copia dei dati
-                        await using (var outStream = await connection.BeginRawBinaryCopyAsync(sqlCopyIn))
+                        using (var outStream = await connection.BeginRawBinaryCopyAsync(sqlCopyIn))
                         {
                             await outStream.WriteAsync(return_value.Data[table].ToByteArray());
                         }

@@ -1,8 +1,8 @@
-using MillewinDB ;
+using static NewRRS.MillewinDB;
 using Newtonsoft.Json;
 using NewRRS;
 using System.Data;
-using static MillewinDB.Tools;
+
 using LibNewRRS;
 using Npgsql;
 using System.Globalization;
@@ -17,14 +17,14 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using CSharpVitamins;
 using Google.Protobuf;
-using M4;
+
 
 #pragma warning disable CS8618
 #pragma warning disable CS8600
 #pragma warning disable CS8073
 
 
-public partial class ZenvevanRRS : RRS
+public partial class MilleRRS : RRS
 {
     public override async Task<Box> now_ts(Box b)
     {

@@ -4,7 +4,7 @@ namespace Eu.Teltaza.MilleDemat
     /// Fixed user-facing texts for connection, timeout, service fault and login failures. Values
     /// are set once in the static constructor, which runs before any field is first read.
     /// </summary>
-    public static class DematSirpeMessage
+    public static partial class DematSirpeMessage
     {
         #region properties
         /// <summary>

@@ -9,7 +9,7 @@ namespace IllnessCertificate
 	/// Printer for certificates. SerializeData returns nothing; the output is HTML made by
 	/// HtmlPrinter.
 	/// </summary>
-	public class IllnessCertificatePrinter : CertificatoPrintInfo {
+	public partial class IllnessCertificatePrinter : CertificatoPrintInfo {
 
 		private string _html;
         /// <summary>

@@ -3,7 +3,7 @@ using DAO.Millewin;
 
 using Eu.Teltaza.MilleCommons.Utility;
 using Elvetia.Log;
-using Elvetia.Security.CertificateManager;
+using static Elvetia.Security.CertificateManager;
 using System;
 using System.Collections.Generic;
 using System.IO;

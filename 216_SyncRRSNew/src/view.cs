@@ -22,34 +22,34 @@ namespace SyncRRS_New
         {
         }
 
-        string IView_Doctor.title_text { set { } }
+        void IView_Doctor.set_title_text(string value) { }
 
         void IView_Doctor.next_record()
         {
         }
 
-        IControl_Doctor IView_Doctor.control { set { } }
+        void IView_Doctor.set_control(IControl_Doctor value) { }
 
-        string IView_Doctor.label_text
+        void IView_Doctor.set_label_text(string value)
         {
             // Each setter prints its value on its own line, so the output does not say which
             // property produced it.
-            set { Console.WriteLine(value); }
+            Console.WriteLine(value);
         }
 
-        int IView_Doctor.value
+        void IView_Doctor.set_value(int value)
         {
-            set { Console.WriteLine(value.ToString()); }
+            Console.WriteLine(value.ToString());
         }
 
-        string IView_Doctor.view_name
+        void IView_Doctor.set_view_name(string value)
         {
-            set { Console.WriteLine(value); }
+            Console.WriteLine(value);
         }
 
-        string IView_Doctor.label_description
+        void IView_Doctor.set_label_description(string value)
         {
-            set { Console.WriteLine(value); }
+            Console.WriteLine(value);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Measurements (table misure, by tipo: altezza, bmi, glicemia, peso).</summary>
-    public class MisureAdapter : AbstractAdapter
+    public partial class MisureAdapter : AbstractAdapter
     {
         public MisureAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 
@@ -99,7 +99,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Blood pressure readings (cart_press).</summary>
-    public class PressioneAdapter : AbstractAdapter, IPressioneAdapter<MisurePressione>
+    public partial class PressioneAdapter : AbstractAdapter, IPressioneAdapter<MisurePressione>
     {
         public PressioneAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 

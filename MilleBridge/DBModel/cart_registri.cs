@@ -3,7 +3,7 @@ using System;
 namespace MilleBridge.DBModel
 {
     /// <summary>Row of the host database table cart_registri; property names are its column names.</summary>
-    public class cart_registri
+    public partial class cart_registri
     {
         public string rowid { get; set; }
         public string codice { get; set; }

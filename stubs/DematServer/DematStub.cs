@@ -6,7 +6,9 @@
 // Loopback HTTP on the address it is given; any path is accepted and the operation is read from
 // the request element. It keeps in memory the prescriptions it is sent, assigns an NRE to a
 // prescription that comes without one, and answers view and cancel from what it holds.
-// Outcome codes as the gates read them: "0000" done, "0001" refused with ErroreRicetta entries.
+// Outcome codes as the gates read them: "0000" done, "0001" refused with ErroreRicetta entries;
+// the regional services of the same form (TORLATIX's) answer "0" and "1": started with
+// regionalCodes (command line: a second argument "regional"), the stand-in answers so.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,9 +37,15 @@ namespace DematServer
         private readonly object sync = new object();
         private long lastNre;
 
+        private readonly bool regionalCodes;
+
         /// <param name="prefix">e.g. http://127.0.0.1:8095/</param>
-        public DematStub(string prefix)
+        public DematStub(string prefix) : this(prefix, false) { }
+
+        /// <param name="regionalCodes">answer outcome "0"/"1" as the regional services do, not "0000"/"0001"</param>
+        public DematStub(string prefix, bool regionalCodes)
         {
+            this.regionalCodes = regionalCodes;
             BaseUrl = prefix.EndsWith("/") ? prefix : prefix + "/";
             listener.Prefixes.Add(BaseUrl);
             listener.Start();
@@ -140,8 +148,10 @@ namespace DematServer
                 new XElement(ns + "dataInserimento", p.DataInserimento));
         }
 
-        private static XElement Ricevuta(XNamespace ns, string name, string esitoName, string codEsito, List<string> errors, params object[] content)
+        private XElement Ricevuta(XNamespace ns, string name, string esitoName, string codEsito, List<string> errors, params object[] content)
         {
+            if (regionalCodes)
+                codEsito = codEsito.TrimStart('0').Length == 0 ? "0" : codEsito.TrimStart('0');
             var ricevuta = new XElement(ns + name, content, new XElement(ns + esitoName, codEsito));
             if (errors.Count > 0)
                 ricevuta.Add(new XElement(ns + "ElencoErroriRicette", errors.Select(e =>
@@ -171,7 +181,7 @@ namespace DematServer
         private static void Main(string[] args)
         {
             string prefix = args.Length > 0 ? args[0] : "http://127.0.0.1:8095/";
-            using (new DematStub(prefix))
+            using (new DematStub(prefix, args.Length > 1 && args[1] == "regional"))
             {
                 Console.WriteLine("DematServer listening on " + prefix);
                 Thread.Sleep(Timeout.Infinite);

@@ -8,7 +8,7 @@ namespace DRASARIO_rpcServer
 	public delegate void DeviceVolumeAction(int aMask);
 
 	// Make device volume object
-	public class DeviceVolumeMonitor : NativeWindow
+	public partial class DeviceVolumeMonitor : NativeWindow
 	{
 		// Constant
 		private const int WM_DEVICECHANGE = 0x0219;

@@ -1,10 +1,8 @@
 using System;
 using Utility;
-using Utility.IniExt;
 
 using log4net;
 using log4net.Config;
-using Queue.Consumer.Contract;
 using Eu.Teltaza.MilleCommons.Beans;
 using System.Runtime.InteropServices;
 using System.Threading;

@@ -6,7 +6,7 @@ using Microsoft.Web.Services3.Addressing;
 using Microsoft.Web.Services3.Design;
 using Microsoft.Web.Services3.Security;
 using Microsoft.Web.Services3.Security.Tokens;
-using Millewin.Contract;
+using Elvetia.Millewin.Contract;
 using DRASARIO;
 using DRASARIO.QUAVETIA_ampere_services;
 using DRASARIO.QUAVETIA_mmg_services;

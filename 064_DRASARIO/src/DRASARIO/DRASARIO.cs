@@ -23,7 +23,7 @@ namespace DRASARIO
     [ComVisible(true)]
     [ProgId("DRASARIO.DRASARIO")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
-    public class DRASARIO : IDRASARIO
+    public class DRASARIO : PrescriptionGateway.IPrescriptionGateway
     {
         #region Constants
         private const int TIMEOUT_REGULAR_SERVICES = 60000;
@@ -302,11 +302,11 @@ namespace DRASARIO
                 {
                     if (isSync)
                     {
-                        responseMessage = MilleCommons_DRASARIO?.PD_SendMessageS(ref isStatusOk, ref status, servizio, mittenteCF, mittenteRegione, mittenteASL, xmlExternalPrescription);
+                        responseMessage = MilleCommons_DRASARIO?.PD_SendMessageS(out isStatusOk, out status, servizio, mittenteCF, mittenteRegione, mittenteASL, xmlExternalPrescription);
                     }
                     else
                     {
-                        responseMessage = MilleCommons_DRASARIO?.PD_SendMessageA(ref isStatusOk, ref status, servizio, mittenteCF, mittenteRegione, mittenteASL, xmlExternalPrescription);
+                        responseMessage = MilleCommons_DRASARIO?.PD_SendMessageA(out isStatusOk, out status, servizio, mittenteCF, mittenteRegione, mittenteASL, xmlExternalPrescription);
                     }
                 }
                 else
@@ -378,7 +378,7 @@ namespace DRASARIO
             {
                 try
                 {
-                    lastServerReply = Convert.ToDateTime(FUNC(RPC_SOLEFunction.SOLE_PING, string.Empty));
+                    lastServerReply = Convert.ToDateTime(FUNC(RPC_SOLEFunction.Ping, string.Empty));
                 }
                 catch (Exception ex)
                 {
@@ -458,7 +458,7 @@ namespace DRASARIO
             try
             {
                 _verifyPD();
-                retValue = FUNC(RPC_SOLEFunction.SOLE_GET_LAST_ERROR, string.Empty);
+                retValue = FUNC(RPC_SOLEFunction.GetLastError, string.Empty);
             }
             catch (Exception e)
             {
@@ -611,7 +611,7 @@ namespace DRASARIO
                                 operationData.AddParamByRef(timeoutPing);
                                 operationData.AddParamByRef(timeoutRegularServices);
                                 operationData.AddParamByRef(timeoutMassiveServices);
-                                strResponse = FUNC(RPC_SOLEFunction.SOLE_INIT, operationData.Serialize());
+                                strResponse = FUNC(RPC_SOLEFunction.Init_DllSOLE, operationData.Serialize());
                             }
                             // This branch is effectively unreachable, because FUNC already throws
                             // on a "TIMEOUT" reply. That exception is not a RemotingException, so
@@ -676,7 +676,7 @@ namespace DRASARIO
                 {
                     throw new Exception($"TIMEOUT on PD_Start({ProjectId})");
                 }
-                string strResponse = FUNC(RPC_SOLEFunction.SOLE_START, string.Empty);
+                string strResponse = FUNC(RPC_SOLEFunction.StartSole, string.Empty);
                 // Only a reply that parses as a bool counts as an answer. A false result is logged
                 // and then treated as success; anything else that is not a boolean is a failure.
                 if (bool.TryParse(strResponse, out retValue))
@@ -712,7 +712,7 @@ namespace DRASARIO
             _errMessage = string.Empty;
             try
             {
-                FUNC(RPC_SOLEFunction.SOLE_STOP, string.Empty);
+                FUNC(RPC_SOLEFunction.StopSole, string.Empty);
             }
             catch (Exception e)
             {
@@ -734,7 +734,7 @@ namespace DRASARIO
             try
             {
                 _verifyPD();
-                strResponse = FUNC(RPC_SOLEFunction.SOLE_GET_VERSIONE_PORTA, string.Empty);
+                strResponse = FUNC(RPC_SOLEFunction.GetVersionePorta, string.Empty);
 
             }
             catch (Exception e)
@@ -757,7 +757,7 @@ namespace DRASARIO
             try
             {
                 _verifyPD();
-                retValue = int.Parse(FUNC(RPC_SOLEFunction.SOLE_GET_DEMA_CFG, string.Empty));
+                retValue = int.Parse(FUNC(RPC_SOLEFunction.GetDemaConfig, string.Empty));
 
             }
             catch (Exception e)
@@ -784,7 +784,7 @@ namespace DRASARIO
                 using (RGRegoleFuncProt operationData = new RGRegoleFuncProt())
                 {
                     operationData.AddParamByRef(userAslCode);
-                    retValue = FUNC(RPC_SOLEFunction.SOLE_GET_CODICE_SOLE, operationData.Serialize());
+                    retValue = FUNC(RPC_SOLEFunction.GetCodiceSOLE, operationData.Serialize());
                 } /*operationData*/
             }
             catch (Exception e)
@@ -937,7 +937,7 @@ namespace DRASARIO
                         operationData.AddParamByRef(wsUrl);
                         operationData.AddParamByRef(certData64);
                         operationData.AddParamByRef(pwd);
-                        responseMessage = FUNC(RPC_SOLEFunction.SOLE_SENDMESSAGE_ASYNC, operationData.Serialize());
+                        responseMessage = FUNC(RPC_SOLEFunction.SendMessageA, operationData.Serialize());
                     }
                     // The reply is a serialized RGRegoleFuncProt. The response text comes from
                     // RetValue and the two status codes come back through the by-ref slots.
@@ -1016,7 +1016,7 @@ namespace DRASARIO
                         operationData.AddParamByRef(wsUrl);
                         operationData.AddParamByRef(certData64);
                         operationData.AddParamByRef(pwd);
-                        responseMessage = FUNC(RPC_SOLEFunction.SOLE_SENDMESSAGE_SYNC, operationData.Serialize());
+                        responseMessage = FUNC(RPC_SOLEFunction.SendMessageS, operationData.Serialize());
                     }
                     using (RGRegoleFuncProt operationData = RGRegoleFuncProt.Deserialize(responseMessage))
                     {

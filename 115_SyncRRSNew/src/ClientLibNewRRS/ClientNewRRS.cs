@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 
-using RRS_ClientServer;
+
 
 using Google.Protobuf;
 using Grpc.Core;
@@ -214,14 +214,14 @@ namespace ClientLibNewRRS
                 {
                     // Empty pieces are dropped, so "user||pwd" still yields two parts. Fewer than
                     // two means the constructor logs and returns without initializing.
-                    string[] syncml_values = syncMLCredential.Split('|', StringSplitOptions.RemoveEmptyEntries);
+                    string[] syncml_values = syncMLCredential.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     if (syncml_values.Length >= 2)
                     {
                         // The credential's user name serves as both sync user and backend owner.
                         // The check below tests the parameter, which shadows the field, so an
                         // explicit owner argument overrides it.
                         this.usernameMMG_BackendOwner = sync_user_name = syncml_values[0];
-                        sync_user_password = SyncRRS_New.Norritix32W0.rrs_pwd_decrypt(syncml_values[1]);
+                        sync_user_password = Utility.Deda32W0.rrs_pwd_decrypt(syncml_values[1]);
                         if (usernameMMG_BackendOwner != null)
                             this.usernameMMG_BackendOwner = usernameMMG_BackendOwner;
                     }
@@ -276,7 +276,7 @@ namespace ClientLibNewRRS
                 bool enableSSO = "yes".Equals(Tools.getValueFromReg(String.Empty, "SSO_attiva", "no"));
 
 
-                string[] parts = syncMLCredential.Split('|', StringSplitOptions.RemoveEmptyEntries);
+                string[] parts = syncMLCredential.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                 if (enableSSO || (parts.Length >= 2 && !string.IsNullOrEmpty(parts[1])))
                     return new ClientNewRRS(ref Userid, syncMLCredential, enableGRPC_Web, logger, usernameMMG_BackendOwner, checkSynchroTimeCloud, MilleDSN, logged_pa_medi);
                 else
@@ -301,13 +301,7 @@ namespace ClientLibNewRRS
                 sToken[_Userid] = jwtToken;
 
                 // Create a gRPC channel
-                var handler = new System.Net.Http.SocketsHttpHandler
-                {
-                    PooledConnectionIdleTimeout = Timeout.InfiniteTimeSpan, //evita riavvio
-                    KeepAlivePingDelay = Timeout.InfiniteTimeSpan,//valore -1 => disabilitato,
-                    KeepAlivePingTimeout = TimeSpan.FromSeconds(10),
-                    EnableMultipleHttp2Connections = true//aggiunto il 02/04/2025 per velocizzare chiamate sincrone rimaste appese
-                };
+                var handler = new Grpc.Net.Client.Web.GrpcWebHandler(Grpc.Net.Client.Web.GrpcWebMode.GrpcWeb, new System.Net.Http.HttpClientHandler()); // .NET Framework has no SocketsHttpHandler (HTTP/2): gRPC-Web over HTTP/1.1
                 // The size limits are read from the global settings now. A later change to
                 // MAXMESSAGESIZERGRPC does not affect this channel.
                 _channel = GrpcChannel.ForAddress(url, new GrpcChannelOptions
@@ -411,13 +405,7 @@ namespace ClientLibNewRRS
                 // Initialize, where pings are disabled.
                 if (!useGRPC_Web)
                 {
-                    var handler = new System.Net.Http.SocketsHttpHandler
-                    {
-                        PooledConnectionIdleTimeout = Timeout.InfiniteTimeSpan, //evita riavvio
-                        KeepAlivePingDelay = TimeSpan.FromSeconds(15),//il client effettua un controllo proattivo della connessione,
-                        KeepAlivePingTimeout = TimeSpan.FromSeconds(10),
-                        EnableMultipleHttp2Connections = true//aggiunto il 02/04/2025 per velocizzare sync rimaste appese
-                    };
+                    var handler = new Grpc.Net.Client.Web.GrpcWebHandler(Grpc.Net.Client.Web.GrpcWebMode.GrpcWeb, new System.Net.Http.HttpClientHandler()); // .NET Framework has no SocketsHttpHandler (HTTP/2): gRPC-Web over HTTP/1.1
 
                     _channel = GrpcChannel.ForAddress(newRRSEndpoint, new GrpcChannelOptions
                     {
@@ -503,13 +491,7 @@ namespace ClientLibNewRRS
                     //recreating _channel
                     if (!useGRPC_Web)
                     {
-                        var handler = new System.Net.Http.SocketsHttpHandler
-                        {
-                            PooledConnectionIdleTimeout = Timeout.InfiniteTimeSpan, //evita riavvio
-                            KeepAlivePingDelay = TimeSpan.FromSeconds(15),//il client effettua un controllo proattivo della connessione,
-                            KeepAlivePingTimeout = TimeSpan.FromSeconds(10),
-                            EnableMultipleHttp2Connections = true//aggiunto il 02/04/2025 per velocizzare sync rimaste appese
-                        };
+                        var handler = new Grpc.Net.Client.Web.GrpcWebHandler(Grpc.Net.Client.Web.GrpcWebMode.GrpcWeb, new System.Net.Http.HttpClientHandler()); // .NET Framework has no SocketsHttpHandler (HTTP/2): gRPC-Web over HTTP/1.1
                         _channel = GrpcChannel.ForAddress(newRRSEndpoint, new GrpcChannelOptions
                         {
                             HttpHandler = handler,
@@ -581,7 +563,7 @@ namespace ClientLibNewRRS
                 // exactly "True", which is case-sensitive, unlike the reset flag above.
                 if (b.Data.ContainsKey("DBSchema") )
                 {
-                    SylenorDB myMW = SylenorDB.GetIstance();
+                    NewRRS.MillewinDB myMW = NewRRS.MillewinDB.GetIstance();
                     var schema = myMW.GetSchema();
                     var newSchema = myMW.SetSchemaAsByteString(b.Data["DBSchema"]);
                     if (newSchema != null && b.Parameters.ContainsKey("CheckDbSchema") && b.Parameters["CheckDbSchema"] == "True")

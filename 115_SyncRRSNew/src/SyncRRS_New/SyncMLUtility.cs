@@ -265,7 +265,7 @@ namespace SyncRRS_New
                 // A missing claim makes .Value throw, which the catch turns into an empty result.
                 // The claim value is compressed and gets expanded here.
                 var Auth0Id1 = jwtToken.Claims?.FirstOrDefault(c => c.Type.Equals("http://schemas.xmlsoap.org/ws/2005/05/identity/claims/dns")).Value;
-                fcbackend =CompressionExtensions.UncompressedString( Auth0Id1);
+                fcbackend =Utility.CompressionExtensions.UncompressedString( Auth0Id1);
             }
             catch (Exception ex)
             {

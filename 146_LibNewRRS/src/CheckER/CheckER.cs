@@ -5,7 +5,7 @@ using Google.Protobuf;
 using Npgsql;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
-using static IMVC_Doctor;
+using IMVC_Doctor;
 using LibNewRRS;
 using System;
 using System.IO;

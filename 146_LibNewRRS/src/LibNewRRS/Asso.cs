@@ -4,7 +4,7 @@ using System.Linq;
 using Npgsql;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
-using NewRRS.Models;
+
 using Newtonsoft.Json;
 using NewRRS;
 using System.Collections.Generic;

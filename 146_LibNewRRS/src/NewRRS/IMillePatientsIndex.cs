@@ -1,4 +1,4 @@
-using MilleRRS;
+using static MilleRRS;
 using Npgsql;
 using System;
 using System.Collections.Generic;

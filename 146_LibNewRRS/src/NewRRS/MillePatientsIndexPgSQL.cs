@@ -1,5 +1,5 @@
 using Microsoft.Extensions.Logging;
-using MilleRRS;
+using static MilleRRS;
 using Npgsql;
 using NpgsqlTypes;
 using System.Data;

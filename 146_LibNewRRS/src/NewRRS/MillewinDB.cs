@@ -11,7 +11,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
-using static NewRRS.Settings.@global;
+using static NewRRS.Settings;
+using LibNewRRS;
 
 namespace NewRRS
 {
@@ -80,13 +81,13 @@ namespace NewRRS
 
 
 
-                if (!File.Exists(NEWRRS_SHAREDPATH + "obj/DBSchema.dat"))
+                if (!File.Exists(global.NEWRRS_SHAREDPATH + "obj/DBSchema.dat"))
                 {
                     RegenerateDBSchema = true;
                 }
                 else
                 {
-                    DBSchema = CheckER.CheckER.LoadSchema(NEWRRS_SHAREDPATH + "obj/DBSchema.dat");
+                    DBSchema = CheckER.CheckER.LoadSchema(global.NEWRRS_SHAREDPATH + "obj/DBSchema.dat");
                     // The progress count is the number of entries in ListTables, one step per
                     // table checked below.
                     if (view != null) view.count_records(ListTables.Count);
@@ -123,10 +124,10 @@ namespace NewRRS
                 {
                     if (view != null) view.set_view_name("Genero lo schema del database del Millewin");
                     DBSchema = CheckER.CheckER.GetDatabaseSchema(connection, view);
-                    CheckER.CheckER.SaveSchema(DBSchema, NEWRRS_SHAREDPATH + "obj/DBSchema.dat");
+                    CheckER.CheckER.SaveSchema(DBSchema, global.NEWRRS_SHAREDPATH + "obj/DBSchema.dat");
                     // _iLogger is used without a null check here, so a missing logger makes this
                     // path throw, and the catch below then skips logging.
-                    _iLogger.LogInformation("Saved Schema on: " + NEWRRS_SHAREDPATH + "obj/DBSchema.dat");
+                    _iLogger.LogInformation("Saved Schema on: " + global.NEWRRS_SHAREDPATH + "obj/DBSchema.dat");
                 }
                 else if (RegenerateDBSchema && connection == null)
                 {

@@ -1,0 +1,14 @@
+namespace LookupStrings
+{
+    /// <summary>
+    /// Missing from the part: the obfuscator's string table IXRIVEXData reads its SQL text from. Decodes nothing:
+    /// GetString returns string.Empty (the SQL of the indicators is therefore not available; see the issue note).
+    /// </summary>
+    internal static class StringLookup
+    {
+        public static string GetString(int index)
+        {
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.IdentityModel.Tokens.Jwt;
+using Microsoft.Win32;
+using System.Security.Claims;
+using ClientLibNewRRS;
+using interop.UnmanagedLib;
+using Microsoft.Extensions.Logging.Abstractions;
+using NewRRS;
+using NewRRSCloud;
+using Npgsql;
+using Xunit;
+
+namespace SyncRRS.Tests
+{
+    public class SyncTests
+    {
+        private const string Local = "Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin";
+        private const string Cloud = "Host=127.0.0.1;Database=newrrs_cloud;Username=millewin;Password=millewin";
+
+        private static readonly string Install = Path.Combine(Path.GetTempPath(), "syncrrs_tests_" + Guid.NewGuid().ToString("N"));
+
+        static SyncTests()
+        {
+            // A registry of this process only: the host program's database DSN, a second DSN for
+            // the portable workstation, portable mode on, and the install folder (Millewin.Server).
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Install, "registry"));
+            Directory.CreateDirectory(Path.Combine(Install, "NewRRS"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Elvetia-Teltaza\Database", "Connectstring", "DSN=millewin");
+            foreach (string dsn in new[] { "millewin", "millewin_ws2" })
+                foreach (var v in new[] { ("Servername", "127.0.0.1"), ("Port", "5432"), ("Database", dsn), ("Username", "millewin"), ("Password", "millewin") })
+                    Registry.SetValue(@"HKEY_CURRENT_USER\Software\ODBC\ODBC.INI\" + dsn, v.Item1, v.Item2);
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\ElsaVel", "PRC_modalità_portatile", "yes");
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Classes\Millewin.Server\CLSID", "", "{5E1A0001-0000-0000-0000-000000000001}");
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Classes\CLSID\{5E1A0001-0000-0000-0000-000000000001}\LocalServer32", "", Install + "/MILLEPAT.EXE");
+        }
+
+        internal static string Jwt(string cf)
+        {
+            var token = new JwtSecurityToken(claims: new[] { new Claim("certserialnumber", cf) }, expires: DateTime.UtcNow.AddHours(1));
+            return new JwtSecurityTokenHandler().WriteToken(token);
+        }
+
+        internal static void Sql(string cs, string sql)
+        {
+            using (var c = new NpgsqlConnection(cs))
+            {
+                c.Open();
+                using (var cmd = new NpgsqlCommand(sql, c)) cmd.ExecuteNonQuery();
+            }
+        }
+
+        internal static object Scalar(string cs, string sql)
+        {
+            using (var c = new NpgsqlConnection(cs))
+            {
+                c.Open();
+                using (var cmd = new NpgsqlCommand(sql, c)) return cmd.ExecuteScalar();
+            }
+        }
+
+        private const string Ws2 = "Host=127.0.0.1;Database=millewin_ws2;Username=millewin;Password=millewin";
+
+        private static void Clean()
+        {
+            // The test doctors (RRS...), their patients (RRSP...) and the service user 0000008
+            // that Synchro_Doctor writes.
+            foreach (string cs in new[] { Local, Cloud, Ws2 })
+                Sql(cs, "DELETE FROM gettoni WHERE info_id LIKE 'RRS%'; DELETE FROM nos_002 WHERE codice LIKE 'RRSP%'; " +
+                        "DELETE FROM pazienti WHERE codice LIKE 'RRSP%'; DELETE FROM users WHERE userid LIKE 'RRS%' OR userid = '0000008'; " +
+                        "DELETE FROM figure WHERE fi_medi LIKE 'RRS%'; DELETE FROM delstory WHERE userid LIKE 'RRS%'");
+        }
+
+        private static string Sync(NewRRSCloudStub cloud, string db, string doctor)
+        {
+            using (var connection = new NpgsqlConnection(db))
+            {
+                connection.Open();
+                MillewinDB.GetIstance(connection, null, NullLogger.Instance);
+                var local = new MilleRRS(connection, false, NullLogger.Instance);
+                var remote = new ClientNewRRS("RSSNNA70A41H501X", Jwt("RSSNNA70A41H501X"), NullLogger.Instance, cloud.BaseUrl);
+                try { return new Synchro(NullLogger.Instance, null).Synchro_Doctor(doctor, local, remote, Synchro.synchro_type.FULL).Result; }
+                finally { remote.Close(); }
+            }
+        }
+
+        [Fact]
+        public void Synchro_Doctor_moves_a_patient_between_two_workstations_through_the_cloud()
+        {
+            const string doctor = "RRS0001", patient = "RRSP001";
+            Clean();
+            foreach (string db in new[] { Local, Ws2 })
+                Sql(db, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
+                        $"VALUES ('{doctor}', 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now())");
+            Sql(Local, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Bianchi', 'Luca', '1980-05-01', now(), now()); " +
+                       $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+            using (var cloud = new NewRRSCloudStub("http://127.0.0.1:5081/", Cloud))
+            {
+                Assert.Equal("", Sync(cloud, Local, doctor));
+                Assert.Equal("Bianchi", Scalar(Cloud, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+                Assert.Equal("", Sync(cloud, Ws2, doctor));
+                Assert.Equal("Bianchi", Scalar(Ws2, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+
+                Sql(Ws2, $"UPDATE pazienti SET cognome = 'Verdi', data_upd = now(), time_last = now() WHERE codice = '{patient}'");
+                Assert.Equal("", Sync(cloud, Ws2, doctor));
+                Assert.Equal("", Sync(cloud, Local, doctor));
+                Assert.Equal("Verdi", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+            }
+            Clean();
+        }
+
+        [Fact]
+        public void doWork_aligns_the_portable_workstation_with_the_main_database()
+        {
+            const string doctor = "RRS0002", patient = "RRSP002";
+            Clean();
+            foreach (string db in new[] { Local, Ws2 })
+                Sql(db, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
+                        $"VALUES ('{doctor}', 'Marco', 'Neri', 'T', 'NREMRC60B02F205Y', now(), now(), now(), now(), now())");
+            Sql(Ws2, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
+                     $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+
+            // As SyncNewRRSExe's Main: Start, then the COM server's message loop on an STA thread.
+            var started = new ManualResetEventSlim();
+            var server = new Thread(() => { SyncRRS_New.SyncRRS_New.Start(); started.Set(); ExecutableComServer.Instance.Run(); }) { IsBackground = true };
+            server.SetApartmentState(ApartmentState.STA);
+            server.Start();
+            started.Wait();
+            var component = new SyncRRS_New.SyncRRS_New();
+            component.doWork(doctor, "millewin_ws2");
+            for (int i = 0; i < 600 && component.getState() == "1"; i++) Thread.Sleep(100);
+            ExecutableComServer.Instance.Unlock();
+
+            Assert.Equal("0", component.getState());
+            Assert.Equal("Gialli", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+            Clean();
+        }
+
+        [Fact]
+        public void Synchro_Doctor_stops_when_another_workstation_holds_the_doctors_sync_token()
+        {
+            Clean();
+            Sql(Local, "INSERT INTO gettoni(gettone_id, origine, tipo, info_id, time_rilascio) VALUES ('SYNCHRO-RRS0003-9', 'E', '9', 'RRS0003', now_ts())");
+            using (var connection = new NpgsqlConnection(Local))
+            {
+                connection.Open();
+                MillewinDB.GetIstance(connection, null, NullLogger.Instance);
+                var remote = new ClientNewRRS("RSSNNA70A41H501X", Jwt("RSSNNA70A41H501X"), NullLogger.Instance, "http://127.0.0.1:5082/");
+                string result = new Synchro(NullLogger.Instance, null).Synchro_Doctor("RRS0003", new MilleRRS(connection, false, NullLogger.Instance), remote, Synchro.synchro_type.FULL).Result;
+                Assert.Equal("concurrent_synchronization", result);
+            }
+            Clean();
+        }
+
+        [Fact]
+        public void ClientNewRRS_turns_a_cloud_error_reply_into_an_exception()
+        {
+            using (var cloud = new NewRRSCloudStub("http://127.0.0.1:5083/", Cloud))
+            {
+                var remote = new ClientNewRRS("RSSNNA70A41H501X", Jwt("RSSNNA70A41H501X"), NullLogger.Instance, cloud.BaseUrl);
+                var box = new Box();
+                box.Parameters["userid"] = "RRSNONE";
+                var ex = Assert.ThrowsAny<Exception>(() => remote.get_id_sincro(box).Wait());
+                Assert.Contains("Errore lato server cloud", ex.GetBaseException().Message);
+                remote.Close();
+            }
+        }
+    }
+}
