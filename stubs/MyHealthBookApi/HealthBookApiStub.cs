@@ -2,12 +2,15 @@
 // HbRestClient.Endpoints.cs. Loopback HTTP on the address it is given; it keeps in memory what it
 // is sent (doctors, their patients, persons, requests, notifications, documents, consents,
 // organisations) and answers from that. "api/app/request" is the patient app's side: a request a
-// patient sends to the doctor.
+// patient sends to the doctor. It speaks HTTP/1.1 over a plain socket, one request a connection,
+// and closes each connection gracefully.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Collections.Specialized;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -20,7 +23,7 @@ namespace MyHealthBookApi
         private static readonly string[] MeasureLists = { "BMIS", "FCS", "PAS", "Glicemie", "INRS", "FRS", "SPO2S", "Temperature" };
         private static readonly string[] RequestLists = { null, "Messaggi", "Appuntamenti", "Prescrizioni" };
 
-        private readonly HttpListener listener = new HttpListener();
+        private readonly TcpListener listener;
         private readonly object sync = new object();
         private readonly Dictionary<string, JObject> doctors = new Dictionary<string, JObject>();
         private readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
@@ -37,7 +40,8 @@ namespace MyHealthBookApi
         public HealthBookApiStub(string prefix)
         {
             BaseUrl = prefix.EndsWith("/") ? prefix : prefix + "/";
-            listener.Prefixes.Add(BaseUrl);
+            Uri uri = new Uri(BaseUrl);
+            listener = new TcpListener(IPAddress.Parse(uri.Host == "localhost" ? "127.0.0.1" : uri.Host), uri.Port);
             listener.Start();
             new Thread(Loop) { IsBackground = true }.Start();
         }
@@ -52,22 +56,80 @@ namespace MyHealthBookApi
 
         private void Loop()
         {
-            while (listener.IsListening)
+            while (true)
             {
-                HttpListenerContext ctx;
-                try { ctx = listener.GetContext(); } catch { return; }
-                try
+                TcpClient connection;
+                try { connection = listener.AcceptTcpClient(); } catch { return; }
+                using (connection)
                 {
-                    JToken answer;
-                    lock (sync) answer = Handle(ctx.Request);
-                    Reply(ctx, answer == null ? 204 : 200, answer);
+                    try
+                    {
+                        NetworkStream stream = connection.GetStream();
+                        Request req = Request.Read(stream);
+                        int status;
+                        JToken answer;
+                        try
+                        {
+                            lock (sync) answer = Handle(req);
+                            status = answer == null ? 204 : 200;
+                        }
+                        catch (Fault f) { status = f.Status; answer = new JObject { ["message"] = f.Message }; }
+                        catch (Exception ex) { status = 500; answer = new JObject { ["message"] = ex.Message }; }
+                        // Mono's client reports an aborted call when the answer arrives before it has
+                        // finished with the request it wrote; a short pause keeps the two apart.
+                        Thread.Sleep(20);
+                        Reply(stream, status, answer);
+                        connection.Client.Shutdown(SocketShutdown.Send);
+                        while (stream.Read(new byte[256], 0, 256) > 0) { }
+                    }
+                    catch (IOException) { }
+                    catch (SocketException) { }
                 }
-                catch (Fault f) { Reply(ctx, f.Status, new JObject { ["message"] = f.Message }); }
-                catch (Exception ex) { Reply(ctx, 500, new JObject { ["message"] = ex.Message }); }
             }
         }
 
-        private JToken Handle(HttpListenerRequest req)
+        /// <summary>One request as read from the socket: method, address, headers and body.</summary>
+        private class Request
+        {
+            public string HttpMethod;
+            public Uri Url;
+            public NameValueCollection QueryString;
+            public NameValueCollection Headers = new NameValueCollection();
+            public Stream InputStream;
+
+            public static Request Read(Stream stream)
+            {
+                Request req = new Request();
+                string[] first = ReadLine(stream).Split(' ');
+                req.HttpMethod = first[0];
+                req.Url = new Uri("http://localhost" + first[1]);
+                req.QueryString = System.Web.HttpUtility.ParseQueryString(req.Url.Query);
+                for (string line = ReadLine(stream); line.Length > 0; line = ReadLine(stream))
+                {
+                    int colon = line.IndexOf(':');
+                    req.Headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+                }
+                byte[] body = new byte[int.Parse(req.Headers["Content-Length"] ?? "0")];
+                for (int read = 0; read < body.Length;)
+                {
+                    int n = stream.Read(body, read, body.Length - read);
+                    if (n == 0) break;
+                    read += n;
+                }
+                req.InputStream = new MemoryStream(body);
+                return req;
+            }
+
+            private static string ReadLine(Stream stream)
+            {
+                StringBuilder line = new StringBuilder();
+                for (int b = stream.ReadByte(); b >= 0 && b != '\n'; b = stream.ReadByte())
+                    if (b != '\r') line.Append((char)b);
+                return line.ToString();
+            }
+        }
+
+        private JToken Handle(Request req)
         {
             string path = req.Url.AbsolutePath.Trim('/');
             string text = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd().Trim();
@@ -221,7 +283,7 @@ namespace MyHealthBookApi
         }
 
         /// <summary>Doctor's tax code from a Bearer token or Basic doctor credentials; null for other Basic credentials (service key).</summary>
-        private string Caller(HttpListenerRequest req)
+        private string Caller(Request req)
         {
             string auth = req.Headers["Authorization"] ?? "";
             if (auth.StartsWith("Bearer "))
@@ -321,21 +383,18 @@ namespace MyHealthBookApi
             return new JArray(new JObject { ["Id"] = tipo, ["Detail"] = new JArray(details) });
         }
 
-        private static void Reply(HttpListenerContext ctx, int status, JToken json)
+        private static void Reply(Stream stream, int status, JToken json)
         {
             byte[] bytes = json == null ? new byte[0] : Encoding.UTF8.GetBytes(json.ToString(Formatting.None));
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "application/json";
-            ctx.Response.KeepAlive = false;
-            ctx.Response.ContentLength64 = bytes.Length;
-            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            ctx.Response.Close();
+            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " " + ((HttpStatusCode)status) + "\r\nContent-Type: application/json\r\nContent-Length: "
+                + bytes.Length + "\r\nConnection: close\r\n\r\n");
+            stream.Write(head, 0, head.Length);
+            stream.Write(bytes, 0, bytes.Length);
         }
 
         public void Dispose()
         {
             listener.Stop();
-            listener.Close();
         }
 
         /// <summary>mono MyHealthBookApi.exe http://127.0.0.1:8086/ — serves until Enter.</summary>
