@@ -138,7 +138,7 @@ namespace Elvetia.LottiNre
             {
                 throw new LottiNreException(LOTTI_ERR_BLOCK_CRED, "Credenziali bloccate!");
             }
-            RichiestaLottoServiceReference.LottoRicevutaNRE ricevuta = null;
+            LottoRicevutaNRE ricevuta = null;
             IGetLotto getLotto = GetLottoFactory.GetLottiClient(codRegione, url, SSLClientCertificate, isNRC);
 
             // An unhandled region throws a plain Exception, not a LottiNreException, so callers

@@ -7,7 +7,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net;
 using Eu.Teltaza.MilleCommons.Contract;
 
-namespace Elvetia.FhirManager
+namespace Eu.Teltaza.MilleCommons.FhirManager
 {
     public class FhirManager
     {
@@ -175,7 +175,8 @@ namespace Elvetia.FhirManager
             // returns null and dereferencing it throws a NullReferenceException. The bundle is
             // changed in place before being sent.
             var carePlan = (CarePlan)(bundle.Entry.Find(en => en.Resource.GetType() == typeof(CarePlan)).Resource);
-            carePlan.Status = CarePlan.CarePlanStatus.Cancelled;
+            // STU3's "cancelled" plan status is "revoked" from R4 on.
+            carePlan.Status = RequestStatus.Revoked;
             return SendBundle(bundle);
         }
         #endregion
@@ -268,7 +269,7 @@ namespace Elvetia.FhirManager
             // The type name must be namespace-qualified, for example "Hl7.Fhir.Model.Patient",
             // because the assembly is fixed here. Type.GetType returns null when the name does not
             // resolve.
-            Type resourceType = Type.GetType(resourceString + ",Hl7.Fhir.STU3.Core");
+            Type resourceType = Type.GetType(resourceString + ",Hl7.Fhir.R4B");
             Bundle returnBundle = FhirServiceSearchCore(baseUrl, resourceType, criteria, tokenSAML, certificateToOpenChannel, timeout, delegateLog, delegateLogFile);
             try
             {

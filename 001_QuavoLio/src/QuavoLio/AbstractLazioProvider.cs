@@ -184,7 +184,7 @@ namespace QuavoLio
 
         private static void LogError(String response)
         {
-            DAO.Sylenor.ManagerProxy.getInstance().DebugLogManager.LogResponse(response, "SMS", "LAZIO_SMS", ".xml", false);
+            DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogResponse(response, "SMS", "LAZIO_SMS", ".xml", false);
         }
         /// <summary>
         /// Any logging failure is swallowed so it never masks the send result or the original
@@ -194,10 +194,10 @@ namespace QuavoLio
         {
             try
             {
-                DAO.Sylenor.ManagerProxy.getInstance().DebugLogManager.LogRequest(TraceExtension.TraceExtension.XmlRequest.InnerXml, "SMS", "LAZIO_SMS", ".xml", false);
+                DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(TraceExtension.TraceExtension.XmlRequest.InnerXml, "SMS", "LAZIO_SMS", ".xml", false);
                 if (TraceExtension.TraceExtension.XmlResponse != null)
                 {
-                    DAO.Sylenor.ManagerProxy.getInstance().DebugLogManager.LogResponse(TraceExtension.TraceExtension.XmlResponse.InnerXml, "SMS", "LAZIO_SMS", ".xml", false);
+                    DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogResponse(TraceExtension.TraceExtension.XmlResponse.InnerXml, "SMS", "LAZIO_SMS", ".xml", false);
                 }
             }
             catch (Exception) { }

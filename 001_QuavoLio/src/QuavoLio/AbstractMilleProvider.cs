@@ -91,7 +91,7 @@ namespace QuavoLio
 
                 // A forced exchange file, when present, replaces the real HTTP call with a canned
                 // OK response.
-                var xmlResponse = DAO.Sylenor.ManagerProxy.getInstance().DebugMessageManager.GetForcedExchangeFile("SMS", "SendSMS", true, 2);
+                var xmlResponse = DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.GetForcedExchangeFile("SMS", "SendSMS", true, 2);
                 if (string.IsNullOrEmpty(xmlResponse))
                 {
                     rest_response = rest_client.Execute(rest_request);

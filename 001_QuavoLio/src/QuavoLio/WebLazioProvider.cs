@@ -6,7 +6,7 @@ namespace QuavoLio
         {
             // The endpoint comes from regional properties; a null result falls back to the default
             // in Init.
-            return (string)DAO.Sylenor.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SMS_Endpoint", "120");
+            return (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SMS_Endpoint", "120");
         }
     }
 

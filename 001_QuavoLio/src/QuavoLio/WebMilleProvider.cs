@@ -44,7 +44,7 @@ namespace QuavoLio
         public override String GetSMS_EndPoint()
         {
 
-            return (string)DAO.Sylenor.ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SMS_Endpoint");
+            return (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SMS_Endpoint");
 
         }
     }

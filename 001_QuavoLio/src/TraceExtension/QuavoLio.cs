@@ -159,7 +159,7 @@ namespace LegacySmsProviders {
     using TraceExtension;
     using DAO;
     
-    abstract class SmsProviderBase : QuavoLio.ISms {
+    abstract class SmsProviderBase : global::QuavoLio.ISms {
         
         protected string FiscalCode;
         
@@ -230,7 +230,7 @@ namespace LegacySmsProviders {
             realPhone = removeNonDigitChar(realPhone);
             // PrescriptionDate must be exactly yyyy-MM-dd, otherwise a FormatException is thrown.
             // The message text is sent in the nre field.
-            return SendRequest(FiscalCode, System.DateTime.ParseExact(PrescriptionDate, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture), realPhone, text, QuavoLio.WsInvioSms.tipoPrescrizione.F);
+            return SendRequest(FiscalCode, System.DateTime.ParseExact(PrescriptionDate, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture), realPhone, text, global::QuavoLio.WsInvioSms.tipoPrescrizione.F);
         }
         
         private static string removeNonDigitChar(string phone) {
@@ -241,15 +241,15 @@ namespace LegacySmsProviders {
             Proxy = proxy;
         }
         
-        public string SendRequest(string codiceFiscaleMedico, System.DateTime dataPrescrizione, string mobile, string nre, QuavoLio.WsInvioSms.tipoPrescrizione tipoPrescrizione) {
+        public string SendRequest(string codiceFiscaleMedico, System.DateTime dataPrescrizione, string mobile, string nre, global::QuavoLio.WsInvioSms.tipoPrescrizione tipoPrescrizione) {
             try {
-                QuavoLio.WsInvioSms.InvioNRERichiestaType invioNRERichiestaTypex = new QuavoLio.WsInvioSms.InvioNRERichiestaType();
+                global::QuavoLio.WsInvioSms.InvioNRERichiestaType invioNRERichiestaTypex = new global::QuavoLio.WsInvioSms.InvioNRERichiestaType();
                 invioNRERichiestaTypex.codiceFiscale = codiceFiscaleMedico;
                 invioNRERichiestaTypex.dataPrescrizione = dataPrescrizione;
                 invioNRERichiestaTypex.mobile = mobile;
                 invioNRERichiestaTypex.nre = nre;
                 invioNRERichiestaTypex.tipoPrescrizione = tipoPrescrizione;
-                QuavoLio.WsInvioSms.InvioSmsService service = new QuavoLio.WsInvioSms.InvioSmsService();
+                global::QuavoLio.WsInvioSms.InvioSmsService service = new global::QuavoLio.WsInvioSms.InvioSmsService();
                 service.Url = ServiceUrl;
                 service.Proxy = Proxy;
                 NetworkCredential networkCredential = new NetworkCredential(UserName, Password);
@@ -262,7 +262,7 @@ namespace LegacySmsProviders {
                 // Resets the static captures so the log written in finally never shows a previous
                 // call's exchange. If the call fails before serialization, XmlRequest stays null.
                 global::TraceExtension.TraceExtension.ClearAll();
-                QuavoLio.WsInvioSms.InvioNRERicevutaType result = service.invioNRE(invioNRERichiestaTypex);
+                global::QuavoLio.WsInvioSms.InvioNRERicevutaType result = service.invioNRE(invioNRERichiestaTypex);
                 if ((result != null)) {
                     return result.descrizioneEsito;
                 }
@@ -335,7 +335,7 @@ namespace RestSmsProviders {
     using System.Net.Security;
     using System.Security.Cryptography.X509Certificates;
     
-    abstract class RestSmsProviderBase : QuavoLio.ISms {
+    abstract class RestSmsProviderBase : global::QuavoLio.ISms {
         
         protected string SenderCode;
         
