@@ -175,7 +175,7 @@ namespace MilleBridge
             {
                 new KeyValuePair<string, JArray>("users_for_sync", users),
                 new KeyValuePair<string, JArray>("user_opzioni", LoadRows("user_opzioni", "userid = @u", P("u", userId))),
-                new KeyValuePair<string, JArray>("phone", LoadRows("phone", "userid = @u", P("u", userId))),
+                new KeyValuePair<string, JArray>("phone", LoadRows("phone", "utente = @u", P("u", userId))),
             });
         }
 
@@ -192,7 +192,7 @@ namespace MilleBridge
 
         public string AgendaeLoad(string userId, DateTime myReleaseTime, DateTime oppositeReleaseTime)
         {
-            var agendae = LoadRows("agendae", "userid = @u AND (time_last IS NULL OR time_last > @t)", P("u", userId), P("t", myReleaseTime));
+            var agendae = LoadRows("agendae", "rowid IN (SELECT agenda_id FROM crossage WHERE userid = @u) AND (time_last IS NULL OR time_last > @t)", P("u", userId), P("t", myReleaseTime));
             var crossage = LoadRows("crossage", "userid = @u AND (time_last IS NULL OR time_last > @t)", P("u", userId), P("t", myReleaseTime));
             if (agendae.Count == 0 && crossage.Count == 0)
                 return string.Empty;
@@ -258,9 +258,36 @@ namespace MilleBridge
             return tables.Any(t => Convert.ToInt32(Scalar("SELECT count(*) FROM " + t + " WHERE codice = @c AND time_last > @t", P("c", codice), P("t", timeRilascio))) > 0);
         }
 
+        /// <summary>The patient's code in nos_002 now belongs to the practitioner's list.</summary>
+        public bool UpdatePa_medi(string userid, string codice)
+        {
+            return Execute("UPDATE nos_002 SET pa_medi = @u WHERE codice = @c", P("u", userid), P("c", codice)) > 0;
+        }
+
+        /// <summary>Another patient with the same fiscal code as the given one (hex code); codiceAltro receives its plain code.</summary>
+        public bool cerca_paziente_duplicati(string patientEsa, string username, object filter, ref string codiceAltro)
+        {
+            string codice = new IdMwPatient(patientEsa).IdStr;
+            var other = Scalar("SELECT o.codice FROM pazienti p JOIN pazienti o ON o.codice_fiscale = p.codice_fiscale AND o.codice <> p.codice " +
+                               "WHERE p.codice = @c AND coalesce(p.codice_fiscale, '') <> '' ORDER BY o.codice LIMIT 1", P("c", codice)) as string;
+            if (other == null)
+                return false;
+            codiceAltro = other;
+            return true;
+        }
+
+        /// <summary>The user's row in ut_story (users no longer active), or null.</summary>
+        public ut_story LoadUt_storyInfo(string userid)
+        {
+            return Query<ut_story>("SELECT * FROM ut_story WHERE userid = @u", P("u", userid)).FirstOrDefault();
+        }
+
         /// <summary>Merges the slave patient into the master: its rows take the master's code, the slave is deleted and recorded in delstory.</summary>
         public bool AccorpaPazienti(string master, string slave, DateTime now, List<string> tables, bool recordDelStory = true)
         {
+            // Callers pass the hex form of the codes (IdMwPatient.IdEsa); the tables hold the plain one.
+            master = new IdMwPatient(master).IdStr;
+            slave = new IdMwPatient(slave).IdStr;
             var all = Read("SELECT DISTINCT table_name FROM information_schema.columns WHERE column_name = 'codice' AND table_schema = 'public' " +
                            "AND table_name NOT IN ('pazienti', 'nos_002', 'delstory', 'gettoni')", r => r.GetString(0));
             var merge = tables == null || tables.Count == 0 ? all : all.Intersect(tables).ToList();

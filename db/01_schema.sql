@@ -728,3 +728,8 @@ DO $$ DECLARE t text; BEGIN
 END $$;
 -- Register entries (165 IsPazienteArruolato, 221, 210, 039 RegistriAdapter).
 ALTER TABLE cart_registri ADD COLUMN numero_registro text, ADD COLUMN data_inizio timestamp, ADD COLUMN data_fine timestamp, ADD COLUMN note text;
+-- Patient-app (HealthBook 130 / PridaDex 221): portal organisation, last data sent per patient, account notices.
+CREATE TABLE pridadex_organization (id text, alias text);
+CREATE TABLE pridadex_data (userid text, codice text, tipo text, dati text, md5 text, data_upd timestamp, PRIMARY KEY (userid, codice, tipo));
+CREATE TABLE mw_messages (tipo text, codice_regione text, messaggio text, data_inizio timestamp, data_fine timestamp);
+GRANT SELECT, INSERT, UPDATE, DELETE ON pridadex_organization, pridadex_data, mw_messages TO millewin;

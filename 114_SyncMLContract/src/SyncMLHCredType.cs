@@ -8,5 +8,7 @@ namespace SyncMLContract
         Trust,
         Basic,
         X509,
+        NONE,
+        MILLENET,
     }
 }

@@ -14,5 +14,6 @@ namespace SyncMLContract
         Opzioni,
         SendDischargePatients,
         Prescriptions,
+        LAST_SYNCING,
     }
 }

@@ -1077,7 +1077,7 @@ namespace SyncMLLibCommon
 
 
                 prescrizioni = JsonConvert.DeserializeObject<List<app_queue>>(json);
-                newReleaseTime = prescrizioni.Last().time_last;
+                newReleaseTime = (DateTime)prescrizioni.Last().time_last;
 
                 beans.Add(prescrizioni);
 

@@ -186,7 +186,7 @@ namespace Plugin_PridaDex
             try
             {
 
-                string urlTest = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_urltest", null);
+                string urlTest = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_urltest", null) as string;
 
                 proxy = MillepatPorting.GetProxy(Connection);
                 string logFilePath = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logCfg"), "MilleHealthBook_log.xml");

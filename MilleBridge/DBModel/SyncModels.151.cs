@@ -12,27 +12,26 @@ namespace MilleBridge.DBModel
     public class phone
     {
         public string rowid { get; set; }
-        public string userid { get; set; }
-        public string nome { get; set; }
-        public string numero { get; set; }
+        public string utente { get; set; }
+        public DateTime? data_upd { get; set; }
         public DateTime? time_last { get; set; }
     }
 
-    /// <summary>Row of the host table agendae (a user's agendas).</summary>
+    /// <summary>Row of the host table agendae (the agendas).</summary>
     public class agendae
     {
         public string rowid { get; set; }
-        public string userid { get; set; }
-        public string descrizione { get; set; }
+        public DateTime? data_upd { get; set; }
         public DateTime? time_last { get; set; }
     }
 
-    /// <summary>Row of the host table crossage (agendas shared between users).</summary>
+    /// <summary>Row of the host table crossage (which user works on which agenda).</summary>
     public class crossage
     {
         public string rowid { get; set; }
+        public string agenda_id { get; set; }
         public string userid { get; set; }
-        public string agenda { get; set; }
+        public DateTime? data_upd { get; set; }
         public DateTime? time_last { get; set; }
     }
 }

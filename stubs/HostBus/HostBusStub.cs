@@ -5,6 +5,7 @@
 //  NOTIFICA_EVENTO {s_nome_evento, s_dati_xml}: DICTIONARY_GET gives the kept value of the key
 //  s_dati_xml; any other event is acknowledged by returning its s_dati_xml.
 //  GET_SYNCML_TOKEN_SSO {CF_BACKEND_OWNER}: no sign-in here, so no token: "".
+//  SALUTE_PERSONALE_START {_idPaziente} (HealthBook opening the health book): keeps it as SALUTE_PERSONALE_PATIENT (0).
 //  MILLEAPP_<NAME> (DAO.MilleApp, the host program driven from outside): CONNETTI signs in any
 //  non-empty USERNAME ("true"); SETCURRENTPATIENT keeps ID_PAZIENTE as CURRENT_PATIENT (0);
 //  GETUSERATTRIBUTE gives the kept value "USER_ATTRIBUTE_<ATTRIBUTO>"; the other calls are
@@ -77,6 +78,10 @@ namespace HostBus
                     break;
                 case "GET_SYNCML_TOKEN_SSO":
                     result = string.Empty;
+                    break;
+                case "SALUTE_PERSONALE_START":
+                    values["SALUTE_PERSONALE_PATIENT"] = (string)args["_idPaziente"] ?? string.Empty;
+                    result = "0";
                     break;
                 default:
                     string func = (string)request["FuncName"] ?? string.Empty;

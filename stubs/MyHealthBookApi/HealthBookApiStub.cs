@@ -300,9 +300,12 @@ namespace MyHealthBookApi
             return (string)doctor["CodiceFiscale"];
         }
 
+        /// <summary>A JWT-shaped token (its callers check the form and expiry): the doctor's fiscal code in extension_CodiceFiscale, valid one hour, unsigned.</summary>
         private string NewToken(string doctorCf)
         {
-            string token = Guid.NewGuid().ToString("N");
+            Func<string, string> b64 = t => Convert.ToBase64String(Encoding.UTF8.GetBytes(t)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            var claims = new JObject { ["sub"] = doctorCf, ["extension_CodiceFiscale"] = doctorCf, ["exp"] = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds() };
+            string token = b64("{\"alg\":\"none\",\"typ\":\"JWT\"}") + "." + b64(claims.ToString(Formatting.None)) + "." + Guid.NewGuid().ToString("N");
             tokens[token] = doctorCf;
             return token;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using Utility.ConfigFiles;
 using RestSharp;
 using RestSharp.Authenticators;
 using HealthBook;

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using log4net;
-using Millewin.Contract;
-using Utility.ConfigFiles;
+using Elvetia.Millewin.Contract;
 using Eu.Teltaza.MilleCommons.Beans;
 using System.Collections.Generic;
 using Beans;
@@ -15,6 +14,7 @@ using HealthBook.Utility;
 using MyHealthBook.Client;
 using MyHealthBook.Web.Api.Dto;
 using Utility;
+using Indirizzo = MyHealthBook.Web.Api.Dto.Indirizzo;
 
 namespace HealthBook
 {

@@ -2,7 +2,6 @@ using Eu.Teltaza.MilleCommons.Utility;
 using GestioneAllegatiLib;
 using HealthBook.Utility;
 using Microsoft.CSharp.RuntimeBinder;
-using Millewin.FO;
 using Newtonsoft.Json;
 using RestSharp;
 using RestSharp.Authenticators;
@@ -755,8 +754,8 @@ namespace HealthBook
             if (bTestingOnly)
             {
                 Hl7.Fhir.Rest.FhirClient client = new Hl7.Fhir.Rest.FhirClient(FHIRBaseURL);
-                client.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
-                client.Timeout = 60000;
+                client.Settings.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
+                client.Settings.Timeout = 60000;
 
                 UriBuilder oUri = new UriBuilder(FHIRBaseURL);
                 oUri.Path = "Location";
@@ -910,8 +909,8 @@ namespace HealthBook
             if (bTestingOnly)
             {
                 Hl7.Fhir.Rest.FhirClient client = new Hl7.Fhir.Rest.FhirClient(FHIRBaseURL);
-                client.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
-                client.Timeout = 60000;
+                client.Settings.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
+                client.Settings.Timeout = 60000;
 
                 UriBuilder oUri = new UriBuilder(FHIRBaseURL);
                 oUri.Path = "Schedule";
@@ -1061,8 +1060,8 @@ namespace HealthBook
             if (bTestingOnly)
             {
                 Hl7.Fhir.Rest.FhirClient client = new Hl7.Fhir.Rest.FhirClient(FHIRBaseURL);
-                client.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
-                client.Timeout = 60000;
+                client.Settings.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
+                client.Settings.Timeout = 60000;
 
                 UriBuilder oUri = new UriBuilder(FHIRBaseURL);
                 oUri.Path = "Location";
@@ -1269,9 +1268,9 @@ namespace HealthBook
                 Hl7.Fhir.Rest.FhirClient oClient = new Hl7.Fhir.Rest.FhirClient(FHIRBaseURL);
                 try
                 {
-                    oClient.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
-                    oClient.ParserSettings.PermissiveParsing = true;
-                    oClient.Timeout = 60000;
+                    oClient.Settings.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
+                    oClient.Settings.ParserSettings.PermissiveParsing = true;
+                    oClient.Settings.Timeout = 60000;
 
                     UriBuilder oUri = new UriBuilder(FHIRBaseURL);
                     oUri.Path = "Appointment";
@@ -1592,9 +1591,9 @@ namespace HealthBook
                 Hl7.Fhir.Rest.FhirClient oClient = new Hl7.Fhir.Rest.FhirClient(FHIRBaseURL);
                 try
                 {
-                    oClient.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
-                    oClient.ParserSettings.PermissiveParsing = true;
-                    oClient.Timeout = 60000;
+                    oClient.Settings.PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json;
+                    oClient.Settings.ParserSettings.PermissiveParsing = true;
+                    oClient.Settings.Timeout = 60000;
 
                     UriBuilder oUri = new UriBuilder(FHIRBaseURL);
                     oUri.Path = "Appointment";

@@ -12,7 +12,6 @@ using Eu.Teltaza.MilleCommons.Utility;
 using HealthBook.Utility;
 using HealthBook.Forms; 
 using Microsoft.Win32;
-using MyHealthBook.Manager.Client; 
 using MyHealthBook.Web.Api.Dto; 
 using System.Xml.Serialization;
 using MilleBridge;
@@ -1151,13 +1150,12 @@ namespace HealthBook
         private string restCaller(string param, int iTimeout)
         {
             string sTxt = string.Empty;
-            // The path is appended to a fixed local base address. The request always goes to this
-            // machine.
+            // The path is appended to the host bus address (HostBusSettings.Url, setting HostBusUrl).
             string requestUrl = "/bs/osm/Func.do?";
 
             try
             {
-                string defaultBaseUrl = "http://127.0.0.1:10101";
+                string defaultBaseUrl = HostBusSettings.Url;
                 requestUrl = defaultBaseUrl + requestUrl;
                 object value = Guid.Empty;
                 Cookie sessCookie = new Cookie("__tiny_sessid", value.ToString());
@@ -1265,7 +1263,7 @@ namespace HealthBook
                 )
                 
                 {
-                    pendenze_controllo_ciclico = GetIntervalloCheckPerSegretaria();
+                    pendenze_controllo_ciclico = GenericUtility.GetIntervalloCheckPerSegretaria();
                     controllo_ciclico_verificato = true;
                 }
                 else

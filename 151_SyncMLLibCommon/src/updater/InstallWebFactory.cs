@@ -20,11 +20,11 @@ namespace SyncMLLibCommon.updater
         {
             switch (type)
             {
-                case Beans.Enums.DataType.CATALOGUE:
+                case Beans.Enums.DataType.Catalogue:
                     return new InstallWebCatalogue(baseUrl, proxy, timeout);
-                case Beans.Enums.DataType.SYSTEMS:
+                case Beans.Enums.DataType.System:
                     return new InstallWebSystems(baseUrl, proxy, timeout);
-                case Beans.Enums.DataType.PHARMA_BOOK:
+                case Beans.Enums.DataType.Pharma:
                     return new InstallWebPharmaBook(baseUrl, proxy, timeout);
                 // Unknown types yield null, which the multiton would cache.
                 default:

@@ -1,5 +1,4 @@
 using DAO_BASE;
-using DAO_BASE.Beans;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,13 +13,10 @@ using Utility;
 using MilleBridge;
 using DAO.Millewin;
 using DAO;
-using DAO.MillewinPorting;
 using System.Collections;
-using HealthBook.Commons;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Microsoft.Win32;
 using MilleBridge.DBModel;
-using Log;
 using Elvetia.Millewin.Contract;
 using Newtonsoft.Json;
 using MyHealthBook.Web.Api.Dto;
@@ -36,7 +32,7 @@ namespace HealthBook.Utility
         public static int GetIntervalloCheckPerSegretaria()
         {
             string sGiorni = "";
-            sGiorni = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_intervallo_check_segretaria_secondi", null);
+            sGiorni = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_intervallo_check_segretaria_secondi", null) as string;
             if (!String.IsNullOrEmpty(sGiorni) && !sGiorni.Equals("0") && global::Utility.GenericUtils.IsNumeric(sGiorni))
             {
                 // The value 3000 is never used as an interval. It is cleared from the national
@@ -86,7 +82,7 @@ namespace HealthBook.Utility
 
         public static string GetPDFCondizioniMedico()
         {
-            string pdfCondizioni = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_PDFCondizioni", null);
+            string pdfCondizioni = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_PDFCondizioni", null) as string;
             // This falls back to the bundled file name when the setting is empty.
             if (string.IsNullOrEmpty(pdfCondizioni))
             {
@@ -97,7 +93,7 @@ namespace HealthBook.Utility
 
         public static string GetPDFConsensoPaziente()
         {
-            string pdfConsenso = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_PDFConsensoPaziente", null);
+            string pdfConsenso = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_PDFConsensoPaziente", null) as string;
             // This falls back to the bundled file name when the setting is empty.
             if (string.IsNullOrEmpty(pdfConsenso))
             {
@@ -522,7 +518,7 @@ namespace HealthBook.Utility
         }
         public static string GetCalendarUrl()
         {
-            string urlCalendario = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_calendar_urltest", null);
+            string urlCalendario = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_calendar_urltest", null) as string;
             // This falls back to the built-in address when the setting is empty.
             if (string.IsNullOrEmpty(urlCalendario))
             {
@@ -701,7 +697,7 @@ namespace HealthBook.Utility
 
         public static int GetTimeout()
         {
-            string timeoutMillisecondsStr = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_timeout_secondi", null);
+            string timeoutMillisecondsStr = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "pridadex_timeout_secondi", null) as string;
             if (!string.IsNullOrEmpty(timeoutMillisecondsStr) && !timeoutMillisecondsStr.Equals("0") && global::Utility.GenericUtils.IsNumeric(timeoutMillisecondsStr))
             {
                 // The setting is in seconds and the result is in milliseconds. For example, "30"
