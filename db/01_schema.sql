@@ -733,3 +733,9 @@ CREATE TABLE pridadex_organization (id text, alias text);
 CREATE TABLE pridadex_data (userid text, codice text, tipo text, dati text, md5 text, data_upd timestamp, PRIMARY KEY (userid, codice, tipo));
 CREATE TABLE mw_messages (tipo text, codice_regione text, messaggio text, data_inizio timestamp, data_fine timestamp);
 GRANT SELECT, INSERT, UPDATE, DELETE ON pridadex_organization, pridadex_data, mw_messages TO millewin;
+
+-- 128 PridaLixCom: extra data of a vaccination sent to the regional registry (VaccinoAdapter.SetInformazioniAggiuntiveVaccino).
+CREATE TABLE cart_vaccini_info (codice text, rowid_vaccino text, sito_inoculo text, via_somministrazione text, campagna_vaccinale text, percorso_vaccinale text,
+    id_vaccinazione_regionale text, motivo_vaccinazione text, codice_pip text, codice_istat_luogo text, codice_distretto_luogo text, oscurato text,
+    PRIMARY KEY (codice, rowid_vaccino));
+GRANT SELECT, INSERT, UPDATE, DELETE ON cart_vaccini_info TO millewin;

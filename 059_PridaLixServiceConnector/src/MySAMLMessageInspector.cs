@@ -1,4 +1,4 @@
-using SamlAssertion;
+using static PridaLix.ServiceConnector.SamlAssertion;
 using System.IO;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Channels;

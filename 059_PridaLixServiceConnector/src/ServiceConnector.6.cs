@@ -31,7 +31,7 @@ namespace PridaLix.ServiceConnector;
 	        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
 	        using (var ch = new ConfigurationChannelFactory<AAGCServiceNew.AAGC>("AAGCPort",
-		               ServiceConnector.SistConfiguration, null))
+		               this.SistConfiguration, null))
 	        {
 	            // The inspector fields are static and are cleared before the call, so the logs
 	            // below hold only this exchange. Concurrent calls share them.
@@ -44,7 +44,7 @@ namespace PridaLix.ServiceConnector;
                 // Read the identity before the address is replaced. The new EndpointAddress then
                 // keeps the configured service identity while only the URL changes by province.
                 var identity = ch.Endpoint.Address.Identity;
-                ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), ServiceConnector.ProvinciaAsl)), identity);
+                ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), this.ProvinciaAsl)), identity);
   
 
                 // The behavior is added before CreateChannel, because behaviors added after the
@@ -131,7 +131,7 @@ namespace PridaLix.ServiceConnector;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
             using (var ch = new ConfigurationChannelFactory<AAGCServiceNew.AAGC>("AAGCPort",
-                       ServiceConnector.SistConfiguration, null))
+                       this.SistConfiguration, null))
             {
                 // The static inspector buffers are cleared so the logs below reflect only this
                 // delete call.
@@ -144,7 +144,7 @@ namespace PridaLix.ServiceConnector;
                 // The configured identity is kept while the endpoint URL is rewritten for the
                 // province.
                 var identity = ch.Endpoint.Address.Identity;
-                ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), ServiceConnector.ProvinciaAsl)), identity);
+                ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), this.ProvinciaAsl)), identity);
 
 
                 if (Utility.IsGateDebugging())
@@ -206,7 +206,7 @@ namespace PridaLix.ServiceConnector;
 			// The CERT service uses the "CERTPort" endpoint from the same configuration as the
 			// AAGC calls.
 			using (var ch = new ConfigurationChannelFactory<CERTServiceNew.CERT>("CERTPort",
-				       ServiceConnector.SistConfiguration, null))
+				       this.SistConfiguration, null))
 			{
 				try
 				{
@@ -216,7 +216,7 @@ namespace PridaLix.ServiceConnector;
 					var identity = ch.Endpoint.Address.Identity;
 					// The identity is read from the configured address first, so that replacing
 					// the URL does not drop it.
-					ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), ServiceConnector.ProvinciaAsl)), identity);
+					ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), this.ProvinciaAsl)), identity);
 
 					if (Utility.IsGateDebugging())
 					{
@@ -272,7 +272,7 @@ namespace PridaLix.ServiceConnector;
 			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 			
 			using (var ch = new ConfigurationChannelFactory<CERTServiceNew.CERT>("CERTPort",
-				       ServiceConnector.SistConfiguration, null))
+				       this.SistConfiguration, null))
 			{
 				try
 				{
@@ -281,7 +281,7 @@ namespace PridaLix.ServiceConnector;
 
 					var identity = ch.Endpoint.Address.Identity;
 					// The URL is rewritten for the province while the configured identity is kept.
-					ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), ServiceConnector.ProvinciaAsl)), identity);
+					ch.Endpoint.Address = new EndpointAddress(new Uri(Utility.GetEndpointUrl(ch.Endpoint.Address.Uri.ToString(), this.ProvinciaAsl)), identity);
 					
 
 					if (Utility.IsGateDebugging())

@@ -10,7 +10,6 @@ using System.ServiceModel.Security;
 using System.Xml.Schema;
 using Org.BouncyCastle.Asn1.Cms;
 using Polly;
-using PridaLix.STS.FSE.FSECheck;
 using Utility;
 using static PridaLix.ServiceConnector.Utility;
 

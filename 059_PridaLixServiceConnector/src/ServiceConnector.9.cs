@@ -23,7 +23,7 @@ namespace PridaLix.ServiceConnector
             System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => { return errors == SslPolicyErrors.None; };
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-            using (var factory = new ConfigurationChannelFactory<CVPServiceDematNSSN.CVPNSSN>("CVPNSSNPort", MelvarioConfiguration, null))
+            using (var factory = new ConfigurationChannelFactory<CVPServiceDematNSSN.CVPNSSN>("CVPNSSNPort", SistConfiguration, null))
             {
                 
                 ////setto i certificati di autenticazione e di servizio

@@ -11,13 +11,9 @@ using System.ServiceModel.Description;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using static PridaLix.ServiceConnector.AAGCServiceNew.AAGC;
-using static PridaLix.ServiceConnector.AAGCServiceNew.AAGC_Due;
 using aagcNew = PridaLix.ServiceConnector.AAGCServiceNew;
 
 using PridaLix.ServiceConnector.CVPServiceDemat;
-using PridaLix.ServiceConnector.SACPServiceDemat;
-using PridaLix.ServiceConnector.DWHServiceProd;
-using PridaLix.ServiceConnector.ARCServiceProd;
 
 
 

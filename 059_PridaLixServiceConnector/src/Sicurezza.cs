@@ -499,7 +499,7 @@ namespace PridaLix.ServiceConnector
                         pin,
                         signingCert,
                         certPath,
-                        detachContent: false);
+                        detached: false);
                     return signature;
 
 

@@ -602,7 +602,7 @@ namespace PridaLix.ServiceConnector
 
 	}
 
-	internal static class X509Certificate2Extension
+	public static class X509Certificate2Extension
 	{ // Serve per impostare la pin di accesso
 
 		public const uint PROV_RSA_FULL = 0x00000001;

@@ -10,8 +10,8 @@ using MilleExtractor;
 using Elvetia.Log;
 using Elvetia.NORVATEC.Contract;
 using Newtonsoft.Json;
-using PridaLix.AAGCServiceNew;
-using PridaLix.CVPServiceDemat;
+using PridaLix.ServiceConnector.AAGCServiceNew;
+using PridaLix.ServiceConnector.CVPServiceDemat;
 using PridaLix.ServiceConnector;
 using System;
 using System.Collections.Generic;
@@ -30,6 +30,8 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using Utility;
+using Elvetia.Security;
+using Calsavio.BELVATO;
 
 namespace PridaLix
 {
@@ -382,7 +384,7 @@ namespace PridaLix
                 throw new ArgumentNullException("sist", "Prima di invocare i servizi è necessario richiamare il metodo Login.");
             }
 
-            PridaLix.CVPServiceDemat.assistitoPrescrizione assistitoDaRiceverePerCheckPrescrizione = new assistitoPrescrizione();
+            PridaLix.ServiceConnector.CVPServiceDemat.assistitoPrescrizione assistitoDaRiceverePerCheckPrescrizione = new assistitoPrescrizione();
             assistitoDaRiceverePerCheckPrescrizione.codIdentificativoAssistito = codiceIdentificativoAssistito;
             assistitoDaRiceverePerCheckPrescrizione.codSanitarioAssFAnag = assistitoCodSanitarioAssFuoriAnag;
             assistitoDaRiceverePerCheckPrescrizione.codNazionaleAslResidenza = assistitoCodNazionaleAslResidenza;
@@ -399,7 +401,7 @@ namespace PridaLix
                 int contaPrestazioni = 0;
                 foreach (DataRow row in Utility.XlmToDataset(prestazioni).Tables["PRESTAZIONE"].Rows)
                 {
-                    PridaLix.CVPServiceDemat.prestazionePrescritta nuovaPrestazione = new PridaLix.CVPServiceDemat.prestazionePrescritta();
+                    PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta nuovaPrestazione = new PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta();
                     nuovaPrestazione.codPrestazione = row["CODPRESTAZIONE"].ToString();
                     nuovaPrestazione.nota = row["NOTA"].ToString();
                     nuovaPrestazione.notaCUF = row["NOTACUF"].ToString();

@@ -1,3 +1,4 @@
+using PridaLix.ServiceConnector;
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -132,7 +133,7 @@ namespace PridaLix
 		/// <param name="permission">Validità della perea dell'utilizzatore del sistema ad accedere
 		/// alle risorse dello stesso.</param>
 		public AssertionAttributes(string operatorId, string role, string organizationId, string patientId, enResourceAction resourceAction, 
-									string purposeOfUse, string typeOfCare, string resourceType, bool? oscuramentoFse, bool? consensoAlimentazione, string permission)
+									string purposeOfUse, string typeOfCare, string resourceType, bool? oscuramentoFse = null, bool? consensoAlimentazione = null, string permission = null)
 		{
 			// The timestamp is taken in UTC, shifted by one hour and labelled "+01" whatever the
 			// local zone, e.g. 10:00 UTC becomes "2024-...T11:00:00+01".

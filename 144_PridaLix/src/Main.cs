@@ -380,7 +380,7 @@ namespace PridaLix
                     // Only the assignment with role RIS000043 is used. If there is none,
                     // FirstOrDefault returns null, the next line throws, and the catch block falls
                     // back to the cache files.
-                    PridaLix.AAAServiceNew.incarico incarico = this.Servizi.GetRuoliStruttureOperatore().Where(r => r.codRuoloIstituzionale == "RIS000043").FirstOrDefault();
+                    PridaLix.ServiceConnector.AAAServiceNew.incarico incarico = this.Servizi.GetRuoliStruttureOperatore().Where(r => r.codRuoloIstituzionale == "RIS000043").FirstOrDefault();
                     this.RuoloIstituzionaleOperatore = incarico.codRuoloIstituzionale;
                     this.StrutturaOperatore = incarico.codStruttura;
 

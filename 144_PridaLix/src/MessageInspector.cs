@@ -54,7 +54,7 @@ namespace PridaLix
     public static class Transcode
     {
         
-        public static string GetBrancaSIST(string brancaMw, bool isDayService)
+        public static string GetBrancaSIST(string brancaMw, bool isDayService = false)
         {
             if (string.IsNullOrWhiteSpace(brancaMw))
                 return "";

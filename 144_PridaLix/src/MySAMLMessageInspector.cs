@@ -1,5 +1,6 @@
 using log4net;
-using SamlAssertion;
+using enResourceAction = PridaLix.ServiceConnector.enResourceAction;
+using static PridaLix.SamlAssertion;
 using System;
 using System.IO;
 using System.Resources;
@@ -74,9 +75,9 @@ namespace PridaLix
             enResourceAction resAct = myMessageInspectorParams.actionID;
             string act = myMessageInspectorParams.action;
 
-            AssertionAttributes attrsApp = new AssertionAttributes(operatorID: op, qualificationCode: "RIS000043", organizationID: org,
-                resourceID: resId, actionID: resAct, purposeOfUse: myMessageInspectorParams.purposeOfUse, typeOfCare: myMessageInspectorParams.typeOfCare,
-                codes: "");
+            AssertionAttributes attrsApp = new AssertionAttributes(operatorId: op, role: "RIS000043", organizationId: org,
+                patientId: resId, resourceAction: resAct, purposeOfUse: myMessageInspectorParams.purposeOfUse, typeOfCare: myMessageInspectorParams.typeOfCare,
+                resourceType: "");
             string appAssert = SamlAssertion.Assertion.CreateApplicativeAssertion(attrsApp);
 
             // Plain text replacement over the whole assertion string: every occurrence of these
@@ -103,7 +104,7 @@ namespace PridaLix
             // identity, authorization and applicative assertions.
             string new_value = header + saction1.ToString() + idAssert + autAssert + appAssert;
 
-            Utility.Tools.SetXmlValue(xDoc, nsmgr, "/s:Envelope/s:Header", new_value);
+            global::Utility.Tools.SetXmlValue(xDoc, nsmgr, "/s:Envelope/s:Header", new_value);
 
             return this.GetPayloadString(xDoc);
         }

@@ -1,3 +1,4 @@
+using PridaLix.ServiceConnector;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;

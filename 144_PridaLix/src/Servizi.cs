@@ -1,11 +1,14 @@
+using CVPServiceDemat = PridaLix.ServiceConnector.CVPServiceDemat;
+using AAGCServiceNew = PridaLix.ServiceConnector.AAGCServiceNew;
+using CVPServiceDematNSSN = PridaLix.ServiceConnector.CVPServiceDematNSSN;
 using log4net;
 using Elvetia.Log;
-using NORVATEC.Contract;
-using PridaLix.AAAServiceNew;
-using PridaLix.AAGCServiceNew;
-using PridaLix.CERTServiceNew;
-using PridaLix.CVPServiceDemat;
-using PridaLix.CVPServiceDematNSSN;
+using Elvetia.NORVATEC.Contract;
+using PridaLix.ServiceConnector.AAAServiceNew;
+using PridaLix.ServiceConnector.AAGCServiceNew;
+using PridaLix.ServiceConnector.CERTServiceNew;
+using PridaLix.ServiceConnector.CVPServiceDemat;
+using PridaLix.ServiceConnector.CVPServiceDematNSSN;
 using PridaLix.ServiceConnector;
 using System;
 using System.Collections.Generic;
@@ -2204,7 +2207,7 @@ namespace PridaLix
         /// <param name="codiceFiscaleAssistito">Codice Fiscale Assistito.</param>
         /// <param name="dataDa">Inizio del periodo.</param>
         /// <param name="dataA">Fine del periodo.</param>
-        public CVPServiceDemat.datiParzialiPrescrizione[] getPrescrizioniIdentificate(string codiceFiscaleAssistito, DateTime dataDa, DateTime dataA)
+        public PridaLix.ServiceConnector.CVPServiceDemat.datiParzialiPrescrizione[] getPrescrizioniIdentificate(string codiceFiscaleAssistito, DateTime dataDa, DateTime dataA)
         {
             if (main == null)
                 throw new ArgumentNullException("main");

@@ -1,10 +1,10 @@
+using enResourceAction = PridaLix.ServiceConnector.enResourceAction;
+using SignedXmlWithId = PridaLix.ServiceConnector.SignedXmlWithId;
 using Beans;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Utility;
 using PridaLix.IDocumentService;
 using PridaLix.IGestoreConsensoService;
-using PridaLix.ISistService;
-using PridaLix.SistService;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -428,7 +428,7 @@ namespace PridaLix
                 // runs. Each event waits up to 10000 ms.
                 string pin = NorvatecNotificationHelper.NotificaEvento("PIN_GET", "empty", "", 10000);
                 NorvatecNotificationHelper.NotificaEvento("PIN_FIRMA_HANDLE_GET", "empty", "", 10000);
-                X509Certificate2Extension.SetPinForPrivateKey(certificate, pin, IntPtr.Zero);
+                PridaLix.ServiceConnector.X509Certificate2Extension.SetPinForPrivateKey_2024(certificate, pin, IntPtr.Zero);
                 signedXml.SigningKey = (certificate.PrivateKey);
 
                 XmlElement securityTokenReference = xmlDoc.CreateElement("wsse", "SecurityTokenReference", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd");

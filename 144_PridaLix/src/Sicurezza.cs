@@ -1,3 +1,4 @@
+using Elvetia.Security;
 using log4net;
 using System;
 using System.IO;
@@ -39,7 +40,7 @@ namespace PridaLix
                         }
                         else
                         {
-                            certFirma = Sicurezza.GetCertificateWithGui(enTipoCertificato.FirmaDigitale);
+                            certFirma = Sicurezza.GetCertificateWithGui(enTipoCertificato.Firma);
                         }
 
                     }
@@ -94,7 +95,7 @@ namespace PridaLix
                         }
                         else
                         {
-                            certFirma = Sicurezza.GetCertificateWithGui(enTipoCertificato.FirmaDigitale);
+                            certFirma = Sicurezza.GetCertificateWithGui(enTipoCertificato.Firma);
                         }
                     }
 
@@ -112,7 +113,7 @@ namespace PridaLix
                     // obtained.
                     if (pinProviderHandle == IntPtr.Zero)
                     {
-                        pinProviderHandle = certFirma.SetPinForPrivateKey(PINFromSylenor, pinProviderHandle);
+                        pinProviderHandle = PridaLix.ServiceConnector.X509Certificate2Extension.SetPinForPrivateKey_2024(certFirma, PINFromSylenor, pinProviderHandle);
                     }
 
 
@@ -355,7 +356,7 @@ namespace PridaLix
         public static bool ImpostaCertificati()
         {
             var x509CertAutenticazione = GetCertificateWithGui(enTipoCertificato.Autenticazione);
-            var x509CertFirma = GetCertificateWithGui(enTipoCertificato.FirmaDigitale);
+            var x509CertFirma = GetCertificateWithGui(enTipoCertificato.Firma);
 
             // The path is relative, so the folder is created under the process's current
             // directory.

@@ -1,3 +1,4 @@
+using CVPServiceDemat = PridaLix.ServiceConnector.CVPServiceDemat;
 using Beans.Commons;
 using DAO.Millewin;
 using System;
@@ -12,8 +13,8 @@ using System.Xml.XPath;
 using System.Data;
 using System.Diagnostics;
 using System.Net;
-using PridaLix.CVPServiceDemat;
-using PridaLix.CVPServiceDematNSSN;
+using PridaLix.ServiceConnector.CVPServiceDemat;
+using PridaLix.ServiceConnector.CVPServiceDematNSSN;
 using Elvetia.NORVATEC.Contract;
 using log4net;
 using System.Security;
@@ -195,8 +196,8 @@ namespace PridaLix
 
             string annotazioneImpegnativa = string.Empty;
 
-            PridaLix.CVPServiceDemat.assistitoPrescrizione assistito = GeneraAssistitoSistDaPublImp(tipoRicetta, xmldoc);
-            List<PridaLix.CVPServiceDemat.prestazionePrescritta> prestazionePrescritte = null;
+            PridaLix.ServiceConnector.CVPServiceDemat.assistitoPrescrizione assistito = GeneraAssistitoSistDaPublImp(tipoRicetta, xmldoc);
+            List<PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta> prestazionePrescritte = null;
 
             DateTime d = Convert.ToDateTime(ora_prescrizione);
             // The time of day is taken from ora_prescrizione and joined to data_prescrizione, and
@@ -269,11 +270,11 @@ namespace PridaLix
                     if (righeImpegnativa.Count > 0)
                     {
                         //Indicazione del tipo di nota cuf multiplo
-                        prestazionePrescritte = new List<PridaLix.CVPServiceDemat.prestazionePrescritta>();
+                        prestazionePrescritte = new List<PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta>();
                         int c = 0;
                         foreach (XElement riga in righeImpegnativa)
                         {
-                            PridaLix.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.CVPServiceDemat.prestazionePrescritta();
+                            PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta();
                             string idPrescrizione = riga.Attribute("io_id_prescrizione").Value;
                             XElement prescrizione = xmldoc.Descendants("PRESCRIZIONE_FARMACO")
                                 .Where(r => r.Attribute("io_id_prescrizione").Value == idPrescrizione).SingleOrDefault();
@@ -481,10 +482,10 @@ namespace PridaLix
 
                         if (righeImpegnativa.Count > 0)
                         {
-                            prestazionePrescritte = new List<PridaLix.CVPServiceDemat.prestazionePrescritta>();
+                            prestazionePrescritte = new List<PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta>();
                             foreach (XElement riga in righeImpegnativa)
                             {
-                                PridaLix.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.CVPServiceDemat.prestazionePrescritta();
+                                PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta();
                                 string idPrescrizione = riga.Attribute("io_id_prescrizione").Value;
                                 XElement prescrizione = xmldoc.Descendants(tipoPrescrizione)
                                     .Where(r => r.Attribute("io_id_prescrizione").Value == idPrescrizione).SingleOrDefault();
@@ -798,8 +799,8 @@ namespace PridaLix
             {
             }
 
-            PridaLix.CVPServiceDematNSSN.assistitoPrescrizione assistito = GeneraAssistitoSistDaPublImpNSSN(tipoRicetta, xmldoc);
-            PridaLix.CVPServiceDematNSSN.prestazioniPrescritteNSSN prestazionePrescritte = null;
+            PridaLix.ServiceConnector.CVPServiceDematNSSN.assistitoPrescrizione assistito = GeneraAssistitoSistDaPublImpNSSN(tipoRicetta, xmldoc);
+            PridaLix.ServiceConnector.CVPServiceDematNSSN.prestazioniPrescritteNSSN prestazionePrescritte = null;
 
             DateTime d = Convert.ToDateTime(oraPrescrizione);
             // This uses the same date rule as the non-NSSN path. Date and time are combined, one
@@ -816,13 +817,13 @@ namespace PridaLix
                 List<XElement> righeImpegnativa = xmldoc.Descendants("RIGA_IMPEGNATIVA").Select(r => r).ToList();
                 if (righeImpegnativa.Count > 0)
                 {
-                    prestazionePrescritte = new PridaLix.CVPServiceDematNSSN.prestazioniPrescritteNSSN();
+                    prestazionePrescritte = new PridaLix.ServiceConnector.CVPServiceDematNSSN.prestazioniPrescritteNSSN();
                     foreach (XElement riga in righeImpegnativa)
                     {
                         string idPrescrizione = riga.Attribute("io_id_prescrizione").Value;
                         XElement prescrizione = xmldoc.Descendants("PRESCRIZIONE_FARMACO")
                             .Where(r => r.Attribute("io_id_prescrizione").Value == idPrescrizione).SingleOrDefault();
-                        PridaLix.CVPServiceDematNSSN.prestazionePrescrittaNSSN prestazionePrescritta = new PridaLix.CVPServiceDematNSSN.prestazionePrescrittaNSSN();
+                        PridaLix.ServiceConnector.CVPServiceDematNSSN.prestazionePrescrittaNSSN prestazionePrescritta = new PridaLix.ServiceConnector.CVPServiceDematNSSN.prestazionePrescrittaNSSN();
                         // Names that contain a middle dot get no product code and no product
                         // description.
                         if(!Utility.ValueNull(prescrizione.Element("nome_prescrizione")).Contains("·"))
@@ -1384,10 +1385,10 @@ namespace PridaLix
         /// This builds the patient record from the document using XPath under PAZIENTE and adjusts
         /// the ASL code and the foreign-card fields according to the prescription type.
         /// </summary>
-        private static PridaLix.CVPServiceDemat.assistitoPrescrizione GeneraAssistitoSistDaPublImp(string tipo_ricetta, XDocument xmldoc)
+        private static PridaLix.ServiceConnector.CVPServiceDemat.assistitoPrescrizione GeneraAssistitoSistDaPublImp(string tipo_ricetta, XDocument xmldoc)
         {
             string xpath = "Publ_Impegnativa/Elenco_pazienti/PAZIENTE/";
-            PridaLix.CVPServiceDemat.assistitoPrescrizione retVal = new PridaLix.CVPServiceDemat.assistitoPrescrizione();
+            PridaLix.ServiceConnector.CVPServiceDemat.assistitoPrescrizione retVal = new PridaLix.ServiceConnector.CVPServiceDemat.assistitoPrescrizione();
             try
             {
                 string regione_residenza = Utility.ValueNull(xmldoc.XPathSelectElement(xpath + "PERSONA/RESIDENZA/INDIRIZZO/codice_regione"));
@@ -1468,10 +1469,10 @@ namespace PridaLix
         /// This builds the patient record for the NSSN contract, with the same rules as the
         /// standard version.
         /// </summary>
-        private static PridaLix.CVPServiceDematNSSN.assistitoPrescrizione GeneraAssistitoSistDaPublImpNSSN(string tipo_ricetta, XDocument xmldoc)
+        private static PridaLix.ServiceConnector.CVPServiceDematNSSN.assistitoPrescrizione GeneraAssistitoSistDaPublImpNSSN(string tipo_ricetta, XDocument xmldoc)
         {
             string xpath = "Publ_Impegnativa/Elenco_pazienti/PAZIENTE/";
-            PridaLix.CVPServiceDematNSSN.assistitoPrescrizione retVal = new PridaLix.CVPServiceDematNSSN.assistitoPrescrizione();
+            PridaLix.ServiceConnector.CVPServiceDematNSSN.assistitoPrescrizione retVal = new PridaLix.ServiceConnector.CVPServiceDematNSSN.assistitoPrescrizione();
             try
             {
                 string regione_residenza = Utility.ValueNull(xmldoc.XPathSelectElement(xpath + "PERSONA/RESIDENZA/INDIRIZZO/codice_regione"));
@@ -1624,7 +1625,7 @@ namespace PridaLix
                 catch (Exception ex)
                 {
                 }
-                List<PridaLix.CVPServiceDemat.prestazionePrescritta> lstprestazioni = null;
+                List<PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta> lstprestazioni = null;
 
 
 
@@ -1655,10 +1656,10 @@ namespace PridaLix
                         {
 
                             //Indicazione del tipo di nota cuf multiplo
-                            lstprestazioni = new List<PridaLix.CVPServiceDemat.prestazionePrescritta>();
+                            lstprestazioni = new List<PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta>();
                             foreach (XElement riga in righeImpegnativa)
                             {
-                                PridaLix.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.CVPServiceDemat.prestazionePrescritta();
+                                PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta();
                                 string idPrescrizione = riga.Attribute("io_id_prescrizione").Value;
                                 XElement prescrizione = xmldoc.Descendants("PRESCRIZIONE_FARMACO")
                                     .Where(r => r.Attribute("io_id_prescrizione").Value == idPrescrizione).SingleOrDefault();
@@ -1718,10 +1719,10 @@ namespace PridaLix
                             List<XElement> righeImpegnativa = xmldoc.Descendants("RIGA_IMPEGNATIVA").Select(r => r).ToList();
                             if (righeImpegnativa.Count > 0)
                             {
-                                lstprestazioni = new List<PridaLix.CVPServiceDemat.prestazionePrescritta>();
+                                lstprestazioni = new List<PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta>();
                                 foreach (XElement riga in righeImpegnativa)
                                 {
-                                    PridaLix.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.CVPServiceDemat.prestazionePrescritta();
+                                    PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta prestazionePrescritta = new PridaLix.ServiceConnector.CVPServiceDemat.prestazionePrescritta();
                                     string idPrescrizione = riga.Attribute("io_id_prescrizione").Value;
                                     XElement prescrizione = xmldoc.Descendants(tipoPrescrizione)
                                         .Where(r => r.Attribute("io_id_prescrizione").Value == idPrescrizione).SingleOrDefault();

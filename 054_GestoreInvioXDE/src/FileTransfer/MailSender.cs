@@ -147,7 +147,7 @@ namespace FileTransfer
                         {
                             MailClientLPD mailClientLPD = new MailClientLPD();
 
-                            var ret = mailClientLPD.run(this.registro.millexdefolder,
+                            var ret = mailClientLPD.SendMail(this.registro.millexdefolder,
                                                                     this.registro.m_UPLOADIPAddress,
                                                                     this.registro.m_UPLOADPort,
                                                                     this.registro.m_EmailTo,
@@ -414,7 +414,7 @@ namespace FileTransfer
 
                     MailClientLPD MailClientLPD = new MailClientLPD();
 
-                    var ret = MailClientLPD.run(this.registro.millexdefolder,
+                    var ret = MailClientLPD.SendMail(this.registro.millexdefolder,
                                                             this.registro.m_UPLOADIPAddress,
                                                             this.registro.m_UPLOADPort,
                                                             this.registro.m_EmailTo,

@@ -121,7 +121,7 @@ namespace GestoreInvioXDE
                 {
                     // Per-user folder under the export root. Leftover uploads from earlier runs
                     // are kept below it, one subfolder per upload.
-                    DirectoryInfo directoryInfo1 = new DirectoryInfo(string.Format(StringLookup.Entries.GetString(unchecked(-(-957118360)) ^ 957117916), (object)this._reg.millexdefolder, (object)this._reg.m_sSylenorUser));
+                    DirectoryInfo directoryInfo1 = new DirectoryInfo(string.Format(StringLookup.Entries.GetString(unchecked(-(-957118360)) ^ 957117916), (object)this._reg.millexdefolder, (object)this._reg.m_sMillewinUser));
                     if (!directoryInfo1.Exists)
                         directoryInfo1.Create();
                     string str = string.Format(StringLookup.Entries.GetString(-1497423086 ^ -1497423500), (object)directoryInfo1.FullName, (object)this._reg.str_id_progetto);
@@ -158,7 +158,7 @@ namespace GestoreInvioXDE
                             string format = GestoreInvioXDE.FormInvioBatch.GUILOG;
                             DateTime now = DateTime.Now;
                             string timeStr = now.ToString(StringLookup.Entries.GetString(-610617421 << 6 ^ -424808888));
-                            string sylenorUser = this._reg.m_sSylenorUser;
+                            string sylenorUser = this._reg.m_sMillewinUser;
                             string projectDescription = this._reg.projectDescription;
                             string str3 = StringLookup.Entries.GetString(-1497423086 ^ -1497423438);
                             string str4 = StringLookup.Entries.GetString(1028589212 ^ 1028588592);
@@ -326,7 +326,7 @@ namespace GestoreInvioXDE
           },
           {
             StringLookup.Entries.GetString(1604354676 ^ 1604355772),
-            this._reg.m_sSylenorUser
+            this._reg.m_sMillewinUser
           }
                 };
 
@@ -431,20 +431,20 @@ namespace GestoreInvioXDE
                 // UploadFiles.
                 if (this._reg.get_auth())
                 {
-                    if (string.IsNullOrEmpty(this._reg.mstrUsername_Sellarex))
+                    if (string.IsNullOrEmpty(this._reg.mstrUsername_Millecloud))
                     {
                         string str = StringLookup.Entries.GetString(1673725949 ^ 1673724049);
                         int num = (int)MessageBox.Show(str, StringLookup.Entries.GetString(642116276 ^ 642116874), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         throw new Exception(str);
                     }
-                    if (string.IsNullOrEmpty(this._reg.mstrPassword_Sellarex))
+                    if (string.IsNullOrEmpty(this._reg.mstrPassword_Millecloud))
                     {
                         string str = StringLookup.Entries.GetString(-486809727 ^ -486811569);
                         int num = (int)MessageBox.Show(str, StringLookup.Entries.GetString(2064954835 ^ 2064953965), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         throw new Exception(str);
                     }
                     request.PreAuthenticate = true;
-                    this.SetBasicAuthHeader(request, this._reg.mstrUsername_Sellarex, this._reg.mstrPassword_Sellarex);
+                    this.SetBasicAuthHeader(request, this._reg.mstrUsername_Millecloud, this._reg.mstrPassword_Millecloud);
                 }
                 // ContentLength must be set before GetRequestStream, and it has to equal the exact
                 // number of bytes written.

@@ -1,7 +1,7 @@
 using log4net;
 using Elvetia.InvioFatture;
 using Elvetia.Log;
-using Settings;
+using static GestoreInvioXDE.Settings;
 using System;
 using System.IO;
 using System.Net;
@@ -128,7 +128,7 @@ namespace GestoreInvioXDE
             _logger.Debug(" :" + System.Reflection.MethodInfo.GetCurrentMethod().Name);
 
             // An empty nickname leaves whatever nickname this instance already holds.
-            if (!string.IsNullOrEmpty(sNickName)) _registro.nickname_per_norvevo = sNickName;
+            if (!string.IsNullOrEmpty(sNickName)) _registro.nickname_per_thales = sNickName;
             _registro.writeRegistryValue(ordinale_nel_registro, sTimeLast);
         }
 
@@ -143,7 +143,7 @@ namespace GestoreInvioXDE
         {
             _logger.Debug(" :" + System.Reflection.MethodInfo.GetCurrentMethod().Name);
             // A null or empty nickname keeps the one set by an earlier call.
-            if (!string.IsNullOrEmpty(nicknameutente)) _registro.nickname_per_norvevo = nicknameutente;
+            if (!string.IsNullOrEmpty(nicknameutente)) _registro.nickname_per_thales = nicknameutente;
             return _registro.readUserRegistryValue(Tipo_documento.ToString());
         }
 

@@ -92,7 +92,7 @@ namespace GestoreRicezioneXDE
         private ProgressBarSetLabelFunc progressBarLabel;
         private WriteRtTesto   rtTestoWriter;
         private string destination_folder;
-        private static string uuid = Localization.ResourceStrings.GetString2("MilleProntoAlfa");
+        private static string uuid = ReceptionMessages.MessageResources.GetString2("MilleProntoAlfa");
         private setFineThread fineThread;
         private log4net.ILog logger;
 

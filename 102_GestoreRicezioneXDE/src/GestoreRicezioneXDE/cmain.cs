@@ -1,5 +1,5 @@
 using System;
-using PluginLocator;
+using PluginLoading;
 using System.Diagnostics;
 using System.IO;
 using RegistryAccess;
@@ -319,8 +319,8 @@ namespace GestoreRicezioneXDE
             {
                 Settings.Instance.stato = Settings.Stato.Inizializzazione;
                 logger.Debug("Inizializzo lo strumento di comunicazione col gestionale.");
-                MillewinProvider libw = new MillewinProvider(logger);
-                IMillewin millewin = libw.GetMillewin();
+                PluginLoader libw = new PluginLoader(logger);
+                IMillewin millewin = libw.LoadContract();
                 logger.Debug("Comunicazione con il gestionale inizializzata.");
                 return millewin;
             }

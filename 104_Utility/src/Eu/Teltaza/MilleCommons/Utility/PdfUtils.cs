@@ -17,7 +17,7 @@ namespace Eu.Teltaza.MilleCommons.Utility
     /// embedded CDA of a signed PDF), written from their callers on PDFsharp: a CDA is rendered
     /// through its XSL as text pages and carried inside the PDF as an embedded file.
     /// </summary>
-    public static class PdfUtils
+    public static partial class PdfUtils
     {
         public static byte[] PdfA3_GetFromXmlAndInject(string xml, string xslFileName, string embeddedFileName, string description)
         {
