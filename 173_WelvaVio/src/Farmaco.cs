@@ -1,4 +1,4 @@
-using NORVATEC.Contract;
+using Elvetia.NORVATEC.Contract;
 using System.Windows.Forms;
 
 namespace WelvaVio

@@ -8,5 +8,6 @@ namespace WelvaVio
         /// </summary>
         public string codice { get; set; }
         public string descrizione { get; set; }
+        public string nazione { get; set; }
     }
 }

@@ -1,5 +1,3 @@
-using MedicoMW.Entita;
-using Millewin.MwClient;
 using Newtonsoft.Json;
 using RestSharp;
 using System.Security.Cryptography.X509Certificates;

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using App.Screening;
 using Beans;
 using Beans.Interface;
-using Millewin.Contract;
+using Elvetia.Millewin.Contract;
 using MilleBridge.Adapter;
 using MilleBridge.Adapter.Interface;
 using Newtonsoft.Json;

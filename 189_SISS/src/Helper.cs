@@ -162,7 +162,7 @@ namespace SISS
                 MissingMemberHandling = MissingMemberHandling.Ignore // instead of error
             };
             // Any non-empty value of this setting forces a refresh on every call after the first.
-            string force_refresh = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SISS_force_refresh_token", "");
+            string force_refresh = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SISS_force_refresh_token", "");
             if (tokenResponse == null)
             {
                 // The authorization code exists only once the login has completed, so the status
@@ -238,7 +238,7 @@ namespace SISS
             {
                 Send("c/operatori.siss/sso/login-operatore",RestSharp.Method.Delete,new List<restsharpParameter> {
                     new restsharpParameter{ Name="asincrono", Value="true",Type=RestSharp.ParameterType.QueryString },
-                },authenticationType.bearer,GetToken(), "",string.Empty, "LogoutOperatore");
+                },authenticationType.jwt,GetToken(), "",string.Empty, "LogoutOperatore");
             }
             catch (Exception)
             {
@@ -276,7 +276,7 @@ namespace SISS
         {
             // The base URL is read per call, so a change in configuration takes effect on the next
             // request.
-            string url = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SISS_base_url");
+            string url = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SISS_base_url");
             Eu.Teltaza.MilleCommons.Utility.DelegateLogHelper logHelper = DAO.Millewin.DaoTools.GetLogHelper("SISS", null);
             return SissHelperBase.Send(resourceUrl, method, parameters, authType, token, consumerKey, consumerSecret, methodName, url, logHelper, null, false);
         }

@@ -436,7 +436,7 @@ namespace SISS
 
                 try
                 {
-                    sResult = Helper.Send(sBaseURL, Method.Get, lParams, authenticationType.Bearer, sToken, string.Empty, string.Empty, sAction);
+                    sResult = Helper.Send(sBaseURL, Method.Get, lParams, authenticationType.jwt, sToken, string.Empty, string.Empty, sAction);
                 }
                 catch (Exception ex)
                 {
@@ -585,7 +585,7 @@ namespace SISS
                 {
                     // When the region's bypass property is "yes", the user is asked to confirm the
                     // logout. Otherwise the logout happens without asking.
-                    if (ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SISS_bypass_logout", "030") == "yes")
+                    if ((string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SISS_bypass_logout", "030") == "yes")
                     {
                         if (MessageBox.Show("Vuoi effettuare il logout?", "Attenzione", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                             Logout();

@@ -1,6 +1,5 @@
 using DAO;
 using Eu.Teltaza.MilleCommons.SISS;
-using Eu.Teltaza.MilleCommons.SISS.Interpreters;
 using Eu.Teltaza.MilleCommons.Utility;
 using Elvetia.Millewin.Contract;
 using Elvetia.NORVATEC.Contract;
@@ -18,8 +17,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using Utility._2._0;
-using Utility.Debug;
 
 namespace SISS
 {
@@ -385,7 +382,7 @@ namespace SISS
                 string token = helper.GetToken();
                 try
                 {
-                    response = Helper.Send(sBaseURL, Method.Get, lParams, authenticationType.bearerToken, token, string.Empty, string.Empty, sAction);
+                    response = Helper.Send(sBaseURL, Method.Get, lParams, authenticationType.jwt, token, string.Empty, string.Empty, sAction);
                 }
                 catch (Exception ex)
                 {
@@ -477,7 +474,7 @@ namespace SISS
                 new restsharpParameter() { Name = "SOAPAction", Value = sSoapAction, Type = ParameterType.HttpHeader },
             };
 
-            return Helper.Send("c/operatori.siss/siss/mdw", Method.Post, listParameters, authenticationType.bearerToken, token, string.Empty, string.Empty, sSoapAction);
+            return Helper.Send("c/operatori.siss/siss/mdw", Method.Post, listParameters, authenticationType.jwt, token, string.Empty, string.Empty, sSoapAction);
         }
         private static string GetSoapAction(XDocument xDoc)
         {

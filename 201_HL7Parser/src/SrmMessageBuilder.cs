@@ -7,6 +7,7 @@ using System.Text;
 using System.Xml;
 using HL7Parser.Data;
 using StringLookup = StringResolver.StringLookup;
+using ImpegnativaSelrivo = HL7Parser.Data.ImpegnativaVeneto;
 
 namespace HL7Parser
 {
