@@ -91,18 +91,18 @@ namespace TorriTro
         public void AttivaPercorso(string idUtenteMw, string idAssistitoMw, string idUniversale, string schedaPrad)
         {
             // If the endpoint is not configured, the built-in test address is used.
-            string url = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_url", "");
+            string url = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_url", "");
             if (string.IsNullOrEmpty(url))
                 url = "https://cot-test.example/MILLEWIN";
 
             // Each credential comes from the regional settings and falls back to the built-in
             // constant only when the setting is empty. The same resolution is repeated in the
             // other entry points.
-            string username = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
+            string username = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
             if (string.IsNullOrEmpty(username))
                 username = APERTURA_CONTESTO_USERNAME;
 
-            string password = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
+            string password = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
             if (string.IsNullOrEmpty(password))
                 password = APERTURA_CONTESTO_PASSWORD;
 
@@ -384,7 +384,7 @@ namespace TorriTro
                         // Only when this setting is non-empty, the id used to open the context is
                         // replaced with a fixed identifier. The bundle has already been serialized
                         // and sent with the caller's value.
-                        if (!string.IsNullOrEmpty(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_id_universale_test", "")))
+                        if (!string.IsNullOrEmpty((string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_id_universale_test", "")))
                         {
                             idUniversale = "AUR090107201600000754840";
                         }
@@ -599,11 +599,11 @@ namespace TorriTro
                 // Recupera il codice fiscale del medico
                 var medico = new UserAdapter(_connectionParams).GetUserFromId(new IdMwUser(idUtenteMw).IdStr);
 
-                string username = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
+                string username = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
                 if (string.IsNullOrEmpty(username))
                     username = APERTURA_CONTESTO_USERNAME;
 
-                string password = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
+                string password = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
                 if (string.IsNullOrEmpty(password))
                     password = APERTURA_CONTESTO_PASSWORD;
 
@@ -630,7 +630,7 @@ namespace TorriTro
 
         private static void AperturaInContesto(LoginContextRequest request)
         {
-            string urlApertura = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_apertura_contesto_url", "");
+            string urlApertura = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_apertura_contesto_url", "");
 
             string jsonContent = string.Empty;
             string response = string.Empty;
@@ -738,7 +738,7 @@ namespace TorriTro
             try
             {
 
-                if (!string.IsNullOrEmpty(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_id_universale_test", "")))
+                if (!string.IsNullOrEmpty((string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_id_universale_test", "")))
                 {
                     idUniversale = "AUR090107201600000754840";
                 }
@@ -746,11 +746,11 @@ namespace TorriTro
                 // Recupera il codice fiscale del medico
                 var medico = new UserAdapter(_connectionParams).GetUserFromId(new IdMwUser(idUtenteMw).IdStr);
 
-                string username = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
+                string username = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
                 if (string.IsNullOrEmpty(username))
                     username = APERTURA_CONTESTO_USERNAME;
 
-                string password = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
+                string password = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
                 if (string.IsNullOrEmpty(password))
                     password = APERTURA_CONTESTO_PASSWORD;
 
@@ -785,11 +785,11 @@ namespace TorriTro
                 // Recupera il codice fiscale del medico
                 var medico = new UserAdapter(_connectionParams).GetUserFromId(new IdMwUser(idUtenteMw).IdStr);
 
-                string username = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
+                string username = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_user", "");
                 if (string.IsNullOrEmpty(username))
                     username = APERTURA_CONTESTO_USERNAME;
 
-                string password = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
+                string password = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_attiva_percorso_password", "");
                 if (string.IsNullOrEmpty(password))
                     password = APERTURA_CONTESTO_PASSWORD;
 
@@ -835,7 +835,7 @@ namespace TorriTro
             };
 
 
-            string urlApertura = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_notifiche_url", "");
+            string urlApertura = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "TORRITRO_notifiche_url", "");
 
             if (string.IsNullOrEmpty(urlApertura))
                 urlApertura = "https://notifiche-test.example/Millewin-Notifiche";

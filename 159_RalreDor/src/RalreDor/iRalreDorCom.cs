@@ -9,7 +9,7 @@ namespace RalreDor
 	/// </summary>
 	[ComVisible(true)]
 	[InterfaceType(ComInterfaceType.InterfaceIsDual)]
-	interface iRalreDorCom
+	interface IRalreDorCom
 	{
 		int Init(string userName, string password, string Url, string working_temp_dir, string prefix_file_name);
 

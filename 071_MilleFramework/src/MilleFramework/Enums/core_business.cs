@@ -30,7 +30,8 @@ namespace MilleFramework.Enums
     {
         TER,
         ACC,
-        RIA
+        RIA,
+        prescrizioneRR
     }
 
     /// <summary>
