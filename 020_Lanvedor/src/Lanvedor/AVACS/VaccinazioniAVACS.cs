@@ -24,6 +24,8 @@ using App.Vaccination.Client;
 using fYDAiZEilW56RZESu2W;
 using DAO.Millewin;
 using MilleBridge.Adapter;
+using Calsavio.BELVATO;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 
 
 namespace Lanvedor.AVACS
