@@ -124,7 +124,7 @@ namespace PianiTerapeutici_SOLE
                 filtri.Add("/Intestazione/xml_MIME", Utility.Tools.MimeEncode(xmlData, "application/xml"));
 
                 string xmlRequest = GetXmlRequest($"TODO_SOLE_MW_to_{action}.xsl", utente, paziente, filtri, xmlDatiAggiuntivi);
-                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione,  utente.CodiceAsl, xmlRequest);
+                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione,  utente.CodiceAsl, xmlRequest, true);
 
                 if (!String.IsNullOrWhiteSpace(xmlResponseExt))
                 {
@@ -266,7 +266,7 @@ namespace PianiTerapeutici_SOLE
                 };
 
                 string xmlRequest = GetXmlRequest($"TODO_SOLE_MW_to_{action}.xsl", utente, paziente, filtri);
-                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione, utente.CodiceAsl, xmlRequest);
+                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione, utente.CodiceAsl, xmlRequest, true);
 
                 if (!String.IsNullOrWhiteSpace(xmlResponseExt))
                 {
@@ -332,7 +332,7 @@ namespace PianiTerapeutici_SOLE
                 };
 
                 string xmlRequest = GetXmlRequest($"TODO_SOLE_MW_to_{action}.xsl", utente, paziente, filtri);
-                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione, utente.CodiceAsl, xmlRequest);
+                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione, utente.CodiceAsl, xmlRequest, true);
 
                 if (!String.IsNullOrWhiteSpace(xmlResponseExt))
                 {
@@ -452,7 +452,7 @@ namespace PianiTerapeutici_SOLE
                 };
 
                 string xmlRequest = GetXmlRequest($"TODO_SOLE_MW_to_{action}.xsl", utente, paziente, filtri);
-                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione, utente.CodiceAsl, xmlRequest);
+                string xmlResponseExt = DRASARIO.PD_SendMessageWrap(action, utente.CodiceFiscale, utente.CodiceRegione, utente.CodiceAsl, xmlRequest, true);
 
                 if (!String.IsNullOrWhiteSpace(xmlResponseExt))
                 {
