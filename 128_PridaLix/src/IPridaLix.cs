@@ -1,38 +1,9 @@
 // COM interface of the PridaLixCom component: the methods the host program calls on it (the class's
 // public methods and its two explicit members). Missing from the repo; written from the class.
+
 using Beans;
-using DAO.Millewin;
-using Eu.Teltaza.MilleCommons.Utility;
-using log4net;
-using Logger;
-using MilleBridge;
-using MilleBridge.Adapter;
-using MilleBridge.Adapter.Interface;
-using MilleExtractor;
-using Elvetia.Log;
 using Elvetia.NORVATEC.Contract;
-using Newtonsoft.Json;
-using PridaLix.ServiceConnector.AAGCServiceNew;
-using PridaLix.ServiceConnector.CVPServiceDemat;
-using PridaLix.ServiceConnector;
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
-using System.Data.OleDb;
-using System.Globalization;
-using System.IO;
-using System.IO.Compression;
-using System.Linq;
 using System.Runtime.InteropServices;
-using System.Security.Cryptography.Pkcs;
-using System.Text;
-using System.Text.RegularExpressions;
-using System.Windows.Forms;
-using System.Xml;
-using System.Xml.Linq;
-using Utility;
-using Calsavio.BELVATO;
 
 namespace PridaLix
 {
