@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using Elvetia.SqlFilter.Criterion;
@@ -30,6 +31,21 @@ namespace MilleBridge
             var cnn = new NpgsqlConnection(ConnectionParams.ConnectionString());
             cnn.Open();
             return cnn;
+        }
+
+        /// <summary>A reader of the query with the named values as parameters, on the caller's open connection.</summary>
+        protected DbDataReader reader(DbConnection connection, string sql, Dictionary<string, object> parameters)
+        {
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            foreach (var p in parameters)
+            {
+                var parameter = command.CreateParameter();
+                parameter.ParameterName = p.Key;
+                parameter.Value = p.Value ?? System.DBNull.Value;
+                command.Parameters.Add(parameter);
+            }
+            return command.ExecuteReader();
         }
 
         public static void AddParameter(DbCommand command, string name, DbType type, object value)

@@ -92,10 +92,10 @@ namespace MilleBridge
             SetUserOpzioni_WithRes(userid, valore, opzione);
         }
 
-        /// <summary>Sets each option (key) to its value for the user, all or none.</summary>
-        public void SetUserOpzioni(string userid, List<KeyValuePair<string, string>> opzioni)
+        /// <summary>Sets each option (key) to its value for the user, all or none; false when it fails.</summary>
+        public bool SetUserOpzioni(string userid, List<KeyValuePair<string, string>> opzioni)
         {
-            InTransaction((cnn, tx) =>
+            return InTransaction((cnn, tx) =>
             {
                 foreach (var kv in opzioni)
                     UpsertOpzione(cnn, tx, userid, kv.Value, kv.Key);
@@ -208,10 +208,10 @@ namespace MilleBridge
         }
 
         /// <summary>Stores "username|password": its first 60 characters in PSSP_RRS_9, the rest in PSSP_RRS_9_2.</summary>
-        public void SetCredenzialiRRSNet(string userid, string username, string password)
+        public bool SetCredenzialiRRSNet(string userid, string username, string password)
         {
             var value = username + "|" + password;
-            SetUserOpzioni(userid, new List<KeyValuePair<string, string>>
+            return SetUserOpzioni(userid, new List<KeyValuePair<string, string>>
             {
                 new KeyValuePair<string, string>(RrsOption, value.Substring(0, Math.Min(60, value.Length))),
                 new KeyValuePair<string, string>(RrsOption2, value.Length > 60 ? value.Substring(60) : string.Empty),

@@ -739,3 +739,13 @@ CREATE TABLE cart_vaccini_info (codice text, rowid_vaccino text, sito_inoculo te
     id_vaccinazione_regionale text, motivo_vaccinazione text, codice_pip text, codice_istat_luogo text, codice_distretto_luogo text, oscurato text,
     PRIMARY KEY (codice, rowid_vaccino));
 GRANT SELECT, INSERT, UPDATE, DELETE ON cart_vaccini_info TO millewin;
+-- The exemption catalogue the patient export (155) writes out.
+CREATE TABLE esenzioni (codice text PRIMARY KEY, numero text, nome text, sigla text);
+GRANT SELECT, INSERT, UPDATE, DELETE ON esenzioni TO millewin;
+-- The lookups of the INAIL certificate (041): foreign countries and the ASL of each municipality.
+CREATE TABLE stati_esteri (codice text PRIMARY KEY, descrizione text, codice_belfiore text, cittadinanza text);
+CREATE TABLE asl (codice text, istatcomune text, PRIMARY KEY (codice, istatcomune));
+GRANT SELECT, INSERT, UPDATE, DELETE ON stati_esteri, asl TO millewin;
+-- The examinations catalogue read by the patient export (155), the chronic-patients import (039) and Freenet (050).
+CREATE TABLE tab_acc (rowid text PRIMARY KEY, descrizione text, acc_nt_code text);
+GRANT SELECT, INSERT, UPDATE, DELETE ON tab_acc TO millewin;

@@ -79,7 +79,7 @@ namespace Plugin_ePrescriptionDispacher
         private bool isPridadexAttivo = false;
         private bool isEnableAutoSync = false;
 
-        private string _connection;
+        private Utility.DBConnectionParams _connection;
 
         /// <summary>
         /// Stored as "user|encrypted password". Only the second part is passed to rrs_pwd_decrypt.
@@ -118,7 +118,7 @@ namespace Plugin_ePrescriptionDispacher
             }
         }
 
-        public override string Connection
+        public override Utility.DBConnectionParams Connection
         {
             get
             {
@@ -363,7 +363,7 @@ namespace Plugin_ePrescriptionDispacher
 
                 // The result turns the periodic patient sync on or off. _time_rilascio may be
                 // updated by ref.
-                _sync_enabled = _syncWorker.SyncUser(Globals.User.IdMw.IdEsa, fromCloud, ref _time_rilascio);
+                _sync_enabled = _syncWorker.SyncUser(Globals.User.IdMw.IdEsa, fromCloud, out _time_rilascio);
                 string log_message =  _sync_enabled ? "Sync user from cloud to local with success." : "Sync user from cloud to local failed.";
 				_SetVisualMessage(log_message);
             }
@@ -383,7 +383,7 @@ namespace Plugin_ePrescriptionDispacher
 					Logger.Debug("_syncWorker is null " + _syncPortableWorker);
 					return;
 				}
-				_sync_enabled = _syncPortableWorker.SyncUserPortable(Globals.User.IdMw.IdEsa, fromServer, ref _time_rilascio);
+				_sync_enabled = _syncPortableWorker.SyncUserPortable(Globals.User.IdMw.IdEsa, fromServer, out _time_rilascio);
 				string log_message = _sync_enabled ? "Sync user from server to local with success." : "Sync user from server to local failed.";
 				_SetVisualMessage(log_message);
 			}
@@ -420,8 +420,8 @@ namespace Plugin_ePrescriptionDispacher
 				
 				if (_sync_enabled && _syncWorker != null && !Utility.GenericUtils.ModalitaPortatileAttiva())
 				{
-					list_ordered_certificate_from_cloud = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.Cloud, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
-					list_ordered_certificate_from_desktop = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.Client, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
+					list_ordered_certificate_from_cloud = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.SERVER, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
+					list_ordered_certificate_from_desktop = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.CLIENT, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
 					
 					foreach (string rec_esa in list_ordered_certificate_from_cloud)
 					{
@@ -453,8 +453,8 @@ namespace Plugin_ePrescriptionDispacher
 				}
 				else if (_sync_enabled && _syncPortableWorker != null && GenericUtils.ModalitaPortatileAttiva())
 				{
-					list_ordered_certificate_from_cloud = _syncPortableWorker.GetPatientsToSyncPortable(SyncMLLibCommon.SyncSide.Cloud, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
-					list_ordered_certificate_from_desktop = _syncPortableWorker.GetPatientsToSyncPortable(SyncMLLibCommon.SyncSide.Client, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
+					list_ordered_certificate_from_cloud = _syncPortableWorker.GetPatientsToSyncPortable(SyncMLLibCommon.SyncSide.SERVER, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
+					list_ordered_certificate_from_desktop = _syncPortableWorker.GetPatientsToSyncPortable(SyncMLLibCommon.SyncSide.CLIENT, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
 					
 					foreach (string rec_esa in list_ordered_certificate_from_cloud)
 					{
@@ -1016,7 +1016,7 @@ namespace Plugin_ePrescriptionDispacher
 							return;
 						}
 						// A 1900 start date selects every local patient, not just recent changes.
-						List<string> lista_mittag = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.Client, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, new DateTime(1900, 1, 1, 0, 0, 0));
+						List<string> lista_mittag = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.CLIENT, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, new DateTime(1900, 1, 1, 0, 0, 0));
 						LoggerAssistenza.Info("pazienti trovati " + lista_mittag.Count);
 						if (lista_mittag.Count > 0)
 						{
@@ -1057,7 +1057,7 @@ namespace Plugin_ePrescriptionDispacher
 					} else if (Utility.GenericUtils.ModalitaPortatileAttiva()) {
 						// Portable mode has no single-workstation check and pushes synchronously,
 						// starting from the current _time_rilascio instead of 1900.
-						List<string> list_ordered_certificate_from_desktop=_syncPortableWorker.GetPatientsToSyncPortable(SyncMLLibCommon.SyncSide.Client, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
+						List<string> list_ordered_certificate_from_desktop=_syncPortableWorker.GetPatientsToSyncPortable(SyncMLLibCommon.SyncSide.CLIENT, Globals.User.IdMw.IdStr, Globals.User.CodiceFiscale, _time_rilascio);
 						foreach (string rec_esa in list_ordered_certificate_from_desktop)
 						{
 							try

@@ -455,7 +455,7 @@ namespace NewSync
 
             try
             {
-                var patientsIdToSync = _syncWorker.GetPatientsToSync(SyncSide.Server, user.IdMw.IdStr, lastTimeSync);
+                var patientsIdToSync = _syncWorker.GetPatientsToSync(SyncSide.SERVER, user.IdMw.IdStr, lastTimeSync);
 
                 log.Debug("Pazienti da sincronizzare recuperati dal cloud: " + patientsIdToSync.Count);
 
@@ -538,7 +538,7 @@ namespace NewSync
                 syncWorkerForProcessPatients.User_Info = user;
 
                 bool updated = forward ?
-                    syncWorkerForProcessPatients.SyncPatient(patientId.IdEsa, forward, remoteRequest: true) :
+                    syncWorkerForProcessPatients.SyncPatient(patientId.IdEsa, forward, syncDelStory: true) :
                     syncWorkerForProcessPatients.SyncPatientFromClient(patientId.IdEsa, true, lastDatePatientDischarge.AddSeconds(-1));
 
                 if (updated)
@@ -658,7 +658,7 @@ namespace NewSync
 
                 Zip.ZipFile(fileName.Substring(0, fileName.Length - 4) + ".txt");
 
-                SMTPEmail.MailProperties mp = new SMTPEmail.MailProperties();
+                Utility.SMTPEmail.MailProperties mp = new Utility.SMTPEmail.MailProperties();
                 mp.Practitioner = "ADMIN";
                 mp.Country = COUNTRY;
                 mp.KeyValues = new Dictionary<string, string>();

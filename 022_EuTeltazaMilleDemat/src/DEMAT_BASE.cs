@@ -306,6 +306,23 @@ namespace Eu.Teltaza.MilleDemat
         }
 
         /// <summary>
+        /// The NRBE cancellation request of an external document (its cfMedico and nrbe), the PIN
+        /// encrypted with the certificate's key (used by the DOGE library, 182).
+        /// </summary>
+        public static AnnullaDematNonSsnServiceReference.AnnullaPrescrittoRicettaBiancaRichiesta GetMelsarixDematNonSsnCancellationRequest(string xmlExternalPrescription, string pincode, X509Certificate2 certificate)
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(xmlExternalPrescription);
+            Func<string, string> get = name => doc.SelectSingleNode("//*[local-name()='" + name + "']")?.InnerText;
+            return new AnnullaDematNonSsnServiceReference.AnnullaPrescrittoRicettaBiancaRichiesta
+            {
+                pinCode = MilleUtils.EncryptBase64((System.Security.Cryptography.RSACryptoServiceProvider)certificate.PublicKey.Key, pincode ?? string.Empty),
+                cfMedico = get("cfMedico"),
+                nrbe = get("nrbe"),
+            };
+        }
+
+        /// <summary>
         /// The project's own XML of a paper prescription that was first meant to go out
         /// dematerialised (QUAVETIA, VENETO): the host's prescription with the NRE it is printed
         /// under, through the project's compiled stylesheet. Empty when it cannot be built.

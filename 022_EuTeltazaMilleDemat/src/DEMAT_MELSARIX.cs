@@ -296,6 +296,62 @@ namespace Eu.Teltaza.MilleDemat
             return client.visualizzaPrescrittoRicettaBianca(request);
         }
 
+        /// <summary>The NRBE send request of an external document (also built by the DOGE library, 182, with its own key).</summary>
+        public static InvioDematNonSsnServiceReference.InvioPrescrittoRicettaBiancaRichiesta GetRequest_PrescriptionNonSsn(XmlDocument doc, RSACryptoServiceProvider publicKey, string pincode)
+        {
+            Func<XmlNode, string, string> get = (node, name) => node.SelectSingleNode(".//*[local-name()='" + name + "']")?.InnerText;
+            var request = new InvioDematNonSsnServiceReference.InvioPrescrittoRicettaBiancaRichiesta
+            {
+                pinCode = MilleUtils.EncryptBase64(publicKey, pincode ?? string.Empty),
+                cfMedico = get(doc, "cfMedico"), codASLAo = get(doc, "codASLAo"), numIscrizAlbo = get(doc, "numIscrizAlbo"),
+                indirMedico = get(doc, "indirMedico"), telefMedico = get(doc, "telefMedico"), specialClinica = get(doc, "specialClinica"),
+                dataCompilazione = get(doc, "dataCompilazione"), codDiagnosi = get(doc, "codDiagnosi"), descrDiagnosi = get(doc, "descrDiagnosi"),
+            };
+            var dettagli = new List<InvioDematNonSsnServiceReference.dettaglioPrescrizioneRicettaBiancaType>();
+            foreach (XmlNode n in doc.SelectNodes("//*[local-name()='dettaglioPrescrizioneRicettaBianca']"))
+            {
+                dettagli.Add(new InvioDematNonSsnServiceReference.dettaglioPrescrizioneRicettaBiancaType
+                {
+                    codProdPrest = get(n, "codProdPrest"), descrProdPrest = get(n, "descrProdPrest"), quantita = get(n, "quantita"),
+                    tdl = get(n, "tdl") == "C" ? InvioDematNonSsnServiceReference.tdlType.C : InvioDematNonSsnServiceReference.tdlType.L,
+                    descrTestoLiberoNote = get(n, "descrTestoLiberoNote"), prescrizione1 = get(n, "prescrizione1"), prescrizione2 = get(n, "prescrizione2"),
+                    posologia = get(n, "posologia"), durataTrattamento = get(n, "durataTrattamento"), modalitaImpiego = get(n, "modalitaImpiego"),
+                    preparazFarmaceutica = get(n, "preparazFarmaceutica"), numRipetibilita = get(n, "numRipetibilita"), validitaFarm = get(n, "validitaFarm"),
+                });
+            }
+            request.dettaglioPrescrizioneRicettaBianca = dettagli.ToArray();
+            return request;
+        }
+
+        /// <summary>Outcome of an NRBE send: 0000/0001 give the NRBE and its PIN as internal response, other codes their errors.</summary>
+        public static ServerResponseStatusType ProcessResponse_PrescriptionNonSsn(InvioDematNonSsnServiceReference.InvioPrescrittoRicettaBiancaRicevuta res, ref string xmlInternalResponse, ref string notifyMessage, ref string internalMessage)
+        {
+            if (res.codEsitoInserimento == "0000" || res.codEsitoInserimento == "0001")
+            {
+                xmlInternalResponse = MilleUtils.GetXmlInternalResponse(new Dictionary<string, string> { { "NRBE", res.nrbe }, { "PIN_NRBE", res.pinNrbe } });
+                return ServerResponseStatusType.OK;
+            }
+            foreach (var errore in res.erroreRicetta ?? new InvioDematNonSsnServiceReference.erroreRicettaType[0])
+                notifyMessage += (notifyMessage.Length == 0 ? string.Empty : "\r\n") + errore.codEsito + " - " + errore.esito;
+            internalMessage = notifyMessage;
+            return ServerResponseStatusType.SERVER_ERROR;
+        }
+
+        /// <summary>Outcome of an NRBE cancellation: 0000 is Cancelled, other codes give their errors.</summary>
+        public static ServerResponseStatusType ProcessResponse_CancellationNonSsn_core(AnnullaDematNonSsnServiceReference.AnnullaPrescrittoRicettaBiancaRicevuta res, ref string xmlInternalResponse, ref string notifyMessage, ref string internalMessage)
+        {
+            if (res.codEsitoAnnullamento == "0000")
+                return ServerResponseStatusType.Cancelled;
+            foreach (var errore in res.erroreRicetta ?? new AnnullaDematNonSsnServiceReference.erroreRicettaType[0])
+                notifyMessage += (notifyMessage.Length == 0 ? string.Empty : "\r\n") + errore.codEsito + " - " + errore.esito;
+            internalMessage = notifyMessage;
+            return ServerResponseStatusType.SERVER_ERROR;
+        }
+
+        /// <summary>The NRBE view request: the PIN encrypted with the demat key, the doctor and the NRBE.</summary>
+        public static VisualizzaDematNonSsnServiceReference.VisualizzaPrescrittoRicettaBiancaRichiesta GetRequest_VizualizationNonSsn(string nrbe, Eu.Teltaza.MilleCommons.Beans.ICredentials credentials, string cfMedico, string cfAssistito, RSACryptoServiceProvider publicKey)
+            => new VisualizzaDematNonSsnServiceReference.VisualizzaPrescrittoRicettaBiancaRichiesta { pinCode = MilleUtils.EncryptBase64(publicKey, credentials?.Pincode ?? string.Empty), cfMedico = cfMedico, nrbe = nrbe };
+
         /// <summary>
         /// The external document of a white prescription carries the request's fields under
         /// their own names, one dettaglioPrescrizioneRicettaBianca element per line.
@@ -308,42 +364,18 @@ namespace Eu.Teltaza.MilleDemat
             {
                 var doc = new XmlDocument();
                 doc.LoadXml(xmlExternalPrescription);
-                Func<XmlNode, string, string> get = (node, name) => node.SelectSingleNode(".//*[local-name()='" + name + "']")?.InnerText;
-                var request = new InvioDematNonSsnServiceReference.InvioPrescrittoRicettaBiancaRichiesta
-                {
-                    pinCode = MilleUtils.EncryptBase64(GetDematPublicKey(), credenzialiPerDemat?.Pincode ?? string.Empty),
-                    cfMedico = get(doc, "cfMedico"), codASLAo = get(doc, "codASLAo"), numIscrizAlbo = get(doc, "numIscrizAlbo"),
-                    indirMedico = get(doc, "indirMedico"), telefMedico = get(doc, "telefMedico"), specialClinica = get(doc, "specialClinica"),
-                    dataCompilazione = get(doc, "dataCompilazione"), codDiagnosi = get(doc, "codDiagnosi"), descrDiagnosi = get(doc, "descrDiagnosi"),
-                };
-                var dettagli = new List<InvioDematNonSsnServiceReference.dettaglioPrescrizioneRicettaBiancaType>();
-                foreach (XmlNode n in doc.SelectNodes("//*[local-name()='dettaglioPrescrizioneRicettaBianca']"))
-                {
-                    dettagli.Add(new InvioDematNonSsnServiceReference.dettaglioPrescrizioneRicettaBiancaType
-                    {
-                        codProdPrest = get(n, "codProdPrest"), descrProdPrest = get(n, "descrProdPrest"), quantita = get(n, "quantita"),
-                        tdl = get(n, "tdl") == "C" ? InvioDematNonSsnServiceReference.tdlType.C : InvioDematNonSsnServiceReference.tdlType.L,
-                        descrTestoLiberoNote = get(n, "descrTestoLiberoNote"), prescrizione1 = get(n, "prescrizione1"), prescrizione2 = get(n, "prescrizione2"),
-                        posologia = get(n, "posologia"), durataTrattamento = get(n, "durataTrattamento"), modalitaImpiego = get(n, "modalitaImpiego"),
-                        preparazFarmaceutica = get(n, "preparazFarmaceutica"), numRipetibilita = get(n, "numRipetibilita"), validitaFarm = get(n, "validitaFarm"),
-                    });
-                }
-                request.dettaglioPrescrizioneRicettaBianca = dettagli.ToArray();
+                var request = GetRequest_PrescriptionNonSsn(doc, GetDematPublicKey(), credenzialiPerDemat?.Pincode ?? string.Empty);
 
                 var client = new InvioDematNonSsnServiceReference.demInvioPrescrittoRicettaBianca();
                 Connect(client, readOnlyMetadata.OPZIONE_MELSARIX_urltest_invio_demat_non_ssn, 8000, s => { });
                 var res = CallPrescriptionServiceCoreNoSSN(client, request);
-                if (res.codEsitoInserimento == "0000" || res.codEsitoInserimento == "0001")
+                var status = ProcessResponse_PrescriptionNonSsn(res, ref xmlInternalResponse, ref notifyMessage, ref internalMessage);
+                if (status == ServerResponseStatusType.OK)
                 {
                     responseMetadata.ReturnedNrbe = res.nrbe;
                     responseMetadata.ReturnedPinNrbe = res.pinNrbe;
-                    xmlInternalResponse = MilleUtils.GetXmlInternalResponse(new Dictionary<string, string> { { "NRBE", res.nrbe }, { "PIN_NRBE", res.pinNrbe } });
-                    return ServerResponseStatusType.OK;
                 }
-                foreach (var errore in res.erroreRicetta ?? new InvioDematNonSsnServiceReference.erroreRicettaType[0])
-                    notifyMessage += (notifyMessage.Length == 0 ? string.Empty : "\r\n") + errore.codEsito + " - " + errore.esito;
-                internalMessage = notifyMessage;
-                return ServerResponseStatusType.SERVER_ERROR;
+                return status;
             }
             catch (Exception e)
             {
@@ -367,12 +399,7 @@ namespace Eu.Teltaza.MilleDemat
                 var client = new AnnullaDematNonSsnServiceReference.demAnnullaPrescrittoRicettaBianca();
                 Connect(client, readOnlyMetadata.OPZIONE_MELSARIX_urltest_annulla_demat_non_ssn, 20000, s => { });
                 var res = CallCancellationServiceCoreNoSSN(client, request);
-                if (res.codEsitoAnnullamento == "0000")
-                    return ServerResponseStatusType.Cancelled;
-                foreach (var errore in res.erroreRicetta ?? new AnnullaDematNonSsnServiceReference.erroreRicettaType[0])
-                    notifyMessage += (notifyMessage.Length == 0 ? string.Empty : "\r\n") + errore.codEsito + " - " + errore.esito;
-                internalMessage = notifyMessage;
-                return ServerResponseStatusType.SERVER_ERROR;
+                return ProcessResponse_CancellationNonSsn_core(res, ref xmlInternalResponse, ref notifyMessage, ref internalMessage);
             }
             catch (Exception e)
             {

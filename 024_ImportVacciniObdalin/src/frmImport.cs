@@ -8,12 +8,6 @@ using System.Resources;
 using System.Windows.Forms;
 
 using Microsoft.Win32;
-using Eu.Teltaza.UI.DesignServices.Controls.GridView;
-using Eu.Teltaza.UI.DesignServices.CommonStyles;
-using Eu.Teltaza.MilleCommons.EntityFramework.Logging;
-using Utility.RDBMS.Logger.SqliteFactory;
-using Eu.Teltaza.MilleCommons.Logging.Log4Net;
-using Eu.Teltaza.MilleCommons.Application.ComponentParams;
 using Utility;
 using Beans.Interface;
 using Microsoft.VisualBasic.FileIO;

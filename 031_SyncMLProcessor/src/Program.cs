@@ -251,7 +251,7 @@ namespace SyncMLProcessor
                         return;
                     }
                     Logger.Debug("Verifico se è presente un token di tipo 1E (ovvero il medico stava sincronizzando con RRSNET e prendo l'ultima data in cui ha inviato i dati utente) per usarlo come punto di inzio per l'invio dei pazienti");
-                    gettoni token1E_userData = SyncWorker.FindLastSyncTokenForUser(SyncMLLibCommon.SyncSide.Local, new IdMwUser(userId).IdStr, SyncMLContract.TipoGettone.TEMPO_INVIO_USER_DATA, false);
+                    gettoni token1E_userData = SyncWorker.FindLastSyncTokenForUser(SyncMLLibCommon.SyncSide.CLIENT, new IdMwUser(userId).IdStr, SyncMLContract.TipoGettone.Titolare, false);
                     if (token1E_userData != null)
                     {
                         Logger.Debug("Trovato Token di tipo 1E (E in locale), il plugin al primo avvio lo userà come gettone di invio (7E) impostandolo a: " + token1E_userData.time_rilascio.ToString());
@@ -281,7 +281,7 @@ namespace SyncMLProcessor
                     // workers as their start time.
                     DateTime datetimeParam = lastToken == null? DateTime.Now:lastToken.time_rilascio;
                     // A 1900-01-01 cutoff selects every patient regardless of modification date.
-                    List<string> patientsToSend = SyncWorker.GetPatientsToSync(SyncSide.Local, user.IdMw.IdStr, new DateTime(1900, 1, 1, 0, 0, 0));
+                    List<string> patientsToSend = SyncWorker.GetPatientsToSync(SyncSide.CLIENT, user.IdMw.IdStr, new DateTime(1900, 1, 1, 0, 0, 0));
                     Logger.Info("pazienti trovati da inviare " + patientsToSend.Count);
                     Console.WriteLine("pazienti trovati da inviare " + patientsToSend.Count);
                     if (patientsToSend.Count > 0)
@@ -302,7 +302,7 @@ namespace SyncMLProcessor
                     // sync still runs.
                     try
                     {
-                        List<string> patientsToDischarge = SyncWorker.GetPatientsToSync(SyncSide.Remote, user.IdMw.IdStr, new DateTime(1900, 1, 1, 0, 0, 0));
+                        List<string> patientsToDischarge = SyncWorker.GetPatientsToSync(SyncSide.SERVER, user.IdMw.IdStr, new DateTime(1900, 1, 1, 0, 0, 0));
                         Console.WriteLine("Pazienti trovati da scaricare " + patientsToDischarge.Count);
                         Logger.Info("Pazienti trovati da scaricare " + patientsToDischarge.Count);
                         if (patientsToDischarge.Count > 0)
@@ -369,7 +369,7 @@ namespace SyncMLProcessor
                 // Passed by ref, so SyncUser may replace it; the result is not used afterwards.
                 var lastUpdateUser = DateTime.Now;
                 Logger.Info("Eseguo sincronizzazione utente from client");
-                syncWorker.SyncUser(new IdMwUser(userId).IdEsa, fromCloud, ref lastUpdateUser);
+                syncWorker.SyncUser(new IdMwUser(userId).IdEsa, fromCloud, out lastUpdateUser);
                 Logger.Info("Sincronizzazione utente eseguita correttamente");
 
                 db.SyncMLInProgressReset(SyncLockType.User, userId);

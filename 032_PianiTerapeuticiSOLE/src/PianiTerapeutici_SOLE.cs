@@ -512,9 +512,8 @@ namespace PianiTerapeutici_SOLE
             string lastProg;
             using (var dbm = new MilleDbStorage(GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString())))
             {
-                // A missing or non-numeric stored value restarts the counter at 1. Single quotes
-                // in the user id are doubled so the id stays inside the SQL string literal.
-                var nextPg = int.TryParse(dbm.GetGenericUserOpzioni($" userid = '{utente.IdMw.IdStr?.Replace("'", "''")}' AND opzione = 'SOLE_PT_progressivo'").FirstOrDefault()?.valore, out int i) ? i + 1 : 1;
+                // A missing or non-numeric stored value restarts the counter at 1.
+                var nextPg = int.TryParse(dbm.GetGenericUserOpzioni(utente.IdMw.IdStr, " opzione = 'SOLE_PT_progressivo'").FirstOrDefault()?.valore, out int i) ? i + 1 : 1;
                 // "D4" pads to four digits, so 12 becomes "0012". From 10000 on the counter takes
                 // five digits and the code grows longer.
                 lastProg = nextPg.ToString("D4");

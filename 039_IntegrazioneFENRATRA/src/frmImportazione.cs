@@ -10,8 +10,6 @@ using IntegrazioneFENRATRA.Strutture;
 using Beans.Interface;
 using DAO;
 using log4net;
-using MilleBridge.Interface;
-using MilleBridge.Entities;
 
 namespace IntegrazioneFENRATRA
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Beans;
 using System.Collections.Generic;
+using GestioneAllegatiLib;
 
 namespace IntegrazioneFENRATRA
 {

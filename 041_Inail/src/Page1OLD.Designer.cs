@@ -1,6 +1,6 @@
 namespace Inail {
-    public class Page1OLD : System.Windows.Forms.UserControl {
-        private Inail.Resources.CertificatoMedicoType certificato;
+    public class Page1 : System.Windows.Forms.UserControl {
+        private Beans.Inail_CertificatoMedico certificato;
         private MillebridgeLogic logic;
         private static log4net.ILog log;
         private System.ComponentModel.IContainer components;
@@ -59,7 +59,7 @@ namespace Inail {
         private System.Windows.Forms.TextBox txtIstatNascita;
         private System.Windows.Forms.Label lblIstatNascita;
 
-        public Page1OLD(System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> liNazioni, MillebridgeLogic l) {
+        public Page1(System.Collections.Generic.List<Beans.NazioneCittadinanza> liNazioni, MillebridgeLogic l) {
             TmfXGblMHYafl1PQ0SI.mCANLHlsQ6nH9k51OGA.LIwI0yEHW9();
             InitializeComponent();
             logic = l;
@@ -73,7 +73,7 @@ namespace Inail {
             }
         }
 
-        public void SetCertificato(Inail.Resources.CertificatoMedicoType c) {
+        public void SetCertificato(Beans.Inail_CertificatoMedico c) {
             certificato = c;
             txtCognome.Text = certificato.Lavoratore.Anagrafica.Cognome;
             txtNome.Text = certificato.Lavoratore.Anagrafica.Nome;
@@ -83,9 +83,9 @@ namespace Inail {
             }
 
             if (certificato.Lavoratore.Anagrafica.Sesso.HasValue) {
-                if (certificato.Lavoratore.Anagrafica.Sesso.Value == Inail.Resources.FMType.F) {
+                if (certificato.Lavoratore.Anagrafica.Sesso.Value == Beans.FMType.F) {
                     cmbSesso.SelectedIndex = 1;
-                } else if (certificato.Lavoratore.Anagrafica.Sesso.Value == Inail.Resources.FMType.M) {
+                } else if (certificato.Lavoratore.Anagrafica.Sesso.Value == Beans.FMType.M) {
                     cmbSesso.SelectedIndex = 0;
                 }
             }
@@ -180,7 +180,7 @@ namespace Inail {
             }
 
             if (certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico != null) {
-                Inail.Resources.RecapitiTelefoniciType rec = certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico;
+                Beans.RecapitiTelefoniciType rec = certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico;
                 txtPrefissoTelefono.Text = rec.Telefono.PrefissoInternazionale;
                 txtTelefono.Text = rec.Telefono.Numero;
                 txtPrefissoCellulare.Text = rec.Cellulare.PrefissoInternazionale;
@@ -264,8 +264,8 @@ namespace Inail {
                 return false;
             }
 
-            if (certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico.GetType() == typeof(Inail.Resources.RecapitiTelefoniciType)) {
-                Inail.Resources.RecapitiTelefoniciType recapiti = certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico;
+            if (certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico.GetType() == typeof(Beans.RecapitiTelefoniciType)) {
+                Beans.RecapitiTelefoniciType recapiti = certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico;
                 if (string.IsNullOrEmpty(recapiti.Telefono.Numero) && string.IsNullOrEmpty(recapiti.Cellulare.Numero)) {
                     System.Windows.Forms.MessageBox.Show(WKr2KUMuK1RDjDX0sGf.a3HDsrMCdpBbMOVGOsq.tPTMgKDdjM(681725482 ^ -276870076 ^ -941811090));
                     return false;
@@ -316,21 +316,21 @@ namespace Inail {
             certificato.Lavoratore.Anagrafica.CodiceFiscale = txtCodiceFiscale.Text;
             certificato.Lavoratore.Anagrafica.DataNascita = dtpDataNascita.Value;
             if (cmbSesso.SelectedIndex == 1) {
-                certificato.Lavoratore.Anagrafica.Sesso = Inail.Resources.FMType.F;
+                certificato.Lavoratore.Anagrafica.Sesso = Beans.FMType.F;
             } else if (cmbSesso.SelectedIndex == 0) {
-                certificato.Lavoratore.Anagrafica.Sesso = Inail.Resources.FMType.M;
+                certificato.Lavoratore.Anagrafica.Sesso = Beans.FMType.M;
             }
 
             if (cmbNazioneNascita.SelectedIndex > 0) {
-                System.Collections.Generic.KeyValuePair<string, string> kvp = (System.Collections.Generic.KeyValuePair<string, string>)cmbNazioneNascita.SelectedItem;
-                certificato.Lavoratore.Anagrafica.DatiComunali.Nazione = kvp.Key;
+                Beans.NazioneCittadinanza kvp = (Beans.NazioneCittadinanza)cmbNazioneNascita.SelectedItem;
+                certificato.Lavoratore.Anagrafica.DatiComunali.Nazione = kvp.CodiceBelfiore;
             }
 
             if (rbItalia.Checked) {
                 certificato.Lavoratore.DomicilioLavoratore.DatiComunali.Nazione = WKr2KUMuK1RDjDX0sGf.a3HDsrMCdpBbMOVGOsq.tPTMgKDdjM(2009225707 ^ 2009221969);
             } else if (rbEstero.Checked && cmbNazioneDomicilio.SelectedIndex > 0) {
-                System.Collections.Generic.KeyValuePair<string, string> kvp = (System.Collections.Generic.KeyValuePair<string, string>)cmbNazioneDomicilio.SelectedItem;
-                certificato.Lavoratore.DomicilioLavoratore.DatiComunali.Nazione = kvp.Key;
+                Beans.NazioneCittadinanza kvp = (Beans.NazioneCittadinanza)cmbNazioneDomicilio.SelectedItem;
+                certificato.Lavoratore.DomicilioLavoratore.DatiComunali.Nazione = kvp.CodiceBelfiore;
             }
 
             if (txtAsl.Text != WKr2KUMuK1RDjDX0sGf.a3HDsrMCdpBbMOVGOsq.tPTMgKDdjM(-1477068453 ^ -1477072299)) {
@@ -1040,7 +1040,7 @@ namespace Inail {
             this.PerformLayout();
         }
 
-        static Page1OLD() {
+        static Page1() {
             TmfXGblMHYafl1PQ0SI.mCANLHlsQ6nH9k51OGA.LIwI0yEHW9();
             log = log4net.LogManager.GetLogger(typeof(Page1));
         }

@@ -2,7 +2,7 @@ namespace Inail {
     using System;
     
     
-    public partial class Page2OLD {
+    public partial class Page2 {
         
         private System.ComponentModel.IContainer components = null;
 

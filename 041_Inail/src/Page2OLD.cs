@@ -9,17 +9,17 @@ using Beans.Interface;
 using log4net;
 
 using Inail.Controls;
-using Inail.Resources;
+
 
 namespace Inail
 {
     /// <summary>
     /// User control rappresentante la pagina 2 delle informazioni sul paziente
     /// </summary>
-    public partial class Page2OLD : UserControl
+    public partial class Page2 : UserControl
     {
         #region Fields
-        private CertificatoMedicoType certificato;
+        private Inail_CertificatoMedico certificato;
         private string version;
         private IIdMw patientId;
         private MillebridgeLogic millebridgeLogic;
@@ -31,7 +31,7 @@ namespace Inail
         /// Version "20" hides the emergency-room report number. The mandatory check at 1008 skips
         /// that number only for version 20, so the two must stay in step.
         /// </summary>
-        public Page2OLD(string versione, MillebridgeLogic m, List<KeyValuePair<string, string>> liNazioni, IIdMw patientId)
+        public Page2(string versione, MillebridgeLogic m, List<NazioneCittadinanza> liNazioni, IIdMw patientId)
         {
             // Inizializza i componenti grafici
             this.InitializeComponent();
@@ -64,7 +64,7 @@ namespace Inail
         /// <param name="c">
         /// Il certificato con cui eseguire il binding
         /// </param>
-        public void SetCertificato(CertificatoMedicoType c)
+        public void SetCertificato(Inail_CertificatoMedico c)
         {
             // Keeps the caller's instance, not a copy. Every later edit on this page, including
             // the event handlers, writes straight into it.

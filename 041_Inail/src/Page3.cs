@@ -17,6 +17,7 @@ namespace Inail
 	using MilleBridge;
 
 	using Millewin.Contract;
+	using Comune = Eu.Teltaza.MilleCommons.Beans.Comune;
 
 	public class Page3 : UserControl
     {
@@ -1129,7 +1130,7 @@ namespace Inail
                 // se malattia infettiva metto data di manifestazione
                 if (this.cert.DatiCertificato.MalattiaInfettiva != null)
                 {
-                    if (this.cert.DatiCertificato.MalattiaInfettiva.Value == SINOType.Si)
+                    if (this.cert.DatiCertificato.MalattiaInfettiva.Value == SINOType.S)
                     {
                         this.labelInData.Text = "Data di manifestazione della malattia";
                         // The longer label needs the picker moved right. 80 is its designer
@@ -1153,7 +1154,7 @@ namespace Inail
                 {
                     // For infectious disease the quit-work date and time are disabled and the
                     // checkbox hidden. The early return skips the prognosis rules below.
-                    if (this.cert.DatiCertificato.MalattiaInfettiva.Value == SINOType.Si)
+                    if (this.cert.DatiCertificato.MalattiaInfettiva.Value == SINOType.S)
                     {
                         this.textBoxOraMinutoAbbandono.ReadOnly = true;
                         this.textBoxOraMinutoAbbandono.Enabled = false;

@@ -79,7 +79,7 @@ namespace Inail
                 {
                     if (cert.DatiCertificato.TipoCertificato.HasValue)
                     {
-                        if (cert.DatiCertificato.TipoCertificato.Value == PCDType.Primapagina)
+                        if (cert.DatiCertificato.TipoCertificato.Value == PCDType.P)
                         {
                             // Check-box fields such as this one are copied as they stand, with no
                             // value. Their presence in the output is what marks the choice. A
@@ -90,7 +90,7 @@ namespace Inail
                                 campi.AppendChild(doc.ImportNode(nodeCampo, true));
                             }
                         }
-                        else if (cert.DatiCertificato.TipoCertificato.Value == PCDType.Continuativo)
+                        else if (cert.DatiCertificato.TipoCertificato.Value == PCDType.C)
                         {
                             XmlNode nodeCampo = searchIntoTemplate(docTemplate, "campo", "1,3,5", "nome", "continuativo");
                             if (nodeCampo != null)
@@ -98,7 +98,7 @@ namespace Inail
                                 campi.AppendChild(doc.ImportNode(nodeCampo, true));
                             }
                         }
-                        else if (cert.DatiCertificato.TipoCertificato.Value == PCDType.Definitivo)
+                        else if (cert.DatiCertificato.TipoCertificato.Value == PCDType.D)
                         {
                             XmlNode nodeCampo = searchIntoTemplate(docTemplate, "campo", "1,3,5", "nome", "definitivo");
                             if (nodeCampo != null)
@@ -601,7 +601,7 @@ namespace Inail
                     if (cert.DatiCertificato.InvaliditaRiconosciute.HasValue)
                     {
                         // Yes and No each tick their own box. Any other value ticks neither.
-                        if (cert.DatiCertificato.InvaliditaRiconosciute.Value == SINOType.Si)
+                        if (cert.DatiCertificato.InvaliditaRiconosciute.Value == SINOType.S)
                         {
                             XmlNode nodeCampo = searchIntoTemplate(docTemplate, "campo", "2,4", "nome", "permanente_si");
                             if (nodeCampo != null)
@@ -609,7 +609,7 @@ namespace Inail
                                 campi.AppendChild(doc.ImportNode(nodeCampo, true));
                             }
                         }
-                        else if (cert.DatiCertificato.InvaliditaRiconosciute.Value == SINOType.No)
+                        else if (cert.DatiCertificato.InvaliditaRiconosciute.Value == SINOType.N)
                         {
                             XmlNode nodeCampo = searchIntoTemplate(docTemplate, "campo", "2,4", "nome", "permanente_no");
                             if (nodeCampo != null)
@@ -634,7 +634,7 @@ namespace Inail
                     // autopsia giudiziaria
                     if (cert.DatiCertificato.AutopsiaGiudiziaria.HasValue)
                     {
-                        if (cert.DatiCertificato.AutopsiaGiudiziaria.Value == SINOType.Si)
+                        if (cert.DatiCertificato.AutopsiaGiudiziaria.Value == SINOType.S)
                         {
                             nessuna = false;
                             XmlNode nodeCampo = searchIntoTemplate(docTemplate, "campo", "2,4", "nome", "autopsia");

@@ -639,7 +639,7 @@ namespace FreenetCli
                         node.InnerText = string.Empty;
                         prestazione.AppendChild(node);
 
-                        string datacert = certificato.data_open.ToString(DATAFOR);
+                        string datacert = certificato.data_open.GetValueOrDefault().ToString(DATAFOR);
                         // A non-cancelled certificate carries a reception date; a cancelled one
                         // carries a cancellation date instead, both taken from data_open.
                         if (isApertura)
@@ -820,7 +820,7 @@ namespace FreenetCli
             {
                 foreach (var pressione in item)
                 {
-                    DateTime dt = pressione.data_open;
+                    DateTime dt = pressione.data_open.GetValueOrDefault();
                     string data = String.Empty;
                     data = dt.ToString(DATAFOR);
 
@@ -868,7 +868,7 @@ namespace FreenetCli
                     if (isMisura(ac_code))
                     {
 
-                        DateTime dt = accertamento.data_open;
+                        DateTime dt = accertamento.data_open.GetValueOrDefault();
                         String data = String.Empty;
                         data = dt.ToString(DATAFOR);
 
@@ -937,7 +937,7 @@ namespace FreenetCli
                         component.AppendChild(xnode);
 
                         XmlNode node = xdoc.CreateElement("data");
-                        node.InnerText = cart_incent.data_open.ToString(DATAFOR);
+                        node.InnerText = cart_incent.data_open.GetValueOrDefault().ToString(DATAFOR);
                         xnode.AppendChild(node);
 
                         node = xdoc.CreateElement("codiceicd9");
@@ -1000,7 +1000,7 @@ namespace FreenetCli
                     xnode.AppendChild(node);
 
                     node = xdoc.CreateElement("data");
-                    node.InnerText = annotazione.data_open.ToString(DATAFOR);
+                    node.InnerText = annotazione.data_open.GetValueOrDefault().ToString(DATAFOR);
                     xnode.AppendChild(node);
 
                     node = xdoc.CreateElement("descrizione");
@@ -1052,7 +1052,7 @@ namespace FreenetCli
                         prestazione.AppendChild(node);
 
                         node = xdoc.CreateElement("datainizio");
-                        node.InnerText = problema.data_open.ToString(DATAFOR);
+                        node.InnerText = problema.data_open.GetValueOrDefault().ToString(DATAFOR);
                         prestazione.AppendChild(node);
 
                         node = xdoc.CreateElement("datafine");
@@ -1092,7 +1092,7 @@ namespace FreenetCli
                     prestazione.AppendChild(node);
 
                     node = xdoc.CreateElement("datainizio");
-                    node.InnerText = allergia.data_open.ToString(DATAFOR);
+                    node.InnerText = allergia.data_open.GetValueOrDefault().ToString(DATAFOR);
                     prestazione.AppendChild(node);
 
                     node = xdoc.CreateElement("tipo");
@@ -1174,7 +1174,7 @@ namespace FreenetCli
                         node = xdoc.CreateElement("datarisultato");
                         // A result date is sent only when the result value has non-blank text, and
                         // then it is the record's opening date.
-                        node.InnerText = (((string.IsNullOrEmpty(accertamento.ac_val)) || (accertamento.ac_val.Trim().Equals(""))) ? "": accertamento.data_open.ToString(DATAFOR));
+                        node.InnerText = (((string.IsNullOrEmpty(accertamento.ac_val)) || (accertamento.ac_val.Trim().Equals(""))) ? "": accertamento.data_open.GetValueOrDefault().ToString(DATAFOR));
                         prestazione.AppendChild(node);
 
                         node = xdoc.CreateElement("risultato");
@@ -1203,7 +1203,7 @@ namespace FreenetCli
                     prestazione.AppendChild(node);
 
                     node = xdoc.CreateElement("data");
-                    node.InnerText = terapia.data_open.ToString(DATAFOR);
+                    node.InnerText = terapia.data_open.GetValueOrDefault().ToString(DATAFOR);
                     prestazione.AppendChild(node);
 
                     node = xdoc.CreateElement("qta");
@@ -1289,7 +1289,7 @@ namespace FreenetCli
                         prestazione.AppendChild(node);
 
                         node = xdoc.CreateElement("data");
-                        node.InnerText = concessione.data_upd.ToString(DATAFOR);
+                        node.InnerText = concessione.data_upd.GetValueOrDefault().ToString(DATAFOR);
                         prestazione.AppendChild(node);
 
                         node = xdoc.CreateElement("qta");

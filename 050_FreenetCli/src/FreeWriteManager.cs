@@ -10,10 +10,8 @@ using CoreBusiness;
 using MilleBridge;
 using MilleBridge.DBModel;
 
-using Logger;
 
 using System.Xml;
-using FreenetManager;
 using Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using System.Data.SqlTypes;
@@ -168,7 +166,7 @@ namespace FreenetCli
 
                         // Both dates are the same fixed value with a forced two-way sync, so the
                         // range does not narrow what is synchronised.
-                        String resultSync = new SyncEngine(connMaster).PatientDo(SyncMethod.TwoWayForce, idcart, new DateTime(1900, 1, 1), new DateTime(1900, 1, 1), messaggio, false);
+                        String resultSync = new SyncEngine(connMaster).PatientDo(SyncMethod.PUT, idcart, new DateTime(1900, 1, 1), new DateTime(1900, 1, 1), messaggio, false, true);
 
                         // Runs after the sync, on the id just created.
                         ds.adjustContinuos(idcart);

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 using Beans;
-using Beans.DTO;
 using Utility;
 using System.Runtime.InteropServices;
-using Log4NetConfig;
 using log4net;
 using Newtonsoft.Json;
 using log4net.Appender;

@@ -397,7 +397,7 @@ VALUES
 					userpaz.Cellulare = jnos_002.tel_cell;
 					userpaz.CodiceSanitario = jnos_002.pa_uslcode;
 					//residenza 
-					var ind_resid = new Indirizzo();
+					var ind_resid = new Beans.Indirizzo();
 					ind_resid.Via = jnos_002.resid_indi;
 					ind_resid.Numero = jnos_002.resid_civico;
 					ind_resid.Cap = jnos_002.resid_cap;
@@ -408,7 +408,7 @@ VALUES
 					userpaz.Residenza = ind_resid;
 
 					//domicilio
-					var ind_domici = new Indirizzo();
+					var ind_domici = new Beans.Indirizzo();
 					ind_domici.Via = jnos_002.pa_ind;
 					ind_domici.Numero = jnos_002.domi_civico;
 					ind_domici.Cap = jnos_002.pa_cap;
@@ -897,7 +897,7 @@ VALUES
 				//X XTAC = XML Template XTAC
 				//Questo tipo permette la gestione del template xml di XTAC. con questo tipo in GESPVI ha senso anche il campo cart_immagini.dati che deve contenere l'XML
 				row.tipo = "X";
-				row.ora = now.ToString("HH:mm");
+				row.Ora = now.ToString("HH:mm");
 				row.data_open = now;
 				row.userid = userid_richiedente;
 				if (Properties.Settings.Default.Properties.Cast<SettingsProperty>().Any(prop => prop.Name == "xmltemplateimmagine"))
@@ -948,7 +948,7 @@ VALUES
 				//X XTAC = XML Template XTAC
 				//Questo tipo permette la gestione del template xml di XTAC. con questo tipo in GESPVI ha senso anche il campo cart_immagini.dati che deve contenere l'XML
 				row.tipo = "X";
-				row.ora = datetime.ToString("HH:mm");
+				row.Ora = datetime.ToString("HH:mm");
 				row.data_open = datetime;
 				row.userid = userid_richiedente;
 				if (Properties.Settings.Default.Properties.Cast<SettingsProperty>().Any(prop => prop.Name == "xmltemplateimmagine"))

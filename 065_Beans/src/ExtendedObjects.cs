@@ -392,7 +392,9 @@ namespace Beans
         Ambulatorio,
         NonEsequitoGiàPrenotato,
         EseguitoFuoriRegione,
-        AltraSede
+        AltraSede,
+        // Named by the importer (117) for vaccinations given by the doctor or an associate
+        Luogo_generico
     }
 
     public enum TipoAllegato
@@ -418,7 +420,9 @@ namespace Beans
         descr,
         // Kinds the patient export (073) selects
         ACR,
-        BACHECA
+        BACHECA,
+        // Named by the importer (117): a document received with an imported report
+        EXTERNAL_DOCUMENT
     }
 
     public enum TipoAllergia

@@ -64,7 +64,10 @@ namespace Beans
         // Longer names the DAO and plug-ins use for the same kinds (issue 6)
         Specialistica = ACC,
         Farmaceutica = TER,
-        Riabilitativa = RIA
+        Riabilitativa = RIA,
+        // The paper forms the chronic-patients import (039) names: red (drugs) and blue (services)
+        ROSSA,
+        AZZURRA
     }
 }
 namespace Beans

@@ -31,6 +31,10 @@ public class cart_immagini
 		 set { _time_last=value;}
 		}
 
+	// Named by Freenet (050), which writes the row with its opening date and user
+	public DateTime data_open { get; set; }
+	public string userid { get; set; }
+
 	/// <summary>
 	/// The time is kept as a string next to the DateTime fields, and nothing here relates the two.
 	/// </summary>

@@ -24,7 +24,6 @@ using SyncMLContract;
 using SyncMLLibCommon;
 using System.Resources;
 using DAO;
-using DAO_BASE.DAO;
 using DAO.Millewin;
 
 namespace Plugin_SyncPortable
@@ -80,7 +79,7 @@ namespace Plugin_SyncPortable
         /// </summary>
         private void c_ActionFired(object sender, ctrlMainArgs e)
         {
-            if (e.OperationType == Plugin_SyncPortable.ControlAction.sync)
+            if (e.OperationType == Plugin_SyncPortable.ControlAction.force)
             {
                 DoWork();
                 return;
@@ -385,7 +384,7 @@ namespace Plugin_SyncPortable
                                             //Se presente un token di tipo 1E recupero l'ultimo riferimento temporale
                                             //Caso tipico: primo invio medico è andato a buon fine e nel suo millework ha tutte quelle righe, non sono modiifche locali,
                                             //Dobbiamo quindi creare un token 7E (di invio pazienti a cloud) con la stessa data
-                                            gettoni tokUlt1E = _syncWorker.FindLastSyncTokenForUser(SyncSide.upload, User.IdMw.IdStr, TipoGettone._1_Integral, false);
+                                            gettoni tokUlt1E = _syncWorker.FindLastSyncTokenForUser(SyncSide.CLIENT, User.IdMw.IdStr, TipoGettone.Titolare, false);
                                             // If the doctor has an upload integral token (1E), the
                                             // first send has completed. The patient-sending token
                                             // (7E) starts from that time, stale own rows are
@@ -399,7 +398,7 @@ namespace Plugin_SyncPortable
                                                 {
                                                     //Cancello da sync_queue (esistente solo secondo B2B) 
                                                     //tutte le righe incongruenti prima di fare un rescan locale per il caso primo invio (per fugare eventuali blocchi dovuti a precedenti bug?)
-                                                    db.DeleteOwnPatientsFromQueue(User.IdMw);
+                                                    db.DeletePatientsByPa_Medi(User.IdMw);
                                                 }
                                                 CheckAndSyncLocalPatientsToCloud();
                                             }
@@ -444,13 +443,13 @@ namespace Plugin_SyncPortable
                                             // This token is only built in memory here. It is
                                             // passed in userInfo and persisted later by
                                             // UpdatePatientDischargeToken.
-                                            tokenPatientDischarge = MilleDbStorage.GetNewToken(User.IdMw.IdStr, "E", TipoGettone._7_PatientInternalToken);
+                                            tokenPatientDischarge = MilleDbStorage.GetNewToken(User.IdMw.IdStr, "E", TipoGettone.SendDischargePatients);
 
                                             LoggerAssistenza.Debug("Verifico se è presente un token di tipo 1R (R in locale) per usarlo come punto di inzio per lo scarico dei pazienti");
                                             //Se Non è presente un token di tipo 7R recupero l'ultimo riferimento temporale
                                             //Caso tipico: primo invio medico e medici non hanno mai fatto scarichi successivi
                                             //Dobbiamo quindi creare un token 7R (di scarico pazienti da cloud) con la stessa data
-                                            gettoni tokUlt1R = _syncWorker.FindLastSyncTokenForUser(SyncSide.download, User.IdMw.IdStr, TipoGettone._1_Integral, false);
+                                            gettoni tokUlt1R = _syncWorker.FindLastSyncTokenForUser(SyncSide.SERVER, User.IdMw.IdStr, TipoGettone.Titolare, false);
                                             //Caso in cui non c'è un token locale di tipo 1R, (ad esempio primo invio da postazione: clone only) dobbiamo partire da 1990
                                             if (tokUlt1R != null)
                                             {
@@ -627,7 +626,7 @@ namespace Plugin_SyncPortable
                     LoggerAssistenza.Info("+++ Ricerco pazienti a partire dal " + lastPatientSendingToken + " +++");
 
                     List<string> patientsToSync = _syncWorker.GetPatientsToSync(
-                        SyncMLLibCommon.SyncSide.upload,
+                        SyncMLLibCommon.SyncSide.CLIENT,
                         User.IdMw.IdStr,
                         lastPatientSendingToken);
 
@@ -704,7 +703,7 @@ namespace Plugin_SyncPortable
                 _sync_enabled = _syncWorker.SyncUser(
                     User.IdMw.IdEsa,
                     fromCloud,
-                    ref _time_rilascio);
+                    out _time_rilascio);
                 try
                 {
                     // A prescription failure is logged only. It does not change _sync_enabled and
@@ -1117,7 +1116,7 @@ namespace Plugin_SyncPortable
                 client.webproxy = proxy;
                 LoggerAssistenza.Debug("+++ Recupero pazienti dal cloud per medico : " + userInfo.RRS_Username + " +++");
                 List<String> patientsToSync = client.GetPatientsToSync(
-                    SyncSide.download,
+                    SyncSide.SERVER,
                     userInfo.IdUser.IdStr,
                     userInfo.LastTimeDischargePatient);
 
@@ -1358,14 +1357,14 @@ namespace Plugin_SyncPortable
 
         /// <summary>
         /// Exceptions are logged here so that a failing task never leaves the worker faulted. Only
-        /// PullFromCloud and ProcessQueueElement tasks are handled in this method.
+        /// PushQueueElement (pull from the cloud) and ProcessQueueElement tasks are handled in this method.
         /// </summary>
         private void backgroundWorkerFiles_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
                 SyncTask task = (SyncTask)e.Argument;
-                if (task.TaskType == SyncTaskType.PullFromCloud)
+                if (task.TaskType == SyncTaskType.PushQueueElement)
                 {
                     var userInfo = (UserInfoForSyncro)task.Data;
                     _get_patient_from_cloud(userInfo);

@@ -29,7 +29,7 @@ namespace Plugin_SyncPortable
         }
     }
 
-    public class ctrlMain : ctrl_basePlugin
+    public partial class ctrlMain : ctrl_basePlugin
     {
         public delegate void controActionEventHandler(object sender, ctrlMainArgs e);
 

@@ -108,13 +108,13 @@ namespace CupLazio
                     {
                         //aggiungiamo le proposte riservate e quelle disponibili ricevute dal server del lazio per la scelta dell'utente
                         SQR_S25_SCHEDULE s25 = new SQR_S25_SCHEDULE();
-                        s25.SCH = new SQR_S25_HEADER();
+                        s25.Header = new SQR_S25_HEADER();
 
-                        s25.SCH.DisponibilitaCodice = resp.codiceRichiesta;
-                        s25.SCH.DisponibilitaDescrizione = resp.descrizioneEsito;
+                        s25.Header.DisponibilitaCodice = resp.codiceRichiesta;
+                        s25.Header.DisponibilitaDescrizione = resp.descrizioneEsito;
 
-                        s25.SCH.Nre = resp.parametri.nre;
-                        s25.SCH.RiferimentoTelefonico = resp.parametri.telefono; ;
+                        s25.Header.Nre = resp.parametri.nre;
+                        s25.Header.RiferimentoTelefonico = resp.parametri.telefono; ;
 
                         s25.RESOURCES = new List<SQR_S25_RESOURCES>();
 

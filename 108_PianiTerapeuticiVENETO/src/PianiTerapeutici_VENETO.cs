@@ -93,7 +93,7 @@ namespace PianiTerapeutici_VENETO
         {
             // The url argument is always overwritten. The region setting "PT_elenco" wins, and the
             // hard-coded endpoint is used only when that setting is missing or empty.
-            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_elenco", "");
+            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_elenco", "") as string;
             if (string.IsNullOrEmpty(url))
             {
                 url = "https://sar.azero.veneto.it/elencoProtocolliPianiTerapeutici";
@@ -138,8 +138,8 @@ namespace PianiTerapeutici_VENETO
             var esito = xmlDocument.Descendants("esito").FirstOrDefault()?.Value;
             if (!String.IsNullOrEmpty(esito))
             {
-                output.elencoErrori = new erroreType[1];
-                output.elencoErrori[0] = new erroreType();
+                output.elencoErrori = new ElencoProtocolliPTReference.erroreType[1];
+                output.elencoErrori[0] = new ElencoProtocolliPTReference.erroreType();
                 output.elencoErrori[0].esito = esito;
                 // This is limited to codEsito inside Errore, so the error code is not confused
                 // with the top-level codEsito read above.
@@ -151,7 +151,7 @@ namespace PianiTerapeutici_VENETO
 
         public override VisualizzazionePianoTerapeuticoAifaRicevuta VisualizzaPTCore(VisualizzazionePianoTerapeuticoAifaRichiesta request, string cfAssistitoInChiaro, string url)
         {
-            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_visualizza", "");
+            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_visualizza", "") as string;
             if (string.IsNullOrEmpty(url))
             {
                 url = "https://sar.azero.veneto.it/visualizzazionePianoTerapeuticoAifa";
@@ -183,8 +183,8 @@ namespace PianiTerapeutici_VENETO
             var esito = xmlDocument.Descendants("esito").FirstOrDefault()?.Value;
             if (!String.IsNullOrEmpty(esito))
             {
-                output.elencoErrori = new erroreType[1];
-                output.elencoErrori[0] = new erroreType();
+                output.elencoErrori = new VisualizzaPTReference.erroreType[1];
+                output.elencoErrori[0] = new VisualizzaPTReference.erroreType();
                 output.elencoErrori[0].esito = esito;
                 output.elencoErrori[0].codEsito = xmlDocument.Descendants("Errore").Descendants("codEsito").FirstOrDefault()?.Value;
                 output.elencoErrori[0].tipoErrore = xmlDocument.Descendants("tipoErrore").FirstOrDefault()?.Value;
@@ -226,7 +226,7 @@ namespace PianiTerapeutici_VENETO
 
         public override TrasmissionePianiTerapeuticiAifaRicevuta InviaPianoCore(string url, string cfAssistitoInChiaro, TrasmissionePianiTerapeuticiAifaRichiesta request)
         {
-            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_invia", string.Empty);
+            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_invia", string.Empty) as string;
             if (string.IsNullOrEmpty(url))
             {
                 url = "https://sar.azero.veneto.it/trasmissionePianiTerapeuticiAifa";
@@ -257,8 +257,8 @@ namespace PianiTerapeutici_VENETO
             var esito = xmlDocument.Descendants("esito").FirstOrDefault()?.Value;
             if (!String.IsNullOrEmpty(esito))
             {
-                output.elencoErrori = new erroreType[1];
-                output.elencoErrori[0] = new erroreType();
+                output.elencoErrori = new TrasmissionePTReference.erroreType[1];
+                output.elencoErrori[0] = new TrasmissionePTReference.erroreType();
                 output.elencoErrori[0].esito = esito;
                 output.elencoErrori[0].codEsito = xmlDocument.Descendants("Errore").Descendants("codEsito").FirstOrDefault()?.Value;
                 output.elencoErrori[0].tipoErrore = xmlDocument.Descendants("tipoErrore").FirstOrDefault()?.Value;
@@ -273,7 +273,7 @@ namespace PianiTerapeutici_VENETO
 
         public override AnnullamentoPianoTerapeuticoAifaRicevuta AnnullaPTCore(string url, string cfAssistitoInChiaro, AnnullamentoPianoTerapeuticoAifaRichiesta request)
         {
-            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_annulla", string.Empty);
+            url = DAOManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "PT_annulla", string.Empty) as string;
             if (string.IsNullOrEmpty(url))
             {
                 url = "https://sar.azero.veneto.it/annullamentoPianoTerapeuticoAifa";
@@ -293,8 +293,8 @@ namespace PianiTerapeutici_VENETO
             var esito = xmlDocument.Descendants("esito").FirstOrDefault()?.Value;
             if (!String.IsNullOrEmpty(esito))
             {
-                output.elencoErrori = new erroreType[1];
-                output.elencoErrori[0] = new erroreType();
+                output.elencoErrori = new AnnullaPTReference.erroreType[1];
+                output.elencoErrori[0] = new AnnullaPTReference.erroreType();
                 output.elencoErrori[0].esito = esito;
                 output.elencoErrori[0].codEsito = xmlDocument.Descendants("Errore").Descendants("codEsito").FirstOrDefault()?.Value;
                 output.elencoErrori[0].tipoErrore = xmlDocument.Descendants("tipoErrore").FirstOrDefault()?.Value;
@@ -528,7 +528,7 @@ namespace PianiTerapeutici_VENETO
                 }
                 // After a retry this extracts the body of the new response. The body is what the
                 // *Core methods parse.
-                responseMessage = responseMessage.GetSoapBody();
+                responseMessage = Utils.GetSoapBody(responseMessage);
 
             } while (repeatOperation);
             return responseMessage;

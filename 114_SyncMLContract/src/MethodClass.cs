@@ -13,5 +13,13 @@ namespace SyncMLContract
         PRESCRIPTIONS = 5,
         AGENDAE = 6,
         DELSTORYTABLE = 7,
+        Mk = 8,
+        RegistrazioneMedico = 9,
+        Rustatus = 10,
+        AssistenzaSanitariaTemporanea = 11,
+        AssistenzaSocioEducativa = 12,
+        CittadiniTimbrati = 13,
+        CittadiniUe = 14,
+        AssistenzaFarmaceutica = 15,
     }
 }

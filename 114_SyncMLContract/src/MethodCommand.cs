@@ -8,5 +8,8 @@ namespace SyncMLContract
         DELETE,
         GET,
         PUT,
+        GetCredential,
+        SetCredential,
+        Sync,
     }
 }

@@ -10,5 +10,9 @@ namespace SyncMLContract
         X509,
         NONE,
         MILLENET,
+        JWT,
+        SARA,
+        CredentAuth,
+        HRN,
     }
 }

@@ -13,7 +13,7 @@ using PianiTerapeutici_MELSARIX.TrasmissionePTReference;
 using PianiTerapeutici_MELSARIX.VisualizzaPTReference;
 using PianiTerapeuticiCom;
 using PridaLix;
-using PridaLix.AAGCServiceNew;
+using PridaLix.ServiceConnector.AAGCServiceNew;
 
 namespace PianiTerapeutici_TELBELIA
 {

@@ -122,7 +122,7 @@ namespace SyncClient
             bool cloudActive = false;
             bool strongCrypt = true;
 
-            DAO.Millewin.CloudUtility.ReadCloudProperties(ref serverAddress, ref serverPort, ref cloudActive, ref strongCrypt);
+            DAO.Millewin.CloudUtility.ReadCloudProperties(out serverAddress, out serverPort, out strongCrypt); cloudActive = DAO.Millewin.CloudUtility.ReadCloudEnabled();
 
             // verifica se la gestione dati su cloud è abilitata, in caso contrario interrompe l'operazione
             if (!cloudActive)

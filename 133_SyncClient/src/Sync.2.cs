@@ -30,17 +30,17 @@ namespace SyncClient
             try
             {
                 var userid = userIdEsa.esa2string();
-                using (SyncEngine sync = new SyncEngine(DBCP))
+                using (SyncEngine sync = new SyncEngine(ConnectionParams))
                 {
                     // The schema version goes into the shared header before any request, so the
                     // server can match the payload to the local database schema.
-                    _Header.VerDTD = sync.GetSchemaVersion();
+                    _header.VerDTD = sync.GetSchemaVersion();
                 }
                 CreateCurrentUserFromId(userid);
-                SyncSide reqSide = fromCloud ? SyncSide.AllMW : SyncSide.AllLocali;
+                SyncSide reqSide = fromCloud ? SyncSide.SERVER : SyncSide.CLIENT;
                 if (_user_info != null)
                 {
-                    bRet = SyncAgendaeWithServer(SyncWay.Down, reqSide, _user_info.IdMw.IdStr, true, false);
+                    bRet = SyncAgendaeWithServer(SyncWay.ONE_WAY, reqSide, _user_info.IdMw.IdStr, true, false);
                 }
             }
             catch (Exception exc)
@@ -71,7 +71,7 @@ namespace SyncClient
             {
                 if (userid != null)
                     CreateCurrentUserFromId(userid);
-                SyncEngine sync = new SyncEngine(DBCP);
+                SyncEngine sync = new SyncEngine(ConnectionParams);
                 users medico_ospite = null;
                 if (!string.IsNullOrEmpty(ospiteUserId))
                     medico_ospite = sync.UserInfoGetFromId(ospiteUserId);
@@ -90,8 +90,8 @@ namespace SyncClient
                     // The full-user fetch replaces the current user with the guest, so the calling
                     // user is restored before the guest flag and staff links are written for it.
                     CreateCurrentUserFromId(userid);
-                    _Header.VerDTD = sync.GetSchemaVersion();
-                    UserAdapter userAdapter = new UserAdapter(DBCP);
+                    _header.VerDTD = sync.GetSchemaVersion();
+                    UserAdapter userAdapter = new UserAdapter(ConnectionParams);
                     userAdapter.SetUserOspite(medico_ospite.userid);
                     // Every staff member linked to the calling user is also linked to the guest
                     // doctor; a linked doctor becomes an assistant of the guest.
@@ -104,7 +104,7 @@ namespace SyncClient
                     {
                         // A doctor link to the guest is added only if the calling user is not
                         // already among the guest's figures, so repeated calls add no duplicate.
-                        if (sync.GetFigureFromMedico(medico_ospite.userid).Find(delegate(Beans.Figura f) { return f.CodiceUtente.compare(userid); }) == null)
+                        if (sync.GetFigureFromMedico(medico_ospite.userid).Find(delegate(Beans.Figura f) { return f.CodiceUtente.Equals(new Beans.IdMwUser(userid)); }) == null)
                         {
                             AddFigureForUser(userid, sync, medico_ospite);
                         }
@@ -156,7 +156,7 @@ namespace SyncClient
             bool bResult = false;
             try
             {
-                SyncEngine sync = new SyncEngine(DBCP);
+                SyncEngine sync = new SyncEngine(ConnectionParams);
                 CreateCurrentUserFromCF(codiceFiscale);
                 // An unknown tax code gets a stub user whose tax code doubles as the username, so
                 // the full download can identify it; the user is then reloaded from the local
@@ -171,7 +171,7 @@ namespace SyncClient
                     CreateCurrentUserFromCF(codiceFiscale);
                 }
 
-                _Header.VerDTD = sync.GetSchemaVersion();
+                _header.VerDTD = sync.GetSchemaVersion();
 
                 var start_time = new DateTime(1900, 1, 1, 0, 0, 0);
                 if (String.IsNullOrEmpty(_user_info.RrsnetUsername))
@@ -179,10 +179,10 @@ namespace SyncClient
                     _user_info.RrsnetUsername = codiceFiscale;
                 }
 
-                bResult = SyncTokensAndGetTime(SyncWay.Down, SyncSide.AllMW, _user_info.IdMw.IdStr, false, false, out start_time);
+                bResult = SyncTokensAndGetTime(SyncWay.ONE_WAY, SyncSide.SERVER, _user_info.IdMw.IdStr, false, false, out start_time);
                 // The full two-sided sync runs only after the user-data token pass succeeded.
                 if (bResult)
-                    SyncBothSides(SyncWay.Down, SyncSide.AllMW, _user_info.IdMw.IdStr, false);
+                    SyncBothSides(SyncWay.ONE_WAY, SyncSide.SERVER, _user_info.IdMw.IdStr, false);
             }
             catch (Exception exc)
             {
@@ -199,9 +199,9 @@ namespace SyncClient
             bool ret = false;
             try
             {
-                SyncEngine sync = new SyncEngine(DBCP);
-                _Header.VerDTD = sync.GetSchemaVersion();
-                ret = SyncForWay(SyncWay.Down, SyncSide.AllMW, codiceFiscale, ospite);
+                SyncEngine sync = new SyncEngine(ConnectionParams);
+                _header.VerDTD = sync.GetSchemaVersion();
+                ret = SyncForWay(SyncWay.ONE_WAY, SyncSide.SERVER, codiceFiscale, ospite);
             }
             catch (Exception exc)
             {
@@ -228,7 +228,7 @@ namespace SyncClient
             bool bRet = false;
             try
             {
-                SyncEngine sync = new SyncEngine(DBCP);
+                SyncEngine sync = new SyncEngine(ConnectionParams);
                 var patient_id = patientIdEsa.esa2string();
                 // With no current user, the patient's treating doctor (pa_medi) becomes the
                 // current user; a patient unknown locally is fetched from the cloud instead.
@@ -237,7 +237,7 @@ namespace SyncClient
                     pazienti_nos02 paz_info = sync.PatientInfoGetFromId(patient_id);
                     if (paz_info != null)
                     {
-                        UserAdapter autorizzato = new UserAdapter(DBCP);
+                        UserAdapter autorizzato = new UserAdapter(ConnectionParams);
                         _user_info = autorizzato.GetUserFromId(paz_info.pa_medi);
 
                     }
@@ -247,9 +247,9 @@ namespace SyncClient
                     }
                 }
                 if (fromServer) //Recupero da server
-                    bRet = CheckSyncPermission(SyncWay.Down, SyncSide.AllMW, patient_id, false, forceCompleteSync, false, syncDelStory, srvConnParams);
+                    bRet = CheckSyncPermission(SyncWay.ONE_WAY, SyncSide.SERVER, patient_id, false, forceCompleteSync, false, syncDelStory, srvConnParams);
                 else //Upload
-                    bRet = CheckSyncPermission(SyncWay.Down, SyncSide.AllLocali, patient_id, false, forceCompleteSync, false, syncDelStory, srvConnParams);
+                    bRet = CheckSyncPermission(SyncWay.ONE_WAY, SyncSide.CLIENT, patient_id, false, forceCompleteSync, false, syncDelStory, srvConnParams);
             }
             catch (Exception exc)
             {
@@ -269,14 +269,14 @@ namespace SyncClient
             bool bRet = false;
             try
             {
-                SyncEngine sync = new SyncEngine(DBCP);
+                SyncEngine sync = new SyncEngine(ConnectionParams);
                 var patient_id = patientIdEsa.esa2string();
                 if (_user_info == null)
                 {
                     pazienti_nos02 paz_info = sync.PatientInfoGetFromId(patient_id);
                     if (paz_info != null)
                     {
-                        UserAdapter autorizzato = new UserAdapter(DBCP);
+                        UserAdapter autorizzato = new UserAdapter(ConnectionParams);
                         _user_info = autorizzato.GetUserFromId(paz_info.pa_medi);
                     }
                     else
@@ -285,7 +285,7 @@ namespace SyncClient
                     }
                 }
 
-                bRet = SynchronizeDataFromClient(patient_id, false, forceCompleteSync, false, syncDelStory, start_sync_time);
+                bRet = SendToServerAndTokenPatient(patient_id, false, forceCompleteSync, false, syncDelStory, start_sync_time);
             }
             catch (Exception exc)
             {
@@ -309,11 +309,11 @@ namespace SyncClient
             {
                 if (_user_info == null)
                 {
-                    SyncEngine sync = new SyncEngine(DBCP);
+                    SyncEngine sync = new SyncEngine(ConnectionParams);
                     pazienti_nos02 paz_info = sync.PatientInfoGetFromId(patient_id);
                     if (paz_info != null)
                     {
-                        UserAdapter autorizzato = new UserAdapter(DBCP);
+                        UserAdapter autorizzato = new UserAdapter(ConnectionParams);
                         _user_info = autorizzato.GetUserFromId(paz_info.pa_medi);
                     }
                     else
@@ -325,7 +325,7 @@ namespace SyncClient
                     }
                 }
                 // Recupero da cloud
-                bRet = IsSyncPermitted(SyncWay.Down, SyncSide.AllMW, patient_id, false, false /*Progress*/, true);
+                bRet = IsSyncPermitted(SyncWay.ONE_WAY, SyncSide.SERVER, patient_id, false, false /*Progress*/, true);
             }
             catch (Exception exc)
             {
@@ -335,14 +335,14 @@ namespace SyncClient
             return bRet;
         }
 
-        public bool GetPatientFromCloud(Utility.DBConnectionParams DBCP, string ut_cf, string patientIdEsa)
+        public bool GetPatientFromCloud(Utility.DBConnectionParams ConnectionParams, string ut_cf, string patientIdEsa)
         {
             bool bRet = false;
             try
             {
                 CreateCurrentUserFromCF(ut_cf);
                 string patient_id = patientIdEsa.esa2string();
-                bRet = IsSyncPermitted(SyncWay.Down, SyncSide.AllMW, patient_id, false, false /*Progress*/, true);
+                bRet = IsSyncPermitted(SyncWay.ONE_WAY, SyncSide.SERVER, patient_id, false, false /*Progress*/, true);
             }
             catch (Exception exc)
             {
@@ -372,7 +372,7 @@ namespace SyncClient
             bool bRet = false;
             try
             {
-                bRet = SyncSystemTables(dbcp, SyncSide.Locali, syncMethod, Tables);
+                bRet = SyncSystemTables(dbcp, SyncSide.CLIENT, syncMethod, Tables);
             }
             catch (Exception exc)
             {
@@ -388,35 +388,35 @@ namespace SyncClient
             DateTime dtStart = DateTime.Now;
             DateTime new_spre = new DateTime(1900, 1, 1, 0, 0, 0);
 
-            gettoni gett = FindSyncTokenNoAlert(SyncSide.AllMW, userId, SyncMLContract.TipoGettone.UtenteAnagrafico, progress);
+            gettoni gett = FindSyncTokenNoAlert(SyncSide.SERVER, userId, SyncMLContract.TipoGettone.Titolare, progress);
             // A missing token means "never synced": 1 Jan 1900 as the lower bound asks for all
             // user data.
             DateTime spreMw = (gett == null)
                 ? new DateTime(1900, 1, 1, 0, 0, 0)
                 : gett.time_rilascio;
 
-            gettoni gets = FindSyncTokenNoAlert(SyncSide.AllLocali, userId, SyncMLContract.TipoGettone.UtenteAnagrafico, progress);
+            gettoni gets = FindSyncTokenNoAlert(SyncSide.CLIENT, userId, SyncMLContract.TipoGettone.Titolare, progress);
             DateTime spreLoc = (gets == null)
                 ? new DateTime(1900, 1, 1, 0, 0, 0)
                 : gets.time_rilascio;
 
-            if (way == SyncWay.Down && side == SyncSide.AllLocali || way == SyncWay.BiDirectional)
+            if (way == SyncWay.ONE_WAY && side == SyncSide.CLIENT || way == SyncWay.TWO_WAY)
             {
                 if (bRet)
                 {
                     dtStart = DateTime.Now;
-                    int status = SyncUserData(SyncSide.AllLocali, userId, ospite, dtStart, spreLoc, spreMw);
+                    int status = SyncUserData(SyncSide.CLIENT, userId, ospite, dtStart, spreLoc, spreMw);
                     // Only status 500 counts as failure here; any other code, including 204, saves
                     // the local user-data token at this run's start time.
                     if (status != 500)
-                        bRet = SaveSyncToken(SyncSide.AllLocali, userId, gets, SyncMLContract.TipoGettone.UtenteAnagrafico, dtStart, false);
+                        bRet = SaveSyncToken(SyncSide.CLIENT, userId, gets, SyncMLContract.TipoGettone.Titolare, dtStart, false);
                     else
                         bRet = false;
                     new_spre = spreLoc;
                 }
             }
 
-            if (way == SyncWay.Down && side == SyncSide.AllMW || way == SyncWay.BiDirectional)
+            if (way == SyncWay.ONE_WAY && side == SyncSide.SERVER || way == SyncWay.TWO_WAY)
             {
                 if (bRet)
                 {
@@ -424,11 +424,11 @@ namespace SyncClient
                     // changes made during the exchange are picked up again next time rather than
                     // lost.
                     dtStart = DateTime.Now;
-                    int status = SyncUserData(SyncSide.AllMW, userId, ospite, dtStart, spreMw, spreLoc);
+                    int status = SyncUserData(SyncSide.SERVER, userId, ospite, dtStart, spreMw, spreLoc);
                     // The MW pass runs only if the local pass left the result true, so in a
                     // bidirectional run a failed local pass skips the download entirely.
                     if (status != 500)
-                        bRet = SaveSyncToken(SyncSide.AllMW, userId, gett, SyncMLContract.TipoGettone.UtenteAnagrafico, dtStart, false);
+                        bRet = SaveSyncToken(SyncSide.SERVER, userId, gett, SyncMLContract.TipoGettone.Titolare, dtStart, false);
                     else
                         bRet = false;
                     // With BiDirectional the MW branch runs last, so the reported start time is
@@ -448,25 +448,25 @@ namespace SyncClient
             bool bRet = true;
             DateTime dtStart = DateTime.Now;
 
-            gettoni gett = FindSyncTokenNoAlert(SyncSide.AllMW, userId, SyncMLContract.TipoGettone.Agenda, progress);
+            gettoni gett = FindSyncTokenNoAlert(SyncSide.SERVER, userId, SyncMLContract.TipoGettone.Agenda, progress);
             DateTime spreMw = (gett == null)
                 ? new DateTime(1900, 1, 1, 0, 0, 0)
                 : gett.time_rilascio;
 
-            gettoni gets = FindSyncTokenNoAlert(SyncSide.AllLocali, userId, SyncMLContract.TipoGettone.Agenda, progress);
+            gettoni gets = FindSyncTokenNoAlert(SyncSide.CLIENT, userId, SyncMLContract.TipoGettone.Agenda, progress);
             // With no local agenda token the read starts three months back instead of at 1900, so
             // a first upload sends only recent appointments rather than the whole local history.
             DateTime spreLoc = (gets == null)
                 ? DateTime.Now.AddMonths(-3)
                 : gets.time_rilascio;
 
-            if (way == SyncWay.Down && side == SyncSide.AllLocali || way == SyncWay.BiDirectional)
+            if (way == SyncWay.ONE_WAY && side == SyncSide.CLIENT || way == SyncWay.TWO_WAY)
             {
-                bRet = SyncDelStoryTables(SyncSide.AllLocali, userId, exclude_tables, spreLoc);
+                bRet = SyncDelStoryTables(SyncSide.CLIENT, userId, exclude_tables, spreLoc);
                 if (bRet)
                 {
                     dtStart = DateTime.Now;
-                    int status = SyncAgendaeData(SyncSide.AllLocali, userId, updateTimeLast, dtStart, spreLoc, spreMw);
+                    int status = SyncAgendaeData(SyncSide.CLIENT, userId, updateTimeLast, dtStart, spreLoc, spreMw);
                     if (status != 500)
                     {
                         // Only a 200 advances the local agenda token; a 204 (nothing to send) or
@@ -474,7 +474,7 @@ namespace SyncClient
                         // true.
                         if (status == 200)
                         {
-                            bRet = SaveSyncToken(SyncSide.AllLocali, userId, gets, SyncMLContract.TipoGettone.Agenda, dtStart, false);
+                            bRet = SaveSyncToken(SyncSide.CLIENT, userId, gets, SyncMLContract.TipoGettone.Agenda, dtStart, false);
                         }
                     }
                     else
@@ -482,18 +482,18 @@ namespace SyncClient
                 }
             }
 
-            if (way == SyncWay.Down && side == SyncSide.AllMW || way == SyncWay.BiDirectional)
+            if (way == SyncWay.ONE_WAY && side == SyncSide.SERVER || way == SyncWay.TWO_WAY)
             {
                 errorLog.Debug("SyncAgendae utente: " + userId + " spre locale: " + spreLoc.ToString("yyyy-MM-dd HH:mm:ss"));
                 // The result of this pass overwrites the local pass's result, so in a
                 // bidirectional run a local failure can be masked by a successful download.
-                bRet = SyncDelStoryTables(SyncSide.AllMW, userId, exclude_tables, spreMw);
+                bRet = SyncDelStoryTables(SyncSide.SERVER, userId, exclude_tables, spreMw);
                 if (bRet)
                 {
                     errorLog.Debug("SyncDelStoryTables completata");
                     dtStart = DateTime.Now;
                     errorLog.Debug("SyncAgendaeData inizio: " + Environment.StackTrace);
-                    int status = SyncAgendaeData(SyncSide.AllMW, userId, updateTimeLast, dtStart, spreMw, spreLoc);
+                    int status = SyncAgendaeData(SyncSide.SERVER, userId, updateTimeLast, dtStart, spreMw, spreLoc);
                     errorLog.Debug("SyncAgendaeData fine");
                     if (status != 500)
                     {
@@ -502,8 +502,8 @@ namespace SyncClient
                         if (status == 200)
                         {
                             errorLog.Debug("Salvataggio gettone agenda");
-                            LogData.Debug("Nuovo gettone agenda: " + dtStart.ToString("yyyy-MM-dd HH:mm:ss"));
-                            bRet = SaveSyncToken(SyncSide.AllMW, userId, gett, SyncMLContract.TipoGettone.Agenda, dtStart, false);
+                            DebugLog.Debug("Nuovo gettone agenda: " + dtStart.ToString("yyyy-MM-dd HH:mm:ss"));
+                            bRet = SaveSyncToken(SyncSide.SERVER, userId, gett, SyncMLContract.TipoGettone.Agenda, dtStart, false);
                             errorLog.Debug("Gettone agenda salvato");
                         }
                     }
@@ -521,19 +521,19 @@ namespace SyncClient
         private int SyncAgendaeData(SyncSide side, string userId, bool updateTimeLast, DateTime startSync, DateTime timeRilascio, DateTime oppositeTimeRilascio)
         {
             string connectionParameters = BuildConnectionParameters(true, "", "", "", 0).ToString();
-            using (SyncEngine sync = new SyncEngine(DBCP))
+            using (SyncEngine sync = new SyncEngine(ConnectionParams))
             {
-                if (side == SyncSide.AllMW)
+                if (side == SyncSide.SERVER)
                 {
                     SyncMLUserRequestGet request = new SyncMLUserRequestGet();
                     request.UserId = userId;
                     request.TimeRilascio = timeRilascio;
                     request.OppositeTimeRilascio = oppositeTimeRilascio;
                     request.JsonConnectionParameters = connectionParameters;
-                    request.Header = _Header;
+                    request.Header = _header;
                     // Agenda calls allow 60000 ms, presumably milliseconds, for the server round
                     // trip.
-                    SyncMLResponse response = ExecuteSyncCall(M.Agenda, C.Get, request, 60000);
+                    SyncMLResponse response = ExecuteSyncCall(M.AGENDAE, C.GET, request, 60000);
                     if (response.Status == 200)
                     {
                         string json = CompressionExtensions.UncompressedString(response.Data);
@@ -543,13 +543,13 @@ namespace SyncClient
                             appointments = JsonConvert.DeserializeObject<List<agenda>>(data["agenda"]?.ToString());
                         if (appointments.Count > 0)
                         {
-                            LogData.Debug("Agenda ricevuta alle " + startSync.ToString("yyyy-MM-dd HH:mm:ss") + ", verifica appuntamenti cancellati");
+                            DebugLog.Debug("Agenda ricevuta alle " + startSync.ToString("yyyy-MM-dd HH:mm:ss") + ", verifica appuntamenti cancellati");
                             // Appointments already deleted locally are dropped from the server
                             // list, and the payload is rebuilt and recompressed so the write below
                             // never restores them.
                             if (sync.RemoveDeletedAppointmentsFromList(appointments))
                             {
-                                LogData.Debug("Rimossi appuntamenti cancellati");
+                                DebugLog.Debug("Rimossi appuntamenti cancellati");
                                 data.Remove("agenda");
                                 // The list goes back in as a JSON string value, not a JSON array,
                                 // so the reader of response.Data must accept that form for the
@@ -557,12 +557,12 @@ namespace SyncClient
                                 data.Add("agenda", JsonConvert.SerializeObject(appointments));
                                 response.Data = CompressionExtensions.CompressedBase64String(data.ToString());
                             }
-                            LogData.Debug("Agenda dal server: " + json);
+                            DebugLog.Debug("Agenda dal server: " + json);
                         }
                         // The write result is mapped to HTTP-like codes: "ERROR" becomes 500,
                         // "NO_DATA" 204, anything else 200; callers treat only 500 as failure and
                         // only 200 as grounds to advance the token.
-                        string result = sync.AgendaeDo(SyncMethod.Write, userId, startSync, oppositeTimeRilascio, response.Data, updateTimeLast);
+                        string result = sync.AgendaeDo(SyncMethod.PUT, userId, startSync, oppositeTimeRilascio, response.Data, updateTimeLast);
                         if (result == "ERROR")
                             return 500;
                         if (result == "NO_DATA")
@@ -573,9 +573,9 @@ namespace SyncClient
                     // the server does not count as failure for the caller.
                     return response.Status;
                 }
-                if (side == SyncSide.AllLocali)
+                if (side == SyncSide.CLIENT)
                 {
-                    string localData = sync.AgendaeDo(SyncMethod.Read, userId, timeRilascio, oppositeTimeRilascio, string.Empty, updateTimeLast);
+                    string localData = sync.AgendaeDo(SyncMethod.GET, userId, timeRilascio, oppositeTimeRilascio, string.Empty, updateTimeLast);
                     // Nothing changed locally since the token, so no Put is sent and 204 is
                     // reported.
                     if (string.IsNullOrEmpty(localData))
@@ -583,15 +583,15 @@ namespace SyncClient
                         return 204;
                     }
                     string json = CompressionExtensions.UncompressedString(localData);
-                    LogData.Debug("Agenda locale: " + json);
+                    DebugLog.Debug("Agenda locale: " + json);
                     SyncMLUserRequestPut request = new SyncMLUserRequestPut();
                     request.UserId = userId;
                     request.Data = localData;
                     request.TimeStartSyncro = startSync;
                     request.UpdateTimeLast = updateTimeLast;
                     request.JsonConnectionParameters = connectionParameters;
-                    request.Header = _Header;
-                    SyncMLResponse response = ExecuteSyncCall(M.Agenda, C.Put, request, 60000);
+                    request.Header = _header;
+                    SyncMLResponse response = ExecuteSyncCall(M.AGENDAE, C.PUT, request, 60000);
                     return response.Status;
                 }
             }
@@ -607,16 +607,16 @@ namespace SyncClient
             try
             {
                 var userid = userIdEsa.esa2string();
-                using (SyncEngine sync = new SyncEngine(DBCP))
+                using (SyncEngine sync = new SyncEngine(ConnectionParams))
                 {
-                    _Header.VerDTD = sync.GetSchemaVersion();
+                    _header.VerDTD = sync.GetSchemaVersion();
                 }
 
                 CreateCurrentUserFromId(userid);
-                SyncSide reqSide = fromCloud ? SyncSide.AllMW : SyncSide.AllLocali;
+                SyncSide reqSide = fromCloud ? SyncSide.SERVER : SyncSide.CLIENT;
                 if (_user_info != null)
                 {
-                    bRet = SyncPrescriptionsInternal(SyncWay.Down, reqSide, _user_info.IdMw.IdStr, true, false);
+                    bRet = SyncPrescriptionsInternal(SyncWay.ONE_WAY, reqSide, _user_info.IdMw.IdStr, true, false);
                 }
             }
             catch (Exception exc)
@@ -631,46 +631,46 @@ namespace SyncClient
         {
             bool bRet = true;
             DateTime dtStart = DateTime.Now;
-            gettoni gett = FindSyncTokenNoAlert(SyncSide.AllMW, userId, SyncMLContract.TipoGettone.Prescrizioni, progress);
+            gettoni gett = FindSyncTokenNoAlert(SyncSide.SERVER, userId, SyncMLContract.TipoGettone.Prescriptions, progress);
             DateTime spreMw = (gett == null)
                 ? DateTime.Now.AddMonths(-1)
                 : gett.time_rilascio < DateTime.Now.AddMonths(-1)
                 ? DateTime.Now.AddMonths(-1)
                 : gett.time_rilascio;
 
-            gettoni gets = FindSyncTokenNoAlert(SyncSide.AllLocali, userId, SyncMLContract.TipoGettone.Prescrizioni, progress);
+            gettoni gets = FindSyncTokenNoAlert(SyncSide.CLIENT, userId, SyncMLContract.TipoGettone.Prescriptions, progress);
             DateTime spreLoc = (gets == null)
                 ? DateTime.Now.AddMonths(-1)
                 : gets.time_rilascio < DateTime.Now.AddMonths(-1)
                 ? DateTime.Now.AddMonths(-1)
                 : gets.time_rilascio;
 
-            if (way == SyncWay.Down && side == SyncSide.AllLocali || way == SyncWay.BiDirectional)
+            if (way == SyncWay.ONE_WAY && side == SyncSide.CLIENT || way == SyncWay.TWO_WAY)
             {
                 dtStart = DateTime.Now;
-                int status = SyncPrescriptions2(SyncSide.AllLocali, userId, updateTimeLast, dtStart, spreLoc, spreMw);
+                int status = SyncPrescriptions2(SyncSide.CLIENT, userId, updateTimeLast, dtStart, spreLoc, spreMw);
                 if (status != 500)
                 {
                     // Unlike the MW branch, the local prescription token is saved on every status
                     // other than 500, including 204, so an empty read still moves the local
                     // watermark to this run's start.
-                    bRet = SaveSyncToken(SyncSide.AllLocali, userId, gets, SyncMLContract.TipoGettone.Prescrizioni, dtStart, false);
+                    bRet = SaveSyncToken(SyncSide.CLIENT, userId, gets, SyncMLContract.TipoGettone.Prescriptions, dtStart, false);
                 }
                 else
                     bRet = false;
             }
 
-            if (way == SyncWay.Down && side == SyncSide.AllMW || way == SyncWay.BiDirectional)
+            if (way == SyncWay.ONE_WAY && side == SyncSide.SERVER || way == SyncWay.TWO_WAY)
             {
                 dtStart = DateTime.Now;
-                int status = SyncPrescriptions2(SyncSide.AllMW, userId, updateTimeLast, dtStart, spreMw, spreLoc);
+                int status = SyncPrescriptions2(SyncSide.SERVER, userId, updateTimeLast, dtStart, spreMw, spreLoc);
                 if (status != 500)
                 {
                     // For the MW side the token advances only on 200; any other non-500 status
                     // returns true without moving the watermark.
                     if (status == 200)
                     {
-                        bRet = SaveSyncToken(SyncSide.AllMW, userId, gett, SyncMLContract.TipoGettone.Prescrizioni, dtStart, false);
+                        bRet = SaveSyncToken(SyncSide.SERVER, userId, gett, SyncMLContract.TipoGettone.Prescriptions, dtStart, false);
                     }
                 }
                 else

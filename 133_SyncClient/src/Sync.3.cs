@@ -41,7 +41,7 @@ namespace SyncClient
 			{
 				switch (syncSide)
 				{
-				case SyncSide.Cloud:
+				case SyncSide.SERVER:
 				{
 					int num3 = 0;
 					// Pages until the cursor comes back as 1900-01-01. Each batch's end time, from
@@ -54,11 +54,11 @@ namespace SyncClient
 						syncMLPrescriptionRequestGet.TimeRilascio = timeStartSyncroFilter;
 						syncMLPrescriptionRequestGet.OppositeTimeRilascio = timeStartSyncroPatientFilter;
 						syncMLPrescriptionRequestGet.JsonConnectionParameters = jsonConnectionParameters;
-						syncMLPrescriptionRequestGet.Header = NswiLrEItL;
+						syncMLPrescriptionRequestGet.Header = _header;
 						syncMLPrescriptionRequestGet.Limit = num;
 						syncMLPrescriptionRequestGet.not_in_status = not_in_status;
 						ChangePwdLog.Debug("Sync.SyncPatient<<Request>> Ilmio.queue   with para.tempo_rilascio_start: " + timeStartSyncroFilter);
-						SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.SyncPatient, MethodCommand.Get, syncMLPrescriptionRequestGet, 60000);
+						SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.GET, syncMLPrescriptionRequestGet, 60000);
 						// 204 on the first page means the cloud had nothing and is passed back as
 						// is. 204 on a later page only means the last full page was exactly the
 						// end, so the run still counts as 200.
@@ -92,7 +92,7 @@ namespace SyncClient
 						}
 						// The batch is applied from the still-compressed Data. The deserialized
 						// list is used only for the page count and the debug log.
-						syncEngine.PrescriptionDo(SyncMethod.Sync, userid, timeStart, timeStartSyncroPatientFilter, null, 0, syncMLResponse.Data, UpdateTimeLast, ref recordSyncEnd);
+						syncEngine.PrescriptionDo(SyncMethod.PUT, userid, timeStart, timeStartSyncroPatientFilter, null, 0, syncMLResponse.Data, UpdateTimeLast, out recordSyncEnd);
 						timeStartSyncroFilter = recordSyncEnd;
 						// A batch shorter than the limit is the last one. With the default limit
 						// of 200, a page of 150 ends the loop and a page of 200 asks again.
@@ -104,7 +104,7 @@ namespace SyncClient
 					}
 					return 200;
 				}
-				case SyncSide.Millewin:
+				case SyncSide.CLIENT:
 				{
 					int num3 = 0;
 					SyncMLResponse syncMLResponse = new SyncMLResponse();
@@ -113,7 +113,7 @@ namespace SyncClient
 					while (timeStartSyncroFilter != new DateTime(1900, 1, 1))
 					{
 						ChangePwdLog.Debug("Sync.SyncPatient<<Request>> Molo.queue    with para.tempo_rilascio_start: " + timeStartSyncroFilter);
-						string text2 = syncEngine.PrescriptionDo(SyncMethod.Browse, userid, timeStartSyncroFilter, timeStartSyncroPatientFilter, not_in_status, num, string.Empty, UpdateTimeLast, ref recordSyncEnd);
+						string text2 = syncEngine.PrescriptionDo(SyncMethod.GET, userid, timeStartSyncroFilter, timeStartSyncroPatientFilter, not_in_status, num, string.Empty, UpdateTimeLast, out recordSyncEnd);
 						// An empty result from Browse returns 204 even after earlier pages were
 						// sent, unlike the cloud branch, which turns that case into 200.
 						if (string.IsNullOrEmpty(text2))
@@ -146,10 +146,10 @@ namespace SyncClient
 						syncMLUserRequestPut.TimeStartSyncro = timeStart;
 						syncMLUserRequestPut.UpdateTimeLast = UpdateTimeLast;
 						syncMLUserRequestPut.JsonConnectionParameters = jsonConnectionParameters;
-						syncMLUserRequestPut.Header = NswiLrEItL;
+						syncMLUserRequestPut.Header = _header;
 						// The upload status is not checked per page. Only the last one reaches the
 						// caller, and only when the loop ends on the 1900-01-01 cursor.
-						syncMLResponse = ExecuteSyncCall(MethodClass.SyncPatient, MethodCommand.Set, syncMLUserRequestPut, 60000);
+						syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.PUT, syncMLUserRequestPut, 60000);
 						// A short batch returns 200 no matter what the Set call answered.
 						if (list3.Count < num)
 						{
@@ -175,13 +175,13 @@ namespace SyncClient
 			bool result = true;
 			// Bilateral runs the Millewin side first, then Cloud. The Cloud step runs only if the
 			// first one returned true.
-			if (((syncWay == SyncWay.Get && syncSide == SyncSide.Millewin) || syncWay == SyncWay.Bilateral) && result)
+			if (((syncWay == SyncWay.ONE_WAY && syncSide == SyncSide.CLIENT) || syncWay == SyncWay.TWO_WAY) && result)
 			{
-				result = SyncFullUser(SyncSide.Millewin, userid, insertNewPatient);
+				result = SyncFullUser(SyncSide.CLIENT, userid, insertNewPatient);
 			}
-			if (((syncWay == SyncWay.Get && syncSide == SyncSide.Cloud) || syncWay == SyncWay.Bilateral) && result)
+			if (((syncWay == SyncWay.ONE_WAY && syncSide == SyncSide.SERVER) || syncWay == SyncWay.TWO_WAY) && result)
 			{
-				result = SyncFullUser(SyncSide.Cloud, userid, insertNewPatient);
+				result = SyncFullUser(SyncSide.SERVER, userid, insertNewPatient);
 			}
 			return result;
 		}
@@ -199,19 +199,19 @@ namespace SyncClient
 			SyncEngine syncEngine = new SyncEngine(ConnectionParams);
 			try
 			{
-				if (syncSide == SyncSide.Cloud)
+				if (syncSide == SyncSide.SERVER)
 				{
 					SyncMLUserRequestGet syncMLUserRequestGet = new SyncMLUserRequestGet();
 					syncMLUserRequestGet.UserId = userid;
 					syncMLUserRequestGet.TimeRilascio = time_rilascio;
 					syncMLUserRequestGet.FindOnlyChange = true;
 					syncMLUserRequestGet.JsonConnectionParameters = jsonConnectionParameters;
-					syncMLUserRequestGet.Header = NswiLrEItL;
+					syncMLUserRequestGet.Header = _header;
 					// With SARA credentials the route gets a SARA/ segment. The trailing /false
 					// asks for codes only; the detail methods send /true.
-					bool flag = NswiLrEItL.Credential.Type == SyncMLHCredType.SARA;
-					string text = NswiLrEItL.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/false";
-					SyncMLResponse syncMLResponse = PostWithCredential(text, NswiLrEItL.Credential, syncMLUserRequestGet, 60000);
+					bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
+					string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/false";
+					SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserRequestGet, 60000);
 					// On any status other than 200 the cloud list stays empty and no error is
 					// raised.
 					if (syncMLResponse.Status == 200)
@@ -221,7 +221,7 @@ namespace SyncClient
 				}
 				// Cloud returns here. Millewin replaces the list with the local query. Any other
 				// side returns an empty list.
-				if (syncSide != SyncSide.Millewin)
+				if (syncSide != SyncSide.CLIENT)
 				{
 					return list;
 				}
@@ -262,7 +262,7 @@ namespace SyncClient
                     {
                         try
                         {
-                            List<gettoni> tokens = milleDbStorage.GettoniGet(paz, string.Empty, TipoGettone.LOCAL);
+                            List<gettoni> tokens = milleDbStorage.GettoniGet(paz, string.Empty, TipoGettone.Paziente);
                             // Only the newest LOCAL token counts. Older ones are ignored.
                             gettoni item = tokens.OrderByDescending((gettoni t) => t.time_rilascio).FirstOrDefault();
                             // A patient with no local token has never been synced. It is included
@@ -311,23 +311,23 @@ namespace SyncClient
 			SyncEngine syncEngine = new SyncEngine(ConnectionParams);
 			try
 			{
-				if (syncSide == SyncSide.Cloud)
+				if (syncSide == SyncSide.SERVER)
 				{
 					SyncMLUserRequestGet syncMLUserRequestGet = new SyncMLUserRequestGet();
 					syncMLUserRequestGet.UserId = userid;
 					syncMLUserRequestGet.TimeRilascio = time_rilascio;
 					syncMLUserRequestGet.FindOnlyChange = true;
 					syncMLUserRequestGet.JsonConnectionParameters = jsonConnectionParameters;
-					syncMLUserRequestGet.Header = NswiLrEItL;
-					bool flag = NswiLrEItL.Credential.Type == SyncMLHCredType.SARA;
-					string text = NswiLrEItL.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/true";
-					SyncMLResponse syncMLResponse = PostWithCredential(text, NswiLrEItL.Credential, syncMLUserRequestGet, 60000);
+					syncMLUserRequestGet.Header = _header;
+					bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
+					string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/true";
+					SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserRequestGet, 60000);
 					if (syncMLResponse.Status == 200)
 					{
 						list = JsonConvert.DeserializeObject<List<pazienti>>(syncMLResponse.Data);
 					}
 				}
-				if (syncSide != SyncSide.Millewin)
+				if (syncSide != SyncSide.CLIENT)
 				{
 					return list;
 				}
@@ -358,10 +358,10 @@ namespace SyncClient
 				syncMLUserRequestGet.TimeRilascio = time_rilascio;
 				syncMLUserRequestGet.FindOnlyChange = true;
 				syncMLUserRequestGet.JsonConnectionParameters = jsonConnectionParameters;
-				syncMLUserRequestGet.Header = NswiLrEItL;
-				bool flag = NswiLrEItL.Credential.Type == SyncMLHCredType.SARA;
-				string text = NswiLrEItL.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/true";
-				SyncMLResponse syncMLResponse = PostWithCredential(text, NswiLrEItL.Credential, syncMLUserRequestGet, 60000);
+				syncMLUserRequestGet.Header = _header;
+				bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
+				string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/true";
+				SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserRequestGet, 60000);
 				if (syncMLResponse.Status == 200)
 				{
 					list = JsonConvert.DeserializeObject<List<pazienti>>(syncMLResponse.Data);
@@ -379,12 +379,12 @@ namespace SyncClient
 			bool flag = false;
 			try
 			{
-				bool flag2 = NswiLrEItL.Credential.Type == SyncMLHCredType.SARA;
-				string text = NswiLrEItL.Target + "/Sync/Lib/V1/SyncUser/GetFirstSendingOnAzureStatus/" + (flag2 ? "SARA/" : "");
+				bool flag2 = _header.Credential.Type == SyncMLHCredType.SARA;
+				string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetFirstSendingOnAzureStatus/" + (flag2 ? "SARA/" : "");
 				SyncMLUserSemaforoRequest syncMLUserSemaforoRequest = new SyncMLUserSemaforoRequest();
 				syncMLUserSemaforoRequest.UserName = userid;
-				syncMLUserSemaforoRequest.Header = NswiLrEItL;
-				SyncMLResponse syncMLResponse = PostWithCredential(text, NswiLrEItL.Credential, syncMLUserSemaforoRequest, 60000);
+				syncMLUserSemaforoRequest.Header = _header;
+				SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserSemaforoRequest, 60000);
 				// 101 means the first upload is still running and 200 means it is not. Any other
 				// status is read as not running.
 				if (syncMLResponse.Status == 101)
@@ -425,14 +425,14 @@ namespace SyncClient
 					errorLog.Error(Environment.StackTrace);
 					throw new Exception("no userRrrs");
 				}
-				string url = NswiLrEItL.Target + "/Sync/Lib/V1/SyncUser/ServerGetSaraToken/";
+				string url = _header.Target + "/Sync/Lib/V1/SyncUser/ServerGetSaraToken/";
 				SyncMLPassword obj = new SyncMLPassword
 				{
-					Header = NswiLrEItL,
+					Header = _header,
 					JsonConnectionParameters = GetJsonConnectionParameters(true, userRrrs, "", "", "", "", 0).ToString()
 				};
 				obj.CurrentTime = DateTime.Now;
-				obj.Header = NswiLrEItL;
+				obj.Header = _header;
 				// HTTP Basic header: base64 of UTF-8 "name:password". For example, "a:b" gives
 				// "Basic YTpi".
 				string postHeader = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(sync_user_name + ":" + sync_user_password), Base64FormattingOptions.None);
@@ -451,27 +451,27 @@ namespace SyncClient
 				string text2 = DateTime.Now.ToString("yyyyMMddhhmmssfff");
 
                 //Log prima della chiamata
-                SyncUtils.logCall(url.Replace(NswiLrEItL.Target, ""), Environment.StackTrace, text2, false, false);
-                SyncUtils.logCall(url.Replace(NswiLrEItL.Target, ""), text, text2, true, false);
+                SyncUtils.logCall(url.Replace(_header.Target, ""), Environment.StackTrace, text2, false, false);
+                SyncUtils.logCall(url.Replace(_header.Target, ""), text, text2, true, false);
 
                 string str = string.Empty;
                 try
                 {
-                    str = bReq.HttpPost(url, text, UserAgent, postHeader, null, num, cwMiFidgUF);
+                    str = bReq.HttpPost(url, text, UserAgent, postHeader, null, num, mproxy);
 
                     //Log della risposta
-                    SyncUtils.logCall(url.Replace(NswiLrEItL.Target, ""), str, text2, true, false);
+                    SyncUtils.logCall(url.Replace(_header.Target, ""), str, text2, true, false);
                 }
                 catch (Exception ex)
                 {
-                    SyncUtils.logCall(url.Replace(NswiLrEItL.Target, ""), ex.Message, text2, true, false);
+                    SyncUtils.logCall(url.Replace(_header.Target, ""), ex.Message, text2, true, false);
                     // Only a timeout, found by matching text in the message, clears the saved
                     // credentials. The part before the first ':' of the credential data is the key
                     // for SetCredenzialiRRSNet.
                     if (ex.Message.ToLower().Contains("timeout") || ex.Message.ToLower().Contains("time out")
                       || ex.Message.ToLower().Contains("deserialization timed out"))
                     {
-                        var sid = NswiLrEItL.Credential.Data.Split(':');
+                        var sid = _header.Credential.Data.Split(':');
                         // Split always returns at least one element, so this check always passes.
                         if (sid.Length > 0)
                         {
@@ -482,7 +482,7 @@ namespace SyncClient
 
                             // The in-memory credential is cleared too, so later calls in this
                             // session do not reuse it.
-                            NswiLrEItL.Credential.Data = string.Empty;
+                            _header.Credential.Data = string.Empty;
                         }
                     }
 
@@ -523,13 +523,13 @@ namespace SyncClient
 		{
 			try
 			{
-				bool flag = NswiLrEItL.Credential.Type == SyncMLHCredType.SARA;
-				string url = NswiLrEItL.Target + "/Sync/Lib/V1/SyncUser/PutFirstSendingOnAzureStatus/" + (flag ? "SARA/" : "");
-				PostWithCredential(url, NswiLrEItL.Credential, new SyncMLUserSemaforoRequest
+				bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
+				string url = _header.Target + "/Sync/Lib/V1/SyncUser/PutFirstSendingOnAzureStatus/" + (flag ? "SARA/" : "");
+				PostWithCredential(url, _header.Credential, new SyncMLUserSemaforoRequest
 				{
 					UserName = usernamerrs,
 					Email = email,
-					Header = NswiLrEItL
+					Header = _header
 				}, 60000);
 			}
 			catch (Exception ex)
@@ -544,15 +544,15 @@ namespace SyncClient
 			bool result = false;
 			string jsonConnectionParameters = BuildConnectionParameters(true, userid, userid, "", 0).ToString();
 			SyncEngine syncEngine = new SyncEngine(ConnectionParams);
-			if (syncSide == SyncSide.Cloud)
+			if (syncSide == SyncSide.SERVER)
 			{
-				bool flag = NswiLrEItL.Credential.Type == SyncMLHCredType.SARA;
+				bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
 				// Unlike the other routes, there is no '/' before the optional SARA/ segment.
-				string url = NswiLrEItL.Target + "/Sync/Lib/V1/SyncUser/GetValueUser" + (flag ? "SARA/" : "");
-				SyncMLResponse syncMLResponse = PostWithCredential(url, NswiLrEItL.Credential, userid, 60000);
+				string url = _header.Target + "/Sync/Lib/V1/SyncUser/GetValueUser" + (flag ? "SARA/" : "");
+				SyncMLResponse syncMLResponse = PostWithCredential(url, _header.Credential, userid, 60000);
 				if (syncMLResponse.Status == 200)
 				{
-					string text = syncEngine.FullUserDo(SyncMethod.Sync, userid, syncMLResponse.Data, insertNewPatient);
+					string text = syncEngine.FullUserDo(SyncMethod.PUT, userid, syncMLResponse.Data, insertNewPatient);
 					// The first check is overwritten by the if/else below. In the end only
 					// "Param.Any.2" gives false.
 					if (text == "Param.Any.1")
@@ -571,9 +571,9 @@ namespace SyncClient
 			}
 			// The Millewin side always returns true, whatever FullUserDo produced. If the cloud
 			// call fails, the Cloud side returns false.
-			if (syncSide == SyncSide.Millewin)
+			if (syncSide == SyncSide.CLIENT)
 			{
-				syncEngine.FullUserDo(SyncMethod.Browse, userid, null);
+				syncEngine.FullUserDo(SyncMethod.GET, userid, null);
 				return true;
 			}
 			return result;

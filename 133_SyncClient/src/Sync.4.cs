@@ -2,8 +2,6 @@ using DAO;
 using DAO.Millewin;
 using log4net;
 using MilleBridge;
-using MilleBridge.DAO_MasterData;
-using MilleBridge.DAO_RemoteAccess;
 using Newtonsoft.Json;
 using SyncMLContract;
 using SyncMLLibCommon;
@@ -32,7 +30,7 @@ namespace SyncClient
             SyncEngine syncEngine = new SyncEngine(ConnectionParams);
 
             //download------------------------------------------------------------------------------------------------------------
-            if (syncSide == SyncSide.Server)
+            if (syncSide == SyncSide.SERVER)
             {
                 //Get table data from Remote
                 SyncMLContract.SyncMLUserRequestGet syncMLRequest = new SyncMLContract.SyncMLUserRequestGet();
@@ -40,12 +38,12 @@ namespace SyncClient
                 syncMLRequest.TimeRilascio = time_rilascio;
                 syncMLRequest.OppositeTimeRilascio = oppositeTimeRilascio;
                 syncMLRequest.JsonConnectionParameters = jsonConnectionParametersSession;
-                syncMLRequest.Header = NswiLrEItL;
-                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.users, MethodCommand.get, syncMLRequest, 60000);
+                syncMLRequest.Header = _header;
+                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.USER, MethodCommand.GET, syncMLRequest, 60000);
                 if (syncMLResponse.Status == 200)
                 {
                     //Construct SQL from data and execute SQL on local
-                    string errorMsg = syncEngine.UserDo(SyncMethod.Insert_Update, user_cf, timeStartSyncro, oppositeTimeRilascio, syncMLResponse.Data, updateTimeLast);
+                    string errorMsg = syncEngine.UserDo(SyncMethod.PUT, user_cf, timeStartSyncro, oppositeTimeRilascio, syncMLResponse.Data, updateTimeLast);
                     // Only the Unspecified result counts as an SQL failure here; every other
                     // message, UserPresent aside, is treated as success.
                     if (errorMsg == SyncMLLibCommon.Resources.Unspecified)
@@ -77,10 +75,10 @@ namespace SyncClient
             }
 
             //upload------------------------------------------------------------------------------------------------------------
-            if (syncSide == SyncSide.Local)
+            if (syncSide == SyncSide.CLIENT)
             {
                 //construct SQL Sentence
-                string SQLexec = syncEngine.UserDo(SyncMethod.Get, user_cf, time_rilascio, oppositeTimeRilascio, string.Empty, updateTimeLast);
+                string SQLexec = syncEngine.UserDo(SyncMethod.GET, user_cf, time_rilascio, oppositeTimeRilascio, string.Empty, updateTimeLast);
                 // An empty SQL text means no local change since time_rilascio, so the upload is
                 // skipped and no server call is made.
                 if (String.IsNullOrEmpty(SQLexec))
@@ -92,9 +90,9 @@ namespace SyncClient
                 syncMLRequest.TimeStartSyncro = timeStartSyncro;
                 syncMLRequest.UpdateTimeLast = updateTimeLast;
                 syncMLRequest.JsonConnectionParameters = jsonConnectionParametersSession;
-                syncMLRequest.Header = NswiLrEItL;
+                syncMLRequest.Header = _header;
 
-                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.users, MethodCommand.put, syncMLRequest, 60000);
+                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.USER, MethodCommand.PUT, syncMLRequest, 60000);
 
                 return syncMLResponse.Status;
             }
@@ -123,9 +121,9 @@ namespace SyncClient
             syncMLRequest.TimeRilascio = new DateTime(1899, 1, 1, 0, 0, 0);
             syncMLRequest.OppositeTimeRilascio = new DateTime(1899, 1, 1, 0, 0, 0);
             syncMLRequest.JsonConnectionParameters = jsonConnectionParametersSession;
-            syncMLRequest.Header = NswiLrEItL;
+            syncMLRequest.Header = _header;
 
-            SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.users, MethodCommand.get, syncMLRequest, 60000);
+            SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.USER, MethodCommand.GET, syncMLRequest, 60000);
             if (syncMLResponse.Status == Common.Constants.SERVERERROR_500)
             {
                 errorLog.Error("server: utente " + userId + " error (" + syncMLResponse.Status.ToString() + ")");
@@ -144,9 +142,9 @@ namespace SyncClient
         /// </summary>
         private void RenewCredentialToken()
         {
-            if (NswiLrEItL.Credential.Type == SyncMLHCredType.JWT)
+            if (_header.Credential.Type == SyncMLHCredType.JWT)
             {
-                NswiLrEItL.Credential.Data = VerifyAndRenewToken(NswiLrEItL.Credential.Data);
+                _header.Credential.Data = VerifyAndRenewToken(_header.Credential.Data);
             }
         }
 
@@ -158,9 +156,9 @@ namespace SyncClient
         {
             if (!Utility.GenericUtils.IsValidJwt(token))
             {
-                rTsiKeyE8v.Debug("token JWT non valido, rinnovo per l'utente: " + jwtUserName);
-                rTsiKeyE8v.Debug("stack trace: " + System.Environment.StackTrace);
-                token = GetTokenJWT(LEyigYwN4k, jwtUserName, jwtPassword);
+                DebugLog.Debug("token JWT non valido, rinnovo per l'utente: " + jwtUserName);
+                DebugLog.Debug("stack trace: " + System.Environment.StackTrace);
+                token = GetTokenJWT(_backend_owner_user, jwtUserName, jwtPassword);
             }
             return token;
         }
@@ -194,10 +192,10 @@ namespace SyncClient
 
             // In this leg ForceToken is overwritten by DetermineSyncToken's out value, and that
             // value is then visible to the download leg below.
-            if ((syncWay == SyncMLLibCommon.SyncWay.Copy && syncSide == SyncMLLibCommon.SyncSide.Local) || syncWay == SyncMLLibCommon.SyncWay.BiWay)
+            if ((syncWay == SyncMLLibCommon.SyncWay.ONE_WAY && syncSide == SyncMLLibCommon.SyncSide.CLIENT) || syncWay == SyncMLLibCommon.SyncWay.TWO_WAY)
             {
                 timeStartSyncro = DateTime.Now;
-                gettone_DB = DetermineSyncToken(SyncSide.Local, user_cf, TipoGettone.Server, checkPatients, out ForceToken);
+                gettone_DB = DetermineSyncToken(SyncSide.CLIENT, user_cf, TipoGettone.Paziente, checkPatients, out ForceToken);
                 // A missing token maps to 1900-01-01, which SyncPatientData reads as "full sync,
                 // no prior release".
                 time_rilascio = gettone_DB == null ? new DateTime(1900, 1, 1) : gettone_DB.time_rilascio;
@@ -205,20 +203,20 @@ namespace SyncClient
                 {
                     // A fresh token is created so there is always a gettone_id to send with the
                     // upload; time_rilascio stays at 1900.
-                    gettone_DB = MilleDbStorage.GetNewToken(user_cf, Resources.IdSConnessione, TipoGettone.Server);
+                    gettone_DB = MilleDbStorage.GetNewToken(user_cf, Resources.IdSConnessione, TipoGettone.Paziente);
                     errorLog.Debug("newfertoken user_cf: " + user_cf + ", gettone_id: " + gettone_DB.gettone_id.ToString());
                 }
 
                 // When checkRilascio is false the deletion history is not replayed and the patient
                 // sync runs anyway.
                 if (checkRilascio)
-                    res = SyncDelStoryForSide(SyncSide.Local, user_cf, time_rilascio);
+                    res = SyncDelStoryForSide(SyncSide.CLIENT, user_cf, time_rilascio);
                 else
                     res = true;
 
                 if (res)
                 {
-                    int syncroPatientErr = SyncPatientData(SyncMLLibCommon.SyncSide.Local
+                    int syncroPatientErr = SyncPatientData(SyncMLLibCommon.SyncSide.CLIENT
                         , user_cf
                         , gettone_DB.gettone_id
                         , updateTimeLast
@@ -238,25 +236,25 @@ namespace SyncClient
                     if (syncroPatientErr == 202)
                         accepted = true;
 
-                    res = SaveSyncToken(SyncSide.Local, user_cf, gettone_DB, TipoGettone.Server, timeStartSyncro, accepted);
+                    res = SaveSyncToken(SyncSide.CLIENT, user_cf, gettone_DB, TipoGettone.Paziente, timeStartSyncro, accepted);
                 }
             }
 
-            if ((syncWay == SyncMLLibCommon.SyncWay.Copy && syncSide == SyncMLLibCommon.SyncSide.Server) || syncWay == SyncMLLibCommon.SyncWay.BiWay)
+            if ((syncWay == SyncMLLibCommon.SyncWay.ONE_WAY && syncSide == SyncMLLibCommon.SyncSide.SERVER) || syncWay == SyncMLLibCommon.SyncWay.TWO_WAY)
             {
                 timeStartSyncro = DateTime.Now;
                 // No new token is created on this side, so a null gettone_DB is passed straight to
                 // SaveSyncToken.
-                gettone_DB = FindSyncTokenNoAlert(SyncSide.Server, user_cf, TipoGettone.Server, checkPatients || ForceToken);
+                gettone_DB = FindSyncTokenNoAlert(SyncSide.SERVER, user_cf, TipoGettone.Paziente, checkPatients || ForceToken);
                 time_rilascio = gettone_DB == null ? new DateTime(1900, 1, 1) : gettone_DB.time_rilascio;
                 if (checkRilascio)
-                    res = !ForceToken ? SyncDelStoryForSide(SyncSide.Server, user_cf, time_rilascio) : true;
+                    res = !ForceToken ? SyncDelStoryForSide(SyncSide.SERVER, user_cf, time_rilascio) : true;
                 else
                     res = true;
 
                 if (res)
                 {
-                    int responseCodePatient = SyncPatientWithDefaults(SyncMLLibCommon.SyncSide.Server
+                    int responseCodePatient = SyncPatientWithDefaults(SyncMLLibCommon.SyncSide.SERVER
                         , user_cf
                         , string.Empty
                         , updateTimeLast
@@ -270,7 +268,7 @@ namespace SyncClient
                         return false;
                     }
                     // Download tokens are always saved with accepted set to false.
-                    res = SaveSyncToken(SyncSide.Server, user_cf, gettone_DB, TipoGettone.Server, timeStartSyncro, false);
+                    res = SaveSyncToken(SyncSide.SERVER, user_cf, gettone_DB, TipoGettone.Paziente, timeStartSyncro, false);
                 }
             }
             return res;
@@ -289,22 +287,22 @@ namespace SyncClient
 
             // The caller's forcedInsert value is discarded and replaced by the out value from
             // DetermineSyncToken.
-            gettone_DB = DetermineSyncToken(SyncSide.Local, patientId, TipoGettone.Server, checkPatients, out forcedInsert);
+            gettone_DB = DetermineSyncToken(SyncSide.CLIENT, patientId, TipoGettone.Paziente, checkPatients, out forcedInsert);
             time_rilascio = gettone_DB == null ? new DateTime(1900, 1, 1) : gettone_DB.time_rilascio;
             if (gettone_DB == null)
             {
-                gettone_DB = MilleDbStorage.GetNewToken(patientId, Resources.IdSConnessione, TipoGettone.Server);
+                gettone_DB = MilleDbStorage.GetNewToken(patientId, Resources.IdSConnessione, TipoGettone.Paziente);
                 errorLog.Debug("newfertoken user_cf: " + patientId + ", gettone_id: " + gettone_DB.gettone_id.ToString());
             }
 
             if (checkRilascio)
-                res = SyncDelStoryForSide(SyncSide.Local, patientId, time_rilascio);
+                res = SyncDelStoryForSide(SyncSide.CLIENT, patientId, time_rilascio);
             else
                 res = true;
 
             if (res)
             {
-                int syncroPatientErr = SyncPatientWithDefaults(SyncSide.Local, patientId, gettone_DB.gettone_id, updateTimeLast, timeStartSyncro, time_rilascio, forcedInsert);
+                int syncroPatientErr = SyncPatientWithDefaults(SyncSide.CLIENT, patientId, gettone_DB.gettone_id, updateTimeLast, timeStartSyncro, time_rilascio, forcedInsert);
                 if (syncroPatientErr == Common.Constants.SERVERERROR_500)
                 {
                     errorLog.Warn("problemi di rete?");
@@ -316,29 +314,29 @@ namespace SyncClient
                 if (syncroPatientErr == 202)
                     accepted = true;
 
-                res = SaveSyncToken(SyncSide.Local, patientId, gettone_DB, TipoGettone.Server, timeStartSyncro, accepted);
+                res = SaveSyncToken(SyncSide.CLIENT, patientId, gettone_DB, TipoGettone.Paziente, timeStartSyncro, accepted);
             }
             return res;
         }
 
         /// <summary>
         /// Always returns false whatever the engine does, so callers cannot use the result. With
-        /// Insert_Update, only SyncSide.Both writes anything.
+        /// Insert_Update, only SyncSide.CLIENT writes anything.
         /// </summary>
         private bool SyncSystemTables(DBConnectionParams dbConnectionParams, SyncMLLibCommon.SyncSide syncSide, SyncMLLibCommon.SyncMethod method, System.Collections.Generic.List<SyncMLContract.OptionSync> listOptState)
         {
             bool res = false;
 
             SyncEngine syncroSQLEngine = new SyncEngine(dbConnectionParams);
-            if (method == SyncMLLibCommon.SyncMethod.Get)
+            if (method == SyncMLLibCommon.SyncMethod.GET)
             {
-                syncroSQLEngine.SystemTableDo(SyncMLLibCommon.SyncMethod.Get, listOptState);
+                syncroSQLEngine.SystemTableDo(SyncMLLibCommon.SyncMethod.GET, listOptState);
             }
-            else if (method == SyncMLLibCommon.SyncMethod.Insert_Update)
+            else if (method == SyncMLLibCommon.SyncMethod.PUT)
             {
-                if (syncSide == SyncMLLibCommon.SyncSide.Both)
+                if (syncSide == SyncMLLibCommon.SyncSide.CLIENT)
                 {
-                    syncroSQLEngine.SystemTableDo(SyncMLLibCommon.SyncMethod.Insert_Update, listOptState);
+                    syncroSQLEngine.SystemTableDo(SyncMLLibCommon.SyncMethod.PUT, listOptState);
                 }
             }
 
@@ -359,13 +357,13 @@ namespace SyncClient
             SyncEngine syncEngine = new SyncEngine(ConnectionParams);
             alerts = new List<string>();
 
-            if (syncSide == SyncMLLibCommon.SyncSide.Server)
+            if (syncSide == SyncMLLibCommon.SyncSide.SERVER)
             {
                 //Get table data from Remote
                 SyncMLContract.SyncMLPatientRequestGet syncMLRequest = new SyncMLContract.SyncMLPatientRequestGet();
                 syncMLRequest.PatientId = patientId;
                 syncMLRequest.TimeRilascio = time_rilascio;
-                syncMLRequest.JsonConnectionParameters = BuildConnectionParameters(user_cf, user_cf, true, "", "", "", 0).ToString();
+                syncMLRequest.JsonConnectionParameters = BuildLoginConnectionParameters(user_cf, user_cf, true, "", "", "", 0).ToString();
                 // The SyncMLTimeOut setting is read as milliseconds. A missing or non-numeric
                 // value, such as "debug", falls back to 60000.
                 string timeout = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SyncMLTimeOut");
@@ -373,9 +371,9 @@ namespace SyncClient
                 if (string.IsNullOrEmpty(timeout) || !int.TryParse(timeout, out timeoutInt))
                     timeoutInt = 60000;
 
-                syncMLRequest.Header = NswiLrEItL;
+                syncMLRequest.Header = _header;
 
-                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.patients, MethodCommand.get, syncMLRequest, timeoutInt);
+                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.GET, syncMLRequest, timeoutInt);
                 if (syncMLResponse.Status == 200)
                 {
                     ewmHdrPatient = syncMLResponse.Data;
@@ -383,11 +381,11 @@ namespace SyncClient
                 }
             }
 
-            if (syncSide == SyncMLLibCommon.SyncSide.Local)
+            if (syncSide == SyncMLLibCommon.SyncSide.CLIENT)
             {
                 try
                 {
-                    ewmHdrPatient = syncEngine.PatientDo(SyncMethod.Get, patientId, time_rilascio, time_rilascio, string.Empty, false, false);
+                    ewmHdrPatient = syncEngine.PatientDo(SyncMethod.GET, patientId, time_rilascio, time_rilascio, string.Empty, false, false);
                 }
                 catch (Exception ex)
                 {
@@ -407,27 +405,27 @@ namespace SyncClient
             string ewmHdrPatient = string.Empty;
             SyncEngine syncEngine = new SyncEngine(ConnectionParams);
 
-            if (syncSide == SyncMLLibCommon.SyncSide.Server)
+            if (syncSide == SyncMLLibCommon.SyncSide.SERVER)
             {
                 //Get table data from Remote
                 SyncMLContract.SyncMLPatientRequestGet syncMLRequest = new SyncMLContract.SyncMLPatientRequestGet();
                 syncMLRequest.PatientId = patientId;
                 syncMLRequest.TimeRilascio = time_rilascio;
                 syncMLRequest.JsonConnectionParameters = BuildConnectionParameters(true, "", "", "", 0).ToString();
-                syncMLRequest.Header = NswiLrEItL;
+                syncMLRequest.Header = _header;
 
-                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.patients, MethodCommand.get, syncMLRequest, 60000);
+                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.GET, syncMLRequest, 60000);
                 if (syncMLResponse.Status == 200)
                 {
                     ewmHdrPatient = syncMLResponse.Data;
                 }
             }
 
-            if (syncSide == SyncMLLibCommon.SyncSide.Local)
+            if (syncSide == SyncMLLibCommon.SyncSide.CLIENT)
             {
                 try
                 {
-                    ewmHdrPatient = syncEngine.PatientDo(SyncMethod.Get, patientId, time_rilascio, time_rilascio, string.Empty, false, false);
+                    ewmHdrPatient = syncEngine.PatientDo(SyncMethod.GET, patientId, time_rilascio, time_rilascio, string.Empty, false, false);
                 }
                 catch (Exception ex)
                 {
@@ -454,7 +452,7 @@ namespace SyncClient
         {
 
             SyncEngine syncroPatientEngine = new SyncEngine(ConnectionParams);
-            if (syncSide == SyncMLLibCommon.SyncSide.Server)
+            if (syncSide == SyncMLLibCommon.SyncSide.SERVER)
             {
                 //Get table data from Remote
                 SyncMLContract.SyncMLPatientRequestGet syncMLRequest = new SyncMLContract.SyncMLPatientRequestGet();
@@ -468,9 +466,9 @@ namespace SyncClient
                 {
                     syncMLRequest.JsonConnectionParameters = BuildConnectionParameters(false, auxdBCP.HostName, auxdBCP.DataBaseName, auxdBCP.UserPassword, auxdBCP.PortNumber).ToString();
                 }
-                syncMLRequest.Header = NswiLrEItL;
+                syncMLRequest.Header = _header;
 
-                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.patients, MethodCommand.get, syncMLRequest, 60000);
+                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.GET, syncMLRequest, 60000);
                 if (syncMLResponse.Status == Common.Constants.OK_200)
                 {
                     string timeout = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SyncMLTimeOut");
@@ -487,7 +485,7 @@ namespace SyncClient
                         }
                     }
 
-                    string errorMsg = syncroPatientEngine.PatientDo(SyncMethod.Insert_Update, patientId, time_rilascio, timeStartSyncro, syncMLResponse.Data, updateTimeLast, forcedInsert);
+                    string errorMsg = syncroPatientEngine.PatientDo(SyncMethod.PUT, patientId, time_rilascio, timeStartSyncro, syncMLResponse.Data, updateTimeLast, forcedInsert);
 
                     //gestione errori sql
                     if (errorMsg == Resources.Unspecified)
@@ -513,12 +511,12 @@ namespace SyncClient
                     return syncMLResponse.Status;
                 }
             }
-            if (syncSide == SyncMLLibCommon.SyncSide.Local)
+            if (syncSide == SyncMLLibCommon.SyncSide.CLIENT)
             {
                 string ewmHdrPatient = string.Empty;
                 try
                 {
-                    ewmHdrPatient = syncroPatientEngine.PatientDo(SyncMethod.Get, patientId, time_rilascio, time_rilascio, string.Empty, updateTimeLast, forcedInsert);
+                    ewmHdrPatient = syncroPatientEngine.PatientDo(SyncMethod.GET, patientId, time_rilascio, time_rilascio, string.Empty, updateTimeLast, forcedInsert);
                     // No local change means no upload and status 204; the caller then saves the
                     // token with accepted false.
                     if (string.IsNullOrEmpty(ewmHdrPatient)) { return Common.Constants.NOCONTENT_204; }
@@ -553,19 +551,19 @@ namespace SyncClient
                 {
                     syncMLRequest.JsonConnectionParameters = BuildConnectionParameters(false, auxdBCP.HostName, auxdBCP.DataBaseName, auxdBCP.UserPassword, auxdBCP.PortNumber).ToString();
                 }
-                syncMLRequest.Header = NswiLrEItL;
+                syncMLRequest.Header = _header;
 
                 syncMLRequest.TokenIdentifier = tokenIdentifier;
                 syncMLRequest.ForcedInsert = forcedInsert;
                 // The call path is detected by looking at the stack trace, so renaming the method
                 // named there silently stops this tag from being set. Header is the shared
-                // NswiLrEItL object, so the SessionID change stays on it for every later request.
+                // _header object, so the SessionID change stays on it for every later request.
                 if (time_rilascio == new DateTime(1900, 1, 1) && System.Environment.StackTrace.ToLower().Contains("trackfilecreateandgetcontent"))
                 { // SE SONO FILES DEL PAZIENTE e il time_rilascio è 1900
                     syncMLRequest.Header.SessionID = "NOT PATIENTS BUT FILES OF THE PATIENT";
                 }
 
-                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.patients, MethodCommand.put, syncMLRequest, 60000);
+                SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.PUT, syncMLRequest, 60000);
                 if (syncMLResponse.Status == Common.Constants.SERVERERROR_500)
                 {
                     // The payload is written only when debug logging is on, at error level so it

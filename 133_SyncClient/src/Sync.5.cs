@@ -2,7 +2,6 @@ using System;
 using DAO.Millewin;
 using MilleBridge.Adapter;
 using MilleBridge.DBModel;
-using MilleBridge.DBModel.API;
 using MilleBridge;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -49,16 +48,16 @@ namespace SyncClient
         private bool SyncDelStoryForWay(SyncWay syncWay, SyncSide syncSide, string patientid, DateTime timeRilascio)
         {
             bool ret = true;
-            // With SyncWay.All both sides run, client first. The cloud side is skipped if the
+            // With SyncWay.TWO_WAY both sides run, client first. The cloud side is skipped if the
             // client side fails. With Download only the side passed in runs. Any other combination
             // does nothing and returns true.
-            if ((syncWay == SyncWay.Download && syncSide == SyncSide.Client) || syncWay == SyncWay.All)
+            if ((syncWay == SyncWay.ONE_WAY && syncSide == SyncSide.CLIENT) || syncWay == SyncWay.TWO_WAY)
             {
-                if (ret) ret = SyncDelStoryForSide(SyncSide.Client, patientid, timeRilascio);
+                if (ret) ret = SyncDelStoryForSide(SyncSide.CLIENT, patientid, timeRilascio);
             }
-            if ((syncWay == SyncWay.Download && syncSide == SyncSide.Cloud) || syncWay == SyncWay.All)
+            if ((syncWay == SyncWay.ONE_WAY && syncSide == SyncSide.SERVER) || syncWay == SyncWay.TWO_WAY)
             {
-                if (ret) ret = SyncDelStoryForSide(SyncSide.Cloud, patientid, timeRilascio);
+                if (ret) ret = SyncDelStoryForSide(SyncSide.SERVER, patientid, timeRilascio);
             }
 
             return ret;
@@ -72,19 +71,19 @@ namespace SyncClient
             string jsonConnectionParameters = BuildConnectionParameters(true, "", "", "", 0).ToString();
 
             SyncEngine syncEngine = new SyncEngine(ConnectionParams);
-            if (syncSide == SyncSide.Cloud)
+            if (syncSide == SyncSide.SERVER)
             {
                 var request = new SyncMLDelStoryRequestGet()
                 {
                     PatientId = p.MergedInto,
                     TimeRilascio = timeRilascio,
                     JsonConnectionParameters = jsonConnectionParameters,
-                    Header = NswiLrEItL
+                    Header = _header
                 };
                 var syncMLResponse = DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.GetForcedExchangeFile(nameof(SyncDelStoryForSide), "", true);
                 // A non-empty forced exchange file replaces the network call, and its JSON is used
                 // as the server response.
-                var syncMlResponse = string.IsNullOrEmpty(syncMLResponse) ? ExecuteSyncCall(MethodClass.DelStory, MethodCommand.Get, request, 60000) : JsonConvert.DeserializeObject<SyncMLResponse>(syncMLResponse);
+                var syncMlResponse = string.IsNullOrEmpty(syncMLResponse) ? ExecuteSyncCall(MethodClass.DELSTORY, MethodCommand.GET, request, 60000) : JsonConvert.DeserializeObject<SyncMLResponse>(syncMLResponse);
                 if (syncMlResponse.Status == 200)
                 {
                     var totaliObject = JObject.Parse(syncMlResponse.Data.UncompressedString());
@@ -105,7 +104,7 @@ namespace SyncClient
                     }
                     if (isSenseTest)
                     {
-                        var risposata = syncEngine.DelStoryDo(SyncMethod.Get, p.MergedInto, timeRilascio, syncMlResponse.Data);
+                        var risposata = syncEngine.DelStoryDo(SyncMethod.GET, p.MergedInto, timeRilascio, syncMlResponse.Data);
                         // The result counts as success whenever the reply from the engine is
                         // anything other than "<done/>". Only in that case is the merged patient
                         // then downloaded.
@@ -122,10 +121,10 @@ namespace SyncClient
                 }
             }
 
-            if (syncSide == SyncSide.Client)
+            if (syncSide == SyncSide.CLIENT)
             {
                 // vediamo se hui roba in Locale
-                string TotalstringTobeSend = syncEngine.DelStoryDo(SyncMethod.Download, p.MergedInto, timeRilascio, string.Empty);
+                string TotalstringTobeSend = syncEngine.DelStoryDo(SyncMethod.GET, p.MergedInto, timeRilascio, string.Empty);
                 // Nothing to send from the local side counts as success, and no request is made.
                 if (string.IsNullOrEmpty(TotalstringTobeSend))
                 {
@@ -140,9 +139,9 @@ namespace SyncClient
                         TimeRilascio = timeRilascio,
                         Data = TotalstringTobeSend,
                         JsonConnectionParameters = jsonConnectionParameters,
-                        Header = NswiLrEItL
+                        Header = _header
                     };
-                    var syncMlResponse = ExecuteSyncCall(MethodClass.DelStory, MethodCommand.Put, request, 60000);
+                    var syncMlResponse = ExecuteSyncCall(MethodClass.DELSTORY, MethodCommand.PUT, request, 60000);
                     ret = syncMlResponse.Status == 200;
                 }
             }
@@ -155,7 +154,7 @@ namespace SyncClient
             string jsonConnectionParameters = BuildConnectionParameters(true, "", "", "", 0).ToString();
 
             SyncEngine syncEngine = new SyncEngine(ConnectionParams);
-            if (syncSide == SyncSide.Cloud)
+            if (syncSide == SyncSide.SERVER)
             {
                 var request = new SyncMLDelStoryTableRequest()
                 {
@@ -163,22 +162,22 @@ namespace SyncClient
                     Tables = Tables,
                     TimeRilascio = timeRilascio,
                     JsonConnectionParameters = jsonConnectionParameters,
-                    Header=NswiLrEItL
+                    Header=_header
                 };
-                var syncMlResponse = ExecuteSyncCall(MethodClass.DelStoryTable, MethodCommand.Get, request, 60000);
+                var syncMlResponse = ExecuteSyncCall(MethodClass.DELSTORYTABLE, MethodCommand.GET, request, 60000);
                 if (syncMlResponse.Status == 200)
                 {
                     string dataUncompressed = syncMlResponse.Data.UncompressedString();
-                    i6sivrmNPE.Debug("risposta del cloud di kdelstoriatable: "+dataUncompressed);
-                    var risposata= syncEngine.DelStoryDo(SyncMethod.Get, _userId, timeRilascio, syncMlResponse.Data);
+                    SyncLog.Debug("risposta del cloud di kdelstoriatable: "+dataUncompressed);
+                    var risposata= syncEngine.DelStoryDo(SyncMethod.GET, _userId, timeRilascio, syncMlResponse.Data);
                     ret = risposata != "<done/>";
                 }
                 else if (syncMlResponse.Status == 204) ret = true;
             }
 
-            if (syncSide == SyncSide.Client)
+            if (syncSide == SyncSide.CLIENT)
             {
-                var TotalstringTobeSend = syncEngine.DelStoryTable(SyncMethod.Download, _userId,Tables, timeRilascio);
+                var TotalstringTobeSend = syncEngine.DelStoryTable(SyncMethod.GET, _userId,Tables, timeRilascio);
                 string dataUncompressed = TotalstringTobeSend.UncompressedString();
                 var totaliObject = JObject.Parse(dataUncompressed);
                 var toDeleteDelStories = new List<delstory>();
@@ -192,7 +191,7 @@ namespace SyncClient
                 }
                 else
                 {
-                    i6sivrmNPE.Debug("total string to be send: "+ dataUncompressed);
+                    SyncLog.Debug("total string to be send: "+ dataUncompressed);
                     errorLog.Debug("verifico delstory per codice =");
 
                     var request = new SyncMLDelStoryRequestPut()
@@ -202,11 +201,11 @@ namespace SyncClient
                         TimeRilascio = timeRilascio,
                         Data = TotalstringTobeSend,
                         JsonConnectionParameters = jsonConnectionParameters,
-                        Header = NswiLrEItL
+                        Header = _header
                     };
                     // The table history is sent through the DelStory put, with the user id in the
                     // PatientId field.
-                    var syncMlResponse = ExecuteSyncCall(MethodClass.DelStory, MethodCommand.Put, request, 60000);
+                    var syncMlResponse = ExecuteSyncCall(MethodClass.DELSTORY, MethodCommand.PUT, request, 60000);
                     ret= syncMlResponse.Status == 200;
                 }
             }
@@ -279,7 +278,7 @@ namespace SyncClient
                 EmptyList = true;
                 ErrorLog.Debug($"listtoken:{syncSide}:{c_UserId},:{tipoGettone}");
             }
-            if(syncSide == SyncSide.Client)
+            if(syncSide == SyncSide.CLIENT)
             ret = syncEngine.DetectLastSync(toks, c_UserId, MilleDbStorage.gettoni_origin_client, tipoGettone);
             else
                 ret = syncEngine.DetectLastSync(toks, c_UserId, MilleDbStorage.gettoni_origin_cloud, tipoGettone);
@@ -293,7 +292,7 @@ namespace SyncClient
                 {
                     // Once a last sync point is found, the local tokens of the same origin and
                     // type that follow it are deleted, so the next sync restarts from that point.
-                    int deleted = milDb.DeleteGettoni(ret, c_UserId, syncSide == SyncSide.Client ? MilleDbStorage.gettoni_origin_client : MilleDbStorage.gettoni_origin_cloud, tipoGettone);
+                    int deleted = milDb.DeleteGettoni(ret, c_UserId, syncSide == SyncSide.CLIENT ? MilleDbStorage.gettoni_origin_client : MilleDbStorage.gettoni_origin_cloud, tipoGettone);
                     if (deleted > 0)
                     {
                         ErrorLog.Debug($"eliminati {deleted} gettoni del tipo {tipoGettone} ({syncSide}) locali per l'utente {c_UserId} successori di quello corrente ({ret?.gettone_id} {ret?.time_rilascio}) da sincronizzare");
@@ -317,12 +316,12 @@ namespace SyncClient
             var request = new SyncMLTokensRequestGet()
             {
                 Codice = codice,
-                Header = NswiLrEItL,
+                Header = _header,
                 JsonConnectionParameters = jsonConnectionParameters,
-                Origine = syncSide == SyncSide.Client ? MilleDbStorage.gettoni_origin_cloud : MilleDbStorage.gettoni_origin_client,
+                Origine = syncSide == SyncSide.CLIENT ? MilleDbStorage.gettoni_origin_cloud : MilleDbStorage.gettoni_origin_client,
                 Tipo = tipoGettone
             };
-            var syncMlResponse = ExecuteSyncCall(MethodClass.Tokens, MethodCommand.Get, request, 60000);
+            var syncMlResponse = ExecuteSyncCall(MethodClass.TOKENS, MethodCommand.GET, request, 60000);
             if (syncMlResponse.Status == 200)
             {
                 var token_list = JsonConvert.DeserializeObject<List<gettoni>>(syncMlResponse.Data);
@@ -346,13 +345,13 @@ namespace SyncClient
         {
             List<gettoni> toks = new List<gettoni>();
             alerts = new List<string>();
-            string jsonConnectionParameters = BuildConnectionParameters(codiceFiscaleMMG, codiceFiscaleMMG, true, "", "", "", 0).ToString();
+            string jsonConnectionParameters = BuildLoginConnectionParameters(codiceFiscaleMMG, codiceFiscaleMMG, true, "", "", "", 0).ToString();
             RenewCredentialToken();
             SyncEngine syncEngine = new SyncEngine(ConnectionParams);
             var request = new SyncMLTokensRequestGet()
             {
                 Codice = codice,
-                Header = NswiLrEItL,
+                Header = _header,
                 JsonConnectionParameters = jsonConnectionParameters,
                 Origine = MilleDbStorage.gettoni_origin_client,
                 Tipo = tipoGettone
@@ -361,7 +360,7 @@ namespace SyncClient
             // The timeout is in milliseconds and defaults to 60000 when the resource is empty. A
             // non-numeric value makes int.Parse throw.
             int stimeout = string.IsNullOrEmpty(timeout) ? 60000 : int.Parse(timeout);
-            var syncMlResponse = ExecuteSyncCall(MethodClass.Tokens, MethodCommand.Get, request, stimeout);
+            var syncMlResponse = ExecuteSyncCall(MethodClass.TOKENS, MethodCommand.GET, request, stimeout);
             if (syncMlResponse.Status == 200)
             {
                 // A null or empty server list leaves toks as the empty list created above, never
@@ -379,15 +378,15 @@ namespace SyncClient
         }
         public gettoni FindLastPatientDischargeToken(string user_id)
         {
-            return FindLastSyncTokenForUser(SyncSide.Cloud, user_id, TipoGettone.Assistito, false);
+            return FindLastSyncTokenForUser(SyncSide.SERVER, user_id, TipoGettone.Paziente, false);
         }
         public gettoni FindLastPatientSendingToken(string user_id)
         {
-            return FindLastSyncTokenForUser(SyncSide.Client, user_id, TipoGettone.Assistito, false);
+            return FindLastSyncTokenForUser(SyncSide.CLIENT, user_id, TipoGettone.Paziente, false);
         }
         public gettoni FindLastCloudSendingToken(string user_id)
         {
-            return FindLatestCloudToken(user_id, TipoGettone.Assistito);
+            return FindLatestCloudToken(user_id, TipoGettone.Paziente);
         }
         private gettoni FindLatestCloudToken(string user_id, TipoGettone tipoGettone)
         {
@@ -396,7 +395,7 @@ namespace SyncClient
             // state.
             IdMwUser c_UserIdMw = new IdMwUser(user_id);
             CreateCurrentUserFromId(c_UserIdMw.IdStr);
-            List<gettoni> toks = RequestSyncTokens(SyncSide.Client, c_UserIdMw.IdStr, tipoGettone);
+            List<gettoni> toks = RequestSyncTokens(SyncSide.CLIENT, c_UserIdMw.IdStr, tipoGettone);
             if (toks != null && toks.Count > 0)
             {
                 // The sort is by release time, newest first, so index 0 is the latest token. For
@@ -418,7 +417,7 @@ namespace SyncClient
             DateTime time_rilascio
             )
         {
-            return SaveSyncToken(SyncSide.Cloud, user_id, token, TipoGettone.Assistito, time_rilascio, false);
+            return SaveSyncToken(SyncSide.SERVER, user_id, token, TipoGettone.Paziente, time_rilascio, false);
         }
         public bool UpdatePatientSendingToken(
             string user_id,
@@ -426,7 +425,7 @@ namespace SyncClient
             DateTime time_rilascio
             )
         {
-            return SaveSyncToken(SyncSide.Client, user_id, token, TipoGettone.Assistito, time_rilascio, false);
+            return SaveSyncToken(SyncSide.CLIENT, user_id, token, TipoGettone.Paziente, time_rilascio, false);
         }
         public gettoni FindSyncToken(
             SyncSide syncSide,
@@ -470,15 +469,15 @@ namespace SyncClient
             if (token == null)
             {
                 token = MilleDbStorage.GetNewToken(user_id, "", tipoGettone);
-                if (tipoGettone == TipoGettone.Album_Clinico)
+                if (tipoGettone == TipoGettone.Paziente)
                 {
-                    if (syncSide == SyncSide.Client) errorLog.Debug("Nuovo token client (Set) per " + user_id + " token " + token.gettone_id);
+                    if (syncSide == SyncSide.CLIENT) errorLog.Debug("Nuovo token client (Set) per " + user_id + " token " + token.gettone_id);
                     else errorLog.Debug("Nuovo token cloud (Set) per " + user_id + " token " + token.gettone_id);
                 }
             }
             token.time_rilascio = time_rilascio;
             // The local copy records the side being synced as its origin.
-            token.origine = syncSide == SyncSide.Client ? MilleDbStorage.gettoni_origin_client : MilleDbStorage.gettoni_origin_cloud;
+            token.origine = syncSide == SyncSide.CLIENT ? MilleDbStorage.gettoni_origin_client : MilleDbStorage.gettoni_origin_cloud;
 
             using (SyncEngine syncEngine = new SyncEngine(ConnectionParams))
             {
@@ -491,14 +490,14 @@ namespace SyncClient
                     // records the token as coming from the other. This is the mirror of the origin
                     // chosen in RequestSyncTokens. The local store above has already been done
                     // with the unflipped origin.
-                    token.origine = syncSide == SyncSide.Client ? MilleDbStorage.gettoni_origin_cloud : MilleDbStorage.gettoni_origin_client;
+                    token.origine = syncSide == SyncSide.CLIENT ? MilleDbStorage.gettoni_origin_cloud : MilleDbStorage.gettoni_origin_client;
                     var request = new SyncMLTokensRequestPut()
                     {
-                        Header = NswiLrEItL,
+                        Header = _header,
                         JsonConnectionParameters = jsonConnectionParameters,
                         Data = JsonConvert.SerializeObject(token)
                     };
-                    var syncMlResponse = ExecuteSyncCall(MethodClass.Tokens, MethodCommand.Put, request, 60000);
+                    var syncMlResponse = ExecuteSyncCall(MethodClass.TOKENS, MethodCommand.PUT, request, 60000);
                     // The result is the cloud status. A local store that succeeded is still
                     // reported as failure if the put is rejected.
                     ret = syncMlResponse.Status == 200;
@@ -518,7 +517,7 @@ namespace SyncClient
 
             }
             token.time_rilascio = time_rilascio;
-            token.origine = syncSide == SyncSide.Client ? MilleDbStorage.gettoni_origin_client : MilleDbStorage.gettoni_origin_cloud;
+            token.origine = syncSide == SyncSide.CLIENT ? MilleDbStorage.gettoni_origin_client : MilleDbStorage.gettoni_origin_cloud;
 
             using (SyncEngine syncEngine = new SyncEngine(ConnectionParams))
             {
@@ -529,15 +528,15 @@ namespace SyncClient
                     // therefore means the token was stored locally but not confirmed by the cloud.
                     // Null means the cloud confirmed it, the local store failed, or the call was
                     // already greylisted.
-                    oldtoken = token.DeepClone<gettoni>();
-                    token.origine = syncSide == SyncSide.Client ? MilleDbStorage.gettoni_origin_cloud : MilleDbStorage.gettoni_origin_client;
+                    oldtoken = token.DeepClone();
+                    token.origine = syncSide == SyncSide.CLIENT ? MilleDbStorage.gettoni_origin_cloud : MilleDbStorage.gettoni_origin_client;
                     var request = new SyncMLTokensRequestPut()
                     {
-                        Header = NswiLrEItL,
+                        Header = _header,
                         JsonConnectionParameters = jsonConnectionParameters,
                         Data = JsonConvert.SerializeObject(token)
                     };
-                    var syncMlResponse = ExecuteSyncCall(MethodClass.Tokens, MethodCommand.Put, request, 60000);
+                    var syncMlResponse = ExecuteSyncCall(MethodClass.TOKENS, MethodCommand.PUT, request, 60000);
                     if (syncMlResponse.Status == 200)
                         oldtoken = null;
                 }

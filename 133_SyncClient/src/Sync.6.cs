@@ -11,14 +11,8 @@ using log4net;
 using System.Net.Mime;
 using Newtonsoft.Json.Serialization;
 using System.Security.Cryptography;
-using Eu.Teltaza.MilleCommons.Utility.URLJSonClient;
-using Eu.Teltaza.MilleCommons.Utility.JSON;
-using Millewin.Contract;
 using Eu.Teltaza.MilleCommons.Utility;
-using Eu.Teltaza.MilleCommons.Utility.ProxyEx;
 using System.Security.Cryptography.X509Certificates;
-using Eu.Teltaza.MilleCommons.Utility.LoginJSonClient;
-using Eu.Teltaza.MilleCommons.Utility.FirstAccessEx;
 
 
 namespace SyncClient
@@ -40,9 +34,9 @@ namespace SyncClient
             TimeLastSyncInvalid = new DateTime(1900, 1, 1, 0, 0, 0);
             HttpRequester = new BReq();
             UserAgent = StringLookup.StringLookup.nIItNtxX7q(unchecked(177827605 - -862236628) ^ 1040062671);
-            i6sivrmNPE = log4net.LogManager.GetLogger(StringLookup.StringLookup.nIItNtxX7q(unchecked(1984860969 + 369049635) ^ -1941045378));
+            SyncLog = log4net.LogManager.GetLogger(StringLookup.StringLookup.nIItNtxX7q(unchecked(1984860969 + 369049635) ^ -1941045378));
             ChangePwdLog = log4net.LogManager.GetLogger(StringLookup.StringLookup.nIItNtxX7q(1538081040 ^ 1538092380));
-            rTsiKeyE8v = log4net.LogManager.GetLogger(StringLookup.StringLookup.nIItNtxX7q(-328155072 ^ -328143828));
+            DebugLog = log4net.LogManager.GetLogger(StringLookup.StringLookup.nIItNtxX7q(-328155072 ^ -328143828));
             // Unlike the other loggers, this one is looked up by its literal name, so it must
             // match an appender logger name in the log4net configuration.
             ErrorLog = log4net.LogManager.GetLogger("fileappenderError");
@@ -53,7 +47,7 @@ namespace SyncClient
         /// server receives. The password goes in as given.
         /// </summary>
         protected JObject GetJsonConnectionParameters(bool findOnMillenet, string userName, string CodiceFiscale,
-            string hostName, string dbName, string UserPassword, int PortNumber)
+            string hostName = "", string dbName = "", string UserPassword = "", int PortNumber = 0)
         {
             JObject JsParams = new JObject();
             JsParams.Add("findOnMillenetSetting", findOnMillenet);
@@ -131,10 +125,10 @@ namespace SyncClient
         {
             if (proxy != null)
             {
-                cwMiFidgUF = proxy;
+                mproxy = proxy;
             }
             ChangePwd ch = new ChangePwd();
-            return ch.ChangeRRSNetPassword(userId, newPassword, IsTemporary, pwdSpan, cwMiFidgUF);
+            return ch.ChangeRRSNetPassword(userId, newPassword, IsTemporary, pwdSpan, mproxy);
         }
         #endregion
     }

@@ -6,7 +6,6 @@ using System.Text;
 using System.Net;
 
 using Utility;
-using Utility.BeansDerived;
 using SyncMLContract;
 using SyncMLLibCommon;
 using MilleBridge;
@@ -19,11 +18,8 @@ using DAO.Millewin;
 using Beans;
 using Eu.Teltaza.MilleCommons.Utility;
 using System.Reflection;
-using Utility.Report.PatientSummary;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
-using MilleStorageIf;
-using MilleBridge.DBModel.Agende;
 
 namespace SyncClient
 {
@@ -90,8 +86,8 @@ namespace SyncClient
 
         public Utility.DBConnectionParams DBCP_POSTGRESQL
         {
-            get { return DBCP; }
-            set { DBCP = value; }
+            get { return ConnectionParams; }
+            set { ConnectionParams = value; }
         }
 
         public System.Net.WebProxy webproxy
@@ -133,10 +129,10 @@ namespace SyncClient
             var esb = "";
             // Without arguments, the connection comes from the Mille database string and the URL
             // from the cloud properties; the credential stays empty until Init supplies one.
-            DBCP = GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString());
+            ConnectionParams = GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString());
             // ReadCloudProperties fills the three values by ref, and GetCloudUrl then builds the
             // final URL from them; this order has to be kept.
-            CloudUtility.ReadCloudProperties(ref BaseUrl, ref esb, ref isCloud);
+            CloudUtility.ReadCloudProperties(out BaseUrl, out esb, out isCloud);
             BaseUrl = CloudUtility.GetCloudUrl(isCloud, BaseUrl, esb);
 
             _header = new SyncMLHdr();
@@ -146,7 +142,7 @@ namespace SyncClient
             _header.VerDTD = "5.0";
 
             SyncMLHCred cred = new SyncMLHCred();
-            cred.Type = SyncMLHCredType.Password;
+            cred.Type = SyncMLHCredType.Basic;
             cred.Data = string.Empty;
 
             _header.Credential = cred;
@@ -165,7 +161,7 @@ namespace SyncClient
             this.mproxy = null;
             _header = new SyncMLHdr();
 
-            DBCP = GenericUtils.GetParamsFromMillePs_dsn(database_dns);
+            ConnectionParams = GenericUtils.GetParamsFromMillePs_dsn(database_dns);
 
             BaseUrl = url;
 
@@ -176,7 +172,7 @@ namespace SyncClient
             _header.VerDTD = "5.0";
 
             SyncMLHCred cred = new SyncMLHCred();
-            cred.Type = SyncMLHCredType.Password;
+            cred.Type = SyncMLHCredType.Basic;
             cred.Data = string.Concat(sync_user_name, ":", sync_user_password);
 
             _header.Credential = cred;
@@ -191,8 +187,8 @@ namespace SyncClient
 
             var isCloud = true;
             var esb = "";
-            DBCP = dbcp;
-            CloudUtility.ReadCloudProperties(ref BaseUrl, ref esb, ref isCloud);
+            ConnectionParams = dbcp;
+            CloudUtility.ReadCloudProperties(out BaseUrl, out esb, out isCloud);
             BaseUrl = CloudUtility.GetCloudUrl(isCloud, BaseUrl, esb);
 
             _header = new SyncMLHdr();
@@ -202,7 +198,7 @@ namespace SyncClient
             _header.VerDTD = "5.0";
 
             SyncMLHCred cred = new SyncMLHCred();
-            cred.Type = SyncMLHCredType.Password;
+            cred.Type = SyncMLHCredType.Basic;
             cred.Data = string.Concat(sync_user_name, ":", sync_user_password);
 
             _header.Credential = cred;
@@ -219,8 +215,8 @@ namespace SyncClient
 
             var isCloud = true;
             var esb = "";
-            DBCP = dbcp;
-            CloudUtility.ReadCloudProperties(ref BaseUrl, ref esb, ref isCloud);
+            ConnectionParams = dbcp;
+            CloudUtility.ReadCloudProperties(out BaseUrl, out esb, out isCloud);
             BaseUrl = CloudUtility.GetCloudUrl(isCloud, BaseUrl, esb);
 
             _header = new SyncMLHdr();
@@ -232,7 +228,7 @@ namespace SyncClient
             SyncMLHCred cred = new SyncMLHCred();
             // A token credential carries the token itself as Data, instead of the "user:password"
             // pair used by the password constructors.
-            cred.Type = SyncMLHCredType.JweToken;
+            cred.Type = SyncMLHCredType.JWT;
             cred.Data = jwtToken;
 
             _header.Credential = cred;
@@ -252,8 +248,8 @@ namespace SyncClient
 
             var isCloud = true;
             var esb = "";
-            DBCP = dbcp;
-            CloudUtility.ReadCloudProperties(ref BaseUrl, ref esb, ref isCloud);
+            ConnectionParams = dbcp;
+            CloudUtility.ReadCloudProperties(out BaseUrl, out esb, out isCloud);
             BaseUrl = CloudUtility.GetCloudUrl(isCloud, BaseUrl, esb);
 
             _header = new SyncMLHdr();
@@ -263,7 +259,7 @@ namespace SyncClient
             _header.VerDTD = "5.0";
 
             SyncMLHCred cred = new SyncMLHCred();
-            cred.Type = SyncMLHCredType.JweToken;
+            cred.Type = SyncMLHCredType.JWT;
             cred.Data = jwtToken;
 
             _header.Credential = cred;
@@ -287,8 +283,8 @@ namespace SyncClient
             this._header = new SyncMLHdr();
 
             bool isCloud = true; string esb = "";
-            this.DBCP = dbcp;
-            CloudUtility.ReadCloudProperties(ref BaseUrl, ref esb, ref isCloud);
+            this.ConnectionParams = dbcp;
+            CloudUtility.ReadCloudProperties(out BaseUrl, out esb, out isCloud);
             BaseUrl = CloudUtility.GetCloudUrl(isCloud, BaseUrl, esb);
 
             this._header = new SyncMLHdr();
@@ -298,7 +294,7 @@ namespace SyncClient
             this._header.VerDTD = "5.0";
 
             SyncMLHCred cred = new SyncMLHCred();
-            cred.Type = SyncMLHCredType.Password;
+            cred.Type = SyncMLHCredType.Basic;
             cred.Data = sync_user_name + ":" + sync_user_password;
 
             this._header.Credential = cred;
@@ -357,7 +353,7 @@ namespace SyncClient
             sync_user_password = Utility.Deda32W0.rrs_pwd_decrypt(sync_user_password);
 
             SyncMLHCred cred = new SyncMLHCred();
-            cred.Type = SyncMLHCredType.Password;
+            cred.Type = SyncMLHCredType.Basic;
             cred.Data = sync_user_name + ":" + sync_user_password;
 
             _header.Credential = cred;
@@ -389,7 +385,7 @@ namespace SyncClient
         public bool EffettuaVerificaCredenziali(string sync_user_name, string sync_user_password, string usernameMMG, out int validityDays, System.Net.WebProxy _proxy = null)
         {
             SyncMLHCred cred = new SyncMLHCred();
-            cred.Type = SyncMLHCredType.Password;
+            cred.Type = SyncMLHCredType.Basic;
             cred.Data = sync_user_name + ":" + sync_user_password;
             _header.Credential = cred;
 
@@ -409,14 +405,14 @@ namespace SyncClient
                 SyncMLPassword _request = new SyncMLPassword();
                 _request.Header = _header;
 
-                SyncMLLibCommon.SyncEngine ce = new SyncMLLibCommon.SyncEngine(this.DBCP);
+                SyncMLLibCommon.SyncEngine ce = new SyncMLLibCommon.SyncEngine(this.ConnectionParams);
                 // The schema version read from the local database replaces the "5.0" set in the
                 // constructor and is sent to the server in the header.
                 _header.VerDTD = ce.GetSchemaVersion();
 
                 _request.JsonConnectionParameters = GetJsonConnectionParameters(true, usernameMMG, "", "", "", "", 0).ToString();
 
-                using (var sr = new MilleBridge.MilleDbStorage(this.DBCP))
+                using (var sr = new MilleBridge.MilleDbStorage(this.ConnectionParams))
                 {
                     // The database clock, not the machine clock, is sent as the request time.
                     _request.CurrentTime = sr.GetCurrentTimeDataBase();
@@ -540,20 +536,20 @@ namespace SyncClient
             // again with the same id costs no database access.
             if (_user_info == null || !_user_info.IdMw.IdStr.Equals(userId))
             {
-                MilleBridge.Adapter.UserAdapter ua = new MilleBridge.Adapter.UserAdapter(DBCP);
+                MilleBridge.Adapter.UserAdapter ua = new MilleBridge.Adapter.UserAdapter(ConnectionParams);
                 Beans.IUser user = ua.GetUserFromId(userId);
 
-                // Only a patient is kept. Doctors, relatives and unknown users leave _user_info
-                // null and only log a warning, so the instance stays usable but nothing is synced
-                // for that user.
-                if (user.Tipo == Eu.Teltaza.MilleCommons.Beans.TipoUtente.PAZIENTE)
+                // Only a doctor or staff user is kept. Patients, relatives and unknown users leave
+                // _user_info null and only log a warning, so the instance stays usable but nothing
+                // is synced for that user.
+                if (user != null && user.Tipo != Eu.Teltaza.MilleCommons.Beans.TipoUtente.PAZIENTE && user.Tipo != Eu.Teltaza.MilleCommons.Beans.TipoUtente.CONGIUNTO)
                     _user_info = user;
-                else if (user.Tipo == Eu.Teltaza.MilleCommons.Beans.TipoUtente.MEDICO)
+                else if (user?.Tipo == Eu.Teltaza.MilleCommons.Beans.TipoUtente.PAZIENTE)
                 {
                     _user_info = null;
-                    errorLog.Warn("Utente MEDICO, impossibile sincronizzare, ma app instanziata correttamente. user_id: " + userId);
+                    errorLog.Warn("Utente PAZIENTE, impossibile sincronizzare, ma app instanziata correttamente. user_id: " + userId);
                 }
-                else if (user.Tipo == Eu.Teltaza.MilleCommons.Beans.TipoUtente.CONGIUNTO)
+                else if (user?.Tipo == Eu.Teltaza.MilleCommons.Beans.TipoUtente.CONGIUNTO)
                 {
                     _user_info = null;
                     errorLog.Warn("Utente CONGIUNTO, impossibile sincronizzare, ma app instanziata correttamente. user_id: " + userId);
@@ -568,14 +564,14 @@ namespace SyncClient
 
         private void SetUserFromPatient(string patientId)
         {
-            SyncMLLibCommon.SyncEngine ce = new SyncMLLibCommon.SyncEngine(this.DBCP);
+            SyncMLLibCommon.SyncEngine ce = new SyncMLLibCommon.SyncEngine(this.ConnectionParams);
             MilleBridge.DBModel.pazienti_nos02 patientTrovato = ce.PatientInfoGetFromId(patientId);
 
             // This loads the patient's doctor (pa_medi), not the patient, replacing the current
             // user only when that doctor differs. An unknown patient leaves _user_info unchanged.
             if (patientTrovato != null && (_user_info == null || !patientTrovato.pa_medi.Equals(_user_info.IdMw.IdStr)))
             {
-                MilleBridge.Adapter.UserAdapter ua = new MilleBridge.Adapter.UserAdapter(DBCP);
+                MilleBridge.Adapter.UserAdapter ua = new MilleBridge.Adapter.UserAdapter(ConnectionParams);
                 _user_info = ua.GetUserFromId(patientTrovato.pa_medi);
             }
         }
@@ -607,7 +603,7 @@ namespace SyncClient
             DateTime user_time_save = new DateTime(1900, 1, 1, 0, 0, 0);
             try
             {
-                SyncMLLibCommon.SyncEngine ce = new SyncMLLibCommon.SyncEngine(DBCP);
+                SyncMLLibCommon.SyncEngine ce = new SyncMLLibCommon.SyncEngine(ConnectionParams);
                 // The incoming id is converted with esa2string; the converted value is the one
                 // used for the user lookup and the tokens.
                 string userid = userIdEsa.esa2string();
@@ -615,15 +611,15 @@ namespace SyncClient
 
                 _header.VerDTD = ce.GetSchemaVersion();
 
-                SyncSide sideToSync = fromCloud ? SyncMLLibCommon.SyncSide.CLOUD : SyncMLLibCommon.SyncSide.CLIENT;
+                SyncSide sideToSync = fromCloud ? SyncMLLibCommon.SyncSide.SERVER : SyncMLLibCommon.SyncSide.CLIENT;
                 // The out time is what the caller receives as user_time_rilascio; it stays at
                 // 1900-01-01 if an exception is thrown before this call assigns it.
-                retval = SyncTokensAndGetTime((SyncMLLibCommon.SyncWay.TO_SERVER), sideToSync, userid, true, false, out user_time_save);
+                retval = SyncTokensAndGetTime((SyncMLLibCommon.SyncWay.ONE_WAY), sideToSync, userid, true, false, out user_time_save);
 
                 // Deletions are sent only when the token sync succeeded and the caller asked for
                 // them; passing doDelStory false skips this step alone.
                 if (retval && doDelStory)
-                    SyncBothSides(SyncMLLibCommon.SyncWay.TO_SERVER, sideToSync, userid, false);
+                    SyncBothSides(SyncMLLibCommon.SyncWay.ONE_WAY, sideToSync, userid, false);
 
                 // Agendas are sent whatever the token sync returned; only an exception thrown
                 // earlier skips them.
@@ -659,11 +655,11 @@ namespace SyncClient
             var timeLastDelSlog = DateTime.Now;
             var timeLastDelStory = new DateTime(1900, 1, 1, 0, 0, 0);
 
-            var sideToSync = fromCloud ? SyncSide.CLOUD : SyncSide.CLIENT;
+            var sideToSync = fromCloud ? SyncSide.SERVER : SyncSide.CLIENT;
 
             /*------ recupera time ultimo delete dal server -------------------------------------------------*/
             timeLastDelSlog = DateTime.Now;
-            lastTokenServer = FindSyncTokenNoAlert(sideToSync, userid, SyncMLContract.TipoGettone.collocazioni, forceCompleteSync);
+            lastTokenServer = FindSyncTokenNoAlert(sideToSync, userid, SyncMLContract.TipoGettone.PazienteCancellato, forceCompleteSync);
             // With no token stored for this patient and side, the start time falls back to
             // 1900-01-01, so the deletion pass covers every record rather than an empty window.
             timeLastDelStory = lastTokenServer == null ? new DateTime(1900, 1, 1, 0, 0, 0) : lastTokenServer.time_rilascio;
@@ -672,7 +668,7 @@ namespace SyncClient
             if (retval) retval = SyncPatientDeletion(sideToSync, userid, timeLastDelStory, 120000);
 
             /*------ poi lo story ---------------------------------------------------------------------------*/
-            if (retval) retval = SaveSyncToken(sideToSync, userid, lastTokenServer, SyncMLContract.TipoGettone.collocazioni, timeLastDelSlog, false);
+            if (retval) retval = SaveSyncToken(sideToSync, userid, lastTokenServer, SyncMLContract.TipoGettone.PazienteCancellato, timeLastDelSlog, false);
 
             return retval;
         }

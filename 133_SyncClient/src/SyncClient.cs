@@ -15,7 +15,8 @@ namespace SyncClient
         /// <summary>
         /// Posts a request to the sync server. The URL is Target + "/SERVICE_PATH" + service +
         /// command. Example: class Mk, command Sync, CredentAuth gives
-        /// Target/SERVICE_PATH/MssMk2.api/Sync. Only a connection failure clears the stored
+        /// Target/SERVICE_PATH/MssMk2.api/Sync; class PATIENT, command GET gives
+        /// Target/SERVICE_PATH/PATIENT/GET. Only a connection failure clears the stored
         /// credentials. Every exception is rethrown.
         /// </summary>
         private SyncMLContract.SyncMLResponse ExecuteSyncCall(SyncMLContract.MethodClass bmcCategory, SyncMLContract.MethodCommand methodCmd, SyncMLContract.SyncMLBaseRequest req, int timeout = 60000)
@@ -23,15 +24,14 @@ namespace SyncClient
             string[] alerts = null;
 
             //Fix CredentAuth old format: "username:base64(password)"
-            bool isCredentAuth = NswiLrEItL.Credential.Type == SyncMLContract.SyncMLHCredType.CredentAuth;
+            bool isCredentAuth = _header.Credential.Type == SyncMLContract.SyncMLHCredType.CredentAuth;
 
             string url = req.Header.Target;
             url += "/SERVICE_PATH";
             switch (bmcCategory)
             {
-                // CredentAuth selects the ".api" endpoint whose name ends in "2". A MethodClass
-                // with no case here adds no service segment, so the command is appended straight
-                // after SERVICE_PATH.
+                // CredentAuth selects the ".api" endpoint whose name ends in "2". The sync classes
+                // (PATIENT, USER, TOKENS, ...) and commands (GET, PUT) go by their own names.
                 case SyncMLContract.MethodClass.Mk: url += "/MssMk" + (isCredentAuth ? "2" : "") + ".api"; break;
                 case SyncMLContract.MethodClass.RegistrazioneMedico: url += "/MssMedionline" + (isCredentAuth ? "2" : "") + ".api"; break;
                 case SyncMLContract.MethodClass.Rustatus: url += "/MssRstatus" + (isCredentAuth ? "2" : "") + ".api"; break;
@@ -40,6 +40,7 @@ namespace SyncClient
                 case SyncMLContract.MethodClass.CittadiniTimbrati: url += "/MssAtiveg" + (isCredentAuth ? "2" : "") + ".api"; break;
                 case SyncMLContract.MethodClass.CittadiniUe: url += "/MssAtue" + (isCredentAuth ? "2" : "") + ".api"; break;
                 case SyncMLContract.MethodClass.AssistenzaFarmaceutica: url += "/MssAtfarm" + (isCredentAuth ? "2" : "") + ".api"; break;
+                default: url += "/" + bmcCategory; break;
             }
 
             switch (methodCmd)
@@ -47,6 +48,7 @@ namespace SyncClient
                 case SyncMLContract.MethodCommand.GetCredential: url += "/GetCredential"; break;
                 case SyncMLContract.MethodCommand.SetCredential: url += "/SetCredential"; break;
                 case SyncMLContract.MethodCommand.Sync: url += "/Sync"; break;
+                default: url += "/" + methodCmd; break;
             }
 
             //Lettura del Timeout differenziabile tramite la property resource specifica per nation
@@ -71,7 +73,7 @@ namespace SyncClient
                 // Otherwise the header and the JSON body would carry a stale token.
                 RenewCredentialToken();
 
-                req.Header.Credential.Data = NswiLrEItL.Credential.Data;
+                req.Header.Credential.Data = _header.Credential.Data;
 
                 authHeader = "RRSNETU " + req.Header.Credential.Data;
             }
@@ -136,7 +138,7 @@ namespace SyncClient
                 // file also falls through to the real call.
                 if (string.IsNullOrWhiteSpace(responseText))
                 {
-                    responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, cwMiFidgUF);
+                    responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, mproxy);
                 }
 
                 SyncUtils.logCall(url.Replace(req.Header.Target, string.Empty), responseText, timestamp, true, isCredentialRequest);
@@ -178,8 +180,8 @@ namespace SyncClient
                     // Data is split before being cleared, because the first part is kept as the
                     // username to store. With a null Data, Split throws and replaces the original
                     // exception.
-                    string[] credentialParts = NswiLrEItL.Credential.Data.Split(new char[] { ':' });
-                    NswiLrEItL.Credential.Data = string.Empty;
+                    string[] credentialParts = _header.Credential.Data.Split(new char[] { ':' });
+                    _header.Credential.Data = string.Empty;
                     if (credentialParts.Length > 0)
                     {
                         using (var storage = new MilleDbStorage(ConnectionParams))
@@ -236,6 +238,7 @@ namespace SyncClient
                 case SyncMLContract.MethodClass.CittadiniTimbrati: url += "/MssAtiveg" + (isCredentAuth ? "2" : "") + ".api"; break;
                 case SyncMLContract.MethodClass.CittadiniUe: url += "/MssAtue" + (isCredentAuth ? "2" : "") + ".api"; break;
                 case SyncMLContract.MethodClass.AssistenzaFarmaceutica: url += "/MssAtfarm" + (isCredentAuth ? "2" : "") + ".api"; break;
+                default: url += "/" + bmcCategory; break;
             }
 
             switch (methodCmd)
@@ -243,6 +246,7 @@ namespace SyncClient
                 case SyncMLContract.MethodCommand.GetCredential: url += "/GetCredential"; break;
                 case SyncMLContract.MethodCommand.SetCredential: url += "/SetCredential"; break;
                 case SyncMLContract.MethodCommand.Sync: url += "/Sync"; break;
+                default: url += "/" + methodCmd; break;
             }
 
             //Lettura del Timeout differenziabile tramite la property resource specifica per nation
@@ -272,7 +276,7 @@ namespace SyncClient
             settings.TypeNameHandling = TypeNameHandling.All;
             string json = JsonConvert.SerializeObject(req, settings);
 
-            string responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, cwMiFidgUF);
+            string responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, mproxy);
             return JsonConvert.DeserializeObject<SyncMLContract.SyncMLResponse>(responseText);
         }
 
@@ -292,7 +296,7 @@ namespace SyncClient
 
             string json = JsonConvert.SerializeObject(obj, settings);
 
-            string responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, cwMiFidgUF);
+            string responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, mproxy);
             return JsonConvert.DeserializeObject<SyncMLContract.SyncMLResponse>(responseText);
         }
 
@@ -314,7 +318,7 @@ namespace SyncClient
             if (credential.Type == SyncMLContract.SyncMLHCredType.CredentAuth)
             {
                 RenewCredentialToken();
-                credential.Data = NswiLrEItL.Credential.Data;
+                credential.Data = _header.Credential.Data;
                 authHeader = "RRSNETU " + credential.Data;
             }
             else
@@ -329,36 +333,36 @@ namespace SyncClient
 
             string responseText = string.Empty;
             var timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
-            SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), json, timestamp, false, false);
+            SyncUtils.logCall(url.Replace(_header.Target, string.Empty), json, timestamp, false, false);
 
             try
             {
-                responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, cwMiFidgUF);
+                responseText = HttpRequester.HttpPost(url, json, UserAgent, authHeader, null, timeout, mproxy);
             }
             catch (Exception err)
             {
-                SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), err.Message, timestamp, true, false);
+                SyncUtils.logCall(url.Replace(_header.Target, string.Empty), err.Message, timestamp, true, false);
 
                 if (err.Message.ToLower().Contains("connessione") || err.Message.ToLower().Contains("connection") || err.Message.ToLower().Contains("attiva")) //chiamata RRSNet fallita
                 {
                     // Unlike ExecuteSyncCall, the in-memory Data is cleared only inside the length
                     // check, after the database write. Split always returns at least one element,
                     // so the check always passes.
-                    string[] credentialParts = NswiLrEItL.Credential.Data.Split(new char[] { ':' });
+                    string[] credentialParts = _header.Credential.Data.Split(new char[] { ':' });
                     if (credentialParts.Length > 0)
                     {
                         using (var storage = new MilleDbStorage(ConnectionParams))
                         {
                             storage.SetCredenzialiRRSNet(string.Empty, credentialParts[0], string.Empty);
                         }
-                        NswiLrEItL.Credential.Data = string.Empty;
+                        _header.Credential.Data = string.Empty;
                     }
                 }
 
                 throw err;
             }
 
-            SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), responseText, timestamp, true, false);
+            SyncUtils.logCall(url.Replace(_header.Target, string.Empty), responseText, timestamp, true, false);
 
             return JsonConvert.DeserializeObject<SyncMLContract.SyncMLResponse>(responseText);
         }
@@ -371,10 +375,10 @@ namespace SyncClient
             string url = BaseUrl + "/api" + funcName + "?sessionId=";
 
             var timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
-            SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), JsonConvert.SerializeObject(param), timestamp, false, false);
+            SyncUtils.logCall(url.Replace(_header.Target, string.Empty), JsonConvert.SerializeObject(param), timestamp, false, false);
 
             // This log entry records the URL itself as the response text for the same timestamp.
-            SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), url, timestamp, true, false);
+            SyncUtils.logCall(url.Replace(_header.Target, string.Empty), url, timestamp, true, false);
 
             try
             {
@@ -383,18 +387,18 @@ namespace SyncClient
                 // SyncTimeoutSA value becomes an error string returned to the caller.
                 if (timeoutSetting.Length > 0) timeout = int.Parse(timeoutSetting);
 
-                SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), "[credential hidden]", timestamp, true, false);
+                SyncUtils.logCall(url.Replace(_header.Target, string.Empty), "[credential hidden]", timestamp, true, false);
                 // Data is sent as stored, without Base64 encoding, so it is expected to be already
                 // in header form.
-                string authHeader = "RRSNETU " + NswiLrEItL.Credential.Data;
+                string authHeader = "RRSNETU " + _header.Credential.Data;
 
-                result = HttpRequester.HttpPost(url, JsonConvert.SerializeObject(param), UserAgent, authHeader, null, timeout, cwMiFidgUF);
+                result = HttpRequester.HttpPost(url, JsonConvert.SerializeObject(param), UserAgent, authHeader, null, timeout, mproxy);
 
-                SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), result, timestamp, true, false);
+                SyncUtils.logCall(url.Replace(_header.Target, string.Empty), result, timestamp, true, false);
             }
             catch (Exception err)
             {
-                SyncUtils.logCall(url.Replace(NswiLrEItL.Target, string.Empty), err.Message, timestamp, true, false);
+                SyncUtils.logCall(url.Replace(_header.Target, string.Empty), err.Message, timestamp, true, false);
 
                 errorLog.Error(this, new Exception("BsbridgeApiCaller - " + url + " - ERROR: " + err));
                 errorLog.Error(this, new Exception("BsRestApiCaller: " + JsonConvert.SerializeObject(param)));

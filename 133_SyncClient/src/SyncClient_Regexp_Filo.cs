@@ -34,7 +34,7 @@ namespace SyncClient
                     ErrorLog.Debug(StringLookup.StringLookup.Get(-1875827648 ^ -1875822332));
                     // A GetAll with both dates set to 1 Jan 1900 asks for every record of the
                     // patient regardless of modification time.
-                    patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GetAll, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
+                    patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GET, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
                     patientData = Newtonsoft.Json.Linq.JObject.Parse(patientJson);
                     result = AddMatchedPatient(filter.PatientCode, patients, patientData, data);
                     // An empty result means the patient code does not exist locally. The caller
@@ -54,7 +54,7 @@ namespace SyncClient
                     ErrorLog.Debug(StringLookup.StringLookup.Get(unchecked(122704644 + -158125604) ^ -35415690));
                     if (patientData == null)
                     {
-                        patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GetAll, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
+                        patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GET, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
                         patientData = Newtonsoft.Json.Linq.JObject.Parse(patientJson);
                     }
                     result = AddMatchedNosRecord(filter.PatientCode, patientData, data);
@@ -73,7 +73,7 @@ namespace SyncClient
                     ErrorLog.Debug(StringLookup.StringLookup.Get(1574021016 ^ 1574025848));
                     if (patientData == null)
                     {
-                        patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GetAll, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
+                        patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GET, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
                         patientData = Newtonsoft.Json.Linq.JObject.Parse(patientJson);
                     }
                     result = AddFamilies(patientData, data, patients);
@@ -85,7 +85,7 @@ namespace SyncClient
                     ErrorLog.Debug(StringLookup.StringLookup.Get(unchecked(-(448090511)) ^ -448089993));
                     if (patientData == null)
                     {
-                        patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GetAll, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
+                        patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GET, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
                         patientData = Newtonsoft.Json.Linq.JObject.Parse(patientJson);
                     }
                 }
@@ -113,7 +113,7 @@ namespace SyncClient
                             ErrorLog.Debug(StringLookup.StringLookup.Get(-2147290687 >> 6 ^ -33548969) + lookup.RowId);
                             if (patientData == null)
                             {
-                                patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GetAll, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
+                                patientJson = Utility.CompressionExtensions.UncompressedString(engine.PatientDo(SyncMLLibCommon.SyncMethod.GET, filter.PatientCode, new System.DateTime(1900, 1, 1), new System.DateTime(1900, 1, 1), string.Empty, false, false));
                                 patientData = Newtonsoft.Json.Linq.JObject.Parse(patientJson);
                             }
                             result = AddMatchedImpegnativa(lookup.RowId, filter.PatientCode, impegnative, patientData, data);
@@ -274,7 +274,7 @@ namespace SyncClient
                 result += this.DescribeTypedItems<MilleBridge.DBModel.cart_consig>(items, data);
                 result += this.DescribeTypedItems<MilleBridge.DBModel.cart_descriz>(items, data);
                 result += this.DescribeTypedItems<MilleBridge.DBModel.cart_gero_camp>(items, data);
-                result += this.DescribeTypedItems<MilleBridge.DBModel.cart_immagini>(items, data);
+                result += this.DescribeTypedItems<Beans.cart_immagini>(items, data);
                 result += this.DescribeTypedItems<MilleBridge.DBModel.cart_impegnative>(items, data);
                 result += this.DescribeTypedItems<MilleBridge.DBModel.cart_incent>(items, data);
                 result += this.DescribeTypedItems<MilleBridge.DBModel.cart_intoll>(items, data);
@@ -316,9 +316,9 @@ namespace SyncClient
                 string userId = Eu.Teltaza.MilleCommons.Beans.Beans.GenericExtensionMethods.esa2string(userIdEsa);
                 // The schema version is put in the shared header before any request is built,
                 // because the requests below send that header.
-                NswiLrEItL.VerDTD = engine.GetSchemaVersion();
-                SyncMLLibCommon.SyncSide side = fromCloud ? SyncMLLibCommon.SyncSide.Cloud : SyncMLLibCommon.SyncSide.Local;
-                result = SyncBothSides(SyncMLLibCommon.SyncWay.OneWay, side, userId, false);
+                _header.VerDTD = engine.GetSchemaVersion();
+                SyncMLLibCommon.SyncSide side = fromCloud ? SyncMLLibCommon.SyncSide.SERVER : SyncMLLibCommon.SyncSide.CLIENT;
+                result = SyncBothSides(SyncMLLibCommon.SyncWay.ONE_WAY, side, userId, false);
             }
             catch (System.Exception ex)
             {
@@ -341,27 +341,27 @@ namespace SyncClient
             // made while the exchange runs therefore fall after it and are picked up next time.
             System.DateTime now = System.DateTime.Now;
             System.DateTime timeRilascio = new System.DateTime(1900, 1, 1, 0, 0, 0);
-            if (way == SyncMLLibCommon.SyncWay.OneWay && side == SyncMLLibCommon.SyncSide.Local || way == SyncMLLibCommon.SyncWay.TwoWay)
+            if (way == SyncMLLibCommon.SyncWay.ONE_WAY && side == SyncMLLibCommon.SyncSide.CLIENT || way == SyncMLLibCommon.SyncWay.TWO_WAY)
             {
                 now = System.DateTime.Now;
-                token = FindSyncTokenNoAlert(SyncMLLibCommon.SyncSide.Local, userId, SyncMLContract.TipoGettone.DelStory, option);
+                token = FindSyncTokenNoAlert(SyncMLLibCommon.SyncSide.CLIENT, userId, SyncMLContract.TipoGettone.PazienteCancellato, option);
                 // With no token yet, 1 Jan 1900 is used, so the whole deletion history is
                 // exchanged.
                 timeRilascio = token == null ? new System.DateTime(1900, 1, 1, 0, 0, 0) : token.time_rilascio;
                 if (result)
-                    result = SyncPatientDeletion(SyncMLLibCommon.SyncSide.Local, userId, timeRilascio, 60000);
+                    result = SyncPatientDeletion(SyncMLLibCommon.SyncSide.CLIENT, userId, timeRilascio, 60000);
                 if (result)
-                    result = SaveSyncToken(SyncMLLibCommon.SyncSide.Local, userId, token, SyncMLContract.TipoGettone.DelStory, now, false);
+                    result = SaveSyncToken(SyncMLLibCommon.SyncSide.CLIENT, userId, token, SyncMLContract.TipoGettone.PazienteCancellato, now, false);
             }
-            if (way == SyncMLLibCommon.SyncWay.OneWay && side == SyncMLLibCommon.SyncSide.Cloud || way == SyncMLLibCommon.SyncWay.TwoWay)
+            if (way == SyncMLLibCommon.SyncWay.ONE_WAY && side == SyncMLLibCommon.SyncSide.SERVER || way == SyncMLLibCommon.SyncWay.TWO_WAY)
             {
                 now = System.DateTime.Now;
-                token = FindSyncTokenNoAlert(SyncMLLibCommon.SyncSide.Cloud, userId, SyncMLContract.TipoGettone.DelStory, option);
+                token = FindSyncTokenNoAlert(SyncMLLibCommon.SyncSide.SERVER, userId, SyncMLContract.TipoGettone.PazienteCancellato, option);
                 timeRilascio = token == null ? new System.DateTime(1900, 1, 1, 0, 0, 0) : token.time_rilascio;
                 if (result)
-                    result = SyncPatientDeletion(SyncMLLibCommon.SyncSide.Cloud, userId, timeRilascio, 60000);
+                    result = SyncPatientDeletion(SyncMLLibCommon.SyncSide.SERVER, userId, timeRilascio, 60000);
                 if (result)
-                    result = SaveSyncToken(SyncMLLibCommon.SyncSide.Cloud, userId, token, SyncMLContract.TipoGettone.DelStory, now, false);
+                    result = SaveSyncToken(SyncMLLibCommon.SyncSide.SERVER, userId, token, SyncMLContract.TipoGettone.PazienteCancellato, now, false);
             }
             return result;
         }
@@ -377,14 +377,14 @@ namespace SyncClient
             bool result = false;
             string connectionParameters = BuildConnectionParameters(true, "", "", "", 0).ToString();
             SyncMLLibCommon.SyncEngine engine = new SyncMLLibCommon.SyncEngine(ConnectionParams);
-            if (side == SyncMLLibCommon.SyncSide.Cloud)
+            if (side == SyncMLLibCommon.SyncSide.SERVER)
             {
                 SyncMLContract.SyncMLDelStoryPatientDeletedRequestGet request = new SyncMLContract.SyncMLDelStoryPatientDeletedRequestGet();
                 request.UserId = userId;
                 request.TimeRilascio = timeRilascio;
                 request.JsonConnectionParameters = connectionParameters;
-                request.Header = NswiLrEItL;
-                SyncMLContract.SyncMLResponse response = ExecuteSyncCall(SyncMLContract.MethodClass.DelStoryPatientDeleted, SyncMLContract.MethodCommand.Get, request, 60000);
+                request.Header = _header;
+                SyncMLContract.SyncMLResponse response = ExecuteSyncCall(SyncMLContract.MethodClass.DELSTORYPATIENT, SyncMLContract.MethodCommand.GET, request, 60000);
                 bool checkPassed = true;
                 Newtonsoft.Json.Linq.JObject responseData = Newtonsoft.Json.Linq.JObject.Parse(Utility.CompressionExtensions.UncompressedString(response.Data));
                 if (responseData[StringLookup.StringLookup.Get(-1609986316 ^ -634703409 ^ 2049089763)] != null)
@@ -414,7 +414,7 @@ namespace SyncClient
                     {
                         // Success means DelStoryDo returned something other than this particular
                         // string.
-                        result = engine.DelStoryDo(SyncMLLibCommon.SyncMethod.Put, userId, timeRilascio, response.Data) != StringLookup.StringLookup.Get(194910334 << 3 ^ 1559284600);
+                        result = engine.DelStoryDo(SyncMLLibCommon.SyncMethod.PUT, userId, timeRilascio, response.Data) != StringLookup.StringLookup.Get(194910334 << 3 ^ 1559284600);
                     }
                     if (result)
                     {
@@ -422,9 +422,9 @@ namespace SyncClient
                     }
                 }
             }
-            if (side == SyncMLLibCommon.SyncSide.Local)
+            if (side == SyncMLLibCommon.SyncSide.CLIENT)
             {
-                string compressed = engine.DelStoryDo(SyncMLLibCommon.SyncMethod.Get, userId, timeRilascio, string.Empty);
+                string compressed = engine.DelStoryDo(SyncMLLibCommon.SyncMethod.GET, userId, timeRilascio, string.Empty);
                 string json = Utility.CompressionExtensions.UncompressedString(compressed);
                 Newtonsoft.Json.Linq.JObject localData = Newtonsoft.Json.Linq.JObject.Parse(json);
                 System.Collections.Generic.List<MilleBridge.DBModel.delstory> deleted = new System.Collections.Generic.List<MilleBridge.DBModel.delstory>();
@@ -444,8 +444,8 @@ namespace SyncClient
                     request.TimeRilascio = timeRilascio;
                     request.Data = compressed;
                     request.JsonConnectionParameters = connectionParameters;
-                    request.Header = NswiLrEItL;
-                    SyncMLContract.SyncMLResponse response = ExecuteSyncCall(SyncMLContract.MethodClass.DelStory, SyncMLContract.MethodCommand.Put, request, timeout);
+                    request.Header = _header;
+                    SyncMLContract.SyncMLResponse response = ExecuteSyncCall(SyncMLContract.MethodClass.DELSTORY, SyncMLContract.MethodCommand.PUT, request, timeout);
                     // Only status 200 counts as success for the upload.
                     result = response.Status == 200;
                 }
@@ -478,12 +478,12 @@ namespace SyncClient
                         request.PatientId = mergedPatientId;
                         request.TimeRilascio = time_rilascio;
                         request.JsonConnectionParameters = BuildConnectionParameters(true, "", "", "", 0).ToString();
-                        request.Header = NswiLrEItL;
-                        SyncMLContract.SyncMLResponse response = ExecuteSyncCall(SyncMLContract.MethodClass.Patient, SyncMLContract.MethodCommand.Get, request, 60000);
+                        request.Header = _header;
+                        SyncMLContract.SyncMLResponse response = ExecuteSyncCall(SyncMLContract.MethodClass.PATIENT, SyncMLContract.MethodCommand.GET, request, 60000);
                         if (response.Status == 200)
                         {
                             // The time_rilascio value is passed as both date bounds.
-                            string patientResult = sync.PatientDo(SyncMLLibCommon.SyncMethod.Put, mergedPatientId, time_rilascio, time_rilascio, response.Data, false, false);
+                            string patientResult = sync.PatientDo(SyncMLLibCommon.SyncMethod.PUT, mergedPatientId, time_rilascio, time_rilascio, response.Data, false, false);
                             result = true;
                         }
                         else if (response.Status == 204)

@@ -9,7 +9,7 @@ using Utility;
 
 namespace SyncClient
 {
-    public class SyncCloud : Sync
+    public partial class SyncCloud : Sync
     {
         #region constructor
 
@@ -23,7 +23,7 @@ namespace SyncClient
         {
             // A non-blank JWT takes precedence. Without one, the credential is sent as plain text
             // in the form user:password.
-            this.Header.Credential.Type = !string.IsNullOrWhiteSpace(jwtToken) ? SyncMLHCredType.JWT : SyncMLHCredType.PlainText;
+            this.Header.Credential.Type = !string.IsNullOrWhiteSpace(jwtToken) ? SyncMLHCredType.JWT : SyncMLHCredType.Basic;
             this.Header.Credential.Data = !string.IsNullOrWhiteSpace(jwtToken) ? jwtToken : sync_user_name + ":" + sync_user_password;
         }
 
@@ -229,7 +229,7 @@ namespace SyncClient
                     aqItem.status = status;
                     // These ids are sent back to the cloud so that the downloaded rows get
                     // new_status.
-                    appQueueIds.Add(aqItem.id);
+                    appQueueIds.Add(Guid.Parse(aqItem.id));
                 }
 
                 listOfObj.Add(aqList);
@@ -501,7 +501,7 @@ namespace SyncClient
                     string objString = (string)jsonString["app_queue"];
                     List<MilleBridge.DBModel.app_queue> aqList = JsonConvert.DeserializeObject<List<MilleBridge.DBModel.app_queue>>(objString);
                     foreach (MilleBridge.DBModel.app_queue aqItem in aqList)
-                        appQueueIds.Add(aqItem.id);
+                        appQueueIds.Add(Guid.Parse(aqItem.id));
 
                     presStream = Utility.CompressionExtensions.CompressedBase64String(presStream);
 

@@ -89,13 +89,13 @@ namespace SyncClient
                 string userid = userIdEsa.esa2string();
 
                 // esegui l'allineamento dell'utente 
-                SyncSide syncSide = fromServer ? SyncSide.Server : SyncSide.Local;
+                SyncSide syncSide = fromServer ? SyncSide.SERVER : SyncSide.CLIENT;
 
                 users userServer = this.syncServer.UserInfoGetFromId(userid);
                 users userLocal = this.syncLocal.UserInfoGetFromId(userid);
 
                 // se l'operazione è verso il loocal e non ho l'utente in locale allora creo l'utente in locale
-                if (syncSide == SyncSide.Local && userServer == null || (syncSide == SyncSide.Server && userLocal == null))
+                if (syncSide == SyncSide.CLIENT && userServer == null || (syncSide == SyncSide.SERVER && userLocal == null))
                 {
                     if (!CreateUserFromScratch(userid, syncSide))
                     {
@@ -110,18 +110,18 @@ namespace SyncClient
                     }
                 }
                 //user is checked and created here 
-                ret = SyncUserPortable(SyncWay.TwoWay, syncSide, userid, true, false, out gettonePaz);
+                ret = SyncUserPortable(SyncWay.TWO_WAY, syncSide, userid, true, false, out gettonePaz);
                 if (ret==false)
                     logger.Warn($"SyncUserPortable user");
                 if (ret)
                 {
-                    ret = SyncDelStoryPortable(SyncWay.TwoWay, syncSide, userid, false);
+                    ret = SyncDelStoryPortable(SyncWay.TWO_WAY, syncSide, userid, false);
                     if (ret==false)
                         logger.Warn($"SyncFigure user");
                 }
                 if (ret)
                 {
-                    ret = SyncAgenda(SyncWay.TwoWay, syncSide, userid, true, false);
+                    ret = SyncAgenda(SyncWay.TWO_WAY, syncSide, userid, true, false);
                     if (ret==false)
                         logger.Warn($"SyncAgenda user");
                 }
@@ -149,14 +149,14 @@ namespace SyncClient
             try
             {
                 // prendo da uno solo perchè sincronizzo a due vie
-                if (syncSide == SyncSide.Server)
+                if (syncSide == SyncSide.SERVER)
                 {
                     using (MilleDbStorage mdb = new MilleDbStorage(this.dbcpServer))
                     {
                         all_patients = mdb.FindPatientToSyncByMaxTimeLast(userid, time_rilascio, true);
                     }
                 }
-                if (syncSide == SyncSide.Local)
+                if (syncSide == SyncSide.CLIENT)
                 {
                     using (MilleDbStorage mdb = new MilleDbStorage(this.ConnectionParams))
                     {
@@ -186,9 +186,9 @@ namespace SyncClient
                 // esegui l'allineamento dell'utente 
 
                 if (fromServer)
-                    ret = SyncPatientPortable(SyncWay.TwoWay, SyncSide.Server, patientId, false, false, forceInsert);
+                    ret = SyncPatientPortable(SyncWay.TWO_WAY, SyncSide.SERVER, patientId, false, false, forceInsert);
                 else
-                    ret = SyncPatientPortable(SyncWay.TwoWay, SyncSide.Local, patientId, false, false, forceInsert);
+                    ret = SyncPatientPortable(SyncWay.TWO_WAY, SyncSide.CLIENT, patientId, false, false, forceInsert);
             }
             catch (Exception ex)
             {
@@ -211,9 +211,9 @@ namespace SyncClient
                 string userid = userIdEsa.esa2string();
 
                 // esegui l'allineamento dell'utente 
-                SyncSide syncSide = fromCloud ? SyncSide.Server : SyncSide.Local;
+                SyncSide syncSide = fromCloud ? SyncSide.SERVER : SyncSide.CLIENT;
 
-                ret = SyncDelStoryPortable(SyncWay.TwoWay, syncSide, userid, false);
+                ret = SyncDelStoryPortable(SyncWay.TWO_WAY, syncSide, userid, false);
             
             }
             catch (Exception ex)
@@ -234,38 +234,38 @@ namespace SyncClient
             DateTime start_sync_time = DateTime.Now;
             DateTime timeRilascioReturn = new DateTime(1900, 1, 1, 0, 0, 0);
 
-            gettoni userDestToken = TokenGet(SyncSide.Server, userid, TipoGettone.USER, forceCompleteSync);
+            gettoni userDestToken = TokenGet(SyncSide.SERVER, userid, TipoGettone.Titolare, forceCompleteSync);
             DateTime time_rilascio_dest = userDestToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : userDestToken.time_rilascio;
-            gettoni userSrcToken = TokenGet(SyncSide.Local, userid, TipoGettone.USER, forceCompleteSync);
+            gettoni userSrcToken = TokenGet(SyncSide.CLIENT, userid, TipoGettone.Titolare, forceCompleteSync);
             DateTime time_rilascio_src = userSrcToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : userSrcToken.time_rilascio;
 
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Local)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.CLIENT)) || syncWay == SyncWay.ONE_WAY)
             {
                 start_sync_time = DateTime.Now;
-                int res = SyncUserDo(SyncSide.Local, userid, update_last, start_sync_time, time_rilascio_src, time_rilascio_dest);
+                int res = SyncUserDo(SyncSide.CLIENT, userid, update_last, start_sync_time, time_rilascio_src, time_rilascio_dest);
                 // 500 is the only failure code from SyncUserDo; 200 and 204 both count as success
                 // and move the token forward to start_sync_time.
                 if (res == 500)
                     ret = false;
                 else
-                ret = TokenSet(SyncSide.Local, userid, userSrcToken, TipoGettone.USER, start_sync_time);
+                ret = TokenSet(SyncSide.CLIENT, userid, userSrcToken, TipoGettone.Titolare, start_sync_time);
 
                 timeRilascioReturn = time_rilascio_src; 
             }
 
 
-            // For SyncWay.Down both blocks run, local first; the server side runs only if the
+            // For SyncWay.ONE_WAY both blocks run, local first; the server side runs only if the
             // local side did not fail.
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Server)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.SERVER)) || syncWay == SyncWay.ONE_WAY)
             {
                 if (ret == true)
                 {
                     start_sync_time = DateTime.Now;
-                    int res = SyncUserDo(SyncSide.Server, userid, update_last, start_sync_time, time_rilascio_dest, time_rilascio_src);
+                    int res = SyncUserDo(SyncSide.SERVER, userid, update_last, start_sync_time, time_rilascio_dest, time_rilascio_src);
                     if (res == 500)
                         ret = false;
                     else
-                    ret = TokenSet(SyncSide.Server, userid, userDestToken, TipoGettone.USER, start_sync_time);
+                    ret = TokenSet(SyncSide.SERVER, userid, userDestToken, TipoGettone.Titolare, start_sync_time);
 
                     timeRilascioReturn = time_rilascio_dest;
 
@@ -281,32 +281,32 @@ namespace SyncClient
             bool ret = true;
             DateTime start_sync_time = DateTime.Now;
 
-            gettoni agendaServerToken = TokenGet(SyncSide.Server, userid, TipoGettone.AGENDA, forceCompleteSync);
+            gettoni agendaServerToken = TokenGet(SyncSide.SERVER, userid, TipoGettone.Agenda, forceCompleteSync);
             DateTime time_rilascio_server = agendaServerToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : agendaServerToken.time_rilascio;
-            gettoni agendaLocalToken = TokenGet(SyncSide.Local, userid, TipoGettone.AGENDA, forceCompleteSync);
+            gettoni agendaLocalToken = TokenGet(SyncSide.CLIENT, userid, TipoGettone.Agenda, forceCompleteSync);
             // Unlike the other items, a missing local agenda token does not mean a full history:
             // only about the last three months are taken, e.g. a first run on 15 June starts from
             // 15 March.
             DateTime time_rilascio_local = agendaLocalToken == null ? DateTime.Now.AddMonths(-3) : agendaLocalToken.time_rilascio;
 
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Local)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.CLIENT)) || syncWay == SyncWay.ONE_WAY)
             {
                 start_sync_time = DateTime.Now;
-                int res = SyncAgendaDo(SyncSide.Local, userid, update_time_last, start_sync_time, time_rilascio_local, time_rilascio_server);
+                int res = SyncAgendaDo(SyncSide.CLIENT, userid, update_time_last, start_sync_time, time_rilascio_local, time_rilascio_server);
                 if (res == 500)
                     ret = false;
                 else
-                    ret = TokenSet(SyncSide.Local, userid, agendaLocalToken, TipoGettone.AGENDA, start_sync_time);
+                    ret = TokenSet(SyncSide.CLIENT, userid, agendaLocalToken, TipoGettone.Agenda, start_sync_time);
             }
 
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Server)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.SERVER)) || syncWay == SyncWay.ONE_WAY)
             {
                 start_sync_time = DateTime.Now;
-                int res = SyncAgendaDo(SyncSide.Server, userid, update_time_last, start_sync_time, time_rilascio_server, time_rilascio_local);
+                int res = SyncAgendaDo(SyncSide.SERVER, userid, update_time_last, start_sync_time, time_rilascio_server, time_rilascio_local);
                 if (res == 500)
                     ret = false;
                 else
-                    ret = TokenSet(SyncSide.Server, userid, agendaServerToken, TipoGettone.AGENDA, start_sync_time);
+                    ret = TokenSet(SyncSide.SERVER, userid, agendaServerToken, TipoGettone.Agenda, start_sync_time);
             }
 
             return ret;
@@ -323,11 +323,11 @@ namespace SyncClient
                                DateTime time_rilascio_src, 
                                DateTime time_rilascio_dest)
         {
-            if (syncSide == SyncSide.Server)
+            if (syncSide == SyncSide.SERVER)
             {
                 // The source side's own token time is used to collect changes; the receiving side
                 // is called with start_sync_time so its records carry the time of this run.
-                string stream = this.syncServer.UserDo(SyncMethod.Up, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_last);
+                string stream = this.syncServer.UserDo(SyncMethod.GET, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_last);
                 // An empty outgoing stream means no changes since the token time, so the other
                 // side is not called and the token still advances.
                 if (string.IsNullOrEmpty(stream))
@@ -335,20 +335,20 @@ namespace SyncClient
                     return 204;
                 } else
                 {
-                    string res = this.syncLocal.UserDo(SyncMethod.Down, userid, start_sync_time, time_rilascio_dest, stream, update_last);
+                    string res = this.syncLocal.UserDo(SyncMethod.PUT, userid, start_sync_time, time_rilascio_dest, stream, update_last);
                     // The receiving engine's reply is mapped to a code: "200" becomes 204 (nothing
                     // applied), "False" becomes 500, and any other reply becomes 200.
                     if (res == "200") return 204; else if (res == "False") return 500; else return 200;
                 }
-            } else if (syncSide == SyncSide.Local)
+            } else if (syncSide == SyncSide.CLIENT)
             {
-                string stream = this.syncLocal.UserDo(SyncMethod.Up, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_last);
+                string stream = this.syncLocal.UserDo(SyncMethod.GET, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_last);
                 if (string.IsNullOrEmpty(stream))
                 {
                     return 204;
                 } else
                 {
-                    string res = this.syncServer.UserDo(SyncMethod.Down, userid, start_sync_time, time_rilascio_dest, stream, update_last);
+                    string res = this.syncServer.UserDo(SyncMethod.PUT, userid, start_sync_time, time_rilascio_dest, stream, update_last);
                     if (res == "200") return 204; else if (res == "False") return 500; else return 200;
                 }
 
@@ -365,30 +365,30 @@ namespace SyncClient
                                        DateTime time_rilascio_dest)
         {
 
-            if (syncSide == SyncSide.Server)
+            if (syncSide == SyncSide.SERVER)
             {
-                string stream = this.syncServer.AgendaeDo(SyncMethod.Up, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_time_last);
+                string stream = this.syncServer.AgendaeDo(SyncMethod.GET, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_time_last);
                 if (string.IsNullOrEmpty(stream))
                 {
                     return 204;
                 }
                 else
                 {
-                    string res = this.syncLocal.AgendaeDo(SyncMethod.Down, userid, start_sync_time, time_rilascio_dest, stream, update_time_last);
+                    string res = this.syncLocal.AgendaeDo(SyncMethod.PUT, userid, start_sync_time, time_rilascio_dest, stream, update_time_last);
                     if (res == "200") return 204; else if (res == "False") return 500; else return 200;
                 }
 
             }
-            else if (syncSide == SyncSide.Local)
+            else if (syncSide == SyncSide.CLIENT)
             {
-                string stream = this.syncLocal.AgendaeDo(SyncMethod.Up, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_time_last);
+                string stream = this.syncLocal.AgendaeDo(SyncMethod.GET, userid, time_rilascio_src, time_rilascio_dest, String.Empty, update_time_last);
                 if (string.IsNullOrEmpty(stream))
                 {
                     return 204;
                 }
                 else
                 {
-                    string res = this.syncServer.AgendaeDo(SyncMethod.Down, userid, start_sync_time, time_rilascio_dest, stream, update_time_last);
+                    string res = this.syncServer.AgendaeDo(SyncMethod.PUT, userid, start_sync_time, time_rilascio_dest, stream, update_time_last);
                     if (res == "200") return 204; else if (res == "False") return 500; else return 200;
                 }
 
@@ -402,7 +402,7 @@ namespace SyncClient
             bool res = false;
             try
             {
-                res = SystemTableSync(SyncWay.TwoWay, syncSide, userid);
+                res = SystemTableSync(SyncWay.TWO_WAY, syncSide, userid);
             }
             catch (Exception ex)
             {
@@ -415,15 +415,15 @@ namespace SyncClient
         {
             bool res = true;
 
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Local)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.CLIENT)) || syncWay == SyncWay.ONE_WAY)
             {
-                res = this.SystemTableSyncDo(SyncSide.Local, userid);
+                res = this.SystemTableSyncDo(SyncSide.CLIENT, userid);
             }
 
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Server)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.SERVER)) || syncWay == SyncWay.ONE_WAY)
             {
 
-                res = this.SystemTableSyncDo(SyncSide.Server, userid);
+                res = this.SystemTableSyncDo(SyncSide.SERVER, userid);
             }
 
             return res;
@@ -454,18 +454,18 @@ namespace SyncClient
 
             };
 
-            if (syncSide == SyncSide.Server)
+            if (syncSide == SyncSide.SERVER)
             {
-                this.syncServer.SystemTableDo(SyncMethod.Up, tabelle);
-                ret = this.syncLocal.SystemTableDo(SyncMethod.Down, tabelle) != "False";
+                this.syncServer.SystemTableDo(SyncMethod.GET, tabelle);
+                ret = this.syncLocal.SystemTableDo(SyncMethod.PUT, tabelle) != "False";
                 if (ret)
                     this.syncLocal.AddFigure(fig);
             }
 
-            if (syncSide == SyncSide.Local)
+            if (syncSide == SyncSide.CLIENT)
             {
-                this.syncLocal.SystemTableDo(SyncMethod.Up, tabelle);
-                ret = this.syncServer.SystemTableDo(SyncMethod.Down, tabelle) != "False";
+                this.syncLocal.SystemTableDo(SyncMethod.GET, tabelle);
+                ret = this.syncServer.SystemTableDo(SyncMethod.PUT, tabelle) != "False";
                 if (ret)
                     this.syncServer.AddFigure(fig);
             }
@@ -485,8 +485,8 @@ namespace SyncClient
                 return null;
 
             gettoni token = null;
-            List<gettoni> tokens = this.syncServer.tokens_get(id, syncSide == SyncSide.Local ? TokenOriginSecondary : TokenOriginPrimary, tipoGettone);
-            token = this.syncLocal.DetectLastSync(tokens, id, syncSide == SyncSide.Local ? TokenOriginPrimary : TokenOriginSecondary, tipoGettone);
+            List<gettoni> tokens = this.syncServer.tokens_get(id, syncSide == SyncSide.CLIENT ? TokenOriginSecondary : TokenOriginPrimary, tipoGettone);
+            token = this.syncLocal.DetectLastSync(tokens, id, syncSide == SyncSide.CLIENT ? TokenOriginPrimary : TokenOriginSecondary, tipoGettone);
             return token;
         }
 
@@ -504,12 +504,12 @@ namespace SyncClient
             if (token == null)
                 token = MilleDbStorage.GetNewToken(id, TokenOriginPrimary, tipoGettone);
             token.time_rilascio = time_rilascio;
-            token.origine = syncSide == SyncSide.Local ? TokenOriginPrimary : TokenOriginSecondary;
+            token.origine = syncSide == SyncSide.CLIENT ? TokenOriginPrimary : TokenOriginSecondary;
             if (this.syncLocal.tokens_set(token))
             {
                 // The same token object is reused and its origin changed after the local write, so
                 // the local write must come first.
-                token.origine = syncSide == SyncSide.Local ? TokenOriginSecondary : TokenOriginPrimary;
+                token.origine = syncSide == SyncSide.CLIENT ? TokenOriginSecondary : TokenOriginPrimary;
                 ret = this.syncServer.tokens_set(token);
             }
             return ret;
@@ -526,22 +526,22 @@ namespace SyncClient
             DateTime start_time_rilascio = DateTime.Now;
             DateTime delTimeSync = new DateTime(1900, 1, 1, 0, 0, 0);
 
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Local)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.CLIENT)) || syncWay == SyncWay.ONE_WAY)
             {
                 start_time_rilascio = DateTime.Now;
-                delToken = TokenGet(SyncSide.Local, userid, TipoGettone.DELSTORY, forceCompleteSync);
+                delToken = TokenGet(SyncSide.CLIENT, userid, TipoGettone.PazienteCancellato, forceCompleteSync);
                 delTimeSync = delToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : delToken.time_rilascio;
-                if (ret) ret = SyncDelStoryDo(SyncSide.Local, userid, delTimeSync);
-                if (ret) ret = TokenSet(SyncSide.Local, userid, delToken, TipoGettone.DELSTORY, start_time_rilascio);
+                if (ret) ret = SyncDelStoryDo(SyncSide.CLIENT, userid, delTimeSync);
+                if (ret) ret = TokenSet(SyncSide.CLIENT, userid, delToken, TipoGettone.PazienteCancellato, start_time_rilascio);
             }
 
-            if (((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Server)) || syncWay == SyncWay.Down)
+            if (((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.SERVER)) || syncWay == SyncWay.ONE_WAY)
             {
                 start_time_rilascio = DateTime.Now;
-                delToken = TokenGet(SyncSide.Server, userid, TipoGettone.DELSTORY, forceCompleteSync);
+                delToken = TokenGet(SyncSide.SERVER, userid, TipoGettone.PazienteCancellato, forceCompleteSync);
                 delTimeSync = delToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : delToken.time_rilascio;
-                if (ret) ret = SyncDelStoryDo(SyncSide.Server, userid, delTimeSync);
-                if (ret) ret = TokenSet(SyncSide.Server, userid, delToken, TipoGettone.DELSTORY, start_time_rilascio);
+                if (ret) ret = SyncDelStoryDo(SyncSide.SERVER, userid, delTimeSync);
+                if (ret) ret = TokenSet(SyncSide.SERVER, userid, delToken, TipoGettone.PazienteCancellato, start_time_rilascio);
             }
 
             return ret;
@@ -550,22 +550,22 @@ namespace SyncClient
         private bool SyncDelStoryDo(SyncSide syncSide, string userid, DateTime time_rilascio)
         {
             bool res = false;
-            if (syncSide == SyncSide.Server)
+            if (syncSide == SyncSide.SERVER)
             {
                 // UpAll collects the whole user's deletion history, not one item. Only when
                 // pulling from the server are patients merged into another one fetched afterwards.
-                string stream = this.syncServer.DelStoryDo(SyncMethod.UpAll, userid, time_rilascio, null);
-                res = this.syncLocal.DelStoryDo(SyncMethod.Down, userid, time_rilascio, stream) != "False";
+                string stream = this.syncServer.DelStoryDo(SyncMethod.GET_DELETED_PATIENT, userid, time_rilascio, null);
+                res = this.syncLocal.DelStoryDo(SyncMethod.PUT, userid, time_rilascio, stream) != "False";
                 if (res)
                 {
                     res = ScaricaPazienteMergiato(this.syncLocal, time_rilascio, stream, String.Empty);
                 }
             }
 
-            if (syncSide == SyncSide.Local)
+            if (syncSide == SyncSide.CLIENT)
             {
-                string stream = this.syncLocal.DelStoryDo(SyncMethod.UpAll, userid, time_rilascio, String.Empty);
-                res = this.syncServer.DelStoryDo(SyncMethod.Down, userid, time_rilascio, stream) != "False";
+                string stream = this.syncLocal.DelStoryDo(SyncMethod.GET_DELETED_PATIENT, userid, time_rilascio, String.Empty);
+                res = this.syncServer.DelStoryDo(SyncMethod.PUT, userid, time_rilascio, stream) != "False";
             }
 
             return res;
@@ -584,12 +584,12 @@ namespace SyncClient
         private bool SyncPatientDelStoryDo(SyncSide syncSide, string patientId, DateTime time_rilascio)
         {
             bool res = false;
-            if (syncSide == SyncSide.Server)
+            if (syncSide == SyncSide.SERVER)
             {
-                string stream = this.syncServer.DelStoryDo(SyncMethod.Up, patientId, time_rilascio, null);
+                string stream = this.syncServer.DelStoryDo(SyncMethod.GET, patientId, time_rilascio, null);
                 if (!string.IsNullOrEmpty(stream))
                 {
-                    res = this.syncLocal.DelStoryDo(SyncMethod.Down, patientId, time_rilascio, stream) != "False";
+                    res = this.syncLocal.DelStoryDo(SyncMethod.PUT, patientId, time_rilascio, stream) != "False";
                     if (res)
                     {
                         res = ScaricaPazienteMergiato(this.syncLocal, time_rilascio, stream, patientId);
@@ -599,11 +599,11 @@ namespace SyncClient
                     res = true;
             }
 
-            if (syncSide == SyncSide.Local)
+            if (syncSide == SyncSide.CLIENT)
             {
-                string stream = this.syncLocal.DelStoryDo(SyncMethod.Up, patientId, time_rilascio, String.Empty);
+                string stream = this.syncLocal.DelStoryDo(SyncMethod.GET, patientId, time_rilascio, String.Empty);
                 if (!string.IsNullOrEmpty(stream))
-                    res = this.syncServer.DelStoryDo(SyncMethod.Down, patientId, time_rilascio, stream) != "False";
+                    res = this.syncServer.DelStoryDo(SyncMethod.PUT, patientId, time_rilascio, stream) != "False";
                 else
                     res = true;
             }
@@ -619,26 +619,26 @@ namespace SyncClient
 			DateTime start_time_rilascio = DateTime.Now;
 			DateTime patientTimeSync = new DateTime(1900, 1, 1, 0, 0, 0);
 
-			if(((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Local)) || syncWay == SyncWay.Down)
+			if(((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.CLIENT)) || syncWay == SyncWay.ONE_WAY)
 			{
 				start_time_rilascio = DateTime.Now;
-				patToken = TokenGet(SyncSide.Local, patientId, TipoGettone.PATIENT, forceCompleteSync);
+				patToken = TokenGet(SyncSide.CLIENT, patientId, TipoGettone.Paziente, forceCompleteSync);
 				patientTimeSync = patToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : patToken.time_rilascio;
-				ret = SyncPatientDelStoryDo(SyncSide.Local, patientId, patientTimeSync);
-				if (ret) ret = SyncPatientPortable(SyncSide.Local, patientId, update_time_last, start_time_rilascio, patientTimeSync, forceInsert);
-				if (ret) ret = TokenSet(SyncSide.Local, patientId, patToken, TipoGettone.PATIENT, start_time_rilascio);
+				ret = SyncPatientDelStoryDo(SyncSide.CLIENT, patientId, patientTimeSync);
+				if (ret) ret = SyncPatientPortable(SyncSide.CLIENT, patientId, update_time_last, start_time_rilascio, patientTimeSync, forceInsert);
+				if (ret) ret = TokenSet(SyncSide.CLIENT, patientId, patToken, TipoGettone.Paziente, start_time_rilascio);
 			}
 
-			if(((syncWay == SyncWay.TwoWay && syncSide == SyncSide.Server)) || syncWay == SyncWay.Down)
+			if(((syncWay == SyncWay.TWO_WAY && syncSide == SyncSide.SERVER)) || syncWay == SyncWay.ONE_WAY)
 			{
 				start_time_rilascio = DateTime.Now;
                 // forceInsert also disables the server token, so the full patient since 1900 is
                 // sent, and the deletion-history step is skipped.
-                patToken = TokenGet(SyncSide.Server, patientId, TipoGettone.PATIENT, forceCompleteSync || forceInsert);
+                patToken = TokenGet(SyncSide.SERVER, patientId, TipoGettone.Paziente, forceCompleteSync || forceInsert);
                 patientTimeSync = patToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : patToken.time_rilascio;
-                ret = forceInsert ? true : SyncPatientDelStoryDo(SyncSide.Server, patientId, patientTimeSync);
-                if (ret) ret = SyncPatientPortable(SyncSide.Server, patientId, update_time_last, start_time_rilascio, patientTimeSync, forceInsert);
-				if (ret) ret = TokenSet(SyncSide.Server, patientId, patToken, TipoGettone.PATIENT, start_time_rilascio);
+                ret = forceInsert ? true : SyncPatientDelStoryDo(SyncSide.SERVER, patientId, patientTimeSync);
+                if (ret) ret = SyncPatientPortable(SyncSide.SERVER, patientId, update_time_last, start_time_rilascio, patientTimeSync, forceInsert);
+				if (ret) ret = TokenSet(SyncSide.SERVER, patientId, patToken, TipoGettone.Paziente, start_time_rilascio);
 			}
 
 			return ret;
@@ -646,14 +646,14 @@ namespace SyncClient
         private bool SyncPatientPortable(SyncSide syncSide, string patientId, bool update_time_last, DateTime start_sync_time, DateTime time_rilascio, bool forceInsert)
         {
             bool res = false;
-            if (syncSide == SyncSide.Server)
+            if (syncSide == SyncSide.SERVER)
             {
                 // The Server branch always sends update_time_last and forceInsert as false on the
                 // Up call, while the Local branch passes them through.
-                string stream = this.syncServer.PatientDo(SyncMethod.Up, patientId, time_rilascio, time_rilascio, null, false, false);
+                string stream = this.syncServer.PatientDo(SyncMethod.GET, patientId, time_rilascio, time_rilascio, null, false, false);
                 if (! string.IsNullOrEmpty(stream))
                 {
-                    res = this.syncLocal.PatientDo(SyncMethod.Down, patientId, time_rilascio, start_sync_time, stream, update_time_last, forceInsert) != "False";
+                    res = this.syncLocal.PatientDo(SyncMethod.PUT, patientId, time_rilascio, start_sync_time, stream, update_time_last, forceInsert) != "False";
                     if (!res)
                     {
                         logger.Warn("SyncClient.SyncPatientDo: risultato false sync paziente " + patientId + " rilascio");
@@ -663,12 +663,12 @@ namespace SyncClient
                     res = true; 
                 }
             }
-            else if (syncSide == SyncSide.Local)
+            else if (syncSide == SyncSide.CLIENT)
             {
-                string stream = this.syncLocal.PatientDo(SyncMethod.Up, patientId, time_rilascio, time_rilascio, String.Empty, update_time_last, forceInsert);
+                string stream = this.syncLocal.PatientDo(SyncMethod.GET, patientId, time_rilascio, time_rilascio, String.Empty, update_time_last, forceInsert);
                 if (!string.IsNullOrEmpty(stream))
                 {
-                    res = this.syncServer.PatientDo(SyncMethod.Down, patientId, time_rilascio, start_sync_time, stream, update_time_last, forceInsert) != "False";
+                    res = this.syncServer.PatientDo(SyncMethod.PUT, patientId, time_rilascio, start_sync_time, stream, update_time_last, forceInsert) != "False";
                     if (!res)
                     {
                         logger.Warn("SyncClient.SyncPatientDo: risultato false sync paziente " + patientId + " rilascio");
@@ -709,8 +709,8 @@ namespace SyncClient
                     {
                         string patientId = item.accorpato_su;
                         // è accorpato a un paziente, quindi recuperiamolo dallo stream o dalla vpn
-                        string stream2 = this.syncServer.PatientDo(SyncMethod.Up, patientId, time_rilascio, time_rilascio, null, false, false);
-                        string msg = sync.PatientDo(SyncMethod.Down, patientId, time_rilascio, time_rilascio, stream2, false, false);
+                        string stream2 = this.syncServer.PatientDo(SyncMethod.GET, patientId, time_rilascio, time_rilascio, null, false, false);
+                        string msg = sync.PatientDo(SyncMethod.PUT, patientId, time_rilascio, time_rilascio, stream2, false, false);
 
                         res = true;
                     }

@@ -1,4 +1,3 @@
-using AccessProvider;
 using Beans;
 using Beans.Interface;
 using Eu.Teltaza.MilleCommons.Beans;
@@ -8,7 +7,6 @@ using MilleBridge;
 using MilleBridge.Adapter;
 using MilleBridge.DBModel;
 using MilleBridge.QueueAdapter;
-using Millewin.License;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -19,13 +17,12 @@ using System.Linq;
 using System.Net;
 using DAO.Millewin;
 using System.Security.Claims;
-using MilleBridge.MagoPremium;
 using System.Windows.Forms;
 using Utility;
 
 namespace SyncClient
 {
-    public static class SyncUtils
+    public static partial class SyncUtils
     {
         public const string SYNCRO_USER_OPZIONE = "sincronizzazione";
         public const string SYNCML_USER_OPZIONE = "syncenabled";
@@ -62,7 +59,7 @@ namespace SyncClient
                 //Verifico se il titolare ha NewRRS abilitato
                 newRRSEnabled = s.IsNewRRSEnabled(utenteCorrente.IdMw.IdStr);
 
-                List<user_opzioni> optrows = s.GetGenericUserOpzioni(utenteCorrente.IdMw.IdStr, SYNCRO_USER_OPZIONE);
+                List<user_opzioni> optrows = s.GetGenericUserOpzioni(utenteCorrente.IdMw.IdStr, " opzione = '" + SYNCRO_USER_OPZIONE + "'");
 
                 //Verifico se ha configurazioni locali
                 if (optrows.Count <= 0)
@@ -86,17 +83,17 @@ namespace SyncClient
                             {
                                 if (!string.IsNullOrEmpty(SSOToken))
                                 {
-                                    var SSOSystemName = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(string.Empty, DAO.Millewin.ManagerProxy.GLO_CLOUD_PREFIX + utenteCorrente.CodiceFiscale) ?? string.Empty;
-                                    var str_num_retry_str_JWT_validity_interval_val = ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", DAO.Millewin.ManagerProxy.num_retry_str_JWT_validity_interval_val);
+                                    var SSOSystemName = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(string.Empty, DAO.Millewin.ManagerProxy.GLO_CLOUD_PREFIX + utenteCorrente.CodiceFiscale) ?? string.Empty;
+                                    var str_num_retry_str_JWT_validity_interval_val = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", DAO.Millewin.ManagerProxy.num_retry_str_JWT_validity_interval_val);
                                     int num_retry_JWT_validity_interval = string.IsNullOrEmpty(str_num_retry_str_JWT_validity_interval_val) ? 10000 : int.Parse(str_num_retry_str_JWT_validity_interval_val);
 
-                                    var SSOSystemUrl = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(string.Empty, DAO.Millewin.ManagerProxy.SSO_URL_REWRITE_RESOURCE) ?? string.Empty;
+                                    var SSOSystemUrl = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(string.Empty, DAO.Millewin.ManagerProxy.SSO_URL_REWRITE_RESOURCE) ?? string.Empty;
                                     if (string.IsNullOrEmpty(SSOSystemUrl))
                                     {
                                         string sBaseURL = string.Empty;
                                         string sSSOURL = string.Empty;
                                         bool isHTTPS = false;
-                                        CloudUtility.ReadCloudProperties(ref sBaseURL, ref sSSOURL, ref isHTTPS);
+                                        CloudUtility.ReadCloudProperties(out sBaseURL, out sSSOURL, out isHTTPS);
                                         sBaseURL = CloudUtility.GetCloudUrl(isHTTPS, sBaseURL, sSSOURL);
                                         SSOSystemUrl = sBaseURL + DAO.Millewin.ManagerProxy.SSO_URL_RESOURCE;
                                     }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using SyncMLContract;
 using Beans;
+using Eu.Teltaza.MilleCommons.Beans;
 
 
 namespace SyncClient
@@ -332,11 +333,11 @@ namespace SyncClient
                              }
                              else if (conv == Beans.Convenzione.SSN)
                                  stato = "SSN";
-                             else if (conv == Beans.Convenzione.LIBEROPROFESSIONISTA)
+                             else if (conv == Beans.Convenzione.Libera_Professione)
                                  stato = "Libera Prof";
-                             else if (conv == Beans.Convenzione.SPECIALE)
+                             else if (conv == Beans.Convenzione.Speciali)
                                  stato = "Speciale";
-                             else if (conv == Beans.Convenzione.ALTRO)
+                             else if (conv == Beans.Convenzione.Altro)
                                  stato = "Altro";
                              dataGridPazienti.Rows[rowIndex].Cells[3].Value = stato;
                              dataGridPazienti.Rows[rowIndex].Cells[4].Value = pazrete.privacy;

@@ -159,6 +159,14 @@ namespace MilleMessage {
         MULTI_INFO_CERTIFICATE_SELECTION___2,
         MULTI_INFO_CERTIFICATE_SELECTION___3,
         #endregion 
+
+        #region MILLE_IMPORTER (117)
+
+        // The importer's status notice (parameters[0] = TO_VIEW or TO_APPROVE) and the reporter's free text (parameters[0]).
+        INFO,
+        LOCAL_FREEFORM,
+
+        #endregion MILLE_IMPORTER (117)
     }
 
     /// <summary>

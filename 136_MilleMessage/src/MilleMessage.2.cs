@@ -112,6 +112,27 @@ namespace MilleMessage
                         break;
                     }
 
+                // The importer's status notice: parameters[0] is TO_VIEW or TO_APPROVE, as for MILLE_IMPORTER_NEW_ICON.
+                case MilleMessageType.INFO:
+                    {
+                        Width = 520;
+                        AddTitle("Dati scaricati", IconType.INFO);
+                        AddLabel(parameters?[0]?.Equals("TO_VIEW") == true
+                            ? "Millewin ha appena terminato di aggiornare le vaccinazioni relative ai tuoi pazienti."
+                            : "Sono presenti nuovi dati da acquisire relativi ai tuoi pazienti. Devi visionare i dati ricevuti per decidere se li vuoi acquisire in cartella.",
+                            false, false, true);
+                        break;
+                    }
+
+                // The text of parameters[0], as the caller wrote it.
+                case MilleMessageType.LOCAL_FREEFORM:
+                    {
+                        Width = 520;
+                        AddTitle("Millewin", IconType.INFO);
+                        AddLabel(parameters?[0], false, false, true);
+                        break;
+                    }
+
                 #endregion
 
                 #region PRIDADEX

@@ -22,6 +22,9 @@ using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Windows.Forms;
 using Utility;
+using CredenzialiManager = DAO.CredenzialiManager;
+using Utils = Elvetia.Millewin.Contract.Utils;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 
 namespace Plugin_ePrescription
 {
@@ -525,7 +528,7 @@ namespace Plugin_ePrescription
             if (authCert == null)
             {
                 string subjectName = string.Empty;
-                authCert = DAO.Millewin.CNS.ImpostaCertificatoSogei(cfMedico, out subjectName);
+                authCert = DAO.Millewin.CNS.ImpostaCertificatoSogei(cfMedico, ref subjectName);
             }
         }
 

@@ -61,6 +61,11 @@ namespace Plugin_ePrescription
             Save();
         }
 
+        public void SetStatus(System.Drawing.Color color)
+        {
+            lbl_Status.BackColor = color;
+        }
+
         private void chk_LockServices_CheckedChanged(object sender, EventArgs e)
         {
             sync();

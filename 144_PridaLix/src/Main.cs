@@ -595,7 +595,7 @@ namespace PridaLix
         /// <param name="medicoAsl"></param>
         /// <param name="medicoRegione"></param>
         /// <returns></returns>
-        public static string CreaCda(string publImpegnativa, string nre,string codiceAutenticazione, string maggiorTutela, string medicoNome, string medicoCognome, string medicoAsl, string medicoRegione, bool isNSSN, string base64Pdf, string protocollotransazione)
+        public static string CreaCda(string publImpegnativa, string nre,string codiceAutenticazione, string maggiorTutela, string medicoNome, string medicoCognome, string medicoAsl, string medicoRegione, bool isNSSN, string base64Pdf = null, string protocollotransazione = null)
         {
             // Any value other than "true", in any letter case, maps to N. A null value throws
             // here.

@@ -509,7 +509,7 @@ namespace Elvetia.NORVATEC.Gate
                         throw new Exception("Impossibile recuperare il titolare del paziente: la prescrizione non può essere inviata.");
                     }
 
-                    intestatario = DaoTools.GetIntestatarioCorrente(DaoTools.IntestatarioTypes.UDX, firmatario, titolare, string.Empty, millewin, false, id_paziente);
+                    intestatario = DaoTools.GetIntestatarioCorrente(DaoTools.IntestatarioTypes.INTESTATARIO_INVIO_FROM_NORVATEC, firmatario, titolare, string.Empty, millewin, false, id_paziente);
                     if (intestatario == null)
                     {
                         logger.Error("Impossibile recuperare l'intestatario della ricetta: la prescrizione non può essere inviata.");

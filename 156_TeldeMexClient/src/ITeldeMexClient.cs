@@ -25,8 +25,8 @@ namespace TeldeMex.Client
         void aggiungiLottoC(string CFMedico, DateTime Data, string CodRegione, string CodRagLotto, string IdentificativoLotto, string CodLotto, int MinProtocollo, int MaxProtocollo, out int nErrore);
         void AggiungiLottoTrust(string CFMedico, DateTime Data, string CodRegione, string CodRagLotto, string IdentificativoLotto, string CodLotto, int MinProtocollo, int MaxProtocollo, int TotNRE, int N, int Protocollo, string NRE, out int nErrore);
         void AggiungiLottoTrustC(string CFMedico, DateTime Data, string CodRegione, string CodRagLotto, string IdentificativoLotto, string CodLotto, int MinProtocollo, int MaxProtocollo, int TotNRE, int N, int Protocollo, string NRE, out int nErrore);
-        string dammiNRE(string CFMedico, out int nRimaste, out int nTotali, out int nErrore);
-        string dammiNRC(string CFMedico, out int nRimaste, out int nTotali, out int nErrore);
+        string dammiNRE(string CFMedico, ref int nRimaste, ref int nTotali, ref int nErrore);
+        string dammiNRC(string CFMedico, ref int nRimaste, ref int nTotali, ref int nErrore);
         void AggiungiNreToCache(string cfMedico, DateTime data, string nre, out int nErrore);
         void AggiungiNrcToCache(string cfMedico, DateTime data, string nre, out int nErrore);
         string dammiLastError();

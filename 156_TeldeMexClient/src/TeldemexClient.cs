@@ -362,7 +362,7 @@ namespace TeldeMex.Client
         /// positions 1 to 3 of the returned parameter list, so the service must send back at least
         /// four entries, or indexing throws and the failure path runs.
         /// </summary>
-        public string dammiNRE(string CFMedico, out int nRimaste, out int nTotali, out int nErrore)
+        public string dammiNRE(string CFMedico, ref int nRimaste, ref int nTotali, ref int nErrore)
         {
             int nErr = 0;
             int nrimaste = 0;
@@ -402,7 +402,7 @@ namespace TeldeMex.Client
         /// <summary>
         /// Same layout and indices as dammiNRE, sent to the DammiNRC function.
         /// </summary>
-        public string dammiNRC(string CFMedico, out int nRimaste, out int nTotali, out int nErrore)
+        public string dammiNRC(string CFMedico, ref int nRimaste, ref int nTotali, ref int nErrore)
         {
             int nErr = 0;
             int nrimaste = 0;

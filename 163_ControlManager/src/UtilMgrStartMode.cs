@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Utility;
-using ControlManagerBeans;
 
 
 namespace ControlManager

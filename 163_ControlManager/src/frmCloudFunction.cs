@@ -138,7 +138,7 @@ namespace ControlManager
             }
 
             //verifico se c'è stata una sincro RRS
-            var _rrs_token = _syncWorker.FindLastSyncTokenForUser(SyncSide.Mille_PS, _utenteCorrente.IdMw.IdStr, TipoGettone.FULL, false);
+            var _rrs_token = _syncWorker.FindLastSyncTokenForUser(SyncSide.CLIENT, _utenteCorrente.IdMw.IdStr, TipoGettone.Titolare, false);
             if (_rrs_token != null)
             {
                 motivo = "Primo Invio non necessario (allineamento recuperato da sincro RRS)";
@@ -504,7 +504,7 @@ namespace ControlManager
                     useridToValidate = fullAssociates[0].Value;
                 }
                 Sync sync_verificaCredenziali = new Sync(this.dbLocal, rrs_user, rrs_pwd) { webproxy = proxy };
-                return sync_verificaCredenziali.GetTokenJWT(useridToValidate, rrs_user, rrs_pwd, ref validityDays);
+                return sync_verificaCredenziali.GetTokenJWT(useridToValidate, rrs_user, rrs_pwd, out validityDays);
             }
             catch (Exception e)
             {
@@ -931,7 +931,7 @@ namespace ControlManager
                             try
                             {
                                 medico.Email = email_address;
-                                userdao.UpdateUserByUserid(userdao.ConvertToUsers(medico, false), true, "email");
+                                userdao.UpdateUserByUserid(userdao.ConvertToUsers(medico), true, "email");
                             }
                             catch (Exception ex)
                             {
@@ -1040,7 +1040,7 @@ namespace ControlManager
 
             // inizializza processo
             IMillewin proxy = new DAO.Millewin.Millewin();
-            Utils.Init(proxy);
+            Elvetia.Millewin.Contract.Utils.Init(proxy);
 
             var frmForza = new frmSyncForzaScarico(this._utenteCorrente, this._connectToLocal);
             frmForza.ShowDialog();

@@ -10,7 +10,6 @@ using MilleBridge;
 using MilleBridge.Adapter;
 using Utility.Schema;
 using System.Collections.Generic;
-using Eu.Teltaza.MilleCommons.Utility.Logging;
 using ControlManager.Sqlite;
 using System.IO;
 
@@ -563,8 +562,8 @@ namespace ControlManager
                                     List<object> to_save = new List<object>();
 
                                     DateTime dt_upd = DateTime.Now;
-                                    List<DBModel.delstory> deleted_story = new List<DBModel.delstory>();
-                                    DBModel.delstory ds = new DBModel.delstory();
+                                    List<MilleBridge.DBModel.delstory> deleted_story = new List<MilleBridge.DBModel.delstory>();
+                                    MilleBridge.DBModel.delstory ds = new MilleBridge.DBModel.delstory();
                                     ds.ds_id = MilleBridgeUtility.getGUid();
                                     ds.codice = item;
                                     ds.tabella = "pazienti";

@@ -17,27 +17,17 @@ using Utility;
 using Beans;
 
 using MilleBridge;
-using DAO.Utility;
 using DAO.Millewin;
-using DAO.Millewin.Enums;
-using DAO.Millewin.Patients;
 using DAO;
 
 using SyncClient;
 using SyncMLLibCommon;
-using SyncMLContract.Generic;
-using AutomazioniFacade = DAO.AutomazioniFacade;
 using SyncMLContract;
 using Newtonsoft.Json;
 using MilleBridge.QueueAdapter;
 using Beans.Commons;
-using SyncMLUtility;
 using MilleBridge.DBModel;
 using Utility.SoapClient;
-using DAO.Automations.Shared;
-using DAO.Automations.Mpi;
-using SyncControls.Panels;
-using RRSNet;
 using log4net;
 using log4net.Config;
 
@@ -453,7 +443,7 @@ namespace ControlManager
             {
                 // For single-patient mode the preview button is disabled. That list is built in
                 // txtPaziente_KeyDown instead.
-                server_patients = _syncWorker.GetPatientsToSync(SyncSide.LocalSyncSide, this._medicoCorrente.IdMw.IdStr, dataDa);
+                server_patients = _syncWorker.GetPatientsToSync(SyncSide.SERVER, this._medicoCorrente.IdMw.IdStr, dataDa);
 
                 Logger.Info("Pazienti trovati da scaricare " + server_patients.Count);
 
@@ -569,7 +559,7 @@ namespace ControlManager
                 {
                     if (patToken == null)
                     {
-                        patToken = MilleDbStorage.GetNewToken(this._medicoCorrente.IdMw.IdStr, "E", TipoGettone.ScaricoPazienti);
+                        patToken = MilleDbStorage.GetNewToken(this._medicoCorrente.IdMw.IdStr, "E", TipoGettone.SendDischargePatients);
                         patToken.time_rilascio = this.StartFullPatientSync;
                     }
                     Logger.Info("+++++++ Aggiorno gettone scarico pazienti del medico alle: " + this.StartFullPatientSync + " +++++++");

@@ -528,7 +528,7 @@ namespace ControlManager
 					body += Environment.NewLine + Environment.NewLine;
 					body += "La invitiamo a non rispondere a questo messaggio: la casella di posta elettronica non è abilitata alla ricezione.";
 
-					SMTPEmail.MailProperties mailProperties = new SMTPEmail.MailProperties();
+					global::Utility.SMTPEmail.MailProperties mailProperties = new global::Utility.SMTPEmail.MailProperties();
 					mailProperties.Practitioner = "ADMIN";
 					mailProperties.Country = nazione;
 					mailProperties.KeyValues = new Dictionary<string, string>();

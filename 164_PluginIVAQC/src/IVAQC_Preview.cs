@@ -22,6 +22,7 @@ using DAO_BASE;
 using System.Xml.Linq;
 using Utility;
 using Utility.SoapClient;
+using IVAQCMessage = GarroRex.VenetoMessage;
 
 namespace Plugin_IVAQC
 {

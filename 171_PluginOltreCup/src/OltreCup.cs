@@ -3,6 +3,7 @@ using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Eu.Teltaza.MilleCommons.Utility;
 using HL7Parser;
+using SRM = HL7Parser.SrmMessageBuilder;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -70,12 +71,12 @@ namespace Plugin_OltreCup
 
             // Only "DS" (slots offered) and "CT" (callback only) continue; any other availability
             // code is shown to the user as a refusal and nothing is sent.
-            bool noAppointmentsAvailable = schedule.SCH.DisponibilitaCodice.Equals("DS");
-            bool manualSchedule = schedule.SCH.DisponibilitaCodice.Equals("CT");
+            bool noAppointmentsAvailable = schedule.Header.DisponibilitaCodice.Equals("DS");
+            bool manualSchedule = schedule.Header.DisponibilitaCodice.Equals("CT");
             
             if (!noAppointmentsAvailable && !manualSchedule)
             {
-                TopMostMessageBox.Show($"Il CUP ha negato la prenotazione delle prestazioni contenute nell'impegnativa per le seguenti ragioni:{Environment.NewLine}{schedule.SCH.DisponibilitaDescrizione}", "CUP Veneto",
+                TopMostMessageBox.Show($"Il CUP ha negato la prenotazione delle prestazioni contenute nell'impegnativa per le seguenti ragioni:{Environment.NewLine}{schedule.Header.DisponibilitaDescrizione}", "CUP Veneto",
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
@@ -91,7 +92,7 @@ namespace Plugin_OltreCup
                 {
                     string message = "Il CUP non è in grado di fornire un elenco di disponibilità per le prestazioni selezionate.\r\n";
                     message += $"L'assistito desidera essere contattato dal CUP per eventuali future disponibilità?";
-                    slotViewer.SetPhoneInfo(schedule.SCH, message, dataIntSelezionata);
+                    slotViewer.SetPhoneInfo(schedule.Header, message, dataIntSelezionata);
                 }
                 else
                 {
@@ -135,9 +136,9 @@ namespace Plugin_OltreCup
                             Byte[] binaryAttach = null;
                             
                             if (manualSchedule)
-                                srmRequest = SRM.SerializeCR(schedule.SCH, schedule.RESOURCES, dataIntSelezionata, _millewin.User, paziente, idPrivatoMedtrack, "2.16.840.1.113883.2.9.2.50.4.5.0010");
+                                srmRequest = SRM.SerializeCR(schedule.Header, schedule.RESOURCES, dataIntSelezionata, (Beans.User)_millewin.User, paziente, idPrivatoMedtrack, "2.16.840.1.113883.2.9.2.50.4.5.0010");
                             else
-                                srmRequest = SRM.SerializeNP(schedule.SCH, slotViewer.Resources, dataIntSelezionata, _millewin.User, paziente, idPrivatoMedtrack, "2.16.840.1.113883.2.9.2.50.4.5.0010");
+                                srmRequest = SRM.SerializeNP(schedule.Header, slotViewer.Resources, dataIntSelezionata, (Beans.User)_millewin.User, paziente, idPrivatoMedtrack, "2.16.840.1.113883.2.9.2.50.4.5.0010");
 
 
                             SoapSecurityToken samlAssertion;
@@ -167,7 +168,7 @@ namespace Plugin_OltreCup
                                 // The reminder is stored only on an "AA" answer; any other code
                                 // leaves the queue row unchanged, with app_msg as filled in by the
                                 // response processing.
-                                if (SRM.ProcessSRM_S01_Response(reservationResponse, manualSchedule, ref app_msg) == "AA") //Accepted
+                                if (SRM.ProcessSRM_S01_Response(reservationResponse, manualSchedule, out app_msg) == "AA") //Accepted
                                 {
                                     using (AdoQueueDao queue = new AdoQueueDao(GlobalsNorvatec.BackEnd.CloneToDbConnectionParams()))
                                     {
@@ -297,7 +298,7 @@ namespace Plugin_OltreCup
                     // matches one of the known labels exactly.
                     var orientation = PageOrientation.Default;
                     if (prom.Default.Orientamento == "Orizzontale")
-                        orientation = PageOrientation.LandScape;
+                        orientation = PageOrientation.Landscape;
                     if (prom.Default.Orientamento == "Verticale")
                         orientation = PageOrientation.Portrait;
 

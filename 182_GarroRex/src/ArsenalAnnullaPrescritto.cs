@@ -82,7 +82,7 @@ namespace GarroRex
             nsmgr.AddNamespace("demat", "http://dogeweb.services.untRgNonRgMMG.teltaza.eu");
             // BodyResults is null if the response has no SOAP 1.1 envelope and body, and OuterXml
             // then throws.
-            XmlNode BodyResults = xmlResponse.SelectSingleNode("soapenv:Envelope/soapenv:Body", nsmgr);
+            XmlNode BodyResults = xmlResponse.SelectSingleNode("soapenv:Envelope/soapenv:Body/demat:annullaPrescrittoResponse", nsmgr);
 
             XmlSerializer serializer = new XmlSerializer(typeof(AnnullaPrescrittoRicevuta));
             return (AnnullaPrescrittoRicevuta)serializer.Deserialize(new StringReader(BodyResults.OuterXml));

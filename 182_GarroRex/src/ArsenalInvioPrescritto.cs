@@ -27,6 +27,9 @@ namespace GarroRex
         public string Url;
         public int Timeout;
 
+        /// <summary>Added: the address used when the region sets none; there is no built-in one, the region's settings give it.</summary>
+        public static string DefaultUrl = string.Empty;
+
         #endregion
 
         public ArsenalInvioPrescritto(LogExFunction delegateLog, LogFileFunction delegateLogFile) : base(delegateLog, delegateLogFile)
@@ -104,9 +107,10 @@ namespace GarroRex
 
         private InvioPrescrittoRicevuta EsitoInvioPrescritto(XmlDocument xmlResponse)
         {
-            // The XPath uses the soapenv prefix without a namespace manager, which works only if
-            // the document element itself declares soapenv; otherwise SelectSingleNode throws.
-            XmlNode BodyResults = xmlResponse.DocumentElement.SelectSingleNode("/soapenv:Envelope/soapenv:Body//*[.//*[name()='demat:invioPrescrittoResponse']]");
+            XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlResponse.NameTable);
+            nsmgr.AddNamespace("soapenv", "http://schemas.xmlsoap.org/soap/envelope/");
+            nsmgr.AddNamespace("demat", "http://dogeweb.services.untRgNonRgMMG.teltaza.eu");
+            XmlNode BodyResults = xmlResponse.SelectSingleNode("/soapenv:Envelope/soapenv:Body/demat:invioPrescrittoResponse/demat:InvioPrescrittoRicevuta", nsmgr);
             // The default namespace lets the receipt elements match without a prefix on each
             // element.
             XmlSerializer serializer = new XmlSerializer(typeof(InvioPrescrittoRicevuta), "http://dogeweb.services.untRgNonRgMMG.teltaza.eu");

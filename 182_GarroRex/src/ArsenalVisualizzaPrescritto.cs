@@ -108,7 +108,7 @@ namespace GarroRex
             nsmgr.AddNamespace("demat", "http://dogeweb.services.untRgNonRgMMG.teltaza.eu");
             // BodyResults is null if the response has no SOAP 1.1 envelope and body, and OuterXml
             // then throws.
-            XmlNode BodyResults = xmlResponse.SelectSingleNode("soapenv:Envelope/soapenv:Body", nsmgr);
+            XmlNode BodyResults = xmlResponse.SelectSingleNode("soapenv:Envelope/soapenv:Body//*[local-name()='VisualizzaPrescrittoRicevuta']", nsmgr);
 
             XmlSerializer serializer = new XmlSerializer(typeof(VisualizzaPrescrittoRicevuta));
             return (VisualizzaPrescrittoRicevuta)serializer.Deserialize(new StringReader(BodyResults.OuterXml));

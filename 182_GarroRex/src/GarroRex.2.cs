@@ -34,6 +34,7 @@ using Eu.Teltaza.MilleDemat.BusinessLayer;
 using System.Xml.Xsl;
 using System.Net.Mail;
 using GarroRex.InvioDematDogeServiceReference;
+using ICredentials = Eu.Teltaza.MilleCommons.Beans.ICredentials;
 
 namespace GarroRex
 {
@@ -54,6 +55,7 @@ namespace GarroRex
                                 string cfTitolareAssistito,
                                 string codiceRegioneForLoadConfiguration,
                                 string codiceAslForLoadConfiguration,
+                                string codiceOTP,
                                 out bool lockCredenziali,
                                 out string xmlInternalResponse,
                                 out string notifyMessage,
@@ -104,12 +106,12 @@ namespace GarroRex
                        SecurityProtocolType.Tls11 |
                        SecurityProtocolType.Tls12; // .NET 4.5+
 
-            InvioDematDogeServiceReference.ArsenalInvioPrescritto soap = new InvioDematDogeServiceReference.ArsenalInvioPrescritto(delegateLog, delegateLogFile);
+            ArsenalInvioPrescritto soap = new ArsenalInvioPrescritto(delegateLog, delegateLogFile);
             // The URL is read per region, and an empty or missing value falls back to the client's
             // DefaultUrl.
             param_service_url = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(PropertyManager.GENERIC_SERVICE_SECTION, PropertyManager.RESPONSE_SERVICE_URL, codiceRegioneForLoadConfiguration);
             if (String.IsNullOrEmpty(param_service_url))
-                param_service_url = InvioDematDogeServiceReference.ArsenalInvioPrescritto.DefaultUrl;
+                param_service_url = ArsenalInvioPrescritto.DefaultUrl;
             soap.Url = param_service_url;
             var param_timeout = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(PropertyManager.GENERIC_SERVICE_SECTION, PropertyManager.RESPONSE_SERVICE_TIMEOUT, codiceRegioneForLoadConfiguration);
             // The timeout is in milliseconds. A missing or non-numeric setting gives 10000, i.e.
@@ -118,7 +120,7 @@ namespace GarroRex
 
             try
             {
-                // The wallet URL is empty and the wallet path is null here. Only the Assertion of
+                // The wallet URL is empty and the caller's OTP is passed on. Only the Assertion of
                 // the token result is kept on the client.
                 soap.Assertion = GetSamlAssertion_VENETO(
                                     param_service_url,
@@ -129,7 +131,7 @@ namespace GarroRex
                                  String.Empty,//walletUrl
                                     codiceRegioneForLoadConfiguration,
                                     codiceAslForLoadConfiguration,
-                                   null, //walletPath
+                                    codiceOTP,
                                     delegateLog,
                                     delegateLogFile,
                                     serviceAudience
@@ -150,7 +152,7 @@ namespace GarroRex
 
                 if (ex.Code == c_INVALID_SAML_REQUEST)
                 {
-                    notifyMessage = MessageType.MSG_SERV_AUTHENTICATION_ERROR;
+                    notifyMessage = VenetoMessage.MSG_SERV_AUTHENTICATION_ERROR;
                     internalMessage = $"[CallPrescriptionService] Errore durante la Generazione del Token [{ex.Code}]: " + ex.Message;
                 }
                 else if (ex.Code == c_EXPIRED_OR_BLOCKED_PASSWORD)
@@ -506,7 +508,7 @@ namespace GarroRex
                     if (!String.IsNullOrEmpty(serviceAudience))
                         throw ex;
                     else
-                        return CallPrescriptionService(xmlExternalPrescription, _prescription_type, responseMetadata, credentialsWithProxy, cfIntestatarioCredenzialiSAML, cfUtenteCorrente, cfTitolareAssistito, codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration, out lockCredenziali, out xmlInternalResponse, out notifyMessage, out internalMessage, delegateLog, delegateLogFile, param_service_url);
+                        return CallPrescriptionService(xmlExternalPrescription, _prescription_type, responseMetadata, credentialsWithProxy, cfIntestatarioCredenzialiSAML, cfUtenteCorrente, cfTitolareAssistito, codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration, codiceOTP, out lockCredenziali, out xmlInternalResponse, out notifyMessage, out internalMessage, delegateLog, delegateLogFile, param_service_url);
                 }
                 else
                 {
@@ -520,7 +522,7 @@ namespace GarroRex
                 #region SEFT - (THE SAVE FILE TRACE)
                 // The trace file holds the last request XML captured by the trace extension. It is
                 // written before any classification, so every error in this block leaves a file.
-                string contentFileXml = TraceExtension.TraceExtension.XmlRequest;
+                var contentFileXml = TraceExtension.TraceExtension.XmlRequest;
 
                 // Creazione File di trace della RequestInternal
                 GenerateFile(contentFileXml, Constants.Extension.Suffix_Send_Request, ex, nRequest.cfMedico1, nRequest.codRegione);

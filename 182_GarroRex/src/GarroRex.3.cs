@@ -59,7 +59,7 @@ namespace GarroRex
                 // The regional certificate wins. The certificate embedded in the resources is used
                 // only when none is configured for the region.
                 var asl_cert = ManagerProxy.getInstance().CertManager.getResourceForAsl(codiceRegioneForLoadConfiguration, null, null);
-                X509Certificate2 publicCertificate = asl_cert ?? new X509Certificate2(Eu.Teltaza.MilleDemat.Properties.Resources.fse);
+                X509Certificate2 publicCertificate = asl_cert ?? new X509Certificate2(Eu.Teltaza.MilleCommons.Resources.Properties.Resources.fse);
 
                 // The cast requires an RSA key. Any other key type throws, and the catch below
                 // rethrows it.
@@ -275,7 +275,7 @@ namespace GarroRex
                 logger.Error("[Metodo CallPrescriptionServiceNoSSN] Errore nell accesso all WS: " + exc.Message);
                 // request is non-null here, because a failure while building it was rethrown
                 // before the send step.
-                CompactTrace(TraceExtension.TraceExtension.XmlRequest, VenetoService.SERVICE_NAME_PRESCRIPTION_NO_SSN, exc, request.cfMedico, request.codRegione);
+                GenerateFile(TraceExtension.TraceExtension.XmlRequest, VenetoService.SERVICE_NAME_PRESCRIPTION_NO_SSN, exc, request.cfMedico, request.codRegione);
 
                 #region Decodifica eccezioni di ritorno
                 if (exc.Message != null)
@@ -457,7 +457,7 @@ namespace GarroRex
                 }
             }
 
-            string xmlHeaderOld = requestBody.Substring(0, requestBody.IndexOf("?>"));
+            string xmlHeaderOld = requestBody.Substring(0, requestBody.IndexOf(">"));
             requestBody = requestBody.Replace(xmlHeaderOld, "<" + xmlHeaderOld.Substring(1));
             requestBody = requestBody.Replace("</" + xmlHeaderOld.Substring(1), "</" + xmlHeaderOld.Substring(1));
 

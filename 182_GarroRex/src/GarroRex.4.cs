@@ -235,7 +235,7 @@ namespace GarroRex
                 _log.Error("Errore nella cancellazione della prescrizione:" + ex.Message, ex);
                 // The request is traced together with the PIN context before classification, so
                 // failures can be inspected.
-                TraceMessageWithPIN(TraceExtension.TraceExtension.XmlRequest, "CancellazioneDematerializzataVeneto", ex, cfUtenteCorrente, codiceRegioneForLoadConfiguration);
+                GenerateFile(TraceExtension.TraceExtension.XmlRequest, "CancellazioneDematerializzataVeneto", ex, cfUtenteCorrente, codiceRegioneForLoadConfiguration);
                 if (ex.Message != null)
                 {
                     // The error is classified by substring of the lower-cased message and the
@@ -328,7 +328,7 @@ namespace GarroRex
             System.Security.Cryptography.X509Certificates.X509Certificate2 cert = ManagerProxy.getInstance().CertManager.getResourceForAsl("ssl_veneto_arsenale", null, null);
             // If the Arsenale SSL certificate is not configured, the certificate embedded in the
             // resources is used instead.
-            cert = (cert != null ? cert : new System.Security.Cryptography.X509Certificates.X509Certificate2(Eu.Teltaza.MilleDemat.Properties.Resources.fse));
+            cert = (cert != null ? cert : new System.Security.Cryptography.X509Certificates.X509Certificate2(Eu.Teltaza.MilleCommons.Resources.Properties.Resources.fse));
             // The request, including the encrypted PIN, is built before the process-wide TLS
             // settings are changed below.
             var reportReq = Eu.Teltaza.MilleDemat.DEMAT_BASE.GetMelsarixDematNonSsnCancellationRequest(xmlExternalPrescription, credentialsWithProxy.Pincode, cert);
@@ -370,11 +370,11 @@ namespace GarroRex
             try
             {
                 var sc = new Utility.SoapClient.SoapBaseClient(delegateLog, delegateLogFile);
-                var security_cert = Eu.Teltaza.MilleDemat.DEMAT_BASE.GetSecurityCertificate(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);
-                var ssl_cert = Eu.Teltaza.MilleDemat.DEMAT_BASE.GetSslCertificate(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);
+                var security_cert = GetCertificatoFirmaSied(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);
+                var ssl_cert = GetCertificatoClientTls(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);
                 // The payload is wrapped with the SAML assertion under the TEMPURI.org namespace.
                 // The same namespace must be passed to SendSoapMessage below.
-                var soapPrescription = Eu.Teltaza.MilleDemat.DEMAT_BASE.SerializeAsString(reportReq, "AnnullaPrescrittoRicettaBiancaRichiesta", assertion, sc, "http://TEMPURI.org/");
+                var soapPrescription = GetStrRequest(reportReq, "AnnullaPrescrittoRicettaBiancaRichiesta", assertion, sc, "http://TEMPURI.org/");
 
                 // With returnSoapFault set, the call returns faults instead of raising them, so
                 // faults reach the deserializer below. The assertion may contain more than one
@@ -403,7 +403,7 @@ namespace GarroRex
             catch (Exception ex)
             {
                 _log.Error("Errore nella cancellazione della prescrizione:" + ex.Message);
-                TraceMessageWithPIN(TraceExtension.TraceExtension.XmlRequest, "CancellazioneDematerializzataVeneto", ex, cfUtenteCorrente, codiceRegioneForLoadConfiguration);
+                GenerateFile(TraceExtension.TraceExtension.XmlRequest, "CancellazioneDematerializzataVeneto", ex, cfUtenteCorrente, codiceRegioneForLoadConfiguration);
                 if (ex.Message != null)
                 {
                     if (ex.Message.ToLower().Contains("saml token expired"))

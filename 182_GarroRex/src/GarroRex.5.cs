@@ -58,7 +58,7 @@ namespace GarroRex
             // The certificate for this machine takes precedence. The embedded resource is used
             // only when none is found, so the public key below always has a source.
             X509Certificate2 certFSE = ManagerProxy.getInstance().CertManager.getResourceForAsl(System.Environment.MachineName, null, null);
-            certFSE = (certFSE != null) ? certFSE : new X509Certificate2(Eu.Teltaza.MilleDemat.Properties.Resources.fse);
+            certFSE = (certFSE != null) ? certFSE : new X509Certificate2(Eu.Teltaza.MilleCommons.Resources.Properties.Resources.fse);
             // The public key is cast to RSACryptoServiceProvider, so the certificate must carry an
             // RSA key or this cast throws before any try block.
             RSACryptoServiceProvider cryptoServiceProvider = (RSACryptoServiceProvider)certFSE.PublicKey.Key;
@@ -157,8 +157,8 @@ namespace GarroRex
             {
                 log.Debug("DEMAT_CallService::CallVisualizationService - CallVisualizationService - START");
 
-                X509Certificate2 certAuthDemat = GetRegionalAssociateAuthenticationCertificate(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);
-                X509Certificate2 certDemat = GetRegionalAssociateCertificate(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);            
+                X509Certificate2 certAuthDemat = GetCertificatoFirmaSied(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);
+                X509Certificate2 certDemat = GetCertificatoClientTls(codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration);            
                 // The SAML token obtained above is embedded in the SOAP envelope, so this step
                 // must follow the token request.
                 string soap = GetStrRequest<VisualizzaPrescrittoRicettaBiancaRichiesta>(valcd, "VisualizzaPrescrittoRicettaBianca", samlToken, objRequestMessage);
@@ -244,7 +244,7 @@ namespace GarroRex
             catch (Exception ex)
             {
                 log.Error((string)"DEMAT_CallService::CallVisualizationService::Catch: " + ex.Message);
-                GetFileTrace(TraceExtension.TraceExtension.XmlRequest, "NoSSN_Visualization_Exception", ex, cfTitolareAssistito, codiceRegioneForLoadConfiguration);
+                GenerateFile(TraceExtension.TraceExtension.XmlRequest, "NoSSN_Visualization_Exception", ex, cfTitolareAssistito, codiceRegioneForLoadConfiguration);
 
                 // The checks run in order and a later match overwrites an earlier one. For
                 // example, a message containing both "user is disabled" and "errore generico"
@@ -300,7 +300,7 @@ namespace GarroRex
                     // The credential holder is chosen by healthcare assignment from the session
                     // user and the owner. Its fiscal code drives the OTP option, the credentials
                     // and the region.
-                    Beans.User profI = DaoTools.GetIntestatarioCorrente(DaoTools.IntestatarioTypes.ByAssistenzaSanitaria, profIstanza, profIst, esito, millewin); ;
+                    Beans.User profI = DaoTools.GetIntestatarioCorrente(DaoTools.IntestatarioTypes.INTESTATARIO_CREDENZIALI_EFFETTIVO, profIstanza, profIst, esito, millewin); ;
                     string codiceOTP = millewin.GetOpzionePerAssociante(profI.CodiceFiscale, "ConsensoSegnalazioneCodiceOTP");
                     Beans.Credenziali credentialsWithProxy = DaoTools.GetCredenzialsWithProxyByMillewin(esito, profI.CodiceFiscale, false, millewin);
 

@@ -13,11 +13,6 @@ namespace GarroRex
 	public partial class GarroRex
 	{
 		/// <summary>
-		/// Logger.
-		/// </summary>
-		private static ILog logger = LogManager.GetLogger(typeof(GarroRex));
-
-		/// <summary>
 		///	Costante per identificativo del sistema in LOG: DEMAT
 		/// </summary>
         private static readonly string DEMAT_SYSID = "DEMAT";

@@ -2,7 +2,6 @@ namespace GarroRex
 {
 	public partial class GarroRex
 	{
-		private static log4net.ILog log = null;
 		
 		/// <summary>
 		/// Static readonly, so these can be assigned only in a static constructor.

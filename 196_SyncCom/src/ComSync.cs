@@ -1,7 +1,6 @@
 namespace SyncCom
 {
     using DAO;
-    using Eu.Teltaza.MilleCommons.Beans.Log;
     using Eu.Teltaza.MilleCommons.Utility;
     using log4net;
     using SyncClient;
@@ -105,7 +104,7 @@ namespace SyncCom
             {
                 // Any failure, not just an unsupported method, shows this dialog and returns an
                 // empty string.
-                TopMostMessageBox.Show("RESTful Method non supporto. Contattare l'amministratore di sistema.", "Cerca paziente",
+                Elvetia.Security.TopMostMessageBox.Show("RESTful Method non supporto. Contattare l'amministratore di sistema.", "Cerca paziente",
                                                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 returnValue = string.Empty;
                 _logger.Error(this, ex);
@@ -304,7 +303,7 @@ namespace SyncCom
                         using (var ssoMng = new DAO_BASE.SSOAccountManager())
                         {
                             if (!string.IsNullOrEmpty(ssoRefreshToken))
-                                ssoToken = ssoMng.GetAccessTokenSilent(DAO_BASE.SSOAccountManager.CachingMode.only_if_new, ref ssoRefreshToken);
+                                ssoToken = ssoMng.GetAccessTokenSilent(DAO_BASE.SSOAccountManager.CachingMode.InMemory, ref ssoRefreshToken);
                         }
                     }
 

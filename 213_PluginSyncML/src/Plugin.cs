@@ -28,7 +28,7 @@ using Utility.SoapClient;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using TipoUtente = Eu.Teltaza.MilleCommons.Beans.TipoUtente;
 using NotifyType = Eu.Teltaza.MilleCommons.Beans.NotifyType;
-using TopMostMessageBox = Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 
 namespace Plugin_SyncML
 {
@@ -87,7 +87,7 @@ namespace Plugin_SyncML
                 _SetVisualStatus(Color.Gray);
                 _stopPlugin = true;
             }
-            else if (e.OperationType == ControlAction.manualExecution)
+            else if (e.OperationType == ControlAction.force)
             {
                 DoWork();
             }
@@ -244,7 +244,7 @@ namespace Plugin_SyncML
                     int lastChangeInterval;
                     // If parsing fails, lastChangeInterval stays 0 and the 10-minute default is
                     // used.
-                    int.TryParse(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SyncML_MinuteCheckPatientsStatusP"), out lastChangeInterval);
+                    int.TryParse((string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SyncML_MinuteCheckPatientsStatusP"), out lastChangeInterval);
                     if (lastChangeInterval == 0)
                     {
                         lastChangeInterval = 10;
@@ -368,7 +368,7 @@ namespace Plugin_SyncML
                                         LoggerAssistenza.Debug("Non è presente un token di tipo 7E (invio pazienti) per lo user: " + this.User.RrsnetUsername + " - " + this.User.IdMw.IdStr);
                                         LoggerAssistenza.Debug("Verifico se è presente un token di tipo 1E (ovvero il medico stava sincronizzando con RRSNET e prendo l'ultima data in cui ha inviato i dati utente) per usarlo come punto di inzio per l'invio dei pazienti");
 
-                                        var last_sync_token = _syncWorker.FindLastSyncTokenForUser(SyncMLLibCommon.SyncSide.Client, this.User.IdMw.IdStr, TipoGettone.TokenSyncro, false);
+                                        var last_sync_token = _syncWorker.FindLastSyncTokenForUser(SyncMLLibCommon.SyncSide.CLIENT, this.User.IdMw.IdStr, TipoGettone.Titolare, false);
 
                                         if (last_sync_token != null)
                                         {
@@ -382,7 +382,7 @@ namespace Plugin_SyncML
                                             //elimino i pazienti inseriti come inizio dallo scarico pazienti
                                             using (SyncQueueDao sqdao = new SyncQueueDao(Connection))
                                             {
-                                                sqdao.DeleteOwnPatientsFromQueue(this.User.IdMw);
+                                                sqdao.DeletePatientsByPa_Medi(this.User.IdMw);
                                             }
                                             //cerco e aggiungo pazienti locali da sincronizzare con debug avanzato
                                             CheckAndSyncLocalPatientsToCloud();
@@ -440,8 +440,8 @@ namespace Plugin_SyncML
                                         //Se last_token è null non è presente alcun token di tipo 7R (ovvero il punto di inzio per lo scarico pazienti)
                                         LoggerAssistenza.Debug("Non è presente un token di tipo 7R (scarico pazienti) per lo user: " + this.User.RrsnetUsername + " - " + this.User.IdMw.IdStr);
 
-                                        last_token = MilleDbStorage.GetNewToken(this.User.IdMw.IdStr, "E", TipoGettone.TokenPazSync);
-                                        var last_sync_token = _syncWorker.FindLastSyncTokenForUser(SyncMLLibCommon.SyncSide.Server, this.User.IdMw.IdStr, TipoGettone.TokenSyncro, false);
+                                        last_token = MilleDbStorage.GetNewToken(this.User.IdMw.IdStr, "E", TipoGettone.SendDischargePatients);
+                                        var last_sync_token = _syncWorker.FindLastSyncTokenForUser(SyncMLLibCommon.SyncSide.SERVER, this.User.IdMw.IdStr, TipoGettone.Titolare, false);
 
                                         LoggerAssistenza.Debug("Verifico se è presente un token di tipo 1R (R in locale) per usarlo come punto di inzio per lo scarico dei pazienti");
 
@@ -465,7 +465,7 @@ namespace Plugin_SyncML
                                 {
                                     // On an H12 station the token is only created in memory and
                                     // not saved.
-                                    last_token = MilleBridge.MilleDbStorage.GetNewToken(this.User.IdMw.IdStr, "E", TipoGettone.TokenPazSync);
+                                    last_token = MilleBridge.MilleDbStorage.GetNewToken(this.User.IdMw.IdStr, "E", TipoGettone.SendDischargePatients);
                                 }
 
                                 UserInfoForSyncro uifs = new UserInfoForSyncro();
@@ -677,7 +677,7 @@ namespace Plugin_SyncML
                             LoggerAssistenza.Debug("GetInfoToSyncAssociatedPatients: recupero token per utente '" + userName + "' ");
                             if (string.IsNullOrWhiteSpace(MW_SessionParams.Get("SyncML_JWTToken_" + mwUser.IdMw.IdStr)))
                             {
-                                var token = newSync.GetTokenJWT(userName, rrs_user_utente_collegato, rrs_pwd_utente_collegato, ref ign);
+                                var token = newSync.GetTokenJWT(userName, rrs_user_utente_collegato, rrs_pwd_utente_collegato, out ign);
                                 if (!string.IsNullOrEmpty(token)) 
                                 {
                                     MW_SessionParams.Put("SyncML_JWTToken_" + mwUser.IdMw.IdStr, token);
@@ -746,9 +746,9 @@ namespace Plugin_SyncML
         public void CaricaSostitutiCollaboratoriDaFigure(IdMwUser idMedico, List<IUser> mwUsers)
         {
             //Aggiungo in memoria sostituti e collaboratori del medico
-            using (AdoFiguraDao afd = new AdoFiguraDao(Connection))
+            using (MilleBridge.MilleDbStorage afd = new MilleBridge.MilleDbStorage(Connection))
             {
-                List<Figura> figure = afd.getFigureFromMedico(idMedico);
+                List<Figura> figure = afd.GetFigureFromMedico(idMedico);
                 foreach (Figura fig in figure)
                 {
                     if (fig.TipoUtente != TipoUtente.Medico)
@@ -871,7 +871,7 @@ namespace Plugin_SyncML
                     if (syncTime != null)
                     {
                         //verifico che la sync di rinvio sia a zero da almeno un giorno nel caso non vi siano modifiche
-                        List<MilleBridge.DBModel.gettoni> tokenList = syncWorker.FindSyncTokensFromCloud(SyncMLLibCommon.SyncSide.Client, paziente.codice, TipoGettone.TokenPaziente);
+                        List<MilleBridge.DBModel.gettoni> tokenList = syncWorker.FindSyncTokensFromCloud(SyncMLLibCommon.SyncSide.CLIENT, paziente.codice, TipoGettone.Paziente);
                         // Nothing is sent when the server holds no token for this patient.
                         if (tokenList == null || tokenList.Count == 0)
                         {
@@ -994,7 +994,7 @@ namespace Plugin_SyncML
                 // The result overwrites _sync_enabled, so one failed user sync stops DoWork's
                 // regular work until the long interval runs Start again. On an H12 station the
                 // last argument is false.
-                _sync_enabled = _syncWorker.SyncUser(this.User.IdMw.IdEsa, fromCloud, ref _time_rilascio, _isPostazioneH12 ? false : true);
+                _sync_enabled = _syncWorker.SyncUser(this.User.IdMw.IdEsa, fromCloud, out _time_rilascio, _isPostazioneH12 ? false : true);
 
                 try
                 {
@@ -1093,7 +1093,7 @@ namespace Plugin_SyncML
                     var patientsSendingToken = last_token == null ? _time_rilascio : last_token.time_rilascio;
                     LoggerAssistenza.Info("+++ Ricerco pazienti a partire dal " + patientsSendingToken.ToString() + " +++");
 
-                    var patient_keys = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.Client, this.User.IdMw.IdStr, patientsSendingToken);
+                    var patient_keys = _syncWorker.GetPatientsToSync(SyncMLLibCommon.SyncSide.CLIENT, this.User.IdMw.IdStr, patientsSendingToken);
                     LoggerAssistenza.Info("+++ Pazienti da sincronizzare verso il cloud: " + patient_keys.Count.ToString() + " +++");
 
                     InsertPatientsToSyncQueue(patient_keys, this.User.IdMw, false);
@@ -1520,7 +1520,7 @@ namespace Plugin_SyncML
             countCycleForLongIntervalOperation++;
             countCycle++;
             countCyclePlugin++; //incrementa contatore ciclo plugin per gestione PlugExecutionCount su ctrlconfigsyncml
-            int.TryParse(ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "syncml_execution_count"), out plugin_execution_count);
+            int.TryParse((string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "syncml_execution_count"), out plugin_execution_count);
             // syncml_execution_count is read again on every call, so a change takes effect without
             // a restart. With N the body runs once every N calls. A non-numeric value makes
             // TryParse store 0, so every call runs. The three counters above are incremented
@@ -1910,7 +1910,7 @@ namespace Plugin_SyncML
 
                 LoggerAssistenza.Debug("+++++++ Recupero pazienti dal cloud per medico : " + userInfo.IdUser.IdStr + " - ricerco modifiche successive al: " + userInfo.Token.time_rilascio.ToString() + " +++++++");
 
-                List<string> server_patients = mySync.GetPatientsToSync(SyncMLLibCommon.SyncSide.Server, userInfo.IdUser.IdStr, userInfo.Token.time_rilascio);
+                List<string> server_patients = mySync.GetPatientsToSync(SyncMLLibCommon.SyncSide.SERVER, userInfo.IdUser.IdStr, userInfo.Token.time_rilascio);
                 LoggerAssistenza.Debug("+++++++ trovati : " + server_patients.Count.ToString() + " pazienti +++++++");
 
                 if (server_patients.Count > 0)

@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
-using md = Eu.Teltaza.MilleBridge;
 using U = Eu.Teltaza.MilleCommons.Utility;
 using MB= Eu.Teltaza.MilleCommons.Beans;
 using DAO;
 using DAO.Millewin;
 using Beans;
 
-using Queue.Consumer;
 
 namespace Plugin_SyncML
 {  
@@ -78,7 +76,7 @@ namespace Plugin_SyncML
             // so the first click sends stop.
             _stopService = !_stopService;
             btn_Arresta_Avvia.Text = _stopService ?  "Riavvia Invio pazienti su cloud" : "Arresta Invio pazienti su cloud";
-            this.ActionFired(this, new ctrlMainArgs(_stopService ? ControlAction.stop : ControlAction.start));
+            this.ActionFired(this, new ctrlMainArgs(_stopService ? ControlAction.disable : ControlAction.enable));
         }
 
         public void enableButton(bool value)
@@ -89,7 +87,7 @@ namespace Plugin_SyncML
     }
     public class ctrlMainArgs : EventArgs
     {
-        ControlAction _operationType = ControlAction.noaction;
+        ControlAction _operationType = ControlAction.update;
 
         public ctrlMainArgs() : base() { }
 

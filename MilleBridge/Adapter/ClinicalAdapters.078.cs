@@ -36,7 +36,7 @@ namespace MilleBridge.Adapter
     }
 
     /// <summary>Municipalities (table comuni).</summary>
-    public class ComuniAdapter : AbstractAdapter, IComuniAdapter<ICity>
+    public partial class ComuniAdapter : AbstractAdapter, IComuniAdapter<ICity>
     {
         public ComuniAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 

@@ -75,16 +75,4 @@ namespace MilleBridge.Adapter
             return Storage.Scalar("UPDATE users SET " + string.Join(", ", sets) + " WHERE userid = @userid RETURNING userid", pars) != null;
         }
     }
-
-    /// <summary>Values kept for a clinical element (cart_virtual: virtual_id, virtual_sub_id, item_id).</summary>
-    public class CartVirtualAdapter : AbstractAdapter
-    {
-        public CartVirtualAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
-
-        /// <summary>The rows of the patient's element <paramref name="itemId"/> under that kind and sub-kind, of the user when given.</summary>
-        public List<cart_virtual> GetValoreFromId(MilleDbStorage storage, string virtualId, string virtualSubId, string codice, string itemId, string userid) =>
-            storage.Query<cart_virtual>("SELECT * FROM cart_virtual WHERE virtual_id = @v AND virtual_sub_id = @s AND codice = @c AND item_id = @i " +
-                "AND (coalesce(@u, '') = '' OR userid = @u) ORDER BY data_open DESC, rowid",
-                MilleDbStorage.P("v", virtualId), MilleDbStorage.P("s", virtualSubId), MilleDbStorage.P("c", codice), MilleDbStorage.P("i", itemId), MilleDbStorage.P("u", userid));
-    }
 }

@@ -34,9 +34,10 @@ namespace MilleBridge.Adapter
             return Load("nomepass = @v", username).FirstOrDefault();
         }
 
+        /// <summary>The users of that kind; USER (as the sign-in lists of 039 and 172 ask) is every user.</summary>
         public List<IUser> GetList(TipoUtente tipo)
         {
-            return Load("tipo_utente = @v", Utils.TipoUtenteToString(tipo));
+            return tipo == TipoUtente.USER ? GetList() : Load("tipo_utente = @v", Utils.TipoUtenteToString(tipo));
         }
 
         public List<IUser> GetList()

@@ -3,7 +3,8 @@
 // Utility.NorvatecNotificationHelper call. It answers from its input only:
 //  PUT_SESSION_PARAMS {KEY, VALUE} keeps the value; GET_SESSION_PARAMS {KEY} gives it back (or "").
 //  NOTIFICA_EVENTO {s_nome_evento, s_dati_xml}: DICTIONARY_GET gives the kept value of the key
-//  s_dati_xml; any other event is acknowledged by returning its s_dati_xml.
+//  s_dati_xml; the SIST therapy-plan and prescription events are answered as HostBusStub.Sist.cs and
+//  HostBusStub.Prescrizioni.cs say; any other event is acknowledged by returning its s_dati_xml.
 //  GET_SYNCML_TOKEN_SSO {CF_BACKEND_OWNER}: no sign-in here, so no token: "".
 //  SALUTE_PERSONALE_START {_idPaziente} (HealthBook opening the health book): keeps it as SALUTE_PERSONALE_PATIENT (0).
 //  MILLEAPP_<NAME> (DAO.MilleApp, the host program driven from outside): CONNETTI signs in any
@@ -21,7 +22,7 @@ using Newtonsoft.Json.Linq;
 
 namespace HostBus
 {
-    public class HostBusStub : IDisposable
+    public partial class HostBusStub : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly ConcurrentDictionary<string, string> values = new ConcurrentDictionary<string, string>();
@@ -72,9 +73,10 @@ namespace HostBus
                     break;
                 case "NOTIFICA_EVENTO":
                     string data = (string)args["s_dati_xml"] ?? string.Empty;
-                    result = (string)args["s_nome_evento"] == "DICTIONARY_GET"
+                    string evento = (string)args["s_nome_evento"];
+                    result = evento == "DICTIONARY_GET"
                         ? (values.TryGetValue(data, out string d) ? d : string.Empty)
-                        : data;
+                        : SistPiano(evento, data) ?? SistPrescrizione(evento, data) ?? data;
                     break;
                 case "GET_SYNCML_TOKEN_SSO":
                     result = string.Empty;

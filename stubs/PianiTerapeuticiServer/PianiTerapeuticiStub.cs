@@ -81,7 +81,10 @@ namespace PianiTerapeuticiServer
             }
             if (soap.TrimStart().StartsWith("--"))
                 soap = SplitMtom(body, out attachment);
-            // The services take the user's credentials by Basic authentication.
+            // The services take the user's credentials by Basic authentication; the regional
+            // gateways (Veneto) take the user of the SAML assertion in the SOAP header instead.
+            if (LastUser == "")
+                LastUser = XDocument.Parse(soap).Descendants().FirstOrDefault(e => e.Name.LocalName == "NameID")?.Value ?? "";
             if (LastUser == "")
             {
                 Reply(ctx, 401, Fault("Unauthorized: credenziali non presenti"));

@@ -74,6 +74,14 @@ namespace RemoteServices.Tests
 
         Credenziali Cred => new Credenziali { Username = "medico", Password = "segreta", Pincode = "1234" };
 
+        // 018 job 2: the COM component Garrovo.FSE answers the host's patient lookup in the host XML.
+        [Fact]
+        public void Garrovo_GetAnagrafica_IsThePatientOfTheRegistry()
+        {
+            var xml = XDocument.Parse(new Garrovo.FSE.SoapHelper().GetAnagrafica(cfDoctor, "020", "101", "medico", "segreta", "1234", cfPatient));
+            Assert.Equal(cfPatient, (string)xml.Descendants("PAZIENTE").Single().Element("codice_fiscale"));
+        }
+
         [Fact]
         public void Anagrafica_IsThePatientOfTheRegistryInTheHostXml()
         {

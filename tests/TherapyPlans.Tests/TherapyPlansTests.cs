@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using Beans;
 using DAO.Millewin;
@@ -156,6 +157,78 @@ namespace TherapyPlans.Tests
             Assert.Equal("[\"1\",\"4\"]", view.SelectSingleNode("//PianoTerapeutico/fattRischioEmorr").InnerText);
             var again = Assert.Throws<Exception>(() => plugin.AnnullaPT(Root(), Medico, Assistito, protocollo, out lockCredenziali));
             Assert.Contains("non attivo", again.Message);
+        }
+
+        // 119: send, list, view and cancel a plan through PridaLix's SIST events on the host bus (stand-in).
+        [Fact]
+        public void Telbelia_SendsListsShowsAndCancelsAPlan()
+        {
+            using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\mw_gate"))
+                gate.SetValue("SIST_self_signed_certificate", "1");
+            using (new HostBus.HostBusStub("http://127.0.0.1:10101/"))
+            {
+                var medico = new User { IdMw = new IdMwUser("PTTEST1"), CodiceFiscale = "VRDMRA70A01H501Z", CodiceRegionale = "123456", CodiceRegione = "160", CodiceAsl = "114" };
+                var plugin = new PianiTerapeutici_TELBELIA.PianiTerapeutici_TELBELIA();
+                string plan = Plan;
+                XmlDocument sent = plugin.InviaPiano(Root(), medico, Assistito, "AB12", "", "V", plan, "", out bool lockCredenziali);
+                string protocollo = sent.SelectSingleNode("/ElencoPianiTerapeutici/numProtocollo").InnerText;
+
+                XmlDocument list = plugin.ElencoPT(Root(), medico, Assistito, "AB12", "T", DateTime.Today, DateTime.Today, out lockCredenziali);
+                XmlDocument view = plugin.VisualizzaPT(Root(), medico, Assistito, protocollo, out lockCredenziali);
+                plugin.AnnullaPT(Root(), medico, Assistito, protocollo, out lockCredenziali);
+                XmlDocument again = plugin.AnnullaPT(Root(), medico, Assistito, protocollo, out lockCredenziali);
+
+                Assert.NotNull(list.SelectSingleNode("//PianoTerapeutico[numProtocollo='" + protocollo + "']"));
+                Assert.Contains(plan, System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(view.SelectSingleNode("//xmlPianoTerapeutico").InnerText)));
+                Assert.Equal("0003", again.SelectSingleNode("//ElencoErrori/ErroreSac/codEsito").InnerText);
+            }
+        }
+
+        // 108: the Veneto plug-in sends and cancels a plan, signed in by a SAML assertion of the Veneto identity provider (DOGE stand-in).
+        // (List and view encrypt with the certificate embedded in 009's resources, which the repository lacks.)
+        [Fact]
+        public void Veneto_SendsAndCancelsAPlan()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (var project in new[] { "0", "DOGE" })
+            {
+                Directory.CreateDirectory(Path.Combine(bin, @"NORVATEC\" + project));
+                File.WriteAllText(Path.Combine(bin, @"NORVATEC\" + project, "_aut.tmp"), "00"); // no client certificate: plain HTTP
+            }
+            File.Copy(Path.Combine(bin, "doge.cer"), Path.Combine(bin, @"SOGEI\Veneto_CF_Demat_No_SSN.cer"), true);
+            using (var idp = new DogeServer.DogeStub("http://127.0.0.1:18932/"))
+            {
+                using (RegistryKey saml = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate\0"))
+                {
+                    saml.SetValue("use_saml_auth", "1");
+                    saml.SetValue("url", idp.BaseUrl + "idp");
+                    saml.SetValue("security_url", idp.BaseUrl + "idp");
+                    saml.SetValue("cert_file", "doge.cer");
+                }
+                EncryptedCredentialsWrapper.SetCredenziali("VENETO", false, string.Empty, Medico, new Credenziali { Username = "verdi.ve", Password = "segreta" });
+                var plugin = new PianiTerapeutici_VENETO.PianiTerapeutici_VENETO();
+                string protocollo = Send(plugin, "AB12", Plan);
+                Assert.Equal(Medico.CodiceFiscale, Server.LastUser);
+
+                XmlDocument cancel = plugin.AnnullaPT(Root(), Medico, Assistito, protocollo, out bool lockCredenziali);
+                XmlDocument again = plugin.AnnullaPT(Root(), Medico, Assistito, protocollo, out lockCredenziali);
+
+                Assert.Null(cancel.SelectSingleNode("//ElencoErrori"));
+                Assert.Contains("non attivo", again.SelectSingleNode("//ElencoErrori/ErroreSac/esito").InnerText);
+            }
+        }
+
+        // 032 job 2: the plan's unique code takes the doctor's next counter, kept even when the send to SOLE fails.
+        [Fact]
+        public void Sole_SendConsumesTheNextPlanCounterEvenWhenItFails()
+        {
+            using (var storage = new MilleDbStorage(GenericUtils.GetParamsFromMillePs_dsn("pt_tests")))
+                storage.SetUserOpzioni("PTTEST1", "0041", "SOLE_PT_progressivo");
+
+            Assert.ThrowsAny<Exception>(() => new PianiTerapeutici_SOLE.PianiTerapeutici_SOLE().InviaPiano(Root(), Medico, Assistito, "AB12", "", "V", Plan, "<DatiAggiuntivi />", out bool lockCredenziali));
+
+            using (var storage = new MilleDbStorage(GenericUtils.GetParamsFromMillePs_dsn("pt_tests")))
+                Assert.Equal("0042", storage.GetGenericUserOpzioni("PTTEST1", " opzione = 'SOLE_PT_progressivo'").Single().valore);
         }
 
         [Fact]

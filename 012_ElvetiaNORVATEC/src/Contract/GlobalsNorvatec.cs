@@ -23,5 +23,11 @@ namespace Elvetia.NORVATEC.Contract
 
         /// <summary>Last printer used and whether it printed a red prescription.</summary>
         public static KeyValuePair<string, bool> UltimaStampa { get; set; }
+
+        /// <summary>The printers chosen by the users.</summary>
+        public static PrintersInfo PrinterSettings { get; set; } = new PrintersInfo();
+
+        /// <summary>Prints A4 pages reduced onto A5 paper.</summary>
+        public static bool A4toA5 { get; set; }
     }
 }

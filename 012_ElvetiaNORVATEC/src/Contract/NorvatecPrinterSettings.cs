@@ -19,6 +19,7 @@ namespace Elvetia.NORVATEC.Contract
         public NorvatecPrinterSettings(string userId, string name, string driver, string port,
                                        string sourceName, string orientamento, string paperSize, string stampaNomeBasso)
         {
+            UserId = userId;
             Name = name;
             SourceName = sourceName;
             Orientamento = orientamento;
@@ -39,5 +40,13 @@ namespace Elvetia.NORVATEC.Contract
         public string PaperSize { get; set; }
 
         public string StampaNomeBasso { get; set; }
+
+        /// <summary>User the device settings belong to (PrintersInfo.Printer_set).</summary>
+        public string UserId { get; set; }
+
+        /// <summary>Left and top margins measured on the device, in millimetres ("00,00").</summary>
+        public string ML { get; set; }
+
+        public string MT { get; set; }
     }
 }

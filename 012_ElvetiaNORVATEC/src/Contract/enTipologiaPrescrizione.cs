@@ -1,11 +1,14 @@
 namespace Elvetia.NORVATEC.Contract
 {
     /// <summary>
-    /// The values start at 1, so default(enTipologiaPrescrizione), which is 0, matches no named
-    /// member.
+    /// The types start at 1; default(enTipologiaPrescrizione), which is 0, is noPriorita.
     /// </summary>
     public enum enTipologiaPrescrizione : byte
     {
+        /// <summary>
+        /// No type given (0, the default): 128 PridaLixCom then reads no services.
+        /// </summary>
+        noPriorita = 0,
         /// <summary>
         /// Prescrizione farmaceutica / specialistica ambulatoriale
         /// </summary>

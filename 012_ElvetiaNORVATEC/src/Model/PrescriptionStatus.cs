@@ -60,7 +60,11 @@ namespace Elvetia.NORVATEC.Model
         /// <summary>
         /// The name the queue gives a cancelled (deleted) prescription.
         /// </summary>
-        CANCELLATA = D
+        CANCELLATA = D,
+        /// <summary>The names the gate base (DEMAT_BASE) gives: a row taken in (sent), a row cancelled by another way or already cancelled after print and send.</summary>
+        INSERITA = S,
+        ANNULLATA_ALTRO_METODO = D,
+        ANNULLATA_STAMPATA_INVIATA = D
 
     }
 }

@@ -9,5 +9,6 @@ namespace PelvaFen
         Default = 0,
         A4 = 9,
         A5 = 11,
+        Custom = 256,
     }
 }

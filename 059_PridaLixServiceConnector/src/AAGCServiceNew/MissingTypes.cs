@@ -17,6 +17,10 @@ namespace PridaLix.ServiceConnector.AAGCServiceNew {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class annullaPianoTerapeuticoDemResponse {
+        public string codEsito { get; set; }
+        public string protocolloTransazione { get; set; }
+        public elencoErrori[] elencoErrori { get; set; }
+        public elencoComunicazioni[] elencoComunicazioni { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
@@ -42,10 +46,15 @@ namespace PridaLix.ServiceConnector.AAGCServiceNew {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class elencoComunicazioni {
+        public string codice { get; set; }
+        public string messaggio { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class elencoErrori {
+        public string codEsito { get; set; }
+        public string esito { get; set; }
+        public string tipoErrore { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
@@ -150,6 +159,11 @@ namespace PridaLix.ServiceConnector.AAGCServiceNew {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class pianoTerapeuticoDemResponse {
+        public string codEsito { get; set; }
+        public string protocolloTransazione { get; set; }
+        public elencoErrori[] elencoErrori { get; set; }
+        public elencoComunicazioni[] elencoComunicazioni { get; set; }
+        public byte[] documento { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
@@ -222,6 +236,14 @@ namespace PridaLix.ServiceConnector.AAGCServiceNew {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class updatePianoTerapeuticoDemResponse {
+        public string codEsito { get; set; }
+        public string protocolloTransazione { get; set; }
+        public elencoErrori[] elencoErrori { get; set; }
+        public elencoComunicazioni[] elencoComunicazioni { get; set; }
+        public string numProtocollo { get; set; }
+        public string dataInserimento { get; set; }
+        public byte[] pdf { get; set; }
+        public string timestamp { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]

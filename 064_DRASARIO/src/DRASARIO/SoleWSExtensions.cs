@@ -3,14 +3,14 @@ using Eu.Teltaza.MilleCommons.SOLE;
 
 namespace DRASARIO
 {
-    internal static class SoleWSExtensions
+    public static class SOLE_WS_EXtensionMethods
     {
         /// <summary>
         /// Applies the mw_gate settings to the SOLE web-service client: the forced send address
         /// (&lt;ProjectId&gt;_WS_SendMessage_url_forced, or _per_asl_&lt;ASL&gt;, the keys PD_GetWebServiceUrl
         /// reads) and the ping/regular/massive timeouts, where they are set.
         /// </summary>
-        internal static void SetForcedParameters(this SoleWS soleWS)
+        public static void SetForcedParameters(this SoleWS soleWS)
         {
             var properties = ManagerProxy.getInstance().PropertiesManager;
             string Read(string key) => (string)properties.getResourceForNation("mw_gate", soleWS.ProjectId + key);

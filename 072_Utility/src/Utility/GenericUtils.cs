@@ -26,7 +26,7 @@ namespace Utility
     public static partial class GenericUtils
     {
         public enum DbServerType { Local, PostgreSQL, Unknown }
-        public enum UtilMgrStartMode { PRONTUARIO, TABELLE, SALVATAGGIO_SENZA_ALLEGATI, SALVATAGGIO_COMPLETO_CON_ALLEGATI, SALVATAGGIO_TESTI, SALVATAGGIO_PAZIENTI_UTENTE, RIPRISTINO_ALLEGATI }
+        public enum UtilMgrStartMode { PRONTUARIO, TABELLE, SALVATAGGIO_SENZA_ALLEGATI, SALVATAGGIO_COMPLETO_CON_ALLEGATI, SALVATAGGIO_TESTI, SALVATAGGIO_PAZIENTI_UTENTE, RIPRISTINO_ALLEGATI, RIPRISTINO }
         public enum C128StartType { A, B, C }
 
         private const string ElvetiaKey = @"SOFTWARE\Elvetia-Teltaza";

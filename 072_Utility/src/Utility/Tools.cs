@@ -216,7 +216,7 @@ namespace Utility
         /// The host program keeps ids as hex text; a plain id is converted, one already in hex of the
         /// expected length (0: any even length) is left as it is.
         /// </summary>
-        public static string ConvertToHexIfNeeded(string id, int hexLength = 0)
+        public static string ConvertToHexIfNeeded(this string id, int hexLength = 0)
         {
             if (string.IsNullOrEmpty(id)) return id;
             bool isHex = OnlyHexInString(id) && id.Length % 2 == 0 && (hexLength == 0 || id.Length == hexLength * 2);

@@ -22,6 +22,7 @@ using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Utility;
+using LACN;
 
 namespace SAR_Lazio
 {
@@ -466,7 +467,7 @@ namespace SAR_Lazio
 
         private string SendToSal(string filename)
         {
-            CredenzialiManager cm = new CredenzialiManager();
+            CredenzialiManager cm = new CredenzialiManager(millewin);
 
             Credenziali cred = GetCredenziali();
 

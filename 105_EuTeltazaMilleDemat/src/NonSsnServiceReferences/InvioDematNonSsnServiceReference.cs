@@ -24,6 +24,8 @@ namespace Eu.Teltaza.MilleDemat.InvioDematNonSsnServiceReference
     {
         public string pinCode { get; set; }
         public string cfMedico { get; set; }
+        /// <summary>The doctor's region, read by the DOGE library (182) for its trace file.</summary>
+        public string codRegione { get; set; }
         public string codASLAo { get; set; }
         public string numIscrizAlbo { get; set; }
         public string indirMedico { get; set; }

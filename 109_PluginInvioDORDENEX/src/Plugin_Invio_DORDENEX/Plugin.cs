@@ -140,7 +140,7 @@ namespace Plugin_Invio_DORDENEX
                             }
                             codicefiscale = QueueParameterExtensionMethods.GetParameter(queue_parameters, "CodiceFiscale");
 
-                            if (codicefiscale == null)
+                            if (string.IsNullOrEmpty(codicefiscale))
                             {
                                 Logger.Error("Codice Fiscale non valorizzato nei parametri");
                                 q_item.Status = "W";
@@ -151,7 +151,7 @@ namespace Plugin_Invio_DORDENEX
                                 continue;
                             }
                             server = QueueParameterExtensionMethods.GetParameter(queue_parameters, "Server");
-                            if (server == null)
+                            if (string.IsNullOrEmpty(server))
                             {
                                 Logger.Error("Server sftp non valorizzato nei parametri");
                                 q_item.Status = "W";
@@ -162,7 +162,7 @@ namespace Plugin_Invio_DORDENEX
                                 continue;
                             }
                             nomecompletofile = QueueParameterExtensionMethods.GetParameter(queue_parameters, "Filenamepath");
-                            if (nomecompletofile == null)
+                            if (string.IsNullOrEmpty(nomecompletofile))
                             {
                                 Logger.Error("Nome completo file non valorizzato nei parametri");
                                 q_item.Status = "W";
@@ -173,7 +173,7 @@ namespace Plugin_Invio_DORDENEX
                                 continue;
                             }
                             dataestrazione = QueueParameterExtensionMethods.GetParameter(queue_parameters, "DataEstrazione");
-                            if (dataestrazione == null)
+                            if (string.IsNullOrEmpty(dataestrazione))
                             {
                                 Logger.Error("DataEstrazione non valorizzata nei parametri");
                                 q_item.Status = "W";
@@ -185,7 +185,7 @@ namespace Plugin_Invio_DORDENEX
                             }
                             // controllo se si tratta di modalità transitoria o se ho password per la connessione su sftp
                             String modo = QueueParameterExtensionMethods.GetParameter(queue_parameters, "modo").ToUpper();
-                            if (modo == null && !modo.Equals(MODO_TRANSITORIO) && !modo.Equals(MODO_SFTP))
+                            if (modo == null || !modo.Equals(MODO_TRANSITORIO) && !modo.Equals(MODO_SFTP))
                             {
                                 throw new Exception("Modalità :" + modo + " non gestita ");
                             }

@@ -7,10 +7,8 @@ using Eu.Teltaza.MilleCommons.Utility;
 using MilleBridge;
 using MilleBridge.Adapter;
 using MilleBridge.Adapter.Interface;
-using MilleBridge.Model;
 using MilleMessage;
 using MilleMessageCom;
-using Elvetia.ElveTia.Fo.Progetto;
 using Elvetia.Millewin.Contract;
 using Elvetia.NORVATEC.Contract;
 using Newtonsoft.Json;
@@ -1780,7 +1778,7 @@ namespace MilleImporter
                         {
                             Vaccino vaccino = (resource as Vaccination).GetVaccino(MedicoEAssociantiPerIdentificazioneAssistito);
                             var esito = vaccinoAdapter.Insert(new List<Vaccino> { vaccino });
-                            AddTo_IMP_4_REPORTS(resource, esito ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? ResourceStatus.ACQUISITO : ResourceStatus.AGGIORNATO : ResourceStatus.NOTIFICA_ID_NO_PAZIENTE, esito ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? NOTA_STATUS_INSERITA_NUOVA_VACCINAZIONE : NOTA_STATUS_AGGIORNATA_VACCINAZIONE : NOTA_STATUS_FALLITO_INSERIMENTO);
+                            AddTo_IMP_4_REPORTS(resource, esito ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? ResourceStatus.ACQUISITO : ResourceStatus.AGGIORNATO : ResourceStatus.DA_NOTIFICARE_NO_PAZIENTE, esito ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? NOTA_STATUS_INSERITA_NUOVA_VACCINAZIONE : NOTA_STATUS_AGGIORNATA_VACCINAZIONE : NOTA_STATUS_FALLITO_INSERIMENTO);
                             isToBeRemove = true;
                         }
                     }
@@ -1861,7 +1859,7 @@ namespace MilleImporter
 
                             ResourceStatus statusAggiornamento = ResourceStatus.ACQUISITO;
                             string notaAggiornamento = NOTA_STATUS_INSERITO_NUOVO_REFERTO;
-                            AddTo_IMP_4_REPORTS(resource, esito_accertamento ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? ResourceStatus.ACQUISITO : statusAggiornamento : ResourceStatus.NOTIFICA_ID_NO_PAZIENTE, esito_accertamento ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? NOTA_STATUS_INSERITO_NUOVO_REFERTO : notaAggiornamento : NOTA_STATUS_FALLITO_INSERIMENTO);
+                            AddTo_IMP_4_REPORTS(resource, esito_accertamento ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? ResourceStatus.ACQUISITO : statusAggiornamento : ResourceStatus.DA_NOTIFICARE_NO_PAZIENTE, esito_accertamento ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? NOTA_STATUS_INSERITO_NUOVO_REFERTO : notaAggiornamento : NOTA_STATUS_FALLITO_INSERIMENTO);
                             isToBeRemove = true;
                             _dataManager.CompletaAccertamentoCalcolato(new IdMwPatient(resource.Attribute_id_paziente_mw), resource.Attribute_id_risorsa_mw);
                         }
@@ -2580,7 +2578,7 @@ namespace MilleImporter
             var abbreviatedValue = propValue;
             var mapAbbreviation = new Dictionary<string, int> {
                 { nameof(Vaccination.Nome_farmaco), 30 },
-                { nameof(Vaccination.Io_nome_mittente_accertamento), 200 },
+                { nameof(Diagnostic.Io_nome_mittente_accertamento), 200 },
                 { nameof(Diagnostic.Risultato_valore_breve), 100 }
             };
             int maxlen;

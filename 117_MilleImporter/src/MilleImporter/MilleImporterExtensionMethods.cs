@@ -1,7 +1,7 @@
 using Eu.Teltaza.MilleCommons.Beans;
 using MilleBridge.Adapter;
 using MilleImporter.Properties;
-using MilleMessageCommon.Utility;
+using MilleBridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +22,7 @@ namespace MilleImporter
         public static bool IsImportActive(this ResourceType resourceType, string regionCode)
         {
             // Ottengo lo stato della chiave dal db medico.
-            string status = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", $"MILLE_IMPORTER_attiva_{resourceType}", regionCode);
+            string status = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", $"MILLE_IMPORTER_attiva_{resourceType}", regionCode);
             // Only the exact lowercase value "yes" turns the import on; a missing key or any other
             // text leaves it off.
             return status?.Equals("yes") ?? false;

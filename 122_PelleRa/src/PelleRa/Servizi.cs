@@ -24,7 +24,7 @@ namespace PelleRa
         private static log4net.ILog log;
         private Main _Main;
 
-        public enum TipoFlusso { MMG_ART59BIS, MMG_STILIVITA };
+        public enum TipoFlusso { MMG_ART59BIS, MMG_STILIVITA, GREZZO_ART50 };
 
         #region Properties
         private Main MainObj

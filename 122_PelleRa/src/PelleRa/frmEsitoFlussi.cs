@@ -5,7 +5,7 @@ using Eu.Teltaza.MilleCommons.Utility;
 using MilleBridge;
 using MilleBridge.DBModel;
 using Elvetia.Millewin.Contract;
-using Servizi;
+using static PelleRa.Servizi;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -15,5 +15,9 @@ namespace PridaLix.IGestoreConsensoService
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/FSE/")]
-    public partial class documentURI { }
+    public partial class documentURI
+    {
+        public string documentID { get; set; }
+        public string regionalNode { get; set; }
+    }
 }

@@ -31,6 +31,11 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                                     ";Port=" + GlobalsNorvatec.BackEnd.PortNumber.ToString();
         }
 
+        public AdoFiguraDao(string serverip, string database, string uid, string pwd, string port)
+        {
+            _connectionString = "Server=" + serverip + ";UID=" + uid + ";PWD=" + pwd + ";Database=" + database + ";Port=" + port;
+        }
+
         /// <summary>
         /// Ritorna la lista delle figure appartenenti al medico specificato
         /// </summary>

@@ -24,6 +24,8 @@ namespace MilleBridge.Queue
 
         public QueueRow FindById(string id) => ToBeans(_dao.FindById(id));
 
+        public QueueRow SelectSingleByField(string fieldName, string fieldValue, System.Data.DbType fieldType) => ToBeans(_dao.SelectSingleByField(fieldName, fieldValue, fieldType));
+
         public QueueRow Push(QueueRow row) => ToBeans(_dao.Push(ToModel(row)));
 
         public void Update(QueueRow row) => _dao.Update(ToModel(row));

@@ -196,7 +196,7 @@ namespace BrabeVio
 
             using (LACN.SendToMelsarixManager manager = new LACN.SendToMelsarixManager(_millewin))
             {
-                string tmp = manager.PrepareForSendToMelsarix(IdPaziente, IdImpegnativa, cert, "", _credenziali.Pincode);
+                string tmp = manager.PrepareForSendToMelsarix(IdPaziente, IdImpegnativa);
 
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(tmp);
@@ -215,7 +215,7 @@ namespace BrabeVio
 
             using (LACN.SendToMelsarixManager manager = new LACN.SendToMelsarixManager(_millewin))
             {
-                string tmp = manager.PrepareForSendDeleteToMelsarix(Barcode, Protocollo, cert, _credenziali.Pincode);
+                string tmp = manager.PrepareForSendDeleteToMelsarix(Barcode, Protocollo, _credenziali.Pincode);
 
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(tmp);

@@ -273,7 +273,7 @@ namespace MillewinExporter
                         }
                         // The patient list is loaded only when the local password check passes. If
                         // it fails, the form stays open with an empty list.
-                        if (DradeVia.DradeVia.VerifyPassword_LOCAL(u, null, aaxPassword, ref xr))
+                        if (DradeVia.DradeVia.VerifyPassword_LOCAL(u, null, aaxPassword, out xr))
                         {
                             daoUserSSo = u;
                             consLoadList();
@@ -532,7 +532,7 @@ namespace MillewinExporter
             for (int i = 0; i < chklPazienti.Items.Count; i++)
             {
                 Beans.Interface.IPazienteBase pt = chklPazienti.Items[i] as Beans.Interface.IPazienteBase;
-                if (pt.TipoConvenzione == Beans.Convenzione.Assistito)
+                if (pt.TipoConvenzione == Beans.Convenzione.SSN)
                 {
                     // A patient counts as active when they are an Assistito, their revocation date
                     // is missing or in the future, and they have no death record or a death date

@@ -1599,7 +1599,7 @@ namespace NorvatecFrameworkBLEngine
             List<MilleBridge.DBModel.cart_riabil> riabils,
             List<MilleBridge.DBModel.cart_terap> teraps,
             List<MilleBridge.DBModel.pazienti> pazs,
-            List<MilleBridge.DBModel.pazienti_nos021> noss)
+            List<MilleBridge.DBModel.pazienti_nos02> noss)
         {
             var ret = new List<Prescription>();
             foreach (var q in qs)
@@ -1664,7 +1664,7 @@ namespace NorvatecFrameworkBLEngine
                     }
                 }
                 // Compongo l'impegnativa
-                presc.Data = myimp.data_open.ToString("yyyy-MM-dd");
+                presc.Data = myimp.data_open?.ToString("yyyy-MM-dd");
                 presc.Descrizione = s1;
                 presc.Quantita = myimp.totale_conf;
                 presc.Nota = s2;

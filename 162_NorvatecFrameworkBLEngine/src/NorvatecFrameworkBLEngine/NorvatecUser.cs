@@ -13,6 +13,9 @@ namespace NorvatecFrameworkBLEngine
         /// <summary>Role code as stored (X, C, S, T...), read by Utils.StringToTipoUtente.</summary>
         public string Tipo_s { get; set; }
 
+        /// <summary>Fiscal code the reminders of the pushed prescriptions are sent under.</summary>
+        public string CodiceFiscale { get; set; }
+
         public IUser toIUser()
         {
             return new User { Username = Username, Password = Password, Tipo = Utils.StringToTipoUtente(Tipo_s) };

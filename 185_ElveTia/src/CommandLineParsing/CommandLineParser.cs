@@ -47,9 +47,9 @@ namespace CommandLineParsing {
                             throw new OptionErrors.OptionException(Localization.Messages.qrSiQtsB0I(unchecked(-(-2044254414)) ^ 2044254954) + optionName);
                         }
                         string optionValue = args[index++];
-                        // A value starting with a dash is treated as a forgotten value, not a
-                        // value.
-                        if (optionValue.Length > 0 && optionValue[0] == '-') {
+                        // A value starting with a dash is treated as a forgotten value; a lone "-"
+                        // (standard output) is a value.
+                        if (optionValue.Length > 1 && optionValue[0] == '-') {
                             throw new OptionErrors.OptionException(Localization.Messages.qrSiQtsB0I(~546009731 ^ -546009256) + optionName);
                         }
                         option.Value = optionValue;

@@ -433,7 +433,7 @@ namespace CyriVan
                 categoria = categoria,
                 periodo = new Periodo
                 {
-                    inizio = this.PeriodoInizio.ToString(-2073010454.ToString()),
+                    inizio = this.PeriodoInizio.ToString((-2073010454).ToString()),
                     fine = this.PeriodoFine.ToString(2122863141.ToString())
                 }
             };

@@ -566,7 +566,7 @@ namespace CyriVan
         {
             using (MilleDbStorage mdb = new MilleDbStorage(dbParams))
             {
-                ProviderEnum providerEnum = mdb.ProviderFactory;
+                var providerEnum = mdb.ProviderFactory;
                 using (DbConnection conn = GetSqlConnection(dbParams.ConnectionString()))
                 {
                     conn.Open();

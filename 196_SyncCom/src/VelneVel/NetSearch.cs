@@ -5,7 +5,7 @@ using System.Text;
 using SyncMLContract;
 using MilleBridge;
 using Beans;
-using SyncCom.Utility;
+using Utility;
 using Eu.Teltaza.MilleCommons.Utility;
 using System.Net;
 using System.Windows.Forms;
@@ -32,7 +32,7 @@ namespace SyncCom.VelneVel
         {
             List<IUser> ret = new List<IUser>();            
             IUserAdapter<IUser> adapter = new UserAdapter(_mwPars);
-            List<IUser> users = adapter.GetTitolariACuiSonoAssociato(new IdMwUser(codiceCollaboratore));
+            List<IUser> users = adapter.GetTitolariACuiSonoAssociato(new IdMwUser(codiceCollaboratore).IdStr);
             foreach(IUser u in users)
             {
                 // A user is returned only when all three hold: doctor type, not a guest, and
@@ -114,7 +114,7 @@ namespace SyncCom.VelneVel
             string server_name = string.Empty;
             bool port = true;
 
-            DAO.Millewin.CloudUtility.ReadCloudProperties(ref cloud_server, ref server_name, ref port);
+            DAO.Millewin.CloudUtility.ReadCloudProperties(out cloud_server, out server_name, out port);
 
             // Cloud properties are read before the enabled check, so a disabled cloud still costs
             // that read before throwing.

@@ -59,7 +59,7 @@ namespace SyncCom.VelneVel
 
             if (!IsUserAbilitatoScarico(userId))
             {
-                Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show(
+                Elvetia.Security.TopMostMessageBox.Show(
                         "Lo scarico é consentito soltanto ai Titolari di MilleNet e denominati in MilleAnagrafe quali Responsabili della struttura, nonché ai Collaboratori dei suddetti Titolari.",
                         "Scarico di TuNet", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return hexCodPaziente;
@@ -123,7 +123,7 @@ namespace SyncCom.VelneVel
                             }
                             
                             logger.Warn("Servizi non raggiungibili");
-                            Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Lo scarico non è stato effettuato perchè i servizi non raggiungibili", "Scarico di TuNet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                            Elvetia.Security.TopMostMessageBox.Show("Lo scarico non è stato effettuato perchè i servizi non raggiungibili", "Scarico di TuNet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             // When the services cannot be reached, the batch for the other
                             // selected patients is dropped too, so no second "unreachable" message
                             // appears.
@@ -142,7 +142,7 @@ namespace SyncCom.VelneVel
                 }
                 else if (esito == DialogResult.Yes)
                 {
-                    if (Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show(
+                    if (Elvetia.Security.TopMostMessageBox.Show(
                         "L'operazione potrebbe richiedere diversi minuti. Vuoi proseguire?",
                         "Scarico di TuNet",
                         MessageBoxButtons.YesNo,
@@ -196,7 +196,7 @@ namespace SyncCom.VelneVel
                 else
                 {
                     logger.Warn("Servizi non raggiungibili");
-                    Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Lo scarico non è stato effettuato perchè i servizi non raggiungibili", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    Elvetia.Security.TopMostMessageBox.Show("Lo scarico non è stato effettuato perchè i servizi non raggiungibili", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             catch (Exception ex)
@@ -256,7 +256,7 @@ namespace SyncCom.VelneVel
                 {
                     logger.Info("Nessun paziente fallito");
                 }
-                Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Operazione conclusa con n° errori individuati: 0", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                Elvetia.Security.TopMostMessageBox.Show("Operazione conclusa con n° errori individuati: 0", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             else
             {
@@ -268,7 +268,7 @@ namespace SyncCom.VelneVel
                 {
                     logger.Debug(pazientiFalliti);
                 }
-                Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Sono stati individuati errori nel download dei dati paziente. Questo problema potrebbe essere temporaneo. E' possibile riprovare. Si prega di verificare che il problema persista. In tal caso inoltrare un ticket al supporto Vendorix indicando anche i dati paziente riportati nel tooltip.", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                Elvetia.Security.TopMostMessageBox.Show("Sono stati individuati errori nel download dei dati paziente. Questo problema potrebbe essere temporaneo. E' possibile riprovare. Si prega di verificare che il problema persista. In tal caso inoltrare un ticket al supporto Vendorix indicando anche i dati paziente riportati nel tooltip.", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 if (_oLog.IsWarnEnabled)
                 {
                     _oLog.Warn("Pazienti non scaricati:\n" + pazientiFalliti);
@@ -393,12 +393,12 @@ namespace SyncCom.VelneVel
                     else
                     {
                         logger.Warn("Servizi non raggiungibili");
-                        Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Il rinvio non è stato effettuato perchè i servizi non raggiungibili", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        Elvetia.Security.TopMostMessageBox.Show("Il rinvio non è stato effettuato perchè i servizi non raggiungibili", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
                 else
                 {
-                    Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Un rinvio è già in corso", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    Elvetia.Security.TopMostMessageBox.Show("Un rinvio è già in corso", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
                 }
             }
@@ -460,7 +460,7 @@ namespace SyncCom.VelneVel
                             logger.Info("paziente da inviare: " + p.IdMw.IdStr);
                         }
 
-                        if (_motoreSincronizzazione.SyncPatient(p.IdMw.IdEsa))
+                        if (_motoreSincronizzazione.SyncPatient(p.IdMw.IdEsa, false))
                         {
                             if (logger.IsInfoEnabled)
                             {
@@ -574,11 +574,11 @@ namespace SyncCom.VelneVel
 
             if (string.IsNullOrEmpty(erroriInvio))
             {
-                Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Operazione conclusa con n° errori individuati: 0", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                Elvetia.Security.TopMostMessageBox.Show("Operazione conclusa con n° errori individuati: 0", "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             else
             {
-                Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Riscontrati problemi nell'invio dei seguenti dati pazienti:\n" + erroriInvio, "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                Elvetia.Security.TopMostMessageBox.Show("Riscontrati problemi nell'invio dei seguenti dati pazienti:\n" + erroriInvio, "Scarico di Tunet", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
             //update syncstatus = no syncimport

@@ -93,8 +93,8 @@ namespace DogeCom
             .MsgDbg(loggerName, logString, logLevel);
         }
         /// <summary>
-        /// This has the same body as _delegateLog. It is passed to FhirManager, which expects a
-        /// delegate with this signature.
+        /// This has the same body as _delegateLog. It is passed to FhirManager wrapped as its
+        /// three-argument LogFunction.
         /// </summary>
         private static void _delegateExLog(string logString, LogLevel logLevel, string loggerName, Exception ex)
         {
@@ -556,7 +556,7 @@ namespace DogeCom
                 var certificateToSignFhir = DAO_BASE.SoapConfigurationManager.GetX509Certificate( "DOGE", "", _delegateLog, false);
                 // A null criteria array is sent as an empty array, which means the search runs on
                 // the resource with no query parameters.
-                var jsonFhirResponse = Eu.Teltaza.MilleCommons.FhirManager.FhirManager.FhirServiceSearch( baseUrl, resource, (criteria ?? new List<string>()).ToArray(), tokenSAML, certificateToSignFhir, timeout, _delegateExLog, _delegateLogFile);
+                var jsonFhirResponse = Eu.Teltaza.MilleCommons.FhirManager.FhirManager.FhirServiceSearch( baseUrl, resource, (criteria ?? new List<string>()).ToArray(), tokenSAML, certificateToSignFhir, timeout, (s, l, n) => _delegateExLog(s, l, n, null), _delegateLogFile);
 
                 return jsonFhirResponse;
             }

@@ -6,7 +6,7 @@ using Beans;
 namespace MilleBridge.Adapter.Interface
 {
     /// <summary>Municipalities.</summary>
-    public interface IComuniAdapter<T>
+    public partial interface IComuniAdapter<T>
     {
         List<T> GetComuniFromDescrizione(string descrizione, bool esatto);
         T GetComuneFromCodiceIstat(string codiceIstat);
@@ -15,7 +15,7 @@ namespace MilleBridge.Adapter.Interface
     }
 
     /// <summary>Blood pressure readings of a patient.</summary>
-    public interface IPressioneAdapter<T>
+    public partial interface IPressioneAdapter<T>
     {
         List<T> GetPressioneByPatient(string idPaziente, DateTime? dataDa, bool recentiPrima);
     }

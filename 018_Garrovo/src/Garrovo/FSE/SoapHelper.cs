@@ -38,7 +38,7 @@ namespace Garrovo.FSE
 
             Globals.Millewin = new MillewinDataManager(username, password, GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString())).Base;
 
-            c = new CredenzialiManager(Globals.Millewin).GetCredenziali2((byte)DAO.Millewin.Enums.CredentialType.FSE);
+            c = new DAO.CredenzialiManager(Globals.Millewin).GetCredenziali2("FSE", Globals.Millewin.User.CodiceFiscale);
 
             userFSE = c.Username;
             passwordFSE = c.Password;
@@ -117,7 +117,7 @@ namespace Garrovo.FSE
                 try
                 {
                     string logContent = content.Replace(sessionToken, "********");
-                    DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(logContent, (byte)DAO.Millewin.Enums.EnumLogType.NET, (byte)DAO.Millewin.Enums.EnumLogCategory.CALLOUT, (byte)DAO.Millewin.Enums.EnumLogLevel.DEBUG_LOW, false);
+                    DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(logContent, "GARROVO", "OpenFSE", ".html", false);
                     Array.ForEach(Directory.GetFiles(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\ClinicalDecisionSupport"), path => File.Delete(path));
                 }
                 catch (Exception) { }
@@ -193,7 +193,7 @@ namespace Garrovo.FSE
                 try
                 {
                     string logContent = string.IsNullOrEmpty(this.passwordFSE) ? content : content.Replace(this.passwordFSE, "********");
-                    DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(logContent, (byte)DAO.Millewin.Enums.EnumLogType.NET, (byte)DAO.Millewin.Enums.EnumLogCategory.CALLOUT, (byte)DAO.Millewin.Enums.EnumLogLevel.DEBUG_LOW, false);
+                    DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(logContent, "GARROVO", "OpenSIAVR", ".html", false);
                     Array.ForEach(Directory.GetFiles(Path.GetDirectoryName(Application.ExecutablePath) + "\\ClinicalDecisionSupport"), path => File.Delete(path));
                 }
                 catch (Exception) { }
@@ -206,20 +206,20 @@ namespace Garrovo.FSE
         {
             IUser user = new User() { CodiceFiscale = cfTitolare, CodiceRegione = codiceRegione, CodiceAsl = codiceAsl };
             Credenziali credenziali = new Credenziali() { Username = username, Password = password, Pincode = pin };
-            return PATIENTS_client.GetXmlInFormatoMw_Anagrafica(PATIENTS_client.SamlProfile.DELEGA, user, credenziali, null, cfAssistito, 0);
+            return PATIENTS_client.GetXmlInFormatoMw_Anagrafica("GARROVO_FSE", user, credenziali, null, cfAssistito, 0);
         }
 
         public string GetListaAnagrafiche(string cfTitolare, string codiceRegione, string codiceAsl, string username, string password, string pin)
         {
             IUser user = new User() { CodiceFiscale = cfTitolare, CodiceRegione = codiceRegione, CodiceAsl = codiceAsl };
             Credenziali credenziali = new Credenziali() { Username = username, Password = password, Pincode = pin };
-            return PATIENTS_client.GetXmlInFormatoMw_ListaAnagrafiche(PATIENTS_client.SamlProfile.DELEGA, user, credenziali, null, 0);
+            return PATIENTS_client.GetXmlInFormatoMw_ListaAnagrafiche("GARROVO_FSE", user, credenziali, null, 0);
         }
         public string GetListaScelteERevocheEAssenti(string cfTitolare, string codiceRegione, string codiceAsl, string username, string password, string pin)
         {
             IUser user = new User() { CodiceFiscale = cfTitolare, CodiceRegione = codiceRegione, CodiceAsl = codiceAsl };
             Credenziali credenziali = new Credenziali() { Username = username, Password = password, Pincode = pin };
-            return PATIENTS_client.GetXmlInFormatoMw_ListaScelteERevocheEAssenti(PATIENTS_client.SamlProfile.DELEGA, user, credenziali, null, 0);
+            return PATIENTS_client.GetXmlInFormatoMw_ListaScelteERevocheEAssenti("GARROVO_FSE", user, credenziali, null, 0);
         }
 
         public string GetEsenzione(string cfTitolare, string codiceRegione, string codiceAsl, string username, string password, string pin, string mpiAssistito, string forcedEndpoint_SAAAC, string forcedEndpoint_SAAEC, string forcedEndpoint_SAASR)
@@ -227,14 +227,14 @@ namespace Garrovo.FSE
             IUser user = new User() { CodiceFiscale = cfTitolare, CodiceRegione = codiceRegione, CodiceAsl = codiceAsl };
             Credenziali credenziali = new Credenziali() { Username = username, Password = password, Pincode = pin };
 
-            return PATIENTS_client.GetXmlInFormatoMw_Esenzione(PATIENTS_client.SamlProfile.DELEGA, user, credenziali, null, mpiAssistito, 0);
+            return PATIENTS_client.GetXmlInFormatoMw_Esenzione("GARROVO_FSE", user, credenziali, null, mpiAssistito, 0);
         }
 
         public string GetListaEsenzioni(string cfTitolare, string codiceRegione, string codiceAsl, string username, string password, string pin)
         {
             IUser user = new User() { CodiceFiscale = cfTitolare, CodiceRegione = codiceRegione, CodiceAsl = codiceAsl };
             Credenziali credenziali = new Credenziali() { Username = username, Password = password, Pincode = pin };
-            return PATIENTS_client.GetXmlInFormatoMw_ListaEsenzioni(PATIENTS_client.SamlProfile.DELEGA, user, credenziali, null, 0);
+            return PATIENTS_client.GetXmlInFormatoMw_ListaEsenzioni("GARROVO_FSE", user, credenziali, null, 0);
         }
 
         ~SoapHelper()

@@ -68,6 +68,10 @@ namespace Utility.SoapClient
         /// <summary>A proxy to use as it is; else ProxyServer/ProxyUsername/ProxyPassword build one.</summary>
         public IWebProxy webproxy { get; set; }
 
+        /// <summary>The log functions the client was given, as its subclasses read them (LogHelper?.DelegateLogFunction).</summary>
+        protected SoapBaseClient LogHelper => this;
+        public LogExFunction DelegateLogFunction => _delegateLog;
+
         public SoapBaseClient() { }
 
         public SoapBaseClient(LogExFunction delegateLog, LogFileFunction delegateLogFile = null)
@@ -85,7 +89,8 @@ namespace Utility.SoapClient
         public static string Envelope(string message, SoapVersion version)
         {
             if (IsEnvelope(message)) return message;
-            return "<soap:Envelope xmlns:soap=\"" + EnvelopeNs(version) + "\"><soap:Header/><soap:Body>" + message + "</soap:Body></soap:Envelope>";
+            // xsi and saml are declared for the bodies that type their SAML block (xsi:type="saml:Assertion").
+            return "<soap:Envelope xmlns:soap=\"" + EnvelopeNs(version) + "\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:saml=\"urn:oasis:names:tc:SAML:2.0:assertion\"><soap:Header/><soap:Body>" + message + "</soap:Body></soap:Envelope>";
         }
 
         /// <summary>Puts the assertion in a wsse:Security block of the envelope's Header (creating them as needed).</summary>

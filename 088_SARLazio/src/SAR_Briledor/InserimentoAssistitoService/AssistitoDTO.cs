@@ -1,4 +1,4 @@
-namespace SAR_Briledor.InserimentoAssistitoService {
+namespace SAR_Lazio.InserimentoAssistitoService {
     using System.Xml.Serialization;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.450")]

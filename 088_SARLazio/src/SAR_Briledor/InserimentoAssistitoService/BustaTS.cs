@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace SAR_Briledor.InserimentoAssistitoService {
+namespace SAR_Lazio.InserimentoAssistitoService {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.450")]
     [System.SerializableAttribute()]

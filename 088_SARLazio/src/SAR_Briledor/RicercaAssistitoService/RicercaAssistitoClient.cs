@@ -1,7 +1,7 @@
-namespace SAR_Briledor.RicercaAssistitoService {
+namespace SAR_Lazio.RicercaAssistitoService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class RicercaAssistitoClient : System.ServiceModel.ClientBase<SAR_Briledor.RicercaAssistitoService.RicercaAssistito>, SAR_Briledor.RicercaAssistitoService.RicercaAssistito {
+    public class RicercaAssistitoClient : System.ServiceModel.ClientBase<SAR_Lazio.RicercaAssistitoService.RicercaAssistito>, SAR_Lazio.RicercaAssistitoService.RicercaAssistito {
         
         public RicercaAssistitoClient() {
         }
@@ -23,14 +23,14 @@ namespace SAR_Briledor.RicercaAssistitoService {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        SAR_Briledor.RicercaAssistitoService.interrogaArchivioResponse SAR_Briledor.RicercaAssistitoService.RicercaAssistito.interrogaArchivio(SAR_Briledor.RicercaAssistitoService.interrogaArchivioRequest request) {
+        SAR_Lazio.RicercaAssistitoService.interrogaArchivioResponse SAR_Lazio.RicercaAssistitoService.RicercaAssistito.interrogaArchivio(SAR_Lazio.RicercaAssistitoService.interrogaArchivioRequest request) {
             return base.Channel.interrogaArchivio(request);
         }
         
-        public SAR_Briledor.RicercaAssistitoService.AssistitoDTO interrogaArchivio(SAR_Briledor.RicercaAssistitoService.AssistitoDTO objTS) {
-            SAR_Briledor.RicercaAssistitoService.interrogaArchivioRequest inValue = new SAR_Briledor.RicercaAssistitoService.interrogaArchivioRequest();
+        public SAR_Lazio.RicercaAssistitoService.AssistitoDTO interrogaArchivio(SAR_Lazio.RicercaAssistitoService.AssistitoDTO objTS) {
+            SAR_Lazio.RicercaAssistitoService.interrogaArchivioRequest inValue = new SAR_Lazio.RicercaAssistitoService.interrogaArchivioRequest();
             inValue.objTS = objTS;
-            SAR_Briledor.RicercaAssistitoService.interrogaArchivioResponse retVal = ((SAR_Briledor.RicercaAssistitoService.RicercaAssistito)(this)).interrogaArchivio(inValue);
+            SAR_Lazio.RicercaAssistitoService.interrogaArchivioResponse retVal = ((SAR_Lazio.RicercaAssistitoService.RicercaAssistito)(this)).interrogaArchivio(inValue);
             return retVal.interrogaArchivioReturn;
         }
     }

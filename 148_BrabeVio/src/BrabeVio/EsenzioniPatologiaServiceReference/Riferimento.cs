@@ -219,21 +219,6 @@ namespace BrabeVio.EsenzioniPatologiaServiceReference {
 
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public interface RicercaEsenzioniPatoSoap {
-        
-        /// <remarks/>
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-        [System.ServiceModel.OperationContractAttribute(Action="http://RicercaEsenzioniPato.central.services.auraws.aura.csi.it:Get/RicercaEsen" +
-            "zioniPato", ReplyAction="*")]
-        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
-        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(BrabeVio.EsenzioniPatologiaServiceReference.Request))]
-        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(BrabeVio.EsenzioniPatologiaServiceReference.Response))]
-        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(BrabeVio.EsenzioniPatologiaServiceReference.ResponseBodyEsenzioni))]
-        BrabeVio.EsenzioniPatologiaServiceReference.RicercaEsenzioniPatoResponse RicercaEsenzioniPato(BrabeVio.EsenzioniPatologiaServiceReference.RicercaEsenzioniPatoRequest request);
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public interface RicercaEsenzioniPatoSoapChannel : BrabeVio.EsenzioniPatologiaServiceReference.RicercaEsenzioniPatoSoap, System.ServiceModel.IClientChannel {
     }
     

@@ -1,6 +1,7 @@
 namespace Elvetia.NORVATEC.DematClient
 {
     using Beans.Commons;
+    using DAO.Millewin;
     using Eu.Teltaza.MilleCommons.Beans.Beans;
 
     public static class DEMAT_client

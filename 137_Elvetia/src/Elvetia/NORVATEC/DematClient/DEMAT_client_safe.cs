@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using Utility;
 using Beans;
 using Beans.Commons;
-using PCS.LOTTI;
 using DAO.Millewin;
 
 namespace Elvetia.NORVATEC.DematClient
@@ -654,7 +653,7 @@ namespace Elvetia.NORVATEC.DematClient
                     {
                         string idCredenziali = DAO.Millewin.DaoTools.GetIdCredenzialiPerDemat(project_id, concessoSsn);
                         //chiamata mw
-                        intestatario = DAO.Millewin.DaoTools.GetIntestatarioCorrente(DAO.Millewin.DaoTools.IntestatarioTypes.TitolareDiSc, idUtente, titolareAssistito, idCredenziali, IMw); 
+                        intestatario = DAO.Millewin.DaoTools.GetIntestatarioCorrente(DAO.Millewin.DaoTools.IntestatarioTypes.INTESTATARIO_CREDENZIALI_EFFETTIVO, idUtente, titolareAssistito, idCredenziali, IMw); 
                     }                        
                     //chiamata mw
                     credenziali = DAO.Millewin.DaoTools.GetCredenzialiPerDemat(project_id, concessoSsn, intestatario.CodiceFiscale, IMw);
@@ -682,7 +681,7 @@ namespace Elvetia.NORVATEC.DematClient
                     bool concessoSsn = parametri.GetParameter("ConcessoSsn").Trim().ToLower() == "false";
                     string idCredenziali = DAO.Millewin.DaoTools.GetIdCredenzialiPerNRx(project_id, concessoSsn);
                     //chiamata mw
-                    long[] ids = DaoTools.GetCredenzialsWithProxyByMillewin(idCredenziali, titolareDellImpegnativa.CodiceFiscale, true, IMw);
+                    Beans.Credenziali ids = DaoTools.GetCredenzialsWithProxyByMillewin(idCredenziali, titolareDellImpegnativa.CodiceFiscale, true, IMw);
 
                     credenziali = Beans.CredenzialiExtensionMethods.GetCredenzialiDemat(ids, idCredenziali, titolareDellImpegnativa.CodiceFiscale);
                 }

@@ -5,7 +5,7 @@ using Beans.Interface;
 using DAO.Millewin;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Contract;
-using Eu.Teltaza.MilleCommons.SOLE.Client;
+using Eu.Teltaza.MilleCommons.SOLE;
 using Eu.Teltaza.MilleCommons.Utility;
 using Eu.Teltaza.MilleDemat;
 using Eu.Teltaza.MilleDemat.Utility;
@@ -1345,7 +1345,7 @@ namespace Elvetia.NORVATEC.DematClient
             // Exactly one record is expected per patient and project key; none, or more than one,
             // counts as no consent.
             DataTable rec = millewin.LeggiDataTable("autorizzazione_privacy", "codice=" + idAssistitoMw + "|key2=" + projectId + "_mmg_1",
-                                                      "attivata", "attiva_oggi");
+                                                      new[] { "attivata", "attiva_oggi" });
 
             //se non ho record di privacy torno falso
             if (rec.Rows.Count == 0)
@@ -1539,7 +1539,7 @@ namespace Elvetia.NORVATEC.DematClient
                     string pinImpegnativa = string.Empty;
                     string oggiNre = string.Empty;
                     string oggiQt = string.Empty;
-                    puglieseInstance.CheckAndSetPrescription(ref isConsentDocument, ref nreDaUsare, ref errorCode, ref PRES_ADR, ref xmlImpegnativa, ref pinImpegnativa, ref oggiNre, ref oggiQt, publImpegnativaString, string.Empty, string.Empty, medico_regionale, string.Empty, false, true, string.Empty);
+                    puglieseInstance.CheckAndSetPrescription(out isConsentDocument, out nreDaUsare, out errorCode, out PRES_ADR, out xmlImpegnativa, out pinImpegnativa, out oggiNre, out oggiQt, publImpegnativaString, string.Empty, string.Empty, medico_regionale, string.Empty, false, true, string.Empty);
                     nre = nreDaUsare;
                 }
             }

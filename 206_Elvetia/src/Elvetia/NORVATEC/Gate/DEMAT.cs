@@ -11,7 +11,6 @@ using Utility;
 using log4net;
 using System.Windows.Forms;
 using MilleBridge.Queue;
-using Eu.Teltaza.MilleCommons.Contract.Exceptions;
 using System.Reflection;
 using Elvetia.NORVATEC.DematClient;
 using IDemat = Eu.Teltaza.MilleCommons.Contract.IDemat;

@@ -7,18 +7,14 @@ using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Elvetia.Log;
 using Elvetia.Millewin.Contract;
-using Elvetia.NORVATEC.Beans;
-using Elvetia.NORVATEC.Beans.Commons;
+using Beans;
+using Beans.Commons;
 using Elvetia.NORVATEC.Contract;
 using log4net;
 using log4net.Appender;
 using log4net.Config;
-using Elvetia.NORVATEC.Print_Manager;
 using Eu.Teltaza.MilleCommons.Contract;
 using Eu.Teltaza.MilleCommons.Utility;
-using Elvetia.MilleBridge.Queue.Commons.Logging;
-using Elvetia.MilleBridge.Queue.LowLevelManager;
-using Elvetia.MilleBridge.Common.Logging;
 using MilleBridge.Queue;
 
 namespace Elvetia.NORVATEC.Gate

@@ -11,7 +11,6 @@ using Utility;
 using log4net;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using System.Windows.Forms;
-using Eu.Teltaza.MilleCommons.Contract.Exceptions;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 

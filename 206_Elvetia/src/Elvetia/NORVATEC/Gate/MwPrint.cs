@@ -8,9 +8,7 @@ using Elvetia.Millewin.Contract;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using Elvetia.NORVATEC.Contract;
-using Elvetia.NORVATEC.Contract.Internals;
 using Elvetia.Millewin;
-using Elvetia.NORVATEC.Gate.Internals;
 
 namespace Elvetia.NORVATEC.Gate
 {

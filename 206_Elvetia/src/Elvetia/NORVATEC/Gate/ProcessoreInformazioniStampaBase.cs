@@ -12,7 +12,6 @@ using MilleBridge.Queue;
 using Elvetia.NORVATEC.Contract;
 using Beans.Commons;
 using Utility;
-using Eu.Teltaza.MilleCommons.Contract.Exceptions;
 using Elvetia.NORVATEC.DematClient;
 
 namespace Elvetia.NORVATEC.Gate

@@ -21,13 +21,9 @@ namespace Elvetia.NORVATEC.Gate
     using Eu.Teltaza.MilleCommons.Beans;
     using Eu.Teltaza.MilleCommons.Beans.Beans;
     using Eu.Teltaza.MilleCommons.Utility;
-    using Eu.Teltaza.MilleCommons.Contract.BackEnd;
     using MilleBridge.Queue;
-    using Eu.Teltaza.MilleCommons.Logger;
-    using MilleBridge.Queue.Data;
     using PrescriptionStatus = Eu.Teltaza.MilleCommons.Beans.PrescriptionStatus;
-    using NORVATEC.Contract.Commons.Dema;
-    using MwPrint = Elvetia.NORVATEC.Gate.MwExtensions;
+    using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 
     class SIST : GenericProject, IGate, IDisposable
     {

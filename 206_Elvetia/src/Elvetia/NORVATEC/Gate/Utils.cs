@@ -9,6 +9,7 @@ using log4net;
 using Microsoft.Win32;
 using Elvetia.NORVATEC.Contract;
 using Elvetia.NORVATEC.DematClient;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;

@@ -11,5 +11,11 @@ namespace Eu.Teltaza.MilleCommons.Utility
         {
             return SetValue(xml, DocumentElement(xml) + "/Intestazione/SOFTWARE_INVIANTE/mcchn_idntfctr", softwareIdentifier);
         }
+
+        /// <summary>The same on a document (032's SOLE requests).</summary>
+        public static System.Xml.XmlDocument AddSoftwareInvianteToMwPrescriptionXd_NOT_SAFE(System.Xml.XmlDocument xmlDocument, string softwareIdentifier)
+        {
+            return SetValue(xmlDocument, DocumentElement(xmlDocument) + "/Intestazione/SOFTWARE_INVIANTE/mcchn_idntfctr", softwareIdentifier);
+        }
     }
 }

@@ -1,0 +1,2 @@
+// The message box that stays above the host program (Elvetia.Security).
+global using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;

@@ -1,0 +1,13 @@
+using System.Drawing;
+
+namespace Plugin_SyncPortable
+{
+    public partial class ctrlMain
+    {
+        /// <summary>Shows the state of the sync as the colour of the message box.</summary>
+        public void SetStatus(Color c)
+        {
+            txt_LockMessage.BackColor = c;
+        }
+    }
+}

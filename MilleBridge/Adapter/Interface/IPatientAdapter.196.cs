@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace MilleBridge.Adapter.Interface
+{
+    public partial interface IPatientAdapter<T>
+    {
+        List<T> GetPatientFromIdUser(List<string> idUsers);
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using Beans;
+using FreenetClient.Net45;
+using Freenet.Commons;
+using IntegrazioneFENRATRA;
+using IntegrazioneFENRATRA.Strutture;
+using Microsoft.Win32;
+using Npgsql;
+using Xunit;
+
+namespace Programs.Tests
+{
+    public class FenratraFreenetTests
+    {
+        private static object Scalar(string sql)
+        {
+            using (var cnn = new NpgsqlConnection(TestSettings.Cnn))
+            using (var cmd = new NpgsqlCommand(sql, cnn))
+            {
+                cnn.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void FenratraStoreWritesTheImportedTherapyAndExamination()
+        {
+            TestSettings.Init();
+            TestSettings.Sql("DELETE FROM cart_terap WHERE codice='FN039PAZ00000000000001'; DELETE FROM cart_accert WHERE codice='FN039PAZ00000000000001'");
+            var ec = new ElementiClinici();
+            ec.Add(new Terapia { Id = "FN039T1", IdPaziente = "FN039PAZ00000000000001", CodiceMinsan = "012345678", Nome = "FARMACO 10MG", Quantita = 2 });
+            ec.Add(new Accertamento { Id = "FN039A1", IdPaziente = "FN039PAZ00000000000001", CodiceAccertamento = "89.7", Nome = "VISITA" });
+
+            Assert.True(new LogicPrinelin().Store(ec));
+            Assert.Equal("012345678", Scalar("SELECT co_codifa FROM cart_terap WHERE rowid='FN039T1' AND codice='FN039PAZ00000000000001'"));
+            Assert.Equal("89.7", Scalar("SELECT ac_code FROM cart_accert WHERE rowid='FN039A1' AND codice='FN039PAZ00000000000001'"));
+        }
+
+        [Fact]
+        public void FenratraStoreOfNothingIsNotAnImport()
+        {
+            TestSettings.Init();
+            Assert.False(new LogicPrinelin().Store(new ElementiClinici()));
+        }
+
+        [Fact]
+        public void FreenetSearchListsTheRecordsSharedWithThePatient()
+        {
+            TestSettings.Init();
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Freenet"))
+            {
+                key.SetValue("ApiUrl", "http://127.0.0.1:18085/");
+                key.SetValue("ClientId", "millewin");
+                key.SetValue("ClientSecret", "local");
+            }
+            using (new FreenetServer.FreenetStub("http://127.0.0.1:18085/"))
+            {
+                // Another doctor shares a record of the patient.
+                var other = new FreenetClientNet45Impl();
+                var token = other.GetToken("http://127.0.0.1:18085/auth/token", "millewin", "local", "freenet", "CFALTRO", "CFALTRO");
+                other.Update("http://127.0.0.1:18085/", token, new FreenetData { Appid = "freenet", Applicant = "CFALTRO", Data = "<paziente>RSSMRA80A01H501U</paziente>" });
+
+                var cli = new FreenetCli.FreenetCli();
+                Assert.NotEqual(string.Empty, cli.freenet_connetti("CFMEDICO", ""));
+                Assert.Equal("[\"freenet/1\"]", cli.freenet_dammi_lista_pazienti("ROSSI", "MARIO", "RSSMRA80A01H501U", "CFALTRO"));
+                Assert.Equal("[]", cli.freenet_dammi_lista_pazienti("BIANCHI", "LUCA", "BNCLCU80A01H501U", "CFALTRO"));
+            }
+        }
+
+        [Fact]
+        public void FreenetConnectionRefusedGivesNoConnection()
+        {
+            TestSettings.Init();
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Freenet"))
+            {
+                key.SetValue("ApiUrl", "http://127.0.0.1:18085/");
+                key.SetValue("ClientSecret", "");
+            }
+            using (new FreenetServer.FreenetStub("http://127.0.0.1:18085/"))
+                Assert.Equal(string.Empty, new FreenetCli.FreenetCli().freenet_connetti("CFMEDICO", ""));
+        }
+    }
+}

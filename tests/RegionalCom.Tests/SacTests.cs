@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using CyviniaSacServer;
+using Microsoft.Win32;
+using Xunit;
+
+namespace RegionalCom.Tests
+{
+    public class SacTests
+    {
+        private const string Url = "http://127.0.0.1:18131/";
+
+        private static CyviniaSacStub Start()
+        {
+            string sends = Path.GetTempFileName();
+            File.WriteAllLines(sends, new[] { "2024-01-10;7;ACCOLTO;010000000001", "2024-01-12;105;SCARTATO;010000000002;E12;Esenzione non valida", "2024-03-01;12;ACCOLTO;010000000003" });
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Dedalus\MilleWin"))
+            {
+                key.SetValue("CyriVanAddress", Url + "nre");
+                key.SetValue("SalStatoInviiAddress", Url + "sintetico");
+                key.SetValue("SalEsitoRicetteAddress", Url + "analitico");
+            }
+            return new CyviniaSacStub(Url, sends);
+        }
+
+        [Fact]
+        public void SalRequestsALotAndListsSendsNewestFirst()
+        {
+            using (Start())
+            {
+                var sal = new CyriVan.Sal();
+
+                Assert.Equal("0", XDocument.Parse(sal.RichiestaLottoNRE("RSSMRA80A01H501U", "190", "0", "user", "pwd")).Root.Element(XName.Get("CodEsito", "http://lottoricevuta.xsd.nre.mirsac.sanita.finanze.it")).Value);
+                var sintetico = XDocument.Parse(sal.StatoSinteticoInvii("2024-01-01", "2024-01-31", "PIN", "user", "pwd"));
+                Assert.Equal(new[] { "105", "7" }, sintetico.Descendants("protocol").Select(e => e.Value));
+                var analitico = XDocument.Parse(sal.StatoAnaliticoInvii("2024-01-01", "2024-01-31", "PIN", "user", "pwd"));
+                Assert.Equal("E12", analitico.Descendants("code").Single().Value);
+            }
+        }
+
+        [Fact]
+        public void SalRejectsTheSendListWithoutPin()
+        {
+            using (Start())
+            {
+                var ex = Assert.Throws<Exception>(() => new CyriVan.Sal().StatoSinteticoInvii("2024-01-01", "2024-01-31", "", "user", "pwd"));
+                Assert.Equal("errore pin errato", ex.Message);
+            }
+        }
+
+        [Fact]
+        public void CyviniaSummaryEncryptsThePinAndListsSendsNewestFirst()
+        {
+            using (Start())
+            {
+                using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+                    key.SetValue("url_regione_elenco_sintetico", Url + "sintetico");
+                // A self-signed test certificate: the PIN is encrypted with its public key. The host
+                // names it with backslashes, which without MONO_IOMAP is one file name here.
+                File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"cert\SIRPE\SIRPE_TEST_publicKey.cer"), Convert.FromBase64String(
+                    "MIIDCzCCAfOgAwIBAgIUSlShYD7A1ew6fBZY+9T1A/HKdM8wDQYJKoZIhvcNAQELBQAwFTETMBEGA1UEAwwKU0lSUEUgdGVzdDAeFw0yNjEyMTMxMzI5MjVaFw0yNzAxMTIxMzI5MjVaMBUxEzARBgNVBAMMClNJUlBFIHRlc3QwggEiMA0GCSqGSIb3DQEBAQUAA4IBDwAwggEKAoIBAQDnn9anmUI/HMKQkMvL2mGwKK6nD1LvUXohL7Yo5fs7ci4nQH5eDZWUX3mBFky/XULrjH6IWdtSUoJBF+D1RieJOd5aZx0gpcpl0MpfXNzIxfhKOVlQ878YpcxAtLch6dfDCmjThvaFs+DpMwLqD8Uu0GPjXBtm7N5latKhaTkJEUngnae1QX1Y+aoTZSWRkj3jR1n1FaxxFtw0upbVpM0U2YxxLahKVkcgCWs+3ZB/SrGzOJqMmUJFJcgLxU2jK9oXQOY1urA9rsHWzv0xeDZYFCKganngFrt8m4DOslFM6ynW5nyMa5nfgit8Mz06Y/JlO5HQBo+t6bytvgMga3EFAgMBAAGjUzBRMB0GA1UdDgQWBBRcChV1MzB6MtZMpkUs83lz4vVpvzAfBgNVHSMEGDAWgBRcChV1MzB6MtZMpkUs83lz4vVpvzAPBgNVHRMBAf8EBTADAQH/MA0GCSqGSIb3DQEBCwUAA4IBAQDPOBuoEX+Q9mQXXhUlQoM+Kmgal0ZPURkurMRRndnnEoI9x/iwqBt4cvmveTpGfEU7FU5E9re21sfRzXKVpb+/DVsW8ELmB15UKMwKZ5CHb03KzFsfENHTb+XqENJcoaCmNTO6tzpLFJLHX9/jtzhlQERSuZE/dPddkLxQMHb/FjyczUtBwIX+uYf0YHH0c2UilUIHhTP+ryWO0CRfkAD9oaQ22KmhzRelEEcCwf3EsMm7e57X3+4mmy3GHp7ZvfPTC7iDc4usJ0Ecs6N4EJ6i/8P88+fmyJ9e2nyWzciwlfiBARyoDnK0jnTLR2VPTFz9r8yo194lDFVJOB8L3uUS"));
+
+                var xml = XDocument.Parse(new BrabeVio.Cyvinia().ElencoSintenticoStatoInvii("", "2024-01-01", "2024-01-31", "user", "pwd", "1234", "", "", ""));
+
+                Assert.Equal(new[] { "105", "7" }, xml.Descendants("protocolloSac").Select(e => e.Value));
+            }
+        }
+
+        [Fact]
+        public void LazioRegistrationNeedsThePatientXml()
+        {
+            Assert.Throws<ArgumentNullException>(() => new SAR_Lazio.SAR_Lazio_Services().InserimentoAssistito("user", "pwd", ""));
+        }
+    }
+}

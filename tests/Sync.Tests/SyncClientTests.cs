@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Win32;
+using MilleBridge;
+using MilleBridge.DBModel;
+using SyncMLServer;
+using Utility;
+using Xunit;
+
+namespace Sync.Tests
+{
+    /// <summary>
+    /// The cloud sync jobs (133 SyncClient as 031 SyncMLProcessor and 196 SyncCom run them) against the
+    /// sync server stand-in on its own database (db/99_syncml_cloud.sql); the local side is millewin.
+    /// </summary>
+    public class SyncClientTests : IDisposable
+    {
+        private static readonly DBConnectionParams Cloud = SyncMLServerStub.Database("syncml_cloud");
+        private readonly SyncMLServerStub server = new SyncMLServerStub("http://127.0.0.1:18125/", Cloud, "rrsuser:rrspwd");
+        private readonly string doctor = MilleBridgeUtility.getUid(7);
+        private readonly string patient = MilleBridgeUtility.getUid(22);
+
+        public SyncClientTests()
+        {
+            // The process's own registry, with the "milleps" DSN of the host database (UpdaterTests).
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UpdaterTests).TypeHandle);
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
+                key.SetValue("Connectstring", "DSN=milleps");
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus"))
+            {
+                key.SetValue("CLOUD_Endpoint", "127.0.0.1");
+                key.SetValue("CLOUD_Port", "18125/");
+                key.SetValue("CLOUD_UseHttps", "false");
+            }
+            using (var local = new MilleDbStorage(SyncMLLibCommonTests.Db))
+                Assert.True(local.SaveBeans(new List<object>
+                {
+                    new users { userid = doctor, cognomeuser = "NERI", ut_cf = "NRESRA70A41" + doctor.Substring(0, 5), tipo_utente = "T" },
+                    new user_opzioni { userid = doctor, opzione = "syncenabled", valore = "true" },
+                    new user_opzioni { userid = doctor, opzione = "PSSP_RRS_9", valore = "rrsuser|rrspwd" },
+                }));
+        }
+
+        [Fact]
+        public void VerificaCredenziali_AcceptsTheAccount_RefusesAWrongPassword()
+        {
+            var sync = new SyncClient.Sync(SyncMLLibCommonTests.Db, "rrsuser", "rrspwd");
+            Assert.True(sync.VerificaCredenziali("rrsuser", "rrspwd", "rrsuser", out int days));
+            Assert.Equal(90, days);
+            Assert.ThrowsAny<Exception>(() => sync.VerificaCredenziali("rrsuser", "wrong", "rrsuser", out days));
+        }
+
+        [Fact]
+        public void SendPatients_UploadsTheDoctorsPatientToTheCloud()
+        {
+            using (var local = new MilleDbStorage(SyncMLLibCommonTests.Db))
+                Assert.True(local.SaveBeans(new List<object> { new pazienti { codice = patient, cognome = "VERDI", nome = "ANNA" }, new nos_002 { codice = patient, pa_medi = doctor } }));
+
+            SyncMLProcessor.SendPatients.ExecuteWithBW(doctor, new List<string> { patient }, SyncMLLibCommonTests.Db, "rrsuser", "rrspwd", "", null, DateTime.Now);
+
+            using (var cloud = new MilleDbStorage(Cloud))
+                Assert.Equal("VERDI", cloud.LoadPatientInfoFromCodice(patient)?.cognome);
+        }
+
+        [Fact]
+        public void DischargePatients_DownloadsAPatientOnlyOnTheCloud()
+        {
+            using (var cloud = new MilleDbStorage(Cloud))
+                Assert.True(cloud.SaveBeans(new List<object> { new pazienti { codice = patient, cognome = "BIANCHI", nome = "LIA" }, new nos_002 { codice = patient, pa_medi = doctor } }));
+
+            SyncMLProcessor.DischargePatients.ExecuteWithBW(doctor, new List<string> { patient }, SyncMLLibCommonTests.Db, "rrsuser", "rrspwd", "", null);
+
+            using (var local = new MilleDbStorage(SyncMLLibCommonTests.Db))
+                Assert.Equal("BIANCHI", local.LoadPatientInfoFromCodice(patient)?.cognome);
+        }
+
+        [Fact]
+        public void ComSync_GetSyncInfo_ReportsTheUsersSyncModes()
+        {
+            string info = new SyncCom.ComSync().GetSyncInfo(doctor, "", "");
+            Assert.Contains("syncenabled: True", info);
+            Assert.Contains("NewRRS_cloud_enabled: False", info);
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            foreach (var db in new[] { SyncMLLibCommonTests.Db, Cloud })
+                using (var storage = new MilleDbStorage(db))
+                {
+                    new MilleBridge.Adapter.PazienteAdapter(db).DeletePatient(patient, true);
+                    storage.DeleteGettoni(patient);
+                    storage.SqlExecute("DELETE FROM user_opzioni WHERE userid = '" + doctor + "'");
+                    storage.SqlExecute("DELETE FROM users WHERE userid = '" + doctor + "'");
+                    storage.DeleteGettoni(doctor);
+                }
+        }
+    }
+}
