@@ -23,6 +23,7 @@ using MilleBridge.Adapter;
 using Beans;
 using HealthBook;
 using Utility;
+using NotifyType = Eu.Teltaza.MilleCommons.Beans.NotifyType;
 
 namespace Plugin_ePrescriptionDispacher
 {
@@ -208,9 +209,9 @@ namespace Plugin_ePrescriptionDispacher
 				string port = string.Empty;
 				Boolean cloud_enabled = false;
 				Boolean cloud_use_secure = true;
-				DAO.Millewin.CloudUtility.ReadCloudProperties(ref base_url, ref port, ref cloud_enabled, ref cloud_use_secure);
+				DAO.Millewin.CloudUtility.ReadCloudProperties(out base_url, out port, out cloud_use_secure); cloud_enabled = DAO.Millewin.CloudUtility.ReadCloudEnabled();
 
-				DAO.Millewin.SyncUtility.ReadSyncProperties(ref SYNC_ENABLED);
+				DAO.Sylenor.SyncUtility.ReadSyncProperties(out SYNC_ENABLED);
 
 				Logger.Debug("Pre if.Base url " + base_url + "PORT " + port + " CLOUD ENABLED " +
 					cloud_enabled + " CLOUD USE HTTPS " + cloud_use_secure + " server type" + _server_type);
@@ -242,7 +243,7 @@ namespace Plugin_ePrescriptionDispacher
 						{                            
                             // The user pull from the cloud runs only after the credentials pass
                             // validation. A failure leaves _sync_enabled unchanged.
-                            if (_syncWorker.VerificaCredenziali(user, pwd, user, proxy))
+                            if (_syncWorker.VerificaCredenziali(user, pwd, user, out _, proxy))
 							{
 								_sync_user(true);
 							}
@@ -352,7 +353,7 @@ namespace Plugin_ePrescriptionDispacher
         /// </summary>
         private void _sync_user(bool fromCloud)
         {
-            if (Globals.User.Tipo == Beans.TipoUtente.Dottore)
+            if (Globals.User.Tipo == Eu.Teltaza.MilleCommons.Beans.TipoUtente.Dottore)
             {
                 if (_syncWorker == null)
                 {
@@ -375,7 +376,7 @@ namespace Plugin_ePrescriptionDispacher
 		/// </summary>
 		private void _sync_user_portatile(bool fromServer)
 		{
-			if (Globals.User.Tipo == Beans.TipoUtente.Dottore)
+			if (Globals.User.Tipo == Eu.Teltaza.MilleCommons.Beans.TipoUtente.Dottore)
 			{
 				if (_syncPortableWorker == null)
 				{
@@ -415,7 +416,7 @@ namespace Plugin_ePrescriptionDispacher
 				List<string> list_ordered_certificate_from_cloud;
 				List<string> list_ordered_certificate_from_desktop;
 				
-				if (Globals.User.Tipo != Beans.TipoUtente.Dottore)
+				if (Globals.User.Tipo != Eu.Teltaza.MilleCommons.Beans.TipoUtente.Dottore)
 					return;
 				
 				if (_sync_enabled && _syncWorker != null && !Utility.GenericUtils.ModalitaPortatileAttiva())
@@ -462,7 +463,7 @@ namespace Plugin_ePrescriptionDispacher
 						{
 							// In portable mode the second argument has the same meaning: true
 							// pulls from the server and false pushes to it.
-							_syncPortableWorker.SyncPatientPortable(GenericUtils.ConvertToHex(rec_esa), true, false, false);
+							_syncPortableWorker.SyncPatientPortable(GenericUtils.ConvertToHex(rec_esa), true, false);
 						}
 						catch (Exception ex)
 						{
@@ -473,7 +474,7 @@ namespace Plugin_ePrescriptionDispacher
 					{
                         try
 						{
-							_syncPortableWorker.SyncPatientPortable(GenericUtils.ConvertToHex(rec_esa), false, false, false);
+							_syncPortableWorker.SyncPatientPortable(GenericUtils.ConvertToHex(rec_esa), false, false);
 						}
 						catch (Exception ex)
 						{
@@ -604,8 +605,7 @@ namespace Plugin_ePrescriptionDispacher
             }
 
 
-            // The queue DB is queue.db3 next to the executable, not the Connection property used
-            // by the cleanup code.
+            // The queue DB is queue.db3 next to the executable, as in the cleanup code.
             using (IQueueDao _dao = new SQLiteQueueDao(PROVIDER_NAME, "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "queue.db3") + ";Version=3;"))
             {
                 List<IdMwUser> users_group = new List<IdMwUser>();
@@ -642,7 +642,7 @@ namespace Plugin_ePrescriptionDispacher
                                     // A fresh start date for each call keeps _time_rilascio
                                     // untouched by deletions.
                                     DateTime rilascio=new DateTime(1900,1,1,0,0,0);
-                                    bool result = _syncWorker.SyncDelStory(qData.UserIdMw.IdEsa, false, ref rilascio);
+                                    bool result = _syncWorker.SyncDelStory(qData.UserIdMw.IdEsa, false, out rilascio);
                                     if (result)
                                     {
                                         qData.Status = "S";
@@ -666,7 +666,7 @@ namespace Plugin_ePrescriptionDispacher
 							else if ((_syncPortableWorker != null) && Utility.GenericUtils.ModalitaPortatileAttiva())
 							{
 								DateTime rilascio = new DateTime(1900, 1, 1, 0, 0, 0);
-								bool result = _syncPortableWorker.SyncDelStoryPortable(qData.UserIdMw.IdEsa, false, ref rilascio);
+								bool result = _syncPortableWorker.SyncDelStoryPortable(qData.UserIdMw.IdEsa, false, out rilascio);
 								if (result)
 								{
 									qData.Status = "S";
@@ -716,7 +716,7 @@ namespace Plugin_ePrescriptionDispacher
 										// In portable mode queued patients are sent with the
 										// second argument true, while the cloud path above uses
 										// false.
-										bool result = _syncPortableWorker.SyncPatientPortable(qData.CertificateName,true, false, false);
+										bool result = _syncPortableWorker.SyncPatientPortable(qData.CertificateName,true, false);
 										if (result)
 										{
 											list_ordered_certificate.Add(qData.CertificateName);
@@ -808,7 +808,7 @@ namespace Plugin_ePrescriptionDispacher
                                         if (!string.IsNullOrEmpty(paz.email))
                                         {
                                             // Inserimento sincrono su PridaDex
-                                            PatientDto2 p = client.GetPatient(paz.codice_fiscale);
+                                            PatientDto4 p = client.GetPatient(paz.codice_fiscale);
                                             // Only patients already registered on the health book
                                             // are updated; unknown ones go to W.
                                             if (p != null && !string.IsNullOrEmpty(p.CodiceFiscale))
@@ -836,7 +836,7 @@ namespace Plugin_ePrescriptionDispacher
                                                     paz_mw.Paziente = ps.GetPazienteByCodiceFiscale(Globals.User.IdMw, p.CodiceFiscale);
 
 
-                                                    PatientDto pDto = HealthBook.Utility.GenericUtility.convertPatientToPridaDex(paz_mw);
+                                                    PatientDto4 pDto = HealthBook.Utility.GenericUtility.convertPatientToPridaDex(paz_mw);
 
                                                     client.SetPatient(pDto, false);
 
@@ -921,7 +921,7 @@ namespace Plugin_ePrescriptionDispacher
 			//delete record del client odel plugin di sync se non è presente il servizio di sync
 			if (_syncWorker == null || !SYNC_ENABLED)
             {
-                using (IQueueDao _dao = new SQLiteQueueDao(PROVIDER_NAME, Connection))
+                using (IQueueDao _dao = new SQLiteQueueDao(PROVIDER_NAME, "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "queue.db3") + ";Version=3;"))
                 {
                     try
                     {
@@ -947,7 +947,7 @@ namespace Plugin_ePrescriptionDispacher
         /// </summary>
         private void _check_for_delete()
         {
-            using (IQueueDao _dao = new SQLiteQueueDao(PROVIDER_NAME, Connection))
+            using (IQueueDao _dao = new SQLiteQueueDao(PROVIDER_NAME, "Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "queue.db3") + ";Version=3;"))
             {
                 try
                 {
@@ -1062,7 +1062,7 @@ namespace Plugin_ePrescriptionDispacher
 						{
 							try
 							{
-								_syncPortableWorker.SyncPatientPortable(Utility.GenericUtils.ConvertToHex(rec_esa), false, false, false);
+								_syncPortableWorker.SyncPatientPortable(Utility.GenericUtils.ConvertToHex(rec_esa), false, false);
 							}
 							catch (Exception ex)
 							{

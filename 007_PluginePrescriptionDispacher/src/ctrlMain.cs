@@ -14,7 +14,7 @@ namespace Plugin_ePrescriptionDispacher
     /// <summary>
     /// Descrizione di riepilogo per ctrlMain.
     /// </summary>
-    public class ctrlMain : ctrl_basePlugin
+    public partial class ctrlMain : ctrl_basePlugin
     {
         #region ActionFired
         /// <summary>

@@ -16,7 +16,7 @@ namespace Eu.Teltaza.MilleDemat
     /// back to the queue row and to the host. The steps a region supplies are the same abstract
     /// methods as in Elvetia.NORVATEC.Gate.DEMAT_BASE (the older form, driven by a queue row).
     /// </summary>
-    public abstract class DEMAT_BASE : IDemat, IDisposable
+    public abstract partial class DEMAT_BASE : IDemat, IDisposable
     {
         [Serializable]
         public class DematTimeoutException : Exception
@@ -240,7 +240,7 @@ namespace Eu.Teltaza.MilleDemat
             }
             else
             {
-                Suspend(GenesisType.server_reject, notifyMessage);
+                DoRedPrescription(GenesisType.server_reject, notifyMessage, internalMessage);
                 // A rejected prescription some regions print on paper but do not send again.
                 if (IsRejectedDematPrescriptionToBePrintButNotToBeSend())
                     responseMetadata.Status = PrescriptionStatus.Printed;
@@ -375,7 +375,9 @@ namespace Eu.Teltaza.MilleDemat
 
         private static bool IsSuccess(ServerResponseStatusType status)
         {
-            return status.ToString().Equals("ok", StringComparison.OrdinalIgnoreCase) || status == ServerResponseStatusType.SUCCESS || status == ServerResponseStatusType.DematSuccessful;
+            // Confirmed, and done with warnings (Warning, OkWithError), as the regional gates answer.
+            return status.ToString().Equals("ok", StringComparison.OrdinalIgnoreCase) || status == ServerResponseStatusType.SUCCESS || status == ServerResponseStatusType.DematSuccessful
+                || status == ServerResponseStatusType.Confirmed || status == ServerResponseStatusType.Warning || status == ServerResponseStatusType.OkWithError;
         }
 
         private static bool IsConnectionError(ServerResponseStatusType status)

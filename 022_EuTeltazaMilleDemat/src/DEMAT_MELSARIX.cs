@@ -22,7 +22,7 @@ namespace Eu.Teltaza.MilleDemat
     /// without a test address the production services are called.
     /// TORLATIX and DEMAT_GALVEVIA derive from it.
     /// </summary>
-    public class DEMAT_MELSARIX : DEMAT_BASE
+    public partial class DEMAT_MELSARIX : DEMAT_BASE
     {
         /// <summary>The marker the client writes in the password of locked credentials.</summary>
         public const string LockedPassword = "_BLOCKED";
@@ -40,7 +40,7 @@ namespace Eu.Teltaza.MilleDemat
             asyncNorvatecQueueManagment = true;
         }
 
-        protected virtual string GetNomeServer() => "MELSARIX";
+        protected override string GetNomeServer() => "MELSARIX";
 
         protected override bool IsIupRequiredForDemat() => false;
         protected override bool IsIupRequiredForRed() => false;
@@ -177,7 +177,7 @@ namespace Eu.Teltaza.MilleDemat
                 req.ElencoDettagliPrescrizioni = dettagli.ToArray();
 
                 var service = new InvioDematServiceReference.demInvioPrescritto();
-                Connect(service, string.IsNullOrEmpty(readOnlyMetadata.OPZIONE_MELSARIX_urltest_invio_demat) ? ProdInvioUrl : readOnlyMetadata.OPZIONE_MELSARIX_urltest_invio_demat, 8000, s => { service.Username = credenzialiPerDemat?.Username; service.Password = credenzialiPerDemat?.Password; });
+                Connect(service, GetUrlInvioDemat(), 8000, s => { service.Username = credenzialiPerDemat?.Username; service.Password = credenzialiPerDemat?.Password; });
                 var res = service.invioPrescritto(req);
 
                 string note = string.Empty, nomeMedico = string.Empty, cognomeMedico = string.Empty;
@@ -257,7 +257,7 @@ namespace Eu.Teltaza.MilleDemat
                     nre = readOnlyMetadata.NreForCancellation,
                 };
                 var service = new AnnullaDematServiceReference1.demAnnullaPrescritto();
-                Connect(service, string.IsNullOrEmpty(readOnlyMetadata.OPZIONE_MELSARIX_urltest_annulla_demat) ? ProdAnnullaUrl : readOnlyMetadata.OPZIONE_MELSARIX_urltest_annulla_demat, 20000, s => { service.Username = credenzialiPerDemat?.Username; service.Password = credenzialiPerDemat?.Password; });
+                Connect(service, GetUrlAnnullaDemat(), 20000, s => { service.Username = credenzialiPerDemat?.Username; service.Password = credenzialiPerDemat?.Password; });
                 var res = service.annullaPrescritto(req);
                 switch (res.codEsitoAnnullamento)
                 {
@@ -366,8 +366,7 @@ namespace Eu.Teltaza.MilleDemat
                 doc.LoadXml(xmlExternalPrescription);
                 var request = GetRequest_PrescriptionNonSsn(doc, GetDematPublicKey(), credenzialiPerDemat?.Pincode ?? string.Empty);
 
-                var client = new InvioDematNonSsnServiceReference.demInvioPrescrittoRicettaBianca();
-                Connect(client, readOnlyMetadata.OPZIONE_MELSARIX_urltest_invio_demat_non_ssn, 8000, s => { });
+                var client = GetClient_PrescriptionNonSsn();
                 var res = CallPrescriptionServiceCoreNoSSN(client, request);
                 var status = ProcessResponse_PrescriptionNonSsn(res, ref xmlInternalResponse, ref notifyMessage, ref internalMessage);
                 if (status == ServerResponseStatusType.OK)
@@ -396,8 +395,7 @@ namespace Eu.Teltaza.MilleDemat
                     cfMedico = intestatarioRicetta?.CodiceFiscale ?? utenteCorrente?.CodiceFiscale,
                     nrbe = readOnlyMetadata.NrbeForCancellation,
                 };
-                var client = new AnnullaDematNonSsnServiceReference.demAnnullaPrescrittoRicettaBianca();
-                Connect(client, readOnlyMetadata.OPZIONE_MELSARIX_urltest_annulla_demat_non_ssn, 20000, s => { });
+                var client = GetClient_CancellationNonSsn();
                 var res = CallCancellationServiceCoreNoSSN(client, request);
                 return ProcessResponse_CancellationNonSsn_core(res, ref xmlInternalResponse, ref notifyMessage, ref internalMessage);
             }
@@ -453,8 +451,7 @@ namespace Eu.Teltaza.MilleDemat
         /// <summary>Public key of the demat certificate ("CertificatoDemat", base64), that encrypts PIN and patient code.</summary>
         protected RSACryptoServiceProvider GetDematPublicKey()
         {
-            var certificate = new X509Certificate2(Convert.FromBase64String(responseMetadata.RegionalParameters.GetParameter("CertificatoDemat")));
-            return (RSACryptoServiceProvider)certificate.PublicKey.Key;
+            return (RSACryptoServiceProvider)GetCryptoCertificate().PublicKey.Key;
         }
 
         protected void LogFile(string content, string relFileName, bool overwrite) => DelegateLogFileFunction?.Invoke(content, projectId + "/" + relFileName, overwrite);

@@ -99,7 +99,7 @@ namespace MilleUpdater
                 {
                     infoConfig config = licenseManager.getAppConfig();
                     // A non-OK status keeps all four defaults.
-                    if (config.status == status.OK)
+                    if (config.status == status.SUCCESS)
                     {
                         if (int.TryParse(_findKey(config.parametri, "days_global"), out intValue))
                             _days_global = intValue;

@@ -99,10 +99,10 @@ namespace MilleUpdater
 					// designer.
 					switch (pi.Status)
 					{
-						case ProjectStatus.Valid:
+						case ProjectStatus.Active:
 							listView_projects.Items[listView_projects.Items.Count - 1].ForeColor = Color.Green;
 							break;
-						case ProjectStatus.NearToExpiration:
+						case ProjectStatus.Due:
 							listView_projects.Items[listView_projects.Items.Count - 1].ForeColor = Color.Orange;
 							break;
 						case ProjectStatus.Expired:
@@ -112,7 +112,7 @@ namespace MilleUpdater
 
 					// The activate entry stays disabled unless at least one project is expired or
 					// near expiration.
-					if (pi.Status == ProjectStatus.Expired || pi.Status == ProjectStatus.NearToExpiration)
+					if (pi.Status == ProjectStatus.Expired || pi.Status == ProjectStatus.Due)
 						activateToolStripMenuItem.Enabled = true;
 				}
 			}

@@ -11,7 +11,7 @@ using Eu.Teltaza.MilleDemat;
 
 using Eu.Teltaza.MilleCommons.Utility;
 using Eu.Teltaza.MilleCommons.Beans;
-using Eu.Teltaza.MilleDemat.Beans;
+using Beans.Commons;
 using Eu.Teltaza.MilleDemat;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using DAO_BASE;
@@ -224,7 +224,7 @@ namespace Elvetia.NORVATEC.Gate
             // own SOAP call.
             if (find_nonSsn() && responseMetadata.DataSetVersion.StartsWith("2"))
             {
-                serverResponseStatusType = base.CallPrescriptionService(xmlExternalPrescription, ref isRed, ref xmlInternalResponse, ref notifyMessage, ref internalMessage);
+                serverResponseStatusType = base.CallPrescriptionService(xmlExternalPrescription, out isRed, out xmlInternalResponse, out notifyMessage, out internalMessage);
             }
             else
             {
@@ -920,7 +920,7 @@ namespace Elvetia.NORVATEC.Gate
             // prescriptions with data set version "2…".
             if (find_nonSsn() && responseMetadata.DataSetVersion.StartsWith("2"))
             {
-                serverResponseStatusType = base.CallCancellationService(xmlExternalCancellation, ref isRed, ref xmlInternalResponse, ref notifyMessage, ref internalMessage);
+                serverResponseStatusType = base.CallCancellationService(xmlExternalCancellation, out isRed, out xmlInternalResponse, out notifyMessage, out internalMessage);
             }
             else
             {

@@ -102,18 +102,18 @@ namespace Elvetia.NORVATEC.Gate
                 // provisional region numbers, the formPF bytes, and the NSSN mnemonic. These fill
                 // regionalResult below.
                 if (nonSsn)
-                   this.m_pdssist.CheckAndSetPrescriptionNSSN(ref salva,
-                                   ref authenticationCode,
-                                   ref nre,
-                                   ref esitoregione,
-                                   ref uregione,
-                                   ref eregione,
-                                   ref defaultmsgregione,
-                                   ref mnemonico_SSN,
-                                   ref mnemonicoNSSNregione,
-                                   ref punicoregione,
-                                   ref pregione,
-                                   ref formPFregione,
+                   this.m_pdssist.CheckAndSetPrescriptionNSSN(out salva,
+                                   out authenticationCode,
+                                   out nre,
+                                   out esitoregione,
+                                   out uregione,
+                                   out eregione,
+                                   out defaultmsgregione,
+                                   out mnemonico_SSN,
+                                   out mnemonicoNSSNregione,
+                                   out punicoregione,
+                                   out pregione,
+                                   out formPFregione,
                                    xmlMwPrescriptionPost,
                                    String.Empty,
                                    this.utenteCorrente.CodiceFiscale,
@@ -123,14 +123,14 @@ namespace Elvetia.NORVATEC.Gate
                                    false, //forza ricetta
                                     paramRegion);
                 else
-                    this.m_pdssist.CheckAndSetPrescription(ref salva,
-                                    ref authenticationCode,
-                                    ref nre,
-                                    ref esitoregione,
-                                    ref uregione,
-                                    ref eregione,
-                                    ref defaultmsgregione,
-                                    ref mnemonico_SSN,
+                    this.m_pdssist.CheckAndSetPrescription(out salva,
+                                    out authenticationCode,
+                                    out nre,
+                                    out esitoregione,
+                                    out uregione,
+                                    out eregione,
+                                    out defaultmsgregione,
+                                    out mnemonico_SSN,
                                     xmlMwPrescriptionPost,
                                     String.Empty,
                                     this.utenteCorrente.CodiceFiscale,
@@ -344,7 +344,7 @@ namespace Elvetia.NORVATEC.Gate
                                                                    utenteCorrente.CodiceFiscale,
                                                                    utenteCorrente.CodiceRegionale,
                                                                    utenteCorrente.CodiceAsl,
-                                                                   ref cdnMessage);
+                                                                   out cdnMessage);
                 else
                 {
                     // A non-national-health cancellation reads the single region number, the
@@ -362,7 +362,7 @@ namespace Elvetia.NORVATEC.Gate
                                                                utenteCorrente.CodiceRegionale,
                                                                utenteCorrente.CodiceAsl,
                                                                err,
-                                                               ref cdnMessage);
+                                                               out cdnMessage);
                 }
                 if (salva)
                 {

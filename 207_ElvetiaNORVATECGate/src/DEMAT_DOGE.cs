@@ -316,14 +316,14 @@ namespace Elvetia.NORVATEC.Gate {
             if (find_nonSsn()) {
                 retValue = GarroRex.GarroRex.CallPrescriptionServiceNoSSN(
                     xmlExternalPrescription, prescriptionType, responseMetadata, credenzialiPerDemat,
-                    credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, Auth2F, ref unexpectedTransferProblems,
+                    credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, Auth2F, out unexpectedTransferProblems,
                     out xmlInternalResponse, out notifyMessage, out internalMessage, _delegateLog, _delegateLogFile, null);
                 return retValue;
             }
 
             retValue = GarroRex.GarroRex.CallPrescriptionService(
                 xmlExternalPrescription, prescriptionType, responseMetadata, credenzialiPerDemat,
-                credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, Auth2F, ref unexpectedTransferProblems,
+                credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, Auth2F, out unexpectedTransferProblems,
                 out xmlInternalResponse, out notifyMessage, out internalMessage, _delegateLog, _delegateLogFile, null);
 
             return retValue;
@@ -410,7 +410,7 @@ namespace Elvetia.NORVATEC.Gate {
             if (find_nonSsn()) {
                 retValue = GarroRex.GarroRex.CallCancellationServiceNoSSN(
                     xmlExternalCancellation, credenzialiPerDemat,
-                    credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, Auth2F, ref unexpectedTransferProblems,
+                    credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, Auth2F, out unexpectedTransferProblems,
                     out xmlInternalResponse, out notifyMessage, out internalMessage, _delegateLog, _delegateLogFile, null);
 
                 return retValue;
@@ -418,7 +418,7 @@ namespace Elvetia.NORVATEC.Gate {
 
             retValue = GarroRex.GarroRex.CallCancellationService(
                 xmlExternalCancellation, credenzialiPerDemat,
-                credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, Auth2F, ref unexpectedTransferProblems,
+                credenzialiPerDemat.CodiceFiscaleIntestatario, utenteCorrente.CodiceFiscale, titolareAssistito.CodiceFiscale, utenteCorrente.CodiceRegione, readOnlyMetadata.OPZIONE_codice_asl_pre_accorpamento, out unexpectedTransferProblems,
                 out xmlInternalResponse, out notifyMessage, out internalMessage, _delegateLog, _delegateLogFile, null);
 
             return retValue;

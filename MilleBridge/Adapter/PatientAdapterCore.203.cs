@@ -31,7 +31,7 @@ namespace MilleBridge.Adapter
             Any("p.codice", "c", codici);
             if (cognome != null) { where.Add("p.cognome ILIKE @cog"); pars.Add(MilleDbStorage.P("cog", cognome)); }
             if (nome != null) { where.Add("p.nome ILIKE @nom"); pars.Add(MilleDbStorage.P("nom", nome)); }
-            if (convenzione != null) { where.Add("p.pa_convenzione = @conv"); pars.Add(MilleDbStorage.P("conv", convenzione.Value.ToString())); }
+            if (convenzione != null) { where.Add("p.pa_convenzione = @conv"); pars.Add(MilleDbStorage.P("conv", Beans.Utils.ConvertConvenzione(convenzione))); }
             var sql = MilleDbStorage.PazientiNos02Select + " WHERE " + string.Join(" AND ", where) + " ORDER BY p.codice" + (max > 0 ? " LIMIT " + max : "");
             return Storage.Query<pazienti_nos02>(sql, pars.ToArray()).Select(r => ToBean(r) as T).ToList();
         }

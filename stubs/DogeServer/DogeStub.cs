@@ -1,5 +1,6 @@
 // Stand-in for the Veneto services the DOGE library (182 GarroRex) calls: the identity provider
-// that issues the SAML assertion (GetSamlAssertion, urn:utility:saml), the private-prescription
+// that issues the SAML assertion (GetSamlAssertion, urn:utility:saml) and changes the password
+// (UpdatePassword, for 202 DogeCom), the private-prescription
 // ("ricetta bianca") send, view and cancel services (InvioPrescrittoRicettaBianca,
 // VisualizzaPrescrittoRicettaBianca, AnnullaPrescrittoRicettaBianca) and the DOGE send, view and
 // cancel of SSN prescriptions (invioPrescritto, visualizzaPrescritto, annullaPrescritto), in the
@@ -77,6 +78,7 @@ namespace DogeServer
             lock (sync)
             {
                 if (find("GetSamlAssertion") is XElement saml) answer = Assertion(saml);
+                else if (find("UpdatePassword") is XElement pwd) answer = UpdatePassword(pwd);
                 else if (find("InvioPrescrittoRicettaBiancaRichiesta") is XElement send) answer = Send(send);
                 else if (find("VisualizzaPrescrittoRicettaBiancaRichiesta") is XElement view) answer = View(view);
                 else if (find("AnnullaPrescrittoRicettaBiancaRichiesta") is XElement cancel) answer = Cancel(cancel);
@@ -107,6 +109,13 @@ namespace DogeServer
                     new XElement(Saml + "Conditions", new XAttribute("NotOnOrAfter", DateTime.UtcNow.AddMinutes(minutes).ToString("yyyy-MM-ddTHH:mm:ssZ"))),
                     new XElement(Saml + "AttributeStatement", new XElement(Saml + "Attribute", new XAttribute("Name", "RequestContext"), Value(request, "RequestContext")))));
         }
+
+        /// <summary>A password change needs the user, the current and the new password (both sent encrypted).</summary>
+        private XElement UpdatePassword(XElement request) =>
+            Value(request.Document.Root, "Username").Length == 0 || Value(request.Document.Root, "Password").Length == 0 || Value(request, "NewPassword").Length == 0
+                ? new XElement(Soap11 + "Fault", new XElement("faultcode", "Client"), new XElement("faultstring", "Username and/or password incorrect"),
+                    new XElement("detail", new XElement("code", "USERNAME_PASSWORD_ERROR")))
+                : new XElement("UpdatePasswordResponse", new XElement("Username", Value(request.Document.Root, "Username")));
 
         private static IEnumerable<XElement> Errors(XNamespace ns, string name, IEnumerable<string[]> errors, XNamespace fields = null) =>
             errors.Select(e => new XElement(ns + name, new XElement((fields ?? TipoDati) + "codEsito", e[0]), new XElement((fields ?? TipoDati) + "esito", e[1])));

@@ -1,6 +1,6 @@
 // Stand-in for the third-party "HttpServer" library (C# WebServer): the request and response
 // handed to modules (IHttpRequest, IHttpResponse) over System.Net.HttpListener.
-// Only the members 214_NorvatecChatBachendServer calls.
+// Only the members 214_NorvatecChatBachendServer and 077_MilleUpdater call.
 using System;
 using System.IO;
 using System.Net;
@@ -16,6 +16,7 @@ namespace HttpServer
         string[] UriParts { get; }
         HttpInput QueryString { get; }
         HttpForm Form { get; }
+        IPEndPoint RemoteEndPoint { get; }
     }
 
     public interface IHttpResponse
@@ -34,6 +35,7 @@ namespace HttpServer
         {
             Uri = request.Url;
             Method = request.HttpMethod;
+            _request = request;
             UriParts = Uri.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             QueryString = new HttpInput();
             QueryString.Add(request.QueryString);
@@ -51,6 +53,9 @@ namespace HttpServer
         public string[] UriParts { get; }
         public HttpInput QueryString { get; }
         public HttpForm Form { get; }
+        private readonly HttpListenerRequest _request;
+        /// <summary>Read when asked: Mono's listener can hand on a request whose connection has gone.</summary>
+        public IPEndPoint RemoteEndPoint => _request.RemoteEndPoint;
 
         internal void DeleteFiles()
         {

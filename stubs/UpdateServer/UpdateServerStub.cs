@@ -3,6 +3,10 @@
 // Loopback HTTP on the address it is given. It serves the system-table scripts of a folder: each
 // "<table>.sql" file is one table, its version the MD5 of its text; VerifyVersion says whether the
 // caller's version differs, Get sends the script as a "sql: " base64 stream.
+// Also the live-update service 077 MilleUpdater calls: POST components.json with the workstation's
+// configuration answers the "<file>_<version>.zip" archives of the folder newer than the file's
+// version in the posted "versioni" (Key file, Value version, Section archive); any other file of the
+// folder (the archives, alert.atom) is sent as it is.
 using System;
 using System.IO;
 using System.Linq;
@@ -87,7 +91,26 @@ namespace UpdateServer
                         ["Base64Data"] = SqlPrefix + Convert.ToBase64String(File.ReadAllBytes(script)),
                     });
                     break;
+                case "components.json":
+                    var offered = new JArray();
+                    foreach (var f in Directory.GetFiles(folder, "*_*.zip").Select(Path.GetFileName).OrderBy(f => f))
+                    {
+                        string file = f.Substring(0, f.LastIndexOf('_')), offer = Path.GetFileNameWithoutExtension(f).Substring(file.Length + 1);
+                        var installed = (request["versioni"] ?? new JArray()).FirstOrDefault(v => string.Equals((string)v["key"], file, StringComparison.OrdinalIgnoreCase));
+                        if (installed == null || new Version(offer) > new Version((string)installed["value"]))
+                            offered.Add(new JObject { ["Section"] = f, ["Key"] = file, ["Value"] = offer });
+                    }
+                    Reply(ctx, 200, offered);
+                    break;
                 default:
+                    string path = Path.Combine(folder, action);
+                    if (ctx.Request.HttpMethod == "GET" && File.Exists(path))
+                    {
+                        byte[] bytes = File.ReadAllBytes(path);
+                        ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        ctx.Response.Close();
+                        break;
+                    }
                     Reply(ctx, 404, new JObject { ["errorMessage"] = "unknown action " + action });
                     break;
             }
@@ -102,7 +125,7 @@ namespace UpdateServer
                 return BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(script))).Replace("-", string.Empty);
         }
 
-        private static void Reply(HttpListenerContext ctx, int status, JObject body)
+        private static void Reply(HttpListenerContext ctx, int status, JToken body)
         {
             byte[] bytes = Encoding.UTF8.GetBytes(body.ToString(Formatting.None));
             ctx.Response.StatusCode = status;

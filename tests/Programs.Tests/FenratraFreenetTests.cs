@@ -38,6 +38,25 @@ namespace Programs.Tests
         }
 
         [Fact]
+        public void FenratraListsTheDoctorsChronicPatientsMatchedToTheCharts()
+        {
+            TestSettings.Init();
+            TestSettings.Sql("DELETE FROM pazienti WHERE codice='FN039PAZ00000000000002'; DELETE FROM nos_002 WHERE codice='FN039PAZ00000000000002';" +
+                "INSERT INTO pazienti(codice,rowid,cognome,nome,codice_fiscale,sesso,nascita,pa_convenzione) VALUES ('FN039PAZ00000000000002','FN039R2','Verdi','Anna','VRDNNA50A41H501X','F','1950-01-01','S');" +
+                "INSERT INTO nos_002(codice,pa_medi) VALUES ('FN039PAZ00000000000002','FN039MD')");
+            using (new PrinelinServer.PrinelinStub("http://127.0.0.1:18740/MMG/", new[]
+            {
+                "medico39;VRDNNA50A41H501X;LS1;Verdi;Anna;250;Diabete", "medico39;BNCLCU50A01H501X;LS2;Bianchi;Luca;428;Scompenso", "altro;RSSMRA50A01H501X;LS3;Rossi;Mario;250;Diabete",
+            }))
+            {
+                var cronici = new LogicPrinelin().GetPazienti(new IdMwUser("FN039MD"), new ClientPrinelin("medico39", "pwd", "S1").GetPazientiCronici());
+                Assert.Equal(new[] { "VRDNNA50A41H501X", "BNCLCU50A01H501X" }, cronici.Select(c => c.PazientePrinelin.CodiceFiscale));
+                Assert.Equal("FN039PAZ00000000000002", cronici[0].PazienteMW.IdMw.IdStr);
+                Assert.Null(cronici[1].PazienteMW);
+            }
+        }
+
+        [Fact]
         public void FenratraStoreOfNothingIsNotAnImport()
         {
             TestSettings.Init();

@@ -7,6 +7,14 @@ namespace Eu.Teltaza.MilleDemat.Utility
     /// <summary>Helpers the demat client uses around the projects (137 DEMAT_client, DoRedManager).</summary>
     public static class DematUtils
     {
+        /// <summary>A message to the doctor (as the gate host's DEMAT_utility.DoNotify).</summary>
+        public static void DoNotify(NotifyType notifyType, string message)
+        {
+            var icon = notifyType == NotifyType.Warning || notifyType == NotifyType.WARNING ? System.Windows.Forms.MessageBoxIcon.Warning
+                : notifyType == NotifyType.Error || notifyType == NotifyType.ERROR ? System.Windows.Forms.MessageBoxIcon.Error : System.Windows.Forms.MessageBoxIcon.Information;
+            System.Windows.Forms.MessageBox.Show(message, "INVIO DEMATERIALIZZATA", System.Windows.Forms.MessageBoxButtons.OK, icon);
+        }
+
         /// <summary>The row's Info for a suspended prescription: what waits to be done, and why.</summary>
         public static string GetRowInfoForSuspended(AsyncQueueManagementChoiceType choice, string message)
         {

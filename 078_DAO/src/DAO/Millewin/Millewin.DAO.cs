@@ -434,6 +434,24 @@ namespace DAO.Millewin
         /// <param name="backEnd">backEnd: in caso di null viene connessa la mille, in caso di impostato il motore porting verso l docker all'indirizzo IP backEnd</param>
         public void Connetti(string swChiamante, string idApplicazione, Beans.IUser user,DBConnectionParams backEnd)
         {
+            // As the username overload, but the profile is the one handed in: no professional is read back.
+            _backEnd = backEnd;
+            if (this.user != null)
+                Disconnetti();
+            mwIdApplicazione = idApplicazione;
+            mwSwChiamante = swChiamante;
+            millepat.Init(swChiamante, idApplicazione, false);
+            if (user == null)
+            {
+                millepat.IsLogged = false;
+                return;
+            }
+            mwUsername = user.Username;
+            mwPassword = user.Password;
+            if (_backEnd == null)
+                millepat.Connetti(mwUsername, mwPassword);
+            millepat.IsLogged = true;
+            this.user = (User)user;
         }
 
         /// <summary>

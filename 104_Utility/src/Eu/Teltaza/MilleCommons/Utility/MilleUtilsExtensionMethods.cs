@@ -37,6 +37,19 @@ namespace Eu.Teltaza.MilleCommons.Utility
         }
 
         /// <summary>
+        /// The document as indented XML text (for the log).
+        /// </summary>
+        public static string ToIndentedXml(this XmlDocument doc)
+        {
+            StringBuilder sb = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(sb, new XmlWriterSettings { Indent = true }))
+            {
+                doc.Save(writer);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
         /// Reads back an object written by Serialize.
         /// </summary>
         public static T Deserialize<T>(this string xml)

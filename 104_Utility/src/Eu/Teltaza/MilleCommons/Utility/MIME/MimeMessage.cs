@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Text;
 using MimeKit;
 
@@ -59,12 +62,25 @@ namespace Eu.Teltaza.MilleCommons.Utility.MIME
                 store.Append(Encoding.GetEncoding("ISO-8859-1").GetString(stream.ToArray()));
             }
         }
+
+        /// <summary>Reads the body (headers, then the parts with their boundaries) from its text, one byte per character.</summary>
+        public void LoadBody(string body)
+        {
+            Body = MimeEntity.Load(new MemoryStream(Encoding.GetEncoding("ISO-8859-1").GetBytes(body)));
+        }
+
+        /// <summary>Appends each leaf part of the body to the list, as a MimeBody.</summary>
+        public void GetBodyPartList(ArrayList list)
+        {
+            foreach (MimePart part in BodyParts.OfType<MimePart>())
+                list.Add(new MimeBody { Part = part });
+        }
     }
 
     /// <summary>One part of a MimeMessage.</summary>
     public class MimeBody
     {
-        internal MimePart Part { get; } = new MimePart();
+        internal MimePart Part { get; set; } = new MimePart();
 
         public void SetContentType(string contentType)
         {
@@ -98,6 +114,22 @@ namespace Eu.Teltaza.MilleCommons.Utility.MIME
         public void ReadFromFile(string path)
         {
             Part.Content = new MimeContent(new MemoryStream(File.ReadAllBytes(path)));
+        }
+
+        /// <summary>An application/* part (an attached file).</summary>
+        public bool IsApplication()
+        {
+            return Part.ContentType.IsMimeType("application", "*");
+        }
+
+        /// <summary>The part's decoded content, as base64 text.</summary>
+        public string GetContent()
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                Part.Content.DecodeTo(stream);
+                return Convert.ToBase64String(stream.ToArray());
+            }
         }
     }
 }
