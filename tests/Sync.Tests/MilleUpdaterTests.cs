@@ -12,6 +12,12 @@ namespace Sync.Tests
 {
     public class MilleUpdaterTests
     {
+        static MilleUpdaterTests()
+        {
+            // The service addresses are set in a registry of this process's own.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "sync_tests_registry_" + Guid.NewGuid().ToString("N")));
+        }
+
         [Fact]
         public void WMain_InstallsTheNewerComponentTheUpdateServiceOffers()
         {
@@ -46,7 +52,6 @@ namespace Sync.Tests
                 }
                 finally
                 {
-                    Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\Elvetia-Teltaza\MilleUpdater", false);
                     File.Delete(installed);
                 }
             }

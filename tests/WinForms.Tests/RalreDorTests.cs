@@ -4,14 +4,13 @@ using RalreDor;
 using RalreDorServer;
 using Xunit;
 
-namespace Programs.Tests
+namespace WinForms.Tests
 {
     public class RalreDorTests
     {
         [Fact]
         public void SignsADocumentInASessionOpenedWithTheOtp()
         {
-            TestSettings.Init();
             using (var server = new RalreDorServerStub("http://127.0.0.1:18459/", "RSSMRA80A01H501U", "firma"))
             {
                 var engine = new RalreDorEngine("http://127.0.0.1:18459/SyncSign");
