@@ -217,7 +217,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
             xmlnsManager.AddNamespace("gs1", "urn:ihe:iti:xdw:2011");
             xmlnsManager.AddNamespace("ns2", "urn:hl7-org:v3");
             string path = doc.DocumentElement.Name + "/" +
-                          "gs1:recipients/gs1:intendedRecipient/gs1:addr/urn1:streetAddressLine/text()";
+                          "gs1:recipients/gs1:intendedRecipient/gs1:addr/ns2:streetAddressLine/text()";
                           
             // Selects the address line that starts with "TS_PATIENT_CODE".
             string tsCodeRaw = Eu.Teltaza.MilleCommons.Utility.MilleUtils.GetValue(doc, xmlnsManager, path + "[starts-with(.,'" + extId + "')]");

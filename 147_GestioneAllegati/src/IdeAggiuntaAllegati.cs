@@ -136,31 +136,31 @@ namespace GestioneAllegati
                     Accertamento dbAccertamento = null;
                     switch (rifAll)
                     {
-                        case RiferimentoAllegato.Accertamento:
+                        case RiferimentoAllegato.accertamenti:
                             dbAccertamento = letturaDaDbLogica.RecuperaAccertamentoDaId(pazienteVisitato.IdMw, idAll);
                             desAll = "Accertamento: " + dbAccertamento.Nome;
                             dataVisualizzata = dbAccertamento.DataRegistrazione;
                             break;
 
-                        case RiferimentoAllegato.Certificato:
+                        case RiferimentoAllegato.certificati:
                             Certificato c = letturaDaDbLogica.RecuperaCertificatoDaId(pazienteVisitato.IdMw, idAll);
                             desAll = "Certificato: " + c.Nome;
                             dataVisualizzata = c.DataRegistrazione;
                             break;
 
-                        case RiferimentoAllegato.ProblemaSOVP:
+                        case RiferimentoAllegato.descrizioniProblemi:
                             SOVP sovp = letturaDaDbLogica.RecuperaSovpDaId(pazienteVisitato.IdMw, idAll);
                             desAll = "Descrizione: " + sovp.Descrizione;
                             dataVisualizzata = sovp.DataOpen;
                             break;
 
-                        case RiferimentoAllegato.Problema:
+                        case RiferimentoAllegato.problemi:
                             Problema problema = letturaDaDbLogica.RecuperaProblemaDaId(pazienteVisitato.IdMw, idAll);
                             desAll = "Descrizione: " + problema.Descrizione;
                             dataVisualizzata = problema.DataInizio;
                             break;
 
-                        case RiferimentoAllegato.PianoTerapeutico:
+                        case RiferimentoAllegato.pianiterapeutici:
                             PianoTerapeutico piano = letturaDaDbLogica.RecuperaPianoDaId(pazienteVisitato.IdMw, idAll);
                             // An id passed as a treatment plan may belong to an authorisation. In
                             // that case rifAll becomes Concessione so the attachment is stored
@@ -178,19 +178,19 @@ namespace GestioneAllegati
                                 {
                                     desAll = "Autorizzazione: " + cons.DataAutorizzazione.ToString();
                                     dataVisualizzata = cons.DataAutorizzazione;
-                                    rifAll = RiferimentoAllegato.Concessione;
+                                    rifAll = RiferimentoAllegato.concessioni;
                                 }
                             }
 
                             break;
 
-                        case RiferimentoAllegato.Concessione:
+                        case RiferimentoAllegato.concessioni:
                             Concessione concessDesc = letturaDaDbLogica.RecuperaConcessioneDaId(pazienteVisitato.IdMw, idAll);
                             desAll = "Autorizzazione: " + concessDesc.DataAutorizzazione.ToString();
                             dataVisualizzata = concessDesc.DataAutorizzazione;
                             break;
 
-                        case RiferimentoAllegato.Nessuno:
+                        case RiferimentoAllegato.allegati:
                             dataVisualizzata = DateTime.Now;
                             // The description takes today's date in dd-MM-yyyy form.
                             desAll = "Allegato del " + dataVisualizzata.Value.ToString("dd-MM-yyyy");
@@ -291,7 +291,7 @@ namespace GestioneAllegati
 
                         switch (riferimento)
                         {
-                            case RiferimentoAllegato.Nessuno:
+                            case RiferimentoAllegato.allegati:
                                 if (formCollegaAllegato.AllegatoSelezionato == null)
                                 {
                                     AggiungiNuovoAllegatoDaFile(nomeFile, rowidAllegato, riferimentoAllegato, formCollegaAllegato.NotaAllegato, idCloud);
@@ -305,37 +305,37 @@ namespace GestioneAllegati
                                 }
                                 break;
 
-                            case RiferimentoAllegato.Accertamento:
+                            case RiferimentoAllegato.accertamenti:
                                 String idAccertamento = formCollegaAllegato.AccertamentoSelezionato.Id;
                                 string notaAllegato = formCollegaAllegato.NotaAllegato;
                                 AggiungiNuovoAllegatoDaFile(nomeFile, idAccertamento, riferimento, notaAllegato, idCloud);
                                 break;
 
-                            case RiferimentoAllegato.Certificato:
+                            case RiferimentoAllegato.certificati:
                                 String idCertificato = formCollegaAllegato.CertificatoSelezionato.Id;
                                 string notaCert = formCollegaAllegato.NotaAllegato;
                                 AggiungiNuovoAllegatoDaFile(nomeFile, idCertificato, riferimento, notaCert, idCloud);
                                 break;
 
-                            case RiferimentoAllegato.ProblemaSOVP:
+                            case RiferimentoAllegato.descrizioniProblemi:
                                 String idSovp = formCollegaAllegato.DescrizioneProblemaSelezionato.Id;
                                 string notaCertSOVP = formCollegaAllegato.NotaAllegato;
                                 AggiungiNuovoAllegatoDaFile(nomeFile, idSovp, riferimento, notaCertSOVP, idCloud);
                                 break;
 
-                            case RiferimentoAllegato.Problema:
+                            case RiferimentoAllegato.problemi:
                                 String idProblema = formCollegaAllegato.ProblemaSelezionato.Id;
                                 string notaCertProblema = formCollegaAllegato.NotaAllegato;
                                 AggiungiNuovoAllegatoDaFile(nomeFile, idProblema, riferimento, notaCertProblema, idCloud);
                                 break;
 
-                            case RiferimentoAllegato.PianoTerapeutico:
+                            case RiferimentoAllegato.pianiterapeutici:
                                 string idPiano = formCollegaAllegato.PianoTerapeuticoSelezionato.Id;
                                 string notaCertPiano = formCollegaAllegato.NotaAllegato;
                                 AggiungiNuovoAllegatoDaFile(nomeFile, idPiano, riferimento, notaCertPiano, idCloud);
                                 break;
 
-                            case RiferimentoAllegato.Concessione:
+                            case RiferimentoAllegato.concessioni:
                                 string idConcessione = formCollegaAllegato.ConcessioneSelezionata.Id;
                                 string notaCertConcessione = formCollegaAllegato.NotaAllegato;
                                 AggiungiNuovoAllegatoDaFile(nomeFile, idConcessione, riferimento, notaCertConcessione, idCloud);

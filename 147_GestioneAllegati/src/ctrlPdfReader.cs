@@ -18,7 +18,7 @@ namespace GestioneAllegati
         private int _iPage_current = 0;
         private int _iPage_Total = 0;
         private int _iDpiRes = 150;
-        private PelvaFen.PdfRenderImageFormat _pdfRenderImageFormat = PdfRenderImageFormat.JPG;
+        private PelvaFen.PdfRenderImageFormat _pdfRenderImageFormat = PdfRenderImageFormat.JPEG;
         private static ILog logger = LogManager.GetLogger(typeof(ctrlPdfReader));
         private Image imgTransformed = null;
         private int zoom;

@@ -234,33 +234,33 @@ namespace GestioneAllegati
         {
             switch (tipofile)
             {
-                case TipiDiAllegato.DocX:
+                case TipiDiAllegato.documento:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.docWord;
-                    this.tipoAllegato = TipiDiAllegato.DocX;
+                    this.tipoAllegato = TipiDiAllegato.documento;
                     break;
-                case TipiDiAllegato.XlsX:
+                case TipiDiAllegato.excel:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.docExcel;
-                    this.tipoAllegato = TipiDiAllegato.XlsX;
+                    this.tipoAllegato = TipiDiAllegato.excel;
                     break;
-                case TipiDiAllegato.PNG:
+                case TipiDiAllegato.immagine:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.docImage;
-                    this.tipoAllegato = TipiDiAllegato.PNG;
+                    this.tipoAllegato = TipiDiAllegato.immagine;
                     break;
-                case TipiDiAllegato.PDF:
+                case TipiDiAllegato.pdf:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.docPdf;
-                    tipoAllegato = TipiDiAllegato.PDF;
+                    tipoAllegato = TipiDiAllegato.pdf;
                     break;
-                case TipiDiAllegato.RTF:
+                case TipiDiAllegato.rtf:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.docText;
-                    tipoAllegato = TipiDiAllegato.RTF;
+                    tipoAllegato = TipiDiAllegato.rtf;
                     break;
-                case TipiDiAllegato.TXT:
+                case TipiDiAllegato.testo:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.docText;
-                    this.tipoAllegato = TipiDiAllegato.TXT;
+                    this.tipoAllegato = TipiDiAllegato.testo;
                     break;
-                case TipiDiAllegato.HTML:
+                case TipiDiAllegato.html:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.docHtml;
-                    this.tipoAllegato = TipiDiAllegato.HTML;
+                    this.tipoAllegato = TipiDiAllegato.html;
                     break;
                 case TipiDiAllegato.Link:
                     pictureBoxTipo.Image = GestioneAllegati.Properties.Resources.external_link_24;
@@ -464,7 +464,7 @@ namespace GestioneAllegati
             {
                 foreach (ExtendedAttachment ea in allegatoEsteso.Duplicati)
                 {
-                    if (allegatoEsteso.Riferimento == RiferimentoAllegato.Accertamento)
+                    if (allegatoEsteso.Riferimento == RiferimentoAllegato.accertamenti)
                     {
                         // Only this branch checks the related object for null. In the other
                         // branches a null is caught by the empty catch, which stops the list
@@ -481,7 +481,7 @@ namespace GestioneAllegati
                             _ = sb.AppendLine(accRelativo.Nome);
                         }
                     }
-                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.ProblemaAperto)
+                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.descrizioniProblemi)
                     {
                         SOVP proRelativo = ea.ProblemaRelativo;
                         if (proRelativo.DataOpen.HasValue)
@@ -492,7 +492,7 @@ namespace GestioneAllegati
 
                         _ = sb.AppendLine(proRelativo.Descrizione);
                     }
-                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.Problema)
+                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.problemi)
                     {
                         Problema problRelativo = ea.Problema;
                         if (problRelativo.DataInizio.HasValue)
@@ -503,7 +503,7 @@ namespace GestioneAllegati
 
                         _ = sb.AppendLine(problRelativo.Descrizione);
                     }
-                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.Certificato)
+                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.certificati)
                     {
                         Certificato certRelativo = ea.CertificatoRelativo;
                         if (certRelativo.DataRegistrazione.HasValue)
@@ -514,7 +514,7 @@ namespace GestioneAllegati
 
                         _ = sb.AppendLine(certRelativo.Nome);
                     }
-                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.PianoTerapeutico)
+                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.pianiterapeutici)
                     {
                         PianoTerapeutico ptRelativo = ea.PianoTerapeuticoRelativo;
                         if (ptRelativo.DataAutorizzazione.HasValue)
@@ -525,7 +525,7 @@ namespace GestioneAllegati
 
                         _ = sb.AppendLine(ptRelativo.Nome);
                     }
-                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.Concessione)
+                    else if (allegatoEsteso.Riferimento == RiferimentoAllegato.concessioni)
                     {
                         Concessione conRelativo = ea.ConcessioneRelativa;
                         if (conRelativo.DataAutorizzazione.HasValue)

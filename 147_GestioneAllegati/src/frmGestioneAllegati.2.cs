@@ -302,7 +302,7 @@ namespace GestioneAllegati
                     toolStripStatusLabel1.Text = allegatoSelezionato.NomeFile;
                 }
                 statusStripBottom.Refresh();
-                if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.Html)
+                if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.html)
                 {
                     ShowWebBrowser();
                     var htmlStream = criptLogica.GetDecryptedStream(absolutePath);
@@ -332,14 +332,14 @@ namespace GestioneAllegati
                     }
                     carica_la_nota(allegatoSelezionato);
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.Rtf ||
-                    ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.Txt)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.rtf ||
+                    ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.testo)
                 {
                     ShowRichTextBox();
                     var richText = criptLogica.GetDecryptedStream(absolutePath);
                     richText.Position = 0;
                     richTextBox1.ReadOnly = true;
-                    if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.Txt)
+                    if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.testo)
                     {
                         richTextBox1.LoadFile(richText, RichTextBoxStreamType.PlainText);
                     }
@@ -350,7 +350,7 @@ namespace GestioneAllegati
                     richTextBox1.Tag = allegatoSelezionato;
                     carica_la_nota(allegatoSelezionato);
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.Pdf)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.pdf)
                 {
                     if (oldmode)
                     {
@@ -376,7 +376,7 @@ namespace GestioneAllegati
                     }
                     carica_la_nota(allegatoSelezionato);
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.Office2007)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.documento)
                 {
                     if (officeConversionClass == null) officeConversionClass = new OfficeConversionClass();
                     // Returns the path of a converted PDF, or an empty value when conversion
@@ -396,7 +396,7 @@ namespace GestioneAllegati
                     }
                     carica_la_nota(allegatoSelezionato);
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.Unknown)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.altro)
                 {
                     ShowUnknownFile();
                     carica_la_nota(allegatoSelezionato);
@@ -425,9 +425,9 @@ namespace GestioneAllegati
                                 if (documentViewerMain.ActiveDocument.FileExtension.ToUpperInvariant() != "." + ctrlAllegatoSelezionato.AllegatoEsteso.Extension.ToUpperInvariant())
                                 {
                                     TipiDiAllegato? nuovoTipo = getNuovoTipo(absolutePath);
-                                    if (nuovoTipo != null && nuovoTipo == TipiDiAllegato.Rtf)
+                                    if (nuovoTipo != null && nuovoTipo == TipiDiAllegato.rtf)
                                     {
-                                        ctrlAllegatoSelezionato.ChangeTipoDiAllegato(TipiDiAllegato.Rtf);
+                                        ctrlAllegatoSelezionato.ChangeTipoDiAllegato(TipiDiAllegato.rtf);
                                         // The type is now Rtf, so this recursive call takes the
                                         // rich text branch instead of this one. The return stops
                                         // the rest of this call from setting the viewer's Tag and
@@ -457,11 +457,11 @@ namespace GestioneAllegati
 
                 // The zoom mode the user last chose is applied again to the newly loaded document,
                 // through the same handlers the toolbar buttons use.
-                if (tipoVisualizzazione == TipiVisualizzazione.Pagina)
+                if (tipoVisualizzazione == TipiVisualizzazione.pagina)
                     toolStripButtonFitPage_Click(ctrlAllegatoSelezionato, new EventArgs());
-                else if (tipoVisualizzazione == TipiVisualizzazione.Larghezza)
+                else if (tipoVisualizzazione == TipiVisualizzazione.larghezza)
                     toolStripButtonLarghezza_Click(ctrlAllegatoSelezionato, new EventArgs());
-                else if (tipoVisualizzazione == TipiVisualizzazione.Actual)
+                else if (tipoVisualizzazione == TipiVisualizzazione.centoPerCento)
                     toolStripButtonActualSize_Click(ctrlAllegatoSelezionato, new EventArgs());
 
                 toolStripButtonExport.Enabled = true;
@@ -535,11 +535,11 @@ namespace GestioneAllegati
                 {
                     // A piano terapeutico whose rows carry ConcessioneIsVariation is handled as a
                     // concessione from then on.
-                    if (riferimentoAllegato == RiferimentoAllegato.PianoTerapeutico)
+                    if (riferimentoAllegato == RiferimentoAllegato.pianiterapeutici)
                     {
-                        if (datiEsteso.Riferimento == RiferimentoAllegato.ConcessioneIsVariation)
+                        if (datiEsteso.Riferimento == RiferimentoAllegato.concessioni)
                         {
-                            riferimentoAllegato = RiferimentoAllegato.ConcessioneIsVariation;
+                            riferimentoAllegato = RiferimentoAllegato.concessioni;
                         }
                     }
                     if (datiEsteso.AllegatoOriginario != null)
@@ -551,46 +551,46 @@ namespace GestioneAllegati
                         {
                             var rif = AllegatiUtils.GetRiferimento(datiEsteso.AllegatoOriginario.Riferimento);
                             datiEsteso.Riferimento = rif;
-                            if (datiEsteso.Riferimento == RiferimentoAllegato.Accertamento
+                            if (datiEsteso.Riferimento == RiferimentoAllegato.accertamenti
                                 && datiEsteso.AccRelativo != null)
                             {
                                 this.Text = this.Text + " - Allegati dell'accertamento: " + datiEsteso.AccRelativo.Nome;
-                                riferimentoAllegato = RiferimentoAllegato.Accertamento;
+                                riferimentoAllegato = RiferimentoAllegato.accertamenti;
                                 break;
                             }
-                            else if (datiEsteso.Riferimento == RiferimentoAllegato.Certificato
+                            else if (datiEsteso.Riferimento == RiferimentoAllegato.certificati
                                     && datiEsteso.CertificatoRelativo != null)
                             {
                                 this.Text = this.Text + " - Allegati del certificato emesso in data ";
                                 this.Text = this.Text + datiEsteso.CertificatoRelativo.DataRegistrazione.Value.ToString("dd/MM/yyyy");
-                                riferimentoAllegato = RiferimentoAllegato.Certificato;
+                                riferimentoAllegato = RiferimentoAllegato.certificati;
                                 break;
                             }
-                            else if (datiEsteso.Riferimento == RiferimentoAllegato.ProblemaData
+                            else if (datiEsteso.Riferimento == RiferimentoAllegato.descrizioniProblemi
                                     && datiEsteso.ProblemaRelativo != null)
                             {
                                 this.Text = this.Text + " - Allegati della descrizione: ";
                                 this.Text = this.Text + datiEsteso.ProblemaRelativo.Descrizione;
-                                riferimentoAllegato = RiferimentoAllegato.ProblemaData;
+                                riferimentoAllegato = RiferimentoAllegato.descrizioniProblemi;
                                 break;
                             }
-                            else if (datiEsteso.Riferimento == RiferimentoAllegato.ProblemaNoData
+                            else if (datiEsteso.Riferimento == RiferimentoAllegato.problemi
                                     && datiEsteso.Problema != null)
                             {
                                 this.Text = this.Text + " - Allegati del problema: ";
                                 this.Text = this.Text + datiEsteso.Problema.Descrizione;
-                                riferimentoAllegato = RiferimentoAllegato.ProblemaNoData;
+                                riferimentoAllegato = RiferimentoAllegato.problemi;
                                 break;
                             }
-                            else if (datiEsteso.Riferimento == RiferimentoAllegato.PianoTerapeutico
+                            else if (datiEsteso.Riferimento == RiferimentoAllegato.pianiterapeutici
                                     && datiEsteso.PianoTerapeuticoRelativo != null)
                             {
                                 this.Text = this.Text + " - Piano Terapeutico: ";
                                 this.Text = this.Text + datiEsteso.PianoTerapeuticoRelativo.Nome;
-                                riferimentoAllegato = RiferimentoAllegato.PianoTerapeutico;
+                                riferimentoAllegato = RiferimentoAllegato.pianiterapeutici;
                                 break;
                             }
-                            else if (datiEsteso.Riferimento == RiferimentoAllegato.ConcessioneIsVariation
+                            else if (datiEsteso.Riferimento == RiferimentoAllegato.concessioni
                                     && datiEsteso.ConcessioneRelativa != null)
                             {
                                 this.Text = this.Text + " - Autorizzazione: ";
@@ -602,7 +602,7 @@ namespace GestioneAllegati
                                 {
                                     this.Text = this.Text + datiEsteso.ConcessioneRelativa.DataAutorizzazione.Value.ToString("dd/MM/yyyy");
                                 }
-                                riferimentoAllegato = RiferimentoAllegato.ConcessioneIsVariation;
+                                riferimentoAllegato = RiferimentoAllegato.concessioni;
                                 break;
                             }
                         }

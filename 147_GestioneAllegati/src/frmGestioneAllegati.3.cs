@@ -12,7 +12,7 @@ using log4net;
 using MilleBrowser;
 using PelvaFen;
 using PelvaFenViewer;
-using Millewin.Contract;
+using Elvetia.Millewin.Contract;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -485,7 +485,7 @@ namespace GestioneAllegati
         {
             if (documentViewerMain.IsDocumentLoaded)
             {
-                if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.Word)
+                if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.documento)
                 {
                     // With Document set to null the dialog only asks for a printer; the Word
                     // document itself is printed by the shell "PrintTo" verb of the program
@@ -530,7 +530,7 @@ namespace GestioneAllegati
                     }
                 }
                 else
-                if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.Excel)
+                if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.excel)
                 {
                     printDialog1.Document = null; //default
                     string result = ctrlAllegatoVisualizzato.Attachment.FullPathName;
@@ -738,7 +738,7 @@ namespace GestioneAllegati
 
         private void printDocument1_PrintPage(object sender, PrintPageEventArgs ev)
         {
-            if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.PlainText || ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.RichText)
+            if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.testo || ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.rtf)
             {
                 // RichTextBox.Print returns the index of the first character that did not fit, so
                 // the next PrintPage call resumes from there; _checkPrint must start at 0 before
@@ -747,7 +747,7 @@ namespace GestioneAllegati
                 // Check for more pages
                 ev.HasMorePages = _checkPrint < richTextBox1.TextLength;
             }
-            else if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.JPeg)
+            else if (ctrlAllegatoVisualizzato.TipoAllegato == TipiDiAllegato.immagine)
             {
                 // The image is read from the shared stream set up before printing, so that stream
                 // must be open and positioned at the image data when this page event runs.

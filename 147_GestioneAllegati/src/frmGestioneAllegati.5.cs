@@ -47,7 +47,7 @@ namespace GestioneAllegati
                             bool esito = false;
                             string nomeEntitaCollegata = "";
                             RiferimentoAllegato? riferimento = frmLinkAllegato1.Riferimento;
-                            if (riferimento.Value == RiferimentoAllegato.ALLEGATO_SCIOLTO)
+                            if (riferimento.Value == RiferimentoAllegato.allegati)
                             {
                                 // With no target attachment chosen, the files are linked as loose
                                 // attachments and nomeEntitaCollegata stays empty.
@@ -71,37 +71,37 @@ namespace GestioneAllegati
                                     }
                                 }
                             }
-                            else if (riferimento.Value == RiferimentoAllegato.ACCERTAMENTO)
+                            else if (riferimento.Value == RiferimentoAllegato.accertamenti)
                             {
                                 Accertamento accertamentoSelezionato = frmLinkAllegato1.AccertamentoSelezionato;
                                 esito = aggiuntaFileLogica.LinkAllegatiToAccertamento(accertamentoSelezionato, selectedAttachments, medicoLoggato.IdMw);
                                 nomeEntitaCollegata = "Accertamento: " + accertamentoSelezionato.Nome;
                             }
-                            else if (riferimento.Value == RiferimentoAllegato.CERTIFICATO)
+                            else if (riferimento.Value == RiferimentoAllegato.certificati)
                             {
                                 Certificato certificatoSelezionato = frmLinkAllegato1.CertificatoSelezionato;
                                 esito = aggiuntaFileLogica.LinkAllegatiToCertificato(certificatoSelezionato, selectedAttachments, medicoLoggato.IdMw);
                                 nomeEntitaCollegata = "Certificato: " + certificatoSelezionato.Nome;
                             }
-                            else if (riferimento.Value == RiferimentoAllegato.DESCRIZIONE)
+                            else if (riferimento.Value == RiferimentoAllegato.descrizioniProblemi)
                             {
                                 SOVP descrizioneProblemaSelezionato = frmLinkAllegato1.DescrizioneProblemaSelezionato;
                                 esito = aggiuntaFileLogica.LinkAllegatiToDescrizione(descrizioneProblemaSelezionato, selectedAttachments, medicoLoggato.IdMw);
                                 nomeEntitaCollegata = "Descrizione: " + descrizioneProblemaSelezionato.Descrizione;
                             }
-                            else if (riferimento.Value == RiferimentoAllegato.PROBLEMA)
+                            else if (riferimento.Value == RiferimentoAllegato.problemi)
                             {
                                 Problema problemaSelezionato = frmLinkAllegato1.ProblemaSelezionato;
                                 esito = aggiuntaFileLogica.LinkAllegatiToProblema(problemaSelezionato, selectedAttachments, medicoLoggato.IdMw);
                                 nomeEntitaCollegata = "Problema: " + problemaSelezionato.Descrizione;
                             }
-                            else if (riferimento.Value == RiferimentoAllegato.PIANO_TERAPEUTICO)
+                            else if (riferimento.Value == RiferimentoAllegato.pianiterapeutici)
                             {
                                 PianoTerapeutico pianoTerapeuticoSelezionato = frmLinkAllegato1.PianoTerapeuticoSelezionato;
                                 esito = aggiuntaFileLogica.LinkAllegatiToPianoTerapeutico(pianoTerapeuticoSelezionato, selectedAttachments, medicoLoggato.IdMw);
                                 nomeEntitaCollegata = "Piano Terapeutico: " + pianoTerapeuticoSelezionato.NumeroAutorizzazione;
                             }
-                            else if (riferimento.Value == RiferimentoAllegato.AUTORIZZAZIONE)
+                            else if (riferimento.Value == RiferimentoAllegato.concessioni)
                             {
                                 Concessione autorizzazioneSelezionata = frmLinkAllegato1.ConcessioneSelezionata;
                                 esito = aggiuntaFileLogica.LinkAllegatiToConcessione(autorizzazioneSelezionata, selectedAttachments, medicoLoggato.IdMw);
@@ -491,7 +491,7 @@ namespace GestioneAllegati
             {
                 toolStripStatusLabel1.Text = "";
                 this.statusStripBottom.Refresh();
-                if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.HTML)
+                if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.html)
                 {
                     ShowWebBrowser();
 
@@ -538,7 +538,7 @@ namespace GestioneAllegati
                             this.ResetNoteDocumenti();
                     }
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.RTF || ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.RichText)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.rtf || ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.rtf)
                 {
                     ShowRichTextBox();
 
@@ -570,7 +570,7 @@ namespace GestioneAllegati
                             this.ResetNoteDocumenti();
                     }
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.PDF)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.pdf)
                 {
                     // oldmode picks the older PDF reader. The other branch loads the bytes
                     // straight into the Pdfium renderer.
@@ -609,11 +609,11 @@ namespace GestioneAllegati
                         textBoxNota.Text = "";
                     }
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.NonConosciuto)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.altro)
                 {
                     this.ShowUnknownFile();
                 }
-                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.OfficeDocs)
+                else if (ctrlAllegatoSelezionato.TipoAllegato == TipiDiAllegato.documento)
                 {
                     // The Office converter is created once, on first use, and then reused.
                     if (this.officeConversionClass == null) this.officeConversionClass = new OfficeConversionClass();

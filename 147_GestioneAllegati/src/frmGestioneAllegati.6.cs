@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using log4net;
 using GestioneAllegatiLib;
 using PelvaFenViewer;
-using Millewin.Contract;
+using Elvetia.Millewin.Contract;
 using Gnostice.Documents.Controls.WinForms;
 using Eu.Teltaza.MilleCommons.Utility;
 using GestioneAllegati.Tipi;

@@ -504,15 +504,15 @@ namespace GestioneAllegati
             // to width) stays checked and is not saved.
             this.tipiVisualizzazione = this.impostazioniLogic.GetTipoVisualizzazione(this.medicoLoggato);
 
-            if (TipiVisualizzazione.ESATTA == this.tipiVisualizzazione)
+            if (TipiVisualizzazione.centoPerCento == this.tipiVisualizzazione)
             {
                 radioButton100.Checked = true;
             }
-            else if (TipiVisualizzazione.LARGHEZZA == this.tipiVisualizzazione)
+            else if (TipiVisualizzazione.larghezza == this.tipiVisualizzazione)
             {
                 radioButtonAdattaLargheazza.Checked = true;
             }
-            else if (TipiVisualizzazione.PAGINA == this.tipiVisualizzazione)
+            else if (TipiVisualizzazione.pagina == this.tipiVisualizzazione)
             {
                 radioButtonAdattaPagina.Checked = true;
             }
@@ -523,25 +523,25 @@ namespace GestioneAllegati
             // Only the radio being checked saves. The one being unchecked fails the Checked test,
             // so each switch writes once. TipoDiVisualizzazione changes only if the save returns a
             // positive count.
-            if (this.radioButtonAdattaLargheazza.Checked && this.setAdatta(TipiVisualizzazione.LARGHEZZA))
+            if (this.radioButtonAdattaLargheazza.Checked && this.setAdatta(TipiVisualizzazione.larghezza))
             {
-               this.tipiVisualizzazione = TipiVisualizzazione.LARGHEZZA;
+               this.tipiVisualizzazione = TipiVisualizzazione.larghezza;
             }
         }
 
         private void radioButtonAdattaPagina_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.radioButtonAdattaPagina.Checked && this.setAdatta(TipiVisualizzazione.PAGINA))
+            if (this.radioButtonAdattaPagina.Checked && this.setAdatta(TipiVisualizzazione.pagina))
             {
-                this.tipiVisualizzazione = TipiVisualizzazione.PAGINA;
+                this.tipiVisualizzazione = TipiVisualizzazione.pagina;
             }
         }
 
         private void radioButton100_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.radioButton100.Checked && this.setAdatta(TipiVisualizzazione.ESATTA))
+            if (this.radioButton100.Checked && this.setAdatta(TipiVisualizzazione.centoPerCento))
             {
-                this.tipiVisualizzazione = TipiVisualizzazione.ESATTA;
+                this.tipiVisualizzazione = TipiVisualizzazione.centoPerCento;
             }
         }
 

@@ -5,6 +5,7 @@ using Beans;
 using GestioneAllegatiLib;
 using GestioneAllegatiLib.Tipi;
 using log4net;
+using Interface = Beans.Interface;
 using GestioneAllegati.Tipi;
 
 namespace GestioneAllegati {
@@ -78,7 +79,7 @@ namespace GestioneAllegati {
         {
             InitializeComponent();
             dataGridView1.AutoGenerateColumns = false;
-            riferimentoAllegato = RiferimentoAllegato.Paziente;
+            riferimentoAllegato = RiferimentoAllegato.allegati;
             this.codicePaziente = idPaziente;
             this.letturaDaDb = lettura;
            
@@ -235,42 +236,42 @@ namespace GestioneAllegati {
             Cursor = Cursors.WaitCursor;
             if (radioButtonAllegato.Checked)
             {
-                riferimentoAllegato = RiferimentoAllegato.Paziente;
+                riferimentoAllegato = RiferimentoAllegato.allegati;
                 this.textBoxSelezionato.Text = "Allegato al paziente";
                 labelAvvisoNota.Visible = false;
                 buttonAvanti.Enabled = true;
             }
             else if (radioButtonAccertamento.Checked)
             {
-                riferimentoAllegato = RiferimentoAllegato.Accertamento;
+                riferimentoAllegato = RiferimentoAllegato.accertamenti;
                 this.textBoxSelezionato.Text = "Accertamento: ";
                 labelAvvisoNota.Visible = true;
                 buttonAvanti.Enabled = false;
             }
             else if (radioButtonCertificato.Checked)
             {
-                riferimentoAllegato = RiferimentoAllegato.Certificato;
+                riferimentoAllegato = RiferimentoAllegato.certificati;
                 this.textBoxSelezionato.Text = "Certificato: ";
                 labelAvvisoNota.Visible = true;
                 buttonAvanti.Enabled = false;
             }
             else if (radioButtonDescrizioniProblema.Checked)
             {
-                riferimentoAllegato = RiferimentoAllegato.DescrizioneProblema;
+                riferimentoAllegato = RiferimentoAllegato.descrizioniProblemi;
                 this.textBoxSelezionato.Text = "Descrizioni: ";
                 labelAvvisoNota.Visible = true;
                 buttonAvanti.Enabled = false;
             }
             else if (radioButtonPiano.Checked)
             {
-                riferimentoAllegato = RiferimentoAllegato.PianoTerapeutico;
+                riferimentoAllegato = RiferimentoAllegato.pianiterapeutici;
                 this.textBoxSelezionato.Text = "Piani terapeutici: ";
                 labelAvvisoNota.Visible = true;
                 buttonAvanti.Enabled = false;
             }
             else if (radioButtonConcessioni.Checked)
             {
-                riferimentoAllegato = RiferimentoAllegato.Concessione;
+                riferimentoAllegato = RiferimentoAllegato.concessioni;
                 this.textBoxSelezionato.Text = "Autorizzazione: ";
                 labelAvvisoNota.Visible = true;
                 buttonAvanti.Enabled = false;
@@ -279,14 +280,14 @@ namespace GestioneAllegati {
             {
                 // The existing attachment option still reports Paziente as its reference. A caller
                 // tells it apart only through AllegatoSelezionato being non-null.
-                this.riferimentoAllegato = RiferimentoAllegato.Paziente;
+                this.riferimentoAllegato = RiferimentoAllegato.allegati;
                 this.textBoxSelezionato.Text = "Allegato: ";
                 this.labelAvvisoNota.Visible = true;
                 buttonAvanti.Enabled = false;
             }
             else if (radioButtonProblema.Checked)
             {
-                riferimentoAllegato = RiferimentoAllegato.Problema;
+                riferimentoAllegato = RiferimentoAllegato.problemi;
                 this.textBoxSelezionato.Text = "Problemi: ";
                 labelAvvisoNota.Visible = true;
                 buttonAvanti.Enabled = false;

@@ -1,3 +1,4 @@
+// Also stands in for Elvetia.PdfiumViewer, the maker's variant of the same library (ElvetiaPdfRenderer.cs).
 // Stand-in for PdfiumViewer's PdfDocument (the library wraps the native pdfium, which is not
 // available here). It loads the file, counts its pages from the PDF page objects and prints
 // one sheet per page naming the file and the page; it does not draw the page content.
@@ -13,21 +14,28 @@ namespace PdfiumViewer
     public class PdfDocument : IDisposable
     {
         private readonly string _path;
+        private readonly byte[] _bytes;
 
-        private PdfDocument(string path, int pageCount)
+        protected PdfDocument(string path, byte[] bytes)
         {
+            var text = Encoding.ASCII.GetString(bytes);
+            if (!text.StartsWith("%PDF"))
+                throw new InvalidDataException("Not a PDF file: " + path);
             _path = path;
-            PageCount = pageCount;
+            _bytes = bytes;
+            PageCount = Math.Max(1, Regex.Matches(text, @"/Type\s*/Page(?!s)").Count);
         }
 
         public int PageCount { get; }
 
         public static PdfDocument Load(string path)
         {
-            var text = Encoding.ASCII.GetString(File.ReadAllBytes(path));
-            if (!text.StartsWith("%PDF"))
-                throw new InvalidDataException("Not a PDF file: " + path);
-            return new PdfDocument(path, Math.Max(1, Regex.Matches(text, @"/Type\s*/Page(?!s)").Count));
+            return new PdfDocument(path, File.ReadAllBytes(path));
+        }
+
+        public void Save(Stream stream)
+        {
+            stream.Write(_bytes, 0, _bytes.Length);
         }
 
         public PrintDocument CreatePrintDocument()

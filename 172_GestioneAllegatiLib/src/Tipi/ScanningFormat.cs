@@ -6,6 +6,8 @@ namespace GestioneAllegatiLib.Tipi
     public enum ScanningFormat
     {
         jpg,
-        pdf
+        pdf,
+        // Added: the "none chosen yet" value GestioneAllegati (147) starts a scan with.
+        NessunoScelto
     }
 }

@@ -13,7 +13,10 @@ namespace GestioneAllegatiLib.Tipi
         immagine,
         excel,
         html,
-        odt
+        odt,
+        // Added: kinds GestioneAllegati (147) shows with their own icon; nothing here assigns them.
+        Link,
+        DavinatiPDF
     }
 
     public enum TipiVisualizzazione

@@ -1,8 +1,10 @@
 using Beans;
+using Beans.Exceptions;
 using Beans.Interface;
 using Eu.Teltaza.MilleCommons.Beans;
-using FhirService;
 using Hl7.Fhir.Model;
+using Patient = Hl7.Fhir.Model.Patient;
+using Practitioner = Hl7.Fhir.Model.Practitioner;
 using Hl7.Fhir.Rest;
 using MilleAuth;
 using Elvetia.Log;
@@ -761,7 +763,7 @@ namespace Elvetia.Selrivo
       {
         carePlan.Id = references.Data[dataInizio.ToShortDateString()].ResourceId.Split('/')[1];
       }
-      carePlan.Status = CarePlan.CarePlanStatus.Active;
+      carePlan.Status = RequestStatus.Active;
       carePlan.Intent = CarePlan.CarePlanIntent.Proposal;
       carePlan.Period = new Period()
       {
@@ -784,7 +786,7 @@ namespace Elvetia.Selrivo
           Reference = references.OrganizationResource
         }
       };
-      carePlan.Author = authors;
+      carePlan.Contributor = authors;
       GetSectionRicoveri(idPaziente, carePlan, references);
       GetSectionAccessi(idPaziente, carePlan, references);
       GetSectionVisiteDomiciliari(idPaziente, carePlan, references);
@@ -1059,9 +1061,9 @@ namespace Elvetia.Selrivo
       {
         observation += "[MW_004] Dato obbligatorio mancante: DEVE essere presente l’indirizzo email del paziente o, in alternativa, il suo numero di cellulare, nel caso in cui il primo non fosse noto.\r\n";
       }
-      immunization.Practitioner = new List<Immunization.PractitionerComponent>()
+      immunization.Practitioner = new List<PractitionerComponent>()
       {
-        new Immunization.PractitionerComponent()
+        new PractitionerComponent()
         {
           Actor = new ResourceReference()
           {
@@ -1105,7 +1107,7 @@ namespace Elvetia.Selrivo
 
       if (immunization.NotGiven == false)
       {
-        immunization.Explanation = new Immunization.ExplanationComponent()
+        immunization.Explanation = new ExplanationComponent()
         {
           Reason = new List<CodeableConcept>()
           {
@@ -1124,7 +1126,7 @@ namespace Elvetia.Selrivo
         // code and mapped in the switch below.
         if (noVaxCode.Split(':')[0].Trim().StartsWith("R"))//ID univoco U200
         {
-          immunization.Explanation = new Immunization.ExplanationComponent()
+          immunization.Explanation = new ExplanationComponent()
           {
             ReasonNotGiven = new List<CodeableConcept>()
             {
@@ -1164,7 +1166,7 @@ namespace Elvetia.Selrivo
             default:
               break;
           }
-          immunization.Explanation = new Immunization.ExplanationComponent()
+          immunization.Explanation = new ExplanationComponent()
           {
             ReasonNotGiven = new List<CodeableConcept>()
             {
@@ -1202,9 +1204,9 @@ namespace Elvetia.Selrivo
           Display = "Altre cause sconosciute e morbosita' o mortalita'"
         });
       }
-      immunization.VaccinationProtocol = new List<Immunization.VaccinationProtocolComponent>()
+      immunization.VaccinationProtocol = new List<VaccinationProtocolComponent>()
       {
-        new Immunization.VaccinationProtocolComponent()
+        new VaccinationProtocolComponent()
         {
           TargetDisease = new List<CodeableConcept>()
           {
@@ -1266,8 +1268,8 @@ namespace Elvetia.Selrivo
     {
       MessageHeader messageHeader = new MessageHeader();
       messageHeader.Event = new Coding();
-      messageHeader.Event.Code = (string)parameters["eventCode"];
-      messageHeader.Event.System = "urn:oid:2.16.840.1.113883.2.9.2.50.6.14.11";
+      ((Coding)messageHeader.Event).Code = (string)parameters["eventCode"];
+      ((Coding)messageHeader.Event).System = "urn:oid:2.16.840.1.113883.2.9.2.50.6.14.11";
       messageHeader.Sender = new ResourceReference()
       {
         Reference = (string)parameters["practitionerReference"]
@@ -1537,7 +1539,7 @@ namespace Elvetia.Selrivo
           }
           activity.Detail = new CarePlan.DetailComponent()
           {
-            Performer = carePlan.Author,
+            Performer = carePlan.Contributor,
             Scheduled = new Timing()
             {
               EventElement = new List<FhirDateTime>()
@@ -1622,7 +1624,7 @@ namespace Elvetia.Selrivo
           {
             OperationOutcome oo = null;
             var searchParams = new string[] { "identifier=urn:oid:2.16.840.1.113883.2.9.4.3.2|" + user.CodiceFiscale };
-            var practitioners = fhirService.Search<Practitioner>(searchParams, ref oo);
+            var practitioners = fhirService.Search<Practitioner>(searchParams, out oo);
             if (practitioners != null && practitioners.Total > 0)
             {
               // When there are several matches, the practitioner with the highest numeric id is
@@ -1706,7 +1708,7 @@ namespace Elvetia.Selrivo
 
             activity.Detail = new CarePlan.DetailComponent()
             {
-              Performer = carePlan.Author,
+              Performer = carePlan.Contributor,
               Scheduled = new Timing()
               {
                 EventElement = new List<FhirDateTime>()
@@ -1800,7 +1802,7 @@ namespace Elvetia.Selrivo
           }
           activity.Detail = new CarePlan.DetailComponent()
           {
-            Performer = carePlan.Author,
+            Performer = carePlan.Contributor,
             Category = new CodeableConcept { Text = "drug" },
             Status = CarePlan.CarePlanActivityStatus.Completed,
             Description = completedString,
@@ -1939,7 +1941,7 @@ namespace Elvetia.Selrivo
           }
           activity.Detail = new CarePlan.DetailComponent()
           {
-            Performer = carePlan.Author,
+            Performer = carePlan.Contributor,
             Category = new CodeableConcept { Text = "other" },
             Status = CarePlan.CarePlanActivityStatus.Completed,
             Description = item.Code.Coding[0].Display + " " + numerator + " " + denominator
@@ -1961,7 +1963,7 @@ namespace Elvetia.Selrivo
           }
           // The tuple of observation id and authors is read back in GetBundleFlussi to find the
           // indicator and performers.
-          activity.Detail.AddAnnotation(new Tuple<string, List<ResourceReference>>(item.Id, carePlan.Author));
+          activity.Detail.AddAnnotation(new Tuple<string, List<ResourceReference>>(item.Id, carePlan.Contributor));
           carePlan.Activity.Add(activity);
         }
         catch (Exception)
@@ -2014,7 +2016,7 @@ namespace Elvetia.Selrivo
           }
           activity.Detail = new CarePlan.DetailComponent()
           {
-            Performer = carePlan.Author,
+            Performer = carePlan.Contributor,
             Scheduled = new Timing()
             {
               EventElement = new List<FhirDateTime>()
@@ -2066,7 +2068,7 @@ namespace Elvetia.Selrivo
             SetActivityProgress(carePlan, activity, item.IdMedico.IdStr, reference.PractitionerResource);
             activity.Detail = new CarePlan.DetailComponent()
             {
-              Performer = carePlan.Author,
+              Performer = carePlan.Contributor,
               Scheduled = new Timing()
               {
                 EventElement = new List<FhirDateTime>()
@@ -2117,7 +2119,7 @@ namespace Elvetia.Selrivo
 
           activity.Detail = new CarePlan.DetailComponent()
           {
-            Performer = carePlan.Author,
+            Performer = carePlan.Contributor,
             Scheduled = new Period()
             {
               Start = ricItem.DataRegistrazione.Value.ToString("yyyy-MM-dd")
@@ -2210,7 +2212,7 @@ namespace Elvetia.Selrivo
           SetActivityProgress(carePlan, activity, ricItem.IdMedico.IdStr, reference.PractitionerResource);
           activity.Detail = new CarePlan.DetailComponent()
           {
-            Performer = carePlan.Author,
+            Performer = carePlan.Contributor,
             Scheduled = new Timing()
             {
               EventElement = new List<FhirDateTime>()
@@ -2273,9 +2275,9 @@ namespace Elvetia.Selrivo
 
         if (remoteCareplan != null)
         {
-          if (remoteCareplan.Status == CarePlan.CarePlanStatus.Completed)
+          if (remoteCareplan.Status == RequestStatus.Completed)
           {
-            localCareplan.Status = CarePlan.CarePlanStatus.Completed;
+            localCareplan.Status = RequestStatus.Completed;
           }
           else if (localCareplan.Activity.Count() != remoteCareplan.Activity.Count())
           {
@@ -2758,7 +2760,7 @@ namespace Elvetia.Selrivo
       {
         try
         {
-          observations = fhirService.Search<Observation>(searchParams, ref oo);
+          observations = fhirService.Search<Observation>(searchParams, out oo);
           if (oo != null)
           {
             GenerateErrorFromOperationOutcome(oo);
@@ -2819,7 +2821,7 @@ namespace Elvetia.Selrivo
       var searchParams = new string[] { "performer.identifier=urn:oid:2.16.840.1.113883.2.9.4.3.2|" + dataRepository.GetPractitioner().CodiceFiscale,
         "patient.identifier=urn:oid:2.16.840.1.113883.2.9.4.3.2|" + dataRepository.GetPatient(patientId).CodiceFiscale,
         "date=ge" + dataInizio.ToString("yyyy-MM-dd"), "date=le" + dataFine.ToString("yyyy-MM-dd")};
-      Bundle carePlans = fhirService.Search<CarePlan>(searchParams, ref oo);
+      Bundle carePlans = fhirService.Search<CarePlan>(searchParams, out oo);
       if (oo != null)
       {
         GenerateErrorFromOperationOutcome(oo);
@@ -2852,7 +2854,7 @@ namespace Elvetia.Selrivo
         {
           OperationOutcome oo = null;
           var searchParams = new string[] { "identifier=urn:oid:2.16.840.1.113883.2.9.4.1.1|" + dataRepository.GetPractitioner().CodiceRegione + dataRepository.GetPractitioner().CodiceAsl};
-          Bundle organizations = fhirService.Search<Organization>(searchParams, ref oo);
+          Bundle organizations = fhirService.Search<Organization>(searchParams, out oo);
           if (oo != null)
           {
             GenerateErrorFromOperationOutcome(oo);
@@ -2900,7 +2902,7 @@ namespace Elvetia.Selrivo
             }
             // Without a regional id, the search is sent with an empty value after "|".
             var searchParams = new string[] { "identifier=urn:oid:2.16.840.1.113883.2.9.2.50.4.1.2|" + idAnagrafico };
-            Bundle patients = fhirService.Search<Patient>(searchParams, ref oo);
+            Bundle patients = fhirService.Search<Patient>(searchParams, out oo);
             if (oo != null)
             {
               GenerateErrorFromOperationOutcome(oo);
@@ -2947,7 +2949,7 @@ namespace Elvetia.Selrivo
         string taxCode = dataRepository.GetPractitioner().CodiceFiscale;
         OperationOutcome oo = null;
         var searchParams = new string[] { "identifier=urn:oid:2.16.840.1.113883.2.9.4.3.2|" + dataRepository.GetPractitioner().CodiceFiscale };
-        Bundle practitioners = fhirService.Search<Practitioner>(searchParams, ref oo);
+        Bundle practitioners = fhirService.Search<Practitioner>(searchParams, out oo);
         if (oo != null)
         {
           GenerateErrorFromOperationOutcome(oo);

@@ -10,13 +10,15 @@ using System.Text;
 using System.Windows.Forms;
 
 using Beans;
+using Beans.Exceptions;
 using Beans.Commons;
 using Beans.Interface;
-using FlussiAcnVeneto.data;
 using DAO.Millewin;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Utility;
 using Hl7.Fhir.Model;
+using Patient = Hl7.Fhir.Model.Patient;
+using Practitioner = Hl7.Fhir.Model.Practitioner;
 using Hl7.Fhir.Rest;
 using Hl7.Fhir.Serialization;
 using log4net;
@@ -28,7 +30,6 @@ using MilleBridge.Adapter;
 using MilleBridge.DBModel;
 using MilleBridge.Adapter.Interface;
 using MilleBridge.QueueAdapter;
-using MilleBridge.QueueAdapter.Connector;
 
 using Elvetia.Log;
 using Elvetia.Millewin.Contract;
@@ -313,7 +314,7 @@ namespace Elvetia.Selrivo
 
                 switch (carePlan.Status)
                 {
-                    case CarePlan.CarePlanStatus.Active:
+                    case RequestStatus.Active:
                         // An active CarePlan whose FullUrl is still a "urn:uuid" placeholder has
                         // never been given a server id, so it counts as "Da Inviare" (status 3).
                         // An active CarePlan with a real URL or no FullUrl counts as already sent
@@ -329,11 +330,11 @@ namespace Elvetia.Selrivo
                             stato = "Inviato";
                         }
                         break;
-                    case CarePlan.CarePlanStatus.Completed:
+                    case RequestStatus.Completed:
                         stato = "Chiuso";
                         status = 2;
                         break;
-                    case CarePlan.CarePlanStatus.Cancelled:
+                    case RequestStatus.Cancelled:
                         stato = "Cancellato";
                         status = 0;
                         break;
@@ -583,7 +584,7 @@ namespace Elvetia.Selrivo
                         // if the CarePlan has no id yet, if any activity carries a true bool
                         // annotation, or if the last send was in error. Completed CarePlans are
                         // never marked as "Da Inviare" here, even when in error.
-                        if (bundleFhir.Status != CarePlan.CarePlanStatus.Completed)
+                        if (bundleFhir.Status != RequestStatus.Completed)
                             background = (string.IsNullOrEmpty(bundleFhir.Id) || bundleFhir.Activity.Find(act => (bool)act.Annotations(typeof(bool)).DefaultIfEmpty(false).FirstOrDefault()) != null) || errorreceived;
 
                         var statoRevoca = "SSN";
@@ -1998,7 +1999,7 @@ namespace Elvetia.Selrivo
                             // carries a Practitioner resource. The rebuild asks for a new
                             // Practitioner only when the stored reference does not start with
                             // "Practitioner" yet.
-                            if (((CarePlan)carePlanEntry.Resource).Author.FindIndex(pr => pr.Reference.StartsWith("Practitioner")) == -1 || ((CarePlan)carePlanEntry.Resource).Author.FindIndex(pr => pr.Reference.StartsWith("Practitioner")) >= 0 && bundle.Entry.FindIndex(b => b.Resource.GetType() == typeof(Practitioner)) >= 0)
+                            if (((CarePlan)carePlanEntry.Resource).Contributor.FindIndex(pr => pr.Reference.StartsWith("Practitioner")) == -1 || ((CarePlan)carePlanEntry.Resource).Contributor.FindIndex(pr => pr.Reference.StartsWith("Practitioner")) >= 0 && bundle.Entry.FindIndex(b => b.Resource.GetType() == typeof(Practitioner)) >= 0)
                             {
                                 System.Threading.Thread.Sleep(100);
                                 // These two flags are set on the shared Flussi object before the

@@ -1,0 +1,1 @@
+namespace GestioneAllegati { public partial class frmGestioneAllegati { private void InitializeComponent() { } } }
