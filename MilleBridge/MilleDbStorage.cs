@@ -115,6 +115,9 @@ namespace MilleBridge
             return Scalar("SELECT chiave1 FROM elenco_tabelle WHERE tabella = @t", P("t", @"opzioni\regione")) as string;
         }
 
+        /// <summary>The user's option only, for callers that check the product flag themselves (HealthBook's panelPendenze: Cloud_Attach_Enabled).</summary>
+        public bool IsCloudEnabled(string userid) => IsCloudEnabled(userid, true);
+
         /// <summary>Cloud use needs both the product licence flag and the user's "cloudenabled" option.</summary>
         public bool IsCloudEnabled(string userid, bool productCloudEnabled)
         {

@@ -749,3 +749,6 @@ GRANT SELECT, INSERT, UPDATE, DELETE ON stati_esteri, asl TO millewin;
 -- The examinations catalogue read by the patient export (155), the chronic-patients import (039) and Freenet (050).
 CREATE TABLE tab_acc (rowid text PRIMARY KEY, descrizione text, acc_nt_code text);
 GRANT SELECT, INSERT, UPDATE, DELETE ON tab_acc TO millewin;
+
+-- The user's extra settings as JSON (read and written by the ACN flows, 045).
+ALTER TABLE users ADD COLUMN IF NOT EXISTS ut_ini text;

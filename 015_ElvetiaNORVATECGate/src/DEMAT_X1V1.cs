@@ -11,6 +11,9 @@ using Eu.Teltaza.MilleCommons.Utility;
 using System.IO;
 using System.Text.RegularExpressions;
 using Eu.Teltaza.MilleDemat.AnnullaDematServiceReference;
+using InvioPrescrittoRicevuta = Eu.Teltaza.MilleDemat.InvioDematServiceReference.InvioPrescrittoRicevuta;
+using erroreRicettaType = Eu.Teltaza.MilleDemat.InvioDematServiceReference.erroreRicettaType;
+using comunicazioneType = Eu.Teltaza.MilleDemat.InvioDematServiceReference.comunicazioneType;
 
 using System.Web.Services.Protocols;
 
@@ -24,7 +27,7 @@ namespace Elvetia.NORVATEC.Gate
     /// </summary>
     public class DEMAT_X1V1 : Eu.Teltaza.MilleDemat.DEMAT_MELSARIX
     {
-        protected X1V1.IX1V1 PrescriptionService;
+        protected X1V1.IAslDocumentService PrescriptionService;
         private const string DEBUG_MODULE = "DEMAT_X1V1";
 
 
@@ -44,7 +47,7 @@ namespace Elvetia.NORVATEC.Gate
 
                 if (this.sessionParameters.ContainsKey(MillecoreMessages.X1V1.PARAMETRO_OGGETTO_GESTIONE))
                 {
-                    PrescriptionService = (X1V1.IX1V1)this.sessionParameters[MillecoreMessages.X1V1.PARAMETRO_OGGETTO_GESTIONE];
+                    PrescriptionService = (X1V1.IAslDocumentService)this.sessionParameters[MillecoreMessages.X1V1.PARAMETRO_OGGETTO_GESTIONE];
                 }
                 else if (this.sessionParameters.ContainsKey(MillecoreMessages.X1V1.PARAMETRO_COMPLETO_TIPO_CLASSE_RIFERIMENTO))
                 {
@@ -52,8 +55,8 @@ namespace Elvetia.NORVATEC.Gate
 
                     // GetType returns null for an unknown class name. CreateInstance then throws,
                     // and the catch below logs and rethrows.
-                    var type = typeof(X1V1.IX1V1).Assembly.GetType(MillecoreMessages.X1V1.NAMESPACE_X1V1 + classeReflection);
-                    PrescriptionService = (X1V1.IX1V1)Activator.CreateInstance(type);
+                    var type = typeof(X1V1.IAslDocumentService).Assembly.GetType(MillecoreMessages.X1V1.NAMESPACE_X1V1 + classeReflection);
+                    PrescriptionService = (X1V1.IAslDocumentService)Activator.CreateInstance(type);
                     this.sessionParameters.Add(MillecoreMessages.X1V1.PARAMETRO_OGGETTO_GESTIONE, PrescriptionService);
                 }
                 else
@@ -215,6 +218,8 @@ namespace Elvetia.NORVATEC.Gate
 
             XmlDocument dsDematXmlDoc = new XmlDocument();
             dsDematXmlDoc.LoadXml(xmlExternalPrescription);
+            XmlNamespaceManager nsmgr = new XmlNamespaceManager(dsDematXmlDoc.NameTable);
+            nsmgr.AddNamespace("melsarix", "urn:melsarix:dpcm:2010:melsarix:0_2");
 
             XmlDocument xmlCancDematXmlDoc = new XmlDocument();
             XmlSchema xmlCancDematXSchema = new XmlSchema();
@@ -229,11 +234,11 @@ namespace Elvetia.NORVATEC.Gate
             dematCancellationXmlElement.AppendChild(signatureXmlNode);
 
             XmlElement pincodeNode = xmlCancDematXmlDoc.CreateElement("Pincode", "urn:melsarix:dpcm:2010:melsarix:0_2");
-            pincodeNode.InnerText = dsDematXmlDoc.SelectSingleNode("//melsarix:Pincode").InnerText;
+            pincodeNode.InnerText = dsDematXmlDoc.SelectSingleNode("//melsarix:Pincode", nsmgr).InnerText;
             dematCancellationXmlElement.AppendChild(pincodeNode);
 
             XmlElement nreNode = xmlCancDematXmlDoc.CreateElement("NRE", "urn:melsarix:dpcm:2010:melsarix:0_2");
-            nreNode.InnerText = dsDematXmlDoc.SelectSingleNode("//melsarix:NRE").InnerText;
+            nreNode.InnerText = dsDematXmlDoc.SelectSingleNode("//melsarix:NRE", nsmgr).InnerText;
             dematCancellationXmlElement.AppendChild(nreNode);
 
             System.IO.StringWriter stringWriter = new System.IO.StringWriter();
@@ -446,7 +451,7 @@ namespace Elvetia.NORVATEC.Gate
             }
 
             string cfMedicoCertificato = readOnlyMetadata.NreForDemat;
-            string cfMedicoFirmatario = paziente.GetXmlMw_Publ_Paziente(firmatarioRicetta);
+            string cfMedicoFirmatario = paziente.GetXmlMw_Publ_Paziente_TRUE(firmatarioRicetta);
 
             // The parameters go through a decode, rebuild and encode round trip, and the result
             // replaces responseMetadata.RegionalParameters for the later lookups.

@@ -61,6 +61,11 @@ namespace Elvetia.NORVATEC.Gate
         /// Messaggio di errore di autenticazione
         /// </summary>
         public static string MSG_AUTHENTICATION_ERROR = "Gate - MSG_AUTHENTICATION_ERROR";
+
+        /// <summary>
+        /// Operazione della chiamata al gateway per l'invio di una prescrizione
+        /// </summary>
+        public static string VALORE_PARAMETRO_CHIAMATA_PRESCRIZIONE = "Prescrizione";
         #endregion
     }
 }

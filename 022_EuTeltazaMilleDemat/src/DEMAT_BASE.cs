@@ -79,6 +79,8 @@ namespace Eu.Teltaza.MilleDemat
         {
             this.projectId = projectId;
             this.sessionParameters = sessionParameters ?? new Dictionary<string, object>();
+            // The current user the gate client (137) hands over in the session; Main takes it again from the actors.
+            utenteCorrente = this.sessionParameters.TryGetValue("utenteCorrente", out object user) ? user as Practitioner : null;
         }
 
         public virtual void Close()

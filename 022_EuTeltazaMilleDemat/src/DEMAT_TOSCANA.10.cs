@@ -113,7 +113,7 @@ namespace Eu.Teltaza.MilleDemat
                 medRefIdValue = idGenesis;
             }
 
-            return SendCancellazioneRicetta(medRefIdValue, annulantePsIdValue, cancellablePsIdValue, genesisType,
+            return AnnullaPrescrizione(medRefIdValue, annulantePsIdValue, cancellablePsIdValue, genesisType,
                                             out xmlInternalResponse, out notifyMessage, out internalMessage, this.find_nonSsn());
         }
 

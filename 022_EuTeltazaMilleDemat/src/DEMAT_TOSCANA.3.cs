@@ -44,8 +44,8 @@ namespace Eu.Teltaza.MilleDemat
             Dictionary<string, string> outDbl = null;
 
 #pragma warning disable CS8625
-            LogDebug(MilleBase.WS_DEMAT_REQUEST, null, extendedInfo:"");
-            LogDebug(xmlExternalPrescription, null, extendedInfo:"");
+            LogDebug(MilleBase.WS_DEMAT_REQUEST, null, "");
+            LogDebug(xmlExternalPrescription, null, "");
 #pragma warning restore CS8625
 
             #region PATCH FIRMA REMOTA  09/01/2023
@@ -298,7 +298,7 @@ namespace Eu.Teltaza.MilleDemat
             }
             catch (Exception ex)
             {
-                LogError(ex.Message, ex, extendedInfo:"");
+                LogError(ex.Message, ex, "");
                 SaveRequest(codFisc, SENDER_ID, ReceiverIdForEP, ex.Message, false);
                 LogResponse(ex.Message, MilleBase.ERROR, MilleBase.TRANSMISSION_ERROR);
 
@@ -353,7 +353,7 @@ namespace Eu.Teltaza.MilleDemat
                     // under the transaction key, overwriting any earlier value, so a later step
                     // can follow up on the timed-out send.
                     if (((Dictionary<string, object>)sessionParameters).ContainsKey(SESSIONPARAMETERKEY_RDM_ID_TRANSATION)) ((Dictionary<string, object>)sessionParameters)[SESSIONPARAMETERKEY_RDM_ID_TRANSATION] = credenzialiWS; else ((Dictionary<string, object>)sessionParameters).Add(SESSIONPARAMETERKEY_RDM_ID_TRANSATION, credenzialiWS);
-                    LogError($"Timout after : {timeout.ToString()}", null, extendedInfo:"");
+                    LogError($"Timout after : {timeout.ToString()}", null, "");
                     internalMessage = ex.Message;
                     xmlInternalResponse = "";
                     notifyMessage = TIMEOUT_OPERAZIONE;

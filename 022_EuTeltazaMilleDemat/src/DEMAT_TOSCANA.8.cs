@@ -26,7 +26,7 @@ namespace Eu.Teltaza.MilleDemat
         /// <param name="outDematUser">Utente Demat in uscita (opzionale).</param>
         /// <param name="outDematPassword">Password Demat in uscita (opzionale).</param>
         /// <returns>Lo stato della risposta del server.</returns>
-        private ServerResponseStatusType ManageAcknowledgementResponse(
+        private ServerResponseStatusType ParseResponseMessageElettronico(
             MCCI_IN000002UV01 ack,
             out string response,
             out string outMessage,

@@ -18,7 +18,7 @@ namespace MilleAuth
     /// Gets a 2FA code for Veneto and exchanges it for a SAML assertion used by prescription
     /// services.
     /// </summary>
-    public static class MilleAuthHelper
+    public static partial class MilleAuthHelper
     {
         /// <summary>
         /// Exception text when a mandatory code could not be obtained, also raised when the user

@@ -273,7 +273,9 @@ namespace Beans
         FamigliaOlimpica = 9,
         StranieriTemp = 10,
         StranieriTempCaricoMin = 11,
-        StranieriTempCaricoSSN = 12
+        StranieriTempCaricoSSN = 12,
+        // Kinds the 59-bis / lifestyle flows (122 PelleRa) map to the regional assisted-person types
+        EC, C, AIRE, EC_T, STPX, STP_CM, C_T, SSN_STP_Z, RNSTP
     }
 
     public enum TipoDomanda
@@ -374,6 +376,8 @@ namespace Beans
         PrivacyTipo3 = Tutti,
         // Named by the attachments' cloud check (172): a patient whose documents stay out of the cloud
         privacy_con_consenso = 4,
+        // The same level as HealthBook's panelPendenze names it when it keeps an attachment out of the cloud
+        SENZAMED = privacy_con_consenso,
         // Named by the 59-bis flows (127 LACN): the patient gave the single consent to electronic processing
         PrivacyElettronicaUnicoConsenso = 5,
     }

@@ -63,11 +63,14 @@ namespace Beans
         RIA,
         // Longer names the DAO and plug-ins use for the same kinds (issue 6)
         Specialistica = ACC,
+        Ambulatoriale = ACC,
         Farmaceutica = TER,
         Riabilitativa = RIA,
         // The paper forms the chronic-patients import (039) names: red (drugs) and blue (services)
         ROSSA,
-        AZZURRA
+        AZZURRA,
+        // Hospital-stay referrals, read by the ACN flows (045)
+        Ricovero
     }
 }
 namespace Beans
@@ -184,7 +187,9 @@ namespace Beans
         // Values the 59-bis flows (127 LACN) name
         Straordinario,
         Day,
-        DayAmbulatoriale
+        DayAmbulatoriale,
+        // The regional 59-bis hospital-stay kinds 122 PelleRa names
+        P, S, Y, U
     }
 }
 namespace Beans

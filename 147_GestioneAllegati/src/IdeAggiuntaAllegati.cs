@@ -419,7 +419,7 @@ namespace GestioneAllegati
 
                 string err = string.Empty;
 
-                string result = cloudLogica.UploadDocument(stream as MemoryStream, a.Id, letturaDaDbLogica.CaricaNota(a), a.NomeFile, a.Titolo, dataCrazione, out err);
+                string result = cloudLogica.UploadDocument(stream as MemoryStream, a.Id, letturaDaDbLogica.CaricaNota(a), a.NomeFile, a.Titolo, dataCrazione, ref err);
                 if (!String.IsNullOrEmpty(result))
                 {
                     // The returned cloud id is saved even when err is also set. In that case the

@@ -53,7 +53,7 @@ namespace GestioneAllegati
         {
          
             var cloudPerPersona = cloudLogica.GetAllDocumentsForPatient();
-            var allegatiPerPersona = letturaDaDbLogica.GetAllegati(pazienteVisitato.IdMw.IdStr,SORGENTE_ALLEGATO.TUTTI); 
+            var allegatiPerPersona = letturaDaDbLogica.GetAllegati(pazienteVisitato.IdMw.IdStr); 
 
             // Null results become empty lists, so both finders always get valid input and report
             // zero instead of failing.

@@ -490,7 +490,7 @@ namespace GestioneAllegati
                     // file shorter than 5 bytes the remaining entries stay zero before
                     // CheckSignature runs.
                     stream.Read(sign, 0, 5);
-                    tipoFilePresunto = sign.CheckSignature();
+                    tipoFilePresunto = AllegatiUtils.CheckSignature(sign);
                 }
             }
             catch (Exception e)

@@ -610,8 +610,8 @@ namespace GestioneAllegati
         private void BackupAllegatiPrimaDellaCifratura(List<ExtendedAttachment> allegati)
         {
 
-            DbKeyValue[] desForce = MillewinDAOManager.PropertiesManager.getResourceForRegion("SUPERUSERS", "Gestore_Allegati_Cifratura_Force_DiskFull", "Si vuole forzare l errore diskfull");
-            if (desForce[0].value == "1")
+            object desForce = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("SUPERUSERS", "Gestore_Allegati_Cifratura_Force_DiskFull", "Si vuole forzare l errore diskfull");
+            if ("1".Equals(desForce))
             {
                 throw new IOException("Lo spazio su disco non è sufficiente per completare un'operazione");
             }

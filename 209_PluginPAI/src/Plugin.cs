@@ -186,8 +186,8 @@ namespace Plugin_PAI
                 {
                     //Creo il prescritto e lo aggiungo nel dictionary
                     ReturningValues val = new ReturningValues();
-                    val.CodNre = param.GetParameter("Nre");
-                    val.CodIup = param.GetParameter("Iup");
+                    val.NreCode = param.GetParameter("Nre");
+                    val.IupCode = param.GetParameter("Iup");
 
                     // Date, exemption, priority and diagnostic question are sent only when Start
                     // chose project type 2.
@@ -247,7 +247,7 @@ namespace Plugin_PAI
                 bundle.AddAnnotation(myInteractionFile);
                 // Patient Id is the entry's CertificateName, the same value used above to fetch
                 // the exchange data.
-                bundle.Entry.Add(new Bundle.EntryComponent { Resource = new Patient { Id = item.CertificateName } });
+                bundle.Entry.Add(new Bundle.EntryComponent { Resource = new Hl7.Fhir.Model.Patient { Id = item.CertificateName } });
                 if (pic.UpdatePAI(protocolCode, dict, bundle))
                 {
                     item.Status = "S";
@@ -330,7 +330,7 @@ namespace Plugin_PAI
                 else if (projects.Contains("integrazione_take_care"))
                 {
                     X509Certificate2 certificate = default(X509Certificate2);
-                    Credenziali cred = EncryptedCredentialsWrapper.GetCredenziali("takecare", false, Elvetia.Millewin.Contract.Globals.Millewin.User.CodiceFiscale, Elvetia.Millewin.Contract.Globals.Millewin.User, ref certificate, "_uid", true);
+                    Credenziali cred = EncryptedCredentialsWrapper.GetCredenziali("takecare", false, Elvetia.Millewin.Contract.Globals.Millewin.User.CodiceFiscale, Elvetia.Millewin.Contract.Globals.Millewin.User, out certificate, "_uid", true);
                     username = cred.Username;
                     password = cred.Password;
                     projectType = 1;
@@ -338,7 +338,7 @@ namespace Plugin_PAI
                 else
                 {
                     X509Certificate2 certificate = default(X509Certificate2);
-                    Credenziali cred = EncryptedCredentialsWrapper.GetCredenziali("PCS", false, Elvetia.Millewin.Contract.Globals.Millewin.User.CodiceFiscale, Elvetia.Millewin.Contract.Globals.Millewin.User, ref certificate, "_uid", true);
+                    Credenziali cred = EncryptedCredentialsWrapper.GetCredenziali("PCS", false, Elvetia.Millewin.Contract.Globals.Millewin.User.CodiceFiscale, Elvetia.Millewin.Contract.Globals.Millewin.User, out certificate, "_uid", true);
                     username = cred.Username;
                     password = cred.Password;
 

@@ -290,7 +290,7 @@ namespace MilleBridge.Adapter
             var where = new List<string> { "true" };
             var pars = new List<NpgsqlParameter>();
             if (idUtente != null) { where.Add("userid = @u"); pars.Add(MilleDbStorage.P("u", idUtente)); }
-            if (idPaziente != null) { where.Add("codice = @c"); pars.Add(MilleDbStorage.P("c", idPaziente)); }
+            if (!string.IsNullOrEmpty(idPaziente)) { where.Add("codice = @c"); pars.Add(MilleDbStorage.P("c", idPaziente)); }
             if (tipo != null) { where.Add("tipo = @t"); pars.Add(MilleDbStorage.P("t", tipo)); }
             if (dataDa != null) { where.Add("data_open >= @da"); pars.Add(MilleDbStorage.P("da", dataDa.Value)); }
             if (dataA != null) { where.Add("data_open <= @a"); pars.Add(MilleDbStorage.P("a", dataA.Value)); }

@@ -9,6 +9,9 @@
 // Outcome codes as the gates read them: "0000" done, "0001" refused with ErroreRicetta entries;
 // the regional services of the same form (TORLATIX's) answer "0" and "1": started with
 // regionalCodes (command line: a second argument "regional"), the stand-in answers so.
+// Tuscany's HL7v3 cancel (GestioneAnnullamentoPrescrizione: RCMR_IN000023UV02 -> MCCI_IN000002UV01)
+// cancels a held prescription too: NRE from the parent document's id, doctor from the author's id;
+// the outcome ("OK"/"KO") is the text of the FATAL_STD001 detail, a refusal adds a "W" detail.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -80,6 +83,7 @@ namespace DematServer
                     case "InvioPrescrittoRichiesta": answer = Send(request); break;
                     case "AnnullaPrescrittoRichiesta": answer = Cancel(request); break;
                     case "VisualizzaPrescrittoRichiesta": answer = View(request); break;
+                    case "RCMR_IN000023UV02": answer = CancelHl7(request); break;
                     default: Reply(ctx, 500, Fault("Operazione non gestita: " + request.Name.LocalName)); return;
                 }
             }
@@ -131,6 +135,23 @@ namespace DematServer
             else if (p.StatoProcesso == "4") errors.Add("ricetta " + nre + " già annullata");
             if (errors.Count == 0) p.StatoProcesso = "4";
             return Ricevuta(ns, "AnnullaPrescrittoRicevuta", "codEsitoAnnullamento", errors.Count == 0 ? "0000" : "0001", errors, new XElement(ns + "nre", nre));
+        }
+
+        private XElement CancelHl7(XElement request)
+        {
+            XNamespace hl7 = "urn:hl7-org:v3";
+            string Id(string parent) => request.Descendants(hl7 + parent).Elements(hl7 + "id").Select(e => (string)e.Attribute("extension")).FirstOrDefault() ?? string.Empty;
+            string nre = Id("parentDocument"), cfMedico = Id("assignedAuthor");
+            var cancel = new XElement(hl7 + "AnnullaPrescrittoRichiesta", new XElement(hl7 + "nre", nre), new XElement(hl7 + "cfMedico", cfMedico));
+            var errors = Cancel(cancel).Descendants(TipoDati + "esito").Select(e => e.Value).ToList();
+            XElement Detail(string type, string code, string text, params object[] dataInfo) =>
+                new XElement(hl7 + "acknowledgementDetail", new XAttribute("type", type), new XAttribute("typeCode", type),
+                    new XElement(hl7 + "code", new XAttribute("code", code)), new XElement(hl7 + "text", text), dataInfo);
+            XElement Info(string name, string value) => new XElement(hl7 + "dataInfo", new XAttribute("Name", name), value);
+            var ack = new XElement(hl7 + "acknowledgement",
+                Detail("I", "FATAL_STD001", errors.Count == 0 ? "OK" : "KO", Info("PARENT_CODE", "OK")),
+                errors.Select(e => Detail("W", "ANN001", e, Info("PARENT_CODE", "ANN001"), Info("DETAIL", e))));
+            return new XElement(hl7 + "MCCI_IN000002UV01", ack);
         }
 
         private XElement View(XElement request)

@@ -28,6 +28,7 @@ namespace Gnostice.Documents
 
     public class ZoomChangedEventArgs : EventArgs
     {
+        public double ZoomPercent { get; set; }
     }
 
     public class Document
@@ -62,6 +63,8 @@ namespace Gnostice.Documents.Controls.WinForms
         public bool IsDocumentLoaded => ActiveDocument != null;
         public int Rotation { get; private set; }
 
+        public void LoadDocument(Stream stream, string password) => LoadDocument(stream);
+
         public void LoadDocument(Stream stream)
         {
             var ms = new MemoryStream();
@@ -88,7 +91,7 @@ namespace Gnostice.Documents.Controls.WinForms
         {
             Zoom.ZoomMode = ZoomMode.Custom;
             Zoom.ZoomPercent = percent;
-            ZoomChanged?.Invoke(this, new ZoomChangedEventArgs());
+            ZoomChanged?.Invoke(this, new ZoomChangedEventArgs { ZoomPercent = percent });
         }
     }
 }

@@ -5,7 +5,7 @@
 // accepted and the operation is read from the request element. It accepts plain SOAP and the
 // MTOM form (multipart/related with the plan zip as attachment; an MTOM client gets an MTOM reply,
 // the plan document as attachment), keeps in memory the plans it is
-// sent and answers from them. The same services in the JSON form of the regional plug-in
+// sent and answers from them. The NORLEBEX gateway (057) is answered too, in its own namespaces. The same services in the JSON form of the regional plug-in
 // PianiTerapeutici_Galvevia (177) are answered too: a JSON body is dispatched on the address's
 // last path segment (trasmissione / elenco / visualizzazione / annullamento).
 using System;
@@ -85,13 +85,17 @@ namespace PianiTerapeuticiServer
             // gateways (Veneto) take the user of the SAML assertion in the SOAP header instead.
             if (LastUser == "")
                 LastUser = XDocument.Parse(soap).Descendants().FirstOrDefault(e => e.Name.LocalName == "NameID")?.Value ?? "";
+            XElement request = XDocument.Parse(soap).Descendants().First(e => e.Name.LocalName == "Body").Elements().First();
+            // The NORLEBEX gateway (057) knows the doctor by the client certificate of the TLS session,
+            // which loopback HTTP lacks: the request's cfMedico stands for it, and it answers in its own namespaces.
+            bool norlebex = request.Name.NamespaceName.Contains(".sanita.norlebex.it");
+            if (LastUser == "" && norlebex)
+                LastUser = Value(request, "cfMedico") ?? "";
             if (LastUser == "")
             {
                 Reply(ctx, 401, Fault("Unauthorized: credenziali non presenti"));
                 return;
             }
-
-            XElement request = XDocument.Parse(soap).Descendants().First(e => e.Name.LocalName == "Body").Elements().First();
             string op = request.Name.LocalName;
             XElement reply;
             lock (sync)
@@ -102,6 +106,12 @@ namespace PianiTerapeuticiServer
                 else if (op == "AnnullamentoPianoTerapeuticoAifaRichiesta") reply = Annulla(request);
                 else { Reply(ctx, 500, Fault("Operazione non gestita: " + op)); return; }
             }
+            if (norlebex)
+                foreach (XElement e in reply.DescendantsAndSelf())
+                {
+                    e.Name = XName.Get(e.Name.LocalName, e.Name.NamespaceName.Replace(".xsd.sanita.finanze.it", ".xsd.pianiterapeutici.sanita.norlebex.it-v1.0"));
+                    e.Attributes("xmlns").Remove();
+                }
             XNamespace soapNs = "http://schemas.xmlsoap.org/soap/envelope/";
             var envelope = new XElement(soapNs + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", soapNs), new XElement(soapNs + "Body", reply));
             // An MTOM client (multipart/related send, or the plain-text view request of the

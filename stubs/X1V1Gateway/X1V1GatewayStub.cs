@@ -12,6 +12,8 @@
 //   unique id is asked;
 // - an ITI-18 AdhocQueryRequest (registry stored query): answers with the kept document entries whose patient id
 //   equals the query's $XDSDocumentEntryPatientId (and, when given, whose unique id is in $XDSDocumentEntryUniqueId);
+// - a demat NRECancellationRequest (the national gate's cancellation, 015 DEMAT_X1V1): answers with the cancellation
+//   receipt (AnnullaPrescrittoRicevuta) for the NRE it names, outcome 0, or 48 with an error when it names none;
 // - any other request: answers with the request body itself inside a response envelope.
 // Every request but the token request must carry, in its wsse:Security header, an assertion this stand-in issued
 // (SOAP fault "Unauthorized" otherwise).
@@ -105,6 +107,8 @@ namespace X1V1GatewayServer
                 Retrieve(ctx, content, soap);
             else if (name == "AdhocQueryRequest")
                 StoredQuery(ctx, content, soap);
+            else if (name == "NRECancellationRequest")
+                Cancel(ctx, content, soap);
             else
                 Reply(ctx, 200, Envelope(soap, new XElement(content.Name.Namespace + (name + "Response"), content.Nodes())));
         }
@@ -252,6 +256,17 @@ namespace X1V1GatewayServer
             Reply(ctx, 200, Envelope(soap, new XElement(Query + "AdhocQueryResponse",
                 new XAttribute("status", "urn:oasis:names:tc:ebxml-regrep:ResponseStatusType:Success"),
                 new XElement(Rim + "RegistryObjectList", found))));
+        }
+
+        private void Cancel(HttpListenerContext ctx, XElement content, XNamespace soap)
+        {
+            XNamespace ws = "http://ws.gatewayinvioprescrizioni.melsarix.sanita.finanze.it/types/WSGatewayInvioPrescrizioni-v1_0.xsd";
+            string nre = ((string)content.Elements().FirstOrDefault(e => e.Name.LocalName == "NRE") ?? string.Empty).Trim();
+            var receipt = new XElement(ws + "AnnullaPrescrittoRicevuta", new XAttribute(XNamespace.Xmlns + "ws", ws.NamespaceName),
+                new XElement("codEsitoAnnullamento", nre.Length > 0 ? "0" : "48"), new XElement("NRE", nre));
+            if (nre.Length == 0)
+                receipt.Add(new XElement("errore", new XElement("codEsito", "5002"), new XElement("esito", "NRE mancante"), new XElement("progPresc", "0"), new XElement("tipoErrore", "1")));
+            Reply(ctx, 200, Envelope(soap, receipt));
         }
 
         private static string Identifier(XElement entry, string scheme)

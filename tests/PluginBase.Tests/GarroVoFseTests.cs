@@ -12,14 +12,18 @@ using Eu.Teltaza.MilleCommons.Beans;
 using Microsoft.Win32;
 using MilleBridge;
 using MilleBridge.Queue;
-using Utility;
 using QueueConsumer;
+using Utility;
 using X1V1GatewayServer;
 using Xunit;
 
 namespace PluginBase.Tests
 {
-    /// <summary>The GARROVO FSE queue plug-in (132) run by QueueConsumer's loader against the X1V1 gateway stand-in.</summary>
+    /// <summary>
+    /// The GARROVO FSE queue plug-in (132, on PluginBaseX1V1) as QueueConsumer runs it, against the X1V1 gateway stand-in:
+    /// a non-legacy row (Base64 document, request_xml naming the patient's TS code and fiscal code) is checked against
+    /// the stored patient after the gateway login.
+    /// </summary>
     public class GarroVoFseTests : IDisposable
     {
         private const string Project = "1802932358";
@@ -33,6 +37,7 @@ namespace PluginBase.Tests
             string url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
             l.Stop();
             gateway = new X1V1GatewayStub(url, new Dictionary<string, string> { { Cf, "secret" } });
+            // X1V1PluginTests' static set-up gives this process its registry and the database DSN.
             var db = X1V1PluginTests.Db;
             using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
             {
@@ -56,7 +61,7 @@ namespace PluginBase.Tests
         public void Dispose() { gateway.Dispose(); }
 
         [Fact]
-        public void LegacyRow()
+        public void ARowForAPatientTheDatabaseDoesNotHoldIsClosedUnsentAfterTheLogin()
         {
             var db = X1V1PluginTests.Db;
             var medico = new User { IdMw = new IdMwUser("P" + MilleBridgeUtility.getUid(6)), CodiceFiscale = Cf, CodiceRegione = "190", Tipo = TipoUtente.PRESCRIBENTE };
@@ -67,22 +72,21 @@ namespace PluginBase.Tests
             Globals.User = new ACNUser(medico);
             EncryptedCredentialsWrapper.SetCredenziali(Project, false, string.Empty, medico, new Credenziali { Username = Cf, Password = "secret" }, db);
 
-            try { millewin.GetIdPrivatoMedTrackPaziente("9140182754", null); } catch (Exception e) { File.WriteAllText("/tmp/g10/npe.txt", e.ToString()); }
-            string fo = "<?xml version=\"1.0\"?><doc><p>Referto</p></doc>";
             var parametri = new Dictionary<string, QueueParameter>();
             parametri.AddParameter(QueueParameter.TIPO_DP, "SAAAC");
             parametri.AddParameter(QueueParameter.XML_TYPE, "XML");
             parametri.AddParameter(QueueParameter.XML_FILENAME, "richiesta.xml");
             parametri.AddParameter(QueueParameter.MODO_INS, QueueParameter.MODO_INS_AUTO);
             parametri.AddParameter("legacy", "false");
-            parametri.AddParameter("request_xml", "<gs1:XDW.WorkflowDocument xmlns:gs1=\"urn:ihe:iti:xdw:2011\" xmlns:hl7=\"urn:hl7-org:v3\"><gs1:recipients><gs1:intendedRecipient><gs1:addr><hl7:streetAddressLine>TS_PATIENT_CODE=T=123^x</hl7:streetAddressLine><hl7:streetAddressLine>TaxID=a|NI$" + Cf + "^x</hl7:streetAddressLine></gs1:addr></gs1:intendedRecipient></gs1:recipients></gs1:XDW.WorkflowDocument>");
             parametri.AddParameter("json_request", "true");
-            parametri.AddParameter("external_code", Guid.NewGuid().ToString("N").Substring(0, 22));
-            parametri.AddParameter("documents_to_print", "<printStream><type>application/xml</type><value>" + Convert.ToBase64String(Encoding.UTF8.GetBytes(fo)) + "</value></printStream>");
+            parametri.AddParameter("external_code", Guid.NewGuid().ToString("N").Substring(0, IdMwPatient.IdLength));
+            parametri.AddParameter("request_xml", "<gs1:XDW.WorkflowDocument xmlns:gs1=\"urn:ihe:iti:xdw:2011\" xmlns:hl7=\"urn:hl7-org:v3\"><gs1:recipients><gs1:intendedRecipient><gs1:addr>"
+                + "<hl7:streetAddressLine>TS_PATIENT_CODE=T=123^x</hl7:streetAddressLine><hl7:streetAddressLine>TaxID=a|NI$" + Cf + "^x</hl7:streetAddressLine>"
+                + "</gs1:addr></gs1:intendedRecipient></gs1:recipients></gs1:XDW.WorkflowDocument>");
             var row = new QueueEntry
             {
                 Id = Guid.NewGuid().ToString(), ProjectName = Project, Status = "N", UserIdMw = medico.IdMw, RecordType = "C",
-                Data = Convert.ToBase64String(Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><doc/>")), DataSend = parametri.EncodeParameters(), DateIns = DateTime.Now, DateUpd = DateTime.Now,
+                Data = Convert.ToBase64String(Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><referto/>")), DataSend = parametri.EncodeParameters(), DateIns = DateTime.Now, DateUpd = DateTime.Now,
             };
             using (var dao = new QueueConsumerDao(db))
                 dao.Create(row);
@@ -99,8 +103,11 @@ namespace PluginBase.Tests
             QueueEntry done;
             using (var dao = new QueueConsumerDao(db))
                 done = dao.Get(row.Id);
-            File.WriteAllText("/tmp/g10/out.txt", done.Status + "\n" + done.Response + "\n" + done.Data + "\n" + string.Join("\n----\n", gateway.Requests));
-            Assert.True(false, done.Status + " " + done.Response);
+
+            Assert.True("7" == done.Status && done.Response.StartsWith("Errore in verifica dati assistito"), done.Status + " " + done.Response);
+            Assert.Equal(string.Empty, done.Data ?? string.Empty);
+            Assert.Contains(gateway.Requests, r => r.Contains(Cf));
+            Assert.Single(gateway.Requests);
         }
     }
 }

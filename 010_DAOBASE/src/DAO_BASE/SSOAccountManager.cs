@@ -30,7 +30,11 @@ namespace DAO_BASE
             /// <summary>Uses a kept token and keeps each new one.</summary>
             ReadWrite = 2,
             /// <summary>Keeps the token in this process only, per user and project.</summary>
-            InMemory = 3
+            InMemory = 3,
+            /// <summary>The tray client's (086) name for InMemory.</summary>
+            CurrentDataOnly = InMemory,
+            /// <summary>The tray client's (086) name for ReadWrite.</summary>
+            All = ReadWrite
         }
 
         private const string TokenName = "SSO_ACCESS_TOKEN";

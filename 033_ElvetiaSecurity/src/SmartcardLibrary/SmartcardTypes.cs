@@ -34,7 +34,9 @@ namespace Elvetia.Security.SmartcardLibrary {
     public enum SmartcardState {
         None,
         Inserted,
-        Ejected
+        Ejected,
+        // The state 122 PelleRa's Main starts in, before any card notification
+        IN_CMD
     }
 
     /// <summary>

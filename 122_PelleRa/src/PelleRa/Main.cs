@@ -245,6 +245,9 @@ namespace PelleRa
                             pin = "1234";
 
                         authenticationCertificate = new X509Certificate2(filename, pin);
+                        // The card data written below are the local certificate's, as GetCertificate sets them for the card's
+                        pinSmartCard = pin;
+                        certSerialNumber = authenticationCertificate.SerialNumber;
                     }
                     catch (Exception ex)
                     {

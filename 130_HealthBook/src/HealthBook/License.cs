@@ -20,7 +20,7 @@ namespace HealthBook
 
         public System.DateTime ExpireDate { get; set; }
 
-        public List<Message> Messages { get; set; }
+        public List<LicenseMessage> Messages { get; set; }
 
         public LicenseStatus GetStatus()
         {
@@ -46,7 +46,7 @@ namespace HealthBook
 
 
 
-    public class Message
+    public class LicenseMessage
     {
 
         public System.String Id { get; set; }

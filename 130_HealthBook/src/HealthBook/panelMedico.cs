@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Elvetia.Millewin.Contract;
-using MyHealthBook.Manager;
 using MyHealthBook.Web.Api.Dto;
 using System.Reflection;
 

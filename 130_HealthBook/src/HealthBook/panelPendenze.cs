@@ -723,12 +723,12 @@ namespace HealthBook
                                 {
                                     Importer import = new Importer();
                                     bool isSent = import.InviaAllegato(true, descrAllegato.IdMedico.IdEsa, myUser.IdMw.IdEsa, descrAllegato.IdPazienteMw.IdEsa,
-                                        descrAllegato.Id.StringToHex(), descrAllegato.Tipo.ToString().Substring(0, 1).ToLowerInvariant(), descrAllegato.Pagina, ref MessaggioRitorno);
+                                        descrAllegato.Id.StringToHex(), descrAllegato.Tipo.ToString().Substring(0, 1).ToLowerInvariant(), descrAllegato.Pagina, out MessaggioRitorno);
                                     
                                     if (isSent)
                                     {
                                         isSent = import.InviaAllegato(true, descrAllegato.IdMedico.IdEsa, myUser.IdMw.IdEsa, descrAllegato.IdPazienteMw.IdEsa,
-                                            string.Empty, string.Empty, 0, ref MessaggioRitorno);
+                                            string.Empty, string.Empty, 0, out MessaggioRitorno);
                                     }
 
                                     if (!isSent)
@@ -1647,7 +1647,7 @@ namespace HealthBook
                 }
                 if (_tipoPendenza == "RICHIESTA")
                 {
-                    if (e.ColumnIndex == dataGridView_pendenze.Columns["Confezioni"].Index)
+                    if (e.ColumnIndex == dataGridView_pendenze.Columns["Confezioni"]?.Index)
                     {
                         if (dataGridView_pendenze.Rows[e.RowIndex].Cells["MINSAN"].Value?.ToString() == "999")
                         {
@@ -1655,6 +1655,10 @@ namespace HealthBook
                         }
                     }
                 }
+            }
+            catch (ArgumentException)
+            {
+                // A column not bound (yet): Mono's grid re-binds when its handle is made and formats cells meanwhile.
             }
             catch (Exception ex)
             {

@@ -31,6 +31,11 @@ namespace Elvetia.NORVATEC.Dao.implAdo
             // after construction are not picked up by this DAO.
             _connectionString = "Server=" + GlobalsNorvatec.BackEnd.HostName + ";UID=" + GlobalsNorvatec.BackEnd.UserName + ";PWD=" + GlobalsNorvatec.BackEnd.UserPassword + ";Database=" + GlobalsNorvatec.BackEnd.DataBaseName + ";Port=" + GlobalsNorvatec.BackEnd.PortNumber.ToString();
         }
+
+        public AdoUserDao(string serverip, string database, string uid, string pwd, string port)
+        {
+            _connectionString = "Server=" + serverip + ";UID=" + uid + ";PWD=" + pwd + ";Database=" + database + ";Port=" + port;
+        }
        
 
         private void AddParameters(DbCommand command, User user)

@@ -1508,8 +1508,8 @@ namespace NorvatecFrameworkBLEngine
                     {
                         pDllFilename = "SOLE";
                         progetto = "SOLE";
-                        Dparameters.AddParameter("Progetto_filename", "Eu.Dedalus.MilleDemat.DEMAT_SOLE.dll");
-                        Dparameters.AddParameter("Progetto_assembly_name", "Eu.Dedalus.MilleDemat.DEMAT_SOLE");
+                        Dparameters.AddParameter("Progetto_filename", "Eu.Teltaza.MilleDemat.dll");
+                        Dparameters.AddParameter("Progetto_assembly_name", "Eu.Teltaza.MilleDemat.DEMAT_SOLE");
                         // SOLE sets its own DLL and assembly names above, so the generic DEMAT_
                         // naming below is skipped for it.
                         isSoleExcluded = true;

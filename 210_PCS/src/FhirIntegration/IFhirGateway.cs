@@ -23,17 +23,17 @@ namespace FhirIntegration
         /// <summary>
         /// The bundle argument lets a resource be read from an already fetched bundle.
         /// </summary>
-        TResource Read<TResource>(string location, Bundle bundle, string endpointFHIR) where TResource : Resource;
+        TResource Read<TResource>(string location, Bundle bundle = null, string endpointFHIR = null) where TResource : Resource;
 
         TResource Update<TResource>(TResource resource, Bundle bundle)
         where TResource : Resource;
 
-        bool DoNotPerform(ProcedureRequest request, Bundle bundle, bool microEpr, string endpointFHIR);
+        bool DoNotPerform(ServiceRequest request, Bundle bundle, bool microEpr, string endpointFHIR);
 
         /// <summary>
         /// Results come back as a Bundle, so callers must page through its entries.
         /// </summary>
-        Bundle Search<TResource>(Hl7.Fhir.Rest.SearchParams criteria, string endpointFHIR) where TResource : Resource;
+        Bundle Search<TResource>(Hl7.Fhir.Rest.SearchParams criteria, string endpointFHIR = null) where TResource : Resource;
 
         /// <summary>
         /// Returns fiscal codes for the patients referenced by the given care plans.

@@ -27,7 +27,7 @@ namespace PCS
                 // When the region has a non-empty PCS Location setting, the whole update goes
                 // through the gateway instead. In that case carePlanId and the bundle are not
                 // used, and no FHIR resource is read or updated here.
-                if (!String.IsNullOrEmpty(ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("PCS", "Location", "")))
+                if (!String.IsNullOrEmpty(Convert.ToString(ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("PCS", "Location", ""))))
                 {
                     // The gateway's result is returned as is, so this is the only path that can
                     // report false instead of throwing.
@@ -46,7 +46,7 @@ namespace PCS
                             // to form the read path.
                             string idToFind = item.Key.StartsWith("Procedure/") ? item.Key : ($"Procedure/{item.Key}");
 
-                            ProcedureRequest procedure = GetProxy().Read<ProcedureRequest>(idToFind, bundleForNonFhirService, null);
+                            ServiceRequest procedure = GetProxy().Read<ServiceRequest>(idToFind, bundleForNonFhirService, null);
 
                             // A request that cannot be read is skipped without error, and the care
                             // plan is still marked as ordered below.
@@ -55,11 +55,11 @@ namespace PCS
                                 // The NRE reference is always appended, even when CodNre is empty,
                                 // while IUP is added only when present. Each call appends again
                                 // rather than replacing earlier references.
-                                procedure.SupportingInfo.Add(new ResourceReference() { Identifier = new Identifier() { System = "NRE", Value = item.Value.CodNre } });
+                                procedure.SupportingInfo.Add(new ResourceReference() { Identifier = new Identifier() { System = "NRE", Value = item.Value.NreCode } });
 
-                                if (!string.IsNullOrEmpty(item.Value.CodIup))
+                                if (!string.IsNullOrEmpty(item.Value.IupCode))
                                 {
-                                    procedure.SupportingInfo.Add(new ResourceReference() { Identifier = new Identifier() { System = "IUP", Value = item.Value.CodIup } });
+                                    procedure.SupportingInfo.Add(new ResourceReference() { Identifier = new Identifier() { System = "IUP", Value = item.Value.IupCode } });
                                 }
 
                                 if (!string.IsNullOrEmpty(item.Value.DataRicetta))
@@ -112,7 +112,7 @@ namespace PCS
                                     procedure.Note.Add(new Annotation() { ElementId = "Promemoria", Text = item.Value.Base64Promemoria });
                                 }
 
-                                GetProxy().Update<ProcedureRequest>(procedure, bundleForNonFhirService);
+                                GetProxy().Update<ServiceRequest>(procedure, bundleForNonFhirService);
                             }
                         }
                         else if (item.Key.StartsWith("MedicationRequest"))
@@ -125,11 +125,11 @@ namespace PCS
 
                             if (medReq != null)
                             {
-                                medReq.SupportingInformation.Add(new ResourceReference() { Identifier = new Identifier() { System = "NRE", Value = item.Value.CodNre } });
+                                medReq.SupportingInformation.Add(new ResourceReference() { Identifier = new Identifier() { System = "NRE", Value = item.Value.NreCode } });
 
-                                if (!string.IsNullOrEmpty(item.Value.CodIup))
+                                if (!string.IsNullOrEmpty(item.Value.IupCode))
                                 {
-                                    medReq.SupportingInformation.Add(new ResourceReference() { Identifier = new Identifier() { System = "IUP", Value = item.Value.CodIup } });
+                                    medReq.SupportingInformation.Add(new ResourceReference() { Identifier = new Identifier() { System = "IUP", Value = item.Value.IupCode } });
                                 }
 
                                 if (!string.IsNullOrEmpty(item.Value.DataRicetta))
@@ -139,7 +139,7 @@ namespace PCS
 
                                 if (!string.IsNullOrEmpty(item.Value.CodEsenzione))
                                 {
-                                    medReq.Category = new CodeableConcept("ESENZIONE", item.Value.CodEsenzione, null);
+                                    medReq.Category = new List<CodeableConcept> { new CodeableConcept("ESENZIONE", item.Value.CodEsenzione, null) };
                                 }
 
                                 if (!string.IsNullOrEmpty(item.Value.CodPriorità))
@@ -147,16 +147,16 @@ namespace PCS
                                     switch (item.Value.CodPriorità)
                                     {
                                         case "D":
-                                            medReq.Priority = MedicationRequest.MedicationRequestPriority.Urgent;
+                                            medReq.Priority = RequestPriority.Urgent;
                                             break;
                                         case "B":
-                                            medReq.Priority = MedicationRequest.MedicationRequestPriority.Stat;
+                                            medReq.Priority = RequestPriority.Stat;
                                             break;
                                         case "U":
-                                            medReq.Priority = MedicationRequest.MedicationRequestPriority.Asap;
+                                            medReq.Priority = RequestPriority.Asap;
                                             break;
                                         default:
-                                            medReq.Priority = MedicationRequest.MedicationRequestPriority.Routine;
+                                            medReq.Priority = RequestPriority.Routine;
                                             break;
                                     }
                                 }

@@ -9,7 +9,6 @@ using log4net;
 using RestSharp;
 using Hl7.Fhir.Model;
 using Hl7.Fhir.Serialization;
-using PCS.Dao;
 using System.Data.SqlClient;
 using PCS.Helper;
 using PCS.Data;
@@ -17,7 +16,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Dao.PCS;
 using RestSharp.Validation;
-using PCS.Beans;
 using System.Xml.Linq;
 using PCS.Services.PDF;
 using X1V1;
@@ -28,7 +26,7 @@ namespace PCS
     {
         /// <summary>
         /// Builds the prescription XML for one care plan. The group's value holds the plan's
-        /// activities, either ProcedureRequest or MedicationRequest resources.
+        /// activities, either ServiceRequest or MedicationRequest resources.
         /// </summary>
         private string SerializeCarePlan(KeyValuePair<CarePlan, List<object>> group, DataStorage dts, string docType)
         {
@@ -61,8 +59,8 @@ namespace PCS
             root.Farmaci = new JArray();
 
             // Activities are sorted by the text of their type name, so anything whose string form
-            // does not contain "ProcedureRequest" never becomes a prestazione.
-            IEnumerable<object> procedures = actions.Where(item => Utility.ToString(item).Contains("ProcedureRequest"));
+            // does not contain "ServiceRequest" never becomes a prestazione.
+            IEnumerable<object> procedures = actions.Where(item => item.ToString().Contains("ServiceRequest"));
 
             object mainAction = null;
 
@@ -81,14 +79,14 @@ namespace PCS
                 }
             }
 
-            foreach( ProcedureRequest procedureToSend in procedures )
+            foreach( ServiceRequest procedureToSend in procedures )
             {
                 try
                 {
                     // The main service is left out of the entries and reported on each one as
                     // Servizio instead. Any other procedure that shares its code is skipped as
                     // well.
-                    if( mainAction != null && (mainAction as ProcedureRequest).Code.Coding.FirstOrDefault().Code == procedureToSend.Code.Coding.FirstOrDefault().Code )
+                    if( mainAction != null && (mainAction as ServiceRequest).Code.Coding.FirstOrDefault().Code == procedureToSend.Code.Coding.FirstOrDefault().Code )
                         continue;
 
                     dynamic entry = new JObject();
@@ -119,7 +117,7 @@ namespace PCS
                     {
                         // With a single instant, the date and the time fields carry the same
                         // timestamp.
-                        entryResourceResourceCode.DataPrescrizione = (procedureToSend.Occurrence as FhirDateTime).ToDateTime().Value.ToLocalTime().ToString("yyyyMMddHHmmss");
+                        entryResourceResourceCode.DataPrescrizione = (procedureToSend.Occurrence as FhirDateTime).ToDateTimeOffset(TimeSpan.Zero).ToLocalTime().ToString("yyyyMMddHHmmss");
                         entryResourceResourceCode.OraPrescrizione = entryResourceResourceCode.DataPrescrizione;
                     }
                     else if( procedureToSend.Occurrence is Period )
@@ -127,13 +125,13 @@ namespace PCS
                         // With a period, DataPrescrizione takes the start and OraPrescrizione
                         // takes the end. A missing bound throws, and the catch below drops that
                         // procedure.
-                        entryResourceResourceCode.DataPrescrizione = (procedureToSend.Occurrence as Period).StartElement.ToDateTime().Value.ToLocalTime().ToString("yyyyMMddHHmmss");
-                        entryResourceResourceCode.OraPrescrizione = (procedureToSend.Occurrence as Period).EndElement.ToDateTime().Value.ToLocalTime().ToString("yyyyMMddHHmmss");
+                        entryResourceResourceCode.DataPrescrizione = (procedureToSend.Occurrence as Period).StartElement.ToDateTimeOffset(TimeSpan.Zero).ToLocalTime().ToString("yyyyMMddHHmmss");
+                        entryResourceResourceCode.OraPrescrizione = (procedureToSend.Occurrence as Period).EndElement.ToDateTimeOffset(TimeSpan.Zero).ToLocalTime().ToString("yyyyMMddHHmmss");
                     }
 
                     if( mainAction != null )
                     {
-                        entryResourceResourceCode.Servizio = (mainAction as ProcedureRequest).Code.Coding.FirstOrDefault().Display; entryResourceResourceCode.DescrizioneServizio = (mainAction as ProcedureRequest).Code.Coding.FirstOrDefault().Display; entryResourceResourceCode.CodiceSistemaServizio = (mainAction as ProcedureRequest).Code.Coding.FirstOrDefault().Code;
+                        entryResourceResourceCode.Servizio = (mainAction as ServiceRequest).Code.Coding.FirstOrDefault().Display; entryResourceResourceCode.DescrizioneServizio = (mainAction as ServiceRequest).Code.Coding.FirstOrDefault().Display; entryResourceResourceCode.CodiceSistemaServizio = (mainAction as ServiceRequest).Code.Coding.FirstOrDefault().Code;
                     }
 
                     entry.Prodotto.Add(entryResourceResourceCode);
@@ -147,7 +145,7 @@ namespace PCS
 
             // Medications are grouped by code, so each drug code gives one Farmaci entry that
             // lists every request for it.
-            foreach( IGrouping<string, object> procedureRequestGroup in actions.Where(item => Utility.ToString(item).Contains("MedicationRequest")).GroupBy(GetMedicationCode) )
+            foreach( IGrouping<string, object> procedureRequestGroup in actions.Where(item => item.ToString().Contains("MedicationRequest")).GroupBy(GetMedicationCode) )
             {
                 dynamic entry = new JObject();
 

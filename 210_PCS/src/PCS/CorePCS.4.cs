@@ -150,9 +150,9 @@ namespace PCS
                         //get procedure requests
                         foreach (var pr in carePlan.Activity)
                         {
-                            if (pr.Reference.Reference.StartsWith("ProcedureRequest"))
+                            if (pr.Reference.Reference.StartsWith("ServiceRequest"))
                             {
-                                ProcedureRequest procedureRequest = GetProxy().Read<ProcedureRequest>(pr.Reference.Reference, fhir);
+                                ServiceRequest procedureRequest = GetProxy().Read<ServiceRequest>(pr.Reference.Reference, fhir);
                                 csSource[carePlan].Add(procedureRequest);
                             }
                         }
@@ -189,12 +189,12 @@ namespace PCS
                             // On the tagged path only ProcedureRequests are added, because
                             // MedicationRequests are added only on the untagged path, which never
                             // reaches this update.
-                            foreach (ProcedureRequest pr in csSource[carePlan])
+                            foreach (ServiceRequest pr in csSource[carePlan])
                             {
                                 // Each request must still carry a TO_BE_SENT tag. Find returns
                                 // null otherwise, and setting Code on it throws. The catch below
                                 // then logs the error and skips the remaining updates.
-                                pr.Status = RequestStatus.Suspended;
+                                pr.Status = RequestStatus.OnHold;
                                 pr.Meta.Tag.Find((q) => q.Code == "TO_BE_SENT").Code = "TO_BE_SENT_FORWARDED";
                                 GetProxy().Update(pr, fhir);
                             }
@@ -208,10 +208,10 @@ namespace PCS
                 nErrors++;
                 foreach (RequestGroup.ActionComponent ac in GetProxy().Read<RequestGroup>(carePlan.Activity.Find(q => q.Reference.Reference.StartsWith("RequestGroup")).Reference.Reference, fhir).Action)
                 {
-                    // Any action that is not a ProcedureRequest is read as a MedicationRequest.
-                    if (ac.Resource.Reference.StartsWith("ProcedureRequest"))
+                    // Any action that is not a ServiceRequest is read as a MedicationRequest.
+                    if (ac.Resource.Reference.StartsWith("ServiceRequest"))
                     {
-                        ProcedureRequest pr = GetProxy().Read<ProcedureRequest>(ac.Resource.Reference, fhir);
+                        ServiceRequest pr = GetProxy().Read<ServiceRequest>(ac.Resource.Reference, fhir);
                         csSource[carePlan].Add(pr);
 
                     }
@@ -352,7 +352,7 @@ namespace PCS
             }
         }
 
-        private void ExportPaiXml(Dictionary<CarePlan, List<ProcedureRequest>> csSource)
+        private void ExportPaiXml(Dictionary<CarePlan, List<ServiceRequest>> csSource)
         {
             XML.PaiManagerXMLObject pmo = new XML.PaiManagerXMLObject()
             {
@@ -379,7 +379,7 @@ namespace PCS
                     CODICE_FISCALE = p.CodiceFiscale,
                     COMUNE_NASCITA = p.ComuneNascita,
                     DATA_NASCITA = p.DataNascita == null ? "" : p.DataNascita.Value.ToString("yyyy-MM-dd"),
-                    SESSO = ((Eu.Teltaza.MilleCommons.Beans.Sesso)p.Sesso) == IPaziente.MASCHIO ? "M" : "F",
+                    SESSO = ((Eu.Teltaza.MilleCommons.Beans.Sesso)p.Sesso) == Eu.Teltaza.MilleCommons.Beans.Sesso.MASCHIO ? "M" : "F",
                     Prestazione = new List<Prestazione>()
                 };
                 
@@ -388,7 +388,7 @@ namespace PCS
                     anagraficaAssistito.Prestazione.Add(new Prestazione()
                     {
                         RIF_PAI = "CarePlan/" + key.Key.Id,
-                        RIF_CM_PRESTAZIONE = "ProcedureRequest/" + procedure.Id,
+                        RIF_CM_PRESTAZIONE = "ServiceRequest/" + procedure.Id,
                         COD_PREST_REG = procedure.Code.Coding.FirstOrDefault().Code,
                         DATA_PREVISTA = procedure.Occurrence.ToString()
                     });

@@ -1,18 +1,13 @@
 using Beans;
 using Beans.Interface;
-using DAO.CarePlanConfig;
 using Dao.PCS;
 using Eu.Teltaza.MilleCommons.Utility;
-using HemaParser.Data;
 using Hl7.Fhir.Model;
 using Hl7.Fhir.Rest;
-using Logger;
-using Millewin.MedicoDiBase;
 using MilleBridge;
 using MilleBridge.Adapter;
 using Newtonsoft.Json.Linq;
 using PCS.Data;
-using PCS.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,12 +64,12 @@ namespace PCS
             {
                 // The whole operation runs only when a PCS plug-in database name is configured for
                 // the region.
-                if (!string.IsNullOrEmpty(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(global::Millewin.MedicoDiBase.PluginResources.PluginResources.PCS_PLUGIN_DB_NAME, global::Millewin.MedicoDiBase.PluginResources.PluginResources.PCS_PLUGIN_DB_NAME_KEY_LOCATION, "")))
+                if (!string.IsNullOrEmpty(Convert.ToString(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(global::Millewin.MedicoDiBase.PluginResources.PluginResources.PCS_PLUGIN_DB_NAME, global::Millewin.MedicoDiBase.PluginResources.PluginResources.PCS_PLUGIN_DB_NAME_KEY_LOCATION, ""))))
                 {
 
                     var serializer = new XmlSerializer(typeof(PCS.Data.Pai));
 
-                    string organization = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(global::Millewin.MedicoDiBase.PluginResources.PluginResources.MINT_PLUGIN_STRING_NULL_VALUE, global::Millewin.MedicoDiBase.PluginResources.PluginResources.MBP_PLUGIN_CONFIG_KEY_SERVER_SPECIFIC_CNN, "");
+                    string organization = Convert.ToString(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(global::Millewin.MedicoDiBase.PluginResources.PluginResources.MINT_PLUGIN_STRING_NULL_VALUE, global::Millewin.MedicoDiBase.PluginResources.PluginResources.MBP_PLUGIN_CONFIG_KEY_SERVER_SPECIFIC_CNN, ""));
                     // The organization value is used as the prefix of every PUT URL in the bundle;
                     // "Organization" is the fallback.
                     if (string.IsNullOrEmpty(organization))
@@ -108,9 +103,9 @@ namespace PCS
                         foreach (global::PCS.Data.Esame esame in pai.Followup.Diagnostica.Esame)
                         {
                             // Bare ids get the resource type prefixed, e.g. "123" becomes
-                            // "ProcedureRequest/123".
-                            var procedure = esame.Pianificazione.Procedura.StartsWith("ProcedureRequest") ? esame.Pianificazione.Procedura : "ProcedureRequest/" + esame.Pianificazione.Procedura;
-                            var procedureRequest = GetProxy().Read<ProcedureRequest>(procedure);
+                            // "ServiceRequest/123".
+                            var procedure = esame.Pianificazione.Procedura.StartsWith("ServiceRequest") ? esame.Pianificazione.Procedura : "ServiceRequest/" + esame.Pianificazione.Procedura;
+                            var procedureRequest = GetProxy().Read<ServiceRequest>(procedure);
                             if (procedureRequest != null)
                             {
                                 // An unset flag is treated as false so the comparison below sees a
@@ -135,7 +130,7 @@ namespace PCS
                                         {
                                             Value = new Identifier(PCScfDizionario.PCS_PLUGIN_XSI_NAMESPACE, "true")
                                         });
-                                        procedureRequest.Status = RequestStatus.Cancelled;
+                                        procedureRequest.Status = RequestStatus.Revoked;
                                         procedureRequest.Meta.Tag.Find(x => x.Code == "MTBPCSPROCPH").Code = "MTBPCSPROCRICPH";
                                     }
                                     else
@@ -143,7 +138,7 @@ namespace PCS
                                         // Out of hospital: the request is suspended rather than
                                         // restored, and the marker extension is removed.
                                         procedureRequest.DoNotPerform = false;
-                                        procedureRequest.Status = RequestStatus.Suspended;
+                                        procedureRequest.Status = RequestStatus.OnHold;
                                         procedureRequest.DoNotPerformElement.Extension?.Clear();
                                     }
                                     hasDrop = true;
@@ -151,7 +146,7 @@ namespace PCS
                                     {
                                         FullUrl = "urn:uuid:" + procedureRequest.Id,
                                         Resource = procedureRequest,
-                                        Request = new Bundle.RequestComponent { Method = Bundle.HTTPVerb.PUT, Url = organization + "/ProcedureRequest/" + procedureRequest.Id }
+                                        Request = new Bundle.RequestComponent { Method = Bundle.HTTPVerb.PUT, Url = organization + "/ServiceRequest/" + procedureRequest.Id }
                                     });
                                 }
                             }
@@ -213,9 +208,9 @@ namespace PCS
                 var paziente = pazienteBaseAdapter.GetPatientFromCF(xPaziente.Attributes["codicefiscale"].Value);
                 // Each list is sorted by insertion date, newest first, so the GetLatest helpers
                 // can take the first element.
-                var bmis = misureAdapter.GetBmiByPatient(paziente.Id, null, true)?.OrderByDescending(d => d.DataInserimento).ToList();
-                var weights = misureAdapter.GetMisurePesoByPatient(paziente.Id, null, true)?.OrderByDescending(d => d.DataInserimento).ToList();
-                var heights = misureAdapter.GetAltezzeByPatient(paziente.Id, null, true)?.OrderByDescending(d => d.DataInserimento).ToList();
+                var bmis = misureAdapter.GetBmiByPatient(paziente.Id, null, true)?.OrderByDescending(d => d.DataAggiornamento).ToList();
+                var weights = misureAdapter.GetMisurePesoByPatient(paziente.Id, null, true)?.OrderByDescending(d => d.DataAggiornamento).ToList();
+                var heights = misureAdapter.GetAltezzeByPatient(paziente.Id, null, true)?.OrderByDescending(d => d.DataAggiornamento).ToList();
                 var bmi = GetLatestBmi(bmis);
                 var weight = GetLatestWeight(weights);
                 var height = GetLatestHeight(heights);

@@ -23,7 +23,7 @@ namespace PCS
         {
 
 
-            string url = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("/remote_PCS/apilogin" + "/", "url", "");
+            string url = Convert.ToString(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("/remote_PCS/apilogin" + "/", "url", ""));
             if (string.IsNullOrEmpty(url))
             {
                 // URL di default
@@ -76,7 +76,7 @@ namespace PCS
 
         private string EncodeContextPayload(string token, string userCF, string nomeUtente, string cognomeUtente, string pazCF, string jwt)
         {
-            string url = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("/remote_PCS/apiswitch" + "/", "url", "");
+            string url = Convert.ToString(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("/remote_PCS/apiswitch" + "/", "url", ""));
             if (string.IsNullOrEmpty(url))
             {
                 // URL di default
@@ -113,7 +113,7 @@ namespace PCS
 
         private string RequestCaseToken(string token, string jsonAperturaPratica)
         {
-            string url = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("/remote_PCS/apiswitch" + "/", "url", "");
+            string url = Convert.ToString(DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("/remote_PCS/apiswitch" + "/", "url", ""));
             if (string.IsNullOrEmpty(url))
             {
                 // URL di default

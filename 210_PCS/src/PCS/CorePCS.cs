@@ -12,9 +12,7 @@ using MilleBridge;
 using MilleBridge.Adapter;
 using Elvetia.Log;
 using MilleBridge.Adapter.Interface;
-using MilleBridge.ClientGateway;
 using Hl7.Fhir.Utility;
-using MilleBridge.Utility;
 using RestSharp;
 using Utility;
 using Millewin;
@@ -190,7 +188,7 @@ namespace PCS
                 }
                 
                 //Senza questo non funziona, va inizializzata 1 volta la connessione verso il server
-                this.LoadCatalog(((INorvatecUser)this.GetUser()).CodiceFiscale);
+                this.LaunchSubscribe(((INorvatecUser)this.GetUser()).CodiceFiscale);
 
                 // Bisogna caricare il catalogo delle prestazioni in memoria
                 this.catalogItems = Data.CatalogoItem.GetCatalogoPrestazioni();

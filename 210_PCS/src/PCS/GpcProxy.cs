@@ -109,7 +109,7 @@ namespace PCS
                     #region CarePlan
                     Hl7.Fhir.Model.CarePlan carePlan = new Hl7.Fhir.Model.CarePlan();
                     carePlan.Id = location.Replace(DecoderTable.Decode(1048915780 ^ 1048915186), "");
-                    carePlan.Author.Add(new ResourceReference() { Reference = ((INorvatecUser)Medico).CodiceFiscale });
+                    carePlan.Author = new ResourceReference() { Reference = ((INorvatecUser)Medico).CodiceFiscale };
                     carePlan.Subject = new ResourceReference();
                     carePlan.Subject.Reference = MW_paziente.CodiceFiscale;
 
@@ -139,7 +139,7 @@ namespace PCS
                     {
                         try
                         {
-                            ProcedureRequest procedRequest = new ProcedureRequest();
+                            ServiceRequest procedRequest = new ServiceRequest();
                             procedRequest.Id = esame.Pianificazione.Procedura;
                             procedRequest.Code = new CodeableConcept()
                             {
@@ -363,7 +363,7 @@ namespace PCS
 
                             // The raw prescription XML is stored with the patient before it is
                             // parsed. Read and Update later deserialize it again from storage to
-                            // match ProcedureRequest and MedicationRequest ids against
+                            // match ServiceRequest and MedicationRequest ids against
                             // RIF_CM_PRESTAZIONE.
                             dataStorage.ExternalData = blob.Content;
                             DataStorage.Set(MW_paziente.IdMw, MW_paziente.IDTitolare, dataStorage, _dbConnectionParams);
@@ -412,7 +412,7 @@ namespace PCS
                                 // ProcedureRequests with a planned date taken from DATA_PREVISTA.
                                 if (prestazione.TIPO_PREST != DecoderTable.Decode(1393663070 ^ 1393655820))
                                 {
-                                    ProcedureRequest procedRequest = new ProcedureRequest();
+                                    ServiceRequest procedRequest = new ServiceRequest();
                                     procedRequest.Id = prestazione.RIF_CM_PRESTAZIONE;
                                     procedRequest.Code = new CodeableConcept()
                                     {
@@ -436,7 +436,7 @@ namespace PCS
                                     requestGroup.Action.Add(new RequestGroup.ActionComponent()
                                     {
                                         Timing = new FhirDateTime(DateTime.Now),
-                                        Resource = new ResourceReference("ProcedureRequest/" + prestazione.RIF_CM_PRESTAZIONE)
+                                        Resource = new ResourceReference("ServiceRequest/" + prestazione.RIF_CM_PRESTAZIONE)
                                     });
 
                                 }
@@ -547,9 +547,9 @@ namespace PCS
                         prescrizioni = (PRESCRIZIONI_REQUEST)typeSerializer.Deserialize(reader);
                     }
 
-                    foreach (Bundle.EntryComponent procedureEntry in bundle.Entry.FindAll(en => en.Resource.GetType() == typeof(ProcedureRequest)))
+                    foreach (Bundle.EntryComponent procedureEntry in bundle.Entry.FindAll(en => en.Resource.GetType() == typeof(ServiceRequest)))
                     {
-                        ProcedureRequest procedureRequest = (ProcedureRequest)procedureEntry.Resource;
+                        ServiceRequest procedureRequest = (ServiceRequest)procedureEntry.Resource;
                         HemaParser.Entities.Prestazione prestazione = prescrizioni.AnagraficaAssistito.Prestazione.Find(pr => pr.RIF_CM_PRESTAZIONE == procedureRequest.Id);
                         // Requests with no matching Prestazione are skipped and leave the stored
                         // XML as it was.
@@ -652,25 +652,25 @@ namespace PCS
                         }
                         if (medicationRequest.Category != null)
                         {
-                            if (medicationRequest.Category.Coding.FindAll(cat => cat.System == DecoderTable.Decode(1669499999 ^ 1669499125)).Count > 0)
+                            if (medicationRequest.Category.SelectMany(c => c.Coding).ToList().FindAll(cat => cat.System == DecoderTable.Decode(1669499999 ^ 1669499125)).Count > 0)
                             {
-                                prestazione.COD_ESENZIONE = medicationRequest.Category.Coding.FindAll(cat => cat.System == DecoderTable.Decode(1025959839 ^ -313984887 ^ -798090308)).FirstOrDefault().Code;
+                                prestazione.COD_ESENZIONE = medicationRequest.Category.SelectMany(c => c.Coding).ToList().FindAll(cat => cat.System == DecoderTable.Decode(1025959839 ^ -313984887 ^ -798090308)).FirstOrDefault().Code;
                             }
                         }
                         if (medicationRequest.Priority.HasValue)
                         {
                             switch (medicationRequest.Priority.Value)
                             {
-                                case MedicationRequest.MedicationRequestPriority.Stat:
+                                case RequestPriority.Stat:
                                     prestazione.COD_PRIORITA = DecoderTable.Decode((-427192710 + 558558730) ^ 131364972);
                                     break;
-                                case MedicationRequest.MedicationRequestPriority.Asap:
+                                case RequestPriority.Asap:
                                     prestazione.COD_PRIORITA = DecoderTable.Decode(-2122814171 ^ -2122815023);
                                     break;
-                                case MedicationRequest.MedicationRequestPriority.Urgent:
+                                case RequestPriority.Urgent:
                                     prestazione.COD_PRIORITA = DecoderTable.Decode(-116058150 ^ -116059340);
                                     break;
-                                case MedicationRequest.MedicationRequestPriority.Routine:
+                                case RequestPriority.Routine:
                                     prestazione.COD_PRIORITA = DecoderTable.Decode(-1178508638 ^ -1178501614);
                                     break;
                             }
@@ -1017,13 +1017,13 @@ namespace PCS
             scheda.Anagrafica.Cognome = MW_paziente.Cognome;
             scheda.Anagrafica.Nome = MW_paziente.Nome;
             // Sex is sent as 1 for male and 0 for anything else.
-            scheda.Anagrafica.Sesso = MW_paziente.Sesso == Sesso.MASCHILE ? (sbyte)1 : (sbyte)0;
+            scheda.Anagrafica.Sesso = MW_paziente.Sesso == Sesso.MASCHIO ? (sbyte)1 : (sbyte)0;
             scheda.Anagrafica.CapResidenza = MW_paziente.Residenza.Cap;
             scheda.Anagrafica.IndirizzoResidenza = MW_paziente.Residenza.Via;
             scheda.Anagrafica.ComuneResidenza = MW_paziente.Residenza.Comune.Nome;
             scheda.Anagrafica.SiglaProvinciaResidenza = MW_paziente.Residenza.Provincia;
 
-            scheda.ID = new id();
+            scheda.ID = new Identification();
             scheda.ID.CodiceFiscaleAssistito = MW_paziente.CodiceFiscale;
             scheda.ID.CodiceFiscaleMedico = MW_paziente.CFTitolare;
 
@@ -1177,12 +1177,17 @@ namespace PCS
             return mywork;
         }
 
-        public bool DoNotPerform(Hl7.Fhir.Model.ProcedureRequest resource, Bundle bundle, bool doNotPerform, string annotation)
+        public bool DoNotPerform(Hl7.Fhir.Model.ServiceRequest resource, Bundle bundle, bool doNotPerform, string annotation)
         {
             return true;
         }
 
-        public void SendQuestionnaire(string cfMedico, string cfPaziente, List<Tuple<string, string>> bisogni, List<Tuple<string, string>> icd9, bool? alcohol, decimal? bmi, decimal? peso, decimal? altezza)
+        public bool SendPrescription(Dictionary<string, Interfaces.ReturningValues> procedures)
+        {
+            return true;
+        }
+
+        public void SendQuestionnaire(string cfMedico, string cfPaziente, List<Tuple<string, string>> bisogni, List<Tuple<string, string>> icd9, bool? alcohol, int? bmi, int? peso, int? altezza)
         {
         }
     }

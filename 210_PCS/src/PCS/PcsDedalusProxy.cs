@@ -131,7 +131,7 @@ namespace PCS
                 using (var streamWriter = new StreamWriter(request.GetRequestStream()))
                 {
                     body = JsonConvert.SerializeObject(subscribe);
-                    rarwiLiv4PIpKnkVsbw.HttpTraceLogger.LogOutgoingRequest(body, request, "Subscribe");
+                    HttpTraceLogger.LogOutgoingRequest(body, request, "Subscribe");
                     streamWriter.Write(body);
                     streamWriter.Flush();
                     streamWriter.Close();
@@ -142,7 +142,7 @@ namespace PCS
                 {
                     json = streamReader.ReadToEnd();
                 }
-                rarwiLiv4PIpKnkVsbw.HttpTraceLogger.LogIncomingResponse(json, httpResponse, "Subscribe");
+                HttpTraceLogger.LogIncomingResponse(json, httpResponse, "Subscribe");
             }
             catch (Exception ex)
             {
@@ -393,7 +393,7 @@ namespace PCS
                 request.ContentType = "application/json";
                 request.Method = "GET";
                 request.Headers.Add("Authorization", "Bearer " + _jwtToken.Get());
-                rarwiLiv4PIpKnkVsbw.HttpTraceLogger.LogOutgoingRequest("", request, "ConsumeSubscription");
+                HttpTraceLogger.LogOutgoingRequest("", request, "ConsumeSubscription");
 
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
@@ -404,7 +404,7 @@ namespace PCS
                             s = reader.ReadToEnd();
                         }
                     }
-                    rarwiLiv4PIpKnkVsbw.HttpTraceLogger.LogIncomingResponse(s, response, "ConsumeSubscription");
+                    HttpTraceLogger.LogIncomingResponse(s, response, "ConsumeSubscription");
                 }
 
                 PCS.JSON.RootObject rootObject = JsonConvert.DeserializeObject<PCS.JSON.RootObject>(s);
@@ -525,14 +525,14 @@ namespace PCS
                 // An empty string passed as endpointFHIR is not null, so it would replace the
                 // configured endpoint; only null falls through to the configured value.
                 endpoint = endpointFHIR ?? endpoint;
-                var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, false)
+                var handler = new Hl7.Fhir.Rest.HttpClientEventHandler(); var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, messageHandler: handler) { Settings =
                 {
                     PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json,
                     PreferredReturn = Prefer.ReturnRepresentation,
                     Timeout = 30000
-                };
-                _client.OnBeforeRequest += Client_OnBeforeRequest;
-                _client.OnAfterResponse += Client_OnAfterResponse;
+                } };
+                handler.OnBeforeRequest += Client_OnBeforeRequest;
+                handler.OnAfterResponse += Client_OnAfterResponse;
                 ret = _client.Read<TResource>(location);
             }
             catch (Exception ex)
@@ -563,14 +563,14 @@ namespace PCS
 
                 endpoint = endpointFHIR ?? endpoint;
 
-                var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, false)
+                var handler = new Hl7.Fhir.Rest.HttpClientEventHandler(); var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, messageHandler: handler) { Settings =
                 {
                     PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json,
                     PreferredReturn = Prefer.ReturnRepresentation,
                     Timeout = 30000
-                };
-                _client.OnBeforeRequest += Client_OnBeforeRequest;
-                _client.OnAfterResponse += Client_OnAfterResponse;
+                } };
+                handler.OnBeforeRequest += Client_OnBeforeRequest;
+                handler.OnAfterResponse += Client_OnAfterResponse;
                 bundle = _client.Search<TResource>(criteria);
             }
             catch (Exception ex)
@@ -597,14 +597,14 @@ namespace PCS
                 {
                     endpoint = PcsResource.MILLEWIN_ENDPOINT_FHIR_STU3;
                 }
-                var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, false)
+                var handler = new Hl7.Fhir.Rest.HttpClientEventHandler(); var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, messageHandler: handler) { Settings =
                 {
                     PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json,
                     PreferredReturn = Prefer.ReturnRepresentation,
                     Timeout = 30000
-                };
-                _client.OnBeforeRequest += Client_OnBeforeRequest;
-                _client.OnAfterResponse += Client_OnAfterResponse;
+                } };
+                handler.OnBeforeRequest += Client_OnBeforeRequest;
+                handler.OnAfterResponse += Client_OnAfterResponse;
                 // The false argument makes the update unconditional, with no version check against
                 // the server copy.
                 ret = _client.Update(resource, false);
@@ -620,17 +620,17 @@ namespace PCS
         /// Attaches the bearer token to every FHIR client request, then builds a debug log entry.
         /// The header is added before the logging try block, so it is sent even if logging fails.
         /// </summary>
-        public void Client_OnBeforeRequest(object sender, Hl7.Fhir.Rest.BeforeRequestEventArgs e)
+        public void Client_OnBeforeRequest(object sender, Hl7.Fhir.Rest.BeforeHttpRequestEventArgs e)
         {
             string log = string.Empty;
             e.RawRequest.Headers.Add("Authorization", PcsResource.BEARER + _token);
             try
             {
-                log = e.RawRequest.Method + " " + e.RawRequest.Address.AbsoluteUri + " \r\n ";
-                foreach (string key in e.RawRequest.Headers.AllKeys)
+                log = e.RawRequest.Method + " " + e.RawRequest.RequestUri.AbsoluteUri + " \r\n ";
+                foreach (string key in e.RawRequest.Headers.Select(h => h.Key))
                 {
                     // The Authorization value is masked so the token never reaches the debug log.
-                    string value = string.Equals(key, "Authorization", StringComparison.OrdinalIgnoreCase) ? "***" : e.RawRequest.Headers[key];
+                    string value = string.Equals(key, "Authorization", StringComparison.OrdinalIgnoreCase) ? "***" : string.Join(",", e.RawRequest.Headers.GetValues(key));
                     log = log + key + "=" + value + " \r\n ";
                 }
 
@@ -650,14 +650,14 @@ namespace PCS
         /// Logs every response header and the UTF-8 body under the same _context label as the
         /// matching request, so the two entries can be paired.
         /// </summary>
-        public void Client_OnAfterResponse(object sender, Hl7.Fhir.Rest.AfterResponseEventArgs e)
+        public void Client_OnAfterResponse(object sender, Hl7.Fhir.Rest.AfterHttpResponseEventArgs e)
         {
             string log = string.Empty;
             try
             {
-                foreach (string key in e.RawResponse.Headers.AllKeys)
+                foreach (string key in e.RawResponse.Headers.Select(h => h.Key))
                 {
-                    log = String.Format("{0} \r\n - {1} = {2}", log, key, e.RawResponse.Headers[key]);
+                    log = String.Format("{0} \r\n - {1} = {2}", log, key, string.Join(",", e.RawResponse.Headers.GetValues(key)));
                 }
 
                 if (e.Body != null && e.Body.Length > 0)
@@ -681,7 +681,7 @@ namespace PCS
         /// Sends the supplied bundle and always returns false. Send errors are ignored, and
         /// resource, doNotPerform and annotation are not read.
         /// </summary>
-        public bool DoNotPerform(ProcedureRequest resource, Bundle bundle, bool doNotPerform, string annotation)
+        public bool DoNotPerform(ServiceRequest resource, Bundle bundle, bool doNotPerform, string annotation)
         {
             try
             {
@@ -756,18 +756,18 @@ namespace PCS
                 endpoint = PcsResource.MILLEWIN_ENDPOINT_FHIR_STU3;
             }
 
-            var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, false)
+            var handler = new Hl7.Fhir.Rest.HttpClientEventHandler(); var _client = new Hl7.Fhir.Rest.FhirClient(endpoint, messageHandler: handler) { Settings =
             {
                 PreferredFormat = Hl7.Fhir.Rest.ResourceFormat.Json,
                 PreferredReturn = Prefer.ReturnRepresentation,
                 Timeout = 60000
-            };
+            } };
             // Lets the parser accept enum codes that the STU3 model does not know, so one
             // unfamiliar code in the reply does not reject the whole response.
-            _client.ParserSettings.AllowUnrecognizedEnums = true;
+            _client.Settings.ParserSettings.AllowUnrecognizedEnums = true;
 
-            _client.OnBeforeRequest += Client_OnBeforeRequest;
-            _client.OnAfterResponse += Client_OnAfterResponse;
+            handler.OnBeforeRequest += Client_OnBeforeRequest;
+            handler.OnAfterResponse += Client_OnAfterResponse;
 
             Resource res = null;
             try
@@ -871,10 +871,10 @@ namespace PCS
             };
             // The questionnaire is embedded as a contained resource and referenced with a local
             // "#" id. It must match the contained Questionnaire id above.
-            pazienteQuestionnaireResponse.Questionnaire = new ResourceReference("#" + PcsResource.QUESTIONNAIRE_RESPONSE_TEST_ID);
+            pazienteQuestionnaireResponse.Questionnaire = "#" + PcsResource.QUESTIONNAIRE_RESPONSE_TEST_ID;
             pazienteQuestionnaireResponse.Status = QuestionnaireResponse.QuestionnaireResponseStatus.Completed;
             pazienteQuestionnaireResponse.Subject = new ResourceReference(PcsResource.FHIR_PATIENT_URL + pazienteId);
-            pazienteQuestionnaireResponse.Context = new ResourceReference(encounterId);
+            pazienteQuestionnaireResponse.Encounter = new ResourceReference(encounterId);
             pazienteQuestionnaireResponse.Authored = DateTime.Now.ToUniversalTime().ToString(PcsResource.DATE_FORMAT);
             pazienteQuestionnaireResponse.Author = new ResourceReference(PcsResource.FHIR_PRACTITIONER_URL + practitionerId);
             pazienteQuestionnaireResponse.Source = new ResourceReference(PcsResource.FHIR_PATIENT_URL + pazienteId);
@@ -1159,7 +1159,7 @@ namespace PCS
         /// <summary>
         /// Builds a prescription Task whose inputs reference every given procedure request. Keys
         /// that already start with "Procedu" are used as references unchanged; the others get the
-        /// "ProcedureRequest/" prefix. The request group identifier is taken from the first entry's
+        /// "ServiceRequest/" prefix. The request group identifier is taken from the first entry's
         /// NRE code, so an empty dictionary makes First throw.
         /// </summary>
         public bool SendPrescription(Dictionary<String, ReturningValues> procedures)
@@ -1187,7 +1187,7 @@ namespace PCS
 
             foreach (KeyValuePair<String, ReturningValues> el in procedures)
             {
-                string reference = el.Key.StartsWith("Procedu") ? el.Key : "ProcedureRequest/" + el.Key;
+                string reference = el.Key.StartsWith("Procedu") ? el.Key : "ServiceRequest/" + el.Key;
                 taskRx.Input.Add(new Task.ParameterComponent()
                 {
                     Type = new CodeableConcept()
@@ -1203,9 +1203,9 @@ namespace PCS
                     Value = new ResourceReference(reference)
                 });
             }
-            taskRx.Requester = new Task.RequesterComponent()
+            taskRx.Requester = new ResourceReference()
             {
-                Agent = new ResourceReference(PcsResource.TASK_REQUESTER_URL),
+                Reference = PcsResource.TASK_REQUESTER_URL,
             };
             taskRx.Restriction = new Task.RestrictionComponent()
             {

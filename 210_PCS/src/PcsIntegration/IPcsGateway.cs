@@ -26,7 +26,7 @@ namespace PcsIntegration
 
         string GetContextId(string patientId);
 
-        void UpdatePAI();
+        bool UpdatePAI(string carePlanId, System.Collections.Generic.Dictionary<string, ReturningValues> procedures, Hl7.Fhir.Model.Bundle bundleForNonFhirService);
 
         void DoNotPerform(string patientId, string notes);
 

@@ -5,7 +5,7 @@ using Eu.Teltaza.MilleCommons.Beans;
 namespace MilleBridge.Adapter.Interface
 {
     /// <summary>Users (practitioners) of the host database as beans of type T.</summary>
-    public interface IUserAdapter<T> : IDisposable
+    public partial interface IUserAdapter<T> : IDisposable
     {
         T GetUserFromId(string id);
         T GetUserFromCF(string codiceFiscale);

@@ -2209,7 +2209,9 @@ namespace DAO.Millewin
         {
             CDA,
             XML_ANNULLAMENTO_DEMAT,
-            XML_ANNULLAMENTO_DPCM
+            XML_ANNULLAMENTO_DPCM,
+            // A demat prescription sent through the X1V1 gateway (015 DEMAT_X1V1).
+            RichiestaDemat
         };
 
         public enum Silent

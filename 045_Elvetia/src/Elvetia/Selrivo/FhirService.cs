@@ -24,13 +24,13 @@ namespace Elvetia.Selrivo
                 : base(info, context) { }
         }
 
-        public FhirService(string baseUrl, LogExFunction delegateLog, LogFileFunction delegateLogFile) : base(baseUrl, delegateLog, delegateLogFile)
+        public FhirService(string baseUrl, LogExFunction delegateLog, LogFileFunction delegateLogFile) : base(baseUrl, (s, l, n) => delegateLog(s, l, n, null), delegateLogFile)
         {
         }
 
         public Bundle GetMyPatients(string cfMedico, string url)
         {
-            Type klass = Type.GetType("Hl7.Fhir.Model.Patient, Hl7.Fhir.STU3.Core");
+            Type klass = Type.GetType("Hl7.Fhir.Model.Patient, Hl7.Fhir.R4B");
             string saml = Encoding.UTF8.GetString(Convert.FromBase64String(Base64SamlToken));
             return (Bundle)FhirServiceSearchCore(
                 string.IsNullOrEmpty(url) ? "https://fhir-gateway.example/getMyPatients" : url,

@@ -7,6 +7,7 @@ using Patient = Hl7.Fhir.Model.Patient;
 using Practitioner = Hl7.Fhir.Model.Practitioner;
 using Hl7.Fhir.Rest;
 using MilleAuth;
+using RestSharp;
 using Elvetia.Log;
 using System;
 using System.Collections.Concurrent;
@@ -629,7 +630,7 @@ namespace Elvetia.Selrivo
       return bundle;
     }
 
-    public void LoadData(IIdMw patientId, DateTime dataInizio, DateTime? dataFine)
+    public void LoadData(IIdMw patientId, DateTime dataInizio, DateTime? dataFine = null)
     {
       this.dataInizio = dataInizio;
       if (dataFine == null)
@@ -800,7 +801,7 @@ namespace Elvetia.Selrivo
         {
           IPaziente patient = dataRepository.GetPatient((IIdMw)parameters["patientId"]);
           if (patient.TipoConvenzione != Convenzione.CostoStandardAziende || patient.StatoRevoca == StatoAffiliazione.Revocato ||
-            patient.StatoRevoca == StatoAffiliazione.Inattivo || patient.StatoRevoca == StatoAffiliazione.Deceduto ||
+            patient.StatoRevoca == StatoAffiliazione.Scadenza || patient.StatoRevoca == StatoAffiliazione.Deceduto ||
             patient.StatoRevoca == StatoAffiliazione.Trasferito)
           {
             // Returning null makes GetBundleFlussi return null, so GetBundleList leaves this

@@ -117,3 +117,52 @@ namespace FlussiAcnVeneto.Properties
         internal static System.Drawing.Bitmap document_out => null;
     }
 }
+
+namespace Elvetia.Selrivo
+{
+    /// <summary>
+    /// A row of the detail grid of frmFlussi: thirteen values, shown as columns Item1..Item13.
+    /// </summary>
+    public class Tuple<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, T11, T12, T13>
+    {
+        public Tuple(T1 item1, T2 item2, T3 item3, T4 item4, T5 item5, T6 item6, T7 item7, T8 item8, T9 item9, T10 item10, T11 item11, T12 item12, T13 item13)
+        {
+            Item1 = item1; Item2 = item2; Item3 = item3; Item4 = item4; Item5 = item5; Item6 = item6; Item7 = item7;
+            Item8 = item8; Item9 = item9; Item10 = item10; Item11 = item11; Item12 = item12; Item13 = item13;
+        }
+
+        public T1 Item1 { get; }
+        public T2 Item2 { get; }
+        public T3 Item3 { get; }
+        public T4 Item4 { get; }
+        public T5 Item5 { get; }
+        public T6 Item6 { get; }
+        public T7 Item7 { get; }
+        public T8 Item8 { get; }
+        public T9 Item9 { get; }
+        public T10 Item10 { get; }
+        public T11 Item11 { get; }
+        public T12 Item12 { get; }
+        public T13 Item13 { get; }
+    }
+
+    /// <summary>
+    /// An entry of the group-practice list of frmMGI (ValueMember "codice", DisplayMember
+    /// "descrizione"); two entries with the same pair are equal, so Distinct drops repeats.
+    /// </summary>
+    public class h<TCodice, TDescrizione>
+    {
+        public h(TCodice codice, TDescrizione descrizione)
+        {
+            this.codice = codice;
+            this.descrizione = descrizione;
+        }
+
+        public TCodice codice { get; }
+        public TDescrizione descrizione { get; }
+
+        public override bool Equals(object obj) => obj is h<TCodice, TDescrizione> o && Equals(codice, o.codice) && Equals(descrizione, o.descrizione);
+
+        public override int GetHashCode() => (codice?.GetHashCode() ?? 0) * 31 + (descrizione?.GetHashCode() ?? 0);
+    }
+}

@@ -55,7 +55,7 @@ namespace Elvetia.Selrivo
             return null;
         }
         public abstract bool SetReferences(IIdMw patientId, JsonReference data);
-        public abstract JsonReference GetReferences(string firstDayOfMonth, IIdMw patientId);
+        public abstract JsonReference GetReferences(string firstDayOfMonth, IIdMw patientId = null);
         public abstract List<IIdMw> LoadData(IIdMw patientId, System.DateTime dataInizio, System.DateTime dataFine);
         public abstract List<Impegnativa> GetImpegnativeRicovero(Accertamento ric);
         public abstract object GetData(myDataTypes dataType);

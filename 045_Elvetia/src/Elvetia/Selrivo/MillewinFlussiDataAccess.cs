@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using Beans;
 using Beans.Interface;
+using FlussiAcnSelrivo.tools;
 using Hl7.Fhir.Model;
 using Hl7.Fhir.Serialization;
 using MilleBridge;

@@ -32,7 +32,7 @@ namespace Elvetia.Selrivo
         {
         }
 
-        public override JsonReference GetReferences(string firstDayOfMonth, IIdMw patientId)
+        public override JsonReference GetReferences(string firstDayOfMonth, IIdMw patientId = null)
         {
             try
             {

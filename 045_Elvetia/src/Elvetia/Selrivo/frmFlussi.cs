@@ -106,7 +106,7 @@ namespace Elvetia.Selrivo
                     // Debug mode shows the info and xml columns. The property value is tested as a
                     // substring of "yes|1|si|true", so an empty or missing value also counts as
                     // debug.
-                    isDebug = "yes|1|si|true".Contains(ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "debug"));
+                    isDebug = "yes|1|si|true".Contains((string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "debug"));
                 }
                 catch (Exception ex)
                 {
@@ -125,10 +125,10 @@ namespace Elvetia.Selrivo
                 flussiDataRepository = new MillewinFlussiDataAccess(idPractitioner);
                 pattiDataRepository = new MillewinPattiAziendaliDataAccess(idPractitioner);
 
-                var enpointAddress = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_flussi_ACN", practitioner.CodiceRegione);
+                var enpointAddress = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_flussi_ACN", practitioner.CodiceRegione);
                 if (string.IsNullOrEmpty(enpointAddress))
                     enpointAddress = @"https://api-acn.region.example/acn";
-                var enpointAddressIndicatori = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_indicatori", practitioner.CodiceRegione);
+                var enpointAddressIndicatori = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_indicatori", practitioner.CodiceRegione);
                 if (string.IsNullOrEmpty(enpointAddressIndicatori))
                     enpointAddressIndicatori = @"https://api-acn.region.example/indicatori";
 
@@ -334,7 +334,7 @@ namespace Elvetia.Selrivo
                         stato = "Chiuso";
                         status = 2;
                         break;
-                    case RequestStatus.Cancelled:
+                    case RequestStatus.Revoked:
                         stato = "Cancellato";
                         status = 0;
                         break;
@@ -489,7 +489,7 @@ namespace Elvetia.Selrivo
                 var isSyncEnabled = false;
                 // A missing or non-boolean SYNC_Enabled property counts as false. The storage then
                 // decides per user, using that value as the default.
-                if (!bool.TryParse(ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SYNC_Enabled"), out isSyncEnabled))
+                if (!bool.TryParse((string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SYNC_Enabled"), out isSyncEnabled))
                 {
                     isSyncEnabled = false;
                 }
@@ -588,17 +588,16 @@ namespace Elvetia.Selrivo
                             background = (string.IsNullOrEmpty(bundleFhir.Id) || bundleFhir.Activity.Find(act => (bool)act.Annotations(typeof(bool)).DefaultIfEmpty(false).FirstOrDefault()) != null) || errorreceived;
 
                         var statoRevoca = "SSN";
-                        // StatoAffiliazione.Attivo is shown as "Revocato". The code maps it that
-                        // way, and the displayed label follows this switch, not the enum name.
+                        // The displayed label follows this switch, not the enum name.
                         switch (mwPatient.StatoRevoca)
                         {
-                            case StatoAffiliazione.Attivo:
+                            case StatoAffiliazione.Revocato:
                                 statoRevoca = "Revocato";
                                 break;
                             case StatoAffiliazione.Deceduto:
                                 statoRevoca = "Deceduto";
                                 break;
-                            case StatoAffiliazione.NonAttivo:
+                            case StatoAffiliazione.NonRevocato:
                                 statoRevoca = "SSN";
                                 break;
                             default: break;
@@ -667,7 +666,7 @@ namespace Elvetia.Selrivo
                     // The author references of the last CarePlan read set the Practitioner and
                     // Organization links. Those links hold the references later shown by their
                     // tooltips.
-                    foreach (var author in bundleFhir.Author)
+                    foreach (var author in bundleFhir.Contributor)
                     {
                         if (author.Reference.Contains("Practitioner"))
                         {
@@ -1194,7 +1193,7 @@ namespace Elvetia.Selrivo
                         // The vaccination date comes from the Immunization entry whose FullUrl
                         // equals the activity's outcome reference. If it is missing, the row is
                         // still shown with an empty date.
-                        var dstl = ((Immunization)b.Entry.Find(en => en.Resource.GetType() == typeof(Immunization) && en.FullUrl == ric.OutcomeReference[0].Reference).Resource).DateElement.ToDateTime().Value;
+                        var dstl = ((Immunization)b.Entry.Find(en => en.Resource.GetType() == typeof(Immunization) && en.FullUrl == ric.OutcomeReference[0].Reference).Resource).DateElement.ToDateTimeOffset().DateTime;
                         dstl = dstl.Date;
                         sdstl = dstl.ToString("dd/MM/yyyy");
                     }
@@ -1234,7 +1233,7 @@ namespace Elvetia.Selrivo
                     {
                         // Effective is cast to FhirDateTime. A Period value fails here and,
                         // through the catch, leaves the date and value empty.
-                        var date = ((FhirDateTime)d).ToDateTime().Value;
+                        var date = ((FhirDateTime)d).ToDateTimeOffset().DateTime;
                         date = date.Date;
                         sdstl = date.ToString("dd/MM/yyyy");
                     }
@@ -1584,7 +1583,7 @@ namespace Elvetia.Selrivo
             Stopwatch watch = Stopwatch.StartNew();
             try
             {
-                var enpointAddress = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_GetMyPatients_url", practitioner.CodiceRegione);
+                var enpointAddress = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_GetMyPatients_url", practitioner.CodiceRegione);
                 var patientListBundle = flussiACN.fhirService.GetMyPatients(practitioner.CodiceFiscale, enpointAddress);
                 watch.Stop();
                 var elapsedGetmypt = watch.Elapsed;

@@ -26,7 +26,7 @@ using log4net;
 
 namespace HealthBook.Utility
 {
-    public class GenericUtility
+    public static class GenericUtility
     {
         #region Frequenza controllo segretaria
         public static int GetIntervalloCheckPerSegretaria()
@@ -167,7 +167,7 @@ namespace HealthBook.Utility
             return objDestination;
         }
 
-        public static bool PermessoConcesso(List<Permesso> permessi, string nomePermesso)
+        public static bool PermessoConcesso(this List<Permesso> permessi, string nomePermesso)
         {
             // Permission names are compared exactly, including case.
             return permessi.Find((p) => p.Nome == nomePermesso) != null;

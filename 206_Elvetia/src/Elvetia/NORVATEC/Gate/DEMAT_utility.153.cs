@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Elvetia.Security;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 using Beans.Commons;
 using DAO.Millewin;
 using Elvetia.Millewin.Contract;

@@ -3,6 +3,7 @@ using Eu.Teltaza.MilleCommons.Utility;
 using log4net;
 using System.Windows.Forms;
 using Elvetia.Security;
+using TopMostMessageBox = Elvetia.Security.TopMostMessageBox;
 using DMesss = Eu.Teltaza.MilleCommons.Beans.DialogManagerActionType;
 
  namespace Elvetia.NORVATEC.Gate

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GestioneAllegati;
+using MilleBridge.Adapter;
+using Xunit;
+
+namespace Attachments.Tests
+{
+    /// <summary>GestioneAllegati (147), the attachments window: a file imported for the patient is listed and shown.</summary>
+    public class GestioneAllegatiTests
+    {
+        private static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        private static void Call(object o, string name, params object[] args) =>
+            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
+
+        [Fact]
+        public void AFileImportedInTheWindowIsListedAndShown()
+        {
+            TestSettings.Init();
+            string user = "G" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+            string patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
+            using (var db = new MilleBridge.MilleDbStorage(TestSettings.Db))
+                db.SaveBeans(new System.Collections.Generic.List<object>
+                {
+                    new MilleBridge.DBModel.users { userid = user, nomeuser = "Luca", cognomeuser = "Verdi" },
+                    new MilleBridge.DBModel.pazienti { codice = patient, cognome = "Neri", nome = "Giulia" },
+                    new MilleBridge.DBModel.nos_002 { codice = patient, pa_medi = user },
+                });
+            string file = Path.Combine(Path.GetTempPath(), "referto_" + patient + ".rtf");
+            File.WriteAllText(file, @"{\rtf1\ansi Esito negativo}");
+            // the link dialog: attach to the patient alone; then the "added" message
+            EventHandler answer = (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    if (f is frmLinkAllegato link)
+                        ((Button)Field(link, "buttonAvanti")).PerformClick();
+                    else
+                        f.Close();
+            };
+            Application.Idle += answer;
+            try
+            {
+                using (var form = new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), new PazienteAdapter(TestSettings.Db).GetPatientFromId(patient)))
+                {
+                    form.Show();
+                    var panel = (FlowLayoutPanel)Field(form, "flowLayoutPanelAllegati");
+                    Assert.Empty(panel.Controls.OfType<ctrlSingleFile>());
+
+                    // what "Nuovo > Da file" does with the chosen file
+                    ((IdeAggiuntaAllegati)Field(form, "formsAggiunta")).AggiungiDaFile(null, null, file);
+                    form.GetType().GetField("allegati", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, null);
+                    Call(form, "MostraListaAllegati");
+
+                    var tile = panel.Controls.OfType<ctrlSingleFile>().Single();
+                    Call(tile, "ctrlSingleFile_Click", tile, EventArgs.Empty);
+                    Assert.Equal("Esito negativo", ((RichTextBox)Field(form, "richTextBox1")).Text.Trim());
+                }
+            }
+            finally
+            {
+                Application.Idle -= answer;
+            }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using DematServer;
+using Eu.Teltaza.MilleCommons.Beans;
+using Eu.Teltaza.MilleCommons.Contract;
+using Eu.Teltaza.MilleDemat;
+using Eu.Teltaza.MilleDemat.InvioDematServiceReference;
+using Xunit;
+
+namespace Demat.Tests
+{
+    public class ToscanaTests
+    {
+        // The Tuscany gate 137 creates: Init, then Main with the host's cancellation message; the
+        // HL7v3 cancel goes to the service at HTTP_CALL_URL with the ACCESSTOKEN bearer token.
+        [Fact]
+        public void Main_CancelsPrescriptionWithHl7v3Request()
+        {
+            string prefix = TorlatixTests.FreePrefix();
+            using (new DematStub(prefix))
+            {
+                var sent = new demInvioPrescritto { Url = prefix }.invioPrescritto(new InvioPrescrittoRichiesta
+                {
+                    cfMedico1 = "RSSMRA70A01H501U", codiceAss = "PZNPZN80A01H501X", codRegione = "090",
+                    ElencoDettagliPrescrizioni = new[] { new dettaglioPrescrizioneType { codProdPrest = "89.7", quantita = "1" } },
+                });
+                string cancellation = "<CancellationMessage><AnnullantePrescriptionSpecialistIdentifier>" + sent.nre +
+                    "</AnnullantePrescriptionSpecialistIdentifier><CancellablePrescriptionSpecialistIdentifier>PZNPZN80A01H501X" +
+                    "</CancellablePrescriptionSpecialistIdentifier><CancelablePrescriptionMedRefId>RSSMRA70A01H501U</CancelablePrescriptionMedRefId></CancellationMessage>";
+                var prescription = new PrescriptionDemat
+                {
+                    PrescriptionMetadata = new PrescriptionMetadata
+                    {
+                        IsCancellation = true,
+                        NreForCancellation = sent.nre,
+                        RegionalParameters = new Dictionary<string, string>
+                        {
+                            { "PublImpegnativa", Convert.ToBase64String(Encoding.UTF8.GetBytes(cancellation)) },
+                            { "ACCESSTOKEN", "token" },
+                            { "HTTP_CALL_URL", prefix },
+                        },
+                    },
+                    Actors = new Actors
+                    {
+                        UtenteCorrente = new Practitioner { CodiceFiscale = "RSSMRA70A01H501U" },
+                        CredenzialiPerDemat = new Credentials(),
+                    },
+                };
+
+                IDemat gate = new DEMAT_TOSCANA();
+                gate.Init("TOSCANA", new Dictionary<string, object>());
+                var first = gate.Main(prescription);
+                var second = gate.Main(prescription);
+
+                Assert.Equal(PrescriptionStatus.DELETED, first.ResponseMetadata.Status);
+                Assert.Equal(ServerResponseStatusType.ERROR, second.ResponseMetadata.ServerResponseStatusType);
+                Assert.Contains("già annullata", second.ResponseMetadata.SuspensionMessage);
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using Microsoft.Win32;
+using NorlebexServer;
+using Xunit;
+
+namespace FSE.Tests
+{
+    /// <summary>122 PelleRa (COM PelleRaCom) as the host calls it: login with the doctor's local certificate, then the NORLEBEX services (stand-in).</summary>
+    public class PelleRaTests
+    {
+        private const string Cf = "RSSMRA70A01H501S";
+
+        private static PelleRa.Servizi Login()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.SetCurrentDirectory(bin);
+            Directory.CreateDirectory("Fse");
+            Directory.CreateDirectory(Path.Combine(bin, "CertificatiLocali"));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
+                key.SetValue("Connectstring", "DSN=fse_tests");
+            using (RegistryKey dsn = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ODBC\ODBC.INI\fse_tests"))
+            {
+                dsn.SetValue("Servername", "127.0.0.1"); dsn.SetValue("Port", "5432"); dsn.SetValue("Database", "millewin");
+                dsn.SetValue("Username", "millewin"); dsn.SetValue("Password", "millewin");
+            }
+            using (RegistryKey fse = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\Fse"))
+                fse.SetValue("usaCertificatiLocali", "SI");
+            File.Copy(Path.Combine(bin, "norlebex.p12"), Path.Combine(bin, @"CertificatiLocali\" + Cf + ".p12"), true);
+            File.WriteAllText(Path.Combine(bin, @"CertificatiLocali\" + Cf + ".pin"), "prova");
+            var com = new PelleRa.Servizi();
+            string card = com.Login(Cf, "101");
+            Assert.Contains("<SerialNumber>" + new X509Certificate2(Path.Combine(bin, "norlebex.p12"), "prova").SerialNumber + "</SerialNumber>", card);
+            Assert.Contains("<Pin>70726F7661</Pin>", card);
+            return com;
+        }
+
+        // Jobs 1-2: login with the local certificate, then a lot of NRE numbers from the regional service.
+        [Fact]
+        public void LoginThenAcquiresALotOfPrescriptionNumbers()
+        {
+            var com = Login();
+            using (new NorlebexStub("http://127.0.0.1:18941/"))
+            {
+                using (RegistryKey srts = Registry.LocalMachine.CreateSubKey(@"Software\DEDALUS\SRTSExt"))
+                    srts.SetValue("URL_RichiestaLottoSVIL", "http://127.0.0.1:18941/RichiestaLotto.asmx");
+
+                string lotto = com.AcquisizioneLotti(Cf, "060", "LOTTO123", "", "", "");
+                Assert.Contains("<NRE>060LOTTO12300001</NRE>", lotto);
+                var refused = Assert.ThrowsAny<Exception>(() => com.AcquisizioneLotti("RSSMRA", "060", "LOTTO123", "", "", ""));
+                Assert.Contains("Codice fiscale del medico non valido", refused.Message);
+            }
+        }
+
+        [Fact]
+        public void LoginRefusesATaxCodeShorterThan16()
+        {
+            Login();
+            Assert.Throws<ArgumentException>(() => new PelleRa.Servizi().Login("RSSMRA70A01", "101"));
+        }
+    }
+}
