@@ -66,7 +66,12 @@ namespace Eu.Teltaza.MilleDemat
         protected abstract bool IsRejectedDematPrescriptionToBePrintButNotToBeSend();
         protected abstract bool IsLoginRequested();
         protected abstract bool IsThisDematPrescriptionAllowed(string xmlMwPrescriptionPre);
-        protected abstract string GetIupForDematPrescription(out string notifyMessage, out string internalMessage);
+        /// <summary>The NRE for the send; by default the one the client assigned to the prescription.</summary>
+        protected virtual string GetIupForDematPrescription(out string notifyMessage, out string internalMessage)
+        {
+            notifyMessage = internalMessage = string.Empty;
+            return readOnlyMetadata.NreForDemat;
+        }
         protected abstract string GetXmlExternalPrescription(string xmlMwPrescription, out string notifyMessage, out string internalMessage);
         protected abstract string GetXmlExternalCancellation(string xmlMwCancellation, out string notifyMessage, out string internalMessage);
         protected abstract ServerResponseStatusType SendDematPrescription(string xmlExternalPrescription, out string xmlInternalResponse, out string notifyMessage, out string internalMessage);

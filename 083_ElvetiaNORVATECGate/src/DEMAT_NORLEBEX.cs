@@ -20,7 +20,7 @@ using System.Xml.Serialization;
 
 namespace Elvetia.NORVATEC.Gate
 {
-    public class DEMAT_NORLEBEX : DEMAT_BASE
+    public partial class DEMAT_NORLEBEX : DEMAT_BASE
     {
         private Main _norlebexUtils;
         private String codiceDatoPerDatiTessera;
@@ -373,7 +373,7 @@ namespace Elvetia.NORVATEC.Gate
             invioDemArg.UserAgent = this._norlebexUtils.UserInfo.GetUserAgent();
             // Client-certificate authentication uses the static certificate held by Main, not the
             // certificate passed to the visualization methods.
-            invioDemArg.ClientCertificates.Add(Main.CertificatoDiAutenticazione);
+            invioDemArg.ClientCertificates.Add(global::PelleRa.Main.CertificatoDiAutenticazione);
             // Timeout is in milliseconds; a timeout surfaces as an exception whose message the
             // catch block maps to TIMEOUT.
             invioDemArg.Timeout = 10000; //10 secondi
@@ -475,7 +475,7 @@ namespace Elvetia.NORVATEC.Gate
                 if (int.TryParse(node.SelectSingleNode("codMotivazNonSost")?.InnerText, out codMotivazNonSost)
                     && Enum.IsDefined(typeof(demInvioPrescrittoNSSNWebReference.codMotivazNonSostType), codMotivazNonSost - 1))
                 {
-                    dett.codMotivazNonSost = (demInvioPrescrittoNSSNWebReference.codMotivazNonSostType)codMotivazNonSost;
+                    dett.codMotivazNonSost = (demInvioPrescrittoNSSNWebReference.codMotivazNonSostType)(codMotivazNonSost - 1);
                 }
 
                 // Anything other than exactly "S", including a missing element, is sent as N.
@@ -782,7 +782,7 @@ namespace Elvetia.NORVATEC.Gate
             invioDemArg.Url = strServUrlHiveTalvaZo;
 
             invioDemArg.UserAgent = this._norlebexUtils.UserInfo.GetUserAgent();
-            invioDemArg.ClientCertificates.Add(Main.CertificatoDiAutenticazione);
+            invioDemArg.ClientCertificates.Add(global::PelleRa.Main.CertificatoDiAutenticazione);
             invioDemArg.Timeout = 10000; //10 secondi
             demInvioPrescrittoWebReference.InvioPrescrittoRichiesta invioReq =
                 new demInvioPrescrittoWebReference.InvioPrescrittoRichiesta();
@@ -1373,7 +1373,7 @@ namespace Elvetia.NORVATEC.Gate
             annullaDemArg.Url = strServUrlHiveTalvaZo;
 
             annullaDemArg.UserAgent = this._norlebexUtils.UserInfo.GetUserAgent();
-            annullaDemArg.ClientCertificates.Add(Main.CertificatoDiAutenticazione);
+            annullaDemArg.ClientCertificates.Add(global::PelleRa.Main.CertificatoDiAutenticazione);
             // Cancellation and visualization allow 20 seconds, twice the send timeout.
             annullaDemArg.Timeout = 20000; //20 secondi
             try
@@ -1599,7 +1599,7 @@ namespace Elvetia.NORVATEC.Gate
             annullaDemArg.Url = strServUrlHiveTalvaZo;
 
             annullaDemArg.UserAgent = this._norlebexUtils.UserInfo.GetUserAgent();
-            annullaDemArg.ClientCertificates.Add(Main.CertificatoDiAutenticazione);
+            annullaDemArg.ClientCertificates.Add(global::PelleRa.Main.CertificatoDiAutenticazione);
             annullaDemArg.Timeout = 20000; //20 secondi
             try
             {
@@ -1889,7 +1889,7 @@ namespace Elvetia.NORVATEC.Gate
             visualDemArg.Url = strServUrlHiveTalvaZo;
 
             visualDemArg.UserAgent = this._norlebexUtils.UserInfo.GetUserAgent();
-            visualDemArg.ClientCertificates.Add(Main.CertificatoDiAutenticazione);
+            visualDemArg.ClientCertificates.Add(global::PelleRa.Main.CertificatoDiAutenticazione);
             visualDemArg.Timeout = 20000; //20 secondi
 
             // The process-wide default proxy is cleared on every call, so a proxy set by an
@@ -2134,7 +2134,7 @@ namespace Elvetia.NORVATEC.Gate
             visualDemArg.Url = strServUrlHiveTalvaZo;
 
             visualDemArg.UserAgent = this._norlebexUtils.UserInfo.GetUserAgent();
-            visualDemArg.ClientCertificates.Add(Main.CertificatoDiAutenticazione);
+            visualDemArg.ClientCertificates.Add(global::PelleRa.Main.CertificatoDiAutenticazione);
             visualDemArg.Timeout = 20000; //20 secondi
 
             System.Net.WebRequest.DefaultWebProxy = null;

@@ -6,7 +6,7 @@ namespace Elvetia.NORVATEC.Gate
     /// <summary>
     /// Fixed login-rejection texts; the last three append the help-desk description and number.
     /// </summary>
-    public static class DematNorlebexMessage
+    public static partial class DematNorlebexMessage
     {
         public static string NORLEBEX_CallCenter_Number;
         public static string NORLEBEX_CallCenter_Description;

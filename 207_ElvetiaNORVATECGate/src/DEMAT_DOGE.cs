@@ -20,7 +20,7 @@ using Beans.Commons;
 using Utility;
 
 namespace Elvetia.NORVATEC.Gate {
-    public class DEMAT_DOGE : DEMAT_BASE {
+    public partial class DEMAT_DOGE : DEMAT_BASE {
         private static readonly string REMINDER_ROOT_ELEMENT = "//InvioPrescrittoRichiesta";
 
         [Obsolete("E' necessario usare la proprietà ''prescriptionType'', non la variabile ''_prescription_type''", false)]

@@ -9,6 +9,7 @@
 // Outcome codes as the gates read them: "0000" done, "0001" refused with ErroreRicetta entries;
 // the regional services of the same form (TORLATIX's) answer "0" and "1": started with
 // regionalCodes (command line: a second argument "regional"), the stand-in answers so.
+// A regional cancel or view in its own namespaces (NORLEBEX's) is answered in them.
 // Tuscany's HL7v3 cancel (GestioneAnnullamentoPrescrizione: RCMR_IN000023UV02 -> MCCI_IN000002UV01)
 // cancels a held prescription too: NRE from the parent document's id, doctor from the author's id;
 // the outcome ("OK"/"KO") is the text of the FATAL_STD001 detail, a refusal adds a "W" detail.
@@ -126,7 +127,7 @@ namespace DematServer
 
         private XElement Cancel(XElement request)
         {
-            XNamespace ns = "http://annullaprescrittoricevuta.xsd.dem.sanita.finanze.it";
+            XNamespace ns = ReceiptNamespace(request, "http://annullaprescrittoricevuta.xsd.dem.sanita.finanze.it");
             string nre = Value(request, "nre");
             var errors = new List<string>();
             Prescription p;
@@ -156,7 +157,7 @@ namespace DematServer
 
         private XElement View(XElement request)
         {
-            XNamespace ns = "http://visualizzaprescrittoricevuta.xsd.dem.sanita.finanze.it";
+            XNamespace ns = ReceiptNamespace(request, "http://visualizzaprescrittoricevuta.xsd.dem.sanita.finanze.it");
             string nre = Value(request, "nre");
             Prescription p;
             if (!prescriptions.TryGetValue(nre, out p))
@@ -168,6 +169,11 @@ namespace DematServer
                 fields, new XElement(ns + "statoProcesso", p.StatoProcesso), new XElement(ns + "codAutenticazione", p.CodAutenticazione),
                 new XElement(ns + "dataInserimento", p.DataInserimento));
         }
+
+        // A regional service of the national form (NORLEBEX's, ...) answers in its own namespaces:
+        // the receipt's is the request's with "richiesta" read "ricevuta".
+        private static XNamespace ReceiptNamespace(XElement request, string national) =>
+            request.Name.NamespaceName.Contains("richiesta") ? request.Name.NamespaceName.Replace("richiesta", "ricevuta") : national;
 
         private XElement Ricevuta(XNamespace ns, string name, string esitoName, string codEsito, List<string> errors, params object[] content)
         {

@@ -1,8 +1,10 @@
-// Stand-in for the NORLEBEX regional SOAP service of prescription lots (NRE) that 122 PelleRa's
-// Servizi.AcquisizioneLotti calls (RichiestaLotto). Loopback HTTP on the address it is given; the
-// operation is read from the request element and the receipt is built from the request: the lot
-// asked for, with its NRE numbers made from the region, the lot and a running number.
-// Run: NorlebexServer.exe [http://127.0.0.1:18941/]
+// Stand-in for the NORLEBEX regional SOAP services that 122 PelleRa's Servizi calls: prescription
+// lots (NRE, RichiestaLotto) and the health-record document list (FSE getEntries). Loopback HTTP on
+// the address it is given; the operation is read from the request element and the reply is built
+// from the request: the lot asked for, with its NRE numbers made from the region, the lot and a
+// running number; the documents of a patient are the files of <folder>/<patient tax code>/, named
+// <document type>_<id>.<extension>, dated by their last write time.
+// Run: NorlebexServer.exe [http://127.0.0.1:18941/] [folder]
 using System;
 using System.IO;
 using System.Linq;
@@ -17,10 +19,14 @@ namespace NorlebexServer
     {
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Lotto = "http://norlebex.it/RichiestaLotto";
+        private static readonly XNamespace Fse = "http://localhost/SecureFSE/FSESecureWS";
+        private static readonly XNamespace Entries = "http://localhost/SecureFSE/FSESecureWS/f0230vmc/entries";
         private readonly HttpListener listener = new HttpListener();
+        private readonly string folder;
 
-        public NorlebexStub(string prefix)
+        public NorlebexStub(string prefix, string folder = "fse")
         {
+            this.folder = folder;
             listener.Prefixes.Add(prefix.EndsWith("/") ? prefix : prefix + "/");
             listener.Start();
             new Thread(Loop) { IsBackground = true }.Start();
@@ -28,7 +34,7 @@ namespace NorlebexServer
 
         public static void Main(string[] args)
         {
-            using (new NorlebexStub(args.Length > 0 ? args[0] : "http://127.0.0.1:18941/"))
+            using (new NorlebexStub(args.Length > 0 ? args[0] : "http://127.0.0.1:18941/", args.Length > 1 ? args[1] : "fse"))
             {
                 Console.WriteLine("NORLEBEX stand-in listening; Enter to stop");
                 Console.ReadLine();
@@ -46,9 +52,12 @@ namespace NorlebexServer
                 try
                 {
                     XElement request = XDocument.Load(ctx.Request.InputStream).Descendants(Soap + "Body").Elements().First();
-                    if (request.Name != Lotto + "RichiestaLotto")
+                    if (request.Name == Lotto + "RichiestaLotto")
+                        reply = RichiestaLotto(request);
+                    else if (request.Name == Fse + "getEntries")
+                        reply = GetEntries(request.Element(Fse + "richiesta"));
+                    else
                         throw new InvalidOperationException("Operazione non gestita: " + request.Name.LocalName);
-                    reply = RichiestaLotto(request);
                 }
                 catch (Exception ex)
                 {
@@ -74,6 +83,23 @@ namespace NorlebexServer
                 new XElement(Lotto + "CodEsito", "0"), new XElement(Lotto + "Esito", "Lotto assegnato a " + cf),
                 new XElement(Lotto + "IdentificativoLotto", lotto),
                 new XElement(Lotto + "ListaNRE", Enumerable.Range(1, 3).Select(i => new XElement(Lotto + "NRE", regione + lotto.PadLeft(8, '0').Substring(0, 8) + i.ToString("D5")))));
+        }
+
+        private XElement GetEntries(XElement req)
+        {
+            string dir = Path.Combine(folder, (string)req.Element(Fse + "idAssistito") ?? "");
+            var result = new XElement(Fse + "getEntriesResult");
+            if (string.IsNullOrEmpty((string)req.Element(Fse + "presaInCarico")?.Element(Fse + "motivazione")))
+                result.Add(new XElement(Fse + "codiceRitorno", -1), new XElement(Fse + "errori", new XElement(Fse + "Messaggio",
+                    new XElement(Fse + "codice", "E01"), new XElement(Fse + "descrizione", "Motivazione della presa in carico assente"))), new XElement(Fse + "avvisi"));
+            else
+                result.Add(new XElement(Fse + "codiceRitorno", 0), new XElement(Fse + "entries", (Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]).Select(f =>
+                    new XElement(Fse + "Entry", new XElement(Entries + "idDocumento", Path.GetFileNameWithoutExtension(f)), new XElement(Entries + "idRepository", "NORLEBEX"),
+                        new XElement(Entries + "metadatiDocumento", new XElement(Entries + "MetadatiDocumento",
+                            new XElement(Entries + "tipoDocumento", Path.GetFileName(f).Split('_')[0]),
+                            new XElement(Entries + "formatoDocumento", Path.GetExtension(f) == ".pdf" ? "application/pdf" : "text/xml"),
+                            new XElement(Entries + "dataDocumento", File.GetLastWriteTime(f).ToString("s"))))))));
+            return new XElement(Fse + "getEntriesResponse", result);
         }
 
         public void Dispose() => listener.Close();

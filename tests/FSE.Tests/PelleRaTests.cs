@@ -53,6 +53,29 @@ namespace FSE.Tests
             }
         }
 
+        // Job 6: the health-record documents of a patient, newest first, without the patient summaries.
+        [Fact]
+        public void ListsThePatientsHealthRecordDocumentsNewestFirst()
+        {
+            var com = Login();
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fse-norlebex"), patient = Path.Combine(folder, "NRELCU80A41H501Y");
+            Directory.CreateDirectory(patient);
+            foreach (var doc in new[] { "Referto_1.xml", "PatientSummary_2.xml", "Referto_3.pdf" })
+                File.WriteAllText(Path.Combine(patient, doc), doc);
+            File.SetLastWriteTime(Path.Combine(patient, "Referto_1.xml"), DateTime.Now.AddDays(-3));
+            using (new NorlebexStub("http://127.0.0.1:18941/", folder))
+            {
+                using (RegistryKey srts = Registry.LocalMachine.CreateSubKey(@"Software\DEDALUS\SRTSExt"))
+                    srts.SetValue("URL_FSE_GetEntry", "http://127.0.0.1:18941/FSESecureWS224.asmx");
+
+                string entries = com.FSE_GetEntry("", "", "", "NRELCU80A41H501Y", Cf, "STR1", "Presa in carico", "");
+
+                Assert.DoesNotContain("PatientSummary_2", entries);
+                Assert.True(entries.IndexOf("Referto_3") >= 0 && entries.IndexOf("Referto_3") < entries.IndexOf("Referto_1"), entries);
+                Assert.Equal("E01: Motivazione della presa in carico assente", Assert.ThrowsAny<Exception>(() => com.FSE_GetEntry("", "", "", "NRELCU80A41H501Y", Cf, "STR1", "", "")).Message);
+            }
+        }
+
         [Fact]
         public void LoginRefusesATaxCodeShorterThan16()
         {

@@ -120,6 +120,20 @@ namespace GarroRex.Tests
             Assert.Equal("2002 - nessuna prescrizione nella ricetta", notify);
         }
 
+        // 207 job 3: the DOGE gate views a prescription from the host's preview parameters.
+        [Fact]
+        public void DogeGate_ViewsTheSentPrescription()
+        {
+            Assert.Equal(ServerResponseStatusType.Ok, SendSsn("<DettaglioPrescrizione><codProdPrest>89.7</codProdPrest><quantita>1</quantita></DettaglioPrescrizione>", out string response, out _));
+            string nre = System.Text.RegularExpressions.Regex.Match(response, "050A\\d{11}").Value;
+            string preview = "<parameters><parameter name=\"USERNAME\">medico</parameter><parameter name=\"PASSWORD\">segreta</parameter><parameter name=\"PIN\">1234</parameter>" +
+                "<parameter name=\"CFMEDICO\">" + Doctor + "</parameter><parameter name=\"NRE\">" + nre + "</parameter><parameter name=\"REGIONE\">" + Region + "</parameter><parameter name=\"ASL\">" + Asl + "</parameter></parameters>";
+
+            string view = new Elvetia.NORVATEC.Gate.DEMAT_DOGE().DematVisualization(preview, null, Stub.BaseUrl + "doge");
+
+            Assert.Equal("0processed" + Environment.NewLine + "CA - " + VenetoMessage.MSG_SERV_PROCESSING, view);
+        }
+
         [Fact]
         public void SsnPrescriptionView_OfAnUnknownNre_GivesTheDogeError()
         {

@@ -7,7 +7,24 @@ namespace Elvetia.NORVATEC.Gate.demInvioPrescrittoWebReference {
 namespace Elvetia.NORVATEC.Gate.demInvioPrescrittoNSSNWebReference {
     using System.Xml.Serialization;
 
-    public delegate void CallinvioPrescrittoRicettaBiancaCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+    public delegate void CallinvioPrescrittoRicettaBiancaCompletedEventHandler(object sender, CallinvioPrescrittoRicettaBiancaCompletedEventArgs e);
+
+    public class CallinvioPrescrittoRicettaBiancaCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private object[] results;
+
+        internal CallinvioPrescrittoRicettaBiancaCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        public InvioPrescrittoRicettaBiancaRicevuta Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((InvioPrescrittoRicettaBiancaRicevuta)(this.results[0]));
+            }
+        }
+    }
 
     [XmlType(Namespace="http://tipodatiinvioprescrittoricettabianca.xsd.ricettabianca.sanita.norlebex.it-1.0")]
     public enum codMotivazNonSostType {

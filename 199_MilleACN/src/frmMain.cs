@@ -1,0 +1,46 @@
+// The main window of MilleACN, missing from the first commit: written from its uses (Program.Main,
+// the forms reading its session values) and from the start protocol of the host (141's plug-in
+// starts MilleACN_2.0.exe with "<user name> <password> <region code>"). It signs the user in with
+// those arguments through DAO's LoginManager and keeps the values the forms share.
+using System;
+using System.Windows.Forms;
+using DAO;
+using Elvetia.Millewin.Contract;
+using Elvetia.NORVATEC.Contract;
+
+namespace MilleACN
+{
+    public class frmMain : Form
+    {
+        public static bool SissActive;
+        public static bool CalledFromMedir;
+        public static bool CalledFromNORLEBEX;
+        public static bool enable_PROXY;
+        public static string Pin = string.Empty;
+        public static iNorvatecLanvedor LanvedorInstance;
+
+        public frmMain()
+        {
+            Text = "MilleAcn";
+            Load += frmMain_Load;
+        }
+
+        private void frmMain_Load(object sender, EventArgs e)
+        {
+            string[] args = Environment.GetCommandLineArgs();
+            Utils.Init(new DAO.Millewin.Millewin());
+            DAO.Millewin.ManagerProxy.InitMW();
+            string errorMessage = string.Empty;
+            using (LoginManager lm = new LoginManager(Globals.Millewin))
+            {
+                if (args.Length < 3 || !lm.bAccept(args[1], args[2], ref errorMessage, null))
+                {
+                    MessageBox.Show(args.Length < 3 ? "Nome utente o password non validi" : errorMessage, "MilleAcn", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    Close();
+                    return;
+                }
+            }
+            Text += " [" + ((Beans.User)Globals.User).Username + "]";
+        }
+    }
+}
