@@ -48,6 +48,13 @@ namespace MilleBridge
                 r => new Cap((int)r[0], r[1] as string, r[2] as string, r[3] as string), MilleDbStorage.P("m", comune));
         }
 
+        /// <summary>Whether the code belongs to the comune (199's check before an address goes to INPS); the query of 127's LACN.CapManager.CapIsValid, on tab_cap here.</summary>
+        public bool CapIsValid(string comune, string cap)
+        {
+            return Convert.ToInt64(_storage.Scalar("SELECT COUNT(*) FROM tab_cap WHERE comu_cap = @m AND capi_cap = @c",
+                MilleDbStorage.P("m", comune.ToUpper()), MilleDbStorage.P("c", (object)cap ?? DBNull.Value))) != 0;
+        }
+
         public void Dispose()
         {
             _storage.Dispose();

@@ -163,7 +163,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_VENETO
             // least three characters long.
             datariferimento = "01/" + datariferimento.Substring(3);
 
-            string urlInvioFlussi = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_flussi_ACN", User.CodiceRegione);
+            string urlInvioFlussi = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_flussi_ACN", User.CodiceRegione);
 
             // When no regional resource is configured, the default endpoint below is used.
             if (string.IsNullOrEmpty(urlInvioFlussi))
@@ -232,7 +232,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_VENETO
         }
         private void SendPattiAziendali(QueueEntry row, string datariferimento)
         {
-            string urlInvioIndicatoriPattiAziendali = ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_indicatori", User.CodiceRegione);
+            string urlInvioIndicatoriPattiAziendali = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_indicatori", User.CodiceRegione);
             // When no regional resource is configured, the default indicators endpoint below is
             // used.
             if (string.IsNullOrEmpty(urlInvioIndicatoriPattiAziendali))

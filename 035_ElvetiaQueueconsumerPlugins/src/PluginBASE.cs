@@ -509,7 +509,7 @@ namespace Elvetia.Queueconsumer.Plugins
         /// only on success or when a message is given. ACN flow rows with subtype "D" are never
         /// notified.
         /// </summary>
-        protected void UpdateRow(QueueEntry row, string status, string response, NotifyType notifyType, string notifyMessage)
+        protected void UpdateRow(QueueEntry row, string status, string response, NotifyType notifyType = NotifyType.SUCCESS, string notifyMessage = "")
         {
             String messageToNotifySuffix = string.Empty;
 

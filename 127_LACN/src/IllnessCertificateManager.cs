@@ -16,9 +16,10 @@ namespace LACN
 {
   /// <summary>
   /// Sends, corrects and cancels sick-leave certificates and lists those already issued, using
-  /// smart-card sign-in when the stored password is the "cns_mode" marker.
+  /// smart-card sign-in when the stored password is the "cns_mode" marker. The calls go to the service through
+  /// IllnessCertificate.MedicalCertificate; the PIN in use goes in and out by ref (MilleACN keeps it between sends).
   /// </summary>
-  public class IllnessCertificateManager : IDisposable
+  public class MedicalCertificateManager : IDisposable
   {
     private IMillewin millewin;
     private MMF mmfPinSmartCard = null;
@@ -29,7 +30,7 @@ namespace LACN
     /// </summary>
     private static System.Security.Cryptography.X509Certificates.X509Certificate2 authCert;
 
-    public IllnessCertificateManager(IMillewin value)
+    public MedicalCertificateManager(IMillewin value)
     {
       this.millewin = value;
       if (scm == null)
@@ -39,13 +40,13 @@ namespace LACN
     private SmartcardManager scm = null;
 
     /// <summary>
-    /// Sends the certificate, writes the returned receipt to a temp file and files it in the
-    /// patient record. Returns that file path. Empty configured URLs fall back to the built-in
+    /// Sends the certificate and writes the printout of its receipt to a temp file. Returns that file path; the
+    /// caller (MilleACN's INPSMgr) files it in the patient record. Empty configured URLs fall back to the built-in
     /// service addresses.
     /// </summary>
-    public string SendAndSave(string IdPaziente, IllnessCertificateData Data, TipoInvio TI, bool SoloCopiaLavoratore)
+    public string SendAndSave(string IdPaziente, IllnessCertificateData Data, TipoInvio TI, bool SoloCopiaLavoratore, ref string pin)
     {
-      IllnessCertificate.IllnessCertificate IM = new IllnessCertificate.IllnessCertificate();
+      MedicalCertificate IM = new MedicalCertificate(Globals.User.CodiceRegione);
 
       string baseFO = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SOGEI"); //folderOriginale
       string PintarCF = Path.Combine(baseFO, "SanitelCF.cer");
@@ -54,7 +55,7 @@ namespace LACN
       // otherwise it gets an empty path.
       string folderDebug = debug ? baseFO : ""; //rimane questa scelta
 
-      Beans.Credenziali credenziali = Globals.Credentials.GetCredenziali();
+      Beans.Credenziali credenziali = new CredenzialiManager(this.millewin).GetCredenziali();
 
       authCert = null;
       // In card mode the reader and the card are checked before the PIN file mapping is opened and
@@ -75,7 +76,8 @@ namespace LACN
       }
 
       //Utilizzo il pin recuperato in fase di verifica testata (alla creazione ora personalizzato nel frmLogin)
-      Data.Medico.PinCode = credenziali.Pincode;
+      if (string.IsNullOrEmpty(pin)) pin = credenziali.Pincode;
+      Data.Medico.PinCode = pin;
 
       //default indirizzi
       string urlTest = millewin.GetOpzione(TipoOpzione.Configurazione, "mw_acn\\SOGEI_urltest_certmalattia");
@@ -92,12 +94,12 @@ namespace LACN
       #region test chiamata con parametri impostati
       try
       {
-        string receipt = IM.SendMgr(
+        IM.SendMgr(
           Data, TI, SoloCopiaLavoratore,
-          credenziali.Username, credenziali.Password, credenziali.Pincode,
+          credenziali.Username, credenziali.Password, pin,
           credenziali.ProxyEnabled, credenziali.ProxyServer, credenziali.ProxyUsername, credenziali.ProxyPassword,
-          urlTest, urlTestRettifica, urlTestAnnullamento,
-          PintarCF, debug, folderDebug, authCert);
+          TI == TipoInvio.Rettifica ? urlTestRettifica : TI == TipoInvio.Annullamento ? urlTestAnnullamento : urlTest,
+          new X509Certificate2(PintarCF), debug, folderDebug, authCert);
 
         string path = Path.GetTempPath();
         // A correction reuses the certificate file name, so it overwrites the earlier PDF for that
@@ -105,19 +107,16 @@ namespace LACN
         switch (TI)
         {
           case TipoInvio.Certificazione:
-            fileName = Path.Combine(path, "certificato" + IM.IdCertificato + ".pdf");
+            fileName = Path.Combine(path, "certificato" + Data.Receipt.IdCertificato + ".pdf");
             break;
           case TipoInvio.Rettifica:
-            fileName = Path.Combine(path, "certificato" + IM.IdCertificato + ".pdf");
+            fileName = Path.Combine(path, "certificato" + Data.Receipt.IdCertificato + ".pdf");
             break;
           case TipoInvio.Annullamento:
-            fileName = Path.Combine(path, "ann_certificato" + IM.IdCertificato + ".txt");
+            fileName = Path.Combine(path, "ann_certificato" + Data.Receipt.IdCertificato + ".txt");
             break;
         }
-        IM.Print(receipt, fileName);
-        
-        // Saving happens only after the send and print succeed; any exception skips it.
-        SaveCertificate(fileName, Data, IdPaziente, TI);
+        File.WriteAllBytes(fileName, MedicalCertificate.GetCertificateToByte(Data, TI, SoloCopiaLavoratore));
       }
       catch (IllnessCertificateException ex)
       {
@@ -191,20 +190,21 @@ namespace LACN
     /// Fetches the doctor's certificates for a patient over a date range. Card handling matches
     /// SendAndSave.
     /// </summary>
-    public List<IllnessCertificateData> GetCertificateList(Paziente paziente, DateTime dataDa, DateTime dataA)
+    public List<IllnessCertificateData> GetCertificateList(string codiceFiscale, DateTime dataDa, DateTime dataA, ref string pin)
     {
-      IllnessCertificate.IllnessCertificate IM = new IllnessCertificate.IllnessCertificate();
+      MedicalCertificate IM = new MedicalCertificate(Globals.User.CodiceRegione);
 
       string baseFO = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SOGEI");
       string PintarCF = Path.Combine(baseFO, "SanitelCF.cer");
       bool debug = GenericUtils.StrToYesNo(this.millewin.GetOpzione(TipoOpzione.Configurazione, "debug"), false);
       string folderDebug = debug ? baseFO : "";
-      Beans.Credenziali credenziali = Globals.Credentials.GetCredenziali();
+      Beans.Credenziali credenziali = new CredenzialiManager(this.millewin).GetCredenziali();
       string urlTest = this.millewin.GetOpzione(TipoOpzione.Configurazione, "mw_acn\\SOGEI_urltest_certmalattia_lista");
       // Unlike the send URLs, a configured list URL is not trimmed.
       urlTest = urlTest == string.Empty ? "https://mirservice.sanita.finanze.it/TrasmissioneCertificatiWeb/services/ListaCertificati" : urlTest;
       Medico medico = new Medico();
-      medico.PinCode = credenziali.Pincode; //utilizzo quello impostato nella frmlogin
+      if (string.IsNullOrEmpty(pin)) pin = credenziali.Pincode;
+      medico.PinCode = pin; //utilizzo quello impostato nella frmlogin
       medico.CodiceRegione = Globals.User.CodiceRegione;
       medico.CodiceAsl = Globals.User.CodiceAsl;
       medico.CodiceFiscale = Globals.User.CodiceFiscale;
@@ -223,13 +223,37 @@ namespace LACN
         authCert = ImpostaCertificato(medico.CodiceFiscale);
       }
 
-      List<IllnessCertificateData> res = IM.ListaCertificati(
-        PintarCF, debug, folderDebug, urlTest,
+      List<IllnessCertificateData> res = IM.ListaCertificatiMalattia(
+        new X509Certificate2(PintarCF), debug, folderDebug, urlTest,
         credenziali.Username, credenziali.Password,
         credenziali.ProxyEnabled, credenziali.ProxyServer, credenziali.ProxyUsername, credenziali.ProxyPassword,
-        medico, paziente.CodiceFiscale, dataDa, dataA, authCert);
+        medico, codiceFiscale, dataDa, dataA, authCert);
 
       return res;
+    }
+
+    /// <summary>
+    /// Fetches one certificate of the worker by its protocol (the service's reprint), with the list's settings
+    /// and PIN; the address is the "_ristampa" option, falling back to the service's RistampaCertificato.
+    /// </summary>
+    public IllnessCertificateData GetCertificato(string codiceFiscale, string protocollo, ref string pin)
+    {
+      Beans.Credenziali credenziali = new CredenzialiManager(this.millewin).GetCredenziali();
+      string url = this.millewin.GetOpzione(TipoOpzione.Configurazione, "mw_acn\\SOGEI_urltest_certmalattia_ristampa");
+      url = url == string.Empty ? "https://mirservice.sanita.finanze.it/TrasmissioneCertificatiWeb/services/RistampaCertificato" : url;
+      if (string.IsNullOrEmpty(pin)) pin = credenziali.Pincode;
+      Medico medico = new Medico { PinCode = pin, CodiceRegione = Globals.User.CodiceRegione, CodiceAsl = Globals.User.CodiceAsl, CodiceFiscale = Globals.User.CodiceFiscale };
+      authCert = null;
+      if (credenziali.Password == "cns_mode")
+      {
+        this.mmfPinSmartCard = new MMF(medico.CodiceFiscale + ".pin", 10000);
+        authCert = ImpostaCertificato(medico.CodiceFiscale);
+      }
+      return new MedicalCertificate(medico.CodiceRegione).RistampaCertificatoMalattia(
+        new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SOGEI", "SanitelCF.cer")), url,
+        credenziali.Username, credenziali.Password,
+        credenziali.ProxyEnabled, credenziali.ProxyServer, credenziali.ProxyUsername, credenziali.ProxyPassword,
+        medico, codiceFiscale, protocollo, authCert);
     }
 
     public bool SmartCardAssente()

@@ -205,12 +205,12 @@ namespace Elvetia.Millewin.Contract
 
         /// <summary>
         /// dataInizio and ggPrognosi can be null, for certificates that have no start date or
-        /// prognosis. files holds the attachments.
+        /// prognosis. files holds the attachments. Returns the new certificate row id.
         /// </summary>
-        void InserisciCertificatoConAllegato(Beans.Interface.IIdMw idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi);
+        string InserisciCertificatoConAllegato(Beans.Interface.IIdMw idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi);
 
         [System.Obsolete("Usare InserisciCertificatoConAllegato(IIdUser, string, string, string, string, DateTime, DateTime?, int?, string)")]
-        void InserisciCertificatoConAllegato(string idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi);
+        string InserisciCertificatoConAllegato(string idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi);
 
         /// <summary>
         /// These overloads take no user, so the scope of the results is decided by the

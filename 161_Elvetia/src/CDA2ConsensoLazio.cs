@@ -1,7 +1,6 @@
 using System.Xml;
 
 
-using Elvetia.Common;
 using HL7SDK.Cda;
 
 namespace Elvetia

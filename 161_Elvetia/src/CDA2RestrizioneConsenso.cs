@@ -2,7 +2,6 @@ using System.Xml;
 using System.Collections.Generic;
 
 using HL7SDK.Cda;
-using Elvetia.Common;
 
 namespace Elvetia
 {

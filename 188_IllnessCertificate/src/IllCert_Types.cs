@@ -37,7 +37,9 @@ namespace IllnessCertificate
         Inizio,
         Continuazione,
         Ricaduta,
-        Continuativo
+        Continuativo,
+        // names 199 (MilleACN) uses
+        CONTINUATIVO = Continuativo
     }
 
     public enum TipoVisita
@@ -50,7 +52,15 @@ namespace IllnessCertificate
     {
         Nuovo,
         Rettifica,
-        Annulla
+        Annulla,
+        // names 199 (MilleACN) and 127 (LACN.MedicalCertificateManager) use
+        Creazione = Nuovo,
+        Certificazione = Nuovo,
+        INIZIALE = Nuovo,
+        INSERIMENTO = Nuovo,
+        RETTIFICA = Rettifica,
+        Annullamento = Annulla,
+        ANNULLAMENTO = Annulla
     }
 
     public enum Agevolazioni
@@ -58,7 +68,11 @@ namespace IllnessCertificate
         NonAssegnato,
         CausaDiServizio,
         InvaliditaRiconosciuta,
-        TerapiaSalvavita
+        TerapiaSalvavita,
+        // names 199 (MilleACN) uses
+        Default = NonAssegnato,
+        Salvavita = TerapiaSalvavita,
+        Invalidita = InvaliditaRiconosciuta
     }
 
     public enum Ruolo
@@ -69,11 +83,19 @@ namespace IllnessCertificate
 
     public enum Language
     {
-        IT
+        IT,
+        // names 199 (MilleACN) uses
+        ITALIAN = IT,
+        INGLESE,
+        DE
     }
 
     public enum TipoStampa
     {
-        NORMAL
+        NORMAL,
+        // 199 (MilleACN): the patient's copy only, a reprint, not chosen yet
+        CopiaAssistito,
+        Copia,
+        UNDEFINED
     }
 }

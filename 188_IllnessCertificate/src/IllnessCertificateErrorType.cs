@@ -17,6 +17,15 @@ namespace IllnessCertificate
         PasswordExpired, 
         RejectedByPolicy, 
         UserDisabled, 
-        CertificateWarning
+        CertificateWarning,
+        // 199 (MilleACN): Validation is its "no error" start value, Missing a warning, the rest lock or reject
+        Validation,
+        Undefined,
+        PinMissing,
+        InvalidPin,
+        Missing,
+        CredenzialiNonValide,
+        CertKoInternalKO,
+        CertKoExternalKO
     }
 }

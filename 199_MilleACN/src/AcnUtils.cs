@@ -251,7 +251,7 @@ namespace MilleACN
             return filename;
         }
 
-        public static object GetTipoStampa(Form f)
+        public static TipoStampa? GetTipoStampa(Form f)
         {
             // Formio di selezione tipo di stampa
             frmCertMalTipoStampa frm = new frmCertMalTipoStampa();

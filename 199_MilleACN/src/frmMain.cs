@@ -25,6 +25,21 @@ namespace MilleACN
             Load += frmMain_Load;
         }
 
+        /// <summary>
+        /// The certificate the service holds for the patient under that protocol (frmRettificaINPS starts a correction
+        /// from it), fetched with the PIN in use.
+        /// </summary>
+        public static IllnessCertificate.IllnessCertificateData DammiCertificatoDaProtocollo(Beans.Paziente paziente, string protocollo)
+        {
+            using (LACN.MedicalCertificateManager manager = new LACN.MedicalCertificateManager(Globals.Millewin))
+            {
+                string pin = Pin;
+                IllnessCertificate.IllnessCertificateData certificato = manager.GetCertificato(paziente.CodiceFiscale, protocollo, ref pin);
+                Pin = pin;
+                return certificato;
+            }
+        }
+
         private void frmMain_Load(object sender, EventArgs e)
         {
             string[] args = Environment.GetCommandLineArgs();

@@ -50,6 +50,7 @@ namespace Plugin_Lanvedor_Medir
             try
             {
                 Logger.Debug("Plugin Constructor Begin");
+                myMainInterface = new ctrlMain(this);
                 AssemblyInfoHelper asminfo = new AssemblyInfoHelper(typeof(Plugin));
                 _Name = asminfo.Title;
                 _Description = asminfo.Description;
@@ -119,7 +120,7 @@ namespace Plugin_Lanvedor_Medir
         private String _Description = String.Empty;
         private String _Author = String.Empty;
         private String _Version = String.Empty;
-        public UserControl myMainInterface = new ctrlMain();
+        public UserControl myMainInterface;
 
         public override void Start()
         {
@@ -919,6 +920,16 @@ namespace Plugin_Lanvedor_Medir
         protected override string GetProjectId()
         {
             return PROJECT_ID;
+        }
+
+        // The MEDIR pass is run by DoWork (CheckQueueMEDIR); the base row flow that calls these two is not used.
+        protected override bool PrepareSend(QueueEntry row, Dictionary<string, QueueParameter> parametri)
+        {
+            return false;
+        }
+
+        protected override void SendDocument(QueueEntry row, Dictionary<string, QueueParameter> parametri)
+        {
         }
 
         /// <summary>

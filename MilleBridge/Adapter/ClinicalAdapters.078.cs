@@ -246,6 +246,12 @@ namespace MilleBridge.Adapter
             Storage.Read("SELECT * FROM nosologico WHERE descrizione ILIKE @n ORDER BY " + (ordinaPerNome ? "descrizione" : "codice"),
                 r => new ProblemaBase { Id = r.S("codice"), Icd9 = r.S("codice"), Descrizione = r.S("descrizione"), Livello = r.S("livello") },
                 MilleDbStorage.P("n", (contiene ? "%" : "") + (nome ?? string.Empty) + "%"));
+
+        /// <summary>The entries under an ICD9 code (199's search by code): the code itself and its sub-codes, by code.</summary>
+        public List<ProblemaBase> GetProblemByICD9generico(string codice) =>
+            Storage.Read("SELECT * FROM nosologico WHERE codice LIKE @c ORDER BY codice",
+                r => new ProblemaBase { Id = r.S("codice"), Icd9 = r.S("codice"), Descrizione = r.S("descrizione"), Livello = r.S("livello") },
+                MilleDbStorage.P("c", (codice ?? string.Empty) + "%"));
     }
 
     /// <summary>Subjective/objective/assessment/plan notes of the patient's problems (cart_descriz).</summary>

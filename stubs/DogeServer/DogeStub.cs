@@ -8,7 +8,9 @@
 // any path, the operation is read from the request element. It keeps the prescriptions it is sent
 // in memory, gives each an NRBE (private) or NRE (SSN) and answers view and cancel from what it
 // holds. An identity request without user name or password gets a fault with code
-// USERNAME_PASSWORD_ERROR.
+// USERNAME_PASSWORD_ERROR. It also stands in for the Veneto MFA request (038 MilleAuth): a JSON
+// POST whose "IHE-SAML" Authorization carries an assertion (base64, raw DEFLATE or not) naming the
+// CodiceFiscale asked "mails" the OTP (stato OK, scadenza in 8 hours); otherwise stato KO.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,6 +71,11 @@ namespace DogeServer
             string text;
             using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
                 text = reader.ReadToEnd();
+            if (text.TrimStart().StartsWith("{"))
+            {
+                MfaRequest(ctx, text);
+                return;
+            }
             XElement envelope = XDocument.Parse(text).Root;
             XNamespace soap = envelope.Name.Namespace;
             var body = envelope.Elements().First(e => e.Name.LocalName == "Body");
@@ -107,7 +114,33 @@ namespace DogeServer
                 new XElement(Saml + "Assertion", new XAttribute("ID", "_" + Guid.NewGuid().ToString("N")),
                     new XElement(Saml + "Subject", new XElement(Saml + "NameID", Value(request, "Subject"))),
                     new XElement(Saml + "Conditions", new XAttribute("NotOnOrAfter", DateTime.UtcNow.AddMinutes(minutes).ToString("yyyy-MM-ddTHH:mm:ssZ"))),
-                    new XElement(Saml + "AttributeStatement", new XElement(Saml + "Attribute", new XAttribute("Name", "RequestContext"), Value(request, "RequestContext")))));
+                    new XElement(Saml + "AttributeStatement", new XElement(Saml + "Attribute", new XAttribute("Name", "RequestContext"), Value(request, "RequestContext")),
+                        Value(request, "codOTP").Length == 0 ? null : new XElement(Saml + "Attribute", new XAttribute("Name", "codOTP"), Value(request, "codOTP")))));
+        }
+
+        /// <summary>The MFA request: OK when the assertion in the Authorization header names the fiscal code asked.</summary>
+        private static void MfaRequest(HttpListenerContext ctx, string json)
+        {
+            string cf = System.Text.RegularExpressions.Regex.Match(json, "\"CodiceFiscale\"\\s*:\\s*\"([^\"]*)\"").Groups[1].Value;
+            string auth = ctx.Request.Headers["Authorization"] ?? string.Empty, assertion = string.Empty;
+            if (auth.StartsWith("IHE-SAML "))
+            {
+                byte[] data = Convert.FromBase64String(auth.Substring(9));
+                try
+                {
+                    using (var inflate = new StreamReader(new System.IO.Compression.DeflateStream(new MemoryStream(data), System.IO.Compression.CompressionMode.Decompress)))
+                        assertion = inflate.ReadToEnd();
+                }
+                catch (InvalidDataException) { assertion = Encoding.UTF8.GetString(data); }
+            }
+            bool ok = cf.Length > 0 && assertion.Contains(cf);
+            string answer = ok
+                ? "{\"stato\":\"OK\",\"modalita\":\"EMAIL\",\"recapito\":\"" + cf.ToLower() + "@posta.example\",\"scadenza\":\"" + DateTime.Now.AddHours(8).ToString("s") + "\",\"esito\":\"OTP inviato\",\"errore\":\"\"}"
+                : "{\"stato\":\"KO\",\"esito\":\"asserzione SAML non valida per " + cf + "\",\"errore\":\"MFA001\"}";
+            byte[] body = Encoding.UTF8.GetBytes(answer);
+            ctx.Response.ContentType = "application/json; charset=utf-8";
+            ctx.Response.OutputStream.Write(body, 0, body.Length);
+            ctx.Response.Close();
         }
 
         /// <summary>A password change needs the user, the current and the new password (both sent encrypted).</summary>

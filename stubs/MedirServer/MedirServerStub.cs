@@ -51,7 +51,7 @@ namespace MedirServer
             {
                 HttpListenerContext ctx;
                 try { ctx = listener.GetContext(); } catch { return; }
-                try { var __x = XDocument.Load(ctx.Request.InputStream); File.AppendAllText("/tmp/medir_req.txt", __x.ToString() + "\n"); Reply(ctx, 200, Handle(__x.Descendants(Soap + "Body").Elements().First())); }
+                try { Reply(ctx, 200, Handle(XDocument.Load(ctx.Request.InputStream).Descendants(Soap + "Body").Elements().First())); }
                 catch (Exception ex) { Reply(ctx, 500, new XElement(Soap + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", ex.Message))); }
             }
         }
@@ -141,7 +141,7 @@ namespace MedirServer
 
         private static void Reply(HttpListenerContext ctx, int status, XElement body)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XElement(Soap + "Body", body)).ToString(SaveOptions.DisableFormatting));
+            byte[] bytes = Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", body)).ToString(SaveOptions.DisableFormatting));
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = "text/xml; charset=utf-8";
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);

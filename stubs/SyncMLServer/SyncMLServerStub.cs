@@ -2,6 +2,7 @@
 // address it is given, working on its own PostgreSQL database (db/99_syncml_cloud.sql: the host
 // schema, no rows) with the project's own SyncMLLibCommon, as the server side did:
 //  POST <base>Sync.svc/VerificaCredenziali          -> checks the Basic user:password against the accounts
+//  POST <base>/Sync/Lib/V1/SyncUser/ServerGetSaraToken -> for a known Basic account, an unsigned one-hour JWT (UsernameSaraSync)
 //  POST <base>/SERVICE_PATH/<CLASS>/<GET|PUT>        -> the SyncController method of that class and command
 //  POST <base>/Sync/Lib/V1/SyncUser/GetPatientListToSync/../<details> -> the user's patients changed since TimeRilascio
 //  POST <base>/Sync/Lib/V1/SyncUser/Get|PutFirstSendingOnAzureStatus   -> the first-upload flag of a user (in memory)
@@ -84,6 +85,16 @@ namespace SyncMLServer
                         : new JObject { ["ERROR_CODE"] = "401", ["ERROR_DESCRIPTION"] = "Credenziali non valide" });
                     return;
                 }
+                if (path.EndsWith("/SyncUser/ServerGetSaraToken"))
+                {
+                    string user = Known(auth, "Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6))).Split(':')[0] : null;
+                    Write(ctx, 200, user == null ? new JObject { ["ErrCod"] = "401" } : new JObject
+                    {
+                        ["UsernameSaraSync"] = Jwt(new JObject { ["alg"] = "none" }) + "." + Jwt(new JObject { ["sub"] = user, ["exp"] = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds() }) + ".",
+                        ["ValidityPeriod"] = 90,
+                    });
+                    return;
+                }
                 if (!Known(auth, "RRSNETU "))
                 {
                     Write(ctx, 401, new JObject { ["error"] = "unknown credential" });
@@ -136,6 +147,11 @@ namespace SyncMLServer
             catch (FormatException) { return false; }
             string[] pair = text.Split(new[] { ':' }, 2);
             return (pair.Length == 2 && accounts.TryGetValue(pair[0], out string pwd) && pwd == pair[1]) || GenericUtils.IsValidJwt(text);
+        }
+
+        private static string Jwt(JObject part)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(part.ToString(Formatting.None))).TrimEnd('=').Replace('+', '-').Replace('/', '_');
         }
 
         private static void Answer(HttpListenerContext ctx, SyncMLResponse response)

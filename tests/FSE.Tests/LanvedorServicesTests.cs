@@ -32,7 +32,6 @@ namespace FSE.Tests
         [Fact]
         public void IdentifiesThePatientAndTheDoctorsRegionalCode()
         {
-            File.WriteAllText("/tmp/medir_dbg.txt", services.identifyPatient("RSSMRA80A01H501U") + services.RegistraDocumento(Cda) + services.RecuperaNotifiche("RSSMRA80A01H501U", "VRDLGU60B02F205X") + services.RecuperaDocumentiDaIndice("RSSMRA80A01H501U", "VRDLGU60B02F205X", "01/02/2026", "", "", "2.16.840.1.113883.6.1.57833-6", false));
             Assert.Contains("ROSSI", services.identifyPatient("RSSMRA80A01H501U"));
             Assert.Equal("MED0042", services.GetCodiceRegionale("VRDLGU60B02F205X"));
             Assert.Equal("Il paziente indicato non risulta presente in Anagrafica.", Assert.ThrowsAny<Exception>(() => services.identifyPatient("BNCGNN70C03L219Z")).Message);
@@ -45,6 +44,14 @@ namespace FSE.Tests
             var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadWrite);
             store.Add(cert);
+            // Mono's store keeps only the certificate; it finds the key in the key container named
+            // by the hash of the certificate's signed part, as a card's provider would hold it.
+            byte[] raw = cert.RawData;
+            int at = raw[1] > 0x80 ? raw[1] - 0x7E : 2, n = raw[at + 1] > 0x80 ? raw[at + 1] - 0x80 : 0, len = n == 0 ? raw[at + 1] : 0;
+            for (int k = 0; k < n; k++) len = len * 256 + raw[at + 2 + k];
+            string container = BitConverter.ToString(System.Security.Cryptography.SHA256.Create().ComputeHash(raw, at, 2 + n + len)).Replace("-", "");
+            using (var key = new System.Security.Cryptography.RSACryptoServiceProvider(new System.Security.Cryptography.CspParameters { KeyContainerName = container }) { PersistKeyInCsp = true })
+                key.ImportParameters(((System.Security.Cryptography.RSA)cert.PrivateKey).ExportParameters(true));
             try
             {
                 string firmato = services.Firma(Cda, cert.SerialNumber);

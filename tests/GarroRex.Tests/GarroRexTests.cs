@@ -129,9 +129,32 @@ namespace GarroRex.Tests
             string preview = "<parameters><parameter name=\"USERNAME\">medico</parameter><parameter name=\"PASSWORD\">segreta</parameter><parameter name=\"PIN\">1234</parameter>" +
                 "<parameter name=\"CFMEDICO\">" + Doctor + "</parameter><parameter name=\"NRE\">" + nre + "</parameter><parameter name=\"REGIONE\">" + Region + "</parameter><parameter name=\"ASL\">" + Asl + "</parameter></parameters>";
 
-            string view = new Elvetia.NORVATEC.Gate.DEMAT_DOGE().DematVisualization(preview, null, Stub.BaseUrl + "doge");
+            // The gate client hands the gate its log functions before any call.
+            var gate = new Elvetia.NORVATEC.Gate.DEMAT_DOGE { DelegateLogFunction = (m, l, n, e) => { }, DelegateLogFileFunction = (t, f, o) => { } };
+            string view = gate.DematVisualization(preview, null, Stub.BaseUrl + "doge");
 
             Assert.Equal("0processed" + Environment.NewLine + "CA - " + VenetoMessage.MSG_SERV_PROCESSING, view);
+        }
+
+        // 207 job 2: the DOGE gate cancels an SSN prescription through Main, as the gate client drives it.
+        [Fact]
+        public void DogeGate_CancelsASentPrescription()
+        {
+            SendSsn("<DettaglioPrescrizione><codProdPrest>89.7</codProdPrest><quantita>1</quantita></DettaglioPrescrizione>", out string response, out _);
+            string nre = System.Text.RegularExpressions.Regex.Match(response, "050A\\d{11}").Value;
+            string cancellation = "<emre_prescrizione><identificativo>" + nre + "</identificativo><prescrizione><medico_prescrittore><codice_fiscale>" + Doctor + "</codice_fiscale></medico_prescrittore></prescrizione></emre_prescrizione>";
+            var doctor = new Practitioner { CodiceFiscale = Doctor, CodiceRegione = Region };
+            var gate = new Elvetia.NORVATEC.Gate.DEMAT_DOGE { DelegateLogFunction = (m, l, n, e) => { }, DelegateLogFileFunction = (t, f, o) => { } };
+
+            var answer = gate.Main(new PrescriptionDemat
+            {
+                PrescriptionMetadata = new PrescriptionMetadata { IsCancellation = true, NreForCancellation = nre,
+                    RegionalParameters = new System.Collections.Generic.Dictionary<string, string> { { "PublImpegnativa", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(cancellation)) } } },
+                Actors = new Actors { UtenteCorrente = doctor, TitolareAssistito = doctor, IntestatarioRicetta = doctor,
+                    CredenzialiPerDemat = new Credentials { Username = "medico", Password = "segreta", Pincode = "1234", CodiceFiscaleIntestatario = Doctor } },
+            });
+
+            Assert.Equal(PrescriptionStatus.DELETED, answer.ResponseMetadata.Status);
         }
 
         [Fact]

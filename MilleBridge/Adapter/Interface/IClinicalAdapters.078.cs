@@ -56,6 +56,7 @@ namespace MilleBridge.Adapter.Interface
     public interface IProblemaAdapter<T>
     {
         List<T> GetProblemByName(string nome, bool contiene, bool ordinaPerNome);
+        List<T> GetProblemByICD9generico(string codice);
     }
 
     /// <summary>SOVP notes of a patient.</summary>

@@ -1282,6 +1282,7 @@ namespace DAO.Millewin
                     }
 
                 case IntestatarioTypes.INTESTATARIO_CREDENZIALI_EFFETTIVO:
+                case IntestatarioTypes.DEMAT:
                     {
                         // Without a credentials source this case returns null, because there is
                         // nothing to look up.
@@ -2202,7 +2203,8 @@ namespace DAO.Millewin
             INTESTATARIO_INVIO_FROM_NORVATEC,
             INTESTATARIO_CREDENZIALI_EFFETTIVO,
             INTESTATARIO_CREDENZIALI_POTENZIALE,
-            SAT59BIS
+            SAT59BIS,
+            DEMAT
         }
 
         public enum DocumentTypes

@@ -507,7 +507,7 @@ namespace Elvetia.Selrivo
       return bundle;
     }
 
-    public List<Bundle> GetBundleList(bool isFlussoACN, bool onlineSync, CancellationToken cts)
+    public List<Bundle> GetBundleList(bool isFlussoACN, bool onlineSync, CancellationToken cts = default)
     {
       ConcurrentBag<Bundle> bundles = new ConcurrentBag<Bundle>();
       ParallelOptions parallelOptions = new ParallelOptions()

@@ -636,13 +636,13 @@ namespace DAO.Millewin
             }
         }
 
-        public void InserisciCertificatoConAllegato(string idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi)
+        public string InserisciCertificatoConAllegato(string idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi)
         {
             Beans.Interface.IIdMw idWarp = new Beans.IdMwPatient(idPaziente);
-            this.InserisciCertificatoConAllegato(idWarp, titolo, codice, testo, files, dataRegistrazione, dataInizio, ggPrognosi, codiceDiagnosi);
+            return this.InserisciCertificatoConAllegato(idWarp, titolo, codice, testo, files, dataRegistrazione, dataInizio, ggPrognosi, codiceDiagnosi);
         }
 
-        public void InserisciCertificatoConAllegato(Beans.Interface.IIdMw idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi)
+        public string InserisciCertificatoConAllegato(Beans.Interface.IIdMw idPaziente, string titolo, string codice, string testo, string files, DateTime dataRegistrazione, DateTime? dataInizio, int? ggPrognosi, string codiceDiagnosi)
         {
             // The patient must be selected in the legacy component before inserting, because the
             // insert call itself takes no patient id.
@@ -693,6 +693,7 @@ namespace DAO.Millewin
                 this.millepat.Aggiorna(cert);
                 this.millepat.DestroyObject(cert);
             }
+            return new_srowid;
         }
 
         public void InserisciIupNre(string idPaziente, string idImpegnativa, string iup, string nre)

@@ -1,12 +1,14 @@
 // The Lanvedor MEDIR services library, written from its callers (GartaVo and the MEDIR queue
 // plug-in 217): the operator's smart-card login, the six regional service clients on the address of
-// the "mw_gate" regional option MEDIR_url (region 200), and XML signing of documents.
+// the "mw_gate" regional option MEDIR_url (region 200), XML signing of documents, the prescription CDA
+// of a queue row, and the document id (IUD) of a paper prescription.
 using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography.Xml;
 using System.ServiceModel;
 using System.Xml;
+using Beans.Commons;
 using DAO.Millewin;
 
 namespace Elvetia.Lanvedor.Services
@@ -85,6 +87,18 @@ namespace Elvetia.Lanvedor.Services
         public static X509Certificate2 GetCertificateWithSerialNumber(string serialNumber)
         {
             return Elvetia.Security.CertificateManager.GetCertificateWithSerialNumber(serialNumber);
+        }
+
+        /// <summary>
+        /// The prescription CDA of a queue row: the host's published prescription for the row's patient
+        /// and prescription (IdAssistitoMw, IdImpegnativaMw) through the project's stylesheet, named as the
+        /// gates name theirs (MW_PUBL_IMPEGNATIVA_to_DEMAT_LANVEDOR).
+        /// </summary>
+        public static string CreaCDA(string dataSend, Elvetia.Millewin.Contract.IMillewin millewin)
+        {
+            var parametri = Beans.Commons.QueueParameterExtensionMethods.DecodeParameters(dataSend);
+            string publImpegnativa = millewin.GeneraPublImpegnativaString(parametri.GetParameter("IdAssistitoMw"), parametri.GetParameter("IdImpegnativaMw"));
+            return Eu.Teltaza.MilleCommons.Utility.MilleUtils.TransformXml(publImpegnativa, Eu.Teltaza.MilleCommons.Utility.MilleUtils.GetXsl("MW_PUBL_IMPEGNATIVA_to_DEMAT_LANVEDOR"));
         }
     }
 

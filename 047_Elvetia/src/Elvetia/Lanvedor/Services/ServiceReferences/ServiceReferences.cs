@@ -1,8 +1,7 @@
 // WCF client proxies of the Lanvedor regional MEDIR services, written from their callers (GartaVo,
 // Main, the MEDIR queue plug-in 217): patient identity, document registry, document repository,
-// personnel management, subscriptions and notifications. SOAP 1.1, data contracts in the services'
-// namespace;
-// the addresses are given by Main.
+// personnel management, subscriptions and notifications. SOAP 1.1 with data contracts in the
+// services' namespace; the addresses are given by Main.
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,0 +1,11 @@
+// Added: namespaces named by using directives in frmRettificaINPS.cs, frmCompilaInps.cs, frmListaInps.cs and AcnUtils.cs that no
+// code in the repo declares and from which they use no type; the declarations alone let those lines compile.
+namespace LACN_20.Common { }
+namespace LACN_20.Acn { }
+namespace MilleCommons.Utility { }
+namespace MilleACN.Configuration { }
+namespace Logger { }
+namespace DAO.Config { }
+namespace Beans.TrackingRecord.Service.Operation { }
+namespace Utility.Integrazioni { }
+namespace IllnessCertificate.Beans { }
