@@ -31,7 +31,7 @@ namespace MilleAuth
             using (var form = new Form { Text = title, TopMost = topMost, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen, MinimizeBox = false, MaximizeBox = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink })
             {
                 string result = string.Empty;
-                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(10) };
+                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoSize = true, Padding = new Padding(10) };
                 panel.Controls.Add(new Label { Text = message, AutoSize = true, MaximumSize = new Size(600, 0) });
                 if (withLink)
                 {

@@ -55,7 +55,7 @@ namespace LACN
       // otherwise it gets an empty path.
       string folderDebug = debug ? baseFO : ""; //rimane questa scelta
 
-      Beans.Credenziali credenziali = new CredenzialiManager(this.millewin).GetCredenziali();
+      Beans.Credenziali credenziali = Globals.Credentials.GetCredenziali();
 
       authCert = null;
       // In card mode the reader and the card are checked before the PIN file mapping is opened and
@@ -198,7 +198,7 @@ namespace LACN
       string PintarCF = Path.Combine(baseFO, "SanitelCF.cer");
       bool debug = GenericUtils.StrToYesNo(this.millewin.GetOpzione(TipoOpzione.Configurazione, "debug"), false);
       string folderDebug = debug ? baseFO : "";
-      Beans.Credenziali credenziali = new CredenzialiManager(this.millewin).GetCredenziali();
+      Beans.Credenziali credenziali = Globals.Credentials.GetCredenziali();
       string urlTest = this.millewin.GetOpzione(TipoOpzione.Configurazione, "mw_acn\\SOGEI_urltest_certmalattia_lista");
       // Unlike the send URLs, a configured list URL is not trimmed.
       urlTest = urlTest == string.Empty ? "https://mirservice.sanita.finanze.it/TrasmissioneCertificatiWeb/services/ListaCertificati" : urlTest;
@@ -238,7 +238,7 @@ namespace LACN
     /// </summary>
     public IllnessCertificateData GetCertificato(string codiceFiscale, string protocollo, ref string pin)
     {
-      Beans.Credenziali credenziali = new CredenzialiManager(this.millewin).GetCredenziali();
+      Beans.Credenziali credenziali = Globals.Credentials.GetCredenziali();
       string url = this.millewin.GetOpzione(TipoOpzione.Configurazione, "mw_acn\\SOGEI_urltest_certmalattia_ristampa");
       url = url == string.Empty ? "https://mirservice.sanita.finanze.it/TrasmissioneCertificatiWeb/services/RistampaCertificato" : url;
       if (string.IsNullOrEmpty(pin)) pin = credenziali.Pincode;

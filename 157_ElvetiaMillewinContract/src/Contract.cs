@@ -133,5 +133,8 @@ namespace Elvetia.Millewin.Contract
 		public static IMillewin Millewin;
 
 		public static ACNUser User;
+
+		/// <summary>The credentials store of the running program (LACN's MedicalCertificateManager reads the TS ones from it; MilleACN sets DAO's).</summary>
+		public static Beans.ICredenzialiManager Credentials;
 	}
 }

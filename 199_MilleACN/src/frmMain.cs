@@ -19,6 +19,13 @@ namespace MilleACN
         public static string Pin = string.Empty;
         public static iNorvatecLanvedor LanvedorInstance;
 
+        // The "AcnDialog" log4net repository the forms and INPSMgr log to (logCfg/acn.2.0.log.xml, shipped by 041), set up
+        // before any of them is built.
+        static frmMain()
+        {
+            Elvetia.Log.LoggerManager.AddToLogger("AcnDialog", new System.IO.FileInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logCfg", "acn.2.0.log.xml")));
+        }
+
         public frmMain()
         {
             Text = "MilleAcn";
@@ -55,6 +62,7 @@ namespace MilleACN
                     return;
                 }
             }
+            Globals.Credentials = new DAO.CredenzialiManager(Globals.Millewin);
             Text += " [" + ((Beans.User)Globals.User).Username + "]";
         }
     }

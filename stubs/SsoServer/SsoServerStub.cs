@@ -1,6 +1,7 @@
 // Stand-in for the single-sign-on account service that DAO_BASE.SSOAccountManager calls (DradeVia
 // sign-in, sign-up and password reset). Loopback HTTP under <base>/sso, accounts kept in memory:
 //  POST token {username,password}      -> {access_token, refresh_token} for a matching account, else 401
+//  POST token {refresh_token}          -> new tokens for the account a kept refresh token was given to, else 401
 //  POST verify-mail {email}            -> keeps a new 6-digit control code for the address (LastCode)
 //  POST check-code {email,code}        -> 200 when it is the kept code, else 400
 //  POST password {email,password,code} -> sets the password when the code is the kept one, else 400
@@ -23,6 +24,7 @@ namespace SsoServer
         private readonly HttpListener listener = new HttpListener();
         private readonly ConcurrentDictionary<string, JObject> accounts = new ConcurrentDictionary<string, JObject>();
         private readonly ConcurrentDictionary<string, string> codes = new ConcurrentDictionary<string, string>();
+        private readonly ConcurrentDictionary<string, string> refreshTokens = new ConcurrentDictionary<string, string>(); // refresh token -> user name
         private readonly Random random = new Random();
 
         /// <param name="baseUrl">e.g. http://127.0.0.1:18103/ (the service is under &lt;baseUrl&gt;sso/).</param>
@@ -89,13 +91,16 @@ namespace SsoServer
                     Reply(ctx, 201, new JObject());
                     return;
                 case "sso/token":
-                    JObject account = ByEmail((string)rq["username"]);
-                    if (account == null || (string)account["Password"] != (string)rq["password"])
+                    bool byRefresh = !string.IsNullOrEmpty((string)rq["refresh_token"]);
+                    JObject account = byRefresh ? (refreshTokens.TryRemove((string)rq["refresh_token"], out string holder) ? ByEmail(holder) : null) : ByEmail((string)rq["username"]);
+                    if (account == null || (!byRefresh && (string)account["Password"] != (string)rq["password"]))
                     {
                         Reply(ctx, 401, new JObject { ["error"] = "credenziali non valide" });
                         return;
                     }
-                    Reply(ctx, 200, new JObject { ["access_token"] = Token((string)account["Username"]), ["refresh_token"] = Guid.NewGuid().ToString("N") });
+                    string refresh = Guid.NewGuid().ToString("N");
+                    refreshTokens[refresh] = (string)account["Username"];
+                    Reply(ctx, 200, new JObject { ["access_token"] = Token((string)account["Username"]), ["refresh_token"] = refresh });
                     return;
                 case "sso/verify-mail":
                     string email = (string)rq["email"];

@@ -23,6 +23,7 @@ namespace Demat.Tests
         public void Main_CancelsAtRegionalService()
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(Path.Combine(bin, "CertificatiLocali"));
             File.Copy(Path.Combine(bin, "norlebex.p12"), Path.Combine(bin, @"CertificatiLocali\" + Doctor + ".p12"), true);
             File.WriteAllText(Path.Combine(bin, @"CertificatiLocali\" + Doctor + ".pin"), "prova");
             string prefix = TorlatixTests.FreePrefix();

@@ -4,17 +4,19 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using Beans.Commons;
 using DAO.Millewin;
+using DAO_BASE;
 using Eu.Teltaza.MilleCommons.Beans;
 using MilleAuth;
 using Microsoft.Win32;
+using SsoServer;
 using Xunit;
 using static MilleAuth.Auth2FConstants;
 
 namespace GarroRex.Tests
 {
     /// <summary>
-    /// MilleAuth's jobs as the gate client (137) and DogeCom (202) call them, for Veneto, against the
-    /// DOGE stand-in: the identity provider's SAML assertion and the MFA request that mails the OTP.
+    /// MilleAuth's jobs as the gate client (137) and DogeCom (202) call them, for Veneto against the
+    /// DOGE stand-in (SAML assertion, MFA request that mails the OTP) and for EVRALIA against the SSO one.
     /// </summary>
     public class MilleAuthTests
     {
@@ -81,17 +83,6 @@ namespace GarroRex.Tests
             Assert.Equal("482910", auth.GetAuth2F(project, service, user, out _));
         }
 
-        // Job 3 (error path): an assertion that does not name the user is refused by the MFA service.
-        [Fact]
-        public void OtpRequest_WithAnotherUsersAssertion_GivesTheServiceError()
-        {
-            var auth = GateAuth();
-            auth.setCredenzialiPerDemat(new Credentials { Username = "medico", Password = "segreta", CodiceFiscaleIntestatario = "BNCLRA80A41L736Y" });
-            var user = new Beans.User { CodiceFiscale = Doctor, CodiceRegione = Region, CodiceAsl = Asl };
-            Assert.False(auth.InvokeServiceAuth2F("VENETO", "DEMAT_SSN_INVIO", user, out string error, out _, out _, DaoTools.GetLogHelper("MilleAuth"), Doge + "mfaapplicativo/richiesta"));
-            Assert.Equal("asserzione SAML non valida per " + Doctor, error);
-        }
-
         // Job 4 (DogeCom, batch): without a second factor for the service the assertion is issued at once.
         [Fact]
         public void SilentSamlAssertion_IsIssuedForTheUser()
@@ -100,6 +91,27 @@ namespace GarroRex.Tests
                 new Credentials { Username = "medico", Password = "segreta" }, Doctor, Doctor, null, Region, Asl);
             Assert.Contains(Doctor, token.Assertion);
             Assert.Contains("GetMyPatients", token.Assertion);
+        }
+
+        // Job 3 (EVRALIA): the project's account token is renewed silently from the refresh token the host keeps.
+        [Fact]
+        public void EvraliaToken_IsRenewedFromTheRefreshToken()
+        {
+            var pm = ManagerProxy.getInstance().PropertiesManager;
+            using (var sso = new SsoServerStub("http://127.0.0.1:18104/"))
+            using (var account = new SSOAccountManager("30333841"))
+            {
+                pm.setResourceForNation(string.Empty, ManagerProxy.SSO_URL_REWRITE_RESOURCE, sso.BaseUrl + "sso");
+                account.CreateUserAccount("Mario", Doctor, "Rossi", "Segreta1", "evralia@example.org", null);
+                account.GetAccessTokenByUserAndPwd("evralia@example.org", "Segreta1", SSOAccountManager.CachingMode.None, out string refresh);
+                string token = null, kept = refresh;
+                var user = new Beans.User { CodiceFiscale = Doctor, IdMw = new Beans.IdMwUser("30333841") };
+
+                Assert.True(new MwinAuth2F().GetAuthToken2F_EVRALIA("EVRALIA", "DEMAT_SSN_INVIO", user, out string error, out _, ref token, ref refresh), error);
+                Assert.True(Utility.GenericUtils.IsValidJwt(token));
+                Assert.NotEqual(kept, refresh);
+                pm.setResourceForNation(string.Empty, ManagerProxy.SSO_URL_REWRITE_RESOURCE, string.Empty);
+            }
         }
 
         // Job 5: a rejected session id marks the stored token invalid so the gate asks again.

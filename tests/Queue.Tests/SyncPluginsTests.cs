@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Beans;
+using Beans.Commons;
 using Elvetia.Millewin.Contract;
 using Eu.Teltaza.MilleCommons.Beans;
 using Microsoft.Win32;
@@ -25,16 +26,45 @@ namespace Queue.Tests
     {
         private static readonly DBConnectionParams Cloud = SyncMLServerStub.Database("syncml_cloud");
 
-        // 099 job 1 and 213 jobs 1/3: Start pulls the doctor's patients changed on the cloud into sync_queue, the
-        // pass downloads each into the local database and deletes its row.
+        // 099 job 1 and 213 jobs 1, 3, 4: Start (213 with a JWT from the cloud) pulls the doctor's patients changed on
+        // the cloud into sync_queue; the pass downloads each into the local database and deletes its row.
         [Theory]
         [InlineData("Plugin_SyncPortable.dll", "rrspwd")]
         [InlineData("Plugin_SyncML.dll", "cnJzcHdk")] // 213 reads the password through Deda32W0.rrs_pwd_decrypt
         public void CloudPatientIsQueuedAndDownloaded(string pluginFile, string storedPwd)
         {
-            var fa = new log4net.Appender.FileAppender { File = "/tmp/syncplug.log", Layout = new log4net.Layout.PatternLayout("%logger %message%newline"), AppendToFile = true }; fa.ActivateOptions(); log4net.Config.BasicConfigurator.Configure(fa); //DBG
             string doctor = MilleBridgeUtility.getUid(7), patient = MilleBridgeUtility.getUid(22);
-            var medico = new User { IdMw = new IdMwUser(doctor), CodiceFiscale = "NRESRA70A41H501U", Tipo = TipoUtente.Medico };
+            using (var cloud = new MilleDbStorage(Cloud))
+                Assert.True(cloud.SaveBeans(new List<object> { new pazienti { codice = patient, cognome = "BIANCHI", nome = "LIA" }, new nos_002 { codice = patient, pa_medi = doctor } }, DateTime.Now, true));
+            Assert.Empty(RunPass(pluginFile, storedPwd, doctor, patient, true));
+            using (var local = new MilleDbStorage(QueueJobsTests.Db))
+                Assert.Equal("BIANCHI", local.LoadPatientInfoFromCodice(patient)?.cognome);
+        }
+
+        // 099 job 1 and 213 job 1, upload side: a patient the host queued as changed here ("C") is sent to the cloud.
+        [Theory]
+        [InlineData("Plugin_SyncPortable.dll", "rrspwd")]
+        [InlineData("Plugin_SyncML.dll", "cnJzcHdk")]
+        public void LocallyChangedPatientIsUploaded(string pluginFile, string storedPwd)
+        {
+            string doctor = MilleBridgeUtility.getUid(7), patient = MilleBridgeUtility.getUid(22);
+            using (var local = new MilleDbStorage(QueueJobsTests.Db))
+                Assert.True(local.SaveBeans(new List<object> { new pazienti { codice = patient, cognome = "VERDI", nome = "ANNA" }, new nos_002 { codice = patient, pa_medi = doctor } }, DateTime.Now, true));
+            using (var queue = new SyncQueueDao(QueueJobsTests.Db))
+                queue.Put(new SyncQueue { Status = "N", Direction = "C", Type = "P", SubType = "", PatientId = new IdMwPatient(patient).IdEsa, UserId = new IdMwUser(doctor).IdEsa, TimeLast = DateTime.Now, DateUpd = DateTime.Now });
+            Assert.Empty(RunPass(pluginFile, storedPwd, doctor, patient, false));
+            using (var cloud = new MilleDbStorage(Cloud))
+                Assert.Equal("VERDI", cloud.LoadPatientInfoFromCodice(patient)?.cognome);
+        }
+
+        /// <summary>
+        /// Signs the doctor in (sync credentials stored, first send done: a 7E token), starts the plug-in as the host
+        /// does against the stand-in, waits for the patient's row (when Start queues it), schedules a pass and
+        /// returns the patient's rows left in sync_queue once they are gone or 20 s have passed.
+        /// </summary>
+        private static List<SyncQueue> RunPass(string pluginFile, string storedPwd, string doctor, string patient, bool queuedByStart)
+        {
+            var medico = new User { IdMw = new IdMwUser(doctor), CodiceFiscale = "NRESRA70A41" + doctor.Substring(0, 5), Tipo = TipoUtente.Medico };
             var millewin = new DAO.Millewin.Millewin();
             millewin.Connetti("TEST", "QueueConsumer", medico, QueueJobsTests.Db);
             Globals.Millewin = millewin;
@@ -46,23 +76,17 @@ namespace Queue.Tests
                 key.SetValue("CLOUD_UseHttps", "false");
                 key.SetValue("CLOUD_Enabled", "true");
             }
-            using (var server = new SyncMLServerStub("http://127.0.0.1:18127/", Cloud, "rrsuser:rrspwd"))
+            using (var local = new MilleDbStorage(QueueJobsTests.Db))
+                Assert.True(local.SaveBeans(new List<object>
+                {
+                    new users { userid = doctor, cognomeuser = "NERI", ut_cf = medico.CodiceFiscale, tipo_utente = "T" },
+                    new user_opzioni { userid = doctor, opzione = "syncenabled", valore = "true" },
+                    new user_opzioni { userid = doctor, opzione = "PSSP_RRS_9", valore = "rrsuser|" + storedPwd },
+                }));
+            using (new SyncMLServerStub("http://127.0.0.1:18127/", Cloud, "rrsuser:rrspwd"))
+            using (var queue = new SyncQueueDao(QueueJobsTests.Db))
             {
-                using (var local = new MilleDbStorage(QueueJobsTests.Db))
-                    Assert.True(local.SaveBeans(new List<object>
-                    {
-                        new users { userid = doctor, cognomeuser = "NERI", ut_cf = medico.CodiceFiscale, tipo_utente = "T" },
-                        new user_opzioni { userid = doctor, opzione = "syncenabled", valore = "true" },
-                        new user_opzioni { userid = doctor, opzione = "PSSP_RRS_9", valore = "rrsuser|" + storedPwd },
-                    }));
-                using (var cloud = new MilleDbStorage(Cloud))
-                    Assert.True(cloud.SaveBeans(new List<object>
-                    {
-                        new pazienti { codice = patient, cognome = "BIANCHI", nome = "LIA" }, new nos_002 { codice = patient, pa_medi = doctor },
-                    }));
-                // The first send is done: the doctor has a patient-sending token (7E).
                 new SyncClient.Sync(QueueJobsTests.Db, "rrsuser", "rrspwd", doctor).UpdatePatientSendingToken(doctor, null, DateTime.Now.AddDays(-1));
-
                 var services = new PluginServices();
                 string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, pluginFile);
                 services.AddPlugin(file);
@@ -70,19 +94,15 @@ namespace Queue.Tests
                 plugin.Connection = QueueJobsTests.Db;
                 plugin.User = Globals.User;
                 plugin.Start();
-                using (var queue = new SyncQueueDao(QueueJobsTests.Db))
-                {
-                    for (DateTime end = DateTime.Now.AddSeconds(20); queue.GetList(new IdMwPatient(patient).IdEsa).Count == 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
-                        Application.DoEvents();
-                    Assert.Single(queue.GetList(new IdMwPatient(patient).IdEsa));
-                    plugin.property_set("schedule_now", string.Empty);
-                    for (DateTime end = DateTime.Now.AddSeconds(20); queue.GetList(new IdMwPatient(patient).IdEsa).Count > 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
-                        Application.DoEvents();
-                    plugin.Stop();
-                    Assert.Empty(queue.GetList(new IdMwPatient(patient).IdEsa));
-                }
-                using (var local = new MilleDbStorage(QueueJobsTests.Db))
-                    Assert.Equal("BIANCHI", local.LoadPatientInfoFromCodice(patient)?.cognome);
+                string patientEsa = new IdMwPatient(patient).IdEsa;
+                for (DateTime end = DateTime.Now.AddSeconds(20); queuedByStart && queue.GetList(patientEsa).Count == 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
+                    Application.DoEvents();
+                Assert.Single(queue.GetList(patientEsa));
+                plugin.property_set("schedule_now", string.Empty);
+                for (DateTime end = DateTime.Now.AddSeconds(20); queue.GetList(patientEsa).Count > 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
+                    Application.DoEvents();
+                plugin.Stop();
+                return queue.GetList(patientEsa);
             }
         }
     }

@@ -247,6 +247,11 @@ namespace DAO
                 case TipoOpzione.HLDv12:
                     risultato = MillepatPortingFunctionUtils.get_opzione_no_hldc(tipo_opzione, chiave);
                     break;
+                // Machine configuration such as "mw_acn\SOGEI_urltest_certmalattia" (LACN's service addresses): the value
+                // under the product's registry key, as 188 reads mw_acn directly.
+                case TipoOpzione.Configurazione:
+                    risultato = MillepatPortingFunctionUtils.get_opzione_no_hldc(TipoOpzione.Opzione_PC, chiave);
+                    break;
                     default:
                     {
                         // The fallback applies only to keys in the space-delimited list above;

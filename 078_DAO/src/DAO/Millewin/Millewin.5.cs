@@ -184,6 +184,9 @@ namespace DAO.Millewin
         public IdMwUser GetIdMwProfessionistaByCodiceFiscale(string cfProfessionista)
         {
             IdMwUser iidmw = null;
+            // With a back-end the porting layer reads the users table, as GetProfessionista does.
+            if (_backEnd != null && !string.IsNullOrEmpty(cfProfessionista))
+                return IdMwUser.GetIdMw(new MilleBridge.Adapter.UserAdapter(_backEnd).GetUserFromCF(cfProfessionista)?.IdMw.IdStr ?? "");
             if (!string.IsNullOrEmpty(cfProfessionista))
             {
                 var id_prof = this.millepat.NewObject("i_professionista", "");

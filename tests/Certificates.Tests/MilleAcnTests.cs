@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using Beans;
+using DAO.Millewin;
+using Elvetia.Millewin.Contract;
+using IllnessCertificate;
+using INPSCertificatiServer;
+using LACN;
+using Microsoft.Win32;
+using MilleACN;
+using Xunit;
+
+namespace Certificates.Tests
+{
+    // 199 (MilleACN) jobs 1-3 against the INPS stand-in: the program's session (signed-in host, DAO's TS credentials,
+    // the mw_acn service addresses) as frmMain sets it up, then the certificate manager the forms drive (frmListaInps itself cannot be built here: its
+    // image stream is not in the repo).
+    public class MilleAcnTests
+    {
+        private static readonly User Medico = new User { IdMw = new IdMwUser("ACN199M"), CodiceFiscale = "BNCNNA70A41H501X", CodiceRegione = "120", CodiceAsl = "101", Username = "anna", Password = "pw" };
+
+        private static INPSCertificatiStub Session(int port)
+        {
+            var stub = new INPSCertificatiStub("http://127.0.0.1:" + port + "/");
+            using (RegistryKey dsn = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ODBC\ODBC.INI\acn199_tests"))
+                foreach (var v in new[] { ("Servername", "127.0.0.1"), ("Port", "5432"), ("Database", "millewin"), ("Username", "millewin"), ("Password", "millewin") })
+                    dsn.SetValue(v.Item1, v.Item2);
+            using (RegistryKey db = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
+                db.SetValue("Connectstring", "DSN=acn199_tests");
+            using (RegistryKey acn = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\mw_acn"))
+                foreach (string op in new[] { "", "_rettifica", "_annulla", "_lista", "_ristampa" })
+                    acn.SetValue("SOGEI_urltest_certmalattia" + op, stub.BaseUrl);
+            using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+            {
+                gate.SetValue("CREDENZIALI_sogei_attiva_criptazione", "no");
+                gate.SetValue("CREDENZIALI_sogei_attiva_criptazione_in_lettura", "no");
+            }
+            var millewin = new DAO.Millewin.Millewin();
+            millewin.Connetti("TEST", "MilleACN", Medico, IxrivexTests.Db);
+            Globals.Millewin = millewin;
+            Globals.User = new ACNUser(Medico);
+            Globals.Credentials = new DAO.CredenzialiManager(millewin);
+            EncryptedCredentialsWrapper.SetCredenziali("sogei", true, string.Empty, Medico, new Credenziali { Username = "medico01", Password = "pwd", Pincode = "1234" });
+            return stub;
+        }
+
+        private static IllnessCertificateData Certificato()
+        {
+            var data = new IllnessCertificateData();
+            data.Medico.Cognome = "Bianchi"; data.Medico.Nome = "Anna"; data.Medico.CodiceFiscale = Medico.CodiceFiscale;
+            data.Medico.CodiceRegione = "120"; data.Medico.CodiceAsl = "101";
+            data.Lavoratore.Cognome = "Rossi"; data.Lavoratore.Nome = "Mario"; data.Lavoratore.CodiceFiscale = "RSSMRA80A01H501U";
+            data.Lavoratore.ComuneNascita = "Roma"; data.Lavoratore.DataNascita = new DateTime(1980, 1, 1);
+            data.Residenza.Via = "Via Appia 12"; data.Residenza.Comune = "Roma"; data.Residenza.Provincia = "RM"; data.Residenza.Cap = "00100";
+            data.DataRilascio = DateTime.Today; data.DataInizio = DateTime.Today; data.DataFine = DateTime.Today.AddDays(3);
+            data.Reperibilita = new Reperibilita { Cognome = "Rossi", Indirizzo = new Indirizzo_IC { Via = "Via Appia", NCivico = "12", Comune = "Roma", Provincia = "RM", Cap = "00100" } };
+            data.CodiceDiagnosi = "487.1"; data.NoteDiagnosi = "influenza";
+            data.TipoCertificato = TipoCertificato.Inizio; data.TipoVisita = TipoVisita.Ambulatoriale; data.Ruolo = Ruolo.SSN;
+            return data;
+        }
+
+        private static IllnessCertificateData Invia(TipoInvio tipo, IllnessCertificateData data, out string file)
+        {
+            string pin = string.Empty;
+            using (var manager = new MedicalCertificateManager(Globals.Millewin))
+                file = manager.SendAndSave("P199", data, tipo, false, ref pin);
+            Assert.Equal("1234", pin); // the stored TS PIN is taken and handed back for the next send
+            return data;
+        }
+
+        [Fact]
+        public void SendingACertificateGivesTheServiceProtocolAndItsPrintout()
+        {
+            using (var stub = Session(18195))
+            {
+                var data = Invia(TipoInvio.Creazione, Certificato(), out string file);
+
+                Assert.False(string.IsNullOrEmpty(data.Receipt.IdCertificato));
+                Assert.Equal("medico01", stub.LastUser);
+                Assert.Equal(Path.Combine(Path.GetTempPath(), "certificato" + data.Receipt.IdCertificato + ".pdf"), file);
+                Assert.Contains("Rossi", File.ReadAllText(file)); // the worker's copy of the certificate
+            }
+        }
+
+        [Fact]
+        public void TheListAndTheCorrectionStartFetchTheWorkersCertificatesFromTheService()
+        {
+            using (Session(18196))
+            {
+                var data = Invia(TipoInvio.Creazione, Certificato(), out _);
+                string pin = string.Empty;
+                using (var manager = new MedicalCertificateManager(Globals.Millewin))
+                    Assert.Contains(manager.GetCertificateList("RSSMRA80A01H501U", DateTime.Today, DateTime.Today, ref pin), c => c.Receipt.IdCertificato == data.Receipt.IdCertificato);
+                // frmRettificaINPS starts a correction from the certificate the service holds under that protocol
+                var held = frmMain.DammiCertificatoDaProtocollo(new Paziente { CodiceFiscale = "RSSMRA80A01H501U" }, data.Receipt.IdCertificato);
+                Assert.Equal(("RSSMRA80A01H501U", DateTime.Today.AddDays(3)), (held.Lavoratore.CodiceFiscale, held.DataFine));
+            }
+        }
+
+        [Fact]
+        public void CancellingACertificateGivesTheCancellationProtocolAndANotice()
+        {
+            using (Session(18197))
+            {
+                var data = Invia(TipoInvio.Creazione, Certificato(), out _);
+                Invia(TipoInvio.Annullamento, data, out string notice);
+
+                Assert.Equal("A" + data.Receipt.IdCertificato, data.Receipt.IdAnnullamento);
+                Assert.Contains("con protocollo A" + data.Receipt.IdCertificato, File.ReadAllText(notice));
+            }
+        }
+    }
+}
