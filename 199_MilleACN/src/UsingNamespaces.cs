@@ -1,4 +1,4 @@
-// Added: namespaces named by using directives in frmRettificaINPS.cs, frmCompilaInps.cs, frmListaInps.cs and AcnUtils.cs that no
+// Added: namespaces named by using directives in frmRettificaINPS.cs, frmCompilaInps.cs, frmListaInps.cs, AcnUtils.cs and frmProprieta.cs that no
 // code in the repo declares and from which they use no type; the declarations alone let those lines compile.
 namespace LACN_20.Common { }
 namespace LACN_20.Acn { }
@@ -9,3 +9,5 @@ namespace DAO.Config { }
 namespace Beans.TrackingRecord.Service.Operation { }
 namespace Utility.Integrazioni { }
 namespace IllnessCertificate.Beans { }
+namespace LACN.Contracts { }
+namespace LACN.Contract.Beans { }
