@@ -20,7 +20,7 @@ namespace Queue.Tests
 {
     /// <summary>
     /// The cloud sync plug-ins 099 (Plugin_SyncPortable) and 213 (Plugin_SyncML) as QueueConsumer runs them, against
-    /// the sync server stand-in on its own database (db/99_syncml_cloud.sql), a doctor whose first send is done.
+    /// the sync server stand-in on its own database (db/99_syncml_cloud.sql).
     /// </summary>
     public class SyncPluginsTests
     {
@@ -57,12 +57,27 @@ namespace Queue.Tests
                 Assert.Equal("VERDI", cloud.LoadPatientInfoFromCodice(patient)?.cognome);
         }
 
+        // 099 job 2 and 213 job 1's gate: before the first send (no 7E or 1E token) Start leaves the sync off and
+        // pulls nothing from the cloud (the doctor has an own patient here, so 213 asks nothing).
+        [Theory]
+        [InlineData("Plugin_SyncPortable.dll", "rrspwd")]
+        [InlineData("Plugin_SyncML.dll", "cnJzcHdk")]
+        public void BeforeTheFirstSendNothingIsPulled(string pluginFile, string storedPwd)
+        {
+            string doctor = MilleBridgeUtility.getUid(7), patient = MilleBridgeUtility.getUid(22), own = MilleBridgeUtility.getUid(22);
+            using (var cloud = new MilleDbStorage(Cloud))
+                Assert.True(cloud.SaveBeans(new List<object> { new pazienti { codice = patient, cognome = "BIANCHI", nome = "LIA" }, new nos_002 { codice = patient, pa_medi = doctor } }, DateTime.Now, true));
+            using (var local = new MilleDbStorage(QueueJobsTests.Db))
+                Assert.True(local.SaveBeans(new List<object> { new pazienti { codice = own, cognome = "VERDI", nome = "ANNA" }, new nos_002 { codice = own, pa_medi = doctor } }));
+            Assert.Empty(RunPass(pluginFile, storedPwd, doctor, patient, false, false));
+        }
+
         /// <summary>
         /// Signs the doctor in (sync credentials stored, first send done: a 7E token), starts the plug-in as the host
         /// does against the stand-in, waits for the patient's row (when Start queues it), schedules a pass and
         /// returns the patient's rows left in sync_queue once they are gone or 20 s have passed.
         /// </summary>
-        private static List<SyncQueue> RunPass(string pluginFile, string storedPwd, string doctor, string patient, bool queuedByStart)
+        private static List<SyncQueue> RunPass(string pluginFile, string storedPwd, string doctor, string patient, bool queuedByStart, bool firstSendDone = true)
         {
             var medico = new User { IdMw = new IdMwUser(doctor), CodiceFiscale = "NRESRA70A41" + doctor.Substring(0, 5), Tipo = TipoUtente.Medico };
             var millewin = new DAO.Millewin.Millewin();
@@ -86,7 +101,8 @@ namespace Queue.Tests
             using (new SyncMLServerStub("http://127.0.0.1:18127/", Cloud, "rrsuser:rrspwd"))
             using (var queue = new SyncQueueDao(QueueJobsTests.Db))
             {
-                new SyncClient.Sync(QueueJobsTests.Db, "rrsuser", "rrspwd", doctor).UpdatePatientSendingToken(doctor, null, DateTime.Now.AddDays(-1));
+                if (firstSendDone)
+                    new SyncClient.Sync(QueueJobsTests.Db, "rrsuser", "rrspwd", doctor).UpdatePatientSendingToken(doctor, null, DateTime.Now.AddDays(-1));
                 var services = new PluginServices();
                 string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, pluginFile);
                 services.AddPlugin(file);
@@ -95,6 +111,11 @@ namespace Queue.Tests
                 plugin.User = Globals.User;
                 plugin.Start();
                 string patientEsa = new IdMwPatient(patient).IdEsa;
+                if (!firstSendDone)
+                {
+                    plugin.Stop();
+                    return queue.GetList(patientEsa);
+                }
                 for (DateTime end = DateTime.Now.AddSeconds(20); queuedByStart && queue.GetList(patientEsa).Count == 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
                     Application.DoEvents();
                 Assert.Single(queue.GetList(patientEsa));
