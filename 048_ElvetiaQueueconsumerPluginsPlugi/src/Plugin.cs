@@ -8,7 +8,8 @@ using System.Collections.Generic;
 using System.Text;
 using Elvetia.Millewin.Contract;
 using Beans;
-using Elvetia.Queue.Consumer.Dao;
+using Beans.Commons;
+using Eu.Teltaza.MilleCommons.Beans;
 using log4net;
 using log4net.Config;
 using DAO.Millewin;
@@ -48,6 +49,11 @@ using LazioCom;
 					Logger.Error(ex.StackTrace);
 				}
 			}
+            protected override string GetProjectId()
+            {
+                return projectId;
+            }
+
 			/// <summary>
 			/// Metodo preparazione invio
 			/// </summary>
@@ -107,7 +113,7 @@ using LazioCom;
                         Elvetia.Millewin.Contract.Globals.Millewin.GetOpzione(TipoOpzione.Globale, "LAZIO_pwd");
                     Elvetia.CDA2Creator cda2Creator = new CDA2Creator();
                     HL7SDK.Cda.ClinicalDocument cda2;
-                    cda2 = cda2Creator.CreateCda2(Elvetia.CDA2Creator.DocumentType.FSE, publImpegnativa, "120", Elvetia.CDA2Creator.enConfidentialityCode.Normal);
+                    cda2 = cda2Creator.CreateCda2(Elvetia.CDA2Creator.DocumentType.Prescrizione, publImpegnativa, "120", Elvetia.CDA2Creator.enConfidentialityCode.Normal);
 
                     Dictionary<String, QueueParameter>  ParsedData = new Dictionary<String, QueueParameter>();
                     // Nre and AuthenticationCode are read from row.DataSend, not from the row
