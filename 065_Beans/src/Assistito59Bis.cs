@@ -171,6 +171,29 @@ namespace Beans
             set { pdta = value; }
         }
 
+        /// <summary>
+        /// The patient's code in the flow screens (the Millewin patient id).
+        /// </summary>
+        public string CodiceAssistito
+        {
+            get { return this.Id; }
+        }
+
+        /// <summary>
+        /// Ticked in the flow screens' grid; null until the user touches the row.
+        /// </summary>
+        public bool? Seleziona { get; set; }
+
+        /// <summary>
+        /// The entry is a simulation, not a real patient (dropped from the send with profile "8").
+        /// </summary>
+        public bool IsSimulazione { get; set; }
+
+        /// <summary>
+        /// "X" for a patient already exported (the flow screens count and can hide them)
+        /// </summary>
+        public string IsDeceduto { get; set; }
+
        
         #endregion
 

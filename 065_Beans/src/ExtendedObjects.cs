@@ -380,6 +380,9 @@ namespace Beans
         SENZAMED = privacy_con_consenso,
         // Named by the 59-bis flows (127 LACN): the patient gave the single consent to electronic processing
         PrivacyElettronicaUnicoConsenso = 5,
+        // Named by the 59-bis PDTA screens (160): privacy level 3, the patients whose data may be processed
+        liv3 = Tutti,
+        Privitrattabile = liv3,
     }
 
     /// <summary>

@@ -333,7 +333,13 @@ namespace Beans
         Ok,
         Avviso,
         Richiamo,
-        Bloccante
+        Bloccante,
+        // Named by the 59-bis flow report (160 PrintFlussi)
+        multiploCF,
+        incompleto,
+        struttValida,
+        prescrittoreValido,
+        prestazioneValida
     }
 }
 namespace Beans.Beans
@@ -456,6 +462,9 @@ namespace Beans.Interface
     {
         string IdEsa { get; set; }
         string IdStr { get; set; }
+        // Named by the 59-bis flow screens (160): the id as stored, and its text in clear
+        IIdMw EncryptedId { get; }
+        string IdClrStr { get; }
     }
 }
 namespace Beans.Interface

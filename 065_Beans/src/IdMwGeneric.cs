@@ -47,6 +47,10 @@ namespace Beans
             set { this.idStr = value; }
         }
 
+        public global::Beans.Interface.IIdMw EncryptedId { get { return this; } }
+
+        public string IdClrStr { get { return this.IdStr; } }
+
         public IdMwGeneric()
         {
             this.idStr = string.Empty;

@@ -45,6 +45,10 @@ namespace Beans
             set { this.setIdMwPatient(value); }
         }
 
+        public global::Beans.Interface.IIdMw EncryptedId { get { return this; } }
+
+        public string IdClrStr { get { return this.IdStr; } }
+
         public IdMwPatient() { }
 
         public IdMwPatient(string idMw)

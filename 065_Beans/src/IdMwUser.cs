@@ -46,6 +46,10 @@ namespace Beans
             set { this.setIdMwUser(value); }
         }
 
+        public global::Beans.Interface.IIdMw EncryptedId { get { return this; } }
+
+        public string IdClrStr { get { return this.IdStr; } }
+
         public IdMwUser() { }
 
         public IdMwUser(string idMw)

@@ -116,6 +116,14 @@ namespace Beans
         }
 
         /// <summary>
+        /// The patient's code as text (the flow screens match it with Assistito59Bis.Id)
+        /// </summary>
+        public string Id
+        {
+            get { return codicePaziente == null ? null : codicePaziente.IdStr; }
+        }
+
+        /// <summary>
         /// BMI is kept as text, not a number, so any parsing or range check is left to the
         /// consumer.
         /// </summary>

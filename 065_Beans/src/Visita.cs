@@ -92,6 +92,18 @@ namespace Beans
 
 		public IIdMw IdMedico { get { return idMedico; } set { idMedico = value; } }
 
+		/// <summary>
+		/// Provisional visit: listed apart from the definitive ones in the flow screens
+		/// </summary>
+		public bool Provvisoria { get; set; }
+
+		/// <summary>
+		/// The names the flow screens (160) give the date and the patient's code
+		/// </summary>
+		public DateTime Data { get { return DataEffettuazione; } }
+
+		public string CodicePaziente { get { return idpaziente == null ? null : idpaziente.IdStr; } }
+
 
 	}
 

@@ -57,6 +57,37 @@ namespace LACN
             this.millewin = value;
         }
 
+        // The flow screens (160) give the ASL code to work for (the associate's displayed code or
+        // the user's own) and, per call, the doctor the flow is for: they take the place of
+        // millewin.User and Globals.User.
+        private string aslCode;
+        private ACNUser utente;
+        private bool leggiRicoveri = true, leggiPpip = true, leggiVisite = true;
+        private string esito;
+
+        public Estrazione59BisManager(IMillewin value, string aslCode) : this(value)
+        {
+            this.aslCode = aslCode;
+        }
+
+        private string CodiceAsl
+        {
+            get { return aslCode ?? millewin.User.CodiceAsl; }
+        }
+
+        private ACNUser Utente
+        {
+            get { return utente ?? Globals.User; }
+        }
+
+        private void SetUtente(User user)
+        {
+            if (user != null)
+            {
+                utente = new ACNUser(user);
+            }
+        }
+
         public bool Log
         {
             set
@@ -85,7 +116,7 @@ namespace LACN
             // Padova is rejected here, before CheckASL, so its users get this specific message
             // instead of the generic invalid-code list. GeneraXml has no XML manager for this
             // code, so Enter must run before any extraction.
-            if (Globals.User.CodiceAsl.Equals(ASL_PADOVA))
+            if (CodiceAsl.Equals(ASL_PADOVA))
             {
                 String msg = "Le funzioni di invio ADI e PPIP del MilleACN non sono al momento disponibili.";
                 throw new Exception(msg);
@@ -124,75 +155,75 @@ namespace LACN
         {
             //#########################################
             // Blocco Entry solo per determinate USL
-            if (Globals.User.CodiceAsl.Equals(ASL_BELLUNO))
+            if (CodiceAsl.Equals(ASL_BELLUNO))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_FELTRE))
+            else if (CodiceAsl.Equals(ASL_FELTRE))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_BASSANO))
+            else if (CodiceAsl.Equals(ASL_BASSANO))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_THIENE))
+            else if (CodiceAsl.Equals(ASL_THIENE))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_VALRELOR))
+            else if (CodiceAsl.Equals(ASL_VALRELOR))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_VICENZA))
+            else if (CodiceAsl.Equals(ASL_VICENZA))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_CONEGLIANO))
+            else if (CodiceAsl.Equals(ASL_CONEGLIANO))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_ASOLO))
+            else if (CodiceAsl.Equals(ASL_ASOLO))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_CALSADEX))
+            else if (CodiceAsl.Equals(ASL_CALSADEX))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_VENETOORIENTALE))
+            else if (CodiceAsl.Equals(ASL_VENETOORIENTALE))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_VENEZIANA))
+            else if (CodiceAsl.Equals(ASL_VENEZIANA))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_ALTAPADOVANA))
+            else if (CodiceAsl.Equals(ASL_ALTAPADOVANA))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_ESTE))
+            else if (CodiceAsl.Equals(ASL_ESTE))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_LORDANOR))
+            else if (CodiceAsl.Equals(ASL_LORDANOR))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_VERONA))
+            else if (CodiceAsl.Equals(ASL_VERONA))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_LEGNAGO))
+            else if (CodiceAsl.Equals(ASL_LEGNAGO))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_BUSSOLENGO))
+            else if (CodiceAsl.Equals(ASL_BUSSOLENGO))
             {
                 return true;
             }
-            else if (Globals.User.CodiceAsl.Equals(ASL_CHIOGGIA))
+            else if (CodiceAsl.Equals(ASL_CHIOGGIA))
             {
                 return true;
             }
@@ -210,9 +241,27 @@ namespace LACN
         /// that single entry. Throws before any read if the doctor's regional code is empty,
         /// because the report cannot be attributed without it.
         /// </summary>
+        public List<Assistito59Bis> GetAssistiti(DateTime DataDa, DateTime DataA, PrivacyType Privacy, User user)
+        {
+            return GetAssistiti(DataDa, DataA, Privacy, user, true, true, true);
+        }
+
+        /// <summary>
+        /// As above for the given doctor, reading only the kinds asked for: hospital stays, PPIP/ADI/ADP
+        /// items, ordinary visits.
+        /// </summary>
+        public List<Assistito59Bis> GetAssistiti(DateTime DataDa, DateTime DataA, PrivacyType Privacy, User user, bool Ricoveri, bool Ppip, bool Visite)
+        {
+            SetUtente(user);
+            leggiRicoveri = Ricoveri;
+            leggiPpip = Ppip;
+            leggiVisite = Visite;
+            return GetAssistiti(DataDa, DataA, Privacy);
+        }
+
         public List<Assistito59Bis> GetAssistiti(DateTime DataDa, DateTime DataA, PrivacyType Privacy)
         {
-            if (string.IsNullOrEmpty(Globals.User.CodiceRegionale))
+            if (string.IsNullOrEmpty(Utente.CodiceRegionale))
             {
                 throw new Exception("Non risulta valorizzato il campo Codice Regionale e/o CMG del Medico obbligatorio per accedere a questa funzionalità.");
             }
@@ -224,7 +273,7 @@ namespace LACN
             // The three readers share and extend the same list. A patient first seen among
             // hospital stays is reused, not duplicated, when the same id shows up in PPIPs or
             // visits.
-            Assistiti = ReadRicoveri(DataDa, DataA, Assistiti);
+            if (leggiRicoveri) Assistiti = ReadRicoveri(DataDa, DataA, Assistiti);
             TimeSpan span = DateTime.Now - start;
             int seconds = span.Seconds;
             start = DateTime.Now;
@@ -234,7 +283,7 @@ namespace LACN
             Logger.Debug(this, "----------");
             start = DateTime.Now;
             Logger.Debug(this, "inizio lettura PPIP: " + start.ToString("dd/MM/yyyy hh:mm:ss"));
-            Assistiti = ReadPPIPs(DataDa, DataA, Assistiti);
+            if (leggiPpip) Assistiti = ReadPPIPs(DataDa, DataA, Assistiti);
             span = DateTime.Now - start;
             seconds = span.Seconds;
             start = DateTime.Now;
@@ -244,7 +293,7 @@ namespace LACN
             Logger.Debug(this, "----------");
             start = DateTime.Now;
             Logger.Debug(this, "inizio lettura VISITE: " + start.ToString("dd/MM/yyyy hh:mm:ss"));
-            Assistiti = ReadVisite(DataDa, DataA, Assistiti);
+            if (leggiVisite) Assistiti = ReadVisite(DataDa, DataA, Assistiti);
             span = DateTime.Now - start;
             seconds = span.Seconds;
             start = DateTime.Now;
@@ -285,7 +334,7 @@ namespace LACN
             DateTime start = DateTime.Now;
             Logger.Debug(this, "----------");
             Logger.Debug(this, "inizio RECUPERO LISTA VISITE: " + start.ToString("dd/MM/yyyy hh:mm:ss"));
-            List<Visita> visite = millewin.GetListaVisite(DataDa, DataA);
+            List<Visita> visite = utente == null ? millewin.GetListaVisite(DataDa, DataA) : millewin.GetListaVisite(DataDa, DataA, utente.IdMw);
             TimeSpan span = DateTime.Now - start;
             int seconds = span.Seconds;
             start = DateTime.Now;
@@ -341,7 +390,7 @@ namespace LACN
             DateTime start = DateTime.Now;
             Logger.Debug(this, "----------");
             Logger.Debug(this, "inizio RECUPERO LISTA PPIP: " + start.ToString("dd/MM/yyyy hh:mm:ss"));
-            List<Visita> visite = millewin.GetListaPPIPAdiADp(DataDa, DataA);
+            List<Visita> visite = utente == null ? millewin.GetListaPPIPAdiADp(DataDa, DataA) : millewin.GetListaPPIPAdiADp(DataDa, DataA, utente.IdMw);
             TimeSpan span = DateTime.Now - start;
             int seconds = span.Seconds;
             start = DateTime.Now;
@@ -402,7 +451,7 @@ namespace LACN
             DateTime start = DateTime.Now;
             Logger.Debug(this, "----------");
             Logger.Debug(this, "inizio RECUPERO LISTA RICOVERI: " + start.ToString("dd/MM/yyyy hh:mm:ss"));
-            List<Ricovero> ricoveri = millewin.GetListaRicoveri(DataDa, DataA);
+            List<Ricovero> ricoveri = utente == null ? millewin.GetListaRicoveri(DataDa, DataA) : millewin.GetListaRicoveri(DataDa, DataA, utente.IdMw);
             TimeSpan span = DateTime.Now - start;
             int seconds = span.Seconds;
             start = DateTime.Now;
@@ -450,6 +499,11 @@ namespace LACN
         /// patients. Patient data is copied field by field, so a field added to Assistito59Bis must
         /// be copied here too.
         /// </summary>
+        public Assistito59Bis CreaAssistito(Beans.Interface.IIdMw IdPaziente)
+        {
+            return CreaAssistito(IdPaziente.IdStr);
+        }
+
         private Assistito59Bis CreaAssistito(string IdPazienteMw)
         {
             Paziente paz = millewin.GetPazientePerFlussi(IdPazienteMw);
@@ -515,31 +569,31 @@ namespace LACN
         public SendMode GetSendMode()
         {
             // Ulss 9 Calsadex, codice ASL: 109
-            if (ASL_CALSADEX.Equals(millewin.User.CodiceAsl))
+            if (ASL_CALSADEX.Equals(CodiceAsl))
             {
                 return new SendMode(SendModeType.WebService, LoginType.UsernamePassword);
             }
 
             // ASL5: OSPEDALE VALRELOR
-            if (ASL_VALRELOR.Equals(millewin.User.CodiceAsl))
+            if (ASL_VALRELOR.Equals(CodiceAsl))
             {
                 return new SendMode(SendModeType.WebService, LoginType.None);
             }
 
             // 118 : OSPEDALE LORDANOR
-            if (ASL_LORDANOR.Equals(millewin.User.CodiceAsl))
+            if (ASL_LORDANOR.Equals(CodiceAsl))
             {
                 return new SendMode(SendModeType.WebService, LoginType.UsernamePassword);
             }
 
             // 114 : OSPEDALE CHIOGGIA
-            if (ASL_CHIOGGIA.Equals(millewin.User.CodiceAsl))
+            if (ASL_CHIOGGIA.Equals(CodiceAsl))
             {
                 return new SendMode(SendModeType.WebService, LoginType.UsernamePassword);
             }
 
             // Ulss 1 Belluno, codice ASL: 101
-            if (ASL_BELLUNO.Equals(millewin.User.CodiceAsl))
+            if (ASL_BELLUNO.Equals(CodiceAsl))
             {
                 // The login mode is read from the X1V1 service on every call rather than fixed per
                 // ASL, so it can change without touching this code.
@@ -548,49 +602,49 @@ namespace LACN
             }
 
             // Ulss 2 Feltre, codice ASL: 102
-            if (ASL_FELTRE.Equals(millewin.User.CodiceAsl))
+            if (ASL_FELTRE.Equals(CodiceAsl))
             {
                 LoginType lt = GetX1V1LoginType();
                 return new SendMode(SendModeType.X1V1, lt);
             }
 
             // Ulss 4 Thiene, codice ASL: 104
-            if (ASL_THIENE.Equals(millewin.User.CodiceAsl))
+            if (ASL_THIENE.Equals(CodiceAsl))
             {
                 LoginType lt = GetX1V1LoginType();
                 return new SendMode(SendModeType.X1V1, lt);
             }
 
             // Ulss 7 Conegliano, codice ASL: 107
-            if (ASL_CONEGLIANO.Equals(millewin.User.CodiceAsl))
+            if (ASL_CONEGLIANO.Equals(CodiceAsl))
             {
                 LoginType lt = GetX1V1LoginType();
                 return new SendMode(SendModeType.X1V1, lt);
             }
 
             // Ulss 8 Asolo, codice ASL: 108
-            if (ASL_ASOLO.Equals(millewin.User.CodiceAsl))
+            if (ASL_ASOLO.Equals(CodiceAsl))
             {
                 LoginType lt = GetX1V1LoginType();
                 return new SendMode(SendModeType.X1V1, lt);
             }
 
             // Ulss 10 Veneto Orientale, codice ASL: 110
-            if (ASL_VENETOORIENTALE.Equals(millewin.User.CodiceAsl))
+            if (ASL_VENETOORIENTALE.Equals(CodiceAsl))
             {
                 LoginType lt = GetX1V1LoginType();
                 return new SendMode(SendModeType.X1V1, lt);
             }
             
             // Ulss 17 Este codice ASL: 117
-            if (ASL_ESTE.Equals(millewin.User.CodiceAsl))
+            if (ASL_ESTE.Equals(CodiceAsl))
             {
                 LoginType lt = GetX1V1LoginType();
                 return new SendMode(SendModeType.X1V1, lt);
             }
 
             // Ulss 21 Legnago, codice ASL: 121
-            if (ASL_LEGNAGO.Equals(millewin.User.CodiceAsl))
+            if (ASL_LEGNAGO.Equals(CodiceAsl))
             {
                 LoginType lt = GetX1V1LoginType();
                 return new SendMode(SendModeType.X1V1, lt);
@@ -634,95 +688,105 @@ namespace LACN
         /// </summary>
         private XmlDocument GeneraXml(List<Assistito59Bis> assistiti, DateTime DataDa, DateTime DataA)
         {
+            IXmlManager xmlManager = GetXmlManager(CodiceAsl, null);
+
+            // The report carries the doctor the caller gave (else Globals.User). The sending code
+            // picks the ASL from CodiceAsl, so both are expected to describe the same doctor.
+            XmlDocument doc = xmlManager.CreateXml(Utente, DataDa, DataA, assistiti);
+            return doc;
+        }
+
+        /// <summary>
+        /// The XML manager of the ASL code given (null for a code without one, e.g. Padova).
+        /// </summary>
+        public IXmlManager GetXmlManager(string CodiceAsl, SendMode sm)
+        {
             IXmlManager xmlManager = null;
 
             // Ulss 1 Belluno, codice ASL: 101
-            if (ASL_BELLUNO.Equals(millewin.User.CodiceAsl))
+            if (ASL_BELLUNO.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager101();
             }
             // Ulss 2 Feltre, codice ASL: 102
-            if (ASL_FELTRE.Equals(millewin.User.CodiceAsl))
+            if (ASL_FELTRE.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager102();
             }
             // Ulss 3 Bassano del Grappa, codice ASL: 103
-            if (ASL_BASSANO.Equals(millewin.User.CodiceAsl))
+            if (ASL_BASSANO.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager103();
             }
             // Ulss 4 Thiene, codice ASL: 104
-            if (ASL_THIENE.Equals(millewin.User.CodiceAsl))
+            if (ASL_THIENE.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager104();
             }
             // Ulss 5 ValreLor, codice ASL: 105
-            if (ASL_VALRELOR.Equals(millewin.User.CodiceAsl))
+            if (ASL_VALRELOR.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager105();
             }
             // Ulss 6 Vicenza, codice ASL: 106
             // Ulss 15 Alta Padovana, codice ASL: 115
-            if (ASL_ALTAPADOVANA.Equals(millewin.User.CodiceAsl) || ASL_VICENZA.Equals(millewin.User.CodiceAsl))
+            if (ASL_ALTAPADOVANA.Equals(CodiceAsl) || ASL_VICENZA.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager106();
             }
             // Ulss 12 Veneziana, codice ASL: 112
-            if (ASL_VENEZIANA.Equals(millewin.User.CodiceAsl))
+            if (ASL_VENEZIANA.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager112();
             }
             // Ulss 18 Lordanor, codice ASL: 118
             // Ulss 14 Chioggia, codice ASL: 114
-            if (ASL_LORDANOR.Equals(millewin.User.CodiceAsl) || ASL_CHIOGGIA.Equals(millewin.User.CodiceAsl))
+            if (ASL_LORDANOR.Equals(CodiceAsl) || ASL_CHIOGGIA.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager118();
             }
             // Ulss 7 Conegliano, codice ASL: 107
-            if (ASL_CONEGLIANO.Equals(millewin.User.CodiceAsl))
+            if (ASL_CONEGLIANO.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager107();
             }
             // Ulss 8 Asolo, codice ASL: 108
-            if (ASL_ASOLO.Equals(millewin.User.CodiceAsl))
+            if (ASL_ASOLO.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager108();
             }
             // Ulss 9 Calsadex, codice ASL: 109
-            if (ASL_CALSADEX.Equals(millewin.User.CodiceAsl))
+            if (ASL_CALSADEX.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager109();
             }
             // Ulss 10 Veneto Orientale, codice ASL: 110
-            if (ASL_VENETOORIENTALE.Equals(millewin.User.CodiceAsl))
+            if (ASL_VENETOORIENTALE.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager110();
             }
             // Ulss 17 Este, codice ASL: 117
-            if (ASL_ESTE.Equals(millewin.User.CodiceAsl))
+            if (ASL_ESTE.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager117();
             }
             // Ulss 20 Verona, codice ASL: 120
-            if (ASL_VERONA.Equals(millewin.User.CodiceAsl))
+            if (ASL_VERONA.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager120();
             }
             // Ulss 21 Legnago, codice ASL: 121
-            if (ASL_LEGNAGO.Equals(millewin.User.CodiceAsl))
+            if (ASL_LEGNAGO.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager121();
             }
             // Ulss 22 Bussolengo, codice ASL: 122
-            if (ASL_BUSSOLENGO.Equals(millewin.User.CodiceAsl))
+            if (ASL_BUSSOLENGO.Equals(CodiceAsl))
             {
                 xmlManager = new XmlManager122();
             }
 
-            // The report always carries Globals.User as the doctor. The sending code, however,
-            // picks the ASL from millewin.User, so both are expected to describe the same doctor.
-            XmlDocument doc = xmlManager.CreateXml(Globals.User, DataDa, DataA, assistiti);
-            return doc;
+            return xmlManager;
         }
 
         /// <summary>
@@ -743,6 +807,12 @@ namespace LACN
         /// <param name="DataA"></param>
         /// <param name="Username"></param>
         /// <param name="Password"></param>
+        public void SaveFlussi59BisToQueue(List<Assistito59Bis> assistiti, DateTime DataDa, DateTime DataA, string Username, string Password, User user, SendMode sm)
+        {
+            SetUtente(user);
+            SaveFlussi59BisToQueue(assistiti, DataDa, DataA, Username, Password);
+        }
+
         public void SaveFlussi59BisToQueue(List<Assistito59Bis> assistiti, DateTime DataDa, DateTime DataA, string Username, string Password)
         {
             // Queues the report for later delivery instead of sending it. The X1V1 metadata
@@ -755,10 +825,10 @@ namespace LACN
 
             X1V1.X1V1 X1V1Proxy = new X1V1.X1V1();
             X1V1.Medico Medico = new X1V1.Medico();
-            Medico.CodiceFiscale = Globals.User.CodiceFiscale;
-            Medico.CodiceRegionale = Globals.User.CodiceRegionale;
-            Medico.Cognome = Globals.User.Cognome;
-            Medico.Nome = Globals.User.Nome;
+            Medico.CodiceFiscale = Utente.CodiceFiscale;
+            Medico.CodiceRegionale = Utente.CodiceRegionale;
+            Medico.Cognome = Utente.Cognome;
+            Medico.Nome = Utente.Nome;
             // The document type and code passed here match those used by X1v1Send, so a queued
             // report is described the same way as one sent directly.
             string xmlFileMetadati = X1V1Proxy.CreateDocument(Medico, "PATIENT_ACN", "rv_tc_200000");
@@ -789,7 +859,7 @@ namespace LACN
                 entry.Data = doc.InnerXml;
                 // The doctor's code is stored hex-encoded, so any lookup of entries by user must
                 // encode the same way.
-                entry.UserIdMw = Globals.User.IdMw;
+                entry.UserIdMw = Utente.IdMw;
                 dao.Create(entry);
             }
 
@@ -800,6 +870,29 @@ namespace LACN
         /// Builds the report from an already prepared list and writes it to Filename. No filtering
         /// and no sending happen here.
         /// </summary>
+        public void EstraiFlussi59Bis(List<Assistito59Bis> assistiti, DateTime DataDa, DateTime DataA, string Filename, User user, SendMode sm)
+        {
+            SetUtente(user);
+            EstraiFlussi59Bis(assistiti, DataDa, DataA, Filename);
+        }
+
+        public void EstraiFlussi59Bis(List<Assistito59Bis> assistiti, DateTime DataDa, DateTime DataA, string Username, string Password, User user, SendMode sm)
+        {
+            SetUtente(user);
+            EstraiFlussi59Bis(assistiti, DataDa, DataA, Username, Password);
+        }
+
+        /// <summary>
+        /// Sends as above and returns the outcome text the service replied with (empty when the
+        /// channel gives none, as X1V1 or File).
+        /// </summary>
+        public string EstraiFlussi59BisConEsito(List<Assistito59Bis> assistiti, DateTime DataDa, DateTime DataA, string Username, string Password, User user, SendMode sm)
+        {
+            esito = string.Empty;
+            EstraiFlussi59Bis(assistiti, DataDa, DataA, Username, Password, user, sm);
+            return esito;
+        }
+
         public void EstraiFlussi59Bis(List<Assistito59Bis> assistiti, DateTime DataDa, DateTime DataA, string Filename)
         {
             XmlDocument doc = GeneraXml(assistiti, DataDa, DataA);
@@ -819,15 +912,15 @@ namespace LACN
                     // The WebService branch dispatches again on the ASL code, so a code given
                     // WebService in GetSendMode needs a matching call here. Otherwise nothing is
                     // sent and nothing is thrown.
-                    if (ASL_CALSADEX.Equals(millewin.User.CodiceAsl))
+                    if (ASL_CALSADEX.Equals(CodiceAsl))
                     {
                         Asl109Send(doc, Username, Password);
                     }
-                    if (ASL_VALRELOR.Equals(millewin.User.CodiceAsl))
+                    if (ASL_VALRELOR.Equals(CodiceAsl))
                     {
                         Asl105Send(doc);
                     }
-                    if (ASL_LORDANOR.Equals(millewin.User.CodiceAsl) || ASL_CHIOGGIA.Equals(millewin.User.CodiceAsl))
+                    if (ASL_LORDANOR.Equals(CodiceAsl) || ASL_CHIOGGIA.Equals(CodiceAsl))
                     {
                         Asl118_114Send(doc, Username, Password, DataDa);
                     }
@@ -858,15 +951,15 @@ namespace LACN
             switch (sm.Type)
             {
                 case SendModeType.WebService:
-                    if (ASL_CALSADEX.Equals(millewin.User.CodiceAsl))
+                    if (ASL_CALSADEX.Equals(CodiceAsl))
                     {
                         Asl109Send(doc, Username, Password);
                     }
-                    if (ASL_VALRELOR.Equals(millewin.User.CodiceAsl))
+                    if (ASL_VALRELOR.Equals(CodiceAsl))
                     {
                         Asl105Send(doc);
                     }
-                    if (ASL_LORDANOR.Equals(millewin.User.CodiceAsl) || ASL_CHIOGGIA.Equals(millewin.User.CodiceAsl))
+                    if (ASL_LORDANOR.Equals(CodiceAsl) || ASL_CHIOGGIA.Equals(CodiceAsl))
                     {
                         Asl118_114Send(doc, Username, Password, DataDa);
                     }
@@ -887,7 +980,7 @@ namespace LACN
         {
             //#################################
             // Codice Fiscale Medico
-            if (string.IsNullOrEmpty(Globals.User.CodiceFiscale))
+            if (string.IsNullOrEmpty(Utente.CodiceFiscale))
             {
                 throw new Exception("Codice Fiscale Medico NON impostato");
             }
@@ -916,8 +1009,9 @@ namespace LACN
             // The outgoing payload and the raw reply are written to fixed log files in the
             // application's log folder.
             Elvetia.Log.Logger.Info(logfile, packed);
-            string result = p.sendMessageA("SA59BIS", Globals.User.CodiceFiscale, packed);
+            string result = p.sendMessageA("SA59BIS", Utente.CodiceFiscale, packed);
             Elvetia.Log.Logger.Info(logfileR, result);
+            esito = result;
 
             // An empty reply is accepted as success. A non-empty reply must be an HL7 v2 XML ACK,
             // and any MSA.1 value other than "AA" throws with the code and text from MSA.6. A
@@ -950,7 +1044,7 @@ namespace LACN
         {
             //#################################
             // Codice Fiscale Medico
-            if (string.IsNullOrEmpty(Globals.User.CodiceFiscale))
+            if (string.IsNullOrEmpty(Utente.CodiceFiscale))
             {
                 throw new Exception("Codice Fiscale Medico NON impostato");
             }
@@ -1001,7 +1095,7 @@ namespace LACN
             // The ASL code is sent as the Calsadex constant. The reply is UTF-8 XML with a result
             // element, and only codiceErrore "000" counts as success; anything else throws with
             // descrizioneErrore.
-            byte[] resp = p.invioTracciato(Globals.User.CodiceFiscale, Username, Password, ASL_CALSADEX, data);
+            byte[] resp = p.invioTracciato(Utente.CodiceFiscale, Username, Password, ASL_CALSADEX, data);
             Elvetia.Log.Logger.Info(logfileR, resp);
             string response = Encoding.UTF8.GetString(resp);
             XmlDocument strResponse = new XmlDocument();
@@ -1009,6 +1103,7 @@ namespace LACN
             strResponse.LoadXml(response);
             string codiceErrore = strResponse.SelectSingleNode("//result/codiceErrore").InnerText;
             string descrizioneErrore = strResponse.SelectSingleNode("//result/descrizioneErrore").InnerText;
+            esito = descrizioneErrore;
 
             if (!"000".Equals(codiceErrore))
             {
@@ -1025,7 +1120,7 @@ namespace LACN
         {
             //#################################
             // Codice Fiscale Medico
-            if (string.IsNullOrEmpty(Globals.User.CodiceFiscale))
+            if (string.IsNullOrEmpty(Utente.CodiceFiscale))
             {
                 throw new Exception("Codice Fiscale Medico NON impostato");
             }
@@ -1034,18 +1129,18 @@ namespace LACN
             LACN.Lordanor59BisServiceReference.FlussoMMGWSClient p = new Lordanor59BisServiceReference.FlussoMMGWSClient();
             
             string endpoint = string.Empty;
-            if (ASL_LORDANOR.Equals(millewin.User.CodiceAsl))
+            if (ASL_LORDANOR.Equals(CodiceAsl))
             {
                 endpoint = millewin.GetOpzione(TipoOpzione.VALORE, "mw_acn\\59bis_urlTest_Lordanor");
             }
 
             if (string.IsNullOrEmpty(endpoint))
             {
-                if (ASL_LORDANOR.Equals(millewin.User.CodiceAsl))
+                if (ASL_LORDANOR.Equals(CodiceAsl))
                 {
                     endpoint = "http://10.150.8.53/FlussoContattiMMGws/services/FlussoMMGWSImplService.FlussoMMGWSPort/";
                 }
-                if (ASL_CHIOGGIA.Equals(millewin.User.CodiceAsl))
+                if (ASL_CHIOGGIA.Equals(CodiceAsl))
                 {
                     endpoint = "http://10.10.16.39/FlussoContattiMMGws/services/FlussoMMGWSImplService.FlussoMMGWSPort/";
                 }
@@ -1059,7 +1154,7 @@ namespace LACN
             string workingDirSogei = Path.Combine(workingDir, "SOGEI");
 
             // Nome file: codice regionale e mese di estrazione
-            string fileName = Globals.User.CodiceRegionale + DataDa.ToString("yyyyMM");
+            string fileName = Utente.CodiceRegionale + DataDa.ToString("yyyyMM");
             string fullpath = Path.Combine(workingDirSogei, fileName + ".xml");
 
             // Salvo il file xml
@@ -1089,6 +1184,7 @@ namespace LACN
             if ("04".Equals(resp.codice))
             {
                 // "04" - Flusso Elaborato
+                esito = resp.descrizione;
                 return;
             }
             if ("06".Equals(resp.codice))
@@ -1158,10 +1254,10 @@ namespace LACN
                 }
 
                 X1V1.Medico Medico = new X1V1.Medico();
-                Medico.CodiceFiscale = Globals.User.CodiceFiscale;
-                Medico.CodiceRegionale = Globals.User.CodiceRegionale;
-                Medico.Cognome = Globals.User.Cognome;
-                Medico.Nome = Globals.User.Nome;
+                Medico.CodiceFiscale = Utente.CodiceFiscale;
+                Medico.CodiceRegionale = Utente.CodiceRegionale;
+                Medico.Cognome = Utente.Cognome;
+                Medico.Nome = Utente.Nome;
                 X1V1Proxy.SendDocumentAndCheckResponse59bis(Medico, "PATIENT_ACN", "rv_tc_200000", packed);
             }
         }

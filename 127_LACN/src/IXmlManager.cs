@@ -15,6 +15,11 @@ namespace LACN
         /// </summary>
         XmlDocument CreateXml(ACNUser User, DateTime DataDa, DateTime DataA, List<Assistito59Bis> Assistiti);
 
+        /// <summary>
+        /// The Millewin PPIP codes the flow carries (the screens keep only those PPIPs)
+        /// </summary>
+        List<string> RequiredPpip();
+
     }
 
 }

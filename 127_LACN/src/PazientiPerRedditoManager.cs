@@ -43,20 +43,21 @@ namespace LACN
 
         }
 
-				public List<PazienteEsenteReddito> GetListaPazientiPerReddito ()
+				/// <summary>
+				/// Downloads the list with the credentials of the holder the form chose. The list
+				/// service takes user name and password only, so pin comes back as it went in. With
+				/// disattivaNonInMelsarix, DisattivaNonInMelsarix runs after the save.
+				/// </summary>
+				public List<PazienteEsenteReddito> GetListaPazientiPerReddito (Credenziali cred, bool disattivaNonInMelsarix, ref string pin)
 				{
 					
 					// Endpoint
-					string url = millewin.GetOpzione (TipoOpzione.Configuration, "mw_acn\\SOGEI_urltest_esenti_reddito");
+					string url = millewin.GetOpzione (TipoOpzione.Configurazione, "mw_acn\\SOGEI_urltest_esenti_reddito");
 					// An empty configuration option falls back to the production endpoint.
 					if (String.IsNullOrEmpty (url)) {
 						url = "https://mirservice.sanita.finanze.it/ListaEsentiRedditoWeb/services/ListaEsentiReddito";
 					}
 
-					// Credenziali utente
-					Elvetia.Millewin.Contract.CredenzialiManager credm = new Elvetia.Millewin.Contract.CredenzialiManager (millewin);
-					Credenziali cred = credm.GetCredenziali();
-						
 					string proxyServer = null;
 					string proxyUsername = null;
 					string proxyPassword = null;
@@ -120,10 +121,28 @@ namespace LACN
 
 						esenti = TrattaEsenti (esenti);
 						SalvaEsenti (esenti);
+						if (disattivaNonInMelsarix)
+							DisattivaNonInMelsarix ();
 
 						return esenti;
 					}
 
+				}
+
+				// "<patient IdStr>|<regional code>" of each exemption SalvaEsenti met in the list.
+				private List<string> importate = new List<string>();
+
+				/// <summary>
+				/// Deactivates (sigla 'b') the active exemptions this import writes (sigla 'B') on the
+				/// user's patients that SalvaEsenti did not meet in the list. DisattivaEsenzioni with
+				/// an empty list would deactivate them all, so it is called only with some.
+				/// </summary>
+				private void DisattivaNonInMelsarix ()
+				{
+					List<Esenzione> daDisattivare = millewin.GetListaEsenzioniSuPazientiPerUtente (millewin.User.IdMw.IdStr)
+						.FindAll (es => "B".Equals (es.Sigla) && !importate.Contains (es.IdPazienteMw.IdStr + "|" + es.Codice));
+					if (daDisattivare.Count > 0)
+						millewin.DisattivaEsenzioni (millewin.User.IdMw.IdStr, daDisattivare);
 				}
 
 				/// <summary>
@@ -231,6 +250,7 @@ namespace LACN
 
 
 
+                            importate.Add(new IdMwPatient(e.IdPaziente).IdStr + "|" + codice_esenzione);
                             Esenzione esenzione_determinata = null;
                             bool isModified = false;
 

@@ -18,7 +18,13 @@ namespace LACN
         SendRequest,
         ReceivedData,
         SaveData,
-        FillData
+        FillData,
+        // The same steps as frmEsentiPerReddito (199) names them; Step5 (notices on patients) is raised by nothing here
+        Step1 = SendRequest,
+        Step2 = ReceivedData,
+        Step3 = FillData,
+        Step4 = SaveData,
+        Step5 = FillData + 1
     }
    
     /// <summary>
@@ -41,6 +47,11 @@ namespace LACN
         {
             get { return count; }
         }
+        /// <summary>
+        /// Patients the Step5 count runs to (read by frmEsentiPerReddito).
+        /// </summary>
+        public int MaxCount { get; }
+
         /// <summary>
         /// Step and count are fixed at construction; the properties are read-only.
         /// </summary>

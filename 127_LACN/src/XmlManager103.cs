@@ -14,6 +14,12 @@ namespace LACN
   {
     #region IXmlManager Members
 
+    // The PPIP codes this flow decodes
+    public List<string> RequiredPpip()
+    {
+        return XmlManagerBase.CodiciPpip(DecodeCodiceMwPpip, "Y99");
+    }
+
     /// <summary>
     /// DataDa and DataA are not written to this version's document. Records go out per patient in a
     /// fixed order: admissions, then PPIPs, then visits.

@@ -16,6 +16,12 @@ namespace LACN
     /// </summary>
     public class XmlManager106 : IXmlManager
     {
+        // The PPIP codes this flow decodes
+        public List<string> RequiredPpip()
+        {
+            return XmlManagerBase.CodiciPpip(XmlManager103.DecodeCodiceMwPpip, "Y99");
+        }
+
         /// <summary>
         /// Crea un documento xml conforme al formato della 106
         /// e restituisce il documento

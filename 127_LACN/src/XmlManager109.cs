@@ -12,6 +12,12 @@ namespace LACN
   /// </summary>
   public class XmlManager109 : IXmlManager
   {
+    // The PPIP codes this flow decodes
+    public List<string> RequiredPpip()
+    {
+        return XmlManagerBase.CodiciPpip(DecodeCodiceMwPpip, "Y99");
+    }
+
     public XmlDocument CreateXml(ACNUser User, DateTime DataDa, DateTime DataA, List<Assistito59Bis> Assistiti)
     {
       XmlDocument Doc = new XmlDocument();

@@ -15,6 +15,12 @@ namespace LACN
 
     #region IXmlManager Members
 
+    // The PPIP codes this flow decodes
+    public List<string> RequiredPpip()
+    {
+        return XmlManagerBase.CodiciPpip(XmlManager103.DecodeCodiceMwPpip, "Y99");
+    }
+
     public XmlDocument CreateXml(ACNUser User, DateTime DataDa, DateTime DataA, List<Assistito59Bis> Assistiti)
     {
       XmlDocument Doc = new XmlDocument();

@@ -7,6 +7,12 @@ namespace LACN
 {
     public class XmlManager120 : IXmlManager
     {        
+        // The PPIP codes this flow decodes
+        public List<string> RequiredPpip()
+        {
+            return XmlManagerBase.CodiciPpip(DecodeCodiceMwPpip, "");
+        }
+
         /// <summary>
         /// Builds one &lt;records&gt; document for a doctor: a &lt;medico&gt; header, then one
         /// &lt;record&gt; per admission, visit and PPIP of every patient, all appended inside

@@ -10,6 +10,12 @@ namespace LACN
     /// </summary>
     public class XmlManager122 : IXmlManager
     {        
+        // The PPIP codes this flow decodes
+        public List<string> RequiredPpip()
+        {
+            return XmlManagerBase.CodiciPpip(DecodeCodiceMwPpip, "");
+        }
+
         /// <summary>
         /// Builds one &lt;records&gt; document for a doctor: a &lt;medico&gt; header, then one
         /// &lt;record&gt; per admission, visit and PPIP of every patient, all appended inside

@@ -12,6 +12,30 @@ namespace LACN
     public abstract class XmlManagerBase : IXmlManager
     {
         #region IXmlManager Members
+        // The PPIP codes this flow decodes
+        public List<string> RequiredPpip()
+        {
+            return CodiciPpip(DecodeCodiceMwPpip, CustomDecodePpip());
+        }
+
+        /// <summary>
+        /// The seven-digit Millewin PPIP codes a decoding table knows: those it decodes to something
+        /// other than its fallback.
+        /// </summary>
+        internal static List<string> CodiciPpip(Func<string, string> decodifica, string nonDecodificato)
+        {
+            List<string> codici = new List<string>();
+            for (int i = 1; i < 1000; i++)
+            {
+                string codice = i.ToString("0000000");
+                if (decodifica(codice) != nonDecodificato)
+                {
+                    codici.Add(codice);
+                }
+            }
+            return codici;
+        }
+
         /// <summary>
         /// Crea l'XML da trasmettere all'ASL
         /// </summary>

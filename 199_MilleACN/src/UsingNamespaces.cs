@@ -1,4 +1,4 @@
-// Added: namespaces named by using directives in frmRettificaINPS.cs, frmCompilaInps.cs, frmListaInps.cs, AcnUtils.cs and frmProprieta.cs that no
+// Added: namespaces named by using directives in frmRettificaINPS.cs, frmCompilaInps.cs, frmListaInps.cs, AcnUtils.cs, frmProprieta.cs, frmEsentiPerReddito.cs, frmCredenziali.cs and frmListaMelsarix.cs that no
 // code in the repo declares and from which they use no type; the declarations alone let those lines compile.
 namespace LACN_20.Common { }
 namespace LACN_20.Acn { }
@@ -11,3 +11,10 @@ namespace Utility.Integrazioni { }
 namespace IllnessCertificate.Beans { }
 namespace LACN.Contracts { }
 namespace LACN.Contract.Beans { }
+namespace Beans.Custom { }
+namespace MilleBridge.Dto { }
+namespace Eu.Teltaza.MilleCommons.Logger { }
+namespace pdflib { }
+namespace Elvetia.Millewin.Contract.Security { }
+namespace Elvetia.Millewin.Contract.Security.General { }
+namespace MilleBridge.Invii { }

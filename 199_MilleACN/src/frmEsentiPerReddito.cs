@@ -14,7 +14,7 @@ using LACN;
 using Eu.Teltaza.MilleCommons.Logger;
 using Eu.Teltaza.MilleCommons.Utility;
 using Point = System.Drawing.Point;
-using Elvetia.Millewin.Contract.Globals;
+using static Elvetia.Millewin.Contract.Globals;
 using Elvetia.Millewin.Contract;
 
 namespace MilleACN

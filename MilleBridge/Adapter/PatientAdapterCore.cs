@@ -111,6 +111,7 @@ namespace MilleBridge.Adapter
             p.Telefono = r.pa_tel;
             p.MmgDataScelta = r.pa_dscelta;
             p.MmgDataRevoca = r.pa_drevoca;
+            p.TipoConvenzione = Beans.Utils.ConvertConvenzione(r.pa_convenzione);
             if (p is IPaziente full && !string.IsNullOrEmpty(r.pa_medi))
                 full.IDTitolare = new IdMwUser(r.pa_medi);
             return p;
