@@ -9,6 +9,9 @@ using Elvetia.Millewin.Contract;
 
 namespace Flussi59BisCom
 {
+    // The host connection class (a Millewin namespace is also in the build)
+    using Millewin = DAO.Millewin.Millewin;
+
     [ClassInterface(ClassInterfaceType.None)]
     [ProgId("Flussi59Bis.1.0")]
     [ComVisible(true)]

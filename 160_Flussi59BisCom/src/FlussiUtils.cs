@@ -4,6 +4,10 @@ namespace Flussi59BisCom
 {
     public static class FlussiUtils
     {
+        // A risk value that is not a number is sent as this exclusion code ("2", as ManagerPdta15
+        // sends it for the same value).
+        public const string MOTIVO_ESCLUSIONE = "2";
+
         public static string CodificaEsitoAccertamento(string vuale)
         {
             // Matching ignores case, so "POS" or "Neg" are coded too; any other value, including

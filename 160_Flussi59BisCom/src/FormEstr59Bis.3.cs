@@ -158,7 +158,7 @@ namespace Flussi59BisCom
             listVisiteGen.Sort(delegate(Visita c1, Visita c2) { return string.Compare(c1.CodicePaziente, c2.CodicePaziente); });
             listVisiteSpec.Sort(delegate(Visita c1, Visita c2) { return string.Compare(c1.CodicePaziente, c2.CodicePaziente); });
             pPIP?.Sort(delegate(PPIP c1, PPIP c2) { return string.Compare(c1.CodicePaziente, c2.CodicePaziente); });
-            PDTAs.Sort(delegate(PDTA c1, PDTA c2) { return string.Compare(c1.CodicePaziente, c2.CodicePaziente); });
+            PDTAs.Sort(delegate(PDTA c1, PDTA c2) { return string.Compare(c1.CodicePaziente.IdStr, c2.CodicePaziente.IdStr); });
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace Flussi59BisCom
                 {
                     // Linear search per PDTA row, so cost grows with rows times assistiti. The
                     // first match wins if codes repeat.
-                    Assistito59Bis assistito = assistitiConPDTA.Find((a) => { return p.CodicePaziente == a.CodiceAssistito; });
+                    Assistito59Bis assistito = assistitiConPDTA.Find((a) => { return p.CodicePaziente.IdStr == a.CodiceAssistito; });
 
                     if (assistito == null)
                     {

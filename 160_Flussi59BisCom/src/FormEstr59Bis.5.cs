@@ -321,10 +321,7 @@ namespace Flussi59BisCom
                     // If a job is already running, the click does nothing and gives no message.
                     if (!_backgroundJob.IsBusy)
                     {
-                        // The order of these arguments must match the order in which the
-                        // background worker reads them.
-                        Object[] args = { mode, presenti, destFile, username, password, cmbUser.SelectedItem };
-                        _backgroundJob.RunWorkerAsync(args);
+                        _backgroundJob.RunWorkerAsync(new InvioArgs(mode, presenti, username, password, destFile, (User)cmbUser.SelectedItem));
                     }
                 }
             }

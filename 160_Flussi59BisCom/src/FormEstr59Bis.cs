@@ -279,6 +279,7 @@ namespace Flussi59BisCom
           switch (sendMode.Type)
           {
             case SendModeType.SaveAsFile:
+            case SendModeType.File:
               try
               {
                 estrazione59BisManager.EstraiFlussi59Bis(assistiti, this.extractStartDate.Value, this.extractEndDate.Value, filePath, user, sendMode);
@@ -296,6 +297,9 @@ namespace Flussi59BisCom
                 break;
               }
             case SendModeType.SendToBackend:
+            case SendModeType.WebService:
+            case SendModeType.X1V1:
+            case SendModeType.Soap:
               try
               {
                 // For this region the back end returns an outcome text, which is shown as the
