@@ -124,6 +124,7 @@ namespace Flussi59BisCom
                 g.Columns.Add(new DataGridViewTextBoxColumn { Name = name, DataPropertyName = property, HeaderText = property, Visible = visible });
             Col(this.dataGridView1, "colErrore", "Errore"); Col(this.dataGridView1, "colTipoErrore", "TipoErrore");
             Col(this.dataGridView1, "colDescErrore", "DescErrore");
+            Col(this.CFTt5DFofA, "IdEsa", "IdPaziente", false);
             Col(this.dgvPdta, "IdEsaPdta", "CodicePaziente", false); Col(this.dgvPdta15, "IdEsaPdta15", "CodicePaziente", false);
 
             // Handlers the pieces define and do not wire themselves.

@@ -311,10 +311,31 @@ namespace Utility
         #endregion
 
         #region windows
-        [DllImport("user32.dll")] public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
-        [DllImport("user32.dll")] public static extern bool BringWindowToTop(IntPtr hWnd);
-        [DllImport("user32.dll")] public static extern IntPtr SetFocus(IntPtr hWnd);
-        [DllImport("user32.dll", CharSet = CharSet.Auto)] public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+        [DllImport("user32.dll", EntryPoint = "ShowWindow")] private static extern bool ShowWindowNative(IntPtr hWnd, int nCmdShow);
+        [DllImport("user32.dll", EntryPoint = "BringWindowToTop")] private static extern bool BringWindowToTopNative(IntPtr hWnd);
+        [DllImport("user32.dll", EntryPoint = "SetFocus")] private static extern IntPtr SetFocusNative(IntPtr hWnd);
+        [DllImport("user32.dll", EntryPoint = "FindWindow", CharSet = CharSet.Auto)] private static extern IntPtr FindWindowNative(string lpClassName, string lpWindowName);
+
+        // Without user32 (Mono on Linux) the windows are looked up among this process's forms, where an in-process
+        // component's windows are.
+        private static T Win32<T>(Func<T> native, Func<T> managed)
+        {
+            try { return native(); }
+            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException) { return managed(); }
+        }
+
+        public static IntPtr FindWindow(string lpClassName, string lpWindowName) => Win32(() => FindWindowNative(lpClassName, lpWindowName),
+            () => Application.OpenForms.Cast<Form>().Where(f => f.Text == lpWindowName).Select(f => f.Handle).FirstOrDefault());
+
+        public static bool ShowWindow(IntPtr hWnd, int nCmdShow) => Win32(() => ShowWindowNative(hWnd, nCmdShow), () =>
+        {
+            if (Control.FromHandle(hWnd) is Form f && nCmdShow == 1) f.WindowState = FormWindowState.Normal;
+            return true;
+        });
+
+        public static bool BringWindowToTop(IntPtr hWnd) => Win32(() => BringWindowToTopNative(hWnd), () => { Control.FromHandle(hWnd)?.BringToFront(); return true; });
+
+        public static IntPtr SetFocus(IntPtr hWnd) => Win32(() => SetFocusNative(hWnd), () => { Control.FromHandle(hWnd)?.Focus(); return hWnd; });
         [DllImport("user32.dll")] private static extern bool SetWindowPos(IntPtr hWnd, IntPtr after, int x, int y, int cx, int cy, uint flags);
 
         /// <summary>Puts the window at the bottom of the z-order without moving or activating it.</summary>
