@@ -25,16 +25,17 @@ namespace Certificates.Tests
         // The doctor's associates, hospital stays and PPIP come only from the host program's engine (Millewin.Server),
         // which Mono cannot create: this connection answers those with the doctor and no stays or PPIP, and hands every
         // other call to DAO's Millewin.
-        private class HostEngine : RealProxy
+        internal class HostEngine : RealProxy
         {
             private readonly DAO.Millewin.Millewin millewin;
-            public HostEngine(DAO.Millewin.Millewin millewin) : base(typeof(IMillewin)) { this.millewin = millewin; }
+            private readonly User medico;
+            public HostEngine(DAO.Millewin.Millewin millewin, User medico) : base(typeof(IMillewin)) { this.millewin = millewin; this.medico = medico; }
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
                 try
                 {
-                    object ret = call.MethodName == "GetListaAssocianti" ? new List<User> { Medico }
+                    object ret = call.MethodName == "GetListaAssocianti" ? new List<User> { medico }
                         : call.MethodName == "GetListaRicoveri" ? new List<Ricovero>()
                         : call.MethodName == "GetListaPPIPAdiADp" ? (object)new List<Visita>()
                         : call.MethodBase.Invoke(millewin, call.Args);
@@ -47,7 +48,7 @@ namespace Certificates.Tests
             }
         }
 
-        private static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        internal static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
         private static FormEstr59Bis Window()
         {
@@ -60,7 +61,7 @@ namespace Certificates.Tests
             millewin.Connetti("1.01", string.Empty, Medico, Db);
             using (var op = new Estrazione59BisManager(millewin, "106"))
                 op.Enter();
-            var form = new FormEstr59Bis((IMillewin)new HostEngine(millewin).GetTransparentProxy(), "106", Db);
+            var form = new FormEstr59Bis((IMillewin)new HostEngine(millewin, Medico).GetTransparentProxy(), "106", Db);
             form.Show();
             return form;
         }
