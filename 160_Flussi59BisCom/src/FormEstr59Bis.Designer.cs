@@ -23,11 +23,11 @@ namespace Flussi59BisCom
         private TabControl tabControl1;
         private TabPage tabAssistiti, tabRicoveri, tabPrelievi59Bis, tabPrelievi59Bis2, tabPPIP, tabPDTA59Bis, tabIntegrazioni,
             tabCestinati59Bis, tabTrasInvio, tabPdta3, tabPdta15;
-        private DataGridView TNptlR35X5, CFTt5DFofA, YEKtDSeMZX, XUHtXDX6b4, NNmtzoOxML, Ut6taFAk6i, F7dtL9GQuk, dgvVisite, infoBtnA,
+        private DataGridView TNptlR35X5, CFTt5DFofA, YEKtDSeMZX, XUHtXDX6b4, NNmtzoOxML, dgvVisite, infoBtnA,
             dataGridView1, dgvVerifiche, dgvSegnalazioni, dgvPdta, dgvDiabetePdta, dgvBpcoPdta, dgvTaoNao, dgvScompensi,
             dgvPdta15, dgvDiabete15, dgvBpco15, dgvTao15, dgvScompenso15;
         private BindingSource oPgeskxgqh, UPttuw2QJu, iuAtAOuE9X, P0lexho5o4, chOtx7NAqO, ojaeKUXbdZ, CexH3PZU3b, oypHvArELM,
-            HKkHrNyclP, H2CHooV4S9, HNkJVkaAx0, QubJQE9I5R, iEhHaDbmWU, sfKJccGpYl, JTYJFQM5ZZ, TW3JrLgbPT, uwKeYLUGNX, tyZeMcZlKR,
+            HKkHrNyclP, H2CHooV4S9, HNkJVkaAx0, QubJQE9I5R, iEhHaDbmWU, sfKJccGpYl, JTYJFQM5ZZ, TW3JrLgbPT,
             bndPresenti, bndVerifiche, bsPdta3, bsDiabetePdta, bsBpcoPdta, bsTaoNao, bsScompensi,
             bsPdta15, bsDiabete15, bsBpco15, bsTao15, bsScompenso15;
 
@@ -37,7 +37,7 @@ namespace Flussi59BisCom
             BindingSource Bs() => new BindingSource(this.components);
             oPgeskxgqh = Bs(); UPttuw2QJu = Bs(); iuAtAOuE9X = Bs(); P0lexho5o4 = Bs(); chOtx7NAqO = Bs(); ojaeKUXbdZ = Bs();
             CexH3PZU3b = Bs(); oypHvArELM = Bs(); HKkHrNyclP = Bs(); H2CHooV4S9 = Bs(); HNkJVkaAx0 = Bs(); QubJQE9I5R = Bs();
-            iEhHaDbmWU = Bs(); sfKJccGpYl = Bs(); JTYJFQM5ZZ = Bs(); TW3JrLgbPT = Bs(); uwKeYLUGNX = Bs(); tyZeMcZlKR = Bs();
+            iEhHaDbmWU = Bs(); sfKJccGpYl = Bs(); JTYJFQM5ZZ = Bs(); TW3JrLgbPT = Bs();
             bndPresenti = Bs(); bndVerifiche = Bs(); bsPdta3 = Bs(); bsDiabetePdta = Bs(); bsBpcoPdta = Bs(); bsTaoNao = Bs();
             bsScompensi = Bs(); bsPdta15 = Bs(); bsDiabete15 = Bs(); bsBpco15 = Bs(); bsTao15 = Bs(); bsScompenso15 = Bs();
 
@@ -99,15 +99,12 @@ namespace Flussi59BisCom
                 page.Controls.Add(t);
                 return t;
             }
-            TableLayoutPanel strip = Strip(this.tabPDTA59Bis, 2);
-            this.Ut6taFAk6i = Grid(strip, this.uwKeYLUGNX);
-            this.F7dtL9GQuk = Grid(strip, this.tyZeMcZlKR);
             this.NNmtzoOxML = Grid(this.tabPDTA59Bis, this.ojaeKUXbdZ);
             this.infoBtnA = Grid(this.tabIntegrazioni, null);
             this.dgvVerifiche = Grid(this.tabTrasInvio, this.bndVerifiche, DockStyle.Bottom);
             this.dgvSegnalazioni = Grid(this.tabTrasInvio, null, DockStyle.Bottom);
             this.dataGridView1 = Grid(this.tabTrasInvio, this.bndPresenti);
-            strip = Strip(this.tabPdta3, 4);
+            TableLayoutPanel strip = Strip(this.tabPdta3, 4);
             this.dgvDiabetePdta = Grid(strip, this.bsDiabetePdta);
             this.dgvBpcoPdta = Grid(strip, this.bsBpcoPdta);
             this.dgvTaoNao = Grid(strip, this.bsTaoNao);
@@ -124,7 +121,7 @@ namespace Flussi59BisCom
                 g.Columns.Add(new DataGridViewTextBoxColumn { Name = name, DataPropertyName = property, HeaderText = property, Visible = visible });
             Col(this.dataGridView1, "colErrore", "Errore"); Col(this.dataGridView1, "colTipoErrore", "TipoErrore");
             Col(this.dataGridView1, "colDescErrore", "DescErrore");
-            Col(this.CFTt5DFofA, "IdEsa", "IdPaziente", false);
+            Col(this.YEKtDSeMZX, "IdEsa", "IdPaziente", false);
             Col(this.dgvPdta, "IdEsaPdta", "CodicePaziente", false); Col(this.dgvPdta15, "IdEsaPdta15", "CodicePaziente", false);
 
             // Handlers the pieces define and do not wire themselves.
@@ -146,8 +143,8 @@ namespace Flussi59BisCom
             this.btnDecifraCf.Click += this.btnDecifraCf_Click;
             this.btnEsitoFlussi.Click += this.btnEsitoFlussi_Click;
             this.infoBtnB.Click += this.Pulsante_Click;
-            this.CFTt5DFofA.SelectionChanged += this.dgvRicoveri_SelectionChanged;
-            this.CFTt5DFofA.CellContentClick += this.dgvRicoveri_CellContentClick;
+            this.YEKtDSeMZX.SelectionChanged += this.dgvRicoveri_SelectionChanged;
+            this.YEKtDSeMZX.CellContentClick += this.dgvRicoveri_CellContentClick;
             this.dataGridView1.Paint += this.m_dgv_Paint;
             this.dataGridView1.CellFormatting += this.m_dgv_CellFormatting;
             this.dgvVerifiche.CellFormatting += this.DataGridView1_CellFormattingVerificheSimulazioneInvio;
@@ -176,7 +173,7 @@ namespace Flussi59BisCom
         private DateTimePicker dtpDataFine => dTEndExtraction;
         private DateTimePicker dtp_finePeriodo => dTEndExtraction;
         private DateTimePicker g9DemLeo8X => dTEndExtraction;
-        private DataGridView dgvRicoveri => CFTt5DFofA;
+        private DataGridView dgvRicoveri => YEKtDSeMZX;
         private BindingSource bsAssistiti => oPgeskxgqh;
         private BindingSource bsVisite => P0lexho5o4;
         private BindingSource bsRicoveri => UPttuw2QJu;

@@ -120,7 +120,6 @@ namespace Flussi59BisCom
         private IUser utente;
         private IUser DtetVSW62O { get => utente; set => utente = value; }
         private IdMwPatient pazienteCorrente;
-        private IdMwPatient hDat8XXsHs { get => pazienteCorrente; set => pazienteCorrente = value; }
 
         // bw extracts, bw2 sends.
         private BackgroundWorker bw;
