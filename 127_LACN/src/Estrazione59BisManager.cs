@@ -58,8 +58,8 @@ namespace LACN
         }
 
         // The flow screens (160) give the ASL code to work for (the associate's displayed code or
-        // the user's own) and, per call, the doctor the flow is for: they take the place of
-        // millewin.User and Globals.User.
+        // the user's own) and, per call, the doctor the flow is for; without them the check
+        // reads Globals.User, as before.
         private string aslCode;
         private ACNUser utente;
         private bool leggiRicoveri = true, leggiPpip = true, leggiVisite = true;
@@ -72,7 +72,7 @@ namespace LACN
 
         private string CodiceAsl
         {
-            get { return aslCode ?? millewin.User.CodiceAsl; }
+            get { return aslCode ?? Globals.User.CodiceAsl; }
         }
 
         private ACNUser Utente

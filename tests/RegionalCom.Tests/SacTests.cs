@@ -56,7 +56,10 @@ namespace RegionalCom.Tests
             using (Start())
             {
                 using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+                {
                     key.SetValue("url_regione_elenco_sintetico", Url + "sintetico");
+                    key.SetValue("url_regione_elenco_analitico", Url + "analitico");
+                }
                 // A self-signed test certificate: the PIN is encrypted with its public key. The host
                 // names it with backslashes: a folder under MONO_IOMAP, one file name without it.
                 Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cert", "SIRPE"));
@@ -66,6 +69,9 @@ namespace RegionalCom.Tests
                 var xml = XDocument.Parse(new BrabeVio.Cyvinia().ElencoSintenticoStatoInvii("", "2024-01-01", "2024-01-31", "user", "pwd", "1234", "", "", ""));
 
                 Assert.Equal(new[] { "105", "7" }, xml.Descendants("protocolloSac").Select(e => e.Value));
+                // The detailed list: the outcome of each prescription, with the refused one's error.
+                var analitico = XDocument.Parse(new BrabeVio.Cyvinia().ElencoAnaliticoEsitoRicette("", "2024-01-01", "2024-01-31", "user", "pwd", "1234", "", "", ""));
+                Assert.Equal("E12", analitico.Descendants("codice").Single().Value);
             }
         }
 

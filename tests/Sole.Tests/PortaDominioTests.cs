@@ -27,5 +27,19 @@ namespace Sole.Tests
             Assert.Equal("http://127.0.0.1:18490/ws105", porta.PD_GetWebServiceUrl("080", "AUSL105"));
             Assert.Equal("https://ws.modena.progetto-sole.it/sole/wscert", porta.PD_GetWebServiceUrl("080", "AUSL104"));
         }
+
+        // 064/113 job: the SOLE request code, 3 ASL digits, a consonant and 12 base-34 digits.
+        [Fact]
+        public void SoleRequestCodeTakesTheAslDigitsAndBase34Digits()
+        {
+            var porta = new DRASARIO.DRASARIO();
+            Assert.True(porta.PD_Init("SOLE"));
+
+            for (int i = 0; i < 50; i++)
+            {
+                string code = porta.PD_GetCodiceSOLE("080105");
+                Assert.Matches("^105[BCDFGHJKLMNPQRSTVWXYZ][0-9A-HJ-NP-Z]{12}$", code);
+            }
+        }
     }
 }

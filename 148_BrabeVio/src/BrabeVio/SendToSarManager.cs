@@ -476,19 +476,19 @@ namespace BrabeVio.ElencoAnaliticoServiceReference
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(BustaTS))]
     public partial class BustaCrittograficaDTO {
         
-        private System.DateTime dataDocumentoField;
+        private System.Nullable<System.DateTime> dataDocumentoField;
         
-        private System.Nullable<System.DateTime> dataFirmaField;
+        private System.DateTime dataFirmaField;
         
         private bool dataFirmaFieldSpecified;
         
-        private System.Nullable<System.DateTime> dataMarcaTemporaleField;
+        private System.DateTime dataMarcaTemporaleField;
         
         private bool dataMarcaTemporaleFieldSpecified;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
-        public System.DateTime dataDocumento {
+        public System.Nullable<System.DateTime> dataDocumento {
             get {
                 return this.dataDocumentoField;
             }
@@ -499,7 +499,7 @@ namespace BrabeVio.ElencoAnaliticoServiceReference
         
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public System.Nullable<System.DateTime> dataFirma {
+        public System.DateTime dataFirma {
             get {
                 return this.dataFirmaField;
             }
@@ -521,7 +521,7 @@ namespace BrabeVio.ElencoAnaliticoServiceReference
         
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public System.Nullable<System.DateTime> dataMarcaTemporale {
+        public System.DateTime dataMarcaTemporale {
             get {
                 return this.dataMarcaTemporaleField;
             }
@@ -678,7 +678,7 @@ namespace BrabeVio.ElencoAnaliticoServiceReference
         
         private string noteField;
         
-        private System.Nullable<System.DateTime> timestampMessaggioField;
+        private System.DateTime timestampMessaggioField;
         
         private bool timestampMessaggioFieldSpecified;
         
@@ -717,7 +717,7 @@ namespace BrabeVio.ElencoAnaliticoServiceReference
         
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public System.Nullable<System.DateTime> timestampMessaggio {
+        public System.DateTime timestampMessaggio {
             get {
                 return this.timestampMessaggioField;
             }

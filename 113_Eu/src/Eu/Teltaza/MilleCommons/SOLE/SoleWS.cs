@@ -199,7 +199,7 @@ namespace Eu.Teltaza.MilleCommons.SOLE
                     Random rNumber = new Random();
 
                     ret = userAslCode.Length == 3 ? userAslCode : userAslCode.Substring(3);
-                    ret += chars[rNumber.Next(24)];
+                    ret += chars[rNumber.Next(chars.Length)];
                     ret += ToBase34(rNumber.Next(Convert.ToInt32(Math.Pow(34, 5)) - 1)).PadLeft(5, '0');
                     // This is the number of tenths of a second since 1 January 1970, written in
                     // base 34 and left-padded to 7 digits. Two codes made in the same tenth of a
@@ -594,7 +594,7 @@ namespace Eu.Teltaza.MilleCommons.SOLE
         #region ToBase34
 
         /// <summary>
-        /// Uses the 21 consonants as digits, most significant digit first. Zero gives a single "B".
+        /// Uses the digits and the letters but I and O as its 34 digits, most significant first. Zero gives a single "0".
         /// </summary>
         private static string ToBase34(long number)
         {
@@ -605,7 +605,7 @@ namespace Eu.Teltaza.MilleCommons.SOLE
             {
                 int rem = (int)(absval % 34);
                 absval /= 34;
-                ret = string.Format("{0}{1}", ("BCDFGHJKLMNPQRSTVWXYZ"[rem]), ret);
+                ret = string.Format("{0}{1}", ("0123456789ABCDEFGHJKLMNPQRSTUVWXYZ"[rem]), ret);
             } while (absval != 0);
 
             if (number < 0)
