@@ -31,6 +31,15 @@ namespace Elvetia.NORVATEC.PatientsClient
 {
     public static class PATIENTS_client
     {
+        /// <summary>
+        /// Where the client starts: appSettings go through the secure proxy once for the process, so
+        /// the GARROVO_FSE setup (PatientServer_GetInstance) can write the service settings into them.
+        /// </summary>
+        static PATIENTS_client()
+        {
+            CommonUtils.Settings.SecureConfigProxy.Configure();
+        }
+
         public static string GetXmlInFormatoMw_ListaAnagrafiche(string projectId, IUser titolare, ICredentials cred, X509Certificate2 authCert, int timeout = 0, string forcedEndpoint = "", string forcedResponseForDebug = "", string tokenSAML = null)
         {
             List<PatientFull> patients = null;

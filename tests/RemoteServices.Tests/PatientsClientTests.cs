@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using System.Linq;
 using System.Configuration;
 using Beans;
-using CommonUtils.Settings;
 using DAO.Millewin;
 using Elvetia.NORVATEC.PatientsClient;
 using Microsoft.Win32;
@@ -43,9 +42,10 @@ namespace RemoteServices.Tests
                 dsn.SetValue("Servername", "127.0.0.1"); dsn.SetValue("Port", "5432"); dsn.SetValue("Database", "millewin");
                 dsn.SetValue("Username", "millewin"); dsn.SetValue("Password", "millewin");
             }
-            // As the remote services start: appSettings through the secure proxy, which keeps one
-            // copy for the process (GARROVO_FSE's setup writes the registry's addresses into it).
-            SecureConfigProxy.Configure();
+            // As the client starts (its static constructor): appSettings through the secure proxy,
+            // which keeps one copy for the process (GARROVO_FSE's setup writes the registry's
+            // addresses into it); the 030 and secure-file tests below read it too.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PATIENTS_client).TypeHandle);
         }
 
         public PatientsClientTests()
