@@ -311,7 +311,7 @@ CREATE TABLE cart_pazpbl (
     nome_pbl text,
     pb_status text,
     certezza text,
-    data_open timestamp,
+    data_open date,
     data_close timestamp,
     data_registr timestamp,
     data_upd timestamp,
@@ -485,6 +485,7 @@ CREATE TABLE delstory (
 
 CREATE TABLE famiglie (
     cod_fam text NOT NULL,
+    code_capo text,
     data_upd timestamp,
     time_last timestamp,
     PRIMARY KEY (cod_fam)

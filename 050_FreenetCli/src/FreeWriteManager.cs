@@ -116,14 +116,15 @@ namespace FreenetCli
                     }
                 }
 
-                // Only when no guest matches is one created, under a fresh six-character id.
+                // Only when no guest matches is one created, under a fresh id of a user id's length
+                // (IdMwUser.IdLength), so that IdMwUser takes it as the plain id and not as hex.
                 if (makeuser && string.IsNullOrEmpty(userid))
                 {
                     logger.Debug(string.Format("NON trovato medico ospite {0} : lo creo ", cfrichiedente));
                     using (MilleDbStorageFreenet ds = new MilleDbStorageFreenet(connMaster))
                     {
 
-                        userid = MilleBridgeUtility.getUid6();
+                        userid = MilleBridgeUtility.getUid(IdMwUser.IdLength);
                         users userOspiteNew = new users();
                         var today = DateTime.Now;
                         userOspiteNew.datalog = today;

@@ -44,6 +44,12 @@ namespace FreenetCli
         private static string token;
         private readonly FreenetClientNet45Impl client = new FreenetClientNet45Impl();
 
+        /// <summary>The log4net repository that the loggers of FreeWriteManager, FreeReadManager and MilleDbStorageFreenet name.</summary>
+        static FreenetCli()
+        {
+            LogManager.CreateRepository("FreenetCli");
+        }
+
         /// <summary>Connects the doctor; a connection id handed on from an earlier connection is reused. Returns the connection id, or "" when the service refuses.</summary>
         public string freenet_connetti(string sCFMedico, string sIdConnessioneEreditata)
         {

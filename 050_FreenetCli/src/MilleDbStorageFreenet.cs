@@ -1925,7 +1925,8 @@ VALUES
 		bool AddDataToSync<T>(JObject obj, System.Data.Common.DbDataReader reader)
 		{
 			IList lst = null;
-			lst = MilleBridgeUtility.DataReaderMapToList<T>(reader);
+			using (reader)
+				lst = MilleBridgeUtility.DataReaderMapToList<T>(reader);
 			if (lst.Count > 0)
 			{
 				obj.Add(lst[0].GetType().Name, JsonConvert.SerializeObject(lst));
