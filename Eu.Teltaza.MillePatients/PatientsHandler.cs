@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Eu.Teltaza.MilleCommons.Beans;
 
@@ -7,7 +8,7 @@ namespace Eu.Teltaza.MillePatients
 {
     /// <summary>
     /// A project's regional patient-list client, as PATIENTS_client and PatientServer's MELSARIXCore
-    /// call it. Only the members they call; the projects' own handlers are not in the repo.
+    /// call it (PatientsFactory hands out each project's). Only the members they call.
     /// </summary>
     public abstract class PatientsHandler
     {
@@ -31,7 +32,17 @@ namespace Eu.Teltaza.MillePatients
         /// <summary>The exemptions of the doctor's patients.</summary>
         public abstract List<ExemptionOnPatient> GetExemptionList(Practitioner practitioner, ICredentials cred, X509Certificate2 authCert, int timeout, string forcedEndpoint, string forcedResponseForDebug, string tokenSAML);
 
-        /// <summary>The new choices and, of the local patients given, those the region no longer lists.</summary>
-        public abstract Tuple<List<PatientFull>, List<PatientId>> GetNewPatientList(List<PatientId> localPatients, bool withMpi, Practitioner practitioner, ICredentials cred, X509Certificate2 authCert, int timeout, string forcedEndpoint, string forcedResponseForDebug, string tokenSAML);
+        /// <summary>
+        /// The new choices and, of the local patients given, those the region no longer lists: worked
+        /// out from the doctor's list, matching patients by project id (withMpi) or fiscal code.
+        /// </summary>
+        public virtual Tuple<List<PatientFull>, List<PatientId>> GetNewPatientList(List<PatientId> localPatients, bool withMpi, Practitioner practitioner, ICredentials cred, X509Certificate2 authCert, int timeout, string forcedEndpoint, string forcedResponseForDebug, string tokenSAML)
+        {
+            var patients = GetPatientList(practitioner, cred, authCert, timeout, forcedEndpoint, forcedResponseForDebug, tokenSAML);
+            var local = new HashSet<string>(localPatients.Select(p => withMpi ? p.MPI : p.FiscalCode));
+            var remote = new HashSet<string>(patients.Select(p => withMpi ? p.IdAnagraficoDiProgetto?.Value : p.CodiceFiscale));
+            return Tuple.Create(patients.FindAll(p => !local.Contains(withMpi ? p.IdAnagraficoDiProgetto?.Value : p.CodiceFiscale)),
+                localPatients.FindAll(p => !remote.Contains(withMpi ? p.MPI : p.FiscalCode)));
+        }
     }
 }

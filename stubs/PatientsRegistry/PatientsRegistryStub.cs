@@ -5,6 +5,9 @@
 // in cart_virtual, else the patient's code; exemptions from cart_paz_ese). It also stands in for the
 // SISS citizen identification (030) that NornezaCore calls through SOAPManager: a SOAP POST with
 // SOAPAction ICCE.identificaCittadinoEsteso, answered for the fiscal code of its profiloCittadino.
+// And the lists of a doctor's patients of PatientsFactory's handlers, from the same patients: the
+// national SAC's (MELSARIX: ElencoAssistiti and ListaEsentiReddito, SOAP POSTs) and Veneto's FHIR
+// search of the doctor's Patients (GET <base>/Patient).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +16,8 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
+using Hl7.Fhir.Model;
+using Hl7.Fhir.Serialization;
 using Npgsql;
 
 namespace PatientsRegistry
@@ -24,7 +29,7 @@ namespace PatientsRegistry
             "AND v.virtual_id = 'identificativo_privato' AND v.virtual_sub_id ILIKE '020MPI' AND v.valore > ' ' ORDER BY v.data_upd DESC LIMIT 1), p.codice) AS mpi, " +
             "p.cognome, p.nome, p.codice_fiscale, p.sesso, p.nascita, p.comune_di_nascita, p.codice_comune_nasc, p.provincia_nascita, p.decesso, " +
             "n.pa_dscelta, n.pa_drevoca, n.pa_ind, n.pa_cap, n.pa_cit, n.pa_cit_codice, n.pa_pro, n.resid_indi, n.resid_cap, n.comu_resid, n.resid_codice, n.resid_pro, " +
-            "n.tel_cell, n.pa_tel, u.ut_cf, u.codice_regionale FROM pazienti p JOIN nos_002 n ON n.codice = p.codice LEFT JOIN users u ON u.userid = n.pa_medi ";
+            "n.tel_cell, n.pa_tel, n.pa_usl, u.ut_cf, u.codice_regionale FROM pazienti p JOIN nos_002 n ON n.codice = p.codice LEFT JOIN users u ON u.userid = n.pa_medi ";
 
         private readonly HttpListener listener = new HttpListener();
         private readonly string connectionString;
@@ -58,6 +63,16 @@ namespace PatientsRegistry
             if (ctx.Request.HttpMethod == "POST" && ctx.Request.Headers["SOAPAction"] == "ICCE.identificaCittadinoEsteso")
             {
                 IdentificaCittadino(ctx);
+                return;
+            }
+            if (ctx.Request.HttpMethod == "POST")
+            {
+                Sac(ctx);
+                return;
+            }
+            if (ctx.Request.Url.AbsolutePath.TrimEnd('/').EndsWith("/Patient"))
+            {
+                MyPatients(ctx);
                 return;
             }
             switch (ctx.Request.Url.AbsolutePath.TrimEnd('/'))
@@ -123,21 +138,115 @@ namespace PatientsRegistry
             Reply(ctx, 200, new XElement(env + "Envelope", new XElement(env + "Body", new XElement("esitoIdentifica", new XElement("rispostaSingola", data)))));
         }
 
-        private XElement Assistito(Dictionary<string, object> r)
+        // The national SAC's lists (MELSARIX): the doctor's patients in care (ElencoAssistiti, the doctor by
+        // codFiscMed) and their exemptions for income, codes E.. (ListaEsentiReddito, the doctor by the
+        // Basic user name). The DTOs' elements carry no namespace; dates dd/MM/yyyy.
+        private void Sac(HttpListenerContext ctx)
         {
-            var exemptions = new List<XElement>();
+            XNamespace env = "http://schemas.xmlsoap.org/soap/envelope/";
+            var body = XDocument.Load(ctx.Request.InputStream).Root.Element(env + "Body").Elements().First();
+            string Day(object d) => d is DateTime t ? t.ToString("dd/MM/yyyy") : null;
+            XElement answer;
+            if (body.Name.LocalName == "visualizzaElencoAssistiti")
+            {
+                string cf = (string)body.Element("elencoAssistitiDTO").Element("codFiscMed");
+                var rows = Query(InCare, cf);
+                XNamespace ns = "http://elencoassistiti.ejb.auxservices.mir.sanita.finanze.it";
+                answer = new XElement(ns + "visualizzaElencoAssistitiResponse", new XElement("visualizzaElencoAssistitiReturn",
+                    new XElement("isOperazioneValida", Doctor(cf) ? "true" : "false"),
+                    new XElement("listaMessaggi", Doctor(cf) ? null : new XElement("messaggio", new XElement("descrizioneMessaggio", "Medico non censito: " + cf))),
+                    new XElement("elencoAssistiti", rows.Select(r => new XElement("assistito",
+                        new XElement("codiceFiscale", r["codice_fiscale"]), new XElement("cognome", r["cognome"]), new XElement("nome", r["nome"]),
+                        new XElement("codiceAssistito", r["codice"]), new XElement("sesso", r["sesso"]), new XElement("dataNascita", Day(r["nascita"])),
+                        new XElement("comuneNascita", r["comune_di_nascita"]), new XElement("provinciaNascita", r["provincia_nascita"]),
+                        new XElement("indirizzoResidenza", r["resid_indi"]), new XElement("comuneResidenza", r["comu_resid"]), new XElement("codiceComuneResidenza", r["resid_codice"]),
+                        new XElement("capResidenza", r["resid_cap"]), new XElement("provinciaResidenza", r["resid_pro"]),
+                        new XElement("dataAssociazioneMedico", Day(r["pa_dscelta"])))))));
+            }
+            else if (body.Name.LocalName == "listaEsentiPerReddito")
+            {
+                string auth = ctx.Request.Headers["Authorization"] ?? "";
+                string cf = auth.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6))).Split(':')[0] : null;
+                var esenti = new List<XElement>();
+                foreach (var r in Query(InCare, cf))
+                    esenti.AddRange(Exemptions(r["codice"]).Where(e => (e[0] as string ?? "").StartsWith("E")).Select(e => new XElement("assistitoEsente",
+                        new XElement("codiceAsl", r["pa_usl"]), new XElement("codiceEsenzione", e[0]), new XElement("codiceFiscaleAss", r["codice_fiscale"]),
+                        new XElement("cognome", r["cognome"]), new XElement("nome", r["nome"]),
+                        new XElement("dataDa", Day(e[2])), new XElement("dataA", Day(e[3])))));
+                answer = new XElement(XNamespace.Get("http://ejbs") + "listaEsentiPerRedditoResponse", new XElement("listaEsentiPerRedditoReturn",
+                    new XElement("codiceErrore", Doctor(cf) ? "7099" : "7001"), new XElement("descrizioneErrore", Doctor(cf) ? "Operazione eseguita" : "Utente non abilitato: " + cf),
+                    new XElement("codiceFiscaleMedico", cf), new XElement("assistitiEsenti", esenti)));
+            }
+            else
+            {
+                Reply(ctx, 404, new XElement("Error", body.Name.LocalName));
+                return;
+            }
+            Reply(ctx, 200, new XElement(env + "Envelope", new XElement(env + "Body", answer)));
+        }
+
+        // The VENETO FHIR list of the doctor's patients in care (Patient?general-practitioner.identifier=<system>|<fiscal code>,
+        // with a Bearer token): a searchset Bundle, JSON; the regional id is the patient's code.
+        private void MyPatients(HttpListenerContext ctx)
+        {
+            string criterion = ctx.Request.QueryString["general-practitioner.identifier"] ?? "";
+            string cf = criterion.Substring(criterion.IndexOf('|') + 1);
+            var bundle = new Bundle { Type = Bundle.BundleType.Searchset };
+            if (!(ctx.Request.Headers["Authorization"] ?? "").StartsWith("Bearer "))
+                ReplyJson(ctx, 401, new OperationOutcome { Issue = { new OperationOutcome.IssueComponent { Severity = OperationOutcome.IssueSeverity.Error, Code = OperationOutcome.IssueType.Login, Diagnostics = "token mancante" } } });
+            else
+            {
+                foreach (var r in Query(InCare, cf))
+                {
+                    var patient = new Patient
+                    {
+                        Id = (string)r["codice"],
+                        Identifier = { new Identifier("urn:oid:2.16.840.1.113883.2.9.4.3.2", (string)r["codice_fiscale"]), new Identifier("urn:oid:2.16.840.1.113883.2.9.2.50.4.1.2", (string)r["codice"]) },
+                        Name = { new HumanName { Family = (string)r["cognome"], Given = new[] { (string)r["nome"] } } },
+                        Gender = "M".Equals(r["sesso"]) ? AdministrativeGender.Male : "F".Equals(r["sesso"]) ? AdministrativeGender.Female : (AdministrativeGender?)null,
+                        BirthDate = (r["nascita"] as DateTime?)?.ToString("yyyy-MM-dd"),
+                        Address = { new Address { Use = Address.AddressUse.Home, Line = new[] { (string)r["resid_indi"] }, City = (string)r["comu_resid"], PostalCode = (string)r["resid_cap"], District = (string)r["resid_pro"] } },
+                        GeneralPractitioner = { new ResourceReference { Identifier = new Identifier("urn:oid:2.16.840.1.113883.2.9.4.3.2", cf) } }
+                    };
+                    if (r["tel_cell"] != null)
+                        patient.Telecom.Add(new ContactPoint(ContactPoint.ContactPointSystem.Phone, null, (string)r["tel_cell"]));
+                    bundle.Entry.Add(new Bundle.EntryComponent { FullUrl = "Patient/" + patient.Id, Resource = patient });
+                }
+                bundle.Total = bundle.Entry.Count;
+                ReplyJson(ctx, 200, bundle);
+            }
+        }
+
+        private const string InCare = "WHERE u.ut_cf = @v AND (n.pa_drevoca IS NULL OR n.pa_drevoca > now()) AND (p.decesso IS NULL OR p.decesso > now()) ORDER BY p.codice";
+
+        private bool Doctor(string cf)
+        {
             using (var cnn = new NpgsqlConnection(connectionString))
             {
                 cnn.Open();
-                using (var cmd = new NpgsqlCommand("SELECT cod_ese, motese, dese, dscdese FROM cart_paz_ese WHERE codice = @c ORDER BY rowid", cnn))
+                using (var cmd = new NpgsqlCommand("SELECT count(*) FROM users WHERE ut_cf = @v", cnn))
                 {
-                    cmd.Parameters.AddWithValue("c", r["codice"]);
-                    using (var reader = cmd.ExecuteReader())
-                        while (reader.Read())
-                            exemptions.Add(new XElement("Esenzione", new XElement("MotivoIstat", reader[0] as string), new XElement("MotivoDescrizione", reader[1] as string),
-                                Date("RilascioData", reader[2]), Date("ScadenzaData", reader[3])));
+                    cmd.Parameters.AddWithValue("v", (object)cf ?? DBNull.Value);
+                    return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
                 }
             }
+        }
+
+        private static void ReplyJson(HttpListenerContext ctx, int status, Resource resource)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(new FhirJsonSerializer().SerializeToString(resource));
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = "application/fhir+json; charset=utf-8";
+            ctx.Response.KeepAlive = false;
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+        }
+
+        private XElement Assistito(Dictionary<string, object> r)
+        {
+            var exemptions = Exemptions(r["codice"]).Select(e => new XElement("Esenzione", new XElement("MotivoIstat", e[0] as string), new XElement("MotivoDescrizione", e[1] as string),
+                Date("RilascioData", e[2]), Date("ScadenzaData", e[3]))).ToList();
             return new XElement("AssistitoResponse", new XElement("Code", "0000"),
                 new XElement("AssistitoCentraleId", r["mpi"]), new XElement("Cognome", r["cognome"]), new XElement("Nome", r["nome"]),
                 new XElement("Sesso", "M".Equals(r["sesso"]) ? "male" : "F".Equals(r["sesso"]) ? "female" : r["sesso"]),
@@ -151,6 +260,24 @@ namespace PatientsRegistry
                 new XElement("MedicoBaseCodiceFiscale", r["ut_cf"]), new XElement("MedicoBaseCodiceRegionale", r["codice_regionale"]),
                 Date("MedicoBaseData", r["pa_dscelta"]),
                 exemptions.Count > 0 ? new XElement("Esenzioni", exemptions) : null);
+        }
+
+        /// <summary>The patient's exemptions: code, description, start and end.</summary>
+        private List<object[]> Exemptions(object codice)
+        {
+            var rows = new List<object[]>();
+            using (var cnn = new NpgsqlConnection(connectionString))
+            {
+                cnn.Open();
+                using (var cmd = new NpgsqlCommand("SELECT cod_ese, motese, dese, dscdese FROM cart_paz_ese WHERE codice = @c ORDER BY rowid", cnn))
+                {
+                    cmd.Parameters.AddWithValue("c", codice);
+                    using (var reader = cmd.ExecuteReader())
+                        while (reader.Read())
+                            rows.Add(new[] { reader[0], reader[1], reader[2], reader[3] }.Select(v => v is DBNull ? null : v).ToArray());
+                }
+            }
+            return rows;
         }
 
         private static XElement Date(string name, object value)

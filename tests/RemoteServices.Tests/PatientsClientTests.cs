@@ -149,6 +149,55 @@ namespace RemoteServices.Tests
             }
         }
 
+        // 091 jobs 2-3 in the MELSARIX regions: the doctor's patients with their exemptions, from
+        // the national SAC's lists through PatientsFactory's MELSARIX handler.
+        [Fact]
+        public void Melsarix_GetPatients_IsTheDoctorsListWithTheIncomeExemptions()
+        {
+            Sql("INSERT INTO cart_paz_ese (rowid, codice, cod_ese, motese, dese, dscdese) VALUES (@p || 'E', @p, 'E01', 'Reddito', '2025-04-01', '2027-03-31')");
+            string exemptions = ConfigurationManager.AppSettings["melsarix.exemptions"];
+            ConfigurationManager.AppSettings["melsarix.patients"] = url + "ElencoAssistiti";
+            ConfigurationManager.AppSettings["melsarix.exemptions"] = url + "ListaEsentiReddito";
+            try
+            {
+                var practitioner = new RemoteServicesCommons.Models.Practitioner { CountyCode = "140", ASLCode = "201",
+                    Credentials = new RemoteServicesCommons.Models.Credentials { Username = cfDoctor, Password = "segreta", Pincode = "1234" } };
+
+                var p = PatientServer.Core.CoreFactory.GetCoreInstance("140").GetPatients(practitioner, null, null, true, null, null, null, null, null).NewPatients.Single();
+
+                Assert.Equal(cfPatient, p.FiscalCode);
+                Assert.Equal("Rossi", p.Surname);
+                Assert.Equal("E01", p.Exemptions.Single().NationalCode);
+                Assert.Equal(new DateTime(2027, 3, 31), p.Exemptions[0].ExpireDate);
+            }
+            finally
+            {
+                ConfigurationManager.AppSettings["melsarix.exemptions"] = exemptions;
+            }
+        }
+
+        // 202 VenetoGetNewPatientList: the new choices of the Veneto list (the FHIR search of the
+        // VENETO handler, with the token DogeCom hands on), not yet in the chart.
+        [Fact]
+        public void Veneto_ScelteERevoche_ListsThePatientsOfTheRegionsListNotInTheChart()
+        {
+            Sql("INSERT INTO pazienti (codice, cognome, nome, codice_fiscale, pa_convenzione) VALUES (@p || 'B', 'Bianchi', 'Luca', @cfp || 'B', 'N')",
+                "INSERT INTO nos_002 (codice, pa_medi, pa_dscelta) VALUES (@p || 'B', @d, now() - interval '2 days')");
+            try
+            {
+                var xml = XDocument.Parse(PATIENTS_client.GetXmlInFormatoMw_ListaScelteERevocheEAssenti("VENETO", new User { CodiceFiscale = cfDoctor }, null, null, 10000, url + "fhir", "", "<Assertion/>"));
+
+                var choice = xml.Descendants("PAZIENTE").Single();
+                Assert.Equal(cfPatient + "B", (string)choice.Element("codice_fiscale"));
+                Assert.Equal(patient + "B", (string)choice.Element("IDENTIFICATIVO_PRIVATO").Element("identificativo"));
+                Assert.Equal("", (string)xml.Root.Attribute("elenco_codici_mw_esa_dei_pazienti_assenti"));
+            }
+            finally
+            {
+                Sql("DELETE FROM nos_002 WHERE codice = @p || 'B'", "DELETE FROM pazienti WHERE codice = @p || 'B'");
+            }
+        }
+
         [Fact]
         public void Norneza_IdentifiesTheCitizenThroughTheSissSoapService()
         {
