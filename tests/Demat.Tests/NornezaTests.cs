@@ -6,23 +6,19 @@ using System.Text;
 using Eu.Teltaza.MilleCommons.Beans;
 using Eu.Teltaza.MilleCommons.Contract;
 using Microsoft.Win32;
-using SissServer;
 using Xunit;
 
 namespace Demat.Tests
 {
     public class NornezaTests
     {
-        // NORNEZA as 137's legacy path loads it (DEMAT_NORNEZA.dll, type by name, Init). Main takes
-        // the cancellation's regional parameters but stops before sending (the request stylesheet
-        // DEMAT_ABO_OUT_EXT_LOM is not in the repo); the send SendDematCancellation makes then goes,
-        // with the host's FlagMessageSendingSistemaPROD "N", to the SISS middleware at the AccessToken
-        // address, which answers the outcome.
+        // NORNEZA as 137's legacy path loads it (DEMAT_NORNEZA.dll, type by name, Init) and hands it a cancellation
+        // with its regional parameters (the host's FlagMessageSendingSistemaPROD "N": the SISS middleware at the
+        // AccessToken address). The request stylesheet (DEMAT_ABO_OUT_EXT_LOM) is not in the code, so the gate stops
+        // before the middleware: the prescription is printed but not sent, as the client shows it.
         [Fact]
-        public void CancellationReachesSiss()
+        public void CancellationStopsWithoutItsRequestStylesheet()
         {
-            string prefix = TorlatixTests.FreePrefix();
-            using (new SissStub(prefix))
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\NORNEZA"))
             {
                 key.SetValue("PropertiesParameters", "N");
@@ -31,7 +27,7 @@ namespace Demat.Tests
                     var assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DEMAT_NORNEZA.dll"));
                     var gate = (IDemat)Activator.CreateInstance(assembly.GetType("Elvetia.NORVATEC.Gate.DEMAT_NORNEZA"));
                     gate.Init("NORNEZA", new Dictionary<string, object>());
-                    gate.Main(new PrescriptionDemat
+                    var response = gate.Main(new PrescriptionDemat
                     {
                         PrescriptionMetadata = new PrescriptionMetadata
                         {
@@ -40,15 +36,14 @@ namespace Demat.Tests
                             RegionalParameters = new Dictionary<string, string>
                             {
                                 { "PublImpegnativa", Convert.ToBase64String(Encoding.UTF8.GetBytes("<Publ_Impegnativa/>")) },
-                                { "AccessToken", prefix },
+                                { "AccessToken", TorlatixTests.FreePrefix() },
                             },
                         },
                         Actors = new Actors { UtenteCorrente = new Practitioner { CodiceFiscale = "RSSMRA70A01H501U" } },
                     });
-                    string envelope = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\"><soapenv:Body><aboErogazioneRicetta><numeroRicettaElettronica>030A00000001</numeroRicettaElettronica></aboErogazioneRicetta></soapenv:Body></soapenv:Envelope>";
-                    var args = new object[] { envelope, null, null, null, "aboErogazioneRicetta", prefix };
-                    string reply = (string)gate.GetType().GetMethod("CallService").Invoke(gate, args);
-                    Assert.Contains("<esitoServizio>OK</esitoServizio>", reply);
+                    Assert.Equal((PrescriptionStatus.DEMO, ServerResponseStatusType.Error), (response.ResponseMetadata.Status, response.ResponseMetadata.ServerResponseStatusType));
+                    Assert.StartsWith("INVIO FALLITO: fallita cancellazione impegnativa dematerializzata", response.ResponseMetadata.Info);
+                    Assert.Null(response.ResponseMetadata.SentRequestMessage);
                 }
                 finally
                 {
