@@ -3,15 +3,17 @@
 // Utility.NorvatecNotificationHelper call. It answers from its input only:
 //  PUT_SESSION_PARAMS {KEY, VALUE} keeps the value; GET_SESSION_PARAMS {KEY} gives it back (or "").
 //  NOTIFICA_EVENTO {s_nome_evento, s_dati_xml}: DICTIONARY_GET gives the kept value of the key
-//  s_dati_xml; the SIST therapy-plan and prescription events are answered as HostBusStub.Sist.cs and
-//  HostBusStub.Prescrizioni.cs say; any other event is acknowledged by returning its s_dati_xml.
+//  s_dati_xml; the SIST therapy-plan, registry and prescription events are answered as HostBusStub.Sist.cs and
+//  HostBusStub.Prescrizioni.cs say, the SISS events by the host's SISS session (HostBusStub.Siss.cs); any other
+//  event is acknowledged by returning its s_dati_xml.
 //  GET_SYNCML_TOKEN_SSO {CF_BACKEND_OWNER}: no sign-in here, so no token: "".
 //  SALUTE_PERSONALE_START {_idPaziente} (HealthBook opening the health book): keeps it as SALUTE_PERSONALE_PATIENT (0).
 //  MILLEAPP_<NAME> (DAO.MilleApp, the host program driven from outside): CONNETTI signs in any
 //  non-empty USERNAME ("true"); SETCURRENTPATIENT keeps ID_PAZIENTE as CURRENT_PATIENT (0);
 //  GETUSERATTRIBUTE gives the kept value "USER_ATTRIBUTE_<ATTRIBUTO>"; the other calls are
 //  acknowledged with 0, or "" for those that answer with text.
-// Loopback HTTP on the address it is given; clients find it through Utility.HostBusSettings.Url.
+// Loopback HTTP on the address it is given; clients find it through Utility.HostBusSettings.Url. The host
+// database it reads is the one of the connection string it is given (the suite's PostgreSQL by default).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -26,10 +28,12 @@ namespace HostBus
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly ConcurrentDictionary<string, string> values = new ConcurrentDictionary<string, string>();
+        private readonly string connectionString;
 
         /// <param name="baseUrl">e.g. http://127.0.0.1:18101/ (the bus address setting).</param>
-        public HostBusStub(string baseUrl)
+        public HostBusStub(string baseUrl, string connectionString = "Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin")
         {
+            this.connectionString = connectionString;
             BaseUrl = baseUrl.EndsWith("/") ? baseUrl : baseUrl + "/";
             listener.Prefixes.Add(BaseUrl);
             listener.Start();
@@ -76,7 +80,7 @@ namespace HostBus
                     string evento = (string)args["s_nome_evento"];
                     result = evento == "DICTIONARY_GET"
                         ? (values.TryGetValue(data, out string d) ? d : string.Empty)
-                        : SistPiano(evento, data) ?? SistPrescrizione(evento, data) ?? data;
+                        : SistPiano(evento, data) ?? SistPrescrizione(evento, data) ?? SistRegistro(evento, data) ?? Siss(evento, data, (string)args["s_rg_regole_stream"]) ?? data;
                     break;
                 case "GET_SYNCML_TOKEN_SSO":
                     result = string.Empty;
@@ -137,7 +141,7 @@ namespace HostBus
 
         public static void Main(string[] args)
         {
-            using (var stub = new HostBusStub(args.Length > 0 ? args[0] : "http://127.0.0.1:18101/"))
+            using (var stub = args.Length > 1 ? new HostBusStub(args[0], args[1]) : new HostBusStub(args.Length > 0 ? args[0] : "http://127.0.0.1:18101/"))
             {
                 Console.WriteLine("Host bus stand-in on " + stub.BaseUrl);
                 Console.ReadLine();

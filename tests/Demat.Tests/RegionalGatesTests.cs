@@ -84,8 +84,9 @@ namespace Demat.Tests
             }
         }
     
-        // TELBELIA: the cancellation goes through the regional SIST component the host hands in
-        // (PridaLix, here on the host bus stand-in); cancelling it there deletes the row.
+        // TELBELIA: a prescription registered on SIST as the sender (169) does it is cancelled through the regional
+        // SIST component the host hands in (PridaLix, here on the host bus stand-in); cancelling it there deletes
+        // the row. (A refused cancellation asks the doctor whether to retry, a modal question.)
         [Fact]
         public void Telbelia_CancelsThroughSist()
         {
@@ -96,6 +97,10 @@ namespace Demat.Tests
                 key.SetValue("SIST_self_signed_certificate", "1");
                 try
                 {
+                    var main = new PridaLix.Main();
+                    main.InizializzaPridaLix(Doctor, "160", "114", false, null, null, true);
+                    string cda = "<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><id root=\"2.16.840.1.113883.2.9.2.160.4.4\" extension=\"1600A4000888\"/></ClinicalDocument>";
+                    Assert.Equal("OK", main.Servizi.New_SetRegistraPrescrizione(Convert.ToBase64String(PridaLix.Main.SignCda(cda)), false, false));
                     Assembly assembly;
                     var gate = LoadGate("TELBELIA", out assembly, new Dictionary<string, object> { { "pdssist", new PridaLix.SistNorvatec() } });
                     var response = gate.Main(Cancellation("1600A4000888"));

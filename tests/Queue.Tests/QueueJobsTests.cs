@@ -121,8 +121,8 @@ namespace Queue.Tests
             Assert.Equal(new List<string> { "deleted", "W" }, Statuses(old, noServer));
         }
 
-        // 025 jobs 1 and 2: a TELBELIA row registers its signed prescription on SIST and a SIST_DEL row cancels its IUP,
-        // both through the host bus; each row is then marked sent.
+        // 025 jobs 1 and 2: a TELBELIA row registers its signed prescription on SIST and a SIST_DEL row cancels its IUP
+        // (the CDA's id), both through the host bus; each row is then marked sent.
         [Fact]
         public void SistRegistersAndCancelsPrescriptionsAndMarksTheRowsSent()
         {
@@ -132,9 +132,12 @@ namespace Queue.Tests
             p.AddParameter("codice_asl_medico", "114");
             var del = QueueRow("SIST_DEL", "C", "N", "<SETANNULLAPRESCRIZIONE><IUP>1600A4000123</IUP></SETANNULLAPRESCRIZIONE>", p);
             var reg = Row(del, "TELBELIA", "C", "N", DateTime.Now.AddMinutes(-1));
-            reg.Blob = System.Text.Encoding.UTF8.GetBytes("<ClinicalDocument/>");
+            reg.Blob = System.Text.Encoding.UTF8.GetBytes("<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><id extension=\"1600A4000123\"/></ClinicalDocument>");
             using (var dao = new QueueConsumerDao(Db))
+            {
                 dao.Update(reg);
+                dao.Update(del); // rows go in order of update: the cancellation after the registration
+            }
             ((User)Globals.Millewin.User).CodiceRegionale = "160";
             ((User)Globals.Millewin.User).CodiceAsl = "114";
 

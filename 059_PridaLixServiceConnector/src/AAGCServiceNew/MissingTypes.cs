@@ -1,4 +1,5 @@
-// Data types of the AAGCServiceNew proxy that its generated files in the repo lack; members are the ones the callers use.
+// Data types of the AAGCServiceNew proxy that its generated files in the repo lack; members are the ones the callers use
+// and, for the registry's patients, the identity the host reads in PridaLixCom's XML.
 namespace PridaLix.ServiceConnector.AAGCServiceNew {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
@@ -252,15 +253,24 @@ namespace PridaLix.ServiceConnector.AAGCServiceNew {
     }
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class assistitoGetListaAssistitiMedico {
+        public string codiceFiscale { get; set; }
+        public string cognome { get; set; }
+        public string nome { get; set; }
+        public string dataNascita { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class assistitoEsente {
+        public string codiceFiscale { get; set; }
         public gruppoListaEsenti[] elencoGruppi { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
     public partial class assistibileGetAssistibili {
+        public string codiceFiscale { get; set; }
+        public string cognome { get; set; }
+        public string nome { get; set; }
+        public string dataNascita { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="www.sist.telbelia.it/Schemas/PDD_SIST/SCATEL/")]
