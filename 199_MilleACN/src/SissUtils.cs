@@ -139,14 +139,14 @@ namespace MilleACN
             doctorElement.AppendChild(regione);
             doctorElement.LastChild.AppendChild(xmlContent.CreateTextNode(data.Medico.CodiceRegione));
 
-            // The role is sent only when compiling. For a Ruolo other than Pls or Sostituto the
-            // ruolo element is still written, but empty.
+            // The role is sent only when compiling, with the letters 188 sends INPS: "P" for Privato,
+            // "S" for SSN.
             if (ACTION_COMPILE.Equals(sAction))
             {
                 var ruoloElement = xmlContent.CreateElement("ruolo");
                 doctorElement.AppendChild(ruoloElement);
-                if (data.Ruolo == Ruolo.Pls) doctorElement.LastChild.AppendChild(xmlContent.CreateTextNode("P"));
-                if (data.Ruolo == Ruolo.Sostituto) doctorElement.LastChild.AppendChild(xmlContent.CreateTextNode("S"));
+                if (data.Ruolo == Ruolo.Privato) doctorElement.LastChild.AppendChild(xmlContent.CreateTextNode("P"));
+                if (data.Ruolo == Ruolo.SSN) doctorElement.LastChild.AppendChild(xmlContent.CreateTextNode("S"));
             }
 
 
@@ -318,7 +318,7 @@ namespace MilleACN
 
                     XmlElement tipoCertificatoElement = xmlContent.CreateElement("tipoCertificato");
                     certificateElement.AppendChild(tipoCertificatoElement);
-                    // Same first-letter rule: Iniziale gives "I", Continuativo "C", Rettifica "R".
+                    // Same first-letter rule: Inizio gives "I", Continuazione "C", Ricaduta "R".
                     certificateElement.LastChild.AppendChild(xmlContent.CreateTextNode(data.TipoCertificato.ToString().Substring(0, 1)));
 
                     if (!string.IsNullOrEmpty(data.CodiceDiagnosi))
@@ -349,22 +349,22 @@ namespace MilleACN
                     }
                     // With no benefit the element is omitted entirely. For a value not tested
                     // below, an empty agevolazioni element is written.
-                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.Nessuna) 
+                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.NonAssegnato) 
                          break;
 
                     XmlElement agevolazioniElement = xmlContent.CreateElement("agevolazioni");
                     certificateElement.AppendChild(agevolazioniElement);
-                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.Disabilita)
+                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.CausaDiServizio)
                     {
                         certificateElement.LastChild.AppendChild(xmlContent.CreateTextNode("C"));
                         break;
                     }
-                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.Improcrastinabile)
+                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.InvaliditaRiconosciuta)
                     {
                         certificateElement.LastChild.AppendChild(xmlContent.CreateTextNode("I"));
                         break;
                     }
-                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.Terapie)
+                    if (data.Agevolazioni == IllnessCertificate.Agevolazioni.TerapiaSalvavita)
                     {
                         certificateElement.LastChild.AppendChild(xmlContent.CreateTextNode("T"));
                     }
@@ -498,9 +498,9 @@ namespace MilleACN
             if (!string.IsNullOrEmpty(dataRilascio))
             {
                 // Unknown letters leave TipoCertificato at its default value.
-                if (dataRilascio == "I") certificate.TipoCertificato = IllnessCertificate.TipoCertificato.Iniziale;
+                if (dataRilascio == "I") certificate.TipoCertificato = IllnessCertificate.TipoCertificato.Inizio;
                 else if (dataRilascio == "C") certificate.TipoCertificato = IllnessCertificate.TipoCertificato.Continuativo;
-                else if (dataRilascio == "R") certificate.TipoCertificato = IllnessCertificate.TipoCertificato.Rettifica;
+                else if (dataRilascio == "R") certificate.TipoCertificato = IllnessCertificate.TipoCertificato.Ricaduta;
             }
             return certificate;
         }
@@ -513,6 +513,7 @@ namespace MilleACN
 
 
 
+#if SISSUTILS_STAMPAESITI // nothing calls it; its icons (MilleACN.Images.*.png) and pdflib's tables are not in the code
     /// <summary>
     /// Prints a PDF report of prescription submission results, one row per prescription followed by
     /// one row per error with a status icon.
@@ -811,4 +812,5 @@ namespace MilleACN
             return false;
         }
     }
+#endif
 }

@@ -97,6 +97,59 @@ namespace Certificates.Tests
             }
         }
 
+        // 199's MEDIR path (INPSMgr when called from the Lanvedor services): LanvedorUtils loads Lanvedor.Services.dll
+        // as 199 does, and its LanvedorNORVATEC sends the certificate to INPS with the doctor's credentials and gives back
+        // the receipt, printed for the worker; then cancels it.
+        [Fact]
+        public void TheLanvedorServicesSendAndCancelTheCertificate()
+        {
+            using (Session(18194))
+            {
+                var lanvedor = LanvedorUtils.CreateInstance();
+                var data = Certificato();
+                string file = LanvedorUtils.inviaCertificato(lanvedor, Medico.CodiceFiscale, data);
+                Assert.False(string.IsNullOrEmpty(data.Receipt.IdCertificato));
+                Assert.Contains("Rossi", File.ReadAllText(file));
+                LanvedorUtils.annullaCertificato(lanvedor, Medico.CodiceFiscale, data);
+                Assert.Equal("A" + data.Receipt.IdCertificato, data.Receipt.IdAnnullamento);
+            }
+        }
+
+        // 199 jobs 1-2 under SISS (frmCompilaInps, FrmAnnullaInps when frmMain.SissActive): the certificate goes as a GCM
+        // request through the host's SISS session (signed in on the host bus) to the SISS middleware, which answers its
+        // id; the cancellation answers its cancellation id; a second cancellation is refused with SISS's exceptions.
+        [Fact]
+        public void UnderSissTheCertificateIsSentAndCancelledThroughTheHostsSession()
+        {
+            using (Session(18198))
+            using (new SissServer.SissStub("http://127.0.0.1:18199/"))
+            using (var bus = new HostBus.HostBusStub("http://127.0.0.1:10101/"))
+            using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+            {
+                gate.SetValue("SISS_base_url", "http://127.0.0.1:18199/");
+                global::Utility.HostBusSettings.Url = bus.BaseUrl;
+                try
+                {
+                    // The host signs in; its bus answers 400 once the session is made, as the sign-in page cannot be opened
+                    // on a test machine (no desktop URL opener).
+                    try { global::Utility.NorvatecNotificationHelper.NotificaEvento("SISS_LOGIN", "mmg-client|segreto", ""); } catch (Exception e) when (e.Message == "Bad Request") { }
+                    var data = Certificato();
+                    var siss = new MilleACN.SissTranslate.CertificatoMalattia();
+                    siss._send_data_to_siss(data, "COMPILE", "P199", Globals.Millewin, out bool inviato);
+                    Assert.True(inviato);
+                    Assert.StartsWith("SISS", data.Receipt.IdCertificato);
+                    siss._send_data_to_siss(data, "DELETE", "P199", Globals.Millewin, out bool annullato);
+                    Assert.Equal((true, "A" + data.Receipt.IdCertificato), (annullato, data.Receipt.IdAnnullamento));
+                    var rifiuto = Assert.Throws<IllnessCertificateException>(() => siss._send_data_to_siss(data, "DELETE", "P199", Globals.Millewin, out _));
+                    Assert.Contains("GCM002 Certificato inesistente o annullato", rifiuto.Message);
+                }
+                finally
+                {
+                    gate.DeleteValue("SISS_base_url");
+                }
+            }
+        }
+
         [Fact]
         public void CancellingACertificateGivesTheCancellationProtocolAndANotice()
         {
