@@ -1039,7 +1039,7 @@ namespace FSEINI
             httpWebRequest.Method = "POST";
             httpWebRequest.ContentType = "application/soap+xml; charset =\"utf - 8\"";
 
-            httpWebRequest.Headers.Add("SOAPAction");
+            httpWebRequest.Headers.Add("SOAPAction", "http://fseservices.ini.it/comunicazioneMetadati");
 
             string authInfo = ", Basic " +
                               Convert.ToBase64String(
@@ -1095,7 +1095,6 @@ namespace FSEINI
                 logger.Debug(stack + ".WS request");
                 using (HttpWebResponse httpResponse = (HttpWebResponse)request.GetResponse())
                 {
-                    request.GetRequestStream().Close();
                     logger.Debug(stack + ".WS response");
                     if (httpResponse != null)
                     {

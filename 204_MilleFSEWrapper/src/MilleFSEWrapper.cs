@@ -51,8 +51,10 @@ namespace MilleFSEWrapper
             milleFse = null;
         }
 
+        private (string, string, string) SenderApp => (projectId, senderRegionCode, typeof(MilleFSEWrapper).Assembly.GetName().Version.ToString());
+
         private MilleFSE.MilleFSE Fse => milleFse ?? (milleFse = new MilleFSE.MilleFSE(
-            (projectId, senderRegionCode, typeof(MilleFSEWrapper).Assembly.GetName().Version.ToString()),
+            SenderApp,
             (senderFiscalCode, senderRegionCode, senderAslCode, lastName, firstName),
             logHelper: NewLogHelper()));
 
@@ -89,7 +91,8 @@ namespace MilleFSEWrapper
             => Fse.ValidateAndReplacePdf(pdfByteArray, visibility, isSSN, entryUUIDToUpdate, uniqueIdToUpdate, cda, out workflowInstanceId, out errorMessage, out errorSeverity);
 
         /// <summary>The DAO over the caller's regional parameters (a dictionary, or none), which
-        /// also carry the credentials under username/password/pincode.</summary>
+        /// also carry the credentials under username/password/pincode; the regional core needs the
+        /// sender application as the national gateway does.</summary>
         private FSEINIDaoImpl Dao(object regionalParams, out string user, out string password, out string pin)
         {
             var parameters = regionalParams is IDictionary<string, object> given ? new Dictionary<string, object>(given) : new Dictionary<string, object>();
@@ -97,6 +100,7 @@ namespace MilleFSEWrapper
             password = parameters.TryGetValue("password", out object p) ? p as string : null;
             pin = parameters.TryGetValue("pincode", out object c) ? c as string : null;
             parameters["logHelper"] = NewLogHelper();
+            parameters["senderApp"] = SenderApp;
             return new FSEINIDaoImpl(parameters);
         }
 

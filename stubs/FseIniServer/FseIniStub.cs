@@ -2,9 +2,13 @@
 // FSEINIDaoImpl (061_FSEINI) calls when FSE_SERVER_REF_attiva is "yes" (JSON POST
 // <prefix><ServiceName>: MetadataReport, DocumentsSearch, DocumentRetrieval, GetFseStatus), and the
 // SOAP services (http://fseservices.ini.it/) of the FSEINICom COM class (005_FSEINI:
-// ComunicazioneConsensi, StatoConsensi), Basic authentication. Loopback HTTP on the address it is
-// given; it keeps in memory the documents and consents it is sent (per patient) and answers the
-// searches, retrievals and consent states from them.
+// ComunicazioneConsensi, StatoConsensi, RecuperoInformativa, RicercaDocumenti, RecuperoDocumento,
+// ComunicazioneMetadati), Basic authentication. Loopback HTTP on the address it is given; it keeps in
+// memory the documents (REST MetadataReport, SOAP ComunicazioneMetadati) and consents it is sent (per
+// patient) and answers the searches, retrievals, FSE status and consent states from them. The privacy
+// notices are the subfolders of the folder it is given (one per notice id, holding informativa.pdf and
+// modulistica.pdf; the newest is the current one).
+// Run: FseIniServer.exe [http://127.0.0.1:9080/FseInsServicesWeb/services/] [notices folder]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,15 +23,17 @@ namespace FseIniServer
 {
     public class FseIniStub : IDisposable
     {
-        private class Document { public string Patient, Id, Type, Content, Author; public DateTime Date; }
+        private class Document { public string Patient, Id, Type, Content, Author, Mime = "application/pdf"; public DateTime Date; }
 
         private readonly HttpListener listener = new HttpListener();
         private readonly List<Document> documents = new List<Document>();
         private readonly object sync = new object();
+        private readonly string notices;
 
         /// <param name="prefix">e.g. http://127.0.0.1:9080/fseini/ (a service is prefix + its name).</param>
-        public FseIniStub(string prefix)
+        public FseIniStub(string prefix, string notices = null)
         {
+            this.notices = notices;
             BaseUrl = prefix.EndsWith("/") ? prefix : prefix + "/";
             listener.Prefixes.Add(BaseUrl);
             listener.Start();
@@ -61,7 +67,9 @@ namespace FseIniServer
         private JObject Handle(string service, JObject request)
         {
             string patient = (string)request["Patient"]?["FiscalCode"] ?? (string)request["Patient"]?["Mpi"];
-            if (string.IsNullOrEmpty((string)request["Practitioner"]?["Credentials"]?["Username"])) throw new InvalidOperationException("credenziali mancanti");
+            // The FSE status call carries no credentials: the practitioner is named by his tax code.
+            string who = service == "GetFseStatus" ? (string)request["Practitioner"]?["FiscalCode"] : (string)request["Practitioner"]?["Credentials"]?["Username"];
+            if (string.IsNullOrEmpty(who)) throw new InvalidOperationException("credenziali mancanti");
             if (string.IsNullOrEmpty(patient)) throw new InvalidOperationException("paziente mancante");
             var response = new JObject { ["Code"] = "OK", ["CountyCode"] = request["Practitioner"]["CountyCode"] };
             lock (sync)
@@ -80,13 +88,13 @@ namespace FseIniServer
                         string type = (string)request["DocumentType"];
                         DateTime? from = (DateTime?)request["StartTime"], to = (DateTime?)request["FinishTime"];
                         response["DocumentsInfo"] = new JArray(own.Where(d => (string.IsNullOrEmpty(type) || d.Type == type) && (from == null || d.Date >= from) && (to == null || d.Date <= to))
-                            .Select(d => new JObject { ["DocumentIdentifier"] = d.Id, ["UniqueDocumentIdentifier"] = d.Id, ["RepositoryIdentifier"] = "REPO", ["MiddleDocumentType"] = d.Type, ["MimeType"] = "application/pdf", ["ServiceStartingDate"] = d.Date, ["ValidationDate"] = d.Date, ["Author"] = new JObject { ["FiscalCode"] = d.Author } }));
+                            .Select(d => new JObject { ["DocumentIdentifier"] = d.Id, ["UniqueDocumentIdentifier"] = d.Id, ["RepositoryIdentifier"] = "REPO", ["MiddleDocumentType"] = d.Type, ["MimeType"] = d.Mime, ["ServiceStartingDate"] = d.Date, ["ValidationDate"] = d.Date, ["Author"] = new JObject { ["FiscalCode"] = d.Author } }));
                         break;
                     case "DocumentRetrieval":
                         Document found = own.FirstOrDefault(d => d.Id == (string)request["DocumentId"]) ?? throw new InvalidOperationException("documento non trovato");
                         response["DocumentId"] = found.Id;
                         response["RepositoryId"] = "REPO";
-                        response["MimeType"] = "application/pdf";
+                        response["MimeType"] = found.Mime;
                         response["Content"] = found.Content;
                         break;
                     case "GetFseStatus":
@@ -108,28 +116,65 @@ namespace FseIniServer
         private XElement HandleSoap(string authorization, XDocument envelope)
         {
             XElement request = envelope.Root.Element(Soap + "Body").Elements().First();
-            string user = authorization != null && authorization.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(6))).Split(':')[0] : null;
-            string patient = (string)request.Element(Fse + "IdentificativoAssistitoConsenso");
+            // The metadata send writes its header as ", Basic <credentials>".
+            int basic = authorization == null ? -1 : authorization.IndexOf("Basic ", StringComparison.Ordinal);
+            string user = basic < 0 ? null : Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(basic + 6).Trim())).Split(':')[0];
+            string operation = request.Name.LocalName.Replace("Richiesta", string.Empty);
+            string patient = Field(request, operation.EndsWith("Consensi") ? "IdentificativoAssistitoConsenso" : "IdentificativoAssistito");
             var errors = new List<string>();
-            if (string.IsNullOrEmpty(user) || user != (string)request.Element(Fse + "IdentificativoUtente")) errors.Add("utente non autenticato");
-            if (string.IsNullOrEmpty(patient)) errors.Add("assistito non indicato");
-            string name = request.Name.LocalName.Replace("Richiesta", "Ricevuta");
-            var response = new XElement(Fse + name, new XElement(Fse + "Esito", errors.Count == 0 ? "OK" : "KO"));
-            lock (sync)
+            if (string.IsNullOrEmpty(user) || user != Field(request, "IdentificativoUtente")) errors.Add("utente non autenticato");
+            if (string.IsNullOrEmpty(patient) && operation != "RecuperoInformativa") errors.Add("assistito non indicato");
+            // The metadata send reads its outcome from unqualified elements (Esito, Documento, elencoErrori/erroreType).
+            XNamespace ns = operation == "ComunicazioneMetadati" ? XNamespace.None : Fse;
+            var response = new XElement(Fse + (operation + "Ricevuta"), new XElement(ns + "Esito", "OK"));
+            if (errors.Count == 0) lock (sync)
             {
-                if (errors.Count == 0 && name == "ComunicazioneConsensiRicevuta")
+                List<Document> own = documents.Where(d => d.Patient == patient).ToList();
+                if (operation == "ComunicazioneConsensi")
                     consents[patient] = request.Elements(Fse + "ListaConsensi").Select(c => new XElement(c)).ToList();
-                else if (errors.Count == 0 && name == "StatoConsensiRicevuta")
+                else if (operation == "StatoConsensi")
                 {
                     if (consents.TryGetValue(patient, out List<XElement> given)) response.Add(given.Select(c => new XElement(c)));
                     else errors.Add("nessun consenso registrato");
                 }
-                else if (errors.Count == 0) errors.Add("servizio " + request.Name.LocalName + " non disponibile");
+                else if (operation == "RecuperoInformativa")
+                {
+                    string asked = Field(request, "IdentificativoInformativa");
+                    DirectoryInfo notice = notices == null || !Directory.Exists(notices) ? null : new DirectoryInfo(notices).GetDirectories().Where(d => string.IsNullOrEmpty(asked) || d.Name == asked).OrderBy(d => d.LastWriteTime).LastOrDefault();
+                    if (notice == null) errors.Add("informativa " + asked + " non disponibile");
+                    else response.Add(new XElement(Fse + "IdentificativoInformativa", notice.Name),
+                        new XElement(Fse + "Informativa", Convert.ToBase64String(File.ReadAllBytes(Path.Combine(notice.FullName, "informativa.pdf")))),
+                        new XElement(Fse + "Modulistica", Convert.ToBase64String(File.ReadAllBytes(Path.Combine(notice.FullName, "modulistica.pdf")))));
+                }
+                else if (operation == "RicercaDocumenti")
+                {
+                    DateTime from = DateTime.TryParse(Field(request, "DataRicercaDA"), out DateTime f) ? f : DateTime.MinValue, to = DateTime.TryParse(Field(request, "DataRicercaA"), out DateTime t) ? t : DateTime.MaxValue;
+                    response.Add(own.Where(d => d.Date >= from && d.Date <= to).Select(d => new XElement(Fse + "Metadato",
+                        new XElement(Fse + "TipologiaDocumentoAlto", d.Type), new XElement(Fse + "TipoMime", d.Mime), new XElement(Fse + "IdentificativoUnivocoDocumento", d.Id),
+                        new XElement(Fse + "IdentificativoDocumento", d.Id), new XElement(Fse + "IdentificativoRepository", "REPO"),
+                        new XElement(Fse + "DataInizioPrestazione", d.Date.ToString("yyyyMMddHHmmss")), new XElement(Fse + "CodiceFiscaleAutore", d.Author))));
+                }
+                else if (operation == "RecuperoDocumento")
+                {
+                    Document found = own.FirstOrDefault(d => d.Id == Field(request, "IdentificativoDocumento"));
+                    if (found == null) errors.Add("documento " + Field(request, "IdentificativoDocumento") + " non trovato");
+                    else response.Add(new XElement(Fse + "Documento", found.Content));
+                }
+                else if (operation == "ComunicazioneMetadati")
+                {
+                    var doc = new Document { Patient = patient, Id = Guid.NewGuid().ToString(), Content = Convert.ToBase64String(Encoding.UTF8.GetBytes(Field(request, "metadato") ?? string.Empty)), Author = user, Mime = "text/xml", Date = DateTime.Now };
+                    documents.Add(doc);
+                    response.Add(new XElement("Documento", doc.Id));
+                }
+                else errors.Add("servizio " + request.Name.LocalName + " non disponibile");
             }
-            if (errors.Count > 0) response.Element(Fse + "Esito").Value = "KO";
-            response.Add(errors.Select(e => new XElement(Fse + "ElencoErrori", new XElement(Fse + "codEsito", "E01"), new XElement(Fse + "esito", e))));
+            if (errors.Count > 0) response.Element(ns + "Esito").Value = "KO";
+            if (ns == Fse) response.Add(errors.Select(e => new XElement(Fse + "ElencoErrori", new XElement(Fse + "codEsito", "E01"), new XElement(Fse + "esito", e))));
+            else if (errors.Count > 0) response.Add(new XElement("elencoErrori", errors.Select(e => new XElement("erroreType", new XElement("codEsito", "E01"), new XElement("esito", e)))));
             return response;
         }
+
+        private static string Field(XElement request, string name) => (string)request.Elements().FirstOrDefault(e => e.Name.LocalName == name);
 
         private static void ReplySoap(HttpListenerContext ctx, XElement body)
         {
@@ -153,7 +198,7 @@ namespace FseIniServer
 
         public static void Main(string[] args)
         {
-            using (var stub = new FseIniStub(args.Length > 0 ? args[0] : "http://127.0.0.1:9080/fseini/"))
+            using (var stub = new FseIniStub(args.Length > 0 ? args[0] : "http://127.0.0.1:9080/fseini/", args.Length > 1 ? args[1] : null))
             {
                 Console.WriteLine("FSE-INI stand-in on " + stub.BaseUrl + " (Enter to stop)");
                 Console.ReadLine();

@@ -53,6 +53,43 @@ namespace FSE.Tests
             }
         }
 
+        // 047 GartaVo.GetStatoFSE asks the status with no credentials (the wrapper's own Dao(null)).
+        [Fact]
+        public void RegionalFse_StatusNamesThePatientSummary()
+        {
+            using (var stub = new FseIniStub(NewUrl()))
+            {
+                Configure(stub.BaseUrl);
+                var wrapper = new MilleFSEWrapper.MilleFSEWrapper("LANVEDOR", "MDCFSC70A01H501X", "200", "201");
+                var credentials = new Dictionary<string, object> { { "username", "mario" }, { "password", "pw" } };
+                string id = (string)XDocument.Parse(wrapper.MetadataReport("MDCFSC70A01H501X", "RSSMRA80A01H501U", credentials, "UFNT", null, "PSS", "N", "protocollo", "43")).Root.Element("Message");
+
+                var status = XDocument.Parse(wrapper.GetFseStatus("MDCFSC70A01H501X", "RSSMRA80A01H501U")).Root;
+                Assert.Equal("OK", (string)status.Element("Code"));
+                Assert.Equal(id, (string)status.Element("DocumentIDPSS"));
+            }
+        }
+
+        // 035 PluginBASE asks the newest document through the regional core (200_URL, the sender
+        // application); Mono has no SAML 2.0 assertion, where the core's XDS.b request stops. Mono's
+        // web-service client replaces the process's settings with the web ones (no appSettings), so
+        // the host's part runs in a domain of its own, as in a host before any SOAP call.
+        [Fact]
+        public void LastDocumentInfo_ReachesTheRegionalCore()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            AppDomain host = AppDomain.CreateDomain("host", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = Path.Combine(bin, "FSE.Tests.dll.config") });
+            try { host.DoCallBack(RetrieveLastDocumentInfo); }
+            finally { AppDomain.Unload(host); }
+        }
+
+        private static void RetrieveLastDocumentInfo()
+        {
+            DAO.Millewin.ManagerProxy.InitMW();
+            var wrapper = new MilleFSEWrapper.MilleFSEWrapper("LANVEDOR", "MDCFSC70A01H501X", "200", "201", "Rossi", "Mario");
+            Assert.Contains("Saml2Assertion", Assert.Throws<TypeLoadException>(() => wrapper.RetrieveLastDocumentInfo("MDCFSC70A01H501X", "RSSMRA80A01H501U", null, null)).Message);
+        }
+
         private static string NewUrl()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
