@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Win32;
 using NorlebexServer;
@@ -74,6 +75,63 @@ namespace FSE.Tests
                 Assert.True(entries.IndexOf("Referto_3") >= 0 && entries.IndexOf("Referto_3") < entries.IndexOf("Referto_1"), entries);
                 Assert.Equal("E01: Motivazione della presa in carico assente", Assert.ThrowsAny<Exception>(() => com.FSE_GetEntry("", "", "", "NRELCU80A41H501Y", Cf, "STR1", "", "")).Message);
             }
+        }
+
+        // Jobs 7-8: the patient summary upload and a document's content, from the patient's health record.
+        [Fact]
+        public void UploadsThePatientSummaryAndOpensADocument()
+        {
+            var com = Login();
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fse-norlebex"), patient = Path.Combine(folder, "NRELCU80A41H501Y");
+            Directory.CreateDirectory(patient);
+            File.WriteAllText(Path.Combine(patient, "Referto_9.pdf"), "%PDF-1.4 referto 9");
+            using (new NorlebexStub("http://127.0.0.1:18941/", folder))
+            {
+                using (RegistryKey srts = Registry.LocalMachine.CreateSubKey(@"Software\DEDALUS\SRTSExt"))
+                    srts.SetValue("URL_FSE_GetEntry", "http://127.0.0.1:18941/FSESecureWS224.asmx");
+
+                string sent = com.InvioPatientSummary("", "", "", "<ClinicalDocument>PS</ClinicalDocument>", "<html><body>PS</body></html>", "NRELCU80A41H501Y", Cf, "STR1", "No");
+                string id = System.Xml.Linq.XDocument.Parse(sent).Descendants().First(e => e.Name.LocalName == "idDocumento").Value;
+                Assert.Equal("<ClinicalDocument>PS</ClinicalDocument>", File.ReadAllText(Path.Combine(patient, id + ".xml")));
+                Assert.Contains(id, com.FSE_GetEntry("", "", "", "NRELCU80A41H501Y", Cf, "STR1", "Presa in carico", "PatientSummary"));
+
+                // The content is written to a temporary PDF, which the system's viewer then opens.
+                Exception viewer = Record.Exception(() => com.FSE_GetContenutoDocumento("", "", "", "NRELCU80A41H501Y", Cf, "STR1", "Referto_9", "NORLEBEX", "application/pdf", "Referto", "Presa in carico"));
+                Assert.Contains(Directory.GetFiles(Path.GetTempPath(), "file_*.Pdf"), f => File.ReadAllText(f) == "%PDF-1.4 referto 9");
+                Assert.Equal("E02: Documento Referto_0 non trovato", Assert.ThrowsAny<Exception>(() => com.FSE_GetContenutoDocumento("", "", "", "NRELCU80A41H501Y", Cf, "STR1", "Referto_0", "NORLEBEX", "application/pdf", "Referto", "")).Message);
+            }
+        }
+
+        // Jobs 3-4: the outcome lists of the prescription files sent to the SAR.
+        [Fact]
+        public void ListsTheOutcomesOfThePrescriptionsSent()
+        {
+            var com = Login();
+            string bin = AppDomain.CurrentDomain.BaseDirectory, zip = Path.Combine(bin, "temp", "MMG_116.zip");
+            Directory.CreateDirectory(Path.Combine(bin, "temp"));
+            File.WriteAllText(Path.Combine(bin, "temp", "MMG_116.xml"), "<Ricetta xmlns:m=\"urn:melsarix:dpcm:2010:melsarix:0_2\"><m:NRE>060A00000042</m:NRE></Ricetta>");
+            Utility.Zip.ZipFile(Path.Combine(bin, "temp", "MMG_116.xml"), zip, false);
+            using (new NorlebexStub("http://127.0.0.1:18941/"))
+            {
+                using (RegistryKey srts = Registry.LocalMachine.CreateSubKey(@"Software\DEDALUS\SRTSExt"))
+                    foreach (string key in new[] { "URL_InvioSarSVIL", "URL_InvioSAR_visualElencoSintetico", "URL_InvioSAR_visualElencoAnaliticoInviiSVIL" })
+                        srts.SetValue(key, "http://127.0.0.1:18941/" + key);
+                string protocollo = com.InvioRicette(zip, new PelleRa.UserInformation(Cf));
+
+                Assert.Contains("<protocollo>" + protocollo + "</protocollo><stato>ACCOLTO</stato>", com.ElencoSintenticoStatoInvii(protocollo, "", "", "", "", ""));
+                Assert.Contains("<protocollo>" + protocollo + "</protocollo><ricetta>060A00000042</ricetta>", com.ElencoAnaliticoEsitoRicette("", DateTime.Today.ToString("dd/MM/yyyy"), DateTime.Today.ToString("dd/MM/yyyy"), "", "", ""));
+                Assert.Equal("Nessun record trovato", Assert.ThrowsAny<Exception>(() => com.ElencoAnaliticoEsitoRicette("0", "", "", "", "", "")).Message);
+            }
+        }
+
+        // Job 9: the HL7 registry query logs the request before the call, then posts it to the address given.
+        [Fact]
+        public void RegistryQueryReachesTheService()
+        {
+            var com = Login();
+            using (new NorlebexStub("http://127.0.0.1:18941/"))
+                Assert.Contains("Operazione non gestita: QBP_Q21", Assert.ThrowsAny<Exception>(() => com.AnagraficheService(Cf, "http://127.0.0.1:18941/anagrafe", "AnagrafeAssistitiCCService", "1", 10000,
+                    "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><QBP_Q21/></soap:Body></soap:Envelope>", "", "", "")).Message);
         }
 
         [Fact]

@@ -433,7 +433,7 @@ namespace PelleRa
             log.Debug("Invio file");
             ricevutaSAC = InvioSARService.inviaFileSanita(prametriInvio, Utility.GenericUtils.EncodeAsBinary(filename), userInfo);
 
-            if (!"200".Equals(ricevutaSAC.codiceEsito))
+            if (!"0".Equals(ricevutaSAC.codiceEsito))
             {
                 string errorMessage = ricevutaSAC.descrizioneEsito;
                 throw new Exception(errorMessage);
@@ -1757,7 +1757,7 @@ namespace PelleRa
             string logFile = System.IO.Path.Combine(System.IO.Path.Combine
                 (AppDomain.CurrentDomain.BaseDirectory, "SRTSExt"), "LogAnagraficheNORLEBEX.xml");
             LoggerManager.AddToLogger("SRTSExt", new System.IO.FileInfo(logFile));
-            log4net.ILog xml_log1 = log4net.LogManager.GetLogger("InvioSar", "LogAnagraficheNORLEBEX");
+            log4net.ILog xml_log1 = log4net.LogManager.GetLogger("SRTSExt", "LogAnagraficheNORLEBEX");
             xml_log1.Info(soap);
         }
 
@@ -1874,7 +1874,7 @@ namespace PelleRa
                     {
                         XmlDocument xDoc = new XmlDocument();
                         xDoc.LoadXml(response);
-                        System.Xml.XmlNode n = xDoc.DocumentElement.SelectSingleNode("//soap:Fault");
+                        System.Xml.XmlNode n = xDoc.DocumentElement.SelectSingleNode("//*[local-name()='Fault']");
                         if (n != null)
                         {
                             response = n.SelectSingleNode("faultstring").InnerText;

@@ -99,7 +99,6 @@ namespace PelleRa.InvioSarServiceReference {
                 using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse())
                 {
                     if (TraceExtension.TraceExtension.XmlRequest != null) DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(System.IO.File.ReadAllText(tracciato), Constants.DEBUG_EXTERNAL_CONNECTION_TYPE, Constants.DEBUG_MESSAGE_COMPONENT, "LABPS", false);
-                    request.GetRequestStream().Close();
 
 
                     if (webResponse != null)
