@@ -13,7 +13,8 @@
 // - an ITI-18 AdhocQueryRequest (registry stored query): answers with the kept document entries whose patient id
 //   equals the query's $XDSDocumentEntryPatientId (and, when given, whose unique id is in $XDSDocumentEntryUniqueId);
 // - a demat NRECancellationRequest (the national gate's cancellation, 015 DEMAT_X1V1): answers with the cancellation
-//   receipt (AnnullaPrescrittoRicevuta) for the NRE it names, outcome 0, or 48 with an error when it names none;
+//   receipt (AnnullaPrescrittoRicevuta) for the NRE it names: outcome 0 when a kept document carries that NRE (its entry
+//   is then deprecated and the document dropped), 48 with an error when it names none or an NRE no document carries;
 // - any other request: answers with the request body itself inside a response envelope.
 // Every request but the token request must carry, in its wsse:Security header, an assertion this stand-in issued
 // (SOAP fault "Unauthorized" otherwise).
@@ -262,11 +263,29 @@ namespace X1V1GatewayServer
         {
             XNamespace ws = "http://ws.gatewayinvioprescrizioni.melsarix.sanita.finanze.it/types/WSGatewayInvioPrescrizioni-v1_0.xsd";
             string nre = ((string)content.Elements().FirstOrDefault(e => e.Name.LocalName == "NRE") ?? string.Empty).Trim();
+            string uniqueId;
+            lock (sync)
+            {
+                uniqueId = documents.Where(d => CarriesNre(d.Value, nre)).Select(d => d.Key).FirstOrDefault();
+                if (uniqueId != null)
+                {
+                    documents.Remove(uniqueId);
+                    foreach (XElement entry in entries.Where(e => Identifier(e, UniqueIdScheme) == uniqueId))
+                        entry.SetAttributeValue("status", "urn:oasis:names:tc:ebxml-regrep:StatusType:Deprecated");
+                }
+            }
             var receipt = new XElement(ws + "AnnullaPrescrittoRicevuta", new XAttribute(XNamespace.Xmlns + "ws", ws.NamespaceName),
-                new XElement("codEsitoAnnullamento", nre.Length > 0 ? "0" : "48"), new XElement("NRE", nre));
-            if (nre.Length == 0)
-                receipt.Add(new XElement("errore", new XElement("codEsito", "5002"), new XElement("esito", "NRE mancante"), new XElement("progPresc", "0"), new XElement("tipoErrore", "1")));
+                new XElement("codEsitoAnnullamento", uniqueId != null ? "0" : "48"), new XElement("NRE", nre));
+            if (uniqueId == null)
+                receipt.Add(new XElement("errore", new XElement("codEsito", nre.Length == 0 ? "5002" : "5003"), new XElement("esito", nre.Length == 0 ? "NRE mancante" : "NRE " + nre + " non trovato"), new XElement("progPresc", "0"), new XElement("tipoErrore", "1")));
             Reply(ctx, 200, Envelope(soap, receipt));
+        }
+
+        /// <summary>Whether the kept document is XML with an NRE element of that value.</summary>
+        private static bool CarriesNre(byte[] document, string nre)
+        {
+            try { return nre.Length > 0 && XDocument.Parse(Encoding.UTF8.GetString(document).TrimStart('\uFEFF')).Descendants().Any(e => e.Name.LocalName == "NRE" && e.Value.Trim() == nre); }
+            catch (System.Xml.XmlException) { return false; }
         }
 
         private static string Identifier(XElement entry, string scheme)
