@@ -752,3 +752,70 @@ GRANT SELECT, INSERT, UPDATE, DELETE ON tab_acc TO millewin;
 
 -- The user's extra settings as JSON (read and written by the ACN flows, 045).
 ALTER TABLE users ADD COLUMN IF NOT EXISTS ut_ini text;
+
+-- MilleImporter (117): the received patients, vaccinations and reports waiting to be acquired, the report of
+-- what was done (columns named after the resource classes of MilleImporter.2.cs, nested ones as PARENT_child),
+-- and the lookups that map a received vaccine onto the host's vaccines.
+CREATE TABLE imp_patients (rowid serial PRIMARY KEY, mcchn_idntfctr text, file_id text, file_md5 text, file_fullname text,
+    file_timestamp timestamp, import_timestamp timestamp, resource_md5 text, report_id integer, tipo_risorsa text, status text, userid text,
+    codice_fiscale_medico_destinatario text, attribute_io_id_paziente text, attribute_id_paziente_mw text, attribute_id_risorsa_mw text,
+    tipo_xml text, elenco_completo_assistiti text, data_trasmissione text, ora_trasmissione text, data_compilazione text, ora_compilazione text,
+    assistito_ssn text, codice_sanitario text, privacy_codice_livello_consenso_from_asl text, privacy_autore_raccolta text,
+    privacy_data_consenso text, privacy_data_revoca text, privacy_invio_asl text, validazione_anagrafica_data text,
+    validazione_anagrafica_scadenza text, arruolamento_pcs text, mmg_data_scelta text, mmg_data_revoca text, mmg_motivo_revoca text,
+    cognome text, nome_persona text, codice_fiscale text, validazione_codice_fiscale text, sesso text, telefono_cellulare text, email text,
+    telefono_tipo_telefono text, telefono_numero_telefono text, team_numero_tessera text,
+    identificativo_privato_identificativo text, identificativo_privato_identificativo_codice_fonte text,
+    nascita_data_evento text, nascita_comune text, nascita_codice_comune_istat text, nascita_sigla_provincia text, nascita_citta_estera_nascita text,
+    decesso_data_evento text, decesso_causa text, decesso_codice_icd9_cm text,
+    residenza_via_piazza text, residenza_numero_civico text, residenza_cap text, residenza_comune text, residenza_codice_comune_istat text,
+    residenza_sigla_provincia text, residenza_codice_regione text,
+    domicilio_via_piazza text, domicilio_numero_civico text, domicilio_cap text, domicilio_comune text, domicilio_codice_comune_istat text,
+    domicilio_sigla_provincia text, domicilio_codice_regione text,
+    asl_di_appartenenza_codice_asl text, asl_di_appartenenza_codice_regione text, asl_di_appartenenza_distretto_asl text, asl_di_appartenenza_sigla_provincia text,
+    asl_di_assistenza_codice_asl text, asl_di_assistenza_codice_regione text, asl_di_assistenza_distretto_asl text, asl_di_assistenza_sigla_provincia text,
+    mmg_codice_regionale_mmg text, mmg_cognome text, mmg_nome_persona text, mmg_codice_fiscale text, mmg_nominativo text);
+CREATE TABLE imp_vaccinations (rowid serial PRIMARY KEY, mcchn_idntfctr text, file_id text, file_md5 text, file_fullname text,
+    file_timestamp timestamp, import_timestamp timestamp, resource_md5 text, report_id integer, tipo_risorsa text, status text, userid text,
+    codice_fiscale_medico_destinatario text, attribute_io_id_paziente text, attribute_id_paziente_mw text, codice_fiscale text, cognome text,
+    nome_persona text, identificativo_privato_identificativo text, identificativo_privato_identificativo_codice_fonte text,
+    attribute_id_risorsa_mw text, attribute_id_vaccino_mw text, id_esterno_vaccino text, codice_fiscale_prescrittore_vaccino text,
+    codice_regionale_prescrittore_vaccino text, data_esecuzione text, codice_mw_vaccino text, codice_esterno_vaccino text, nome_vaccino text,
+    numero_richiamo text, nome_farmaco text, codice_minsan text, codice_atc text, breve_nota_vaccino text,
+    codice_mw_categoria_rischio_vaccino text, codice_regionale_categoria_rischio_vaccino text, nome_categoria_rischio_vaccino text,
+    codice_mw_condizione_sanitaria_vaccino text, codice_regionale_condizione_sanitaria_vaccino text, nome_condizione_sanitaria_vaccino text,
+    codice_mw_motivazione_vaccino text, codice_regionale_motivazione_vaccino text, nome_motivazione_vaccino text, data_scadenza_lotto text,
+    lotto text, vaccino_fornito_da_asl text, luogo_esecuzione text, sito_inoculo text, via_somministrazione text, pregresso_covid text,
+    data_tampone_covid text, recapito_cellulare text, recapito_email text, codice_vaccino_attribute_tipo_codice text,
+    codice_vaccino_attribute_codice text, reazione_avversa_codice_reazione_vaccino text, reazione_avversa_data_reazione_vaccino text,
+    reazione_avversa_nota_reazione_vaccino text);
+CREATE TABLE imp_diagnostics (rowid serial PRIMARY KEY, mcchn_idntfctr text, file_id text, file_md5 text, file_fullname text,
+    file_timestamp timestamp, import_timestamp timestamp, data_compilazione text, data_trasmissione text, resource_md5 text, report_id integer,
+    tipo_risorsa text, status text, userid text, codice_fiscale_medico_destinatario text, attribute_io_id_paziente text,
+    attribute_id_paziente_mw text, codice_fiscale text, cognome text, nome_persona text, identificativo_privato_identificativo text,
+    identificativo_privato_identificativo_codice_fonte text, attribute_id_risorsa_mw text, attribute_id_referto_mw text,
+    attribute_lista_possibili_id_aggiuntivi_impegnativa text, attribute_id_aggiuntivo_impegnativa text, attribute_io_id_prescrizione text,
+    attribute_acquisire_automaticamente text, attribute_lista_possibili_codici_richiesta text, prescrizione_padre_attribute_io_id_prescrizione text,
+    prescrizione_padre_attribute_id_referto_mw text, io_nome_mittente_accertamento text, data_richiesta text, data_esecuzione text,
+    codice_mw_prescrizione text, codice_nomenclatore_tariffario text, rowid_esterno text, lista_codici_prescritti text, codice_loinc text,
+    risultato_valore_breve text, risultato_referto text, risultato_valori_normali text, risultato_fuori_norma text,
+    risultato_unita_di_misura text, codice_branca text, descrizione_branca text, id_esterno_codice_univoco_documento_corrente text,
+    id_esterno_codice_univoco_documento_originale text, id_esterno_sostituzione_di_documento text, id_esterno_addendum_di_documento text,
+    id_esterno_codice_univoco_documento_sostituito_o_addendato text, id_esterno_versione_revisione text,
+    codice_prescrizione_attribute_tipo_codice text, codice_prescrizione_attribute_codice text, codice_prescrizione_attribute_codice_regione text,
+    codice_prescrizione_attribute_codice_asl_di_convenzione text, codice_prescrizione_attribute_tipo_codice_non_transcodificato text,
+    allegato_1_attribute_nome_file text, allegato_1_attribute_tipo_file text, allegato_1_attribute_breve_nota_allegato text,
+    allegato_2_attribute_nome_file text, allegato_2_attribute_tipo_file text, allegato_2_attribute_breve_nota_allegato text,
+    gruppo_attribute_codice_gruppo text, gruppo_attribute_descrizione_gruppo text);
+CREATE TABLE imp_4_reports (rowid serial PRIMARY KEY, mcchn_idntfctr text, file_id text, file_md5 text, file_fullname text,
+    file_timestamp timestamp, import_timestamp timestamp, resource_md5 text, report_id integer, tipo_risorsa text, status text, archiviato text,
+    userid text, codice_fiscale_medico_destinatario text, cognome_medico_destinatario text, nome_medico_destinatario text,
+    attribute_io_id_paziente text, attribute_id_paziente_mw text, codice_fiscale text, cognome text, nome_persona text,
+    identificativo_privato_identificativo text, identificativo_privato_identificativo_codice_fonte text, attribute_id_risorsa_mw text,
+    descrizione_risorsa text, dettaglio text, info_aggiuntive text, nota_status text);
+-- Attributes of the host's code tables (vaccines by ATC and region, risk categories), the drug list and the vaccines.
+CREATE TABLE tbl_attributi (tabella text, attributo text, codice text, descrizione text, valore text, regione text);
+CREATE TABLE mn_v_prodotti (codice_prodotto text PRIMARY KEY, codice_atc text, descrizione text);
+CREATE TABLE tab_vac (co_vaccino text, vac_descr text, vac_rich integer);
+GRANT SELECT, INSERT, UPDATE, DELETE ON imp_patients, imp_vaccinations, imp_diagnostics, imp_4_reports, tbl_attributi, mn_v_prodotti, tab_vac TO millewin;
+GRANT USAGE ON imp_patients_rowid_seq, imp_vaccinations_rowid_seq, imp_diagnostics_rowid_seq, imp_4_reports_rowid_seq TO millewin;
