@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using MilleImporter;
 using Npgsql;
@@ -57,6 +59,27 @@ namespace Programs.Tests
             }
             Assert.Equal("ACQUISITO  VAXIGRIP TETRA (dose 1)", status);
             Assert.Equal("IM117", Scalar("SELECT va_code FROM cart_vaccini WHERE codice='IM117PAZ00000000000001' AND co_codifa='926032017'"));
+        }
+
+        [Fact]
+        public void ShowReportListsWhatWasImportedForTheDoctor()
+        {
+            TestSettings.Init();
+            TestSettings.Sql("DELETE FROM users WHERE userid='IM117MR'; DELETE FROM imp_4_reports WHERE codice_fiscale_medico_destinatario='BNCGNN70A01H501K';" +
+                "INSERT INTO users(userid,nomeuser,cognomeuser,ut_cf,tipo_utente) VALUES ('IM117MR','Gianni','Bianchi','BNCGNN70A01H501K','M');" +
+                "INSERT INTO imp_4_reports(file_timestamp,import_timestamp,tipo_risorsa,status,archiviato,codice_fiscale_medico_destinatario,cognome,nome_persona,descrizione_risorsa,dettaglio,nota_status) " +
+                "VALUES (now(),now(),'VACCINAZIONE','ACQUISITO','false','BNCGNN70A01H501K','NERI','LUCA','Antinfluenzale','VAXIGRIP TETRA (dose 1)','Inserita nuova vaccinazione')");
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+                key.SetValue("MILLE_IMPORTER_attiva_VACCINAZIONE", "yes");
+
+            MilleImporter.MilleImporter.ShowReport("BNCGNN70A01H501K");
+            var form = Application.OpenForms.Cast<Form>().Single(f => f.Name == "MilleReporter");
+            var grid = form.Controls.OfType<DataGridView>().Single();
+            for (int i = 0; i < 100 && grid.Rows.Count == 0; i++) { Application.DoEvents(); Thread.Sleep(50); }
+            var rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["cognome"].Value + " " + r.Cells["status"].Value).ToList();
+            form.Close();
+
+            Assert.Equal(new[] { "NERI ACQUISITO" }, rows);
         }
 
         private static object Scalar(string sql)

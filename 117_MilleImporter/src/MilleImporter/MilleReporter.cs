@@ -333,12 +333,14 @@ namespace MilleImporter
                 // filterable headers, and filtering is switched on afterwards by EnableGridFilter.
                 // The ID, patient-ID and notification-date columns stay in the grid hidden,
                 // because double-click, selection restore and deletion read them.
+                // A width below the minimum (5) stands for the minimum, as .NET takes it; Mono's
+                // setter throws instead.
                 dgv.Columns.AddRange(COLUMN_NAMES.Select(i => new DataGridViewAutoFilterTextBoxColumn
                 {
                     Name = i.name,
                     HeaderText = i.header,
                     DataPropertyName = i.header,
-                    Width = i.width,
+                    Width = Math.Max(i.width, 5),
                     ReadOnly = true,
                     Resizable = DataGridViewTriState.True,
                     Visible = !i.name.Equals("rowid") && !i.name.Equals("attribute_id_paziente_mw") && !i.name.Equals("import_timestamp"),
@@ -352,7 +354,7 @@ namespace MilleImporter
                     Name = i.name,
                     HeaderText = i.header,
                     DataPropertyName = i.header,
-                    Width = i.width,
+                    Width = Math.Max(i.width, 5),
                     ReadOnly = true,
                     Resizable = DataGridViewTriState.True,
                     Visible = !i.name.Equals("rowid") && !i.name.Equals("attribute_id_paziente_mw") && !i.name.Equals("import_timestamp")
