@@ -4,6 +4,8 @@
 //   -> 200 {access_token, token_type, expires_in} when grant_type is client_credentials and the
 //      secret is the one this stand-in was started with; 400/401 {error} otherwise.
 // Tokens are unsigned JWTs (alg "none") naming the client as sub and scope, valid for one hour.
+// It also serves the region's diabetic-supplies plan send, which takes only its tokens
+// (OAuthTokenServerStub.PresidiDiabetici.cs).
 using System;
 using System.IO;
 using System.Net;
@@ -14,7 +16,7 @@ using Newtonsoft.Json.Linq;
 
 namespace OAuthTokenServer
 {
-    public class OAuthTokenServerStub : IDisposable
+    public partial class OAuthTokenServerStub : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly string secret;
@@ -43,6 +45,11 @@ namespace OAuthTokenServer
 
         private void Handle(HttpListenerContext ctx)
         {
+            if (ctx.Request.HttpMethod == "POST" && ctx.Request.Url.AbsolutePath.EndsWith(PianoPath))
+            {
+                InsertPiano(ctx);
+                return;
+            }
             if (ctx.Request.HttpMethod != "POST" || ctx.Request.Url.AbsolutePath.Trim('/') != "connect/token")
             {
                 Reply(ctx, 404, new JObject { ["error"] = "not found" });
@@ -63,6 +70,7 @@ namespace OAuthTokenServer
             long exp = (long)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1)).TotalSeconds;
             string Part(JObject o) => Convert.ToBase64String(Encoding.UTF8.GetBytes(o.ToString(Newtonsoft.Json.Formatting.None))).TrimEnd('=').Replace('+', '-').Replace('/', '_');
             string token = Part(new JObject { ["alg"] = "none", ["typ"] = "JWT" }) + "." + Part(new JObject { ["sub"] = client, ["scope"] = client, ["exp"] = exp }) + ".";
+            lock (tokens) tokens.Add(token);
             Reply(ctx, 200, new JObject { ["access_token"] = token, ["token_type"] = "Bearer", ["expires_in"] = 3600 });
         }
 
