@@ -819,3 +819,7 @@ CREATE TABLE mn_v_prodotti (codice_prodotto text PRIMARY KEY, codice_atc text, d
 CREATE TABLE tab_vac (co_vaccino text, vac_descr text, vac_rich integer);
 GRANT SELECT, INSERT, UPDATE, DELETE ON imp_patients, imp_vaccinations, imp_diagnostics, imp_4_reports, tbl_attributi, mn_v_prodotti, tab_vac TO millewin;
 GRANT USAGE ON imp_patients_rowid_seq, imp_vaccinations_rowid_seq, imp_diagnostics_rowid_seq, imp_4_reports_rowid_seq TO millewin;
+-- CyriVan (192) consent notification: the prescriptions' patients and the consent kept per SAC prescription.
+CREATE TABLE mw_rx_testa (ricetta_sac text, id_paziente text);
+CREATE TABLE mw_ric_sac_consenso_note (id_ricetta_sac text, contatore text, id_paziente text, consenso text, PRIMARY KEY (id_ricetta_sac, contatore, id_paziente));
+GRANT SELECT, INSERT, UPDATE, DELETE ON mw_rx_testa, mw_ric_sac_consenso_note TO millewin;

@@ -5,7 +5,8 @@
 // code from the stand-in's counter ("0" is success, as these callers expect); the status lists are
 // the sends of a text file (one per line: yyyy-MM-dd;protocol;status;prescription[;error code;error
 // text]) whose date lies in the requested range, or whose protocol is the one asked; an empty PIN
-// is answered with the message SAC_CHIAVE_KO.
+// is answered with the message SAC_CHIAVE_KO. The consent service (REST, POST .../GetConsent) answers
+// from a consents file (CyviniaSacServerStub.Consenso.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -15,16 +16,17 @@ using System.Xml.Linq;
 
 namespace CyviniaSacServer
 {
-    public class CyviniaSacStub : IDisposable
+    public partial class CyviniaSacStub : IDisposable
     {
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private readonly HttpListener listener = new HttpListener();
         private readonly string sendsFile;
         private int lastLot;
 
-        public CyviniaSacStub(string prefix, string sendsFile)
+        public CyviniaSacStub(string prefix, string sendsFile, string consentsFile = null)
         {
             this.sendsFile = sendsFile;
+            this.consentsFile = consentsFile;
             BaseUrl = prefix.EndsWith("/") ? prefix : prefix + "/";
             listener.Prefixes.Add(BaseUrl);
             listener.Start();
@@ -35,7 +37,7 @@ namespace CyviniaSacServer
 
         public static void Main(string[] args)
         {
-            using (var stub = new CyviniaSacStub(args.Length > 0 ? args[0] : "http://127.0.0.1:8099/", args.Length > 1 ? args[1] : "sends.txt"))
+            using (var stub = new CyviniaSacStub(args.Length > 0 ? args[0] : "http://127.0.0.1:8099/", args.Length > 1 ? args[1] : "sends.txt", args.Length > 2 ? args[2] : "consensi.txt"))
             {
                 Console.WriteLine("Cyvinia SAC stand-in on " + stub.BaseUrl);
                 System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
@@ -59,6 +61,11 @@ namespace CyviniaSacServer
             if (!auth.StartsWith("Basic "))
             {
                 Reply(ctx, 401, new XElement(Soap + "Fault", new XElement("faultcode", "soapenv:Client"), new XElement("faultstring", "401 Unauthorized")));
+                return;
+            }
+            if (ctx.Request.Url.AbsolutePath.EndsWith("/GetConsent"))
+            {
+                GetConsent(ctx);
                 return;
             }
             XElement req = XDocument.Load(ctx.Request.InputStream).Descendants().First(e => e.Name.LocalName == "Body").Elements().First();

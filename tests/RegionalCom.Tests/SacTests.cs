@@ -70,6 +70,33 @@ namespace RegionalCom.Tests
         }
 
         [Fact]
+        public void SalConsentNotificationAsksThePatientsConsentAndKeepsItForThePrescription()
+        {
+            TestDatabase.Sql("DELETE FROM users WHERE userid='CV192MD'; DELETE FROM user_opzioni WHERE userid='CV192MD'; DELETE FROM pazienti WHERE codice='CV192PAZ00000000000001';" +
+                "DELETE FROM nos_002 WHERE codice='CV192PAZ00000000000001'; DELETE FROM mw_ric_sac_consenso_note WHERE id_paziente='CV192PAZ00000000000001';" +
+                "INSERT INTO users(userid,nomeuser,cognomeuser,ut_cf,tipo_utente) VALUES ('CV192MD','Carlo','Neri','NRECRL70A01D969K','M');" +
+                "INSERT INTO user_opzioni(userid,opzione,valore) VALUES ('CV192MD','CYRIVAN_uid','sacuser'), ('CV192MD','CYRIVAN_pwd','sacpwd');" +
+                "INSERT INTO pazienti(codice,rowid,cognome,nome,codice_fiscale,sesso,nascita) VALUES ('CV192PAZ00000000000001','CV192R1','Bruni','Elena','BRNLNE55A41D969P','F','1955-01-01');" +
+                "INSERT INTO nos_002(codice,pa_medi) VALUES ('CV192PAZ00000000000001','CV192MD')");
+            string consents = Path.GetTempFileName();
+            File.WriteAllLines(consents, new[] { "BRNLNE55A41D969P;NO_NOTES;2024-03-01" });
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Dedalus\MilleWin"))
+            {
+                key.SetValue("CyriVanConsensoAddress", Url + "consenso/");
+                key.SetValue("CyriVanConsensoIdReceiver", "sac-consenso.cer");
+            }
+            // The host's notification: prescription, counter and patient hex-encoded, the patient on the prescription in Base64.
+            string Hex(string s) => string.Concat(s.Select(c => ((int)c).ToString("X2")));
+            string xml = "<API><CodiceRegionaleRicetta>" + Hex("070000000123") + "</CodiceRegionaleRicetta><Contatore>" + Hex("1") + "</Contatore><IdPaziente>" + Hex("CV192PAZ00000000000001") +
+                "</IdPaziente><TipoPaziente>1</TipoPaziente><DataElaborazione>2024-03-01</DataElaborazione><IdPazienteRicetta>QlJOTE5FNTVBNDFEOTY5UA==</IdPazienteRicetta></API>";
+
+            using (new CyviniaSacStub(Url, Path.GetTempFileName(), consents))
+                Assert.Equal("NO_NOTES", new CyriVan.Sal().Notification("CONSENSO", xml, ""));
+            // Stored as the consent to pass to the SAC with this prescription: "1" for no notes.
+            Assert.Equal("1", TestDatabase.Scalar("SELECT consenso FROM mw_ric_sac_consenso_note WHERE id_paziente='CV192PAZ00000000000001' AND id_ricetta_sac='070000000123' AND contatore='1'"));
+        }
+
+        [Fact]
         public void LazioRegistrationNeedsThePatientXml()
         {
             Assert.Throws<ArgumentNullException>(() => new SAR_Lazio.SAR_Lazio_Services().InserimentoAssistito("user", "pwd", ""));

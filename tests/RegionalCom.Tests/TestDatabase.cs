@@ -8,6 +8,11 @@ namespace RegionalCom.Tests
     {
         internal static void Sql(string sql)
         {
+            Scalar(sql);
+        }
+
+        internal static object Scalar(string sql)
+        {
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
                 key.SetValue("Connectstring", "DSN=regionalcom_tests");
             using (var dsn = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ODBC\ODBC.INI\regionalcom_tests"))
@@ -22,7 +27,7 @@ namespace RegionalCom.Tests
             using (var cmd = new NpgsqlCommand(sql, cnn))
             {
                 cnn.Open();
-                cmd.ExecuteNonQuery();
+                return cmd.ExecuteScalar();
             }
         }
     }

@@ -476,13 +476,13 @@ namespace CyriVan
 
             string idPazRicetta = Encoding.UTF8.GetString(Convert.FromBase64String(datiServizioAccessorio.SelectSingleNode("API/IdPazienteRicetta").InnerText));
 
-            // The patient is loaded through the adapter using the decoded practice ID.
+            // The patient is loaded through the adapter using the decoded practice ID: the consent is
+            // asked for its fiscal code, with the SAL credentials of its doctor.
             IPatientAdapter<IPaziente> pazienteInMwAdapter = new PazienteAdapter(dbParams);
             IPaziente paziente = pazienteInMwAdapter.GetPatientFromId(idPazInMw);
+            Credenziali credenziali = EncryptedCredentialsWrapper.GetCredenziali("CYRIVAN", false, paziente.IDTitolare.IdStr, out _);
 
-
-
-            string codiceFiscalePaziente = RecuperaConsensoPrescrittori(tipoPaziente, dataElaborazione, idPazRicetta);
+            string codiceFiscalePaziente = RecuperaConsensoPrescrittori(paziente.CodiceFiscale, credenziali.Username, credenziali.Password);
 
             // The consent row is written only when the result is one of these two values. Any
             // other value, including an empty string after a failed call, is returned as it is and
@@ -578,7 +578,7 @@ namespace CyriVan
                         {
                             while (dr.Read())
                             {
-                                dictValue.Add(dr[0].ToString(), dr[1].ToString());
+                                dictValue["ID_PAZIENTE"] = dr[0].ToString();
                             }
                         }
                     }
@@ -590,8 +590,8 @@ namespace CyriVan
         {
             DbConnection connection;
             DbProviderFactory dbProviderFactory;
-            // The provider is always SqlClient. The caller opens the connection and disposes it.
-            dbProviderFactory = DbProviderFactories.GetFactory("System.Data.SqlClient");
+            // The provider is the host database's. The caller opens the connection and disposes it.
+            dbProviderFactory = new MilleDbStorage(dbParams).ProviderFactory;
             connection = dbProviderFactory.CreateConnection();
             connection.ConnectionString = connectionString;
             return connection;

@@ -52,7 +52,8 @@ namespace IO.Swagger.Api
                 var error = ExceptionFactory?.Invoke("GetConsent", response);
                 if (error != null) throw error;
                 if (!response.IsSuccessful) throw new System.Exception("Error calling GetConsent: " + (int)response.StatusCode + " " + response.Content);
-                return new ApiResponse<Consenso>((int)response.StatusCode, (response.Headers ?? new List<HeaderParameter>()).ToDictionary(h => h.Name, h => h.Value?.ToString()), JsonConvert.DeserializeObject<Consenso>(response.Content));
+                // RestSharp lists a header once per value ("Vary: Accept-Encoding, Origin" comes as two): one entry per name, values joined.
+                return new ApiResponse<Consenso>((int)response.StatusCode, (response.Headers ?? new List<HeaderParameter>()).GroupBy(h => h.Name).ToDictionary(g => g.Key, g => string.Join(", ", g.Select(h => h.Value?.ToString()))), JsonConvert.DeserializeObject<Consenso>(response.Content));
             }
         }
 
