@@ -201,6 +201,7 @@ namespace GestioneAllegatiLib
                             }
                             else
                             {
+                                retVal = false;
                                 if (logger.IsWarnEnabled)
                                 {
                                     logger.Warn("Allegato " + allegati[i].AllegatoOriginario.Id + " non presente in locale. Impossibile inviare");
@@ -209,6 +210,7 @@ namespace GestioneAllegatiLib
                         }
                         catch (Exception exin)
                         {
+                            retVal = false;
                             logger.Error(exin);
                         }
                     }
@@ -221,6 +223,7 @@ namespace GestioneAllegatiLib
             }
             catch (Exception ex)
             {
+                retVal = false;
                 logger.Error(ex);
             }
             return retVal;
@@ -378,6 +381,7 @@ namespace GestioneAllegatiLib
                 var idTitolarePaziente = string.IsNullOrEmpty(idTitolarePazienteStr) ? medicoLoggato.IdMw.IdStr : idTitolarePazienteStr;
                 if (thisPatient.IDTitolare.IdStr == idTitolarePaziente && !string.IsNullOrEmpty(thisPatient.CodiceFiscale))
                 {
+                    int inCoda = allegatiUnivoci.Values.Sum(a => 1 + a.Duplicati.Count);
                     ExtendedAttachment aConv = letturaDaDbLogica.SearchAllegatoById(codicePaziente, rowid, tipo, numero, allegatiUnivoci);
                     // A non-empty Testo holds the cloud document id of an attachment already
                     // uploaded. This also clears the owner name, which releases the queue for any
@@ -388,7 +392,8 @@ namespace GestioneAllegatiLib
                         logger.Info(string.Format("Allegato a rowid {0} gia' caricato su cloud con document id {1}", rowid, aConv.AllegatoOriginario.Testo));
                         return false;
                     }
-                    return true;
+                    // Queued, alone or as a duplicate of a file already queued; an attachment not found is not.
+                    return allegatiUnivoci.Values.Sum(a => 1 + a.Duplicati.Count) > inCoda;
                 }
                 else
                 {

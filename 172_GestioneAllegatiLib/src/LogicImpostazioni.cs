@@ -1222,7 +1222,8 @@ namespace GestioneAllegatiLib
 
                 {
 
-                    path = valore.ToString();
+                    // A relative folder is taken under the application path, as the default is.
+                    path = valore.ToString().Length == 0 ? "" : Path.Combine(GetAppPath(), valore.ToString());
 
                 }
 

@@ -39,8 +39,8 @@ namespace SharpDocumentalServer
 
         /// <param name="prefix">e.g. http://127.0.0.1:8088/</param>
         /// <param name="usersRoot">the folder that holds the users' folders (SharpDocumentalClientCom
-        /// works under /RACINE_CODIFICHE/ESTERNI, GestioneAllegatiLib under Millewin)</param>
-        public SharpDocumentalStub(string prefix, string usersRoot = "/RACINE_CODIFICHE/ESTERNI")
+        /// works under /RACINE_CODIFICHE/ESTERNI unless the host sets its RootFolderPath, GestioneAllegatiLib under Millewin)</param>
+        public SharpDocumentalStub(string prefix, string usersRoot = "Millewin")
         {
             BaseUrl = prefix.EndsWith("/") ? prefix : prefix + "/";
             Folders["F0"] = usersRoot;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Attachments.Tests
 {
-    /// <summary>GestioneAllegati (147), the attachments window: a file imported for the patient is listed and shown.</summary>
+    /// <summary>GestioneAllegati (147), the attachments window: a file imported for the patient is listed and shown, and shown alone when opened by its rowid.</summary>
     public class GestioneAllegatiTests
     {
         private static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -58,7 +58,50 @@ namespace Attachments.Tests
                     var tile = panel.Controls.OfType<ctrlSingleFile>().Single();
                     Call(tile, "ctrlSingleFile_Click", tile, EventArgs.Empty);
                     Assert.Equal("Esito negativo", ((RichTextBox)Field(form, "richTextBox1")).Text.Trim());
+
+                    // the host opens that attachment alone (/R:<rowid> /T:cart_immagini): it is shown at once
+                    using (var single = new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), new PazienteAdapter(TestSettings.Db).GetPatientFromId(patient),
+                        Eu.Teltaza.MilleCommons.Beans.Beans.GenericExtensionMethods.StringToHex(tile.Attachment.Id), "cart_immagini"))
+                    {
+                        single.Show();
+                        Assert.Equal("Esito negativo", ((RichTextBox)Field(single, "richTextBox1")).Text.Trim());
+                    }
                 }
+            }
+            finally
+            {
+                Application.Idle -= answer;
+            }
+        }
+
+        [Fact]
+        public void TheBatchStartSendsTheDoctorsAttachmentsToTheCloudCreatingItsFolder()
+        {
+            string user = TestSettings.NewCloudUser();
+            string patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
+            using (var db = new MilleBridge.MilleDbStorage(TestSettings.Db))
+                db.SaveBeans(new System.Collections.Generic.List<object>
+                {
+                    new MilleBridge.DBModel.pazienti { codice = patient, cognome = "Neri", nome = "Giulia", codice_fiscale = "NREGLI80A41H501" + patient.Substring(0, 1) },
+                    new MilleBridge.DBModel.nos_002 { codice = patient, pa_medi = user },
+                });
+            string file = Path.Combine(TestSettings.ImgDir, "referto_" + patient + ".txt");
+            File.WriteAllText(file, "esito");
+            Assert.True(new AllegatiAdapter(TestSettings.Db).Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato
+            {
+                Id = "B" + patient.Substring(0, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(user), Riferimento = "cart_immagini",
+                Tipo = Beans.TipoAllegato.generico, FullPathName = file, NomeFile = Path.GetFileName(file), DataInserimento = DateTime.Now,
+            } }, true));
+            EventHandler answer = (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList()) f.Close(); };
+            Application.Idle += answer;
+            // a first send: the store has no folder for the doctor yet
+            using (var server = new SharpDocumentalServer.SharpDocumentalStub("http://127.0.0.1:" + TestSettings.CloudPort + "/"))
+            try
+            {
+                new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), DateTime.Today.ToString("yyyyMMdd"), DateTime.Today.AddDays(1).ToString("yyyyMMdd"), "B").Dispose();
+
+                Assert.Equal("esito", System.Text.Encoding.UTF8.GetString(server.Documents.Values.Single().ContentRets[0].ContentBytes));
+                Assert.Contains("Millewin/CF" + user, server.Folders.Values);
             }
             finally
             {

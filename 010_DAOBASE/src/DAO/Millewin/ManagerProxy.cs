@@ -92,17 +92,19 @@ namespace DAO.Millewin
             // just on time!
             if (instance == null)
             {
-                instance = new ManagerProxy();
+                // Built whole before it is published, so a thread that finds the instance finds its managers.
+                var built = new ManagerProxy();
 
-                instance.xsltManager = new FileResourceManager();
-                instance.certManager = new FileCertificateManager();
-                instance.tokenManager = new MemoryTokenManager();
-                instance.propertiesManager = new RegistryPropertiesManager();
-                instance.debugMessageManager = new DebugMessageManager();
-                instance.debugLogManager = new DebugLogManager();
+                built.xsltManager = new FileResourceManager();
+                built.certManager = new FileCertificateManager();
+                built.tokenManager = new MemoryTokenManager();
+                built.propertiesManager = new RegistryPropertiesManager();
+                built.debugMessageManager = new DebugMessageManager();
+                built.debugLogManager = new DebugLogManager();
                 // The default setup swaps in a resolver that reads schemas from disk instead of
                 // through the resource manager.
-                instance.xmlResolver = new XmlMWResolver();
+                built.xmlResolver = new XmlMWResolver();
+                instance = built;
             }
         }
 
