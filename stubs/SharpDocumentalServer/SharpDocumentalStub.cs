@@ -264,7 +264,10 @@ namespace SharpDocumentalServer
         {
             RetrievedDocument d;
             if (documentId == null || !Documents.TryGetValue(documentId, out d)) return false;
-            Property p = d.Properties.FirstOrDefault(x => x.Name == propertyName);
+            // The service's names of title and note (093 UpdateTitolo/UpdateNota) stand for the property
+            // the client created the document with (044: title/note, 172: nome/nota).
+            string[] same = propertyName == "NOME_DOCUMENTO" ? new[] { "title", "nome" } : propertyName == "NOTA_DOCUMENTO" ? new[] { "note", "nota" } : new string[0];
+            Property p = d.Properties.FirstOrDefault(x => x.Name == propertyName || same.Contains(x.Name));
             if (p == null)
                 d.Properties = d.Properties.Concat(new[] { p = new Property { Name = propertyName } }).ToArray();
             p.Value = propertyValue;

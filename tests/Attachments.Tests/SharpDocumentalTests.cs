@@ -26,6 +26,11 @@ namespace Attachments.Tests
                 Assert.Equal(new byte[] { 1, 2, 3 }, stub.GetDocumentBytes(id));
                 var docs = stub.GetPatientDocuments("DOCCF000", "PATCF111");
                 Assert.Equal("Referto", docs.Single().Titolo);
+                // renamed and annotated: the list shows the new title and note
+                Assert.True(stub.UpdateTitolo(id, "Referto ECG") && stub.UpdateNota(id, "da rivedere"));
+                docs = stub.GetPatientDocuments("DOCCF000", "PATCF111");
+                Assert.Equal("Referto ECG", docs.Single().Titolo);
+                Assert.Equal("da rivedere", docs.Single().Annotazione);
                 Assert.True(stub.GetSpaceLeft(out long used, out long bought));
                 Assert.Equal(3, used);
                 Assert.True(stub.DeleteDocument(id));
