@@ -75,7 +75,7 @@ namespace Eu.Teltaza.MilleDemat
 		
 		public override System.Type GetXslForMemo(string prescriptionType)
 		{
-			return MilleUtils.GetXsl("DEMAT_TOSCANA/DEMAT_TOSCANA.1.86.fromXmlMwPrescriptionForMemo.xsl");
+			return MilleUtils.GetXsl("DEMAT_TOSCANA_to_PROMEMORIA");
 		}
 		
 		protected override string GetXmlExternalPrescription(string xmlMwPrescriptionPre, out string notifyMessage, out string internalMessage)

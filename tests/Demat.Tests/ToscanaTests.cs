@@ -58,5 +58,19 @@ namespace Demat.Tests
                 Assert.Contains("già annullata", second.ResponseMetadata.SuspensionMessage);
             }
         }
+
+        // The memo the gate client previews (206 Utils.GetMemoPreview): the gate's memo stylesheet
+        // prints the prescription it is given.
+        [Fact]
+        public void GetXslForMemo_PrintsTheTuscanMemo()
+        {
+            IDemat gate = new DEMAT_TOSCANA();
+            string fo = Eu.Teltaza.MilleCommons.Utility.MilleUtils.TransformXml("<ricetta><nre>A0900012345678</nre><assistito>BRUNI LUCA</assistito>" +
+                "<prescrizioni><prescrizione><codice>87.03</codice><descrizione_prodotto>TAC CRANIO</descrizione_prodotto></prescrizione></prescrizioni></ricetta>",
+                gate.GetXslForMemo("P"));
+
+            Assert.Contains("BRUNI LUCA", fo);
+            Assert.Contains("87.03 TAC CRANIO", fo);
+        }
     }
 }
