@@ -5,9 +5,9 @@
 // VisualizzaPrescrittoRicettaBianca, AnnullaPrescrittoRicettaBianca) and the DOGE send, view and
 // cancel of SSN prescriptions (invioPrescritto, visualizzaPrescritto, annullaPrescritto), in the
 // element names and namespaces the library's types read. Loopback HTTP on the address it is given;
-// any path, the operation is read from the request element. It keeps the prescriptions it is sent
-// in memory, gives each an NRBE (private) or NRE (SSN) and answers view and cancel from what it
-// holds. An identity request without user name or password gets a fault with code
+// any path, the operation is read from the request element (in the envelope, or in an MTOM body's
+// root part). It keeps the prescriptions it is sent in memory, gives each an NRBE (private) or
+// NRE (SSN) and answers view and cancel from what it holds. An identity request without user name or password gets a fault with code
 // USERNAME_PASSWORD_ERROR. It also stands in for the Veneto MFA request (038 MilleAuth): a JSON
 // POST whose "IHE-SAML" Authorization carries an assertion (base64, raw DEFLATE or not) naming the
 // CodiceFiscale asked "mails" the OTP (stato OK, scadenza in 8 hours); otherwise stato KO.
@@ -75,6 +75,16 @@ namespace DogeServer
             {
                 MfaRequest(ctx, text);
                 return;
+            }
+            // MTOM / SwA (multipart/related): the envelope is the root part, named by "start" or else the first.
+            var multipart = System.Text.RegularExpressions.Regex.Match(ctx.Request.ContentType ?? "", @"^multipart/related;.*?boundary=""?([^"";]+)""?", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            if (multipart.Success)
+            {
+                string start = System.Text.RegularExpressions.Regex.Match(ctx.Request.ContentType, @"start=""?([^"";]+)""?").Groups[1].Value;
+                var parts = text.Split(new[] { "--" + multipart.Groups[1].Value }, StringSplitOptions.None).Skip(1).Where(p => !p.StartsWith("--"))
+                    .Select(p => p.Split(new[] { "\r\n\r\n" }, 2, StringSplitOptions.None)).ToList();
+                var root = parts.FirstOrDefault(p => start.Length > 0 && p[0].Contains(start)) ?? parts.First();
+                text = root[1];
             }
             XElement envelope = XDocument.Parse(text).Root;
             XNamespace soap = envelope.Name.Namespace;

@@ -74,6 +74,11 @@ namespace RemoteServices.Tests
             var ex = Assert.ThrowsAny<Exception>(() => com.SendSoapMessageWithAttachmentArray_Auth2F("x", Doge.BaseUrl + "doge", "FSE", "medico", "segreta", Doctor, Doctor, Patient, "050", "501", null,
                 "x", "SOAP11", "<Sconosciuta/>", 10000, new[] { "allegato" }, false));
             Assert.Contains("Operazione non gestita", ex.Message);
+
+            // as MTOM: the envelope travels as the root part beside the attachments
+            answer = com.SendSoapMessageWithAttachmentArray_Auth2F("visualizzaPrescritto", Doge.BaseUrl + "doge", "FSE", "medico", "segreta", Doctor, Doctor, Patient, "050", "501", null,
+                "visualizzaPrescritto", "SOAP11", "<?xml version=\"1.0\"?><VisualizzaPrescrittoRichiesta><nre>050A00000088888</nre></VisualizzaPrescrittoRichiesta>", 10000, new[] { "allegato" }, true);
+            Assert.Contains("NRE 050A00000088888 non presente", answer);
         }
 
         [Fact]
