@@ -42,5 +42,24 @@ namespace Sync.Tests
                 }
             }
         }
+
+        [Fact]
+        public void PostgresqlRegistryKey_TheFoldersTheMenuWritesEnableTheBackupAtTheNextStart()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UpdaterTests).TypeHandle);
+            // what "Gestione Archivi > Postgresql Registry Key" writes for the chosen folder
+            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\database"))
+            {
+                key.SetValue("HomePostgres", Path.GetTempPath());
+                key.SetValue("PgData", Path.Combine(Path.GetTempPath(), "Data"));
+            }
+            using (var form = new ControlManager.frmMain())
+            {
+                form.Show();
+                Assert.DoesNotContain("ATTENZIONE", form.Text);
+                var backup = (System.Windows.Forms.ToolStripMenuItem)form.GetType().GetField("miBackupPstgres", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+                Assert.True(backup.Enabled);
+            }
+        }
     }
 }

@@ -147,9 +147,10 @@ namespace Utility
             }
         }
 
-        public static object GetPostresqlFolderFromRegistry() { using (var k = PostgresKey()) return k?.GetValue("Base Directory"); }
+        /// <summary>The PostgreSQL installation's folders; else those the control centre's "Postgresql Registry Key" menu writes (database HomePostgres, PgData).</summary>
+        public static object GetPostresqlFolderFromRegistry() { using (var k = PostgresKey()) return k?.GetValue("Base Directory") ?? Reg("database", "HomePostgres", null); }
 
-        public static object GetPostresqlDataFolderFromRegistry() { using (var k = PostgresKey()) return k?.GetValue("Data Directory"); }
+        public static object GetPostresqlDataFolderFromRegistry() { using (var k = PostgresKey()) return k?.GetValue("Data Directory") ?? Reg("database", "PgData", null); }
 
         public static string GetPostgresqlServiceName() { using (var k = PostgresKey()) return k?.GetValue("Service ID")?.ToString() ?? string.Empty; }
 
