@@ -77,13 +77,22 @@ namespace MilleBridge.Adapter
     {
         public VaccinoAdapter(DBConnectionParams connectionParams) : base(connectionParams) { }
 
-        public Vaccino GetVaccinoByID(string id, string idPaziente) => GetById(id, idPaziente);
+        /// <summary>With the registry's id of a sent vaccination, which the host keeps as the element's
+        /// value id_vaccino_esterno (as 024 and 117 read it).</summary>
+        public Vaccino GetVaccinoByID(string id, string idPaziente)
+        {
+            Vaccino v = GetById(id, idPaziente);
+            if (v != null)
+                v.IdEsterno = Storage.Scalar("SELECT valore FROM cart_virtual WHERE codice = @c AND virtual_id = 'vaccino' AND virtual_sub_id = @r AND item_id = 'id_vaccino_esterno' ORDER BY data_open DESC LIMIT 1",
+                    MilleDbStorage.P("c", idPaziente), MilleDbStorage.P("r", id)) as string;
+            return v;
+        }
 
         protected override Tuple<string, string> Key(Vaccino v) => Tuple.Create(v.Id, v.IdPaziente);
 
         protected override Vaccino ToBean(cart_vaccini r) => new Vaccino
         {
-            Id = r.rowid, IdPaziente = r.codice, IdPazienteMw = PatientId(r.codice), IdMedico = UserId(r.userid),
+            Id = r.rowid, IdPaziente = r.codice, IdPazienteMw = PatientId(r.codice), IdMedico = UserId(r.userid), IdMedicoResponsabile = UserId(r.userid),
             CodiceVaccino = r.va_code, CodiceCodifa = r.co_codifa, Descrizione = r.co_des, Lotto = r.lotto, Dose = r.dose, Note = r.va_note,
             FlagReazioniAvverse = r.flag_reazioni_avverse, DataEsecuzione = r.va_data, DataScadenza = r.va_scad, DataAggiornamento = r.data_upd,
         };

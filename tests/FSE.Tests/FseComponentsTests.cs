@@ -36,9 +36,8 @@ namespace FSE.Tests
             com.Close();
         }
 
-        // 097 job 5: a drug can be sent only when its AIC code has a vaccine association.
-        [Fact]
-        public void Jalvebex_VaccineIsSendableOnlyWithAnAssociation()
+        /// <summary>The host database as the components find it (registry DSN).</summary>
+        private static void UseTestDatabase()
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
                 key.SetValue("Connectstring", "DSN=fse_tests");
@@ -47,6 +46,13 @@ namespace FSE.Tests
                 dsn.SetValue("Servername", "127.0.0.1"); dsn.SetValue("Port", "5432"); dsn.SetValue("Database", "millewin");
                 dsn.SetValue("Username", "millewin"); dsn.SetValue("Password", "millewin");
             }
+        }
+
+        // 097 job 5: a drug can be sent only when its AIC code has a vaccine association.
+        [Fact]
+        public void Jalvebex_VaccineIsSendableOnlyWithAnAssociation()
+        {
+            UseTestDatabase();
             string aic = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (var cnn = new NpgsqlConnection("Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin"))
             {
@@ -61,6 +67,53 @@ namespace FSE.Tests
                 finally
                 {
                     new NpgsqlCommand("DELETE FROM marcheassvaccinale WHERE assvacfarmaco = @a", cnn) { Parameters = { new NpgsqlParameter("a", aic) } }.ExecuteNonQuery();
+                }
+            }
+        }
+
+        // 097 jobs 1-2: the send, the update and the cancellation reach the regional immunization services
+        // (mw_gate FSE_SERVER_endpoint_immunization*, the stand-in) through the FSE wrapper.
+        [Fact]
+        public void Jalvebex_SendUpdateAndCancelReachTheRegionalRegistry()
+        {
+            const string url = "http://127.0.0.1:18152/immunization/api/immunization/", paziente = "VACCJ00000000000000001", cf = "RSSLCU80A41H501Y";
+            using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+                foreach (string op in new[] { "Dispatch", "Update", "Delete" })
+                    gate.SetValue("FSE_SERVER_endpoint_immunization" + op, url + "immunization" + op);
+            UseTestDatabase();
+            string clean = $"DELETE FROM cart_vaccini WHERE codice = '{paziente}'; DELETE FROM cart_virtual WHERE codice = '{paziente}'; DELETE FROM cart_immagini WHERE codice = '{paziente}';" +
+                "DELETE FROM users WHERE userid = 'VACCJ01'; DELETE FROM marcheassvaccinale WHERE assvacfarmaco = 'AICJ0001';";
+            Func<string, string> hex = s => string.Concat(System.Text.Encoding.ASCII.GetBytes(s).Select(b => b.ToString("x2")));
+            string xml = $"<Root><Paziente><id>{hex(paziente)}</id><CF>{cf}</CF></Paziente><Vaccinazione><id>{hex("VACCJV1")}</id><IdInoculante>VACCJ01</IdInoculante>" +
+                $"<IdTitolare>{hex("VACCJ01")}</IdTitolare><AIC>AICJ0001</AIC><Esecuzione>2026/01/10</Esecuzione><ComuneSomministrazione>082053</ComuneSomministrazione>" +
+                "<LuogoSomministrazione>1</LuogoSomministrazione><ViaSomministrazione>IM</ViaSomministrazione><SitoInoculo>LD</SitoInoculo><Lotto>L123</Lotto>" +
+                "<ScadenzaLotto>2026/12/31</ScadenzaLotto></Vaccinazione></Root>";
+            using (var cnn = new NpgsqlConnection("Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin"))
+            using (var stub = new VaccinazioniServer.VaccinazioniStub(url))
+            {
+                cnn.Open();
+                Action<string> sql = text => new NpgsqlCommand(text, cnn).ExecuteNonQuery();
+                sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser) VALUES ('VACCJ01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI');" +
+                    $"INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCJV1', '{paziente}', 'VACCJ01', 'AICJ0001', '2026-01-10');" +
+                    "INSERT INTO marcheassvaccinale (assvacfarmaco, assvaccinalemw) VALUES ('AICJ0001', 'ASSFLU');");
+                try
+                {
+                    var com = new Jalvebex.FSE.JalvebexVaccinazioni();
+                    com.InvioVaccinazione(xml, "medico", "pw");
+                    var sent = Assert.Single(stub.Vaccinazioni, v => v.CodiceFiscale == cf);
+                    Assert.Equal("L123", (string)sent.Dati["CodiceLotto"]);
+
+                    // The host keeps the registry's id on the vaccination: the next send updates it.
+                    sql($"INSERT INTO cart_virtual (rowid, codice, virtual_id, virtual_sub_id, item_id, valore, data_open) VALUES ('VACCJX1', '{paziente}', 'vaccino', 'VACCJV1', 'id_vaccino_esterno', '{sent.Id}', now())");
+                    com.InvioVaccinazione(xml.Replace("L123", "L456"), "medico", "pw");
+                    Assert.Equal("L456", (string)sent.Dati["CodiceLotto"]);
+
+                    com.CancellaVaccinazione(xml, "medico", "pw");
+                    Assert.Empty(stub.Vaccinazioni);
+                }
+                finally
+                {
+                    sql(clean);
                 }
             }
         }

@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Npgsql;
+using VaccinazioniServer;
+using Xunit;
+
+namespace RegionalCom.Tests
+{
+    // 167 Calsavio.BELVATO jobs 1 and 3 as the host calls them, against the registry stand-in (Regione\URI_Vaccini).
+    public class CalsavioTests
+    {
+        private const string Url = "http://127.0.0.1:18151/", Paziente = "VACCT00000000000000001", Cf = "RSSLCU80A41H501Y";
+
+        private static void Sql(string sql)
+        {
+            using (var cnn = new NpgsqlConnection("Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin"))
+            {
+                cnn.Open();
+                new NpgsqlCommand(sql, cnn).ExecuteNonQuery();
+            }
+        }
+
+        private static string Hex(string s) => string.Concat(Encoding.ASCII.GetBytes(s).Select(b => b.ToString("x2")));
+
+        [Fact]
+        public void SendsUpdatesListsAndDeletesAVaccination()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
+                key.SetValue("Connectstring", "DSN=calsavio_tests");
+            using (RegistryKey dsn = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ODBC\ODBC.INI\calsavio_tests"))
+                foreach (var v in new[] { ("Servername", "127.0.0.1"), ("Port", "5432"), ("Database", "millewin"), ("Username", "millewin"), ("Password", "millewin") })
+                    dsn.SetValue(v.Item1, v.Item2);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\Regione"))
+                key.SetValue("URI_Vaccini", Url + "belvato");
+            string clean = $"DELETE FROM cart_vaccini WHERE codice = '{Paziente}'; DELETE FROM cart_virtual WHERE codice = '{Paziente}'; DELETE FROM cart_immagini WHERE codice = '{Paziente}';" +
+                $"DELETE FROM pazienti WHERE codice = '{Paziente}'; DELETE FROM nos_002 WHERE codice = '{Paziente}'; DELETE FROM users WHERE userid = 'VACCT01'; DELETE FROM marcheassvaccinale WHERE assvacfarmaco = 'AICT0001';";
+            Sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser, tipo_utente) VALUES ('VACCT01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI', 'U');" +
+                $"INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES ('{Paziente}', 'ROSSI', 'LUCIA', '{Cf}'); INSERT INTO nos_002 (codice, pa_medi) VALUES ('{Paziente}', 'VACCT01');" +
+                $"INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCTV1', '{Paziente}', 'VACCT01', 'AICT0001', '2026-01-10');" +
+                "INSERT INTO marcheassvaccinale (assvacfarmaco, assvaccinalemw) VALUES ('AICT0001', 'ASSFLU');");
+            string xml = $"<VACCINAZIONE><CODICEVACCINAZIONE>{Hex("VACCTV1")}</CODICEVACCINAZIONE><CODICE_PREP>{Hex(Paziente)}</CODICE_PREP><CODICEMEDICO>VACCT01</CODICEMEDICO>" +
+                "<LOTTO_VACCINO>L123</LOTTO_VACCINO><DATASCADLOTTO>2026-12-31</DATASCADLOTTO><ADOMICILIO>N</ADOMICILIO><COMUNEVAC>058091</COMUNEVAC><CODICESITOVAC>A</CODICESITOVAC>" +
+                "<CODICEVIAVAC>C</CODICEVIAVAC><AIC>AICT0001</AIC><DATAESECVAC>2026-01-10</DATAESECVAC></VACCINAZIONE>";
+            // The confirmation boxes the component shows are closed as the user would.
+            var closer = new Timer { Interval = 300 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close(); };
+            closer.Start();
+            try
+            {
+                using (var stub = new VaccinazioniStub(Url))
+                {
+                    var com = new Calsavio.BELVATO.VaccinazioniBELVATO();
+                    string id = com.InvioVaccinazione(xml, "medico", "pw");
+                    Assert.Equal("L123", (string)stub.Vaccinazioni.Single(v => v.Id == id && v.CodiceFiscale == Cf).Dati.GetValue("CodiceLotto", StringComparison.OrdinalIgnoreCase));
+
+                    // The host keeps the registry's id on the vaccination: the next send updates it.
+                    Sql($"INSERT INTO cart_virtual (rowid, codice, virtual_id, virtual_sub_id, item_id, valore, data_open) VALUES ('VACCTX1', '{Paziente}', 'vaccino', 'VACCTV1', 'id_vaccino_esterno', '{id}', now())");
+                    Assert.Equal(id, com.InvioVaccinazione(xml.Replace("L123", "L456"), "medico", "pw"));
+                    Assert.Contains("\"CodiceLotto\":\"L456\"", com.RecuperoDatiVaccinali(Cf, "VRDMRA70A01H501Z", "U01", "pw"));
+
+                    Assert.True(com.CancellaVaccinazione(xml, "medico", "pw"));
+                    Assert.Empty(stub.Vaccinazioni);
+                    Assert.False(com.CancellaVaccinazione(xml, "medico", "pw"));
+                }
+            }
+            finally
+            {
+                closer.Stop();
+                Sql(clean);
+            }
+        }
+    }
+}
