@@ -68,7 +68,7 @@ namespace Calsavio
             Paziente paziente = _millewin.GetPaziente(new IdMwPatient(prescription_row.PatientId));
             User userMedico = _millewin.GetProfessionista(paziente.IDTitolare);
 
-            Beans.User userUtente = DAO.Millewin.DaoTools.GetIntestatarioCorrente(DAO.Millewin.DaoTools.IntestatarioTypes.Prevalente, _millewin.User, userMedico, "Iniziali", _millewin, false, "");
+            Beans.User userUtente = DAO.Millewin.DaoTools.GetIntestatarioCorrente(DAO.Millewin.DaoTools.IntestatarioTypes.Prevalente, (User)_millewin.User, userMedico, "Iniziali", _millewin, false, "");
 
             X509Certificate2 certificato;
             // The certificate output is not used further; only username and password are passed on

@@ -1305,6 +1305,11 @@ namespace DAO.Millewin
                         break;
                     }
 
+                case IntestatarioTypes.Prevalente:
+                    // The sender when he holds his own patients, otherwise the patient's holder.
+                    intestatarioCorrente = medicoInvianteIsNotSostituto ? medicoInviante : titolareAssistito;
+                    break;
+
                 case IntestatarioTypes.INTESTATARIO_CREDENZIALI_POTENZIALE:
                     {
                         // Here nothing is read from storage: a substitute registered with the ASL
@@ -2204,7 +2209,8 @@ namespace DAO.Millewin
             INTESTATARIO_CREDENZIALI_EFFETTIVO,
             INTESTATARIO_CREDENZIALI_POTENZIALE,
             SAT59BIS,
-            DEMAT
+            DEMAT,
+            Prevalente
         }
 
         public enum DocumentTypes
