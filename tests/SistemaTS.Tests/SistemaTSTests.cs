@@ -121,6 +121,41 @@ namespace SistemaTS.Tests
             Assert.Null(stub.LastUser);
         }
 
+        // A fault that is no security error (here the service unreachable) reaches the caller as it is,
+        // so the window shows it and keeps the password.
+        [Fact]
+        public void Esenzione_UnreachableService_ReachesTheCallerAsItIs()
+        {
+            ManagerProxy.getInstance().PropertiesManager.setResourceForNation("SistemaTS_Esenzione", "SistemaTS_Esenzione_ElencoCG", "http://127.0.0.1:9/ElencoCG");
+            Assert.IsType<WebException>(Record.Exception(() => NewEsenzione().ElencoCertificatiDiEsenzione(Medico, Titolare, "01-01-2026", "31-12-2026")));
+        }
+
+        // 069 "Condividi": the recovery certificate goes by mail to the patient, sent from the configured
+        // address in the name of the doctor, to the mail server of the settings.
+        [Fact]
+        public void Guarigione_SharedCertificate_IsMailedInTheDoctorsName()
+        {
+            using (var smtp = new SmtpServer.SmtpServerStub(0))
+            {
+                using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza"))
+                {
+                    key.SetValue("smtpMailServer", "127.0.0.1");
+                    key.SetValue("smtpMailFrom", "studio@medico.example");
+                }
+                ManagerProxy.getInstance().PropertiesManager.setResourceForNation("", "smtpMailServerPort", smtp.Port.ToString());
+                var medico = new Beans.User { CodiceFiscale = Medico, Qualifica = "Dott.", Nome = "Mario", Cognome = "Rossi" };
+                var paziente = new Beans.Paziente { CodiceFiscale = Assistito, CFTitolare = Titolare };
+
+                using (var form = new SistemaTS_Guarigione.frmCertificati("utente", "segreta", medico, paziente, "1234", null))
+                    Assert.Equal(0, form.SendMail("anna@example.org", "Certificato di Guarigione", "In allegato il certificato", Medico, ""));
+
+                Assert.True(smtp.Messages.TryDequeue(out SmtpServer.SmtpServerStub.Message sent));
+                Assert.Equal("studio@medico.example", sent.From);
+                Assert.Equal(new[] { "anna@example.org" }, sent.To);
+                Assert.Contains("Dott. Mario Rossi per conto di", sent.Data);
+            }
+        }
+
         [Fact]
         public void Esenzione_AddDialog_ConfirmsOnlyWithAPastStartDate()
         {

@@ -44,7 +44,7 @@ namespace Utility.SMTPEmail
     }
 
     /// <summary>
-    /// Sends mail through System.Net.Mail. The server is the host program's setting
+    /// Composes mail with System.Net.Mail and sends it with MailKit. The server is the host program's setting
     /// HKLM\SOFTWARE\Elvetia-Teltaza "smtpMailServer" (with smtpMailServerUser,
     /// smtpMailServerPassword and smtpMailFrom, the sender used when none is given).
     /// </summary>
@@ -89,6 +89,12 @@ namespace Utility.SMTPEmail
         private static MailMessage Compose(string from, string displayName, string to, string subject, string body, MailProperties props)
         {
             if (string.IsNullOrEmpty(from)) from = Setting("smtpMailFrom");
+            // A sender that is no address (069 passes the doctor's description) names the configured sender.
+            if (!new EmailAddress().Parse(from))
+            {
+                displayName = string.IsNullOrEmpty(displayName) ? from : displayName;
+                from = Setting("smtpMailFrom");
+            }
             var msg = new MailMessage { From = string.IsNullOrEmpty(displayName) ? new MailAddress(from) : new MailAddress(from, displayName), Subject = subject, Body = body };
             foreach (var a in (to ?? string.Empty).Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries))
                 msg.To.Add(a.Trim());
@@ -105,13 +111,17 @@ namespace Utility.SMTPEmail
             return msg;
         }
 
+        /// <summary>With ssl, SSL as the server offers it (on connect on port 465, else STARTTLS); a server
+        /// without it gets the mail in clear.</summary>
         private static void Send(MailMessage msg, string port, bool ssl)
         {
-            using (var client = new SmtpClient(Setting("smtpMailServer"), int.TryParse(port, out int p) && p > 0 ? p : 25) { EnableSsl = ssl, DeliveryMethod = SmtpDeliveryMethod.Network })
+            using (var client = new MailKit.Net.Smtp.SmtpClient())
             {
+                client.Connect(Setting("smtpMailServer"), int.TryParse(port, out int p) && p > 0 ? p : 25, ssl ? MailKit.Security.SecureSocketOptions.Auto : MailKit.Security.SecureSocketOptions.None);
                 string user = Setting("smtpMailServerUser");
-                if (!string.IsNullOrEmpty(user)) client.Credentials = new NetworkCredential(user, Setting("smtpMailServerPassword"));
-                client.Send(msg);
+                if (!string.IsNullOrEmpty(user)) client.Authenticate(user, Setting("smtpMailServerPassword"));
+                client.Send(MimeKit.MimeMessage.CreateFromMailMessage(msg));
+                client.Disconnect(true);
             }
         }
     }
