@@ -1,13 +1,15 @@
 // Members of JwtTokenMELSARIX.cs's partial classes that are not in the repo, written from their
 // callers: the CAdES detached signature of the signature containers (BouncyCastle, or .NET SignedCms
-// when the key stays in CNG), SignerHelper.SignPdfAuto, and the sign-token overload that
-// MilleFSE.GetSignJwtToken calls with the CommonUtils service.
+// when the key stays in CNG), SignerHelper.SignPdfAuto and SignPdfWithExternalCades (on PDFsharp), and
+// the sign-token overload that MilleFSE.GetSignJwtToken calls with the CommonUtils service.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
 using Eu.Teltaza.MilleCommons.Utility;
 using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Crypto;
@@ -81,13 +83,50 @@ namespace MilleFSE
         }
 
         /// <summary>
-        /// Embedding a CAdES signature in the PDF needs the MilleText signing engine
-        /// (MakeSignature/PdfSignatureAppearance), which its stand-in in stubs/MilleText does not
-        /// have: the PAdES step is refused.
+        /// Embeds in the PDF the CAdES detached signature that ExternalCadesSignatureContainer builds over
+        /// the signed byte range, through PDFsharp's signature handler (an invisible signature field on the
+        /// first page; PDFsharp writes the signature dictionary itself, with SubFilter adbe.pkcs7.detached).
+        /// The chain's certificates other than the leaf travel in the signature.
         /// </summary>
         private static byte[] SignPdfWithExternalCades(byte[] pdfByteArray, X509Certificate2 leaf, AsymmetricKeyParameter privateKey, IList<Org.BouncyCastle.X509.X509Certificate> chain)
         {
-            throw new NotSupportedException("PAdES signing needs the MilleText signature engine, not available here");
+            var bcLeaf = DotNetUtilities.FromX509Certificate(leaf);
+            var container = new ExternalCadesSignatureContainer(leaf, privateKey, chain.Where(c => !c.Equals(bcLeaf)).ToList());
+            using (var document = PdfSharp.Pdf.IO.PdfReader.Open(new MemoryStream(pdfByteArray), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Modify))
+            using (var signed = new MemoryStream())
+            {
+                PdfSharp.Pdf.Signatures.DigitalSignatureHandler.ForDocument(document, new ContainerSigner(container, leaf), new PdfSharp.Pdf.Signatures.DigitalSignatureOptions());
+                document.Save(signed, false);
+                return signed.ToArray();
+            }
+        }
+
+        /// <summary>PDFsharp's signer over a signature container; the room kept for the signature is the
+        /// size of a signature of nothing, with some to spare.</summary>
+        private sealed class ContainerSigner : PdfSharp.Pdf.Signatures.IDigitalSigner
+        {
+            private readonly MilleText.text.pdf.security.IExternalSignatureContainer _container;
+            private readonly X509Certificate2 _leaf;
+
+            public ContainerSigner(MilleText.text.pdf.security.IExternalSignatureContainer container, X509Certificate2 leaf)
+            {
+                _container = container;
+                _leaf = leaf;
+            }
+
+            public string CertificateName => _leaf.GetNameInfo(X509NameType.SimpleName, false);
+
+            public Task<int> GetSignatureSizeAsync() => Task.FromResult(_container.Sign(new MemoryStream()).Length + 1024);
+
+            /// <summary>PDFsharp's ranged stream throws on CanSeek, which Stream.CopyTo asks: the range is read
+            /// here, from its start.</summary>
+            public Task<byte[]> GetSignatureAsync(Stream stream)
+            {
+                var range = new byte[stream.Length];
+                stream.Position = 0;
+                for (int read = 0, n; read < range.Length && (n = stream.Read(range, read, range.Length - read)) > 0; read += n) { }
+                return Task.FromResult(_container.Sign(new MemoryStream(range)));
+            }
         }
     }
 }
