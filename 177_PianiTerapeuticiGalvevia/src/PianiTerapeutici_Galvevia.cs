@@ -130,10 +130,13 @@ namespace PianiTerapeutici_Galvevia
             return xdResponseMw;
         }
 
-        /// <summary>The regional service has no interruption: only cancellation.</summary>
+        /// <summary>The regional service has no interruption (its cancellation takes no option, unlike the
+        /// national one): the host gets the refusal as an error of the service, and nothing is sent.</summary>
         public XmlDocument InterrompiPT(XmlDocument xdResponseMw, IUser utente, IPaziente paziente, string protocollo, out bool lockCredenziali)
         {
-            throw new NotSupportedException();
+            lockCredenziali = false;
+            AppendErrori(xdResponseMw, new Esito { codEsito = string.Empty, esito = "Il servizio regionale non prevede l'interruzione del piano " + protocollo + ": il piano si può solo annullare", tipoErrore = "E" });
+            return xdResponseMw;
         }
 
         private void SetCredentials(IUser utente)

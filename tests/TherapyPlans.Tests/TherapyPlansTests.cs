@@ -141,7 +141,7 @@ namespace TherapyPlans.Tests
         }
 
         [Fact]
-        public void Galvevia_SendsANota97FormListsShowsAndCancelsIt()
+        public void Galvevia_SendsANota97FormListsShowsRefusesToInterruptAndCancelsIt()
         {
             var plugin = new PianiTerapeutici_Galvevia.PianiTerapeutici_Galvevia();
             string nota97 = "<PianoTerapeuticoNota97><schedaValutazioneNota97><cfAssistito>" + Assistito.CodiceFiscale + "</cfAssistito>" +
@@ -150,8 +150,11 @@ namespace TherapyPlans.Tests
 
             XmlDocument list = plugin.ElencoPT(Root(), Medico, Assistito, "97", "T", null, null, out bool lockCredenziali);
             XmlDocument view = plugin.VisualizzaPT(Root(), Medico, Assistito, protocollo, out lockCredenziali);
+            // The regional service has no interruption: refused, and the plan stays active for the cancellation.
+            XmlDocument stop = plugin.InterrompiPT(Root(), Medico, Assistito, protocollo, out lockCredenziali);
             plugin.AnnullaPT(Root(), Medico, Assistito, protocollo, out lockCredenziali);
 
+            Assert.Contains("interruzione", stop.SelectSingleNode("/ElencoPianiTerapeutici/ElencoErrori/ErroreSac/esito").InnerText);
             Assert.Equal("FANV", list.SelectSingleNode("//PianoTerapeutico[numProtocollo='" + protocollo + "']/argomento").InnerText);
             Assert.Equal("APIXABAN", view.SelectSingleNode("//PianoTerapeutico/specifNaoDoac").InnerText);
             Assert.Equal("[\"1\",\"4\"]", view.SelectSingleNode("//PianoTerapeutico/fattRischioEmorr").InnerText);
