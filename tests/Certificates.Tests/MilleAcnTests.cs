@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Beans;
 using DAO.Millewin;
 using Elvetia.Millewin.Contract;
@@ -107,6 +108,39 @@ namespace Certificates.Tests
 
                 Assert.Equal("A" + data.Receipt.IdCertificato, data.Receipt.IdAnnullamento);
                 Assert.Contains("con protocollo A" + data.Receipt.IdCertificato, File.ReadAllText(notice));
+            }
+        }
+
+        // The worker's copy goes by mail (INPSMgr, when the certificate has an address): the PDF in a zip locked
+        // with a new password, which a second mail carries.
+        [Fact]
+        public void TheCertificateMailedToTheWorkerOpensOnlyWithThePasswordOfTheSecondMail()
+        {
+            using (Session(18198))
+            using (var smtp = new SmtpServer.SmtpServerStub(0))
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza"))
+                {
+                    key.SetValue("smtpMailServer", "127.0.0.1");
+                    key.SetValue("smtpMailFrom", "studio@medico.example");
+                }
+                ManagerProxy.getInstance().PropertiesManager.setResourceForNation("", "smtpMailServerPort", smtp.Port.ToString());
+                string file = Path.Combine(Path.GetTempPath(), "certificato199.pdf");
+                File.WriteAllText(file, "%PDF-1.4 certificato di Rossi");
+
+                typeof(frmMain).Assembly.GetType("MilleACN.AcnUtils").GetMethod("SendMail", new[] { typeof(string), typeof(string), typeof(string), typeof(string), typeof(string), typeof(string), typeof(IMillewin), typeof(string) })
+                    .Invoke(null, new object[] { "mario@example.org", file, "Anna", "Bianchi", Medico.CodiceFiscale, "120", Globals.Millewin, "Dott." });
+
+                Func<MimeKit.MimeMessage> next = () => { Assert.True(smtp.Messages.TryDequeue(out SmtpServer.SmtpServerStub.Message m)); return MimeKit.MimeMessage.Load(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(m.Data))); };
+                MimeKit.MimeMessage certificate = next(), password = next();
+                Assert.Equal("\"Dott. Anna Bianchi\" <no-reply@notifiche.example>", certificate.From.ToString());
+                var zip = new MemoryStream();
+                ((MimeKit.MimePart)certificate.Attachments.Single()).Content.DecodeTo(zip);
+                using (var opened = new ICSharpCode.SharpZipLib.Zip.ZipFile(new MemoryStream(zip.ToArray())) { Password = password.TextBody.Split(' ').Last().Trim() })
+                using (var reader = new StreamReader(opened.GetInputStream(opened[0])))
+                    Assert.Equal("%PDF-1.4 certificato di Rossi", reader.ReadToEnd());
+                using (var locked = new ICSharpCode.SharpZipLib.Zip.ZipFile(new MemoryStream(zip.ToArray())) { Password = "altra" })
+                    Assert.ThrowsAny<Exception>(() => new StreamReader(locked.GetInputStream(locked[0])).ReadToEnd());
             }
         }
     }

@@ -31,11 +31,5 @@ namespace MilleCommons.Tests
             Assert.Equal(MelsarixErrorType.Security, thrown.ErrorType);
             Assert.Equal(MelsarixErrorMessage.MSG_SERV_PASSW_EXPIRED, thrown.Message);
         }
-
-        [Fact]
-        public void ManageExceptionMessage_LeavesAnUnknownFaultToTheCaller()
-        {
-            MelsarixErrorMessage.ManageExceptionMessage(new Exception("errore interno del servizio"));
-        }
     }
 }

@@ -56,5 +56,28 @@ namespace Sync.Tests
                 }
             }
         }
+
+        // 077: the transcoding table the update service hands over is written as the host's TRANSCOD.DBF
+        // (beside the program's folder) and read back, with its version.
+        [Fact]
+        public void TranscodingTable_IsWrittenForTheHostAndReadBackWithItsVersion()
+        {
+            var table = new System.Collections.Generic.List<MilleBridge.DBModel.transcod>
+            {
+                new MilleBridge.DBModel.transcod { tipo_cod = "_VERSION", codice_es = "_VERSIONID", codice_mw = "2024.2" },
+                new MilleBridge.DBModel.transcod { tipo_cod = "ESAME", codice_es = "89.7", branca_es = "01", codice_mw = "A12", branca_mw = "1", gestione = "S" },
+            };
+            try
+            {
+                Assert.True(TranscodeMgr.Transcode_put(table));
+                TranscodeStream read = TranscodeMgr.Transcode_get();
+                Assert.Equal("2024.2", read.version);
+                Assert.Contains("\"tipo_cod\":\"ESAME\",\"codice_mw\":\"A12\",\"codice_es\":\"89.7\"", read.jstream);
+            }
+            finally
+            {
+                File.Delete(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"..\TRANSCOD.DBF")));
+            }
+        }
     }
 }
