@@ -684,6 +684,8 @@ namespace Elvetia.Security
 
                       case (MessageBoxButtons.OKCancel):
                           buttonsWidths = 2 * buttonWidth + 3 * tabWidth;
+                          // The box has no control box: without its Ok button it could not be closed.
+                          topmostForm.Controls.Add(buttonOk);
                           break;
 
                       case (MessageBoxButtons.RetryCancel):

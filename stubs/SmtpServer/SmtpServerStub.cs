@@ -81,6 +81,7 @@ namespace SmtpServer
                             }
                             current.Data = data.ToString();
                             Messages.Enqueue(current);
+                            Console.WriteLine("Mail from " + current.From + " to " + string.Join(", ", current.To) + ", " + current.Data.Length + " characters");
                             writer.WriteLine("250 OK queued");
                             break;
                         case "QUIT":
