@@ -72,5 +72,35 @@ namespace RegionalCom.Tests
                 Sql(clean);
             }
         }
+
+        // 167 CupWeb (the CUP booking plug-in of the desktop host): the booking page signs in to Cohesion with the
+        // stored credentials of the prevailing holder; without them the doctor is told and nothing opens.
+        [Fact]
+        public void CupWeb_WithoutTheHoldersCredentials_WarnsAndOpensNoPage()
+        {
+            string clean = $"DELETE FROM pazienti WHERE codice = '{Paziente}'; DELETE FROM nos_002 WHERE codice = '{Paziente}'; DELETE FROM users WHERE userid = 'VACCT01';";
+            Sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser, tipo_utente) VALUES ('VACCT01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI', 'U');" +
+                $"INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES ('{Paziente}', 'ROSSI', 'LUCIA', '{Cf}'); INSERT INTO nos_002 (codice, pa_medi) VALUES ('{Paziente}', 'VACCT01');");
+            var millewin = new DAO.Millewin.Millewin();
+            millewin.Connetti("TEST", "CupWeb", new Beans.User { IdMw = new Beans.IdMwUser("VACCT01"), CodiceFiscale = "VRDMRA70A01H501Z", Tipo = Eu.Teltaza.MilleCommons.Beans.TipoUtente.Utente },
+                new Utility.DBConnectionParams { HostName = "127.0.0.1", PortNumber = 5432, DataBaseName = "millewin", UserName = "millewin", UserPassword = "millewin" });
+            var plugin = new Calsavio.CupWeb();
+            plugin.Init(millewin);
+            string shown = null;
+            var closer = new Timer { Interval = 300 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { shown = f.Text.Length > 0 ? f.Text : shown; f.Close(); } };
+            closer.Start();
+            try
+            {
+                plugin.Manager(new Beans.QueueRow { PatientId = Paziente, Nre = "080A00000001" }, out bool promemoria, out string messaggio);
+                Assert.Equal("Informazioni precompilazione busta sanitaria", shown);
+                Assert.False(System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "tmp", "__redirect.html")));
+            }
+            finally
+            {
+                closer.Stop();
+                Sql(clean);
+            }
+        }
     }
 }
