@@ -112,7 +112,7 @@ namespace MilleFSEWrapper
             if (response == null) return null;
             using (var writer = new StringWriter())
             {
-                new XmlSerializer(typeof(T)).Serialize(writer, response);
+                new XmlSerializer(response.GetType()).Serialize(writer, response);
                 return writer.ToString();
             }
         }
