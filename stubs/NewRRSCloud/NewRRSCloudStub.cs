@@ -3,11 +3,18 @@
 // make_job_protobuf call names an RRS method; the stand-in runs that method of the project's own
 // MilleRRS on the cloud-side PostgreSQL database it is given (db/99_newrrs_cloud.sql) and answers
 // with the resulting Box, so what it answers comes from what it was sent and stored.
+// It also stands in for the cloud's sign-in that 115 SyncMLUtility.GetTokenJWT calls
+// (https://<ElsaVel CLOUD_Endpoint>/SyncML/tokenjwt/GetJwtToken.do): over HTTPS with its own
+// certificate (NewRRSCloud.pfx, public part NewRRSCloud.cer), a known Basic account
+// "user:password:codice fiscale" gets an unsigned one-hour JWT carrying the doctor's codice
+// fiscale (certserialnumber), any other a 401.
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -21,6 +28,8 @@ namespace NewRRSCloud
     public class NewRRSCloudStub : IDisposable
     {
         private const string Path = "/RemoteClientNewRRS.ServiceRRS/make_job_protobuf";
+        private const string TokenPath = "/SyncML/tokenjwt/GetJwtToken.do";
+        private readonly string[] accounts;
         private readonly HttpListener listener = new HttpListener();
         private readonly string connectionString;
         private readonly ILogger logger;
@@ -28,12 +37,22 @@ namespace NewRRSCloud
 
         /// <param name="prefix">e.g. http://127.0.0.1:5080/ (the NewRRS_Endpoint the client reads).</param>
         /// <param name="connectionString">The cloud-side database.</param>
-        public NewRRSCloudStub(string prefix, string connectionString, ILogger logger = null)
+        /// <param name="tokenPrefix">e.g. https://127.0.0.1:5443/ (CLOUD_Endpoint 127.0.0.1:5443); none: no sign-in.</param>
+        /// <param name="accounts">"user:password:codice fiscale;..." that the sign-in accepts.</param>
+        public NewRRSCloudStub(string prefix, string connectionString, ILogger logger = null, string tokenPrefix = null, string accounts = null)
         {
             BaseUrl = prefix.EndsWith("/") ? prefix : prefix + "/";
             this.connectionString = connectionString;
             this.logger = logger;
+            this.accounts = (accounts ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             listener.Prefixes.Add(BaseUrl);
+            if (!string.IsNullOrEmpty(tokenPrefix))
+            {
+                listener.Prefixes.Add(tokenPrefix);
+                // Mono's HttpListener serves HTTPS with the certificate in this field.
+                typeof(HttpListener).GetField("certificate", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(listener,
+                    new X509Certificate2(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NewRRSCloud.pfx"), ""));
+            }
             listener.Start();
             new Thread(Loop) { IsBackground = true }.Start();
         }
@@ -54,6 +73,11 @@ namespace NewRRSCloud
         {
             try
             {
+                if (ctx.Request.HttpMethod == "POST" && ctx.Request.Url.AbsolutePath == TokenPath)
+                {
+                    Token(ctx);
+                    return;
+                }
                 if (ctx.Request.HttpMethod != "POST" || ctx.Request.Url.AbsolutePath != Path)
                 {
                     Reply(ctx, null, 12, "unimplemented " + ctx.Request.Url.AbsolutePath);
@@ -100,6 +124,26 @@ namespace NewRRSCloud
                 logger?.LogError(inner, "NewRRSCloud");
                 Reply(ctx, null, 13, inner.Message);
             }
+        }
+
+        private void Token(HttpListenerContext ctx)
+        {
+            string auth = ctx.Request.Headers["Authorization"] ?? "";
+            string pair = auth.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6))) : "";
+            string account = accounts.FirstOrDefault(a => a.StartsWith(pair + ":") && pair.Contains(":"));
+            byte[] bytes = new byte[0];
+            ctx.Response.StatusCode = account == null ? 401 : 200;
+            if (account != null)
+            {
+                Func<string, string> b64 = j => Convert.ToBase64String(Encoding.UTF8.GetBytes(j)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+                string jwt = b64("{\"alg\":\"none\",\"typ\":\"JWT\"}") + "." + b64("{\"certserialnumber\":\"" + account.Substring(pair.Length + 1) +
+                    "\",\"exp\":" + DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds() + "}") + ".";
+                bytes = Encoding.UTF8.GetBytes("{\"TokenJwt\":\"" + jwt + "\"}");
+                ctx.Response.ContentType = "application/json";
+            }
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
         }
 
         /// <summary>Runs the named RRS method of a MilleRRS on its own connection to the cloud database.</summary>

@@ -183,9 +183,8 @@ namespace ClientLibNewRRS
         string usernameMMG_BackendOwner = "";
         /// <summary>
         /// Selects the protocol from the SSO_attiva registry value. With "yes", syncMLCredential is
-        /// taken as the codice fiscale. Otherwise, on Windows only, it must be
-        /// "user|encryptedPassword". Without SSO on any other OS, neither branch runs and no
-        /// channel or client is created.
+        /// taken as the codice fiscale. Otherwise it must be "user|encryptedPassword" (the
+        /// registry is read on every OS, as SyncMLUtility does).
         /// </summary>
         public ClientNewRRS(ref string Userid,
                             string syncMLCredential,
@@ -210,7 +209,7 @@ namespace ClientLibNewRRS
                     _ut_cf = syncMLCredential;
                     Initialize(ref Userid, checkSynchroTimeCloud, MilleDSN, logged_pa_medi);
                 }
-                else if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))//SyncML
+                else//SyncML
                 {
                     // Empty pieces are dropped, so "user||pwd" still yields two parts. Fewer than
                     // two means the constructor logs and returns without initializing.
@@ -401,9 +400,8 @@ namespace ClientLibNewRRS
                     }
                     sToken[Userid] = token;
                 }               
-                // Only the non-Web path builds a channel here. Pings every 15 s, unlike the JWT
-                // Initialize, where pings are disabled.
-                if (!useGRPC_Web)
+                // Both settings build the channel here: gRPC-Web is the only transport .NET
+                // Framework has (useGRPC_Web chose it where HTTP/2 existed).
                 {
                     var handler = new Grpc.Net.Client.Web.GrpcWebHandler(Grpc.Net.Client.Web.GrpcWebMode.GrpcWeb, new System.Net.Http.HttpClientHandler()); // .NET Framework has no SocketsHttpHandler (HTTP/2): gRPC-Web over HTTP/1.1
 
@@ -489,7 +487,6 @@ namespace ClientLibNewRRS
                     NewRRS.Settings.global.MAXMESSAGESIZERGRPC = int.Parse(b.Parameters["MAXMESSAGESIZERGRPC"]);
                     Close();
                     //recreating _channel
-                    if (!useGRPC_Web)
                     {
                         var handler = new Grpc.Net.Client.Web.GrpcWebHandler(Grpc.Net.Client.Web.GrpcWebMode.GrpcWeb, new System.Net.Http.HttpClientHandler()); // .NET Framework has no SocketsHttpHandler (HTTP/2): gRPC-Web over HTTP/1.1
                         _channel = GrpcChannel.ForAddress(newRRSEndpoint, new GrpcChannelOptions
@@ -537,7 +534,7 @@ namespace ClientLibNewRRS
                             // value is used only when the registry key is absent. Whichever is
                             // used must parse as int, or the whole Initialize throws. The override
                             // applies only when the cloud sends the parameter at all.
-                            int value = (int.Parse(Tools.getValueFromReg("", toBeLocalizedOrNot[fieldName]) ?? b.Parameters[fieldName]));
+                            int value = (int.Parse(Tools.getValueFromReg("", toBeLocalizedOrNot[fieldName], null) ?? b.Parameters[fieldName]));
                             field.SetValue(NewRRS.Settings.global, value);
                             continue;
                         }

@@ -111,8 +111,8 @@ namespace SyncRRS_New
         }
 
         /// <summary>
-        /// Credentials go only in the Authorization header, not in Header.Credential. Off Windows
-        /// the registry is not read, so the default host and 150 s apply. Returns null when
+        /// Credentials go only in the Authorization header, not in Header.Credential. The host and
+        /// the timeout come from the registry, as in VerificaCredenziali. Returns null when
         /// TokenJwt is absent and no error field is set.
         /// </summary>
         public static String GetTokenJWT(String sync_user_name, String sync_user_password, string usernameMMG_BackendOwner, WebProxy _proxy = null)
@@ -121,11 +121,7 @@ namespace SyncRRS_New
             try
             {
                  
-                string baseUrl = "api.cloud.example";
-                if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
-                {
-                     baseUrl = getValueFromReg("", "CLOUD_Endpoint") ?? "api.cloud.example";
-                }
+                string baseUrl = getValueFromReg("", "CLOUD_Endpoint") ?? "api.cloud.example";
                 String url = "https://" + baseUrl + "/SyncML/tokenjwt/GetJwtToken.do";
                 SyncMLBeans.SyncMLPassword request = new SyncMLBeans.SyncMLPassword();
                 request.Header = CreateHeader(baseUrl);
@@ -134,11 +130,7 @@ namespace SyncRRS_New
                 JsonSerializerSettings requestParams = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
                 String postData = JsonConvert.SerializeObject(request, requestParams);
                 string auth = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(sync_user_name + ":" + sync_user_password), Base64FormattingOptions.None);
-                int syncMLTimeOut = 150000;
-                if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
-                {
-                     syncMLTimeOut = int.Parse(getValueFromReg("", "SyncMLTimeOut") ?? "150000");
-                }
+                int syncMLTimeOut = int.Parse(getValueFromReg("", "SyncMLTimeOut") ?? "150000");
                     
                 BReq br = new BReq();
                 string response = string.Empty;
