@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using Microsoft.Extensions.Logging;
 using Npgsql;
 using Serilog;
+using Utility;
+using NewRRS;
 
 
 namespace SyncRRS_New
@@ -47,15 +49,13 @@ namespace SyncRRS_New
             serilogLoggerTarget.Information($"Loglevel = {MinimumLevel}");
             // With dispose false, the factory does not dispose the Serilog logger.
             ILoggerFactory loggerFactory = LoggerFactory.Create(builder => builder.AddSerilog(serilogLoggerTarget, false));
-            _logger = loggerFactory.CreateLogger<Logger>();
+            _logger = loggerFactory.CreateLogger<LibNewRRS.Logger>();
 
             dataGridViewListPatients.CellFormatting += dataGridViewListPatients_CellFormatting;
             this.Text = "Scarico dei pazienti dalla medicina di rete";
             try
             {
-                // Include Error Detail makes Npgsql put the server's error details into its
-                // exceptions, and these end up in the log below.
-                string connString = SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString() + ";Include Error Detail=True";
+                string connString = GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString();
                 _SourceConnection = new NpgsqlConnection(connString);
                 _SourceConnection.Open();
                 // verifichiamo se il driver è già stato instanziato
@@ -174,7 +174,7 @@ namespace SyncRRS_New
                             credenziali.Close();
                             // _pa_medi is passed by ref, so after this call it holds whatever
                             // value CreateInstance leaves in it.
-                            _remote = ClientLibNewRRS.ClientNewRRS.CreateInstance(ref _pa_medi, concatenatedPassword, _logger, titolareSpecifico);
+                            _remote = ClientLibNewRRS.ClientNewRRS.CreateInstance(ref _pa_medi, concatenatedPassword, true, _logger, titolareSpecifico);
 
                             //   apriamo la connessione al CLOUD
                             if (_remote == null)
@@ -359,7 +359,7 @@ namespace SyncRRS_New
                             // stream, header included, with its fields in the column order listed
                             // above; checked is not in that list, so new rows start unchecked.
                             // Disposing the writer ends the COPY.
-                            writer.Write(result.Data["list_patients"].ToByteArray());
+                            byte[] list = result.Data["list_patients"].ToByteArray(); writer.Write(list, 0, list.Length);
                             //riprendiamo e ordiniamo i dati
                         }
                         // A patient who is already checked may come back in the new results. The
@@ -714,7 +714,7 @@ namespace SyncRRS_New
                                     _logger.LogDebug(string.Format("Download patients: Deleted {0} records in pazienti table for patient code: '{1}'", result, key));
                                 }
 
-                                await s.updating_data(Synchro.synchro_type.download, pa_medi, "pazienti", now_ts, _remote, _local, NewRRS.Settings.global.TOTAL_CONCURRENT_PATIENTS_EMIT,
+                                await s.updating_data(Synchro.synchro_type.Primo_Download, pa_medi, "pazienti", now_ts, _remote, _local, NewRRS.Settings.global.TOTAL_CONCURRENT_PATIENTS_EMIT,
                                                         System.DateTime.Now.ToString(), param1.Codes, param1.Codes, false);
                                 param1.Codes.Clear();
                                 param1.Parameters.Clear();
@@ -828,7 +828,7 @@ namespace SyncRRS_New
                         }
                         // The guest is deleted locally only after its upload has finished. If the
                         // upload throws, the loop stops before the delete.
-                        await synchro.Synchro_Guest_Doctor(ospite, _local, _remote, Synchro.synchro_type.upload, true);
+                        await synchro.Synchro_Guest_Doctor(ospite, _local, _remote, Synchro.synchro_type.Guest_Multi, true);
                         await synchro.Delete_Doctor(ospite, _local);
                     }
 
@@ -839,7 +839,7 @@ namespace SyncRRS_New
                         ospiti = await ((RRS)_local).get_list_doctors(param);
                         foreach (var ospite in ospiti.Parameters.Keys)
                         {
-                            await synchro.Synchro_Guest_Doctor(ospite, _local, _remote, Synchro.synchro_type.upload, true);
+                            await synchro.Synchro_Guest_Doctor(ospite, _local, _remote, Synchro.synchro_type.Guest_Multi, true);
                         }
                     }
 
@@ -896,12 +896,7 @@ namespace SyncRRS_New
 
             void IMVC_Doctor.IView_Doctor.Close() { }
 
-            string IMVC_Doctor.IView_Doctor.title_text
-            {
-                set
-                {
-                }
-            }
+            void IMVC_Doctor.IView_Doctor.set_title_text(string text) { }
 
             public void set_view_name(string name) { }
 

@@ -66,6 +66,8 @@ using XmlReader = System.Xml.XmlReader;
 using XmlNodeType = System.Xml.XmlNodeType;
 using ILogger = Microsoft.Extensions.Logging.ILogger;
 using System.Collections.Generic;
+using Utility;
+using NewRRS;
 
 namespace SyncRRS_New
 {
@@ -382,7 +384,7 @@ namespace SyncRRS_New
 
             filePathHook = new CaptureFilePathHook();
             // Reads the main database parameters before any menu action can run.
-            _connectionParams = SQLUtility.GetParamsFromMillePs_dsn(SQLUtility.MilleDbCnnString());
+            _connectionParams = GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString());
 
             this.components = (IContainer)new Container();
             this.notifyIcon1 = new NotifyIcon(this.components);
@@ -670,7 +672,7 @@ namespace SyncRRS_New
 
                             SyncRRS_New.aTimer.Enabled = true;
 
-                            String connectionstring_local = SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString() + ";Include Error Detail=True";
+                            String connectionstring_local = GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString();
 
                             this.notifyIcon1.Visible = true;
 
@@ -721,7 +723,7 @@ namespace SyncRRS_New
                           
                             // CreateInstance takes userid by ref, so the shared static userid can
                             // be changed by the call.
-                            client = ClientNewRRS.CreateInstance(ref userid, username + "|" + pwd, logger);
+                            client = ClientNewRRS.CreateInstance(ref userid, username + "|" + pwd, true, logger);
                             
 
                             if (client == null)
@@ -732,13 +734,13 @@ namespace SyncRRS_New
 
                             DateTime ora_connessione_locale = DateTime.Now;
 
-                                local.logger = logger; // Assegnazione logger
+                                local.set_logger(logger); // Assegnazione logger
                                 
-                                client.logger = logger; // Assegnazione logger
+                                client.set_logger(logger); // Assegnazione logger
 
                                 Synchro synchro = new Synchro(logger, viewSynchro);
-                                Synchro.synchro_type sync_type = Synchro.synchro_type.local_syncMLCredential_Session_Busy;
-                                sync_type = Synchro.synchro_type.local_syncMLCredential_Session_Busy;
+                                Synchro.synchro_type sync_type = Synchro.synchro_type.NOT_DEFINED;
+                                sync_type = Synchro.synchro_type.NOT_DEFINED;
 
                             // With no local user, the cloud is passed as the source and then
                             // time_accesso is stamped. The LIKE match means any % or _ in userid
@@ -842,7 +844,7 @@ namespace SyncRRS_New
 
                         // Like login, this can change the shared static userid through the ref
                         // argument.
-                        client = ClientNewRRS.CreateInstance(ref userid, username + "|" + pwd, logger);
+                        client = ClientNewRRS.CreateInstance(ref userid, username + "|" + pwd, true, logger);
 
 
                         if (client == null)
@@ -852,7 +854,7 @@ namespace SyncRRS_New
 
                         DateTime ora_connessione_locale = DateTime.Now;
 
-                        client.logger = logger; // Assegnazione logger
+                        client.set_logger(logger); // Assegnazione logger
 
                         Synchro synchro = new Synchro(logger, viewSynchro);
 
@@ -924,7 +926,10 @@ namespace SyncRRS_New
                     DateTime ora_start = DateTime.Now;
 
                     Synchro synchro = new Synchro(logger, viewSynchro);
-                    _ = synchro.Restore_Doctor_DB(Path).Result;
+                    // the restore runs on the main database (as 112's Restore)
+                    var local = new NpgsqlConnection(_connectionParams.ConnectionString()); local.Open();
+                    if (MillewinDB.GetIstance() == null) MillewinDB.GetIstance(local, new view(), logger);
+                    _ = synchro.Restore_Doctor_DB(new MilleRRS(local, false, logger), Path).Result;
 
                     serilogLoggerSource1.Dispose();
 
@@ -1084,7 +1089,7 @@ namespace SyncRRS_New
 
                 aTimer.Enabled = true;
 
-                String connectionstring_local = SQLUtility.GetParamsFromDSN(SyncMLCredential).ConnectionString() + ";Include Error Detail=True";
+                String connectionstring_local = GenericUtils.GetParamsFromDnsName(SyncMLCredential).ConnectionString();
 
 
                 this.notifyIcon1.Visible = true;
@@ -1145,7 +1150,7 @@ namespace SyncRRS_New
                  
 
                     // Assegnazione logger
-                    local.logger = logger;
+                    local.set_logger(logger);
 
                     logger.LogInformation($"Status: {local.isEnabled()}");
 
@@ -1236,7 +1241,7 @@ namespace SyncRRS_New
 
                 aTimer.Enabled = true;
 
-                String connectionstring_local = SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString() + ";Include Error Detail=True";
+                String connectionstring_local = GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString();
 
 
                 this.notifyIcon1.Visible = true;
@@ -1310,7 +1315,7 @@ namespace SyncRRS_New
 
                 aTimer.Enabled = true;
 
-                String connectionstring_local = SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString() + ";Include Error Detail=True";
+                String connectionstring_local = GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString();
 
 
                 this.notifyIcon1.Visible = true;
@@ -1361,7 +1366,7 @@ namespace SyncRRS_New
                     }
 
                     // Assegnazione logger
-                    local.logger = logger;
+                    local.set_logger(logger);
 
                     NewRRS.Box data = new NewRRS.Box();
                     data.Parameters["table"] = "pazienti";
@@ -1449,7 +1454,7 @@ namespace SyncRRS_New
 
                 aTimer.Enabled = true;
 
-                String connectionstring_local = SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString() + ";Include Error Detail=True";
+                String connectionstring_local = GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString();
 
 
                 this.notifyIcon1.Visible = true;
@@ -1499,7 +1504,7 @@ namespace SyncRRS_New
                     }
 
                     // Assegnazione logger
-                    local.logger = logger;
+                    local.set_logger(logger);
 
                     NewRRS.Box data = new NewRRS.Box();
                     data.Parameters["tipo"] = type;
@@ -1580,22 +1585,22 @@ namespace SyncRRS_New
 
                 // The second comparison also treats strings that differ only by case as the same
                 // database, so there is no portable sync in that case.
-                if (SQLUtility.MilleDbCnnString() == SyncMLCredential)
+                if (GenericUtils.MilleDbCnnString() == SyncMLCredential)
                 {
                    return;
                 }
 
-                if (SQLUtility.MilleDbCnnString().ToLower() == SyncMLCredential.ToLower())
+                if (GenericUtils.MilleDbCnnString().ToLower() == SyncMLCredential.ToLower())
                 {
                     return;
                 }
                 aTimer.Enabled = true;
 
-                DBConnectionParams source_DBConnectionParams = SQLUtility.GetParamsFromDSN(SyncMLCredential);
-                DBConnectionParams target_DBConnectionParams = SQLUtility.GetParamsFromDSN(SQLUtility.MilleDbCnnString());
+                DBConnectionParams source_DBConnectionParams = GenericUtils.GetParamsFromDnsName(SyncMLCredential);
+                DBConnectionParams target_DBConnectionParams = GenericUtils.GetParamsFromDnsName(GenericUtils.MilleDbCnnString());
 
-                String connectionstring_source = source_DBConnectionParams.ConnectionString() + ";Include Error Detail=True";
-                String connectionstring_target = target_DBConnectionParams.ConnectionString() + ";Include Error Detail=True";
+                String connectionstring_source = source_DBConnectionParams.ConnectionString();
+                String connectionstring_target = target_DBConnectionParams.ConnectionString();
 
                 this.notifyIcon1.Visible = true;
 
@@ -1674,12 +1679,12 @@ namespace SyncRRS_New
                     DateTime orastart = DateTime.Now;
 
                     // Assegnazione logger
-                    local.logger = logger;
-                    remote.logger = logger_target;
+                    local.set_logger(logger);
+                    remote.set_logger(logger_target);
 
                     Synchro synchro = new Synchro(logger, viewSynchro);
-                    Synchro.synchro_type sync_type = Synchro.synchro_type.local_syncMLCredential_Session_Busy;
-                    sync_type = Synchro.synchro_type.local_syncMLCredential_Session_Busy;
+                    Synchro.synchro_type sync_type = Synchro.synchro_type.NOT_DEFINED;
+                    sync_type = Synchro.synchro_type.NOT_DEFINED;
                     // An empty string means success. Any other text is shown to the user as it is.
                     String error = synchro.Synchro_Doctor(pa_medi, local, remote, sync_type, "Sincronizzazione modalità portatile del medico con codice: ").Result;
 
@@ -1727,7 +1732,7 @@ namespace SyncRRS_New
                 
                 aTimer.Enabled = true;
 
-                String connectionstring_local = SQLUtility.GetParamsFromDSN(MilleDSN).ConnectionString() + ";Include Error Detail=True";
+                String connectionstring_local = GenericUtils.GetParamsFromDnsName(MilleDSN).ConnectionString();
 
 
                 this.notifyIcon1.Visible = true;
@@ -1973,7 +1978,7 @@ namespace SyncRRS_New
                                         try
                                         {
                                             string mg_code = netDoctorUserid;
-                                            client = ClientNewRRS.CreateInstance(ref mg_code, SyncMLCredential, logger);
+                                            client = ClientNewRRS.CreateInstance(ref mg_code, SyncMLCredential, true, logger);
 
                                             // Group codes in NEWRRS_WHITELIST_MGCODES skip the
                                             // check of the code against the enabling code. A
@@ -2053,8 +2058,8 @@ namespace SyncRRS_New
                                             DateTime orastart = DateTime.Now;
 
                                             // Assegnazione logger
-                                            local.logger = logger;
-                                            client.logger = logger;
+                                            local.set_logger(logger);
+                                            client.set_logger(logger);
 
                                             // Filled once per process, and only from the main
                                             // doctor's client, because pa_medi is sorted first.
@@ -2071,8 +2076,8 @@ namespace SyncRRS_New
                                             }
 
                                             Synchro synchro = new Synchro(logger, viewSynchro);
-                                            Synchro.synchro_type sync_type = Synchro.synchro_type.local_syncMLCredential_Session_Busy;
-                                            sync_type = Synchro.synchro_type.local_syncMLCredential_Session_Busy;
+                                            Synchro.synchro_type sync_type = Synchro.synchro_type.NOT_DEFINED;
+                                            sync_type = Synchro.synchro_type.NOT_DEFINED;
 
                                             String error = synchro.Synchro_Doctor(netDoctorUserid, local, client, sync_type, "Sincronizzazione CLOUD del ").Result;
                                       

@@ -1,5 +1,8 @@
+extern alias SyncRRS216;
 using System;
 using System.IO;
+using System.Net;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.IdentityModel.Tokens.Jwt;
 using Microsoft.Win32;
@@ -131,6 +134,64 @@ namespace SyncRRS.Tests
             component.doWork(doctor, "millewin_ws2");
             for (int i = 0; i < 600 && component.getState() == "1"; i++) Thread.Sleep(100);
             ExecutableComServer.Instance.Unlock();
+
+            Assert.Equal("0", component.getState());
+            Assert.Equal("Gialli", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+            Clean();
+        }
+
+        [Fact]
+        public void The_login_signs_in_at_the_cloud_address_of_the_registry_and_syncs_the_doctor()
+        {
+            const string doctor = "RRS0004", patient = "RRSP004";
+            Clean();
+            Sql(Local, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
+                       $"VALUES ('{doctor}', 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now()); " +
+                       $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Bianchi', 'Luca', '1980-05-01', now(), now()); " +
+                       $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+            // Under the name SyncMLUtility opens (with its trailing separator, which Mono keeps as another key in memory).
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ElsaVel\"))
+            {
+                key.SetValue("CLOUD_Endpoint", "127.0.0.1:5444");
+                key.SetValue("NewRRS_Endpoint", "http://127.0.0.1:5084/");
+            }
+            // The stand-in's sign-in is HTTPS with its own certificate, which this process trusts.
+            var certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NewRRSCloud.pfx"), "");
+            ServicePointManager.ServerCertificateValidationCallback = (s, c, chain, errors) => c.GetCertHashString() == certificate.GetCertHashString();
+            using (var cloud = new NewRRSCloudStub("http://127.0.0.1:5084/", Cloud, null, "https://127.0.0.1:5444/", "rrsuser:rrspwd:RSSNNA70A41H501X"))
+            using (var connection = new NpgsqlConnection(Local))
+            {
+                connection.Open();
+                MillewinDB.GetIstance(connection, null, NullLogger.Instance);
+                // As SyncNewRRSExe's login: the stored "user|encrypted password" through the cloud's sign-in.
+                string userid = doctor;
+                var remote = ClientNewRRS.CreateInstance(ref userid, "rrsuser|cnJzcHdk", true, NullLogger.Instance);
+                Assert.Equal("", new Synchro(NullLogger.Instance, null).Synchro_Doctor(doctor, new MilleRRS(connection, false, NullLogger.Instance), remote, Synchro.synchro_type.FULL).Result);
+                remote.Close();
+                Assert.Equal("Bianchi", Scalar(Cloud, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+            }
+            Clean();
+        }
+
+        [Fact]
+        public void SyncRRS_NewCom_doWork_aligns_the_portable_workstation_with_the_main_database()
+        {
+            // 036 Com_RRSCaller's target (216, SyncRRS_New.dll) as the host creates it: its tray on an STA thread.
+            const string doctor = "RRS0005", patient = "RRSP005";
+            Clean();
+            foreach (string db in new[] { Local, Ws2 })
+                Sql(db, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
+                        $"VALUES ('{doctor}', 'Marco', 'Neri', 'T', 'NREMRC60B02F205Y', now(), now(), now(), now(), now())");
+            Sql(Ws2, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
+                     $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+            SyncRRS216::SyncRRS_New.SyncRRS_New component = null;
+            var created = new ManualResetEventSlim();
+            var tray = new Thread(() => { component = new SyncRRS216::SyncRRS_New.SyncRRS_New(); created.Set(); System.Windows.Forms.Application.Run(); }) { IsBackground = true };
+            tray.SetApartmentState(ApartmentState.STA);
+            tray.Start();
+            created.Wait();
+            component.doWork(doctor, "millewin_ws2");
+            for (int i = 0; i < 600 && component.getState() == "1"; i++) Thread.Sleep(100);
 
             Assert.Equal("0", component.getState());
             Assert.Equal("Gialli", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));

@@ -3,7 +3,11 @@
 // tray animates through while a sync runs, drawn here as a ring filling up.
 using System.Drawing;
 
+#if SYNCRRS_NEW_DLL
+namespace SyncRRS_New.Properties
+#else
 namespace SyncNewRRSExe.Properties
+#endif
 {
     internal static class Resources
     {
