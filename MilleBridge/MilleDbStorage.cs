@@ -65,10 +65,10 @@ namespace MilleBridge
             return CreateConnection();
         }
 
-        /// <summary>Runs a statement; returns the rows affected, or -1 with LastError set when it fails.</summary>
+        /// <summary>Runs a statement; returns the rows affected. A failing statement throws (LastError set), as its callers expect.</summary>
         public int SqlExecute(string sql)
         {
-            return Run(cmd => cmd.ExecuteNonQuery(), sql, -1);
+            return Run(cmd => cmd.ExecuteNonQuery(), sql, -1, true);
         }
 
         /// <summary>First column of the first row, or null when there is no row or the value is NULL.</summary>
@@ -424,7 +424,7 @@ namespace MilleBridge
             return new NpgsqlParameter(name, value ?? DBNull.Value);
         }
 
-        private T Run<T>(Func<NpgsqlCommand, T> action, string sql, T onError)
+        private T Run<T>(Func<NpgsqlCommand, T> action, string sql, T onError, bool rethrow = false)
         {
             try
             {
@@ -439,6 +439,7 @@ namespace MilleBridge
             catch (DbException e)
             {
                 SetError(e);
+                if (rethrow) throw;
                 return onError;
             }
         }

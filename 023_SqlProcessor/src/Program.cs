@@ -215,7 +215,7 @@ namespace SqlProcessor
                 // The expression reduces to true unless /C=1 is given; with /C=1 the data file
                 // runs only if neither InvalidSqlCreateObjectFile nor FailedToCreateSqlObject was
                 // set by the object step.
-                if ((!((!sSqlConditionalExecute.Equals("1")) && (eExitCode == ExitCode.InvalidSqlCreateObjectFile
+                if ((!((sSqlConditionalExecute.Equals("1")) && (eExitCode == ExitCode.InvalidSqlCreateObjectFile
                     || eExitCode == ExitCode.FailedToCreateSqlObject))) || (!sSqlConditionalExecute.Equals("1")))
                 {
                     using (MilleDbStorage sql = new MilleDbStorage(dbLocal))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using MilleBridge;
@@ -41,8 +42,8 @@ namespace ControlManager
             using (var storage = new MilleDbStorage(db))
                 foreach (string script in Scripts.Where(s => Key(Path.GetFileNameWithoutExtension(s)) > Key(storage.GetSchemaVersion())))
                 {
-                    storage.SqlExecute(File.ReadAllText(script));
-                    if (storage.LastError != null)
+                    try { storage.SqlExecute(File.ReadAllText(script)); }
+                    catch (DbException)
                     {
                         if (throwOnError) throw new InvalidOperationException(Path.GetFileName(script) + ": " + storage.LastError);
                         return;

@@ -15,11 +15,34 @@ namespace Sync.Tests
         public void SqlProcessor_RunsObjectThenDataScripts()
         {
             string table = "sqlp_" + MilleBridgeUtility.getUid(8).ToLower();
-            string dir = Path.Combine(Path.GetTempPath(), table);
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "o.sql"), "CREATE TABLE " + table + " (id integer PRIMARY KEY, note text);");
-            File.WriteAllText(Path.Combine(dir, "d.sql"), "INSERT INTO " + table + " (id, note) VALUES (1, 'ok');");
+            Assert.Equal(0, Run(table, "CREATE TABLE " + table + " (id integer PRIMARY KEY, note text);", "INSERT INTO " + table + " (id, note) VALUES (1, 'ok');"));
+            using (var storage = new MilleDbStorage(SyncMLLibCommonTests.Db))
+            {
+                Assert.Equal("ok", storage.ScalarExecute("SELECT note FROM " + table + " WHERE id = 1"));
+                storage.SqlExecute("DROP TABLE " + table);
+            }
+        }
 
+        [Fact]
+        public void SqlProcessor_AFailedObjectScriptExitsWithItsCodeAndSkipsTheDataScript()
+        {
+            string table = "sqlp_" + MilleBridgeUtility.getUid(8).ToLower();
+            using (var storage = new MilleDbStorage(SyncMLLibCommonTests.Db))
+            {
+                storage.SqlExecute("CREATE TABLE " + table + " (id integer PRIMARY KEY, note text)");
+                // FailedToCreateSqlObject, and with /C=1 the data script does not run.
+                Assert.Equal(1, Run(table, "CREATE TABLE " + table + " (id integer);", "INSERT INTO " + table + " (id, note) VALUES (1, 'ok');"));
+                Assert.Null(storage.ScalarExecute("SELECT note FROM " + table + " WHERE id = 1"));
+                storage.SqlExecute("DROP TABLE " + table);
+            }
+        }
+
+        private static int Run(string name, string objects, string data)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), name);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "o.sql"), objects);
+            File.WriteAllText(Path.Combine(dir, "d.sql"), data);
             var psi = new ProcessStartInfo("mono", "SqlProcessor.exe /O=" + Path.Combine(dir, "o.sql") + " /D=" + Path.Combine(dir, "d.sql") + " /C=1")
             {
                 WorkingDirectory = Path.Combine(Root, "bin"), UseShellExecute = false,
@@ -28,12 +51,7 @@ namespace Sync.Tests
             using (var p = Process.Start(psi))
             {
                 Assert.True(p.WaitForExit(60000));
-                Assert.Equal(0, p.ExitCode);
-            }
-            using (var storage = new MilleDbStorage(SyncMLLibCommonTests.Db))
-            {
-                Assert.Equal("ok", storage.ScalarExecute("SELECT note FROM " + table + " WHERE id = 1"));
-                storage.SqlExecute("DROP TABLE " + table);
+                return p.ExitCode;
             }
         }
     }
