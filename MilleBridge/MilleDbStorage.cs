@@ -199,21 +199,21 @@ namespace MilleBridge
             return string.Concat(new[] { RrsOption, RrsOption2 }.Select(o => opts.FirstOrDefault(x => x.opzione == o)?.valore));
         }
 
-        /// <summary>Splits the stored credentials; false (and nothing set) unless both parts are there.</summary>
+        /// <summary>Splits the stored credentials, decrypting the password; false (and nothing set) unless both parts are there.</summary>
         public bool GetCredenzialiRRSNet(string userid, ref string username, ref string password)
         {
             var parts = GetCredenzialiRRSNet(userid).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length != 2)
                 return false;
             username = parts[0];
-            password = parts[1];
+            password = Deda32W0.rrs_pwd_decrypt(parts[1]);
             return true;
         }
 
-        /// <summary>Stores "username|password": its first 60 characters in PSSP_RRS_9, the rest in PSSP_RRS_9_2.</summary>
+        /// <summary>Stores "username|encrypted password" (as the host and its readers keep it): its first 60 characters in PSSP_RRS_9, the rest in PSSP_RRS_9_2.</summary>
         public bool SetCredenzialiRRSNet(string userid, string username, string password)
         {
-            var value = username + "|" + password;
+            var value = username + "|" + (string.IsNullOrEmpty(password) ? password : Deda32W0.rrs_pwd_crypt(password));
             return SetUserOpzioni(userid, new List<KeyValuePair<string, string>>
             {
                 new KeyValuePair<string, string>(RrsOption, value.Substring(0, Math.Min(60, value.Length))),

@@ -82,12 +82,12 @@ namespace MilleBridge.Adapter
         private IUser ToUser(users u)
         {
             var titolari = Storage.Query<figure>("SELECT * FROM figure WHERE ut_code = @id", MilleDbStorage.P("id", u.userid));
-            string rrsUser = null, rrsPassword = null;
-            Storage.GetCredenzialiRRSNet(u.userid, ref rrsUser, ref rrsPassword);
+            // the password stays encrypted, as the host's user carries it (078 Millewin.DAO)
+            var rrs = Storage.GetCredenzialiRRSNet(u.userid).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             return new User
             {
-                RrsnetUsername = rrsUser,
-                RrsnetPassword = rrsPassword,
+                RrsnetUsername = rrs.Length == 2 ? rrs[0] : null,
+                RrsnetPassword = rrs.Length == 2 ? rrs[1] : null,
                 IdMw = new IdMwUser(u.userid),
                 Username = u.nomepass,
                 Nome = u.nomeuser,

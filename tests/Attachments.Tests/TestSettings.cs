@@ -63,7 +63,7 @@ namespace Attachments.Tests
             {
                 db.SetUserOpzioni(user, "true", "cloudenabled");
                 db.SaveBeans(new MilleBridge.DBModel.users { userid = user, nomeuser = "Mario", cognomeuser = "Rossi", ut_cf = "CF" + user });
-                db.SetCredenzialiRRSNet(user, "svc" + user, Deda32W0.rrs_pwd_crypt("pwd"));
+                db.SetCredenzialiRRSNet(user, "svc" + user, "pwd");
             }
             return user;
         }

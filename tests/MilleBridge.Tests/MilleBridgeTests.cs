@@ -148,6 +148,17 @@ namespace MilleBridge.Tests
             Assert.Equal("mario", user);
             Assert.Equal(password, pwd);
         }
+
+        [Fact]
+        public void RrsCredentials_AreStoredWithTheEncryptedPasswordTheUserCarries()
+        {
+            // The host's form: "user|encrypted password", which NewSync decrypts from the user and SyncMLProcessor reads plain.
+            _storage.SaveBeans(new users { userid = _medico, tipo_utente = "T" });
+            _storage.SetCredenzialiRRSNet(_medico, "mario", "segreta");
+            Assert.Equal("mario|" + Deda32W0.rrs_pwd_crypt("segreta"), _storage.GetCredenzialiRRSNet(_medico));
+            using (var ua = new UserAdapter(Db))
+                Assert.Equal("segreta", Deda32W0.rrs_pwd_decrypt(ua.GetUserFromId(_medico).RrsnetPassword));
+        }
     
         [Fact]
         public void AllegatiAdapter_LinksPagesToTheirElementAndMovesThem()

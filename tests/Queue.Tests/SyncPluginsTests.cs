@@ -29,8 +29,8 @@ namespace Queue.Tests
         // 099 job 1 and 213 jobs 1, 3, 4: Start (213 with a JWT from the cloud) pulls the doctor's patients changed on
         // the cloud into sync_queue; the pass downloads each into the local database and deletes its row.
         [Theory]
-        [InlineData("Plugin_SyncPortable.dll", "rrspwd")]
-        [InlineData("Plugin_SyncML.dll", "cnJzcHdk")] // 213 reads the password through Deda32W0.rrs_pwd_decrypt
+        [InlineData("Plugin_SyncPortable.dll", "cnJzcHdk")]
+        [InlineData("Plugin_SyncML.dll", "cnJzcHdk")] // both read the password through Deda32W0.rrs_pwd_decrypt
         public void CloudPatientIsQueuedAndDownloaded(string pluginFile, string storedPwd)
         {
             string doctor = MilleBridgeUtility.getUid(7), patient = MilleBridgeUtility.getUid(22);
@@ -43,7 +43,7 @@ namespace Queue.Tests
 
         // 099 job 1 and 213 job 1, upload side: a patient the host queued as changed here ("C") is sent to the cloud.
         [Theory]
-        [InlineData("Plugin_SyncPortable.dll", "rrspwd")]
+        [InlineData("Plugin_SyncPortable.dll", "cnJzcHdk")]
         [InlineData("Plugin_SyncML.dll", "cnJzcHdk")]
         public void LocallyChangedPatientIsUploaded(string pluginFile, string storedPwd)
         {
@@ -60,7 +60,7 @@ namespace Queue.Tests
         // 099 job 2 and 213 job 1's gate: before the first send (no 7E or 1E token) Start leaves the sync off and
         // pulls nothing from the cloud (the doctor has an own patient here, so 213 asks nothing).
         [Theory]
-        [InlineData("Plugin_SyncPortable.dll", "rrspwd")]
+        [InlineData("Plugin_SyncPortable.dll", "cnJzcHdk")]
         [InlineData("Plugin_SyncML.dll", "cnJzcHdk")]
         public void BeforeTheFirstSendNothingIsPulled(string pluginFile, string storedPwd)
         {

@@ -37,7 +37,7 @@ namespace Sync.Tests
                 {
                     new users { userid = doctor, cognomeuser = "NERI", ut_cf = "NRESRA70A41" + doctor.Substring(0, 5), tipo_utente = "T" },
                     new user_opzioni { userid = doctor, opzione = "syncenabled", valore = "true" },
-                    new user_opzioni { userid = doctor, opzione = "PSSP_RRS_9", valore = "rrsuser|rrspwd" },
+                    new user_opzioni { userid = doctor, opzione = "PSSP_RRS_9", valore = "rrsuser|cnJzcHdk" },
                 }));
         }
 
