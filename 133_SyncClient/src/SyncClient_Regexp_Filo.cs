@@ -424,7 +424,8 @@ namespace SyncClient
             }
             if (side == SyncMLLibCommon.SyncSide.CLIENT)
             {
-                string compressed = engine.DelStoryDo(SyncMLLibCommon.SyncMethod.GET, userId, timeRilascio, string.Empty);
+                // The user's deleted patients, as the cloud side asks for them (DELSTORYPATIENT), always a document.
+                string compressed = engine.DelStoryDo(SyncMLLibCommon.SyncMethod.GET_DELETED_PATIENT, userId, timeRilascio, string.Empty);
                 string json = Utility.CompressionExtensions.UncompressedString(compressed);
                 Newtonsoft.Json.Linq.JObject localData = Newtonsoft.Json.Linq.JObject.Parse(json);
                 System.Collections.Generic.List<MilleBridge.DBModel.delstory> deleted = new System.Collections.Generic.List<MilleBridge.DBModel.delstory>();

@@ -75,6 +75,15 @@ namespace Sync.Tests
         }
 
         [Fact]
+        public void SyncUser_PushesTheDoctorAndRecordsItsDeletionsToken()
+        {
+            // 014 and 031's user push: an empty local deletion history still completes (token saved, agendas next).
+            var sync = new SyncClient.Sync(SyncMLLibCommonTests.Db, "rrsuser", "rrspwd", doctor);
+            Assert.True(sync.SyncUser(new Beans.IdMwUser(doctor).IdEsa, false));
+            Assert.NotEmpty(new SyncMLLibCommon.SyncEngine(SyncMLLibCommonTests.Db).tokens_get(doctor, MilleDbStorage.gettoni_origin_client, SyncMLContract.TipoGettone.PazienteCancellato));
+        }
+
+        [Fact]
         public void ComSync_GetSyncInfo_ReportsTheUsersSyncModes()
         {
             string info = new SyncCom.ComSync().GetSyncInfo(doctor, "", "");
