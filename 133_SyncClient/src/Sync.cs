@@ -366,6 +366,9 @@ namespace SyncClient
                 // AuthenticateCredentials works, means it succeeded.
                 jwtUserName = sync_user_name;
                 jwtPassword = sync_user_password;
+                // The user is its own backend owner (as ComSync's token request), so
+                // VerifyAndRenewToken can renew the token of this Sync.
+                _backend_owner_user = sync_user_name;
             }
             catch (System.Exception e)
             {

@@ -84,6 +84,15 @@ namespace Sync.Tests
         }
 
         [Fact]
+        public void ComSync_InitLetsTheSearchWindowRenewItsToken()
+        {
+            // 196 FindPatient: the search window renews its Basic header's token through the Sync that ComSync's Init built.
+            var sync = new SyncClient.Sync();
+            Assert.True(sync.Init("rrsuser", Deda32W0.rrs_pwd_crypt("rrspwd")));
+            Assert.True(GenericUtils.IsValidJwt(sync.VerifyAndRenewToken("rrsuser:rrspwd")));
+        }
+
+        [Fact]
         public void ComSync_GetSyncInfo_ReportsTheUsersSyncModes()
         {
             string info = new SyncCom.ComSync().GetSyncInfo(doctor, "", "");
