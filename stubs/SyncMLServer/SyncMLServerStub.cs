@@ -6,6 +6,8 @@
 //  POST <base>/SERVICE_PATH/<CLASS>/<GET|PUT>        -> the SyncController method of that class and command
 //  POST <base>/Sync/Lib/V1/SyncUser/GetPatientListToSync/../<details> -> the user's patients changed since TimeRilascio
 //  POST <base>/Sync/Lib/V1/SyncUser/Get|PutFirstSendingOnAzureStatus   -> the first-upload flag of a user (in memory)
+//  POST <base>/SyncML/NetPatient/Search.do (Basic base64 of a JWT or account) -> the network's patients matching
+//       surname, name and fiscal code (prefixes), with their doctor, compressed as 196's patient search reads them
 // Every call but VerificaCredenziali needs "RRSNETU base64(user:password)" of an account, or a JWT.
 using System;
 using System.Collections.Concurrent;
@@ -95,6 +97,11 @@ namespace SyncMLServer
                     });
                     return;
                 }
+                if (path.EndsWith("/SyncML/NetPatient/Search.do") && Known(auth, "Basic "))
+                {
+                    Answer(ctx, Search((SyncMLNetPatientRequestSearch)JsonConvert.DeserializeObject(body, Typed)));
+                    return;
+                }
                 if (!Known(auth, "RRSNETU "))
                 {
                     Write(ctx, 401, new JObject { ["error"] = "unknown credential" });
@@ -152,6 +159,23 @@ namespace SyncMLServer
         private static string Jwt(JObject part)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(part.ToString(Formatting.None))).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+        }
+
+        private SyncMLResponse Search(SyncMLNetPatientRequestSearch req)
+        {
+            using (var storage = new MilleDbStorage(db))
+            using (var cnn = storage.GetDbConnection())
+            using (var cmd = cnn.CreateCommand())
+            {
+                cmd.CommandText = "SELECT p.codice, p.cognome, p.nome, p.codice_fiscale, p.nascita, p.decesso AS \"DataDecesso\", n.pa_medi AS userid, " +
+                    "n.pa_drevoca AS \"DataRevoca\", u.nomeuser, u.cognomeuser, u.ut_cf AS \"cfMedico\" FROM pazienti p JOIN nos_002 n ON n.codice = p.codice " +
+                    "LEFT JOIN users u ON u.userid = n.pa_medi WHERE p.cognome ILIKE @c AND p.nome ILIKE @n AND COALESCE(p.codice_fiscale, '') ILIKE @f" +
+                    (req.onlyMine ? " AND n.pa_medi = @u" : "") + " ORDER BY p.cognome, p.nome" + (req.limit > 0 ? " LIMIT " + req.limit : "");
+                foreach (var v in new[] { ("c", req.cognomeSearch), ("n", req.nomeSearch), ("f", req.codiceFiscaleSearch), ("u", req.idUser) })
+                    cmd.Parameters.Add(new Npgsql.NpgsqlParameter(v.Item1, v.Item1 == "u" ? (object)(v.Item2 ?? "") : (v.Item2 ?? "") + "%"));
+                using (var reader = cmd.ExecuteReader())
+                    return new SyncMLResponse { Status = 200, Data = JsonConvert.SerializeObject(MilleBridgeUtility.DataReaderMapToList<Beans.PazienteNet>(reader)).CompressedBase64String() };
+            }
         }
 
         private static void Answer(HttpListenerContext ctx, SyncMLResponse response)
