@@ -65,10 +65,10 @@ namespace MilleBridge
             return CreateConnection();
         }
 
-        /// <summary>Runs a statement; returns the rows affected, or -1 with LastError set when it fails.</summary>
+        /// <summary>Runs a statement; returns the rows affected. A failing statement throws (LastError set), as its callers expect.</summary>
         public int SqlExecute(string sql)
         {
-            return Run(cmd => cmd.ExecuteNonQuery(), sql, -1);
+            return Run(cmd => cmd.ExecuteNonQuery(), sql, -1, true);
         }
 
         /// <summary>First column of the first row, or null when there is no row or the value is NULL.</summary>
@@ -199,21 +199,21 @@ namespace MilleBridge
             return string.Concat(new[] { RrsOption, RrsOption2 }.Select(o => opts.FirstOrDefault(x => x.opzione == o)?.valore));
         }
 
-        /// <summary>Splits the stored credentials; false (and nothing set) unless both parts are there.</summary>
+        /// <summary>Splits the stored credentials, decrypting the password; false (and nothing set) unless both parts are there.</summary>
         public bool GetCredenzialiRRSNet(string userid, ref string username, ref string password)
         {
             var parts = GetCredenzialiRRSNet(userid).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length != 2)
                 return false;
             username = parts[0];
-            password = parts[1];
+            password = Deda32W0.rrs_pwd_decrypt(parts[1]);
             return true;
         }
 
-        /// <summary>Stores "username|password": its first 60 characters in PSSP_RRS_9, the rest in PSSP_RRS_9_2.</summary>
+        /// <summary>Stores "username|encrypted password" (as the host and its readers keep it): its first 60 characters in PSSP_RRS_9, the rest in PSSP_RRS_9_2.</summary>
         public bool SetCredenzialiRRSNet(string userid, string username, string password)
         {
-            var value = username + "|" + password;
+            var value = username + "|" + (string.IsNullOrEmpty(password) ? password : Deda32W0.rrs_pwd_crypt(password));
             return SetUserOpzioni(userid, new List<KeyValuePair<string, string>>
             {
                 new KeyValuePair<string, string>(RrsOption, value.Substring(0, Math.Min(60, value.Length))),
@@ -424,7 +424,7 @@ namespace MilleBridge
             return new NpgsqlParameter(name, value ?? DBNull.Value);
         }
 
-        private T Run<T>(Func<NpgsqlCommand, T> action, string sql, T onError)
+        private T Run<T>(Func<NpgsqlCommand, T> action, string sql, T onError, bool rethrow = false)
         {
             try
             {
@@ -439,6 +439,7 @@ namespace MilleBridge
             catch (DbException e)
             {
                 SetError(e);
+                if (rethrow) throw;
                 return onError;
             }
         }

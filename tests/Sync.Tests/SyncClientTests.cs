@@ -37,7 +37,7 @@ namespace Sync.Tests
                 {
                     new users { userid = doctor, cognomeuser = "NERI", ut_cf = "NRESRA70A41" + doctor.Substring(0, 5), tipo_utente = "T" },
                     new user_opzioni { userid = doctor, opzione = "syncenabled", valore = "true" },
-                    new user_opzioni { userid = doctor, opzione = "PSSP_RRS_9", valore = "rrsuser|rrspwd" },
+                    new user_opzioni { userid = doctor, opzione = "PSSP_RRS_9", valore = "rrsuser|cnJzcHdk" },
                 }));
         }
 
@@ -72,6 +72,24 @@ namespace Sync.Tests
 
             using (var local = new MilleDbStorage(SyncMLLibCommonTests.Db))
                 Assert.Equal("BIANCHI", local.LoadPatientInfoFromCodice(patient)?.cognome);
+        }
+
+        [Fact]
+        public void SyncUser_PushesTheDoctorAndRecordsItsDeletionsToken()
+        {
+            // 014 and 031's user push: an empty local deletion history still completes (token saved, agendas next).
+            var sync = new SyncClient.Sync(SyncMLLibCommonTests.Db, "rrsuser", "rrspwd", doctor);
+            Assert.True(sync.SyncUser(new Beans.IdMwUser(doctor).IdEsa, false));
+            Assert.NotEmpty(new SyncMLLibCommon.SyncEngine(SyncMLLibCommonTests.Db).tokens_get(doctor, MilleDbStorage.gettoni_origin_client, SyncMLContract.TipoGettone.PazienteCancellato));
+        }
+
+        [Fact]
+        public void ComSync_InitLetsTheSearchWindowRenewItsToken()
+        {
+            // 196 FindPatient: the search window renews its Basic header's token through the Sync that ComSync's Init built.
+            var sync = new SyncClient.Sync();
+            Assert.True(sync.Init("rrsuser", Deda32W0.rrs_pwd_crypt("rrspwd")));
+            Assert.True(GenericUtils.IsValidJwt(sync.VerifyAndRenewToken("rrsuser:rrspwd")));
         }
 
         [Fact]
