@@ -308,7 +308,7 @@ namespace QueueConsumer
                 execPath.ToLower().Contains("kmillew39"))
                 execPath = @"C:\Program Files (x86)\Millewin";
             DirectoryInfo di = new DirectoryInfo(execPath);
-            FileInfo[] fiArr = di.GetFiles("dao*.dll");
+            FileInfo[] fiArr = Array.FindAll(di.GetFiles("*.dll"), f => f.Name.StartsWith("dao", StringComparison.OrdinalIgnoreCase));
             Boolean bMwFound = false;
             foreach (FileInfo dll in fiArr)
             {

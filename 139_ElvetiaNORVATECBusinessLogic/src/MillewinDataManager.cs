@@ -103,9 +103,9 @@ namespace Elvetia.NORVATEC.BusinessLogic
                 workDir = @"C:\Program Files (x86)\Millewin";
             }
             DirectoryInfo di = new DirectoryInfo(workDir);            
-            // Only files matching dao*.dll are tried, in the order the directory returns them; the
+            // Only dao*.dll files (any case) are tried, in the order the directory returns them; the
             // first assembly holding a concrete IMillewin wins and the rest are never loaded.
-            FileInfo[] fi = di.GetFiles("dao*.dll");            
+            FileInfo[] fi = Array.FindAll(di.GetFiles("*.dll"), f => f.Name.StartsWith("dao", StringComparison.OrdinalIgnoreCase));
             bool found = false;
 
             foreach (FileInfo f in fi)

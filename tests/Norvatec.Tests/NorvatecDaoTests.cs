@@ -93,6 +93,14 @@ namespace Norvatec.Tests
         }
 
         [Fact]
+        public void DataManager_FindsTheHostDataPluginInItsFolder()
+        {
+            // The folder scan (dao*.dll) must find the host's DAO.dll on a case-sensitive file system.
+            using (var manager = new Elvetia.NORVATEC.BusinessLogic.MillewinDataManager("", "", BackEnd().CloneToDbConnectionParams()))
+                Assert.Equal("DAO.Millewin.Millewin", manager.Base.GetType().FullName);
+        }
+
+        [Fact]
         public void WorkstationConfig_ReadsUsersFiguresAndPrinters()
         {
             var cfg = Elvetia.NORVATEC.Dao.ConfigManager.Configurazione.Deserialize(
