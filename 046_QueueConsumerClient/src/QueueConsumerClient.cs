@@ -130,7 +130,7 @@ namespace QueueConsumerClient
         {
             if( this.remoteObject != null )
             {
-                AsyncCall call = new AsyncCall(this.remoteObject.SendMessage); 
+                AsyncCall call = new AsyncCall(m => this.remoteObject.SendMessage(m));
                 call.BeginInvoke(sMessage, null, null);
             }
         }
@@ -210,7 +210,7 @@ namespace QueueConsumerClient
 
                 // The proxy is created lazily here, so Logout and PropertySet work without a prior
                 // Login, as long as the server is reachable.
-                ret = remoteObject?.SendMessageAndWaitForResponse(sMessage);
+                ret = remoteObject == null ? null : remoteObject.SendMessageAndWaitForResponse(sMessage);
             }
             catch (Exception ex)
             {

@@ -1,7 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Threading;
 using Beans;
+using Elvetia.NORVATEC.RemotableObjects;
 using Microsoft.Win32;
 using MilleBridge.Queue;
 using Utility;
@@ -31,6 +37,46 @@ namespace Queue.Tests
                 dsn.SetValue("Database", Db.DataBaseName);
                 dsn.SetValue("Username", Db.UserName);
                 dsn.SetValue("Password", Db.UserPassword);
+            }
+        }
+
+        /// <summary>QueueConsumer's IPC server, as Monitor registers it, in an application domain of its own; its observer keeps what it is sent.</summary>
+        private class QueueConsumerServer : IObserver
+        {
+            public static void Start()
+            {
+                ChannelServices.RegisterChannel(new IpcChannel(new Hashtable { { "portName", "QUEUE_CONSUMER_SERVER_IpcChannel" } }, null, null), false);
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(MyRemotableObject), "QueueConsumerServer", WellKnownObjectMode.Singleton);
+                Cache.Attach(new QueueConsumerServer());
+            }
+
+            public void SendMessage(string message) => AppDomain.CurrentDomain.SetData("received", AppDomain.CurrentDomain.GetData("received") + message + ";");
+
+            public string SendMessageAndWaitForResponse(string message)
+            {
+                SendMessage(message);
+                return "YES|";
+            }
+        }
+
+        [Fact]
+        public void LogoutAndPropertySetReachQueueConsumerThroughItsProxy()
+        {
+            AppDomain queueConsumer = AppDomain.CreateDomain("QueueConsumer", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                queueConsumer.DoCallBack(QueueConsumerServer.Start);
+                using (var client = new QueueConsumerClient.QueueConsumerClient())
+                {
+                    client.Logout("QTEST01");
+                    client.PropertySet("schedule_now", "1");
+                    for (int i = 0; i < 100 && !Convert.ToString(queueConsumer.GetData("received")).Contains("SET"); i++) Thread.Sleep(50);
+                }
+                Assert.Equal("DIES;SET|schedule_now|1;", queueConsumer.GetData("received"));
+            }
+            finally
+            {
+                AppDomain.Unload(queueConsumer);
             }
         }
 

@@ -405,8 +405,9 @@ namespace Utility
         #endregion
 
         #region processes and system
+        /// <summary>Whether a process's name contains name; one that ends while the list is read (Mono reads its name only then) is not running.</summary>
         public static bool IsProcessRunning(string name) =>
-            Process.GetProcesses().Any(p => p.ProcessName.ToLower().Contains(name.ToLower()));
+            Process.GetProcesses().Any(p => { try { return p.ProcessName.ToLower().Contains(name.ToLower()); } catch (InvalidOperationException) { return false; } });
 
         /// <summary>Kills the processes of that name; true when at least one was found and killed.</summary>
         public static bool FindAndKillProcess(string name)
