@@ -1,11 +1,17 @@
 // The host clinical program's part for COM components: it creates the component by its ProgId
-// (as CreateObject does) from the assemblies beside this program, calls one method and prints
-// what it returns.
+// (as CreateObject does) from the assemblies beside this program, then calls its methods on that
+// one object, in order (calls separated by "+"), and prints what each returns. A call written
+// "while <value> <Method> [args...]" is repeated once a second while it returns that value, as
+// the host polls a component's state. A class that its exe serves out of process
+// (ExecutableComServer) is created as COM does: the exe's Main starts the server first.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
+using interop.UnmanagedLib;
 
 namespace HostCom
 {
@@ -15,7 +21,7 @@ namespace HostCom
         {
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("usage: HostCom <ProgId> <Method> [args...]");
+                Console.Error.WriteLine("usage: HostCom <ProgId> [while <value>] <Method> [args...] [+ [while <value>] <Method> [args...]]...");
                 return 1;
             }
             Type type = FindComponent(args[0]);
@@ -24,17 +30,45 @@ namespace HostCom
                 Console.Error.WriteLine("no component with ProgId " + args[0]);
                 return 2;
             }
-            string[] values = args.Skip(2).ToArray();
-            MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == args[1] && m.GetParameters().Length == values.Length);
-            if (method == null)
+            var words = new List<List<string>> { new List<string>() };
+            foreach (string arg in args.Skip(1))
             {
-                Console.Error.WriteLine("no method " + args[1] + " with " + values.Length + " arguments on " + type.FullName);
-                return 3;
+                if (arg == "+")
+                    words.Add(new List<string>());
+                else
+                    words[words.Count - 1].Add(arg);
             }
-            object[] arguments = method.GetParameters().Select((p, i) => Argument(values[i], p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)).ToArray();
+            var calls = new List<Tuple<MethodInfo, string[], string>>();
+            foreach (List<string> call in words)
+            {
+                string repeatWhile = call.Count > 2 && call[0] == "while" ? call[1] : null;
+                string name = call.ElementAtOrDefault(repeatWhile == null ? 0 : 2);
+                string[] values = call.Skip(repeatWhile == null ? 1 : 3).ToArray();
+                MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == values.Length);
+                if (method == null)
+                {
+                    Console.Error.WriteLine("no method " + name + " with " + values.Length + " arguments on " + type.FullName);
+                    return 3;
+                }
+                calls.Add(Tuple.Create(method, values, repeatWhile));
+            }
+            MethodInfo main = type.Assembly.EntryPoint;
+            if (main != null && type.Assembly.GetReferencedAssemblies().Any(a => a.Name == typeof(ExecutableComServer).Assembly.GetName().Name))
+            {
+                var server = new Thread(() => main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { new[] { "-Embedding" } })) { IsBackground = true };
+                server.SetApartmentState(ApartmentState.STA);
+                server.Start();
+                ExecutableComServer.Instance.Running.WaitOne();
+            }
             object component = Activator.CreateInstance(type);
-            object result = method.Invoke(component, arguments);
-            Console.WriteLine(result);
+            foreach (var call in calls)
+            {
+                object[] arguments = call.Item1.GetParameters().Select((p, i) => Argument(call.Item2[i], p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)).ToArray();
+                object result = call.Item1.Invoke(component, arguments);
+                for (; call.Item3 != null && call.Item3 == Convert.ToString(result); result = call.Item1.Invoke(component, arguments))
+                    Thread.Sleep(1000);
+                Console.WriteLine(result);
+            }
             return 0;
         }
 

@@ -2,7 +2,9 @@
 // sync component (112 SyncNewRRSExe) runs under. There is no COM class registration on this
 // platform: clients create the [ProgId] classes through examples/HostCom instead. What stays is
 // the server's lifetime rule: Run keeps the process's message loop going while objects hold
-// locks, and ends it when the last lock is released (Lock/Unlock count the live objects).
+// locks, and ends it when the last lock is released (Lock/Unlock count the live objects). Running
+// is set once Run serves, the point where COM's activation, which waits for the server to register
+// its classes, creates the client's object.
 using System;
 using System.Threading;
 using System.Windows.Forms;
@@ -14,10 +16,13 @@ namespace interop.UnmanagedLib
         private static readonly Lazy<ExecutableComServer> instance = new Lazy<ExecutableComServer>(() => new ExecutableComServer());
         private int locks;
         private ApplicationContext context;
+        private readonly ManualResetEvent running = new ManualResetEvent(false);
 
         public static ExecutableComServer Instance => instance.Value;
 
         public int LockCount => Volatile.Read(ref locks);
+
+        public WaitHandle Running => running;
 
         public int Lock()
         {
@@ -36,6 +41,7 @@ namespace interop.UnmanagedLib
         public void Run()
         {
             context = new ApplicationContext();
+            running.Set();
             Application.Run(context);
         }
     }

@@ -1,11 +1,10 @@
 using System;
 using System.IO;
-using System.Threading;
+using System.Reflection;
 using System.IdentityModel.Tokens.Jwt;
 using Microsoft.Win32;
 using System.Security.Claims;
 using ClientLibNewRRS;
-using interop.UnmanagedLib;
 using Microsoft.Extensions.Logging.Abstractions;
 using NewRRS;
 using NewRRSCloud;
@@ -121,18 +120,14 @@ namespace SyncRRS.Tests
             Sql(Ws2, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
                      $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
 
-            // As SyncNewRRSExe's Main: Start, then the COM server's message loop on an STA thread.
-            var started = new ManualResetEventSlim();
-            var server = new Thread(() => { SyncRRS_New.SyncRRS_New.Start(); started.Set(); ExecutableComServer.Instance.Run(); }) { IsBackground = true };
-            server.SetApartmentState(ApartmentState.STA);
-            server.Start();
-            started.Wait();
-            var component = new SyncRRS_New.SyncRRS_New();
-            component.doWork(doctor, "millewin_ws2");
-            for (int i = 0; i < 600 && component.getState() == "1"; i++) Thread.Sleep(100);
-            ExecutableComServer.Instance.Unlock();
+            // As the host creates it through COM (examples/HostCom): the server exe's Main starts
+            // first, then doWork, and getState is polled while the work runs.
+            var output = new StringWriter();
+            Console.SetOut(output);
+            Type.GetType("HostCom.Program, HostCom").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { new[] { "SyncNewRRSExe.class", "doWork", doctor, "millewin_ws2", "+", "while", "1", "getState" } });
 
-            Assert.Equal("0", component.getState());
+            Assert.Equal("0", output.ToString().Trim());
             Assert.Equal("Gialli", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
             Clean();
         }
