@@ -74,6 +74,15 @@ namespace HostCom
 
         private static object Argument(string value, Type type)
         {
+            if (type.IsArray)
+            {
+                // An array argument: its items separated by commas.
+                string[] items = value.Length == 0 ? new string[0] : value.Split(',');
+                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++)
+                    array.SetValue(Argument(items[i], type.GetElementType()), i);
+                return array;
+            }
             Type underlying = Nullable.GetUnderlyingType(type);
             if (underlying != null)
                 return value.Length == 0 ? null : Convert.ChangeType(value, underlying);
