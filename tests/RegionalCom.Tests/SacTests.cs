@@ -57,11 +57,7 @@ namespace RegionalCom.Tests
             {
                 using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
                     key.SetValue("url_regione_elenco_sintetico", Url + "sintetico");
-                // A self-signed test certificate: the PIN is encrypted with its public key. The host
-                // names it with backslashes: a folder under MONO_IOMAP, one file name without it.
-                Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cert", "SIRPE"));
-                File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"cert\SIRPE\SIRPE_TEST_publicKey.cer"), Convert.FromBase64String(
-                    "MIIDCzCCAfOgAwIBAgIUSlShYD7A1ew6fBZY+9T1A/HKdM8wDQYJKoZIhvcNAQELBQAwFTETMBEGA1UEAwwKU0lSUEUgdGVzdDAeFw0yNjEyMTMxMzI5MjVaFw0yNzAxMTIxMzI5MjVaMBUxEzARBgNVBAMMClNJUlBFIHRlc3QwggEiMA0GCSqGSIb3DQEBAQUAA4IBDwAwggEKAoIBAQDnn9anmUI/HMKQkMvL2mGwKK6nD1LvUXohL7Yo5fs7ci4nQH5eDZWUX3mBFky/XULrjH6IWdtSUoJBF+D1RieJOd5aZx0gpcpl0MpfXNzIxfhKOVlQ878YpcxAtLch6dfDCmjThvaFs+DpMwLqD8Uu0GPjXBtm7N5latKhaTkJEUngnae1QX1Y+aoTZSWRkj3jR1n1FaxxFtw0upbVpM0U2YxxLahKVkcgCWs+3ZB/SrGzOJqMmUJFJcgLxU2jK9oXQOY1urA9rsHWzv0xeDZYFCKganngFrt8m4DOslFM6ynW5nyMa5nfgit8Mz06Y/JlO5HQBo+t6bytvgMga3EFAgMBAAGjUzBRMB0GA1UdDgQWBBRcChV1MzB6MtZMpkUs83lz4vVpvzAfBgNVHSMEGDAWgBRcChV1MzB6MtZMpkUs83lz4vVpvzAPBgNVHRMBAf8EBTADAQH/MA0GCSqGSIb3DQEBCwUAA4IBAQDPOBuoEX+Q9mQXXhUlQoM+Kmgal0ZPURkurMRRndnnEoI9x/iwqBt4cvmveTpGfEU7FU5E9re21sfRzXKVpb+/DVsW8ELmB15UKMwKZ5CHb03KzFsfENHTb+XqENJcoaCmNTO6tzpLFJLHX9/jtzhlQERSuZE/dPddkLxQMHb/FjyczUtBwIX+uYf0YHH0c2UilUIHhTP+ryWO0CRfkAD9oaQ22KmhzRelEEcCwf3EsMm7e57X3+4mmy3GHp7ZvfPTC7iDc4usJ0Ecs6N4EJ6i/8P88+fmyJ9e2nyWzciwlfiBARyoDnK0jnTLR2VPTFz9r8yo194lDFVJOB8L3uUS"));
+                // The PIN is encrypted with the SIRPE test certificate that the stand-in's build puts in cert/SIRPE.
 
                 var xml = XDocument.Parse(new BrabeVio.Cyvinia().ElencoSintenticoStatoInvii("", "2024-01-01", "2024-01-31", "user", "pwd", "1234", "", "", ""));
 
