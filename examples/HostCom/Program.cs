@@ -1,9 +1,9 @@
 // The host clinical program's part for COM components: it creates the component by its ProgId
 // (as CreateObject does) from the assemblies beside this program, then calls its methods on that
-// one object, in order (calls separated by "+"), and prints what each returns. A call written
-// "while <value> <Method> [args...]" is repeated once a second while it returns that value, as
-// the host polls a component's state. A class that its exe serves out of process
-// (ExecutableComServer) is created as COM does: the exe's Main starts the server first.
+// one object, in order (calls separated by "+"), and prints what each returns (a list with its
+// items, as JSON). A call written "while <value> <Method> [args...]" is repeated once a second
+// while it returns that value, as the host polls a component's state. A class that its exe serves
+// out of process (ExecutableComServer) is created as COM does: the exe's Main starts the server first.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,7 +67,7 @@ namespace HostCom
                 object result = call.Item1.Invoke(component, arguments);
                 for (; call.Item3 != null && call.Item3 == Convert.ToString(result); result = call.Item1.Invoke(component, arguments))
                     Thread.Sleep(1000);
-                Console.WriteLine(result);
+                Console.WriteLine(result is System.Collections.IEnumerable && !(result is string) ? Newtonsoft.Json.JsonConvert.SerializeObject(result) : result);
             }
             return 0;
         }
