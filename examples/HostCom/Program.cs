@@ -4,6 +4,8 @@
 // items, as JSON). A call written "while <value> <Method> [args...]" is repeated once a second
 // while it returns that value, as the host polls a component's state. A class that its exe serves
 // out of process (ExecutableComServer) is created as COM does: the exe's Main starts the server first.
+// A call that throws is reported (on standard error, exit code 4) and the next calls go on with the
+// same object, as the host goes on after a component's error.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,15 +63,26 @@ namespace HostCom
                 ExecutableComServer.Instance.Running.WaitOne();
             }
             object component = Activator.CreateInstance(type);
+            int failed = 0;
             foreach (var call in calls)
             {
                 object[] arguments = call.Item1.GetParameters().Select((p, i) => Argument(call.Item2[i], p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)).ToArray();
-                object result = call.Item1.Invoke(component, arguments);
-                for (; call.Item3 != null && call.Item3 == Convert.ToString(result); result = call.Item1.Invoke(component, arguments))
-                    Thread.Sleep(1000);
+                object result;
+                try
+                {
+                    result = call.Item1.Invoke(component, arguments);
+                    for (; call.Item3 != null && call.Item3 == Convert.ToString(result); result = call.Item1.Invoke(component, arguments))
+                        Thread.Sleep(1000);
+                }
+                catch (TargetInvocationException ex)
+                {
+                    Console.Error.WriteLine(ex.InnerException);
+                    failed = 4;
+                    continue;
+                }
                 Console.WriteLine(result is System.Collections.IEnumerable && !(result is string) ? Newtonsoft.Json.JsonConvert.SerializeObject(result) : result);
             }
-            return 0;
+            return failed;
         }
 
         private static object Argument(string value, Type type)
