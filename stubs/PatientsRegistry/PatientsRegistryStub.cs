@@ -234,13 +234,7 @@ namespace PatientsRegistry
 
         private static void ReplyJson(HttpListenerContext ctx, int status, Resource resource)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(new FhirJsonSerializer().SerializeToString(resource));
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "application/fhir+json; charset=utf-8";
-            ctx.Response.KeepAlive = false;
-            ctx.Response.ContentLength64 = bytes.Length;
-            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            ctx.Response.Close();
+            Reply(ctx, status, new FhirJsonSerializer().SerializeToString(resource), "application/fhir+json; charset=utf-8");
         }
 
         private XElement Assistito(Dictionary<string, object> r)
@@ -306,9 +300,14 @@ namespace PatientsRegistry
 
         private static void Reply(HttpListenerContext ctx, int status, XElement body)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(new XDocument(body).ToString());
+            Reply(ctx, status, new XDocument(body).ToString(), "application/xml; charset=utf-8");
+        }
+
+        private static void Reply(HttpListenerContext ctx, int status, string body, string contentType)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(body);
             ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "application/xml; charset=utf-8";
+            ctx.Response.ContentType = contentType;
             ctx.Response.KeepAlive = false;
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -85,7 +85,7 @@ namespace RegionalCom.Tests
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Dedalus\MilleWin"))
             {
                 key.SetValue("CyriVanConsensoAddress", Url + "consenso/");
-                key.SetValue("CyriVanConsensoIdReceiver", "sac-consenso.cer");
+                key.SetValue("CyriVanConsensoIdReceiver", "CyviniaSacServer.cer");
             }
             // The host's notification: prescription, counter and patient hex-encoded, the patient on the prescription in Base64.
             string Hex(string s) => string.Concat(s.Select(c => ((int)c).ToString("X2")));

@@ -113,16 +113,22 @@ namespace SyncRRS.Tests
             Clean();
         }
 
-        [Fact]
-        public void doWork_aligns_the_portable_workstation_with_the_main_database()
+        // A doctor in both databases and a patient of his only in the portable workstation's.
+        private static void PortablePatient(string doctor, string patient)
         {
-            const string doctor = "RRS0002", patient = "RRSP002";
             Clean();
             foreach (string db in new[] { Local, Ws2 })
                 Sql(db, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
                         $"VALUES ('{doctor}', 'Marco', 'Neri', 'T', 'NREMRC60B02F205Y', now(), now(), now(), now(), now())");
             Sql(Ws2, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
                      $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+        }
+
+        [Fact]
+        public void doWork_aligns_the_portable_workstation_with_the_main_database()
+        {
+            const string doctor = "RRS0002", patient = "RRSP002";
+            PortablePatient(doctor, patient);
 
             // As the host creates it through COM (examples/HostCom): the server exe's Main starts
             // first, then doWork, and getState is polled while the work runs.
@@ -174,12 +180,7 @@ namespace SyncRRS.Tests
         {
             // 036 Com_RRSCaller's target (216, SyncRRS_New.dll) as the host creates it: its tray on an STA thread.
             const string doctor = "RRS0005", patient = "RRSP005";
-            Clean();
-            foreach (string db in new[] { Local, Ws2 })
-                Sql(db, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
-                        $"VALUES ('{doctor}', 'Marco', 'Neri', 'T', 'NREMRC60B02F205Y', now(), now(), now(), now(), now())");
-            Sql(Ws2, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
-                     $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+            PortablePatient(doctor, patient);
             SyncRRS216::SyncRRS_New.SyncRRS_New component = null;
             var created = new ManualResetEventSlim();
             var tray = new Thread(() => { component = new SyncRRS216::SyncRRS_New.SyncRRS_New(); created.Set(); System.Windows.Forms.Application.Run(); }) { IsBackground = true };
