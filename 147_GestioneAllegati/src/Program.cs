@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Beans;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
@@ -29,11 +30,11 @@ namespace GestioneAllegati
             bool testing = false;
             string tipoAvvio = string.Empty;
 
-            // Every argument is matched on its first two characters, case-insensitively, including
-            // the executable path that GetCommandLineArgs puts first. Values start after the third
+            // Every argument is matched on its first two characters, case-insensitively; the
+            // executable path that GetCommandLineArgs puts first is skipped. Values start after the third
             // character, so "/U:12345678" gives "12345678". Any argument beginning with "te" turns
             // on testing.
-            foreach (string arg in args)
+            foreach (string arg in args.Skip(1))
             {
                 switch (arg.Substring(0, 2).ToUpper())
                 {

@@ -315,11 +315,6 @@ namespace GestioneAllegatiLib
                     medicoLoggato.RrsnetPassword.rrs_pwd_decrypt(),
                     medicoTitolare.CodiceFiscale);
                 if (string.IsNullOrEmpty(userFolder))
-                    userFolder = libCloud.SetNewUserFolder(
-                        medicoLoggato.RrsnetUsername,
-                        medicoLoggato.RrsnetPassword.rrs_pwd_decrypt(),
-                        medicoTitolare.CodiceFiscale);
-                if (string.IsNullOrEmpty(userFolder))
                 {
                     if (changeCloudStatus)
                         cloudEnabled = false;

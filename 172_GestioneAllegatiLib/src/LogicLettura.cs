@@ -448,8 +448,7 @@ namespace GestioneAllegatiLib
             {
                 List<Allegato> all = this.adapterAllegati.GetAllegatiByIdElementoClinico(codicePaziente, rowid);
                 List<TipoAllegato> filtriTipoAllegato = new List<TipoAllegato>() { TipoAllegato.splittato, TipoAllegato.unico };
-                // A row's kind is its page as the adapter reads kinds (unico: first page, splittato: a later one); its Tipo holds the file's kind.
-                all = all.Where(a => { return filtriTipoAllegato.Contains(a.Pagina == 0 ? TipoAllegato.unico : TipoAllegato.splittato); }).ToList();
+                all = all.Where(a => { return a.Tipo.HasValue && filtriTipoAllegato.Contains(a.Tipo.Value); }).ToList();
                 Allegato fascicolo = null;
                 List<string> ids = new List<string>();
                 foreach (Allegato x in all)

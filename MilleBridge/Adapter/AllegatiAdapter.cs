@@ -13,7 +13,9 @@ namespace MilleBridge.Adapter
     /// <summary>
     /// Attachments (table cart_immagini) as Beans.Allegato. A row is (codice, rowid, tabella,
     /// numero): the first page of an element's attachment shares the element's rowid, the other
-    /// pages have their own rowid and the element's rowid in note.
+    /// pages have their own rowid and the element's rowid in note. A row with a file reads with the
+    /// kind of its page (unico the first, splittato a later one), as the 172 part selects kinds; a row
+    /// holding data and no file keeps the kind stored in tipo, which an update leaves as it is.
     /// </summary>
     public partial class AllegatiAdapter : AbstractAdapter, IAllegatiAdapter<Allegato>
     {
@@ -62,7 +64,7 @@ namespace MilleBridge.Adapter
                     using (var cmd = new NpgsqlCommand("INSERT INTO cart_immagini (codice, rowid, numero, tabella, indirizzo, note, tipo, dati, userid, ora, data_open, data_upd, time_last) " +
                         "VALUES (@c, @r, @n, @t, @i, @no, @ti, @d, @u, @o, @op, @up, now())" +
                         (insertOnly ? "" : " ON CONFLICT (codice, rowid, tabella, numero) DO UPDATE SET indirizzo = EXCLUDED.indirizzo, note = EXCLUDED.note, " +
-                                           "tipo = EXCLUDED.tipo, dati = EXCLUDED.dati, userid = EXCLUDED.userid, data_upd = EXCLUDED.data_upd, time_last = EXCLUDED.time_last"), cnn, tx))
+                                           "dati = EXCLUDED.dati, userid = EXCLUDED.userid, data_upd = EXCLUDED.data_upd, time_last = EXCLUDED.time_last"), cnn, tx))
                     {
                         var open = a.DataInserimento ?? DateTime.Now;
                         cmd.Parameters.AddRange(new[]
@@ -164,7 +166,8 @@ namespace MilleBridge.Adapter
             {
                 Id = S("rowid"), IdPaziente = S("codice"), IdPazienteMw = new IdMwPatient(S("codice")), Pagina = r["numero"] as int? ?? 0,
                 Riferimento = S("tabella"), FullPathName = S("indirizzo"), NomeFile = System.IO.Path.GetFileName(S("indirizzo") ?? ""),
-                Annotazione = S("note"), Tipo = Enum.TryParse(S("tipo"), out TipoAllegato t) ? t : (TipoAllegato?)null, Testo = S("dati"),
+                Annotazione = S("note"), Testo = S("dati"), Tipo = !string.IsNullOrEmpty(S("indirizzo")) ? ((r["numero"] as int? ?? 0) == 0 ? TipoAllegato.unico : TipoAllegato.splittato)
+                    : Enum.TryParse(S("tipo"), out TipoAllegato t) ? t : (TipoAllegato?)null,
                 IdMedico = string.IsNullOrEmpty(S("userid")) ? null : new IdMwUser(S("userid")),
                 DataInserimento = r["data_open"] as DateTime?, DataAggiornamento = r["data_upd"] as DateTime?,
             };

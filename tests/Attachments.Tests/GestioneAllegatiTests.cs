@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Eu.Teltaza.MilleCommons.Beans.Beans;
 using GestioneAllegati;
 using MilleBridge.Adapter;
 using Xunit;
@@ -75,7 +76,36 @@ namespace Attachments.Tests
         }
 
         [Fact]
-        public void TheBatchStartSendsTheDoctorsAttachmentsToTheCloudCreatingItsFolder()
+        public void ThePlainWindowOpensFromAFolderWhosePathBeginsLikeASwitch()
+        {
+            TestSettings.Init();
+            string user = "P" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+            string patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
+            using (var db = new MilleBridge.MilleDbStorage(TestSettings.Db))
+                db.SaveBeans(new System.Collections.Generic.List<object>
+                {
+                    new MilleBridge.DBModel.users { userid = user, nomeuser = "Luca", cognomeuser = "Verdi" },
+                    new MilleBridge.DBModel.pazienti { codice = patient, cognome = "Neri", nome = "Giulia" },
+                    new MilleBridge.DBModel.nos_002 { codice = patient, pa_medi = user },
+                });
+            // the program's folder seen from /tmp: its path begins as the /T switch does
+            string folder = "/tmp/gestioneallegati_" + Guid.NewGuid().ToString("N");
+            System.Diagnostics.Process.Start("ln", "-s " + AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + " " + folder).WaitForExit();
+            using (var program = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
+                folder + "/GestioneAllegati.exe /U:" + user.StringToHex() + " /C:" + patient.StringToHex()) { UseShellExecute = false }))
+                try
+                {
+                    Assert.False(program.WaitForExit(15000), "the window did not open");
+                }
+                finally
+                {
+                    if (!program.HasExited) program.Kill();
+                    File.Delete(folder);
+                }
+        }
+
+        [Fact]
+        public void TheBatchStartSendsTheDoctorsAttachmentsToTheWebSpaceTheWindowMade()
         {
             string user = TestSettings.NewCloudUser();
             string patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
@@ -85,23 +115,27 @@ namespace Attachments.Tests
                     new MilleBridge.DBModel.pazienti { codice = patient, cognome = "Neri", nome = "Giulia", codice_fiscale = "NREGLI80A41H501" + patient.Substring(0, 1) },
                     new MilleBridge.DBModel.nos_002 { codice = patient, pa_medi = user },
                 });
-            string file = Path.Combine(TestSettings.ImgDir, "referto_" + patient + ".txt");
-            File.WriteAllText(file, "esito");
-            Assert.True(new AllegatiAdapter(TestSettings.Db).Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato
-            {
-                Id = "B" + patient.Substring(0, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(user), Riferimento = "cart_immagini",
-                Tipo = Beans.TipoAllegato.generico, FullPathName = file, NomeFile = Path.GetFileName(file), DataInserimento = DateTime.Now,
-            } }, true));
-            EventHandler answer = (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList()) f.Close(); };
+            // "Creare lo spazio web?" and the batch's closing message: yes
+            EventHandler answer = (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList()) f.DialogResult = DialogResult.Yes; };
             Application.Idle += answer;
-            // a first send: the store has no folder for the doctor yet
             using (var server = new SharpDocumentalServer.SharpDocumentalStub("http://127.0.0.1:" + TestSettings.CloudPort + "/"))
             try
             {
+                // the doctor's first opening of the window makes the web space
+                using (var form = new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), new PazienteAdapter(TestSettings.Db).GetPatientFromId(patient)))
+                    form.Show();
+                Assert.Contains("Millewin/CF" + user, server.Folders.Values);
+
+                string file = Path.Combine(TestSettings.ImgDir, "referto_" + patient + ".txt");
+                File.WriteAllText(file, "esito");
+                Assert.True(new AllegatiAdapter(TestSettings.Db).Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato
+                {
+                    Id = "B" + patient.Substring(0, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(user), Riferimento = "cart_immagini",
+                    Tipo = Beans.TipoAllegato.generico, FullPathName = file, NomeFile = Path.GetFileName(file), DataInserimento = DateTime.Now,
+                } }, true));
                 new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), DateTime.Today.ToString("yyyyMMdd"), DateTime.Today.AddDays(1).ToString("yyyyMMdd"), "B").Dispose();
 
                 Assert.Equal("esito", System.Text.Encoding.UTF8.GetString(server.Documents.Values.Single().ContentRets[0].ContentBytes));
-                Assert.Contains("Millewin/CF" + user, server.Folders.Values);
             }
             finally
             {
