@@ -1039,7 +1039,7 @@ namespace FSEINI
             httpWebRequest.Method = "POST";
             httpWebRequest.ContentType = "application/soap+xml; charset =\"utf - 8\"";
 
-            httpWebRequest.Headers.Add("SOAPAction", "http://fseservices.ini.it/comunicazioneMetadati");
+            httpWebRequest.Headers.Add("SOAPAction", "");
 
             string authInfo = ", Basic " +
                               Convert.ToBase64String(

@@ -169,6 +169,9 @@ namespace FseIniServer
                 else errors.Add("servizio " + request.Name.LocalName + " non disponibile");
             }
             if (errors.Count > 0) response.Element(ns + "Esito").Value = "KO";
+            // A refusal carries the notice's or the document's elements empty: the client reads them on KO too.
+            if (errors.Count > 0 && operation == "RecuperoInformativa") response.Add(new XElement(Fse + "IdentificativoInformativa"), new XElement(Fse + "Informativa"), new XElement(Fse + "Modulistica"));
+            if (errors.Count > 0 && operation == "RecuperoDocumento") response.Add(new XElement(Fse + "Documento"));
             if (ns == Fse) response.Add(errors.Select(e => new XElement(Fse + "ElencoErrori", new XElement(Fse + "codEsito", "E01"), new XElement(Fse + "esito", e))));
             else if (errors.Count > 0) response.Add(new XElement("elencoErrori", errors.Select(e => new XElement("erroreType", new XElement("codEsito", "E01"), new XElement("esito", e)))));
             return response;

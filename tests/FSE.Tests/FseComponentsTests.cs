@@ -81,7 +81,7 @@ namespace FSE.Tests
                 foreach (string op in new[] { "Dispatch", "Update", "Delete" })
                     gate.SetValue("FSE_SERVER_endpoint_immunization" + op, url + "immunization" + op);
             UseTestDatabase();
-            string clean = $"DELETE FROM cart_vaccini WHERE codice = '{paziente}'; DELETE FROM cart_virtual WHERE codice = '{paziente}'; DELETE FROM cart_immagini WHERE codice = '{paziente}';" +
+            string clean = "DELETE FROM cart_vaccini WHERE codice = @p0; DELETE FROM cart_virtual WHERE codice = @p0; DELETE FROM cart_immagini WHERE codice = @p0;" +
                 "DELETE FROM users WHERE userid = 'VACCJ01'; DELETE FROM marcheassvaccinale WHERE assvacfarmaco = 'AICJ0001';";
             Func<string, string> hex = s => string.Concat(System.Text.Encoding.ASCII.GetBytes(s).Select(b => b.ToString("x2")));
             string xml = $"<Root><Paziente><id>{hex(paziente)}</id><CF>{cf}</CF></Paziente><Vaccinazione><id>{hex("VACCJV1")}</id><IdInoculante>VACCJ01</IdInoculante>" +
@@ -92,10 +92,16 @@ namespace FSE.Tests
             using (var stub = new VaccinazioniServer.VaccinazioniStub(url))
             {
                 cnn.Open();
-                Action<string> sql = text => new NpgsqlCommand(text, cnn).ExecuteNonQuery();
+                void sql(string text, params object[] values)
+                {
+                    var cmd = new NpgsqlCommand(text, cnn);
+                    for (int i = 0; i < values.Length; i++)
+                        cmd.Parameters.AddWithValue("p" + i, values[i]);
+                    cmd.ExecuteNonQuery();
+                }
                 sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser) VALUES ('VACCJ01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI');" +
-                    $"INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCJV1', '{paziente}', 'VACCJ01', 'AICJ0001', '2026-01-10');" +
-                    "INSERT INTO marcheassvaccinale (assvacfarmaco, assvaccinalemw) VALUES ('AICJ0001', 'ASSFLU');");
+                    "INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCJV1', @p0, 'VACCJ01', 'AICJ0001', '2026-01-10');" +
+                    "INSERT INTO marcheassvaccinale (assvacfarmaco, assvaccinalemw) VALUES ('AICJ0001', 'ASSFLU');", paziente);
                 try
                 {
                     var com = new Jalvebex.FSE.JalvebexVaccinazioni();
@@ -104,7 +110,7 @@ namespace FSE.Tests
                     Assert.Equal("L123", (string)sent.Dati["CodiceLotto"]);
 
                     // The host keeps the registry's id on the vaccination: the next send updates it.
-                    sql($"INSERT INTO cart_virtual (rowid, codice, virtual_id, virtual_sub_id, item_id, valore, data_open) VALUES ('VACCJX1', '{paziente}', 'vaccino', 'VACCJV1', 'id_vaccino_esterno', '{sent.Id}', now())");
+                    sql("INSERT INTO cart_virtual (rowid, codice, virtual_id, virtual_sub_id, item_id, valore, data_open) VALUES ('VACCJX1', @p0, 'vaccino', 'VACCJV1', 'id_vaccino_esterno', @p1, now())", paziente, sent.Id);
                     com.InvioVaccinazione(xml.Replace("L123", "L456"), "medico", "pw");
                     Assert.Equal("L456", (string)sent.Dati["CodiceLotto"]);
 
@@ -113,7 +119,7 @@ namespace FSE.Tests
                 }
                 finally
                 {
-                    sql(clean);
+                    sql(clean, paziente);
                 }
             }
         }

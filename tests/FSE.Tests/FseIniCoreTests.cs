@@ -52,6 +52,9 @@ namespace FSE.Tests
                 Assert.Equal("INF2", (string)result.Element("idInformativa"));
                 Assert.Equal("%PDF INF2", File.ReadAllText(file));
                 Assert.Equal("%PDF moduli INF2", File.ReadAllText(forms));
+
+                var refused = XDocument.Parse(new FSEINI.Core().RecuperoInformativa(Request.Replace("<idInformativa>INF1</idInformativa>", "<idInformativa>INF9</idInformativa><nomeInformativa>" + file + "</nomeInformativa><nomeModulistica>" + forms + "</nomeModulistica>"))).Root;
+                Assert.Equal("informativa INF9 non disponibile<br>Cod. E01<br>", (string)refused.Element("erroreOp"));
             }
         }
 
@@ -75,6 +78,8 @@ namespace FSE.Tests
 
                 var fetched = XDocument.Parse(core.RecuperoDocumento(Request.Replace("</Parameters>", "<idDocumento>" + id + "</idDocumento><idRepository>REPO</idRepository><idStruttura>200</idStruttura></Parameters>"))).Root;
                 Assert.Equal(metadata, Encoding.UTF8.GetString(Convert.FromBase64String((string)fetched.Element("AttachmentDocument"))));
+                var refused = XDocument.Parse(core.RecuperoDocumento(Request.Replace("</Parameters>", "<idDocumento>D9</idDocumento><idRepository>REPO</idRepository><idStruttura>200</idStruttura></Parameters>"))).Root;
+                Assert.Equal("documento D9 non trovato<br>Cod. E01<br>", (string)refused.Element("erroreOp"));
             }
         }
 

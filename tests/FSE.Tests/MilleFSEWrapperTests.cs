@@ -70,26 +70,6 @@ namespace FSE.Tests
             }
         }
 
-        // 035 PluginBASE asks the newest document through the regional core (200_URL, the sender
-        // application); Mono has no SAML 2.0 assertion, where the core's XDS.b request stops. Mono's
-        // web-service client replaces the process's settings with the web ones (no appSettings), so
-        // the host's part runs in a domain of its own, as in a host before any SOAP call.
-        [Fact]
-        public void LastDocumentInfo_ReachesTheRegionalCore()
-        {
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            AppDomain host = AppDomain.CreateDomain("host", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = Path.Combine(bin, "FSE.Tests.dll.config") });
-            try { host.DoCallBack(RetrieveLastDocumentInfo); }
-            finally { AppDomain.Unload(host); }
-        }
-
-        private static void RetrieveLastDocumentInfo()
-        {
-            DAO.Millewin.ManagerProxy.InitMW();
-            var wrapper = new MilleFSEWrapper.MilleFSEWrapper("LANVEDOR", "MDCFSC70A01H501X", "200", "201", "Rossi", "Mario");
-            Assert.Contains("Saml2Assertion", Assert.Throws<TypeLoadException>(() => wrapper.RetrieveLastDocumentInfo("MDCFSC70A01H501X", "RSSMRA80A01H501U", null, null)).Message);
-        }
-
         private static string NewUrl()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);

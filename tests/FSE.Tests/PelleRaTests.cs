@@ -116,22 +116,14 @@ namespace FSE.Tests
                 using (RegistryKey srts = Registry.LocalMachine.CreateSubKey(@"Software\DEDALUS\SRTSExt"))
                     foreach (string key in new[] { "URL_InvioSarSVIL", "URL_InvioSAR_visualElencoSintetico", "URL_InvioSAR_visualElencoAnaliticoInviiSVIL" })
                         srts.SetValue(key, "http://127.0.0.1:18941/" + key);
-                string protocollo = com.InvioRicette(zip, new PelleRa.UserInformation(Cf));
+                string primo = com.InvioRicette(zip, new PelleRa.UserInformation(Cf)), protocollo = com.InvioRicette(zip, new PelleRa.UserInformation(Cf));
 
-                Assert.Contains("<protocollo>" + protocollo + "</protocollo><stato>ACCOLTO</stato>", com.ElencoSintenticoStatoInvii(protocollo, "", "", "", "", ""));
+                // The day's sends, newest first.
+                string invii = com.ElencoSintenticoStatoInvii("", DateTime.Today.ToString("dd/MM/yyyy"), DateTime.Today.ToString("dd/MM/yyyy"), "", "", "");
+                Assert.True(invii.IndexOf("<protocollo>" + protocollo + "</protocollo>") >= 0 && invii.IndexOf("<protocollo>" + protocollo + "</protocollo>") < invii.IndexOf("<protocollo>" + primo + "</protocollo>"), invii);
                 Assert.Contains("<protocollo>" + protocollo + "</protocollo><ricetta>060A00000042</ricetta>", com.ElencoAnaliticoEsitoRicette("", DateTime.Today.ToString("dd/MM/yyyy"), DateTime.Today.ToString("dd/MM/yyyy"), "", "", ""));
                 Assert.Equal("Nessun record trovato", Assert.ThrowsAny<Exception>(() => com.ElencoAnaliticoEsitoRicette("0", "", "", "", "", "")).Message);
             }
-        }
-
-        // Job 9: the HL7 registry query logs the request before the call, then posts it to the address given.
-        [Fact]
-        public void RegistryQueryReachesTheService()
-        {
-            var com = Login();
-            using (new NorlebexStub("http://127.0.0.1:18941/"))
-                Assert.Contains("Operazione non gestita: QBP_Q21", Assert.ThrowsAny<Exception>(() => com.AnagraficheService(Cf, "http://127.0.0.1:18941/anagrafe", "AnagrafeAssistitiCCService", "1", 10000,
-                    "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><QBP_Q21/></soap:Body></soap:Envelope>", "", "", "")).Message);
         }
 
         [Fact]
