@@ -170,9 +170,10 @@ namespace SyncMLServer
                 cmd.CommandText = "SELECT p.codice, p.cognome, p.nome, p.codice_fiscale, p.nascita, p.decesso AS \"DataDecesso\", n.pa_medi AS userid, " +
                     "n.pa_drevoca AS \"DataRevoca\", u.nomeuser, u.cognomeuser, u.ut_cf AS \"cfMedico\" FROM pazienti p JOIN nos_002 n ON n.codice = p.codice " +
                     "LEFT JOIN users u ON u.userid = n.pa_medi WHERE p.cognome ILIKE @c AND p.nome ILIKE @n AND COALESCE(p.codice_fiscale, '') ILIKE @f" +
-                    (req.onlyMine ? " AND n.pa_medi = @u" : "") + " ORDER BY p.cognome, p.nome" + (req.limit > 0 ? " LIMIT " + req.limit : "");
+                    (req.onlyMine ? " AND n.pa_medi = @u" : "") + " ORDER BY p.cognome, p.nome" + (req.limit > 0 ? " LIMIT @l" : "");
                 foreach (var v in new[] { ("c", req.cognomeSearch), ("n", req.nomeSearch), ("f", req.codiceFiscaleSearch), ("u", req.idUser) })
                     cmd.Parameters.Add(new Npgsql.NpgsqlParameter(v.Item1, v.Item1 == "u" ? (object)(v.Item2 ?? "") : (v.Item2 ?? "") + "%"));
+                cmd.Parameters.Add(new Npgsql.NpgsqlParameter("l", req.limit));
                 using (var reader = cmd.ExecuteReader())
                     return new SyncMLResponse { Status = 200, Data = JsonConvert.SerializeObject(MilleBridgeUtility.DataReaderMapToList<Beans.PazienteNet>(reader)).CompressedBase64String() };
             }

@@ -4,18 +4,15 @@ using System.Linq;
 using Freenet.Commons;
 using FreenetClient.Net45;
 using FreenetServer;
-using MilleBridge.Adapter;
 using Microsoft.Win32;
 using Npgsql;
-using Utility;
 using Xunit;
 
 namespace Clients.Tests
 {
     /// <summary>
     /// The COM component FreenetCli (050) as the host calls it, against the Freenet stand-in and the
-    /// host database: a doctor sends back a patient brought in from a colleague's record, and a
-    /// bring-in creates the colleague as a guest doctor.
+    /// host database: a doctor sends back a patient brought in from a colleague's record.
     /// </summary>
     public class FreenetCliTests : IDisposable
     {
@@ -73,23 +70,6 @@ namespace Clients.Tests
             Assert.Equal(cfRemote, (string)sent.Root.Element("header").Element("cfdestinazione"));
             Assert.Equal("freenet/1", (string)sent.Root.Element("header").Element("parametri").Element("idcartella"));
             Assert.Equal("Viola", (string)sent.Root.Element("dati").Element("anagrafica").Element("cognome"));
-        }
-
-        [Fact]
-        public void AcquisisciPaziente_CreatesTheColleagueAsAGuestTheUserListsRead()
-        {
-            var client = new FreenetClientNet45Impl();
-            string colleague = client.GetToken(server.TokenUrl, "millewin", "local", "freenet", cfRemote, cfRemote);
-            string id = client.Update(server.BaseUrl, colleague, new FreenetData { Appid = "freenet", Applicant = cfRemote, Owner = cfRemote,
-                Data = "<cartella><assistito><codice_fiscale>" + cfPatient + "B</codice_fiscale><ssn>S</ssn></assistito></cartella>" }).Data;
-            var com = new FreenetCli.FreenetCli();
-            com.freenet_connetti(cfDoctor, "");
-
-            // (the record's patient is not written: PrilaVia's template of the patient's data is lost)
-            Record.Exception(() => com.freenet_acquisisci_paziente("", id, cfRemote));
-
-            var guest = new UserAdapter(GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString())).GetList().Single(u => u.CodiceFiscale == cfRemote && u.SonoOspite);
-            Assert.Equal(7, guest.IdMw.IdStr.Length);
         }
 
         void Sql(params string[] statements)

@@ -14,12 +14,17 @@ namespace RegionalCom.Tests
     {
         private const string Url = "http://127.0.0.1:18151/", Paziente = "VACCT00000000000000001", Cf = "RSSLCU80A41H501Y";
 
-        private static void Sql(string sql)
+        // @p the patient, @cf its fiscal code, @id the registry's id.
+        private static void Sql(string sql, string id = "")
         {
             using (var cnn = new NpgsqlConnection("Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin"))
+            using (var cmd = new NpgsqlCommand(sql, cnn))
             {
+                cmd.Parameters.AddWithValue("p", Paziente);
+                cmd.Parameters.AddWithValue("cf", Cf);
+                cmd.Parameters.AddWithValue("id", id);
                 cnn.Open();
-                new NpgsqlCommand(sql, cnn).ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
         }
 
@@ -35,11 +40,11 @@ namespace RegionalCom.Tests
                     dsn.SetValue(v.Item1, v.Item2);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\Regione"))
                 key.SetValue("URI_Vaccini", Url + "belvato");
-            string clean = $"DELETE FROM cart_vaccini WHERE codice = '{Paziente}'; DELETE FROM cart_virtual WHERE codice = '{Paziente}'; DELETE FROM cart_immagini WHERE codice = '{Paziente}';" +
-                $"DELETE FROM pazienti WHERE codice = '{Paziente}'; DELETE FROM nos_002 WHERE codice = '{Paziente}'; DELETE FROM users WHERE userid = 'VACCT01'; DELETE FROM marcheassvaccinale WHERE assvacfarmaco = 'AICT0001';";
+            string clean = "DELETE FROM cart_vaccini WHERE codice = @p; DELETE FROM cart_virtual WHERE codice = @p; DELETE FROM cart_immagini WHERE codice = @p;" +
+                "DELETE FROM pazienti WHERE codice = @p; DELETE FROM nos_002 WHERE codice = @p; DELETE FROM users WHERE userid = 'VACCT01'; DELETE FROM marcheassvaccinale WHERE assvacfarmaco = 'AICT0001';";
             Sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser, tipo_utente) VALUES ('VACCT01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI', 'U');" +
-                $"INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES ('{Paziente}', 'ROSSI', 'LUCIA', '{Cf}'); INSERT INTO nos_002 (codice, pa_medi) VALUES ('{Paziente}', 'VACCT01');" +
-                $"INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCTV1', '{Paziente}', 'VACCT01', 'AICT0001', '2026-01-10');" +
+                "INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES (@p, 'ROSSI', 'LUCIA', @cf); INSERT INTO nos_002 (codice, pa_medi) VALUES (@p, 'VACCT01');" +
+                "INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCTV1', @p, 'VACCT01', 'AICT0001', '2026-01-10');" +
                 "INSERT INTO marcheassvaccinale (assvacfarmaco, assvaccinalemw) VALUES ('AICT0001', 'ASSFLU');");
             string xml = $"<VACCINAZIONE><CODICEVACCINAZIONE>{Hex("VACCTV1")}</CODICEVACCINAZIONE><CODICE_PREP>{Hex(Paziente)}</CODICE_PREP><CODICEMEDICO>VACCT01</CODICEMEDICO>" +
                 "<LOTTO_VACCINO>L123</LOTTO_VACCINO><DATASCADLOTTO>2026-12-31</DATASCADLOTTO><ADOMICILIO>N</ADOMICILIO><COMUNEVAC>058091</COMUNEVAC><CODICESITOVAC>A</CODICESITOVAC>" +
@@ -57,7 +62,7 @@ namespace RegionalCom.Tests
                     Assert.Equal("L123", (string)stub.Vaccinazioni.Single(v => v.Id == id && v.CodiceFiscale == Cf).Dati.GetValue("CodiceLotto", StringComparison.OrdinalIgnoreCase));
 
                     // The host keeps the registry's id on the vaccination: the next send updates it.
-                    Sql($"INSERT INTO cart_virtual (rowid, codice, virtual_id, virtual_sub_id, item_id, valore, data_open) VALUES ('VACCTX1', '{Paziente}', 'vaccino', 'VACCTV1', 'id_vaccino_esterno', '{id}', now())");
+                    Sql("INSERT INTO cart_virtual (rowid, codice, virtual_id, virtual_sub_id, item_id, valore, data_open) VALUES ('VACCTX1', @p, 'vaccino', 'VACCTV1', 'id_vaccino_esterno', @id, now())", id);
                     Assert.Equal(id, com.InvioVaccinazione(xml.Replace("L123", "L456"), "medico", "pw"));
                     Assert.Contains("\"CodiceLotto\":\"L456\"", com.RecuperoDatiVaccinali(Cf, "VRDMRA70A01H501Z", "U01", "pw"));
 
@@ -78,9 +83,9 @@ namespace RegionalCom.Tests
         [Fact]
         public void CupWeb_WithoutTheHoldersCredentials_WarnsAndOpensNoPage()
         {
-            string clean = $"DELETE FROM pazienti WHERE codice = '{Paziente}'; DELETE FROM nos_002 WHERE codice = '{Paziente}'; DELETE FROM users WHERE userid = 'VACCT01';";
+            string clean = "DELETE FROM pazienti WHERE codice = @p; DELETE FROM nos_002 WHERE codice = @p; DELETE FROM users WHERE userid = 'VACCT01';";
             Sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser, tipo_utente) VALUES ('VACCT01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI', 'U');" +
-                $"INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES ('{Paziente}', 'ROSSI', 'LUCIA', '{Cf}'); INSERT INTO nos_002 (codice, pa_medi) VALUES ('{Paziente}', 'VACCT01');");
+                "INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES (@p, 'ROSSI', 'LUCIA', @cf); INSERT INTO nos_002 (codice, pa_medi) VALUES (@p, 'VACCT01');");
             var millewin = new DAO.Millewin.Millewin();
             millewin.Connetti("TEST", "CupWeb", new Beans.User { IdMw = new Beans.IdMwUser("VACCT01"), CodiceFiscale = "VRDMRA70A01H501Z", Tipo = Eu.Teltaza.MilleCommons.Beans.TipoUtente.Utente },
                 new Utility.DBConnectionParams { HostName = "127.0.0.1", PortNumber = 5432, DataBaseName = "millewin", UserName = "millewin", UserPassword = "millewin" });

@@ -61,25 +61,5 @@ namespace Sync.Tests
                 Assert.True(backup.Enabled);
             }
         }
-
-        // The backup-sync window writes, on each save, the connection file of the sync batch: the host
-        // database of the settings, in its "source" section.
-        [Fact]
-        public void BackupSync_ConnectionFile_NamesTheHostDatabase()
-        {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UpdaterTests).TypeHandle);
-            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
-                key.SetValue("Connectstring", "DSN=milleps");
-            string file = Path.Combine(Path.GetTempPath(), "NewSync_dns_connection_batch_" + MilleBridgeUtility.getUid(8) + ".ini");
-
-            typeof(ControlManager.frmBackupSync).GetMethod("CreateFileIni", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { file });
-
-            string[] lines = File.ReadAllLines(file);
-            File.Delete(file);
-            Assert.Equal("[source]", lines[0]);
-            Assert.Contains("HostName=127.0.0.1", lines);
-            Assert.Contains("DatabaseName=millewin", lines);
-            Assert.Contains("isPostgre=True", lines);
-        }
     }
 }

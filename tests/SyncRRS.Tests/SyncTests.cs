@@ -45,22 +45,31 @@ namespace SyncRRS.Tests
             return new JwtSecurityTokenHandler().WriteToken(token);
         }
 
-        internal static void Sql(string cs, string sql)
+        internal static void Sql(string cs, string sql, params object[] values)
         {
             using (var c = new NpgsqlConnection(cs))
             {
                 c.Open();
-                using (var cmd = new NpgsqlCommand(sql, c)) cmd.ExecuteNonQuery();
+                using (var cmd = Command(sql, c, values)) cmd.ExecuteNonQuery();
             }
         }
 
-        internal static object Scalar(string cs, string sql)
+        internal static object Scalar(string cs, string sql, params object[] values)
         {
             using (var c = new NpgsqlConnection(cs))
             {
                 c.Open();
-                using (var cmd = new NpgsqlCommand(sql, c)) return cmd.ExecuteScalar();
+                using (var cmd = Command(sql, c, values)) return cmd.ExecuteScalar();
             }
+        }
+
+        // The values as @p0, @p1, ...
+        private static NpgsqlCommand Command(string sql, NpgsqlConnection c, object[] values)
+        {
+            var cmd = new NpgsqlCommand(sql, c);
+            for (int i = 0; i < values.Length; i++)
+                cmd.Parameters.AddWithValue("p" + i, values[i]);
+            return cmd;
         }
 
         private const string Ws2 = "Host=127.0.0.1;Database=millewin_ws2;Username=millewin;Password=millewin";
@@ -95,20 +104,20 @@ namespace SyncRRS.Tests
             Clean();
             foreach (string db in new[] { Local, Ws2 })
                 Sql(db, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
-                        $"VALUES ('{doctor}', 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now())");
-            Sql(Local, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Bianchi', 'Luca', '1980-05-01', now(), now()); " +
-                       $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+                        "VALUES (@p0, 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now())", doctor);
+            Sql(Local, "INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES (@p0, 'Bianchi', 'Luca', '1980-05-01', now(), now()); " +
+                       "INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES (@p0, @p1, now(), now())", patient, doctor);
             using (var cloud = new NewRRSCloudStub("http://127.0.0.1:5081/", Cloud))
             {
                 Assert.Equal("", Sync(cloud, Local, doctor));
-                Assert.Equal("Bianchi", Scalar(Cloud, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+                Assert.Equal("Bianchi", Scalar(Cloud, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
                 Assert.Equal("", Sync(cloud, Ws2, doctor));
-                Assert.Equal("Bianchi", Scalar(Ws2, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+                Assert.Equal("Bianchi", Scalar(Ws2, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
 
-                Sql(Ws2, $"UPDATE pazienti SET cognome = 'Verdi', data_upd = now(), time_last = now() WHERE codice = '{patient}'");
+                Sql(Ws2, "UPDATE pazienti SET cognome = 'Verdi', data_upd = now(), time_last = now() WHERE codice = @p0", patient);
                 Assert.Equal("", Sync(cloud, Ws2, doctor));
                 Assert.Equal("", Sync(cloud, Local, doctor));
-                Assert.Equal("Verdi", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+                Assert.Equal("Verdi", Scalar(Local, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
             }
             Clean();
         }
@@ -119,9 +128,9 @@ namespace SyncRRS.Tests
             Clean();
             foreach (string db in new[] { Local, Ws2 })
                 Sql(db, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
-                        $"VALUES ('{doctor}', 'Marco', 'Neri', 'T', 'NREMRC60B02F205Y', now(), now(), now(), now(), now())");
-            Sql(Ws2, $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
-                     $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+                        "VALUES (@p0, 'Marco', 'Neri', 'T', 'NREMRC60B02F205Y', now(), now(), now(), now(), now())", doctor);
+            Sql(Ws2, "INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES (@p0, 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
+                     "INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES (@p0, @p1, now(), now())", patient, doctor);
         }
 
         [Fact]
@@ -138,7 +147,7 @@ namespace SyncRRS.Tests
                 .Invoke(null, new object[] { new[] { "SyncNewRRSExe.class", "doWork", doctor, "millewin_ws2", "+", "while", "1", "getState" } });
 
             Assert.Equal("0", output.ToString().Trim());
-            Assert.Equal("Gialli", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+            Assert.Equal("Gialli", Scalar(Local, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
             Clean();
         }
 
@@ -148,9 +157,9 @@ namespace SyncRRS.Tests
             const string doctor = "RRS0004", patient = "RRSP004";
             Clean();
             Sql(Local, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
-                       $"VALUES ('{doctor}', 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now()); " +
-                       $"INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES ('{patient}', 'Bianchi', 'Luca', '1980-05-01', now(), now()); " +
-                       $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now())");
+                       "VALUES (@p0, 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now()); " +
+                       "INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES (@p1, 'Bianchi', 'Luca', '1980-05-01', now(), now()); " +
+                       "INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES (@p1, @p0, now(), now())", doctor, patient);
             // Under the name SyncMLUtility opens (with its trailing separator, which Mono keeps as another key in memory).
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ElsaVel\"))
             {
@@ -170,7 +179,7 @@ namespace SyncRRS.Tests
                 var remote = ClientNewRRS.CreateInstance(ref userid, "rrsuser|cnJzcHdk", true, NullLogger.Instance);
                 Assert.Equal("", new Synchro(NullLogger.Instance, null).Synchro_Doctor(doctor, new MilleRRS(connection, false, NullLogger.Instance), remote, Synchro.synchro_type.FULL).Result);
                 remote.Close();
-                Assert.Equal("Bianchi", Scalar(Cloud, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+                Assert.Equal("Bianchi", Scalar(Cloud, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
             }
             Clean();
         }
@@ -191,7 +200,7 @@ namespace SyncRRS.Tests
             for (int i = 0; i < 600 && component.getState() == "1"; i++) Thread.Sleep(100);
 
             Assert.Equal("0", component.getState());
-            Assert.Equal("Gialli", Scalar(Local, $"SELECT cognome FROM pazienti WHERE codice = '{patient}'"));
+            Assert.Equal("Gialli", Scalar(Local, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
             Clean();
         }
 

@@ -19,7 +19,7 @@ namespace Utility
             public ODBCDSN(string name, string driver, Dictionary<string, string> values)
             {
                 _name = name; _driver = driver ?? string.Empty;
-                _values = new Dictionary<string, string>(values, StringComparer.OrdinalIgnoreCase);
+                _values = values.GroupBy(v => v.Key, StringComparer.OrdinalIgnoreCase).ToDictionary(g => g.Key, g => g.First().Value, StringComparer.OrdinalIgnoreCase);
             }
 
             private string Value(params string[] names) =>
