@@ -35,6 +35,7 @@ namespace Clients.Tests
             {
                 dsn.SetValue("Servername", "127.0.0.1"); dsn.SetValue("Port", "5432"); dsn.SetValue("Database", "millewin");
                 dsn.SetValue("Username", "millewin"); dsn.SetValue("Password", "millewin");
+                dsn.SetValue("port", "5432"); // as db/registry ships it, beside Port
             }
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Freenet"))
             {
