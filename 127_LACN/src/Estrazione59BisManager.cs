@@ -663,6 +663,8 @@ namespace LACN
         private LoginType GetX1V1LoginType()
         {
             X1V1.X1V1 X1V1Proxy = new X1V1.X1V1();
+            // the gateway of the project the flow is queued under (DOGE), for the doctor's region
+            X1V1Proxy.Init("DOGE", millewin.User.CodiceRegione);
             LoginType loginType = LoginType.None;
             X1V1.LoginMode loginMode = X1V1Proxy.GetLoginMode();
             switch (loginMode)
@@ -1226,6 +1228,7 @@ namespace LACN
         {
             using (X1V1.X1V1 X1V1Proxy = new X1V1.X1V1())
             {
+                X1V1Proxy.Init("DOGE", millewin.User.CodiceRegione);
                 X1V1Proxy.Log = log;
                 X1V1Proxy.LogDir = logdir;
 

@@ -1,7 +1,8 @@
 // The main window of MilleACN, missing from the first commit: written from its uses (Program.Main,
 // the forms reading its session values) and from the start protocol of the host (141's plug-in
 // starts MilleACN_2.0.exe with "<user name> <password> <region code>"). It signs the user in with
-// those arguments through DAO's LoginManager and keeps the values the forms share.
+// those arguments through DAO's LoginManager and keeps the values the forms share, the regional
+// service among them from the region code.
 using System;
 using System.Windows.Forms;
 using DAO;
@@ -63,7 +64,21 @@ namespace MilleACN
                 }
             }
             Globals.Credentials = new DAO.CredenzialiManager(Globals.Millewin);
+            ImpostaSessione(args.Length > 3 ? args[3] : string.Empty);
             Text += " [" + ((Beans.User)Globals.User).Username + "]";
+        }
+
+        /// <summary>
+        /// The regional service the certificates go to, from the region code the host starts it with (its first three
+        /// digits; 141 passes "0200"): NORNEZA's SISS (030), the Lanvedor MEDIR services (200, loaded from
+        /// Lanvedor.Services.dll), NORLEBEX (060, as 188's MedicalCertificate reads it). enable_PROXY has no source.
+        /// </summary>
+        public static void ImpostaSessione(string codiceRegione)
+        {
+            SissActive = codiceRegione.StartsWith("030");
+            CalledFromNORLEBEX = codiceRegione.StartsWith("060");
+            CalledFromMedir = codiceRegione.StartsWith("200");
+            LanvedorInstance = CalledFromMedir ? LanvedorUtils.CreateInstance() : null;
         }
     }
 }

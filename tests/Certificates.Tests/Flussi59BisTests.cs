@@ -108,6 +108,16 @@ namespace Certificates.Tests
             }
         }
 
+        // An X1V1 ASL (101, Belluno): the flow goes through X1V1, with the login mode its gateway asks for.
+        [Fact]
+        public void AnX1V1AslSendsThroughX1V1WithTheGatewaysLoginMode()
+        {
+            var millewin = new DAO.Millewin.Millewin();
+            millewin.Connetti("1.01", string.Empty, Medico, Db);
+            var mode = new Estrazione59BisManager(millewin, Estrazione59BisManager.ASL_BELLUNO).GetSendMode();
+            Assert.Equal((SendModeType.X1V1, LoginType.UsernamePassword), (mode.Type, mode.Login));
+        }
+
         [Fact]
         public void SavingTheFlowToFileWritesTheDoctorAndEachPatientsVisits()
         {

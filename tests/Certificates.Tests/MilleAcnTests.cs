@@ -98,15 +98,17 @@ namespace Certificates.Tests
             }
         }
 
-        // 199's MEDIR path (INPSMgr when called from the Lanvedor services): LanvedorUtils loads Lanvedor.Services.dll
-        // as 199 does, and its LanvedorNORVATEC sends the certificate to INPS with the doctor's credentials and gives back
-        // the receipt, printed for the worker; then cancels it.
+        // 199's MEDIR path (INPSMgr when called from the Lanvedor services): started for region 200, frmMain loads
+        // Lanvedor.Services.dll, and its LanvedorNORVATEC sends the certificate to INPS with the doctor's credentials (the
+        // stand-in's certificate as SOGEI/SanitelCF.cer) and gives back the receipt, printed for the worker; then cancels it.
         [Fact]
         public void TheLanvedorServicesSendAndCancelTheCertificate()
         {
             using (Session(18194))
             {
-                var lanvedor = LanvedorUtils.CreateInstance();
+                frmMain.ImpostaSessione("2000");
+                Assert.True(frmMain.CalledFromMedir && !frmMain.SissActive);
+                var lanvedor = frmMain.LanvedorInstance;
                 var data = Certificato();
                 string file = LanvedorUtils.inviaCertificato(lanvedor, Medico.CodiceFiscale, data);
                 Assert.False(string.IsNullOrEmpty(data.Receipt.IdCertificato));
@@ -116,7 +118,7 @@ namespace Certificates.Tests
             }
         }
 
-        // 199 jobs 1-2 under SISS (frmCompilaInps, FrmAnnullaInps when frmMain.SissActive): the certificate goes as a GCM
+        // 199 jobs 1-2 under SISS (frmCompilaInps, FrmAnnullaInps when frmMain.SissActive, started for region 030): the certificate goes as a GCM
         // request through the host's SISS session (signed in on the host bus) to the SISS middleware, which answers its
         // id; the cancellation answers its cancellation id; a second cancellation is refused with SISS's exceptions.
         [Fact]
@@ -134,6 +136,8 @@ namespace Certificates.Tests
                     // The host signs in; its bus answers 400 once the session is made, as the sign-in page cannot be opened
                     // on a test machine (no desktop URL opener).
                     try { global::Utility.NorvatecNotificationHelper.NotificaEvento("SISS_LOGIN", "mmg-client|segreto", ""); } catch (Exception e) when (e.Message == "Bad Request") { }
+                    frmMain.ImpostaSessione("0300");
+                    Assert.True(frmMain.SissActive && !frmMain.CalledFromMedir);
                     var data = Certificato();
                     var siss = new MilleACN.SissTranslate.CertificatoMalattia();
                     siss._send_data_to_siss(data, "COMPILE", "P199", Globals.Millewin, out bool inviato);
