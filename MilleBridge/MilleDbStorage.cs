@@ -248,7 +248,7 @@ namespace MilleBridge
         /// <summary>Guest users (sono_ospite S); with a holder, only the guests linked to it in figure.</summary>
         public List<users> LoadUsersOspiti(string titolare = null)
         {
-            return Query<users>("SELECT * FROM users u WHERE u.sono_ospite = 'S' AND (@t IS NULL OR u.userid IN (SELECT ut_code FROM figure WHERE fi_medi = @t)) ORDER BY u.userid",
+            return Query<users>("SELECT * FROM users u WHERE u.sono_ospite = 'S' AND (@t IS NULL OR u.userid IN (SELECT fi_medi FROM figure WHERE ut_code = @t)) ORDER BY u.userid",
                 new NpgsqlParameter("t", NpgsqlTypes.NpgsqlDbType.Text) { Value = (object)titolare ?? DBNull.Value });
         }
 
@@ -356,11 +356,18 @@ namespace MilleBridge
         private static int Upsert(NpgsqlConnection cnn, NpgsqlTransaction tx, object row)
         {
             var table = row.GetType().Name;
-            var props = row.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanRead).ToList();
             var keys = Keys.TryGetValue(table, out var k) ? k : new[] { "rowid" };
-            var values = props.Where(p => !keys.Contains(p.Name)).ToList();
             using (var cmd = new NpgsqlCommand { Connection = cnn, Transaction = tx })
             {
+                // Only the table's columns: a bean may carry other properties (cart_immagini.userIdMw)
+                cmd.CommandText = "SELECT attname FROM pg_attribute WHERE attrelid = @table::regclass AND attnum > 0 AND NOT attisdropped";
+                cmd.Parameters.AddWithValue("table", table);
+                var columns = new HashSet<string>();
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read()) columns.Add(reader.GetString(0));
+                cmd.Parameters.Clear();
+                var props = row.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanRead && columns.Contains(p.Name.ToLowerInvariant())).ToList();
+                var values = props.Where(p => !keys.Contains(p.Name)).ToList();
                 foreach (var p in props)
                     cmd.Parameters.Add(new NpgsqlParameter(p.Name, p.GetValue(row) ?? DBNull.Value));
                 var where = string.Join(" AND ", keys.Select(c => c + " = @" + c));

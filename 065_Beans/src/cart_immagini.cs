@@ -32,7 +32,7 @@ public class cart_immagini
 		}
 
 	// Named by Freenet (050), which writes the row with its opening date and user
-	public DateTime data_open { get; set; }
+	public DateTime? data_open { get; set; }
 	public string userid { get; set; }
 
 	/// <summary>

@@ -76,7 +76,7 @@ namespace Clients.Tests
         }
 
         [Fact]
-        public void AcquisisciPaziente_CreatesTheColleagueAsAGuestTheUserListsRead()
+        public void AcquisisciPaziente_CreatesTheColleagueAsAGuestOnceTheUserListsRead()
         {
             var client = new FreenetClientNet45Impl();
             string colleague = client.GetToken(server.TokenUrl, "millewin", "local", "freenet", cfRemote, cfRemote);
@@ -85,7 +85,9 @@ namespace Clients.Tests
             var com = new FreenetCli.FreenetCli();
             com.freenet_connetti(cfDoctor, "");
 
-            // (the record's patient is not written: PrilaVia's template of the patient's data is lost)
+            // (the record's patient is not written: PrilaVia's template of the patient's data is lost); a second
+            // bring-in finds the guest the first made
+            Record.Exception(() => com.freenet_acquisisci_paziente("", id, cfRemote));
             Record.Exception(() => com.freenet_acquisisci_paziente("", id, cfRemote));
 
             var guest = new UserAdapter(GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString())).GetList().Single(u => u.CodiceFiscale == cfRemote && u.SonoOspite);

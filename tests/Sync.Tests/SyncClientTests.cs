@@ -63,6 +63,31 @@ namespace Sync.Tests
         }
 
         [Fact]
+        public void ComSync_SyncPatient_UploadsAPatientWithItsAttachment()
+        {
+            // 196 MwSyncCom as the host calls it; the attachment row has no opening date, and its bean a property that is no column (userIdMw).
+            using (var local = new MilleDbStorage(SyncMLLibCommonTests.Db))
+                Assert.True(local.SaveBeans(new List<object> { new pazienti { codice = patient, cognome = "ROSA", nome = "LINA" }, new nos_002 { codice = patient, pa_medi = doctor } }));
+            Sql(SyncMLLibCommonTests.Db, "INSERT INTO cart_immagini (codice, rowid, tabella, tipo, userid, data_upd, time_last) SELECT codice, codice, 'cart_visite', 'i', pa_medi, now(), now() FROM nos_002 WHERE codice = @p");
+            var com = new SyncCom.ComSync();
+            Assert.True(com.InitWithUserid("rrsuser", Deda32W0.rrs_pwd_crypt("rrspwd"), doctor));
+
+            Assert.True(com.SyncPatient(new Beans.IdMwPatient(patient).IdEsa, false, false));
+            Assert.Equal(doctor, Sql(Cloud, "SELECT userid FROM cart_immagini WHERE codice = @p"));
+        }
+
+        private object Sql(DBConnectionParams db, string sql)
+        {
+            using (var cnn = new Npgsql.NpgsqlConnection(db.ConnectionString()))
+            using (var cmd = new Npgsql.NpgsqlCommand(sql, cnn))
+            {
+                cnn.Open();
+                cmd.Parameters.AddWithValue("p", patient);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
         public void DischargePatients_DownloadsAPatientOnlyOnTheCloud()
         {
             using (var cloud = new MilleDbStorage(Cloud))
@@ -106,6 +131,7 @@ namespace Sync.Tests
             foreach (var db in new[] { SyncMLLibCommonTests.Db, Cloud })
                 using (var storage = new MilleDbStorage(db))
                 {
+                    Sql(db, "DELETE FROM cart_immagini WHERE codice = @p");
                     new MilleBridge.Adapter.PazienteAdapter(db).DeletePatient(patient, true);
                     storage.DeleteGettoni(patient);
                     storage.SqlExecute("DELETE FROM user_opzioni WHERE userid = '" + doctor + "'");

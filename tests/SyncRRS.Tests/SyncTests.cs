@@ -72,7 +72,7 @@ namespace SyncRRS.Tests
             foreach (string cs in new[] { Local, Cloud, Ws2 })
                 Sql(cs, "DELETE FROM gettoni WHERE info_id LIKE 'RRS%'; DELETE FROM nos_002 WHERE codice LIKE 'RRSP%'; " +
                         "DELETE FROM pazienti WHERE codice LIKE 'RRSP%'; DELETE FROM users WHERE userid LIKE 'RRS%' OR userid = '0000008'; " +
-                        "DELETE FROM figure WHERE fi_medi LIKE 'RRS%'; DELETE FROM delstory WHERE userid LIKE 'RRS%'");
+                        "DELETE FROM figure WHERE fi_medi LIKE 'RRS%'; DELETE FROM delstory WHERE userid LIKE 'RRS%'; DELETE FROM autorizzazioni WHERE codice LIKE 'RRSP%'");
         }
 
         private static string Sync(NewRRSCloudStub cloud, string db, string doctor)
@@ -207,6 +207,30 @@ namespace SyncRRS.Tests
                 var remote = new ClientNewRRS("RSSNNA70A41H501X", Jwt("RSSNNA70A41H501X"), NullLogger.Instance, "http://127.0.0.1:5082/");
                 string result = new Synchro(NullLogger.Instance, null).Synchro_Doctor("RRS0003", new MilleRRS(connection, false, NullLogger.Instance), remote, Synchro.synchro_type.FULL).Result;
                 Assert.Equal("concurrent_synchronization", result);
+            }
+            Clean();
+        }
+
+        [Fact]
+        public void The_download_search_lists_the_cloud_patients_with_their_doctors_name()
+        {
+            // FormDonwloadPatients' "Cerca": the cloud's patient list, its doctor column made by the database's string().
+            const string doctor = "RRS0006", patient = "RRSP006";
+            Clean();
+            Sql(Cloud, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
+                       $"VALUES ('{doctor}', 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now()); " +
+                       $"INSERT INTO pazienti(codice, cognome, nome, nascita, pa_convenzione, data_upd, time_last) VALUES ('{patient}', 'Bianchi', 'Luca', '1980-05-01', 'S', now(), now()); " +
+                       $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now()); " +
+                       $"INSERT INTO autorizzazioni(codice, tipo, attivata) VALUES ('{patient}', 'collaboratori', '1')");
+            using (var cloud = new NewRRSCloudStub("http://127.0.0.1:5085/", Cloud))
+            {
+                var remote = new ClientNewRRS("RSSNNA70A41H501X", Jwt("RSSNNA70A41H501X"), NullLogger.Instance, cloud.BaseUrl);
+                var box = new Box();
+                foreach (var p in new[] { ("cognome", "BIAN"), ("nome", ""), ("codice_fiscale", ""), ("pa_medi", doctor), ("LP", "NO"), ("H12", "YES") })
+                    box.Parameters[p.Item1] = p.Item2;
+                byte[] list = remote.get_download_patients_list(box).Result.Data["list_patients"].ToByteArray();
+                remote.Close();
+                Assert.Contains("Rossi Anna", System.Text.Encoding.UTF8.GetString(list));
             }
             Clean();
         }
