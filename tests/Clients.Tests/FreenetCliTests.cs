@@ -73,6 +73,25 @@ namespace Clients.Tests
             Assert.Equal("Viola", (string)sent.Root.Element("dati").Element("anagrafica").Element("cognome"));
         }
 
+        [Fact]
+        public void AcquisisciPaziente_CreatesTheColleagueAsAGuestOnceTheUserListsRead()
+        {
+            var client = new FreenetClientNet45Impl();
+            string colleague = client.GetToken(server.TokenUrl, "millewin", "local", "freenet", cfRemote, cfRemote);
+            string id = client.Update(server.BaseUrl, colleague, new FreenetData { Appid = "freenet", Applicant = cfRemote, Owner = cfRemote,
+                Data = "<cartella><assistito><codice_fiscale>" + cfPatient + "B</codice_fiscale><ssn>S</ssn></assistito></cartella>" }).Data;
+            var com = new FreenetCli.FreenetCli();
+            com.freenet_connetti(cfDoctor, "");
+
+            // (the record's patient is not written: PrilaVia's template of the patient's data is lost); a second
+            // bring-in finds the guest the first made
+            for (int i = 0; i < 2; i++)
+                Assert.Contains("Codice Fiscale non definito", Record.Exception(() => com.freenet_acquisisci_paziente("", id, cfRemote)).Message);
+
+            var guest = new UserAdapter(GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString())).GetList().Single(u => u.CodiceFiscale == cfRemote && u.SonoOspite);
+            Assert.Equal(7, guest.IdMw.IdStr.Length);
+        }
+
         void Sql(params string[] statements)
         {
             using (var cnn = new NpgsqlConnection(Cs))
