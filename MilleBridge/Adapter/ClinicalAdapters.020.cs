@@ -15,8 +15,7 @@ namespace MilleBridge.Adapter
         /// Vaccinations of the patients given (all when null) recorded by the user (any when null),
         /// done (or, when not done, opened) between the dates, of the codes given (vaccine or product
         /// code, all when null) and none of the excluded ones. The kind: Eseguiti/Eseguiti_Vuoti/Pregresse
-        /// only the done ones, DaFare/Rimanenti only those still to do, any other all. Each carries
-        /// the place and the ASL flag read from fatto_io.
+        /// only the done ones, DaFare/Rimanenti only those still to do, any other all.
         /// </summary>
         public List<Vaccino> GetVaccini(List<IIdMw> pazienti, string idUtente, DateTime? dataDa, List<string> codici, DateTime? dataA, TipoEstrazioneVaccino tipo, List<string> codiciEsclusi)
         {
@@ -30,14 +29,7 @@ namespace MilleBridge.Adapter
             return Storage.Query<cart_vaccini>(sql + " ORDER BY coalesce(va_data, data_open), rowid",
                 MilleDbStorage.P("tutti", pazienti == null), PerPaziente.Ids(pazienti), MilleDbStorage.P("u", idUtente), MilleDbStorage.P("da", dataDa), MilleDbStorage.P("a", dataA),
                 MilleDbStorage.P("tutticod", codici == null), PerPaziente.Codes(codici), new NpgsqlParameter("esclusi", (codiciEsclusi ?? new List<string>()).ToArray()))
-                .Select(r =>
-                {
-                    var v = ToBean(r);
-                    var luogo = Utils.StringToLuogoEsecuzioneVaccino(r.fatto_io);
-                    v.Luogo = luogo.Key;
-                    v.FornitoDaAsl = luogo.Value;
-                    return v;
-                }).ToList();
+                .Select(ToBean).ToList();
         }
     }
 }

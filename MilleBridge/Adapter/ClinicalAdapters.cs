@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Beans;
 using MilleBridge.Adapter.Abstract;
 using MilleBridge.Adapter.Interface;
@@ -85,6 +86,10 @@ namespace MilleBridge.Adapter
             if (v != null)
                 v.IdEsterno = Storage.Scalar("SELECT valore FROM cart_virtual WHERE codice = @c AND virtual_id = 'vaccino' AND virtual_sub_id = @r AND item_id = 'id_vaccino_esterno' ORDER BY data_open DESC LIMIT 1",
                     MilleDbStorage.P("c", idPaziente), MilleDbStorage.P("r", id)) as string;
+            // The reason kept with the extra data (cart_vaccini_info, as SetInformazioniAggiuntiveVaccino writes it).
+            if (v != null && Storage.Scalar("SELECT motivo_vaccinazione FROM cart_vaccini_info WHERE codice = @c AND rowid_vaccino = @r",
+                    MilleDbStorage.P("c", idPaziente), MilleDbStorage.P("r", id)) is string motivo && motivo.Length > 0)
+                v.MotivoVaccinazione.Add(motivo);
             return v;
         }
 
@@ -95,6 +100,7 @@ namespace MilleBridge.Adapter
             Id = r.rowid, IdPaziente = r.codice, IdPazienteMw = PatientId(r.codice), IdMedico = UserId(r.userid), IdMedicoResponsabile = UserId(r.userid),
             CodiceVaccino = r.va_code, CodiceCodifa = r.co_codifa, Descrizione = r.co_des, Lotto = r.lotto, Dose = r.dose, Note = r.va_note,
             FlagReazioniAvverse = r.flag_reazioni_avverse, DataEsecuzione = r.va_data, DataScadenza = r.va_scad, DataAggiornamento = r.data_upd,
+            Luogo = Utils.StringToLuogoEsecuzioneVaccino(r.fatto_io).Key, FornitoDaAsl = Utils.StringToLuogoEsecuzioneVaccino(r.fatto_io).Value, MotivoVaccinazione = new List<string>(),
         };
     }
 

@@ -97,6 +97,9 @@ namespace MilleBridge.Adapter
                 Password = u.parola,
                 Email = u.email,
                 CodiceRegionale = u.codice_regionale,
+                // the installation's region (opzioni\regione) and the user's ASL, as the host keeps them
+                CodiceRegione = Storage.GetRecuperaCodiceRegione(),
+                CodiceAsl = u.ut_usl,
                 SonoOspite = u.sono_ospite == "S",
                 Tipo = Utils.StringToTipoUtente(u.tipo_utente),
                 DataAggiornamento = u.data_upd,

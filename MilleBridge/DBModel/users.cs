@@ -12,6 +12,7 @@ namespace MilleBridge.DBModel
         public string ut_cf { get; set; }
         public string email { get; set; }
         public string codice_regionale { get; set; }
+        public string ut_usl { get; set; }
         public string tipo_utente { get; set; }
         public string sono_ospite { get; set; }
         public string mw_attivazione { get; set; }

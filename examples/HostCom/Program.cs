@@ -46,7 +46,8 @@ namespace HostCom
                 string repeatWhile = call.Count > 2 && call[0] == "while" ? call[1] : null;
                 string name = call.ElementAtOrDefault(repeatWhile == null ? 0 : 2);
                 string[] values = call.Skip(repeatWhile == null ? 1 : 3).ToArray();
-                MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == values.Length);
+                // The class's own methods, then those of its COM interfaces (a method the class implements explicitly).
+                MethodInfo method = type.GetMethods().Concat(type.GetInterfaces().SelectMany(i => i.GetMethods())).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == values.Length);
                 if (method == null)
                 {
                     Console.Error.WriteLine("no method " + name + " with " + values.Length + " arguments on " + type.FullName);

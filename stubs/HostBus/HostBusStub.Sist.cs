@@ -5,7 +5,8 @@
 // exemptions) of the doctor signed in to SIST (SIST_LOGIN "cf|code|asl"): the doctor's patients at a date
 // (SIST_GetListaAssistitiMedico), those with exemptions (SIST_GetListaEsenti), the patients matching
 // "cf|nome|cognome|dataNascita" (SIST_GetAssistibili). SIST_SetVaccinazione keeps the vaccinations of the
-// database's patients, refusing a repeat (L00010, with the held id) and missing data.
+// database's patients, refusing a repeat (L00010, with the held id) and missing data; SIST_UpdateVaccinazione
+// and SIST_DeleteVaccinazione change or cancel a kept one by its id (an unknown id is refused, L00011).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -95,12 +96,28 @@ namespace HostBus
                         return Errore("L00002", "Assistito " + v["codiceFiscaleAssistito"] + " non presente in anagrafe", null);
                     lock (vaccinazioni)
                     {
-                        JObject presente = vaccinazioni.FirstOrDefault(x => new[] { "codiceFiscaleAssistito", "codiceAIC", "dataVaccinazione" }.All(c => (string)x[c] == (string)v[c]));
+                        JObject presente = vaccinazioni.FirstOrDefault(x => x["annullata"] == null && new[] { "codiceFiscaleAssistito", "codiceAIC", "dataVaccinazione" }.All(c => (string)x[c] == (string)v[c]));
                         if (presente != null)
                             return Errore("L00010", "Vaccinazione gia' presente", (string)presente["idVaccinazione"]);
                         v["idVaccinazione"] = "VAC" + (vaccinazioni.Count + 1).ToString("D8");
                         vaccinazioni.Add(v);
                         return new JObject { ["successo"] = new JObject { ["esito"] = "OK", ["idVaccinazione"] = v["idVaccinazione"] } }.ToString();
+                    }
+                case "SIST_UpdateVaccinazione":
+                case "SIST_DeleteVaccinazione":
+                    JObject richiesta = JObject.Parse(data);
+                    string id = (string)(richiesta["idProgrVaccinazione"] ?? richiesta["idVaccinazione"]);
+                    lock (vaccinazioni)
+                    {
+                        JObject tenuta = vaccinazioni.FirstOrDefault(x => x["annullata"] == null && (string)x["idVaccinazione"] == id);
+                        if (tenuta == null)
+                            return Errore("L00011", "Vaccinazione " + id + " non presente", null);
+                        if (evento == "SIST_DeleteVaccinazione")
+                            tenuta["annullata"] = true;
+                        else
+                            foreach (JProperty campo in richiesta.Properties().Where(c => c.Name != "idProgrVaccinazione"))
+                                tenuta[campo.Name == "codiceAic" ? "codiceAIC" : campo.Name] = campo.Value;
+                        return new JObject { ["successo"] = new JObject { ["esito"] = "OK", ["idVaccinazione"] = id } }.ToString();
                     }
                 default:
                     return null;

@@ -53,20 +53,42 @@ namespace FSE.Tests
             }
         }
 
-        // 047 GartaVo.GetStatoFSE asks the status with no credentials (the wrapper's own Dao(null)).
+        // 047 GartaVo.GetStatoFSE asks the status with no credentials (the wrapper's own Dao(null)) for the doctor
+        // of that tax code, in his region (the installation's, opzioni\regione) and ASL (users.ut_usl).
         [Fact]
         public void RegionalFse_StatusNamesThePatientSummary()
         {
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
+                key.SetValue("Connectstring", "DSN=fse_tests");
+            using (var dsn = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ODBC\ODBC.INI\fse_tests"))
+                foreach (var (name, value) in new[] { ("Servername", "127.0.0.1"), ("Port", "5432"), ("Database", "millewin"), ("Username", "millewin"), ("Password", "millewin") })
+                    dsn.SetValue(name, value);
+            Sql("INSERT INTO users (userid, ut_cf, ut_usl) VALUES (@u, @cf, '201'); INSERT INTO elenco_tabelle (tabella, chiave1) VALUES (@t, '200')");
             using (var stub = new FseIniStub(NewUrl()))
+            try
             {
                 Configure(stub.BaseUrl);
-                var wrapper = new MilleFSEWrapper.MilleFSEWrapper("LANVEDOR", "MDCFSC70A01H501X", "200", "201");
+                var wrapper = new MilleFSEWrapper.MilleFSEWrapper("LANVEDOR", "VRGFSE70A01H501X", "200", "201");
                 var credentials = new Dictionary<string, object> { { "username", "mario" }, { "password", "pw" } };
-                string id = (string)XDocument.Parse(wrapper.MetadataReport("MDCFSC70A01H501X", "RSSMRA80A01H501U", credentials, "UFNT", null, "PSS", "N", "protocollo", "43")).Root.Element("Message");
+                string id = (string)XDocument.Parse(wrapper.MetadataReport("VRGFSE70A01H501X", "RSSMRA80A01H501U", credentials, "UFNT", null, "PSS", "N", "protocollo", "43")).Root.Element("Message");
 
-                var status = XDocument.Parse(wrapper.GetFseStatus("MDCFSC70A01H501X", "RSSMRA80A01H501U")).Root;
-                Assert.Equal("OK", (string)status.Element("Code"));
+                var status = XDocument.Parse(new Elvetia.Lanvedor.Services.GartaVo().GetStatoFSE("RSSMRA80A01H501U", "VRGFSE70A01H501X")).Root;
+                Assert.Equal(("OK", "200"), ((string)status.Element("Code"), (string)status.Element("CountyCode")));
                 Assert.Equal(id, (string)status.Element("DocumentIDPSS"));
+            }
+            finally
+            {
+                Sql("DELETE FROM users WHERE userid = @u; DELETE FROM elenco_tabelle WHERE tabella = @t AND chiave1 = '200'");
+            }
+        }
+
+        private static void Sql(string sql)
+        {
+            using (var cnn = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin"))
+            using (var cmd = new Npgsql.NpgsqlCommand(sql, cnn) { Parameters = { new Npgsql.NpgsqlParameter("u", "VREGF01"), new Npgsql.NpgsqlParameter("cf", "VRGFSE70A01H501X"), new Npgsql.NpgsqlParameter("t", @"opzioni\regione") } })
+            {
+                cnn.Open();
+                cmd.ExecuteNonQuery();
             }
         }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 
@@ -67,36 +69,54 @@ namespace PridaLix.Tests
             });
         }
 
-        // 128's registry query and 144's vaccination send answer from the host database's patients: the assistibile
-        // searched by fiscal code, and a vaccination kept once (a repeat gives SIST's L00010 with the held id).
+        // 128's registry query answers from the host database's patients; 128 job InvioVaccinazione sends a done
+        // vaccination of the doctor's patient (place and ASL supply from cart_vaccini.fatto_io) to SIST, sends it
+        // again changed as an update, and CancellaVaccinazione cancels it; a second cancel is refused by SIST.
         [Fact]
-        public void RegistryAndVaccinationsAnswerFromTheDatabasePatients()
+        public void RegistryAnswersAndAVaccinationIsSentUpdatedAndCancelled()
         {
-            string codice = "S" + Guid.NewGuid().ToString("N").Substring(0, 7), cf = "VRDLGU70" + codice.Substring(1, 7).ToUpper();
-            Sql("INSERT INTO pazienti (codice, cognome, nome, codice_fiscale, nascita) VALUES (@p0, 'Verdi', 'Luigi', @p1, '1970-03-04')", codice, cf);
+            string codice = "S" + Guid.NewGuid().ToString("N").Substring(0, 21), cf = "VRDLGU70" + codice.Substring(1, 7).ToUpper();
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\Database"))
+                key.SetValue("Connectstring", "DSN=pridalix_tests");
+            using (var dsn = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ODBC\ODBC.INI\pridalix_tests"))
+                foreach (var (name, value) in new[] { ("Servername", "127.0.0.1"), ("Port", "5432"), ("Database", "millewin"), ("Username", "millewin"), ("Password", "millewin") })
+                    dsn.SetValue(name, value);
+            Sql("INSERT INTO pazienti (codice, cognome, nome, codice_fiscale, nascita) VALUES (@p0, 'Verdi', 'Luigi', @p1, '1970-03-04');" +
+                "INSERT INTO users (userid, ut_cf, tipo_utente, ut_usl) VALUES ('VREGT01', @p2, 'T', '114'); INSERT INTO nos_002 (codice, pa_medi) VALUES (@p0, 'VREGT01');" +
+                "INSERT INTO cart_vaccini (rowid, codice, userid, va_code, fatto_io, va_data) VALUES ('VREGTV1', @p0, 'VREGT01', '0005', 'D', '2024-10-01')", codice, cf, Medico);
+            string xml = "<Evento><ELENCO_PARAMETRI><codice_mw_vaccino>0005</codice_mw_vaccino><luogo_esecuzione>1</luogo_esecuzione><id_inoculatore_mw>" + Hex("VREGT01") +
+                "</id_inoculatore_mw><id_prescrizione_mw>" + Hex("VREGTV1") + "</id_prescrizione_mw><codice_mw_categoria_rischio_vaccino/><lotto>L1</lotto><data_scadenza_lotto>2025/12/31</data_scadenza_lotto>" +
+                "<nome_farmaco>VAX</nome_farmaco><codice_minsan>012345678</codice_minsan><data_esecuzione>2024/10/01</data_esecuzione></ELENCO_PARAMETRI><Elenco_pazienti><PAZIENTE id_paziente_mw=\"" +
+                Hex(codice) + "\"><MMG><PERSONA><codice_fiscale>" + Medico + "</codice_fiscale></PERSONA></MMG></PAZIENTE></Elenco_pazienti></Evento>";
+            // The confirmation boxes the component shows are closed as the user would.
+            var closer = new Timer { Interval = 300 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close(); };
+            closer.Start();
             try
             {
+                using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+                    gate.SetValue("SIST_Invio_Vaccinazioni_Realtime", "1");
                 ConSist(com =>
                 {
-                    string xml = com.GetAssistibili(cf, "", "", "", "");
-                    Assert.Contains(">" + cf + "</codiceFiscale>", xml);
-                    Assert.Contains(">1970-03-04</dataNascita>", xml);
-
-                    var main = new Main();
-                    main.InizializzaPridaLix(Medico, "160", "114", false, null, null, true);
-                    Func<global::PridaLix.ServiceConnector.AAGCServiceNew.setVaccinazioneResItem> vaccina = () => main.Servizi.SetVaccinazione(false, "", "012345678", cf, Medico, "160114", "",
-                        "2024-10-01", "01", "L1", "2025-12-31", "", "", "", "0", "0", null, null);
-                    string id = vaccina().successo.idVaccinazione;
-                    Assert.False(string.IsNullOrEmpty(id));
-                    var ripetuta = Assert.Single(vaccina().errore);
-                    Assert.Equal(("L00010", id), (ripetuta.codice, ripetuta.idVaccinazione));
+                    Assert.Contains(">" + cf + "</codiceFiscale>", com.GetAssistibili(cf, "", "", "", ""));
+                    string id = com.InvioVaccinazione(xml);
+                    Assert.StartsWith("VAC", id);
+                    Assert.Equal(id, com.InvioVaccinazione(xml.Replace("<lotto>L1", "<lotto>L2")));
+                    Assert.Equal("true", ((IPridaLix)com).CancellaVaccinazione(xml));
+                    Assert.Equal("false", ((IPridaLix)com).CancellaVaccinazione(xml));
                 });
             }
             finally
             {
-                Sql("DELETE FROM pazienti WHERE codice = @p0", codice);
+                closer.Stop();
+                using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\mw_gate"))
+                    gate.DeleteValue("SIST_Invio_Vaccinazioni_Realtime");
+                Sql("DELETE FROM cart_vaccini WHERE codice = @p0; DELETE FROM cart_vaccini_info WHERE codice = @p0; DELETE FROM cart_immagini WHERE codice = @p0;" +
+                    "DELETE FROM nos_002 WHERE codice = @p0; DELETE FROM pazienti WHERE codice = @p0; DELETE FROM users WHERE userid = 'VREGT01'", codice);
             }
         }
+
+        private static string Hex(string s) => string.Concat(System.Text.Encoding.ASCII.GetBytes(s).Select(b => b.ToString("X2")));
 
         private static void Sql(string sql, params object[] values)
         {
