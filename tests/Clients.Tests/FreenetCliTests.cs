@@ -4,15 +4,18 @@ using System.Linq;
 using Freenet.Commons;
 using FreenetClient.Net45;
 using FreenetServer;
+using MilleBridge.Adapter;
 using Microsoft.Win32;
 using Npgsql;
+using Utility;
 using Xunit;
 
 namespace Clients.Tests
 {
     /// <summary>
     /// The COM component FreenetCli (050) as the host calls it, against the Freenet stand-in and the
-    /// host database: a doctor sends back a patient brought in from a colleague's record.
+    /// host database: a doctor sends back a patient brought in from a colleague's record, and a
+    /// bring-in creates the colleague as a guest doctor.
     /// </summary>
     public class FreenetCliTests : IDisposable
     {
