@@ -1,12 +1,16 @@
 // Stand-in for the SMTP server the mail senders (Utility.SMTPEmail.Email, DAO_BASE.MailManager)
-// deliver to: a loopback SMTP receiver without TLS or authentication that keeps every message it
-// accepts (envelope sender, recipients and the raw DATA text) in Messages. Nothing is relayed.
+// deliver to: a loopback SMTP receiver without authentication that offers STARTTLS with its own
+// certificate (SmtpServer.pfx beside it; none with startTls false) and keeps every message it accepts
+// (envelope sender, recipients, the raw DATA text and whether it came over TLS) in Messages. Nothing is relayed.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
@@ -19,12 +23,15 @@ namespace SmtpServer
             public string From;
             public List<string> To = new List<string>();
             public string Data;
+            public bool Secure;
         }
 
         private readonly TcpListener listener;
+        private readonly X509Certificate2 certificate;
 
-        public SmtpServerStub(int port)
+        public SmtpServerStub(int port, bool startTls = true)
         {
+            if (startTls) certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmtpServer.pfx"), "");
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -48,12 +55,14 @@ namespace SmtpServer
         private void Serve(TcpClient client)
         {
             using (client)
-            using (var stream = client.GetStream())
-            using (var reader = new StreamReader(stream, Encoding.ASCII))
-            using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+            try
             {
+                Stream stream = client.GetStream();
+                var reader = new StreamReader(stream, Encoding.ASCII);
+                var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
                 writer.WriteLine("220 localhost SMTP stand-in");
                 var current = new Message();
+                bool secure = false;
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
@@ -61,11 +70,23 @@ namespace SmtpServer
                     switch (command)
                     {
                         case "EHLO":
+                            if (certificate != null && !secure) writer.WriteLine("250-localhost");
+                            writer.WriteLine(certificate != null && !secure ? "250 STARTTLS" : "250 localhost");
+                            break;
                         case "HELO":
                             writer.WriteLine("250 localhost");
                             break;
+                        case "STAR":
+                            if (certificate == null || secure) goto default;
+                            writer.WriteLine("220 Ready to start TLS");
+                            var ssl = new SslStream(stream);
+                            ssl.AuthenticateAsServer(certificate, false, SslProtocols.Tls12, false);
+                            reader = new StreamReader(ssl, Encoding.ASCII);
+                            writer = new StreamWriter(ssl, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
+                            secure = true;
+                            break;
                         case "MAIL":
-                            current = new Message { From = Address(line) };
+                            current = new Message { From = Address(line), Secure = secure };
                             writer.WriteLine("250 OK");
                             break;
                         case "RCPT":
@@ -81,7 +102,7 @@ namespace SmtpServer
                             }
                             current.Data = data.ToString();
                             Messages.Enqueue(current);
-                            Console.WriteLine("Mail from " + current.From + " to " + string.Join(", ", current.To) + ", " + current.Data.Length + " characters");
+                            Console.WriteLine("Mail from " + current.From + " to " + string.Join(", ", current.To) + ", " + current.Data.Length + " characters" + (current.Secure ? ", over TLS" : ""));
                             writer.WriteLine("250 OK queued");
                             break;
                         case "QUIT":
@@ -97,6 +118,8 @@ namespace SmtpServer
                     }
                 }
             }
+            catch (IOException) { }
+            catch (AuthenticationException) { }
         }
 
         private static string Address(string line)

@@ -178,6 +178,8 @@ namespace Certificates.Tests
                     key.SetValue("smtpMailFrom", "studio@medico.example");
                 }
                 ManagerProxy.getInstance().PropertiesManager.setResourceForNation("", "smtpMailServerPort", smtp.Port.ToString());
+                // The send asks for SSL: the stand-in's own certificate is trusted (as README's cert-sync does).
+                System.Net.ServicePointManager.ServerCertificateValidationCallback = (s, c, chain, e) => c.GetCertHashString() == new System.Security.Cryptography.X509Certificates.X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmtpServer.cer")).GetCertHashString();
                 string file = Path.Combine(Path.GetTempPath(), "certificato199.pdf");
                 File.WriteAllText(file, "%PDF-1.4 certificato di Rossi");
 

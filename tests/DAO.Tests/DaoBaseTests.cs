@@ -108,7 +108,7 @@ namespace DAO.Tests
         [Fact]
         public void MailManager_SendsTheMailWithItsAttachmentToTheConfiguredServer()
         {
-            using (var smtp = new SmtpServerStub(0))
+            using (var smtp = new SmtpServerStub(0, false))
             {
                 using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza"))
                 {
@@ -124,6 +124,10 @@ namespace DAO.Tests
                 Assert.Equal(new[] { "paziente@example.org" }, sent.To);
                 Assert.Contains("Subject: Ricetta 080A1234", sent.Data);
                 Assert.Contains("promemoria.pdf", sent.Data);
+
+                // A send that asks for SSL is refused by a server without TLS: nothing goes in clear.
+                Assert.Throws<NotSupportedException>(() => DAO_BASE.MailManager.SendEmailSSL("studio@example.org", "paziente@example.org", "Ricetta", string.Empty, "testo", string.Empty, null, (System.Net.WebProxy)null));
+                Assert.Empty(smtp.Messages);
             }
         }
 

@@ -147,10 +147,16 @@ namespace SistemaTS.Tests
                 var paziente = new Beans.Paziente { CodiceFiscale = Assistito, CFTitolare = Titolare };
 
                 using (var form = new SistemaTS_Guarigione.frmCertificati("utente", "segreta", medico, paziente, "1234", null))
+                {
+                    // The send asks for SSL: the stand-in's own certificate is trusted (as README's cert-sync
+                    // does), after the form's client has set its own check.
+                    ServicePointManager.ServerCertificateValidationCallback = (s, c, chain, e) => c.GetCertHashString() == new System.Security.Cryptography.X509Certificates.X509Certificate2(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmtpServer.cer")).GetCertHashString();
                     Assert.Equal(0, form.SendMail("anna@example.org", "Certificato di Guarigione", "In allegato il certificato", Medico, ""));
+                }
 
                 Assert.True(smtp.Messages.TryDequeue(out SmtpServer.SmtpServerStub.Message sent));
                 Assert.Equal("studio@medico.example", sent.From);
+                Assert.True(sent.Secure);
                 Assert.Equal(new[] { "anna@example.org" }, sent.To);
                 Assert.Contains("Dott. Mario Rossi per conto di", sent.Data);
             }

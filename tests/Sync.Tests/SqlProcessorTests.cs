@@ -33,6 +33,8 @@ namespace Sync.Tests
                 // FailedToCreateSqlObject, and with /C=1 the data script does not run.
                 Assert.Equal(1, Run(table, "CREATE TABLE " + table + " (id integer);", "INSERT INTO " + table + " (id, note) VALUES (1, 'ok');"));
                 Assert.Null(storage.ScalarExecute("SELECT note FROM " + table + " WHERE id = 1"));
+                // The reason is in the log beside the program (bin/sqlProcessorLog4net.xml).
+                Assert.Contains("relation \"" + table + "\" already exists", File.ReadAllText(Path.Combine(Root, "bin", "SqlProcessor.log")));
                 storage.SqlExecute("DROP TABLE " + table);
             }
         }

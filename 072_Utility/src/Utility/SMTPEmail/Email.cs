@@ -111,13 +111,13 @@ namespace Utility.SMTPEmail
             return msg;
         }
 
-        /// <summary>With ssl, SSL as the server offers it (on connect on port 465, else STARTTLS); a server
-        /// without it gets the mail in clear.</summary>
+        /// <summary>With ssl, SSL on connect on port 465, else STARTTLS; a server without it is refused, and
+        /// neither mail nor password goes in clear.</summary>
         private static void Send(MailMessage msg, string port, bool ssl)
         {
             using (var client = new MailKit.Net.Smtp.SmtpClient())
             {
-                client.Connect(Setting("smtpMailServer"), int.TryParse(port, out int p) && p > 0 ? p : 25, ssl ? MailKit.Security.SecureSocketOptions.Auto : MailKit.Security.SecureSocketOptions.None);
+                client.Connect(Setting("smtpMailServer"), int.TryParse(port, out int p) && p > 0 ? p : 25, !ssl ? MailKit.Security.SecureSocketOptions.None : p == 465 ? MailKit.Security.SecureSocketOptions.SslOnConnect : MailKit.Security.SecureSocketOptions.StartTls);
                 string user = Setting("smtpMailServerUser");
                 if (!string.IsNullOrEmpty(user)) client.Authenticate(user, Setting("smtpMailServerPassword"));
                 client.Send(MimeKit.MimeMessage.CreateFromMailMessage(msg));
