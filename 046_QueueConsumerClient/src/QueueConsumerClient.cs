@@ -272,19 +272,12 @@ namespace QueueConsumerClient
         }
 
         /// <summary>
-        /// Matches the process name case-insensitively, without the ".exe" extension.
+        /// Matches the program name case-insensitively, without the ".exe" extension (under Mono, the program
+        /// its command line starts).
         /// </summary>
         private bool IsProcessRunning(string name)
         {
-            Process[] processlist = Process.GetProcesses();
-            foreach (Process theprocess in processlist)
-            {
-                if (theprocess.ProcessName.ToLower() == name.ToLower())
-                {
-                    return true;
-                }
-            }
-            return false;
+            return GenericUtils.IsProcessRunning(name);
         }
 
         private void RunQueueConsumer()

@@ -80,6 +80,29 @@ namespace Queue.Tests
             }
         }
 
+        // Login with the start flag ends the QueueConsumer that runs (under Mono a mono-sgen process) before it
+        // starts one from the host's folder. The host's side runs in a domain of its own, whose unloading ends
+        // its pending CONNECT.
+        [Fact]
+        public void LoginWithTheStartFlagRestartsTheRunningQueueConsumer()
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("mono", "QueueConsumer.exe") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "db", "registry"));
+            var running = System.Diagnostics.Process.Start(start);
+            AppDomain host = AppDomain.CreateDomain("Host", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                Assert.False(running.WaitForExit(3000));
+                host.DoCallBack(() => new QueueConsumerClient.QueueConsumerClient().Login("utente", "segreta", new IdMwUser("QLOGIN1").IdEsa, "M", true, true));
+                Assert.True(running.WaitForExit(10000));
+            }
+            finally
+            {
+                AppDomain.Unload(host);
+                GenericUtils.FindAndKillProcess("QueueConsumer");
+            }
+        }
+
         [Fact]
         public void InsertQueuePutsANewEntryOnTheHostQueueAndSkipsAPendingSyncMbRepeat()
         {

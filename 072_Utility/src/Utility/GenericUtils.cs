@@ -406,15 +406,19 @@ namespace Utility
         #endregion
 
         #region processes and system
-        /// <summary>Whether a process's name contains name; one that ends while the list is read (Mono reads its name only then) is not running.</summary>
-        public static bool IsProcessRunning(string name) =>
-            Process.GetProcesses().Any(p => { try { return p.ProcessName.ToLower().Contains(name.ToLower()); } catch (InvalidOperationException) { return false; } });
+        /// <summary>The processes of a program named without ".exe"; Mono runs a program as mono-sgen, so there the one its
+        /// command line (/proc/&lt;pid&gt;/cmdline) starts. One that ends while the list is read is left out.</summary>
+        public static Process[] GetProcessesByName(string name) =>
+            Process.GetProcesses().Where(p => { try { return p.ProcessName.Equals(name, StringComparison.OrdinalIgnoreCase) || p.ProcessName.StartsWith("mono") && name.Equals(Path.GetFileNameWithoutExtension(File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Skip(1).FirstOrDefault(a => !a.StartsWith("-")) ?? ""), StringComparison.OrdinalIgnoreCase); } catch (Exception) { return false; } }).ToArray();
+
+        /// <summary>Whether a process of that program runs.</summary>
+        public static bool IsProcessRunning(string name) => GetProcessesByName(name).Length > 0;
 
         /// <summary>Kills the processes of that name; true when at least one was found and killed.</summary>
         public static bool FindAndKillProcess(string name)
         {
             bool killed = false;
-            foreach (var p in Process.GetProcessesByName(name))
+            foreach (var p in GetProcessesByName(name))
                 try { p.Kill(); killed = true; } catch { }
             return killed;
         }
