@@ -18,12 +18,12 @@ namespace Attachments.Tests
         private static void Call(object o, string name, params object[] args) =>
             o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
 
-        [Fact]
-        public void AFileImportedInTheWindowIsListedAndShown()
+        /// <summary>A doctor (id beginning with the given letter) and a patient of his in the host database.</summary>
+        private static void NewDoctorAndPatient(string letter, out string user, out string patient)
         {
             TestSettings.Init();
-            string user = "G" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
-            string patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
+            user = letter + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+            patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
             using (var db = new MilleBridge.MilleDbStorage(TestSettings.Db))
                 db.SaveBeans(new System.Collections.Generic.List<object>
                 {
@@ -31,6 +31,13 @@ namespace Attachments.Tests
                     new MilleBridge.DBModel.pazienti { codice = patient, cognome = "Neri", nome = "Giulia" },
                     new MilleBridge.DBModel.nos_002 { codice = patient, pa_medi = user },
                 });
+        }
+
+        [Fact]
+        public void AFileImportedInTheWindowIsListedAndShown()
+        {
+            string user, patient;
+            NewDoctorAndPatient("G", out user, out patient);
             string file = Path.Combine(Path.GetTempPath(), "referto_" + patient + ".rtf");
             File.WriteAllText(file, @"{\rtf1\ansi Esito negativo}");
             // the link dialog: attach to the patient alone; then the "added" message
@@ -78,16 +85,8 @@ namespace Attachments.Tests
         [Fact]
         public void ThePlainWindowOpensFromAFolderWhosePathBeginsLikeASwitch()
         {
-            TestSettings.Init();
-            string user = "P" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
-            string patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
-            using (var db = new MilleBridge.MilleDbStorage(TestSettings.Db))
-                db.SaveBeans(new System.Collections.Generic.List<object>
-                {
-                    new MilleBridge.DBModel.users { userid = user, nomeuser = "Luca", cognomeuser = "Verdi" },
-                    new MilleBridge.DBModel.pazienti { codice = patient, cognome = "Neri", nome = "Giulia" },
-                    new MilleBridge.DBModel.nos_002 { codice = patient, pa_medi = user },
-                });
+            string user, patient;
+            NewDoctorAndPatient("P", out user, out patient);
             // the program's folder seen from /tmp: its path begins as the /T switch does
             string folder = "/tmp/gestioneallegati_" + Guid.NewGuid().ToString("N");
             System.Diagnostics.Process.Start("ln", "-s " + AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + " " + folder).WaitForExit();
