@@ -33,6 +33,7 @@ namespace Utility
 
         private static string Reg(string subKey, string name, string def = "")
         {
+            lock (ODBCMngr.ODBCManager.RegistryLock)
             using (var k = Registry.LocalMachine.OpenSubKey(subKey == null ? ElvetiaKey : ElvetiaKey + "\\" + subKey))
                 return k?.GetValue(name)?.ToString() ?? def;
         }

@@ -19,7 +19,7 @@ namespace Utility
             public ODBCDSN(string name, string driver, Dictionary<string, string> values)
             {
                 _name = name; _driver = driver ?? string.Empty;
-                _values = new Dictionary<string, string>(values, StringComparer.OrdinalIgnoreCase);
+                _values = values.GroupBy(v => v.Key, StringComparer.OrdinalIgnoreCase).ToDictionary(g => g.Key, g => g.First().Value, StringComparer.OrdinalIgnoreCase);
             }
 
             private string Value(params string[] names) =>
@@ -37,6 +37,9 @@ namespace Utility
         public static class ODBCManager
         {
             private const string OdbcIni = @"SOFTWARE\ODBC\ODBC.INI\";
+            /// <summary>Mono's registry is not safe across threads (a key read while another thread closes it comes back
+            /// empty or "marked for deletion"): the registry reads of this assembly take this lock.</summary>
+            internal static readonly object RegistryLock = new object();
 
             /// <summary>The user data sources that use the given driver.</summary>
             public static List<ODBCDSN> GetUserDSNList(string driverName)
@@ -58,6 +61,7 @@ namespace Utility
 
             private static ODBCDSN Read(RegistryKey root, string dsnName)
             {
+                lock (RegistryLock)
                 using (var k = root.OpenSubKey(OdbcIni + dsnName))
                 {
                     if (k == null) return null;
