@@ -410,7 +410,24 @@ namespace Utility
         /// <summary>The processes of a program named without ".exe"; Mono runs a program as mono-sgen, so there the one its
         /// command line (/proc/&lt;pid&gt;/cmdline) starts. One that ends while the list is read is left out.</summary>
         public static Process[] GetProcessesByName(string name) =>
-            Process.GetProcesses().Where(p => { try { return p.ProcessName.Equals(name, StringComparison.OrdinalIgnoreCase) || p.ProcessName.StartsWith("mono") && name.Equals(Path.GetFileNameWithoutExtension(File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Skip(1).FirstOrDefault(a => !a.StartsWith("-")) ?? ""), StringComparison.OrdinalIgnoreCase); } catch (Exception) { return false; } }).ToArray();
+            Process.GetProcesses().Where(p => name.Equals(ProgramName(p), StringComparison.OrdinalIgnoreCase)).ToArray();
+
+        /// <summary>The process's name; for Mono's, the program's file name without extension (the first argument
+        /// of its command line that is no option). Null for one that has ended.</summary>
+        private static string ProgramName(Process p)
+        {
+            try
+            {
+                if (!p.ProcessName.StartsWith("mono"))
+                    return p.ProcessName;
+                string program = File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Skip(1).FirstOrDefault(a => !a.StartsWith("-"));
+                return program == null ? p.ProcessName : Path.GetFileNameWithoutExtension(program);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
 
         /// <summary>Whether a process of that program runs.</summary>
         public static bool IsProcessRunning(string name) => GetProcessesByName(name).Length > 0;
