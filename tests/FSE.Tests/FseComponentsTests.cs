@@ -18,6 +18,8 @@ namespace FSE.Tests
             var com = new MilleFSEDownloader.MilleFSEDownloader();
             com.Show("PAZ1", "{\"tipiDocumento\":[\"Referto\"]}");
             com.LoadDocumentList("[{\"id\":\"D1\",\"tipo\":\"Referto\",\"stato\":0},{\"id\":\"D2\",\"tipo\":\"Referto\",\"stato\":0}]", "2 documenti");
+            // the window runs on its own thread: it is listed once that thread has shown it
+            System.Threading.SpinWait.SpinUntil(() => Application.OpenForms.OfType<MilleFSEDownloader.MilleFSEDownloaderSingleton>().Any(), 5000);
             var form = Application.OpenForms.OfType<MilleFSEDownloader.MilleFSEDownloaderSingleton>().Single();
             Func<string, DataGridViewRow> row = id => form.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["id"].Value == id);
             form.Invoke((Action)(() =>

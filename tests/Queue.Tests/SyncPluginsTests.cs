@@ -75,7 +75,7 @@ namespace Queue.Tests
         /// <summary>
         /// Signs the doctor in (sync credentials stored, first send done: a 7E token), starts the plug-in as the host
         /// does against the stand-in, waits for the patient's row (when Start queues it), schedules a pass and
-        /// returns the patient's rows left in sync_queue once they are gone or 20 s have passed.
+        /// returns the patient's rows left in sync_queue once they are gone or 20 s have passed (a pass every 5 s).
         /// </summary>
         private static List<SyncQueue> RunPass(string pluginFile, string storedPwd, string doctor, string patient, bool queuedByStart, bool firstSendDone = true)
         {
@@ -119,9 +119,12 @@ namespace Queue.Tests
                 for (DateTime end = DateTime.Now.AddSeconds(20); queuedByStart && queue.GetList(patientEsa).Count == 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
                     Application.DoEvents();
                 Assert.Single(queue.GetList(patientEsa));
-                plugin.property_set("schedule_now", string.Empty);
-                for (DateTime end = DateTime.Now.AddSeconds(20); queue.GetList(patientEsa).Count > 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
+                // a pass now, and again every 5 s while the row waits, as the host's timer retries a pass that failed
+                for (DateTime end = DateTime.Now.AddSeconds(20), next = DateTime.Now; queue.GetList(patientEsa).Count > 0 && DateTime.Now < end; System.Threading.Thread.Sleep(100))
+                {
+                    if (DateTime.Now >= next) { plugin.property_set("schedule_now", string.Empty); next = DateTime.Now.AddSeconds(5); }
                     Application.DoEvents();
+                }
                 plugin.Stop();
                 return queue.GetList(patientEsa);
             }
