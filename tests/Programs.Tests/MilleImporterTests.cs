@@ -27,7 +27,7 @@ namespace Programs.Tests
         public void StartAcquiresAVaccinationDroppedInTheDoctorsFolder()
         {
             TestSettings.Init();
-            // The user's region is not loaded by the user adapter, so the vaccine table rows are those of the empty region.
+            // The installation has no region (elenco_tabelle opzioni\regione), so the vaccine table rows are those of the empty region.
             TestSettings.Sql("DELETE FROM users WHERE userid='IM117MD'; DELETE FROM pazienti WHERE codice LIKE 'IM117PAZ%'; DELETE FROM nos_002 WHERE codice LIKE 'IM117PAZ%';" +
                 "DELETE FROM cart_vaccini WHERE codice LIKE 'IM117PAZ%'; DELETE FROM imp_vaccinations WHERE codice_fiscale_medico_destinatario='VRDNNA70A41H501Z';" +
                 "DELETE FROM imp_4_reports WHERE codice_fiscale_medico_destinatario='VRDNNA70A41H501Z'; DELETE FROM tbl_attributi WHERE codice IN ('IM117VD','IM117'); DELETE FROM mn_v_prodotti WHERE codice_prodotto='926032017'; DELETE FROM tab_vac WHERE co_vaccino='IM117';" +

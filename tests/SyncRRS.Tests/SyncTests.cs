@@ -227,10 +227,10 @@ namespace SyncRRS.Tests
             const string doctor = "RRS0006", patient = "RRSP006";
             Clean();
             Sql(Cloud, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
-                       $"VALUES ('{doctor}', 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now()); " +
-                       $"INSERT INTO pazienti(codice, cognome, nome, nascita, pa_convenzione, data_upd, time_last) VALUES ('{patient}', 'Bianchi', 'Luca', '1980-05-01', 'S', now(), now()); " +
-                       $"INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES ('{patient}', '{doctor}', now(), now()); " +
-                       $"INSERT INTO autorizzazioni(codice, tipo, attivata) VALUES ('{patient}', 'collaboratori', '1')");
+                       "VALUES (@p0, 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now()); " +
+                       "INSERT INTO pazienti(codice, cognome, nome, nascita, pa_convenzione, data_upd, time_last) VALUES (@p1, 'Bianchi', 'Luca', '1980-05-01', 'S', now(), now()); " +
+                       "INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES (@p1, @p0, now(), now()); " +
+                       "INSERT INTO autorizzazioni(codice, tipo, attivata) VALUES (@p1, 'collaboratori', '1')", doctor, patient);
             using (var cloud = new NewRRSCloudStub("http://127.0.0.1:5085/", Cloud))
             {
                 var remote = new ClientNewRRS("RSSNNA70A41H501X", Jwt("RSSNNA70A41H501X"), NullLogger.Instance, cloud.BaseUrl);

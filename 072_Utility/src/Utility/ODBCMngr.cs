@@ -38,7 +38,8 @@ namespace Utility
         {
             private const string OdbcIni = @"SOFTWARE\ODBC\ODBC.INI\";
             /// <summary>Mono's registry is not safe across threads (a key read while another thread closes it comes back
-            /// empty or "marked for deletion"): the registry reads of this assembly take this lock.</summary>
+            /// empty or "marked for deletion"): a DSN's read (<see cref="GetDSN"/>, and each source of <see cref="GetUserDSNList"/>)
+            /// and GenericUtils' reads under HKLM\SOFTWARE\Elvetia-Teltaza (the connect string) take this lock; the other registry reads don't.</summary>
             internal static readonly object RegistryLock = new object();
 
             /// <summary>The user data sources that use the given driver.</summary>
