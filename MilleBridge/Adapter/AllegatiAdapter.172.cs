@@ -12,7 +12,7 @@ namespace MilleBridge.Adapter
     {
         /// <summary>
         /// Rows of the patient and/or doctor (null: any), of a table when given, of the kinds asked:
-        /// <see cref="TipoAllegato.unico"/> is a first page (numero 0), <see cref="TipoAllegato.splittato"/> a later page.
+        /// <see cref="TipoAllegato.unico"/> is a first page (numero 0) of a file, <see cref="TipoAllegato.splittato"/> a later page.
         /// </summary>
         public List<Allegato> GetAllegati(string idPaziente, string idMedico, string riferimento, List<TipoAllegato> tipi)
         {
@@ -24,10 +24,10 @@ namespace MilleBridge.Adapter
             return Filter(idPaziente, idMedico, null, tipi, limit);
         }
 
-        /// <summary>The heads of the patient's attachments: their first pages, newest first.</summary>
+        /// <summary>The heads of the patient's attachments: their first pages (of a file), newest first.</summary>
         public List<Allegato> GetFascicoli(string idPaziente)
         {
-            return Load("WHERE codice = @c AND numero = 0 ORDER BY data_open DESC, rowid", P("c", idPaziente));
+            return Load("WHERE codice = @c AND numero = 0 AND coalesce(indirizzo, '') <> '' ORDER BY data_open DESC, rowid", P("c", idPaziente));
         }
 
         /// <summary>Attachments given to the patient alone (table cart_immagini), first pages only unless asked.</summary>
@@ -72,9 +72,10 @@ namespace MilleBridge.Adapter
             var kinds = tipi ?? new List<TipoAllegato>();
             string pages = kinds.Contains(TipoAllegato.unico) == kinds.Contains(TipoAllegato.splittato) ? ""
                 : kinds.Contains(TipoAllegato.unico) ? " AND numero = 0" : " AND numero > 0";
+            if (kinds.Contains(TipoAllegato.unico) || kinds.Contains(TipoAllegato.splittato)) pages += " AND coalesce(indirizzo, '') <> ''";
             return Load("WHERE (@c::text IS NULL OR codice = @c) AND (@u::text IS NULL OR userid = @u) AND (@t::text IS NULL OR tabella = @t)" + pages +
-                        " ORDER BY data_open DESC, rowid, numero" + (limit > 0 ? " LIMIT " + limit : ""),
-                P("c", idPaziente), P("u", idMedico), P("t", riferimento));
+                        " ORDER BY data_open DESC, rowid, numero LIMIT @l",
+                P("c", idPaziente), P("u", idMedico), P("t", riferimento), P("l", limit > 0 ? (object)limit : null));
         }
     }
 }

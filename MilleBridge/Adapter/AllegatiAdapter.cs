@@ -13,9 +13,9 @@ namespace MilleBridge.Adapter
     /// <summary>
     /// Attachments (table cart_immagini) as Beans.Allegato. A row is (codice, rowid, tabella,
     /// numero): the first page of an element's attachment shares the element's rowid, the other
-    /// pages have their own rowid and the element's rowid in note. A row with a file reads with the
-    /// kind of its page (unico the first, splittato a later one), as the 172 part selects kinds; a row
-    /// holding data and no file keeps the kind stored in tipo, which an update leaves as it is.
+    /// pages have their own rowid and the element's rowid in note. A read by id gives the kind stored
+    /// in tipo, which an update leaves as it is; the other reads, where the 172 part selects kinds, give
+    /// a row with a file the kind of its page (unico the first, splittato a later one).
     /// </summary>
     public partial class AllegatiAdapter : AbstractAdapter, IAllegatiAdapter<Allegato>
     {
@@ -26,12 +26,12 @@ namespace MilleBridge.Adapter
         /// <summary>The first page of the patient's attachment with that rowid.</summary>
         public Allegato GetAllegatoByID(string idPaziente, string id)
         {
-            return Load("WHERE codice = @c AND rowid = @r ORDER BY numero LIMIT 1", P("c", idPaziente), P("r", id)).FirstOrDefault();
+            return Storage.Read(Select + "WHERE codice = @c AND rowid = @r ORDER BY numero LIMIT 1", ToBean, P("c", idPaziente), P("r", id)).FirstOrDefault();
         }
 
         public Allegato GetAllegatoByID(string idPaziente, string id, int pagina, TipoAllegato tipo)
         {
-            return Load("WHERE codice = @c AND rowid = @r AND numero = @n AND tipo = @t", P("c", idPaziente), P("r", id), P("n", pagina), P("t", tipo.ToString())).FirstOrDefault();
+            return Storage.Read(Select + "WHERE codice = @c AND rowid = @r AND numero = @n AND tipo = @t", ToBean, P("c", idPaziente), P("r", id), P("n", pagina), P("t", tipo.ToString())).FirstOrDefault();
         }
 
         /// <summary>Every page attached to the element (its rowid, or note pointing to it), of its table when given.</summary>
@@ -156,7 +156,7 @@ namespace MilleBridge.Adapter
 
         private List<Allegato> Load(string where, params NpgsqlParameter[] parameters)
         {
-            return Storage.Read(Select + where, ToBean, parameters);
+            return Storage.Read(Select + where, ToBean, parameters).Select(a => { if (!string.IsNullOrEmpty(a.FullPathName)) a.Tipo = a.Pagina == 0 ? TipoAllegato.unico : TipoAllegato.splittato; return a; }).ToList();
         }
 
         private static Allegato ToBean(IDataRecord r)
@@ -166,8 +166,7 @@ namespace MilleBridge.Adapter
             {
                 Id = S("rowid"), IdPaziente = S("codice"), IdPazienteMw = new IdMwPatient(S("codice")), Pagina = r["numero"] as int? ?? 0,
                 Riferimento = S("tabella"), FullPathName = S("indirizzo"), NomeFile = System.IO.Path.GetFileName(S("indirizzo") ?? ""),
-                Annotazione = S("note"), Testo = S("dati"), Tipo = !string.IsNullOrEmpty(S("indirizzo")) ? ((r["numero"] as int? ?? 0) == 0 ? TipoAllegato.unico : TipoAllegato.splittato)
-                    : Enum.TryParse(S("tipo"), out TipoAllegato t) ? t : (TipoAllegato?)null,
+                Annotazione = S("note"), Tipo = Enum.TryParse(S("tipo"), out TipoAllegato t) ? t : (TipoAllegato?)null, Testo = S("dati"),
                 IdMedico = string.IsNullOrEmpty(S("userid")) ? null : new IdMwUser(S("userid")),
                 DataInserimento = r["data_open"] as DateTime?, DataAggiornamento = r["data_upd"] as DateTime?,
             };

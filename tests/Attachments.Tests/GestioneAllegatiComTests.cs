@@ -22,7 +22,7 @@ namespace Attachments.Tests
             new LogicImpostazioni(TestSettings.Db).SetUploadAutomatico(new UserAdapter(TestSettings.Db).GetUserFromId(user), true);
             // an image the host program attached to each of three patients (type code "i")
             var added = new List<Allegato>();
-            for (int n = 0; n < 3; n++)
+            for (int n = 0; n < 4; n++)
             {
                 string patient = Guid.NewGuid().ToString("N").Substring(0, 22).ToUpper();
                 using (var db = new MilleBridge.MilleDbStorage(TestSettings.Db))
@@ -47,11 +47,14 @@ namespace Attachments.Tests
                 new SharpDocumentalAuthClientLib.Service("http://127.0.0.1:" + TestSettings.CloudPort + "/", null).CreateUserMetadata("svc", "pwd", "CF" + user);
                 var importer = new Importer();
                 string hexUser = new IdMwUser(user).IdEsa;
-                foreach (var a in added)
+                foreach (var a in added.Take(3))
                     Assert.Equal("", importer.InviaAllegato(false, hexUser, a.IdPazienteMw.IdStr.StringToHex(), a.Id.StringToHex(), "i", 0));
                 Assert.Equal("", importer.InviaAllegato(false, hexUser, added[2].IdPazienteMw.IdStr.StringToHex(), "", "i", 0));
+                // the older call by rowid alone: the type code is the row's stored kind
+                Assert.Equal("", importer.InviaAllegatoByRowid(false, hexUser, added[3].IdPazienteMw.IdStr.StringToHex(), added[3].Id.StringToHex()));
+                Assert.Equal("", importer.InviaAllegatoByRowid(false, hexUser, added[3].IdPazienteMw.IdStr.StringToHex(), ""));
 
-                Assert.Equal(new[] { "tracciato 0", "tracciato 1", "tracciato 2" },
+                Assert.Equal(new[] { "tracciato 0", "tracciato 1", "tracciato 2", "tracciato 3" },
                     server.Documents.Values.Select(d => System.Text.Encoding.UTF8.GetString(d.ContentRets[0].ContentBytes)).OrderBy(t => t));
                 // an attachment the patient does not have is not sent
                 Assert.NotEqual("", importer.InviaAllegato(false, hexUser, added[0].IdPazienteMw.IdStr.StringToHex(), "NOROWID".StringToHex(), "i", 0));

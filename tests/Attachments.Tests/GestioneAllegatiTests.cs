@@ -38,6 +38,10 @@ namespace Attachments.Tests
         {
             string user, patient;
             NewDoctorAndPatient("G", out user, out patient);
+            // data without a file, as 167 keeps the vaccinations sent: no attachment
+            var adapter = new AllegatiAdapter(TestSettings.Db);
+            Assert.True(adapter.Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato { Id = "VACCINAZIONI_INVIATE", IdPazienteMw = new Beans.IdMwPatient(patient),
+                IdMedico = new Beans.IdMwUser(user), Riferimento = "BELVATO", Tipo = Beans.TipoAllegato.Json, Testo = "[]", DataInserimento = DateTime.Now } }, true));
             string file = Path.Combine(Path.GetTempPath(), "referto_" + patient + ".rtf");
             File.WriteAllText(file, @"{\rtf1\ansi Esito negativo}");
             // the link dialog: attach to the patient alone; then the "added" message
@@ -67,11 +71,14 @@ namespace Attachments.Tests
                     Call(tile, "ctrlSingleFile_Click", tile, EventArgs.Empty);
                     Assert.Equal("Esito negativo", ((RichTextBox)Field(form, "richTextBox1")).Text.Trim());
 
-                    // the host opens that attachment alone (/R:<rowid> /T:cart_immagini): it is shown at once
+                    // the host opens that attachment alone (/R:<rowid> /T:cart_immagini): it is shown at once, without a data row of the same rowid
+                    Assert.True(adapter.Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato { Id = tile.Attachment.Id, IdPazienteMw = new Beans.IdMwPatient(patient),
+                        Pagina = 1, Riferimento = "cart_immagini", Tipo = Beans.TipoAllegato.Dato, Testo = "esito", DataInserimento = DateTime.Now } }, true));
                     using (var single = new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), new PazienteAdapter(TestSettings.Db).GetPatientFromId(patient),
                         Eu.Teltaza.MilleCommons.Beans.Beans.GenericExtensionMethods.StringToHex(tile.Attachment.Id), "cart_immagini"))
                     {
                         single.Show();
+                        Assert.Single(((FlowLayoutPanel)Field(single, "flowLayoutPanelAllegati")).Controls.OfType<ctrlSingleFile>());
                         Assert.Equal("Esito negativo", ((RichTextBox)Field(single, "richTextBox1")).Text.Trim());
                     }
                 }
