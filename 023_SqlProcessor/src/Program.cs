@@ -77,7 +77,7 @@ namespace SqlProcessor
                 }
             }
 
-            Process[] processes = System.Diagnostics.Process.GetProcessesByName("SqlProcessor");
+            Process[] processes = GenericUtils.GetProcessesByName("SqlProcessor");
             // GetProcessesByName includes this process, so more than one match means another copy
             // is already running; it exits before reading any arguments.
             if (processes.Length > 1)

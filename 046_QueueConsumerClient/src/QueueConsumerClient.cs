@@ -277,7 +277,15 @@ namespace QueueConsumerClient
         /// </summary>
         private bool IsProcessRunning(string name)
         {
-            return GenericUtils.IsProcessRunning(name);
+            Process[] processlist = Process.GetProcesses();
+            foreach (Process theprocess in processlist)
+            {
+                if (GenericUtils.ProgramName(theprocess)?.ToLower() == name.ToLower())
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void RunQueueConsumer()

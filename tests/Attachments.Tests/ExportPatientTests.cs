@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Eu.Teltaza.MilleCommons.Beans.Beans;
 using MilleBridge;
 using MilleBridge.DBModel;
@@ -32,6 +36,43 @@ namespace Attachments.Tests
 
             Assert.Equal("", exporter.Export(patient.StringToHex(), doctor.StringToHex(), file, false));
             Assert.Contains("Carla Russo CF:RSSCRL60A41H501Y", exporter.GetInfo(file));
+        }
+
+        // As README runs it: from bin/ with the shipped settings; the file lies where the window keeps attachments
+        // (OPZIONI\ImgDir beside the program), and the export seeks it in OPZIONI\imgscr1's folders, upper-cased.
+        [Fact]
+        public void ExportWithAttachmentsPacksTheFileInTheShippedAttachmentsFolder()
+        {
+            string doctor = "X" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+            string patient = NewPatient(doctor, "T");
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", ".."));
+            string imgDir = XElement.Load(Path.Combine(root, "db", "registry", "LocalMachine", "software", "elvetia-teltaza", "opzioni", "values.xml"))
+                .Elements("value").Single(v => (string)v.Attribute("name") == "ImgDir").Value;
+            string file = Path.Combine(root, "bin", imgDir, "referto_" + patient + ".txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "esito");
+            new MilleBridge.Adapter.AllegatiAdapter(TestSettings.Db).Store(new List<Beans.Allegato> { new Beans.Allegato
+            {
+                Id = "E" + patient.Substring(3, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(doctor), Riferimento = "cart_immagini",
+                Tipo = Beans.TipoAllegato.generico, FullPathName = Path.GetFileName(file), DataInserimento = DateTime.Now,
+            } }, true);
+            string package = Path.Combine(Path.GetTempPath(), "export_" + patient);
+            var psi = new ProcessStartInfo("mono", "HostCom.exe ExportPatient.MwPatientExporter ExportWithAttachmentsP " + patient.StringToHex() + " " + doctor.StringToHex() + " " + package + " false true")
+            {
+                WorkingDirectory = Path.Combine(root, "bin"), UseShellExecute = false,
+            };
+            psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(root, "db", "registry");
+            try
+            {
+                using (var p = Process.Start(psi))
+                    Assert.True(p.WaitForExit(60000));
+                new Utility.CryptoAttachment().DecryptFile(package, package + ".zip");
+                Assert.Contains(Path.GetFileName(file), new ExportPatient.FilePackageReader(package + ".zip").GetFilenameFileList());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

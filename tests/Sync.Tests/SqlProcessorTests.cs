@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using MilleBridge;
 using Xunit;
 
@@ -39,7 +40,29 @@ namespace Sync.Tests
             }
         }
 
+        // A second copy, started while the first waits on its object script, ends at once: under Mono both are mono-sgen.
+        [Fact]
+        public void SqlProcessor_ASecondCopyEndsWhileTheFirstRuns()
+        {
+            using (var first = Start("sqlp_" + MilleBridgeUtility.getUid(8).ToLower(), "SELECT pg_sleep(10);", "SELECT 1;"))
+            {
+                Thread.Sleep(3000);
+                Assert.Equal(5, Run("sqlp_" + MilleBridgeUtility.getUid(8).ToLower(), "SELECT 1;", "SELECT 1;"));
+                Assert.True(first.WaitForExit(60000));
+                Assert.Equal(0, first.ExitCode);
+            }
+        }
+
         private static int Run(string name, string objects, string data)
+        {
+            using (var p = Start(name, objects, data))
+            {
+                Assert.True(p.WaitForExit(60000));
+                return p.ExitCode;
+            }
+        }
+
+        private static Process Start(string name, string objects, string data)
         {
             string dir = Path.Combine(Path.GetTempPath(), name);
             Directory.CreateDirectory(dir);
@@ -50,11 +73,7 @@ namespace Sync.Tests
                 WorkingDirectory = Path.Combine(Root, "bin"), UseShellExecute = false,
             };
             psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Root, "db", "registry");
-            using (var p = Process.Start(psi))
-            {
-                Assert.True(p.WaitForExit(60000));
-                return p.ExitCode;
-            }
+            return Process.Start(psi);
         }
     }
 }

@@ -414,7 +414,7 @@ namespace Utility
 
         /// <summary>The process's name; for Mono's, the program's file name without extension (the first argument
         /// of its command line that is no option). Null for one that has ended.</summary>
-        private static string ProgramName(Process p)
+        public static string ProgramName(Process p)
         {
             try
             {
