@@ -32,7 +32,7 @@ namespace MilleBridge.Adapter
         {
             return Storage.SaveBeans(vaccini.Select(v => new cart_vaccini
             {
-                rowid = v.Id, codice = v.IdPazienteMw?.IdStr ?? v.IdPaziente, userid = v.IdMedico?.IdStr, va_code = v.CodiceVaccino,
+                rowid = v.Id, codice = v.IdPazienteMw?.IdStr ?? v.IdPaziente, userid = v.IdMedico?.IdStr, va_code = v.CodiceVaccino, va_tipo = v.Nome,
                 co_codifa = v.CodiceCodifa, co_des = v.Descrizione, lotto = v.Lotto, dose = v.Dose, va_note = v.Note,
                 fatto_io = Utils.LuogoEsecuzioneVaccinoToString(v.Luogo, v.FornitoDaAsl), flag_reazioni_avverse = v.FlagReazioniAvverse,
                 va_data = v.DataEsecuzione, va_scad = v.DataScadenza, data_open = DateTime.Now, data_upd = DateTime.Now, time_last = DateTime.Now,

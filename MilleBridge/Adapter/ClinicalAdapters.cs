@@ -86,10 +86,18 @@ namespace MilleBridge.Adapter
             if (v != null)
                 v.IdEsterno = Storage.Scalar("SELECT valore FROM cart_virtual WHERE codice = @c AND virtual_id = 'vaccino' AND virtual_sub_id = @r AND item_id = 'id_vaccino_esterno' ORDER BY data_open DESC LIMIT 1",
                     MilleDbStorage.P("c", idPaziente), MilleDbStorage.P("r", id)) as string;
-            // The reason kept with the extra data (cart_vaccini_info, as SetInformazioniAggiuntiveVaccino writes it).
-            if (v != null && Storage.Scalar("SELECT motivo_vaccinazione FROM cart_vaccini_info WHERE codice = @c AND rowid_vaccino = @r",
-                    MilleDbStorage.P("c", idPaziente), MilleDbStorage.P("r", id)) is string motivo && motivo.Length > 0)
-                v.MotivoVaccinazione.Add(motivo);
+            // The extra data (cart_vaccini_info, as SetInformazioniAggiuntiveVaccino writes it), which its callers write back.
+            if (v != null)
+                Storage.Read("SELECT * FROM cart_vaccini_info WHERE codice = @c AND rowid_vaccino = @r", r =>
+                {
+                    v.SitoInoculo = r.S("sito_inoculo"); v.ViaDiSomministrazione = r.S("via_somministrazione");
+                    v.CampagnaVaccinale = r.S("campagna_vaccinale") == "1"; v.PercorsoVaccinale = r.S("percorso_vaccinale") == "1";
+                    v.CodicePip = r.S("codice_pip"); v.CodiceIstatLuogoVaccinazione = r.S("codice_istat_luogo");
+                    v.CodiceDistrettoLuogoVaccinazione = r.S("codice_distretto_luogo"); v.Oscurato = r.S("oscurato") == "S";
+                    if (!string.IsNullOrEmpty(r.S("motivo_vaccinazione")))
+                        v.MotivoVaccinazione.Add(r.S("motivo_vaccinazione"));
+                    return v;
+                }, MilleDbStorage.P("c", idPaziente), MilleDbStorage.P("r", id));
             return v;
         }
 
@@ -98,7 +106,7 @@ namespace MilleBridge.Adapter
         protected override Vaccino ToBean(cart_vaccini r) => new Vaccino
         {
             Id = r.rowid, IdPaziente = r.codice, IdPazienteMw = PatientId(r.codice), IdMedico = UserId(r.userid), IdMedicoResponsabile = UserId(r.userid),
-            CodiceVaccino = r.va_code, CodiceCodifa = r.co_codifa, Descrizione = r.co_des, Lotto = r.lotto, Dose = r.dose, Note = r.va_note,
+            CodiceVaccino = r.va_code, Nome = r.va_tipo, CodiceCodifa = r.co_codifa, Descrizione = r.co_des, Lotto = r.lotto, Dose = r.dose, Note = r.va_note,
             FlagReazioniAvverse = r.flag_reazioni_avverse, DataEsecuzione = r.va_data, DataScadenza = r.va_scad, DataAggiornamento = r.data_upd,
             Luogo = Utils.StringToLuogoEsecuzioneVaccino(r.fatto_io).Key, FornitoDaAsl = Utils.StringToLuogoEsecuzioneVaccino(r.fatto_io).Value, MotivoVaccinazione = new List<string>(),
         };

@@ -83,7 +83,9 @@ namespace PridaLix.Tests
                     dsn.SetValue(name, value);
             Sql("INSERT INTO pazienti (codice, cognome, nome, codice_fiscale, nascita) VALUES (@p0, 'Verdi', 'Luigi', @p1, '1970-03-04');" +
                 "INSERT INTO users (userid, ut_cf, tipo_utente, ut_usl) VALUES ('VREGT01', @p2, 'T', '114'); INSERT INTO nos_002 (codice, pa_medi) VALUES (@p0, 'VREGT01');" +
-                "INSERT INTO cart_vaccini (rowid, codice, userid, va_code, fatto_io, va_data) VALUES ('VREGTV1', @p0, 'VREGT01', '0005', 'D', '2024-10-01')", codice, cf, Medico);
+                "INSERT INTO cart_vaccini (rowid, codice, userid, va_code, fatto_io, va_data) VALUES ('VREGTV1', @p0, 'VREGT01', '0005', 'D', '2024-10-01');" +
+                "INSERT INTO cart_vaccini_info (codice, rowid_vaccino, sito_inoculo, via_somministrazione, campagna_vaccinale, percorso_vaccinale, motivo_vaccinazione, codice_pip, " +
+                "codice_istat_luogo, codice_distretto_luogo, oscurato) VALUES (@p0, 'VREGTV1', 'LD', 'IM', '1', '0', 'M1', 'PIP1', '058091', 'D1', 'S')", codice, cf, Medico);
             string xml = "<Evento><ELENCO_PARAMETRI><codice_mw_vaccino>0005</codice_mw_vaccino><luogo_esecuzione>1</luogo_esecuzione><id_inoculatore_mw>" + Hex("VREGT01") +
                 "</id_inoculatore_mw><id_prescrizione_mw>" + Hex("VREGTV1") + "</id_prescrizione_mw><codice_mw_categoria_rischio_vaccino/><lotto>L1</lotto><data_scadenza_lotto>2025/12/31</data_scadenza_lotto>" +
                 "<nome_farmaco>VAX</nome_farmaco><codice_minsan>012345678</codice_minsan><data_esecuzione>2024/10/01</data_esecuzione></ELENCO_PARAMETRI><Elenco_pazienti><PAZIENTE id_paziente_mw=\"" +
@@ -102,6 +104,9 @@ namespace PridaLix.Tests
                     string id = com.InvioVaccinazione(xml);
                     Assert.StartsWith("VAC", id);
                     Assert.Equal(id, com.InvioVaccinazione(xml.Replace("<lotto>L1", "<lotto>L2")));
+                    // The extra data kept with the vaccination stays through both sends.
+                    Assert.Equal("LD IM 1 0 M1 PIP1 058091 D1 S " + id, Sql("SELECT concat_ws(' ', sito_inoculo, via_somministrazione, campagna_vaccinale, percorso_vaccinale, " +
+                        "motivo_vaccinazione, codice_pip, codice_istat_luogo, codice_distretto_luogo, oscurato, id_vaccinazione_regionale) FROM cart_vaccini_info WHERE codice = @p0", codice));
                     Assert.Equal("true", ((IPridaLix)com).CancellaVaccinazione(xml));
                     Assert.Equal("false", ((IPridaLix)com).CancellaVaccinazione(xml));
                 });
@@ -118,7 +123,7 @@ namespace PridaLix.Tests
 
         private static string Hex(string s) => string.Concat(System.Text.Encoding.ASCII.GetBytes(s).Select(b => b.ToString("X2")));
 
-        private static void Sql(string sql, params object[] values)
+        private static object Sql(string sql, params object[] values)
         {
             using (var cnn = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin"))
             using (var cmd = new Npgsql.NpgsqlCommand(sql, cnn))
@@ -126,7 +131,7 @@ namespace PridaLix.Tests
                 for (int i = 0; i < values.Length; i++)
                     cmd.Parameters.AddWithValue("p" + i, values[i]);
                 cnn.Open();
-                cmd.ExecuteNonQuery();
+                return cmd.ExecuteScalar();
             }
         }
     }

@@ -63,7 +63,7 @@ namespace Programs.Tests
                     "AND NOT EXISTS (SELECT 1 FROM imp_vaccinations v WHERE v.codice_fiscale_medico_destinatario = r.codice_fiscale_medico_destinatario) HAVING count(*) = 2");
             }
             Assert.Equal("ACQUISITO  VAXIGRIP TETRA (dose 1), ACQUISITO  VAXIGRIP TETRA (dose 2)", status);
-            Assert.Equal("IM117 IM117", Scalar("SELECT string_agg(va_code, ' ') FROM cart_vaccini WHERE codice LIKE 'IM117PAZ%' AND co_codifa='926032017'"));
+            Assert.Equal("IM117 Antinfluenzale, IM117 Antinfluenzale", Scalar("SELECT string_agg(va_code || ' ' || va_tipo, ', ') FROM cart_vaccini WHERE codice LIKE 'IM117PAZ%' AND co_codifa='926032017'"));
         }
 
         [Fact]
