@@ -81,6 +81,11 @@ namespace Attachments.Tests
                         Assert.Single(((FlowLayoutPanel)Field(single, "flowLayoutPanelAllegati")).Controls.OfType<ctrlSingleFile>());
                         Assert.Equal("Esito negativo", ((RichTextBox)Field(single, "richTextBox1")).Text.Trim());
                     }
+
+                    // a plain file in the folder, as MilleImporter copies an acquired report's attachments, is shown as it is
+                    File.WriteAllText(tile.Attachment.FullPathName, @"{\rtf1\ansi Esito positivo}");
+                    Call(tile, "ctrlSingleFile_Click", tile, EventArgs.Empty);
+                    Assert.Equal("Esito positivo", ((RichTextBox)Field(form, "richTextBox1")).Text.Trim());
                 }
             }
             finally

@@ -15,7 +15,7 @@ namespace RegionalCom.Tests
         private const string Url = "http://127.0.0.1:18151/", Paziente = "VACCT00000000000000001", Cf = "RSSLCU80A41H501Y";
 
         // @p the patient, @cf its fiscal code, @id the registry's id.
-        private static void Sql(string sql, string id = "")
+        private static string Sql(string sql, string id = "")
         {
             using (var cnn = new NpgsqlConnection("Host=127.0.0.1;Database=millewin;Username=millewin;Password=millewin"))
             using (var cmd = new NpgsqlCommand(sql, cnn))
@@ -24,7 +24,7 @@ namespace RegionalCom.Tests
                 cmd.Parameters.AddWithValue("cf", Cf);
                 cmd.Parameters.AddWithValue("id", id);
                 cnn.Open();
-                cmd.ExecuteNonQuery();
+                return Convert.ToString(cmd.ExecuteScalar());
             }
         }
 
@@ -44,7 +44,7 @@ namespace RegionalCom.Tests
                 "DELETE FROM pazienti WHERE codice = @p; DELETE FROM nos_002 WHERE codice = @p; DELETE FROM users WHERE userid = 'VACCT01'; DELETE FROM marcheassvaccinale WHERE assvacfarmaco = 'AICT0001';";
             Sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser, tipo_utente) VALUES ('VACCT01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI', 'U');" +
                 "INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES (@p, 'ROSSI', 'LUCIA', @cf); INSERT INTO nos_002 (codice, pa_medi) VALUES (@p, 'VACCT01');" +
-                "INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCTV1', @p, 'VACCT01', 'AICT0001', '2026-01-10');" +
+                "INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCTV1', @p, 'VACCT01', 'AICT0001', '2026-01-10'), ('VACCTV2', @p, 'VACCT01', 'AICT0001', '2026-01-10');" +
                 "INSERT INTO marcheassvaccinale (assvacfarmaco, assvaccinalemw) VALUES ('AICT0001', 'ASSFLU');");
             string xml = $"<VACCINAZIONE><CODICEVACCINAZIONE>{Hex("VACCTV1")}</CODICEVACCINAZIONE><CODICE_PREP>{Hex(Paziente)}</CODICE_PREP><CODICEMEDICO>VACCT01</CODICEMEDICO>" +
                 "<LOTTO_VACCINO>L123</LOTTO_VACCINO><DATASCADLOTTO>2026-12-31</DATASCADLOTTO><ADOMICILIO>N</ADOMICILIO><COMUNEVAC>058091</COMUNEVAC><CODICESITOVAC>A</CODICESITOVAC>" +
@@ -69,6 +69,12 @@ namespace RegionalCom.Tests
                     Assert.True(com.CancellaVaccinazione(xml, "medico", "pw"));
                     Assert.Empty(stub.Vaccinazioni);
                     Assert.False(com.CancellaVaccinazione(xml, "medico", "pw"));
+
+                    // A second vaccination of the patient joins the list of those sent.
+                    string id2 = com.InvioVaccinazione(xml.Replace(Hex("VACCTV1"), Hex("VACCTV2")), "medico", "pw");
+                    string inviate = Sql("SELECT dati FROM cart_immagini WHERE codice = @p AND rowid = 'VACCINAZIONI_INVIATE'");
+                    Assert.Contains("\"MwId\":\"VACCTV1\"", inviate);
+                    Assert.Contains($"\"ImmunizationId\":\"{id2}\"", inviate);
                 }
             }
             finally

@@ -48,14 +48,14 @@ namespace Utility
                 plain.CopyTo(fsOut);
         }
 
-        /// <summary>The plain content of an encrypted file, in memory from position 0.</summary>
+        /// <summary>The plain content of the file (a plain file as it is), in memory from position 0.</summary>
         public Stream GetDecryptedStream(string inputFile)
         {
             using (var fsIn = new FileStream(inputFile, FileMode.Open, FileAccess.Read))
             {
                 var header = new byte[Marker.Length];
                 if (fsIn.Read(header, 0, header.Length) != header.Length || !header.SequenceEqual(Marker))
-                    throw new CryptographicException("Il file non è cifrato: " + inputFile);
+                    return new MemoryStream(File.ReadAllBytes(inputFile));
                 var salt = new byte[SaltSize];
                 var iv = new byte[16];
                 fsIn.Read(salt, 0, salt.Length);

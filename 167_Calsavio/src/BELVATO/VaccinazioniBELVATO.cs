@@ -190,9 +190,7 @@ namespace Calsavio.BELVATO
         {
             JsonReference riferimento = null;
             IAllegatiAdapter<Allegato> allegatiAdapter = new AllegatiAdapter(this.dbData);
-            // The attachment is read under id "VACCINAZIONI" but written under
-            // "VACCINAZIONI_INVIATE" below.
-            Allegato allegato = allegatiAdapter.GetAllegatoByID(idPaziente.IdStr, "VACCINAZIONI", 0, TipoAllegato.Json);
+            Allegato allegato = allegatiAdapter.GetAllegatoByID(idPaziente.IdStr, "VACCINAZIONI_INVIATE", 0, TipoAllegato.Json);
             if (allegato != null)
             {
                 // Deserialization errors are swallowed. A corrupt attachment yields null or a
