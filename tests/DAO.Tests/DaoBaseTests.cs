@@ -40,6 +40,11 @@ namespace DAO.Tests
             // region and ASL do not pick another key: a value stored once is read at every level
             Assert.Equal("valore", Proxy.PropertiesManager.getResourceForASL("DAO_TESTS", key, "120", "201"));
             Assert.Equal("valore", Proxy.PropertiesManager.getResource("DAO_TESTS", "080", "101")[key]);
+            // read by parallel tasks (a plug-in's workers and its window) while one of them stores another value
+            var reads = Enumerable.Range(0, 4).Select(t => System.Threading.Tasks.Task.Run(() => Enumerable.Range(0, 300).Count(i =>
+                (t > 0 || Proxy.PropertiesManager.setResourceForNation("DAO_TESTS", "counter", i.ToString()))
+                && (string)Proxy.PropertiesManager.getResourceForNation("DAO_TESTS", key) == "valore"))).ToArray();
+            Assert.All(reads, r => Assert.Equal(300, r.Result));
         }
 
         [Fact]

@@ -15,6 +15,10 @@ namespace DAO_BASE
 
         private const string prefix = @"SOFTWARE\Elvetia-Dedalus\";
 
+        /// <summary>Mono's registry is not safe across threads (a key read while another thread opens or closes it comes
+        /// back empty): the settings are read and written here one at a time.</summary>
+        private static readonly object RegistryLock = new object();
+
         /// <summary>
         /// Ausiliaria: ricerca valore in registro, in RegoleSanitarie se non trovato
         /// </summary>
@@ -52,6 +56,7 @@ namespace DAO_BASE
 
             // Reads only under HKEY_LOCAL_MACHINE; a missing key yields null rather than an empty
             // dictionary, so callers must tell "no group" apart from "group with no values".
+            lock (RegistryLock)
             using (var masterKey = Registry.LocalMachine.OpenSubKey(prefix + subKey))
             {
                 if (masterKey != null)
@@ -99,6 +104,7 @@ namespace DAO_BASE
         {
             // Region and ASL do not pick a different registry key; they only reach RegoleSanitarie
             // when the value is missing.
+            lock (RegistryLock)
             using (var masterKey = Registry.LocalMachine.OpenSubKey(prefix + subKey))
             {
                 if (masterKey != null)
@@ -244,6 +250,7 @@ namespace DAO_BASE
                 // CreateSubKey opens the key or creates it, so a write never fails for a missing
                 // group; writing HKEY_LOCAL_MACHINE can still fail for lack of rights, which ends
                 // in the catch below.
+                lock (RegistryLock)
                 using (var masterKey = Registry.LocalMachine.CreateSubKey(prefix + subKey))
                 {
                     masterKey.SetValue(key, value);
