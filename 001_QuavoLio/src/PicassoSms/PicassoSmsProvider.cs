@@ -49,10 +49,10 @@ namespace PicassoSms
             message.Reference = text;
             message.description = description;
             message.contentB64 = content;
-            // The call runs and returns its message id and error, but the method then always
-            // throws NotSupportedException, so callers never get a return value.
+            // The call returns its message id and error; the message id is passed back to
+            // the caller.
             client.sendMessagesPIC(sender, receiver, message, DateTime.Now, out msgid, out error);
-            throw new NotSupportedException();
+            return msgid;
         }
         public void SetProxy(System.Net.WebProxy proxy)
         {
