@@ -35,8 +35,7 @@ namespace QuavoLio
             string uid = string.Empty;
             string sentDate = string.Empty;
             SendMessagesPICPortTypeClient proxy = new SendMessagesPICPortTypeClient();
-               // The call's uid and sentDate outputs are discarded, and the method always throws
-               // NotSupportedException afterwards, even when the call succeeds.
+               // The call's sentDate output is discarded; the uid is returned as the status.
                proxy.sendMessagesPIC(
                    new Practitioner() { id = PractitioneFiscalCode },
                    new Patient() { id = PatientFiscalCode },
@@ -45,7 +44,7 @@ namespace QuavoLio
                    out uid,
                    out sentDate
                 );
-            throw new NotSupportedException();
+            return uid;
         }
 
         /// <summary>
