@@ -42,6 +42,13 @@ namespace DAO.Millewin
             }
 
             cert = ManagerProxy.getInstance().CertManager.getResourceFromStore(sAuthStore, false);
+            if (cert == null)
+            {
+                // The cached serial has no match (card changed or removed): the certificate is
+                // chosen again and its serial replaces the cached one.
+                cert = CertificateManager.GetCertificateWithGui();
+                File.WriteAllText("SOGEI\\CNS_CERT\\" + codiceFiscaleOperatore + "_aut.tmp", cert.SerialNumber);
+            }
 
             // The PIN lives in session parameters, so it is asked once per session and shared by
             // all later calls.
