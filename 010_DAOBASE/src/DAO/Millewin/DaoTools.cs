@@ -406,7 +406,7 @@ namespace DAO.Millewin
                         if (servizio == "SATPE")
                         {
                             // Il suffisso aggiuntivo corrisponde al tipo di ricetta
-                            string tipoRicetta = MilleUtils.GetValue(xmlEndDoc, xmlEndDoc.DocumentElement?.ToString() + "/code/@code");
+                            string tipoRicetta = MilleUtils.GetValue(xmlEndDoc, "/*/*[local-name()='code']/@code");
                             suffissoStampa = "_" + tipoRicetta + suffissoStampa;
                             suffissoVisualizzazione = "_" + tipoRicetta + suffissoVisualizzazione;
                         }
@@ -478,10 +478,9 @@ namespace DAO.Millewin
                 throw new Exception("tipo servizio (" + servizio + ") non previsto");
             }
 
-            // The key is opened with write access although it is only read, so the process needs
-            // write rights on HKLM. A missing key or value ends in the catch below and is rethrown
-            // as a configuration error.
-            RegistryKey rkLmMwRoot = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", true);
+            // The key is opened read-only, since it is only read. A missing key or value ends in
+            // the catch below and is rethrown as a configuration error.
+            RegistryKey rkLmMwRoot = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", false);
             try
             {
                 xslPath = rkLmMwRoot.GetValue(idProgetto + "_xsl_path_" + tipoDocumento + suffisso).ToString().ToLower();
@@ -1340,7 +1339,7 @@ namespace DAO.Millewin
             User titolareEffettivo = null;
             User titolareOriginario = null;
 
-            if (!string.IsNullOrEmpty(titolareAssistito.IdMw.IdEsa) && titolareAssistito.SonoOspite)
+            if (!string.IsNullOrEmpty(titolareAssistito?.IdMw.IdEsa) && titolareAssistito.SonoOspite)
             {
                 // When a patient id is passed, that patient is selected first, so that
                 // LeggiAttributo reads the right patient. Without it, whatever patient is already
@@ -1353,11 +1352,11 @@ namespace DAO.Millewin
                 titolareOriginario = millewin.GetProfessionista(IdMwUser.GetIdMw(idMwTitolareOriginario));
             }
 
-            if (!string.IsNullOrEmpty(titolareAssistito.IdMw.IdEsa) && !titolareAssistito.SonoOspite)
+            if (!string.IsNullOrEmpty(titolareAssistito?.IdMw.IdEsa) && !titolareAssistito.SonoOspite)
             {
                 titolareEffettivo = titolareAssistito;
             }
-            else if (!string.IsNullOrEmpty(titolareAssistito.IdMw.IdEsa) && titolareAssistito.SonoOspite)
+            else if (!string.IsNullOrEmpty(titolareAssistito?.IdMw.IdEsa) && titolareAssistito.SonoOspite)
             {
                 titolareEffettivo = titolareOriginario;
             }
@@ -1805,8 +1804,8 @@ namespace DAO.Millewin
         }
 
         /// <summary>
-        /// String-tag wrapper. The tag is mapped to ContactAddressType by dropping hyphens and
-        /// upper-casing, so "e-mail" becomes E_MAIL. If that fails, TryParse leaves the enum's
+        /// String-tag wrapper. The tag is mapped to ContactAddressType by turning hyphens into
+        /// underscores and upper-casing, so "e-mail" becomes E_MAIL. If that fails, TryParse leaves the enum's
         /// default value.
         /// </summary>
         public static bool GetContactAddress(string message, string messageToUseIfNoValidAddress, string title,
@@ -1814,7 +1813,7 @@ namespace DAO.Millewin
             string buttonOkText = "Ok", string buttonCancelText = "Cancel", string defaultAddress = "", int textBoxLength = 250)
         {
             List<Contact> allContacts = DaoTools.ExtractContactsFromPublImpegnativa(xmlPublImpegnativa);
-            _ = Enum.TryParse(contactTypeTag.Replace("-", "").ToUpper(), out Tools.ContactAddressType addressType);
+            _ = Enum.TryParse(contactTypeTag.Replace("-", "_").ToUpper(), out Tools.ContactAddressType addressType);
 
             bool dialogResultOk = DaoTools.GetContactAddress(
                                 message, messageToUseIfNoValidAddress, title, addressType, allContacts,
