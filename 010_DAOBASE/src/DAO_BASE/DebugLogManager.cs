@@ -60,6 +60,11 @@ namespace DAO_BASE
         private static string absDevelopPath = null;
 
         /// <summary>
+        /// Serialises file writes that reconfigure the shared repositories
+        /// </summary>
+        private static readonly object logFileLock = new object();
+
+        /// <summary>
         /// Builds both repositories and loggers once per process. The config files live under
         /// &lt;base directory&gt;/logCfg and are named after the repository, e.g.
         /// "FILE_OVERWRITE.log.xml".
@@ -305,6 +310,7 @@ namespace DAO_BASE
             string logFile = relFileName.Substring(0, relFileName.Length - logExt.Length);
 
             if (!string.IsNullOrEmpty(logFile) && !string.IsNullOrEmpty(logExt))
+            lock (logFileLock)
             {
                 // Always true here, so the develop-copy and encryption branch below always runs.
                 if (IsGdprActive())
@@ -313,8 +319,8 @@ namespace DAO_BASE
                     if (IsGateDevelopLogging())
                     {
                         // log4net reads LogName and LogExt from ThreadContext when it builds the
-                        // file path. They must be set before each LogCore call, and they are
-                        // thread-local, so concurrent threads do not clash.
+                        // file path. They must be set before each LogCore call, and the shared
+                        // repository is reconfigured from them, so each write holds a lock.
                         ThreadContext.Properties["LogName"] = relDevelopPath + LogCommon.OS_FILE_SEP + logFile;
                         ThreadContext.Properties["LogExt"] = logExt;
 
