@@ -36,13 +36,13 @@ namespace Elvetia.NORVATEC.Contract
         }
         /// <summary>
         /// This counter is meant to equal _parameters_by_ref.Count. Only AddParamByRef and
-        /// RemoveAtParamByRef keep it in step; adding to ParametersByRef directly leaves
-        /// ParamByRefCount behind.
+        /// RemoveAtParamByRef keep it in step; ParamByRefCount reads the list's Count, so
+        /// items added to ParametersByRef directly are counted as well.
         /// </summary>
         private int _n_parameter_by_ref;
         public int ParamByRefCount
         {
-            get { return _n_parameter_by_ref; }
+            get { return _parameters_by_ref.Count; }
         }
         private List<Object> _parameters_by_ref;
         public List<Object> ParametersByRef
