@@ -92,10 +92,8 @@ namespace SistemaTS_Esenzione
                     {
                         if (dbDataReader.Read())
                         {
-                            // Reads the column aliased "value", which is not the column named by
-                            // opz, so this only works if the stored column is actually named
-                            // "value".
-                            return (string)dbDataReader["value"];
+                            // Reads the one selected column, the one named by opz.
+                            return (string)dbDataReader[0];
                         }
                     }
                 }
