@@ -90,7 +90,7 @@ namespace NewSync
                 {
                     try
                     {
-                        String connParamsJson = File.ReadAllText(fileConnParams);
+                        String connParamsJson = File.ReadAllText(fileConnParams).Trim();
                         // Brackets are added when missing so a file holding a single object, or a
                         // comma-separated list of objects, still deserializes as a list.
                         if (!connParamsJson.StartsWith("[")) connParamsJson = "[" + connParamsJson;
@@ -677,10 +677,10 @@ namespace NewSync
             }
             finally
             {
-                if (File.Exists(fileName.Substring(0, fileName.IndexOf('-')) + ".zip"))
+                if (fileName.IndexOf('-') >= 0 && File.Exists(fileName.Substring(0, fileName.IndexOf('-')) + ".zip"))
                     File.Delete(fileName.Substring(0, fileName.IndexOf('-')) + ".zip");
 
-                if (File.Exists(fileName.Substring(0, fileName.Length - 4) + ".txt"))
+                if (fileName.Length >= 4 && File.Exists(fileName.Substring(0, fileName.Length - 4) + ".txt"))
                     File.Delete(fileName.Substring(0, fileName.Length - 4) + ".txt");
             }
         }
