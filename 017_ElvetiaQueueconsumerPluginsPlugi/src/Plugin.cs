@@ -333,9 +333,8 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_VENETO
                     throw exGetCredenziali;
                 }
 
-                // When no holder or no credentials are found, the method only logs. serverStatus
-                // stays SRV_STATUS_NONE, the switch below throws nothing, and SendDocument marks
-                // the row "S".
+                // When no holder or no credentials are found, the method logs and throws, so
+                // SendDocument records the row as failed.
                 if (intestatarioCorrente != null && credenziali != null)
                 {
 
@@ -373,6 +372,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_VENETO
                     string error_msg = "intestatario credenziali per recupero SamlAssertion() non definito";
                     Logger.Error(error_msg);
                     ManagerProxy.getInstance().DebugMessageManager.MsgDbg(error_msg, LogLevel.ERR, "SendDematPrescription");
+                    throw (new Exception(error_msg));
                 }
 
             }
