@@ -318,7 +318,10 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
 			        TheClose = true;
 			    }
 
-			    dataReader = command.ExecuteReader();
+			    if (TheClose && _alwaysCreateNewConnection)
+			        dataReader = command.ExecuteReader(CommandBehavior.CloseConnection);
+			    else
+			        dataReader = command.ExecuteReader();
             }
 			catch
 			{
@@ -329,8 +332,9 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
 			    }
 			    throw;
 			}
-            // On success the connection stays open for the reader. DataReader.Close closes only
-            // the reader, so closing the connection is up to the caller.
+            // On success the connection stays open for the reader. Unless it was created just for
+            // this call, DataReader.Close closes only the reader, so closing the connection is up
+            // to the caller.
             DataReader dr = new DataReader(dataReader, this);
 			return dr;
 		}
@@ -377,10 +381,9 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             }
             finally
             {
-                // Closed directly rather than through CloseThisConnection, so no application role
-                // unset runs on this path.
+                // Closed through CloseThisConnection, so the application role is unset as well.
                 if (TheClose)
-                    command.Connection.Close();
+                    CloseThisConnection(command.Connection);
             }
 			return res;
 		}
@@ -534,12 +537,12 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
 				// keeps its open connection.
 				OpenConnection();
 
-                // A nested call reuses the active transaction and does not increment trancount.
+                // A nested call reuses the active transaction and increments trancount.
                 if (_transaction == null)
                 {
                     _transaction = _connection.BeginTransaction();
-                    trancount++;
                 }
+                trancount++;
             }
 			catch (Exception ex)
 			{
@@ -550,8 +553,8 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
 
         public bool CommitTransaction()
 		{
-			// trancount goes up only when BeginTransaction actually creates a transaction. After
-			// two Begin calls it is 1, so the first Commit drops it to 0 and commits.
+			// trancount goes up on every BeginTransaction call. After two Begin calls it is 2, so
+			// only the second Commit drops it to 0 and commits.
 			trancount--;
             bool result;
 
@@ -593,8 +596,8 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
 		{
             try
             {
-                // trancount is not reset here, but _transaction is always cleared in finally, even
-                // when the count is still above zero.
+                // _transaction is always cleared in finally, even when the count is still above
+                // zero, so trancount is reset there too and the next Begin starts afresh.
                 trancount--;
 
                 if (trancount <= 0)
@@ -611,6 +614,7 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             finally
             {
                 _transaction = null;
+                trancount = 0;
             }
 			CloseConnection();
 		}
@@ -723,10 +727,9 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
 				_retVal = formatter.Deserialize(stream) as DatabaseManager;
 				_retVal._transaction = null;
 
-				// The clone gets its own new connection, built from the current connection's
-				// string and provider, so it never shares a connection or transaction with the
-				// source.
-				_retVal._connection = new ConnectionFactory(m.Connection.ConnectionString,m.ProviderName).Connection;
+				// The clone gets its own new connection, cloned from the current connection,
+				// so it never shares a connection or transaction with the source.
+				_retVal._connection = (DbConnection)((ICloneable)m.Connection).Clone();
 			}
 			return _retVal;
 		}
@@ -1332,6 +1335,8 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             }
             else
             {
+                if (obj is DateTime)
+                    return (DateTime)obj;
                 return DateTime.Parse(obj.ToString());
             }
 
