@@ -46,10 +46,13 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             {
                 case System.Data.DbType.Int16:
                 case System.Data.DbType.Int32:
-                case System.Data.DbType.Int64:
-                    // Int64 maps to OleDbType.Integer, a 32-bit type, so values outside the Int32
-                    // range cannot be carried by this parameter.
                     param.OleDbType = OleDbType.Integer;
+                    param.Size = size;
+                    break;
+                case System.Data.DbType.Int64:
+                    // Int64 maps to OleDbType.BigInt, a 64-bit type, so the full Int64 range is
+                    // carried by this parameter.
+                    param.OleDbType = OleDbType.BigInt;
                     param.Size = size;
                     break;
                 case System.Data.DbType.String:
