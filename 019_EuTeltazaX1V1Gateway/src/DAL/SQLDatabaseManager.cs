@@ -324,8 +324,8 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
 
             int count = this.ExecuteNonQuery(commandText);
 
-            // ALTER TABLE reports no rows affected, so a count of 0 is read as success.
-            return count == 0;
+            // ALTER TABLE reports no rows affected, so a count of -1 or 0 is read as success.
+            return count == -1 || count == 0;
         }        
 
         public override DbDateFormatter GetDateFormatter()
