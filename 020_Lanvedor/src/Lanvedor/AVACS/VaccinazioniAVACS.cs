@@ -458,9 +458,9 @@ namespace Lanvedor.AVACS
 
             string domicilio = (luogo_somministrazione == ResourceStrings.pIYcQVl4Z6(91894097 << 4 ^ 1470306616)) ? ResourceStrings.pIYcQVl4Z6(128316994 ^ 128318756) : "";
 
-            // Entries are matched on the registry id. When none match, a new entry is added; when
-            // several match, every one of them is updated.
-            if (obj_vaccini.Data.FindAll(d => d.ImmunizationId == code_iscrizione).Count == 0)
+            // Entries are matched on the registry id. When none match, or the id is empty, a new
+            // entry is added unless this is a delete; when several match, every one of them is updated.
+            if (!bDelete && (string.IsNullOrEmpty(code_iscrizione) || obj_vaccini.Data.FindAll(d => d.ImmunizationId == code_iscrizione).Count == 0))
             {
                 List<JsonImmunization> list = obj_vaccini.Data;
                 JsonImmunization JsonImmunization = new JsonImmunization();
