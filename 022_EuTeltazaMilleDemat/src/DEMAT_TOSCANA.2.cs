@@ -54,14 +54,13 @@ namespace Eu.Teltaza.MilleDemat
         
 
         domSoapRA.LoadXml(soapBody);         
-        // The XPath is unprefixed, so it matches only an Envelope/Body with no namespace, because
-        // XPath ignores the empty-prefix mapping added above. A body in the SOAP envelope
-        // namespace yields null here.
-        var contentNodeAux = domSoapRA.CreateNavigator().SelectSingleNode("Envelope/Body",manager);
+        // The XPath matches an Envelope/Body with no namespace or in the SOAP envelope namespace;
+        // XPath ignores the empty-prefix mapping added above.
+        var contentNodeAux = domSoapRA.CreateNavigator().SelectSingleNode("Envelope/Body | soapenv:Envelope/soapenv:Body",manager);
 
-        // Body comes from another XmlDocument; the navigator AppendChild copies it into the header
-        // document. The Body ends up inside Header, not beside it.
-        headerNode.AppendChild(contentNodeAux);       
+        // Body comes from another XmlDocument; the navigator InsertAfter copies it into the header
+        // document. The Body is placed beside Header, inside Envelope.
+        headerNode.InsertAfter(contentNodeAux);       
 
 
         string xmlRequest = domSoapHeader.InnerXml;
@@ -77,9 +76,9 @@ namespace Eu.Teltaza.MilleDemat
             {
                 string user_fiscal_code = (utenteCorrente == null) ? "NULL_utenteCorrente" : "NOT_NULL_utenteCorrente";
                 LogDebug(" - utenteCorrente.CodiceFiscale: " + user_fiscal_code);
-                // Throws NullReferenceException when utenteCorrente is null, after the line above
-                // has logged which case applies; the catch logs and rethrows it.
-                LogDebug(" - utenteCorrente.CodiceFiscale: " + utenteCorrente.CodiceFiscale);
+                // Logs the fiscal code only when utenteCorrente is set; the line above has
+                // already logged which case applies.
+                LogDebug(" - utenteCorrente.CodiceFiscale: " + ((utenteCorrente == null) ? user_fiscal_code : utenteCorrente.CodiceFiscale));
 
                 certificatoMdWebService = certificatoAutenticazionePerDemat;
             }
