@@ -168,9 +168,8 @@ namespace Eu.Teltaza.MilleDemat
                                  .FindAll(a => a.typeCode == MCCI_MT000200UV01AcknowledgementDetailTypeCode.E))
                     {
                         string _value = acknowledgementDetail.dataInfo.FirstOrDefault(a => a.key == "value")?.Value;
-                        // Throws when a detail has no "value" entry, because the null is not
-                        // checked before Equals.
-                        if (!_value.Equals("[null]"))
+                        // A detail with no "value" entry is still reported, with an empty code.
+                        if (!"[null]".Equals(_value))
                         {
                             string extrainfo = acknowledgementDetail.dataInfo.FirstOrDefault(a => a.key == "extrainfo")?.Value;
                             responseMessage += $"[Errore {_value}] {extrainfo} - ";
@@ -181,13 +180,13 @@ namespace Eu.Teltaza.MilleDemat
                     foreach (MCCI_MT000200UV01AcknowledgementDetail acknowledgementDetail in acksDetail.ToList().FindAll(a => a.typeCode == MCCI_MT000200UV01AcknowledgementDetailTypeCode.W))
                     {
                         string _value = acknowledgementDetail.dataInfo.FirstOrDefault(a => a.key == "value")?.Value;
-                        if (!_value.Equals("[null]"))
+                        if (!"[null]".Equals(_value))
                         {
                             string nsisoid = acknowledgementDetail.dataInfo.FirstOrDefault(a => a.key == "nsisoid")?.Value;
                             string extrainfo = acknowledgementDetail.dataInfo.FirstOrDefault(a => a.key == "extrainfo")?.Value;
                             // A W detail whose nsisoid is ERROR is reported as an error line, not
-                            // as a warning; a missing nsisoid throws here.
-                            bool isError = "ERROR".Equals(nsisoid.ToUpper());
+                            // as a warning; a missing nsisoid counts as a warning.
+                            bool isError = "ERROR".Equals(nsisoid?.ToUpper());
 
                             if (isError)
                             {
@@ -244,10 +243,10 @@ namespace Eu.Teltaza.MilleDemat
                         }
                     }
 
-                    if (isArrayError)
+                    if (isArrayError && (textError == null || textError == "Pending"))
                     {
                         // Forces the branch that reads the identifiers below, even though error
-                        // lines were added to responseMessage.
+                        // lines were added to responseMessage, unless a real E error is present.
                         textError = "ERROR";
                     }
 
@@ -363,9 +362,16 @@ namespace Eu.Teltaza.MilleDemat
                 {
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.XmlResolver = null;
-                    // Treats the exception message as XML; a plain-text message makes LoadXml
-                    // throw from inside this catch, so the exception leaves the method.
-                    xmlDoc.LoadXml(ex.Message);
+                    // Treats the exception message as XML; a plain-text message leaves an empty
+                    // document, so the generic Error below is returned.
+                    try
+                    {
+                        xmlDoc.LoadXml(ex.Message);
+                    }
+                    catch (XmlException)
+                    {
+                        xmlDoc = new XmlDocument();
+                    }
 
                     XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlDoc.NameTable);
                     nsmgr.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
