@@ -286,7 +286,14 @@ namespace Eu.Teltaza.MilleDemat
                     // Setting XmlResolver to null stops external resources from being resolved
                     // while the exception text is parsed as XML.
                     xmlDocument.XmlResolver = null;
-                    xmlDocument.LoadXml(ex.Message);
+                    try
+                    {
+                        xmlDocument.LoadXml(ex.Message);
+                    }
+                    catch (XmlException)
+                    {
+                        xmlDocument = new XmlDocument();
+                    }
                     XmlNamespaceManager xmlNamespaceManager = new XmlNamespaceManager(xmlDocument.NameTable);
                     xmlNamespaceManager.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
                     // When a SOAP Fault is present, the inner XML of its Detail becomes both the
