@@ -379,8 +379,8 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                     }
                 }
                 // Codes starting with AN_ESITO_WARNING also start with AN_ESITO, so they are
-                // handled here and the else-if branch below is never reached.
-                if (value.StartsWith("AN_ESITO"))
+                // excluded here and handled by the else-if branch below.
+                if (value.StartsWith("AN_ESITO") && !value.StartsWith("AN_ESITO_WARNING"))
                 {
                     if (item.SelectSingleNode("hl7:reference/hl7:Annotation/hl7:code", xmlNamespaceManager) != null)
                     {
