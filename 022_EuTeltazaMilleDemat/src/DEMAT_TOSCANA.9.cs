@@ -76,7 +76,7 @@ namespace Eu.Teltaza.MilleDemat
                 {
                     decodificaCategoriaDocRetVal = nodeVal;
                 }
-                else if (attributiFieldname == "decodificaErrore" && nodeVal.Length > 100)
+                else if (attributiFieldname == "decodificaErrore")
                 {
                     decodificaErroreRetVal = nodeVal;
                 }
@@ -100,7 +100,7 @@ namespace Eu.Teltaza.MilleDemat
                     // the token.
                     if (servernode.SelectSingleNode("name/fieldtoken", ns) != null)
                     {
-                        string name = servernode.SelectSingleNode("value/valuetoken", ns).InnerXml;
+                        string name = servernode.SelectSingleNode("name/fieldtoken", ns).InnerXml;
                         string val = servernode.SelectSingleNode("value/valuefield", ns).InnerXml;
                         string val_type = "";
                         if (servernode.SelectSingleNode("value_type/valuetoken", ns) != null)
