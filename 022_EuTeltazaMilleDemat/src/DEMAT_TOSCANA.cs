@@ -156,10 +156,10 @@ namespace Eu.Teltaza.MilleDemat
                     XmlNode componentNode = pre.SelectSingleNode("/cda:CDA/cda:component/cda:structuredBody/cda:component", nsmgr);
 
                     XmlElement newNode = pre.CreateElement("cda", "component", "urn:hl7-org:v3");
-                    // InsertAfter needs componentNode to be a direct child of linkNode, or it
-                    // throws. A missing 394802001 section leaves linkNode null. Either failure
-                    // goes to the catch below and is rethrown.
-                    linkNode.InsertAfter(newNode, componentNode);
+                    // The new component is placed right after the component that holds the
+                    // 394802001 section. A missing section leaves linkNode null, and the
+                    // failure goes to the catch below and is rethrown.
+                    linkNode.ParentNode.ParentNode.InsertAfter(newNode, linkNode.ParentNode);
 
                     XmlAttribute newAttribute1 = pre.CreateAttribute("typeCode");
                     newAttribute1.Value = "COMP";
