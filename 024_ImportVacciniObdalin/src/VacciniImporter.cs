@@ -600,9 +600,9 @@ namespace ImportVacciniObdalin
 
         /// <summary>
         /// Writes the vaccination row and then the cart_virtual row that records id_univoco. It
-        /// returns an empty string on success or the exception message. The two saves are not in
-        /// one transaction, and if the first save returns false, the second row is still written
-        /// with an empty virtual_sub_id.
+        /// returns an empty string on success or an error message. The two saves are not in
+        /// one transaction, and if the first save returns false, an error message is returned
+        /// and the second row is not written.
         /// </summary>
         private string InsertVaccino(MilleBridge.DBModel.pazienti_nos02 paziente_nos002, string id_univoco, Tuple<string, string> mw_vaccino, string data_vaccinazione, string lotto, string data_scadenza, string aic, string codice_mw_categoria)
         {
@@ -703,6 +703,10 @@ namespace ImportVacciniObdalin
                 {
                     _dbStorage.CheckGettone(paziente_nos002.codice);
                     last_rowid = cartella_vaccino.rowid;
+                }
+                else
+                {
+                    return "Salvataggio vaccinazione non riuscito";
                 }
 
                 MilleBridge.DBModel.cart_virtual cart_virtuale = new MilleBridge.DBModel.cart_virtual();
