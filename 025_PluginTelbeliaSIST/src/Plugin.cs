@@ -248,9 +248,10 @@ namespace Plugin_Telbelia_SIST
                                 }
                                 else
                                     cdaFirmato = row.Blob;
-                                // The return value is ignored. The row counts as sent unless an
-                                // exception is thrown.
-                                InviaPrescrizioneSIST_Demat(cdaFirmato, oscurataNelFSE, soggettoMaggiorTutela, row.Subtype);
+                                // A false return value is raised as an error, so the row counts as
+                                // sent only when the outcome is OK.
+                                if (!InviaPrescrizioneSIST_Demat(cdaFirmato, oscurataNelFSE, soggettoMaggiorTutela, row.Subtype))
+                                    throw new Exception("Prescrizione non accettata dal servizio SIST.");
                                 // The previous Response is kept after the prefix, so earlier error
                                 // text stays visible.
                                 row.Response = "OK - " + row.Response;
@@ -592,15 +593,19 @@ namespace Plugin_Telbelia_SIST
             {
                 SistConnected = SIST.InizializzaPridaLix(codice_fisc_medico.Value, codice_reg_medico.Value, codice_asl_medico.Value, true);
             }
-            // A false result gives no notice, but the row is still marked sent by the caller.
+            // A false result throws, so the caller does not mark the row sent.
             if (SIST.Servizi.New_SetAnnullaPrescrizione(idPrescriz))
             {
                 OnNotify(new NotifyArgs(NotifyType.Information, "Queue Consumer", "Prescrizione " + idPrescriz.ToString() + " ANNULLATA!"));
             }
+            else
+            {
+                throw new Exception("Annullamento prescrizione " + idPrescriz + " non riuscito.");
+            }
         }
 
         /// <summary>
-        /// Signs the row XML, encoded with the system default code page, and registers it. Returns
+        /// Signs the row XML, encoded as UTF-8, and registers it. Returns
         /// the document OID stored in the row response.
         /// </summary>
         private string InviaCertificatoINAIL(QueueEntry row, QueueConsumerDao myDb, out string codFisMed)
@@ -620,7 +625,7 @@ namespace Plugin_Telbelia_SIST
             }
             codFisMed = codice_fisc_medico.Value;
             XDocument xDocMalattia = XDocument.Parse(row.Data);
-            byte[] firmatoDigit = PridaLix.Main.firmaCDA2(System.Text.Encoding.Default.GetBytes(xDocMalattia.ToString()));            
+            byte[] firmatoDigit = PridaLix.Main.firmaCDA2(System.Text.Encoding.UTF8.GetBytes(xDocMalattia.ToString()));            
             string OidDocumento = SIST.Servizi.RegistraCertificato(firmatoDigit);
             return OidDocumento;
         }
@@ -807,7 +812,7 @@ namespace Plugin_Telbelia_SIST
 
         /// <summary>
         /// Finds today's document whose idDocumento matches, and re-sends it with status
-        /// Deprecated. Every exception inside is swallowed, so the caller always marks the row S.
+        /// Deprecated. Exceptions inside are passed on to the caller.
         /// </summary>
         private string InviaAnnullamentoINPS(QueueEntry row, QueueConsumerDao myDb, out string codFisMed)
         {
@@ -855,6 +860,7 @@ namespace Plugin_Telbelia_SIST
             }
             catch (Exception)
             {
+                throw;
             }
 
             return "";
