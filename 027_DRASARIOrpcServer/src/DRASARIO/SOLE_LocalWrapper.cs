@@ -46,6 +46,7 @@ namespace DRASARIO
 
         private static string _REQUEST = string.Empty;
         private static string _RESPONSE = string.Empty;
+        private static volatile int _requestSeq = 0;
 
         private static object m_Lock_s = new object();
         private string _callerProcessName = string.Empty;
@@ -160,6 +161,7 @@ namespace DRASARIO
             // Controllo se mi e' stata fatta una REQUEST
             if (!string.IsNullOrEmpty(_REQUEST))
             {
+                int seq = _requestSeq;
                 //Risoluzione richieste
                 string name = _REQUEST.Substring(0, _REQUEST.IndexOf("|"));
                 string param = _REQUEST.Substring(_REQUEST.IndexOf("|") + 1);
@@ -167,7 +169,10 @@ namespace DRASARIO
                 //azzero richiesta
                 _REQUEST = string.Empty;
                 //Risoluzione della funzione richiesta
-                _RESPONSE = SOLE_FUNC(name, param);
+                string response = SOLE_FUNC(name, param);
+                // La risposta viene scritta solo se nel frattempo non e' stata postata una nuova richiesta
+                if (seq == _requestSeq)
+                    _RESPONSE = response;
             }
         }
 
@@ -244,6 +249,7 @@ namespace DRASARIO
                 // below treats any non-null value as the answer. The previous call leaves
                 // string.Empty there, which would otherwise end the wait at once.
                 _RESPONSE = null;
+                _requestSeq++;
                 _REQUEST = name + "|" + param;
                 _process_func = true;
                 _timeout_timer.Start();
@@ -364,8 +370,12 @@ namespace DRASARIO
         private string SOLE_FUNC(string name, string param)
         {
             string _res = string.Empty;
-            // An unknown function name throws here, before the lock and the try block are entered.
-            RPC_SOLEFunction function = (RPC_SOLEFunction)Enum.Parse(typeof(RPC_SOLEFunction), name);
+            // An unknown function name is logged and answered with an empty string.
+            if (!Enum.TryParse(name, out RPC_SOLEFunction function))
+            {
+                Logger.Error(_callerProcessName + " -> funzione sconosciuta: " + name);
+                return _res;
+            }
 
             lock (m_Lock_s)
             {
