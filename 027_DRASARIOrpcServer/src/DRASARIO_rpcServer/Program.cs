@@ -136,6 +136,7 @@ namespace DRASARIO_rpcServer
                 catch (Exception e)
                 {
                     string _err_string = string.Empty + e.Message;
+                    throw new InvalidOperationException(_err_string, e);
                 }
                 
                 return wri.ToString();
