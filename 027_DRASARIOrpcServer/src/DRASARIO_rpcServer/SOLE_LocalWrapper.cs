@@ -62,6 +62,7 @@ namespace DRASARIO_rpcServer
         /// </summary>
         private static string _REQUEST = string.Empty;
         private static string _RESPONSE = string.Empty;
+        private static int _requestSeq = 0;
         private bool _envReady;
         /// <summary>
         /// Keeps the FUNC wait loop running until it has taken a response.
@@ -94,11 +95,18 @@ namespace DRASARIO_rpcServer
             // "|" characters.
             if (!string.IsNullOrEmpty(_REQUEST))
             {
+                int seq = _requestSeq;
                 string command = _REQUEST.Substring(0, _REQUEST.IndexOf("|"));
                 string param = _REQUEST.Substring(_REQUEST.IndexOf("|") + 1);
                 // Cleared before dispatch so the next tick cannot run the same request again.
                 _REQUEST = string.Empty;
-                _RESPONSE = SOLE_FUNC(command, param);
+                string response = SOLE_FUNC(command, param);
+                lock (m_Lock)
+                {
+                    // A late result is dropped if a newer request has been posted meanwhile.
+                    if (seq == _requestSeq)
+                        _RESPONSE = response;
+                }
             }
         }
         void _timeout_timer_Elapsed(object sender, EventArgs e)
@@ -122,7 +130,8 @@ namespace DRASARIO_rpcServer
         /// </summary>
         public string FUNC(Guid bridge_guid, string name, string param)
         {
-            this.lastError = string.Empty;
+            if (name != RPC_SOLEFunction.GetLastError.ToString())
+                this.lastError = string.Empty;
             string response_str = string.Empty;
 
             // Uses the incoming param before it is rewritten below. The service name is read from
@@ -177,6 +186,7 @@ namespace DRASARIO_rpcServer
                 // null as "no reply yet". Worker always stores a non-null string, even an empty
                 // one.
                 _RESPONSE = null;
+                _requestSeq++;
                 _REQUEST = name + "|" + param;
                 _process_func = true;
                 _timeout_timer.Start();
@@ -416,6 +426,8 @@ namespace DRASARIO_rpcServer
             {
                 //SOLE
                 IntPtr ptrDll = SOLE_LocalWrapper.LoadLibrary(dllName);
+                if (ptrDll == IntPtr.Zero)
+                    throw new DllNotFoundException("LoadLibrary failed: " + dllName);
 
                 IntPtr intPtr = SOLE_LocalWrapper.GetProcAddress(ptrDll, "startSole");
                 // An export that is not found leaves its delegate null. The wrapper for it then
