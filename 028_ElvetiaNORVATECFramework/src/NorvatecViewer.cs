@@ -45,11 +45,11 @@ namespace Elvetia.NORVATEC.Framework
             {
                 XmlDocument d = new XmlDocument();
                 d.LoadXml(data);
-                XmlNode stylesheetNode = d.SelectSingleNode("//xml-stylesheet");
+                XmlNode stylesheetNode = d.SelectSingleNode("//processing-instruction('xml-stylesheet')");
                 if (stylesheetNode != null)
                 {
 
-                    var href = ((XmlElement)d.ReadNode(XmlReader.Create(new StringReader($"<root {stylesheetNode.Value}</root>")))).GetAttribute("href");
+                    var href = ((XmlElement)d.ReadNode(XmlReader.Create(new StringReader($"<root {stylesheetNode.Value}></root>")))).GetAttribute("href");
                     Uri uriResult = new Uri(href, Uri.IsWellFormedUriString(href, UriKind.Absolute) ? UriKind.Absolute : UriKind.Relative);
                     if (uriResult.IsAbsoluteUri)
                     {
