@@ -28,6 +28,8 @@ namespace Elvetia.NORVATEC.Framework
 
 		private bool closeAfterPrint;
 
+		private bool printFailed;
+
 		private double pageHeightCm;
 
 		private double pageWidthCm;
@@ -340,15 +342,16 @@ namespace Elvetia.NORVATEC.Framework
 					pdfRenderEngine.SaveToFile(pdfSource, string.Empty, saveFileDialog.FileName);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message, "NORVATEC Viewer", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
 		private void PrintButtonClick(object sender, EventArgs e)
 		{
 			PdfPrintDocument(printerComboBox.Text);
-			if (closeAfterPrint)
+			if (closeAfterPrint && !printFailed)
 			{
 				Close();
 			}
@@ -358,14 +361,17 @@ namespace Elvetia.NORVATEC.Framework
 		{
 			PaperSize size = ((paperSizeComboBox.Text == "A4") ? PaperSize.A4 : PaperSize.A5);
 			PageOrientation orientation = ((orientationComboBox.Text.ToLower() == "landscape") ? PageOrientation.Landscape : PageOrientation.Portrait);
+			printFailed = false;
 			try
 			{
 				// The tray is matched by its displayed name against the bins of the current
 				// printer. If no name matches, for example when the tray box text was typed or
-				// left empty, nothing is printed and nothing is reported.
+				// left empty, nothing is printed and an error is shown.
 				PrinterBin printerBin = printerBins.Find((PrinterBin x) => x.Name == printerBinComboBox.Text);
 				if (printerBin == null)
 				{
+					printFailed = true;
+					MessageBox.Show("No matching printer tray was found.", "NORVATEC Viewer", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
 				}
 				using (PdfPrintEngine pdfPrintEngine = new PdfPrintEngine())
@@ -375,8 +381,10 @@ namespace Elvetia.NORVATEC.Framework
 					pdfPrintEngine.Print(printerName, string.Empty, pdfSource, string.Empty, size, orientation, printerBin.Number, 1, pageCount, GetFavorityDeliver(), false);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				printFailed = true;
+				MessageBox.Show(ex.Message, "NORVATEC Viewer", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
