@@ -20,9 +20,9 @@ namespace PianiTerapeuticiCom
                 if (!string.IsNullOrEmpty(xmlPT))
                 {
                     XmlElement xePT = xdResponseMw.CreateElement("xmlPianoTerapeutico");
-                    // ASCII turns every non-ASCII character (such as accented letters) into '?'
-                    // before Base64, so such text is not preserved.
-                    xePT.InnerText = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(xmlPT));
+                    // UTF-8 keeps every character (such as accented letters) before Base64, and
+                    // gives the same bytes as ASCII for ASCII-only text.
+                    xePT.InnerText = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(xmlPT));
                     xdResponseMw.DocumentElement.AppendChild(xePT);
 
                 }
