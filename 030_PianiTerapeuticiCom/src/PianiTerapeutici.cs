@@ -92,14 +92,14 @@ namespace PianiTerapeuticiCom
                 {
                     if (((INorvatecUser)utente).CodiceRegione == "150")
                     {
-                        Assembly dllplugin = Assembly.LoadFrom("PianiTerapeutici_Galvevia.dll");
+                        Assembly dllplugin = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PianiTerapeutici_Galvevia.dll"));
                         Type tipo = dllplugin.GetType("PianiTerapeutici_Galvevia.PianiTerapeutici_Galvevia");
                         activePlugin = Activator.CreateInstance(tipo);
                         idCredenziali = "sogei";
                     }
                     else
                     {
-                        Assembly dllplugin = Assembly.LoadFrom("PianiTerapeutici_MELSARIX.dll");
+                        Assembly dllplugin = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PianiTerapeutici_MELSARIX.dll"));
                         Type tipo = dllplugin.GetType("PianiTerapeutici_MELSARIX.PTServiceManager");
                         activePlugin = Activator.CreateInstance(tipo);
                         idCredenziali = "sogei";
