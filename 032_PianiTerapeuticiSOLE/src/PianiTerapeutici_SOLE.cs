@@ -51,6 +51,7 @@ namespace PianiTerapeutici_SOLE
                 if (!DRASARIO.PD_Start())
                 {
                     // Eseguo il return di una eccezione che interrompe l'esecuzione del WS ma fa restituire la risposta al Client.
+                    DRASARIO = null;
                     throw new Exception("Avvio porta delegata SOLE fallito.");
                 }
 
@@ -113,7 +114,7 @@ namespace PianiTerapeutici_SOLE
                     { "/Intestazione/tipoScheda", tipoScheda },
                     { "/Intestazione/protocollo", protocollo },
                     { "/Intestazione/codiceUnivocoPianoTerapeutico", codiceUnivocoPianoTerapeutico },
-                    { "/Elenco_pazienti/PAZIENTE/PERSONA/NASCITA/eta_in_anni", paziente.DataNascita.HasValue ? (((DateTime.Today.Year - paziente.DataNascita?.Year) ?? 0) - (((paziente.DataNascita?.DayOfYear ?? 0) < DateTime.Today.DayOfYear) ? 0 : 1)).ToString() : String.Empty }
+                    { "/Elenco_pazienti/PAZIENTE/PERSONA/NASCITA/eta_in_anni", paziente.DataNascita.HasValue ? (((DateTime.Today.Year - paziente.DataNascita?.Year) ?? 0) - (((paziente.DataNascita?.DayOfYear ?? 0) <= DateTime.Today.DayOfYear) ? 0 : 1)).ToString() : String.Empty }
                 };
 
                 // The plan XML is changed before it is MIME-encoded below, so the encoded copy
@@ -185,7 +186,7 @@ namespace PianiTerapeutici_SOLE
                     // Strategy "A" sends an empty posology. Otherwise the first posology found is
                     // used, in the order A, D, E, R, current plan before cached plan.
                     var posolPrescr =
-                        propStrategTerap.Equals("A")
+                        "A".Equals(propStrategTerap)
                         ? ""
                         :
                         xDoc.Descendants("posolPrescrA").FirstOrDefault()?.Value ??
