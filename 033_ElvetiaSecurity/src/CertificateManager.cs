@@ -218,7 +218,8 @@ namespace Elvetia.Security
 
         /// <summary>
         /// Static, so the count is shared by every call in the process, including the recursive
-        /// retries. It starts at 1 because the first prompt counts as attempt 1.
+        /// retries, as the card keeps its count of wrong PINs; it is set back to 1 when a PIN is
+        /// accepted. It starts at 1 because the first prompt counts as attempt 1.
         /// </summary>
         private static int tentativoPin = 1;
         /// <summary>
@@ -245,6 +246,7 @@ namespace Elvetia.Security
                     X509Certificate2Extension.SetPinForPrivateKey(CertificatoDiAutenticazione, pin);
                     
                     // Restituisce il pin
+                    tentativoPin = 1;
                     return pin;
 
                 }
