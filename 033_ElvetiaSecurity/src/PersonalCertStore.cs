@@ -52,8 +52,11 @@ namespace Elvetia.Security {
 
         private static void Save(String uniqueId) {
             var writer = new StringWriter();
-            var xs = new XmlSerializer(typeof(Dictionary<String, X509Certificate2>));
-            xs.Serialize(writer, Store);
+            var xs = new XmlSerializer(typeof(List<String[]>));
+            var entries = new List<String[]>();
+            foreach (var pair in Store)
+                entries.Add(new[] { pair.Key, Convert.ToBase64String(pair.Value.RawData) });
+            xs.Serialize(writer, entries);
 
             IsolatedStore.writeToFile(writer.ToString(), uniqueId);
         }
@@ -64,9 +67,9 @@ namespace Elvetia.Security {
             Store.Clear();
 
             if (!String.IsNullOrEmpty(confData)) {
-                // Replaces the dictionary instance instead of filling it, so references held to
-                // the old Store are not updated.
-                Store = XmlDeserializeFromString<Dictionary<String, X509Certificate2>>(confData);
+                // Fills the existing dictionary instance from the saved key and certificate pairs.
+                foreach (var entry in XmlDeserializeFromString<List<String[]>>(confData))
+                    Store[entry[0]] = new X509Certificate2(Convert.FromBase64String(entry[1]));
             }
 
         }
