@@ -103,7 +103,7 @@ namespace Elvetia.Security.SmartcardLibrary {
             if (_disabled)
                 return true;
 
-            for (int idx = 0; idx < ListReaders().Count; idx++)
+            for (int idx = 0; idx < _states.Length; idx++)
                 if (isSmartCardInserted(idx))
                     return true;
 
