@@ -42,6 +42,7 @@ namespace Elvetia.Security {
                 providerHandle = IntPtr.Zero;
                 // The PIN is sent as ASCII bytes. Characters outside ASCII become '?'.
                 pinBuffer = Encoding.ASCII.GetBytes(pin);
+                Array.Resize(ref pinBuffer, pinBuffer.Length + 1);
 
                 //Obtain the handle for the provider
                 SafeNativeMethods.Execute(() => {
