@@ -1,4 +1,5 @@
 using Freenet.Commons;
+using System.IO;
 using System.Xml;
 
 namespace FreenetClient.Net45.Xml
@@ -8,8 +9,15 @@ namespace FreenetClient.Net45.Xml
         public Header GetHeader(string xml_request)
         {
             XmlDocument doc = new XmlDocument();
-            // Malformed XML throws an XmlException from LoadXml.
-            doc.LoadXml(xml_request);
+            doc.XmlResolver = null;
+            // Malformed XML throws an XmlException from Load.
+            XmlReaderSettings settings = new XmlReaderSettings();
+            settings.DtdProcessing = DtdProcessing.Ignore;
+            settings.XmlResolver = null;
+            using (XmlReader reader = XmlReader.Create(new StringReader(xml_request), settings))
+            {
+                doc.Load(reader);
+            }
 
             Header header = new Header();
             header.CodiceFiscaleRichiedente = GetValueFromNode(doc, "//freenet/header/cfrichiedente");
