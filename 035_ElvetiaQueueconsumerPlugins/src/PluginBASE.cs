@@ -1614,7 +1614,7 @@ namespace Elvetia.Queueconsumer.Plugins
             try
             {
                 xmlMwPrescription = MilleUtils.SetValue(xmlMwPrescription, MilleUtils.DocumentElement(xmlMwPrescription) + "/Intestazione/data_trasmissione", System.DateTime.Now.ToString("yyyy-MM-dd"));
-                xmlMwPrescription = MilleUtils.SetValue(xmlMwPrescription, MilleUtils.DocumentElement(xmlMwPrescription) + "/Intestazione/ora_trasmissione", System.DateTime.Now.ToString("hh:mm:ss"));
+                xmlMwPrescription = MilleUtils.SetValue(xmlMwPrescription, MilleUtils.DocumentElement(xmlMwPrescription) + "/Intestazione/ora_trasmissione", System.DateTime.Now.ToString("HH:mm:ss"));
             }
             catch (Exception ex)
             {
@@ -1685,7 +1685,7 @@ namespace Elvetia.Queueconsumer.Plugins
             try
             {
                 string milleProtocol = QueueParameterExtensionMethods.GetParameter(parametri, "Nre");
-                MilleUtils.SetValue(xmlMwPrescription, MilleUtils.DocumentElement(xmlMwPrescription) + "/Elenco_impegnative/IMPEGNATIVA/@id_aggiuntivo", milleProtocol);
+                xmlMwPrescription = MilleUtils.SetValue(xmlMwPrescription, MilleUtils.DocumentElement(xmlMwPrescription) + "/Elenco_impegnative/IMPEGNATIVA/@id_aggiuntivo", milleProtocol);
             }
             catch (Exception ex)
             {
