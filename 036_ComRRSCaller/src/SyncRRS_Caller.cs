@@ -116,9 +116,9 @@ namespace Com_RRSCaller
                 // first match in directory order wins.
                 if (assemblyName.Name.ToUpperInvariant() == text.ToUpperInvariant())
                 {
-                    // The assembly is loaded by its full name read from the file, not by path. It
-                    // resolves only if the normal probing can then find that identity.
-                    return Assembly.Load(AssemblyName.GetAssemblyName(fileInfo.FullName));
+                    // The assembly is loaded by path from the matching file, so normal probing is
+                    // not needed to find it.
+                    return Assembly.LoadFrom(fileInfo.FullName);
                 }
             }
             // Returning null lets other handlers, or the default failure, take over.
