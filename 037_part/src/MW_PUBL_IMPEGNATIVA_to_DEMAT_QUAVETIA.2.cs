@@ -182,7 +182,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_QUAVETIA
     {
       XmlQueryOutput output = runtime.Output;
       if ((substring_to_remove.Value == XsltFunctions.Substring(@string.Value, (XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)) + 1d))) {
-        RemoveTrailing(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
+        RemoveTrailing(runtime, runtime.TextRtfConstruction(XsltFunctions.Substring(@string.Value, 1d, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)), @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
       } else {
         output.WriteString(@string.Value);
       }
@@ -196,7 +196,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_QUAVETIA
     {
       XmlQueryOutput output = runtime.Output;
       if (((substring_to_remove.Value == XsltFunctions.Substring(@string.Value, (XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)) + 1d)) && (XsltConvert.ToDouble(final_length.Value) < XsltConvert.ToDouble(@string.Value.Length)))) {
-        RemoveTrailingToLength(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(final_length.Value, @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
+        RemoveTrailingToLength(runtime, runtime.TextRtfConstruction(XsltFunctions.Substring(@string.Value, 1d, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)), @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(final_length.Value, @"file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
       } else {
         output.WriteString(@string.Value);
       }
