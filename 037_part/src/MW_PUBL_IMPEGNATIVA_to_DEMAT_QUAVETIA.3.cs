@@ -274,6 +274,10 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_QUAVETIA {
             siblingIndex++;
             // The sibling index restarts at 1 under each parent and is compared with the running
             // position. A sibling counts only if its index is strictly less than that position.
+            // The item itself and later siblings are never compared.
+            if (siblings.Current.IsSamePosition(item)) {
+                return false;
+            }
             if (position > XsltConvert.ToDouble(siblingIndex) && HasChildWithValue(runtime, siblings.Current, nameIndex, value)) {
                 return true;
             }
