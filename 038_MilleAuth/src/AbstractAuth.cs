@@ -701,7 +701,7 @@ namespace MilleAuth
                         }
                         else
                         {
-                            System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, remoteServerCertificate, chain, sslPolicyErrors) =>
+                            handler.ServerCertificateCustomValidationCallback = (sender, remoteServerCertificate, chain, sslPolicyErrors) =>
                             {
                                 if ("yes".Equals((string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "AUTH_2F_VENETO_sovrascrivi_certificato_server_in_locale", ((INorvatecUser)intestatario).CodiceRegione)))
                                 {
