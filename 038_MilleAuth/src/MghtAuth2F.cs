@@ -168,8 +168,8 @@ namespace MilleAuth
 
             string keyLookupSessionTimeProject = "auth2F_" + CodiceFiscale;
             string value = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("", keyLookupSessionTimeProject, "");
-            // A null stored value makes Split throw here, before the length check.
-            string[] elemSessioneCreationTimeProject = value.Split('|');
+            // A null stored value is treated as empty and fails the length check below.
+            string[] elemSessioneCreationTimeProject = (value ?? string.Empty).Split('|');
             if (elemSessioneCreationTimeProject.Length != 2)
             {
                 errorMessage = $"Valore {value} per key {keyLookupSessionTimeProject} non valido ";
