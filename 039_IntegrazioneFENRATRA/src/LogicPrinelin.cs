@@ -891,7 +891,8 @@ namespace IntegrazioneFENRATRA
             }
             else
             {
-                return icd9.Trim().Substring(0, 3) + "." + icd9.Trim().Substring(3, 2);
+                var icd9SenzaPunto = icd9.Trim().Replace(".", "");
+                return icd9SenzaPunto.Substring(0, 3) + "." + icd9SenzaPunto.Substring(3, 2);
             }
         }
 
