@@ -359,6 +359,7 @@ namespace IntegrazioneFENRATRA
                     catch (Exception ex)
                     {
                         logger.Error(ex);
+                        ok = false;
                     }
                 }
 
@@ -397,7 +398,7 @@ namespace IntegrazioneFENRATRA
                     {
                         bool storeOk = manager.Store(ec);
 
-                        if (storeOk)
+                        if (storeOk && ok != false)
                         {
                             manager.SetLastEstrazione(medicoLoggato.IdMw, codicePaziente, DateTime.Now);
                         }
@@ -413,7 +414,8 @@ namespace IntegrazioneFENRATRA
                     }
                     else
                     {
-                        manager.SetLastEstrazione(medicoLoggato.IdMw, codicePaziente, DateTime.Now);
+                        if (ok != false)
+                            manager.SetLastEstrazione(medicoLoggato.IdMw, codicePaziente, DateTime.Now);
 
                         if (ok == null)
                         {
@@ -445,13 +447,16 @@ namespace IntegrazioneFENRATRA
             if (logger.IsDebugEnabled)
                 logger.Debug("IntegrazioneFENRATRA.frmImportazione.MostraFormSceltaProblemi");
 
+            if (this.InvokeRequired)
+                return (Problema)Invoke(new Func<string, List<Problema>, Problema>(MostraFormSceltaProblemi), nomePaziente, problemiPaziente);
+
             Problema problemaSel = null;
 
             try
             {
                 using (frmProblemi frp = new frmProblemi(nomePaziente, problemiPaziente, true))
                 {
-                    DialogResult dr = frp.ShowDialog();
+                    DialogResult dr = frp.ShowDialog(this);
                     if (dr == DialogResult.OK)
                     {
                         problemaSel = frp.problemaSelezionato;
