@@ -336,7 +336,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_NORNEZA_2019
         XmlQueryOutput output = runtime.Output;
         if (string.Equals(substring_to_remove.Value, XsltFunctions.Substring(@string.Value, (XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)) + 1)))
         {
-            trim_postfix(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/to" +
+            trim_postfix(runtime, runtime.TextRtfConstruction(@string.Value.Substring(0, @string.Value.Length - substring_to_remove.Value.Length), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/to" +
                         "ols.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/to" +
                         "ols.add.template.xsl"));
             return;
@@ -351,7 +351,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_NORNEZA_2019
         {
             if ((XsltConvert.ToDouble(final_length.Value) < XsltConvert.ToDouble(@string.Value.Length)))
             {
-                pad_trim_postfix(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/to" +
+                pad_trim_postfix(runtime, runtime.TextRtfConstruction(@string.Value.Substring(0, @string.Value.Length - substring_to_remove.Value.Length), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/to" +
                             "ols.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/to" +
                             "ols.add.template.xsl"), runtime.TextRtfConstruction(final_length.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/to" +
                             "ols.add.template.xsl"));
