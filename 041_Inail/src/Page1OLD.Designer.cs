@@ -341,6 +341,18 @@ namespace Inail {
 
             certificato.Lavoratore.DomicilioLavoratore.Indirizzo = txtIndirizzo.Text;
             certificato.Lavoratore.DomicilioLavoratore.Civico = txtCivico.Text;
+            if (certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico == null && (!string.IsNullOrEmpty(txtTelefono.Text) || !string.IsNullOrEmpty(txtCellulare.Text))) {
+                certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico = new Beans.RecapitiTelefoniciType();
+            }
+
+            if (certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico != null) {
+                Beans.RecapitiTelefoniciType rec = certificato.Lavoratore.DomicilioLavoratore.RecapitoTelefonico;
+                rec.Telefono.PrefissoInternazionale = txtPrefissoTelefono.Text;
+                rec.Telefono.Numero = txtTelefono.Text;
+                rec.Cellulare.PrefissoInternazionale = txtPrefissoCellulare.Text;
+                rec.Cellulare.Numero = txtCellulare.Text;
+            }
+
             if (!string.IsNullOrEmpty(cmbCap.Text)) {
                 if ((string)cmbCap.SelectedItem != WKr2KUMuK1RDjDX0sGf.a3HDsrMCdpBbMOVGOsq.tPTMgKDdjM(-541366530 >> 2 ^ -135345487)) {
                     certificato.Lavoratore.DomicilioLavoratore.CAP = cmbCap.Text;
@@ -448,6 +460,7 @@ namespace Inail {
                     txtComuneDomicilio.Text = cm.Nome;
                     txtComuneDomicilio.ReadOnly = true;
                     certificato.Lavoratore.DomicilioLavoratore.DatiComunali.CodiceISTAT = cm.CodiceIstat;
+                    certificato.Lavoratore.DomicilioLavoratore.DatiComunali.NomeComune = cm.Nome;
                     txtIstatDomicilio.Text = cm.CodiceIstat;
                     using (MilleBridge.CapManager m = new MilleBridge.CapManager(logic.Pars)) {
                         System.Collections.Generic.List<Beans.Cap> list = m.GetCapList(cm.Nome.ToUpper());
