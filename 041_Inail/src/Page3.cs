@@ -122,7 +122,13 @@ namespace Inail
             {
                 if (!string.IsNullOrEmpty(this.cert.Evento.DatiComunali.Nazione))
                 {
+                    string nazioneSalvata = this.cert.Evento.DatiComunali.Nazione;
+                    string istatSalvato = this.cert.Evento.DatiComunali.CodiceISTAT;
+                    string nomeComuneSalvato = this.cert.Evento.DatiComunali.NomeComune;
                     this.radioButtonEstero.Checked = true;
+                    this.cert.Evento.DatiComunali.Nazione = nazioneSalvata;
+                    this.cert.Evento.DatiComunali.CodiceISTAT = istatSalvato;
+                    this.cert.Evento.DatiComunali.NomeComune = nomeComuneSalvato;
                     // Any exception from selecting the stored nation is logged and the page keeps
                     // loading.
                     try
