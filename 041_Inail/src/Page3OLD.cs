@@ -114,6 +114,10 @@ namespace Inail
                 // in OraAbbandonoLavoro.
                 this.m_Certificato.Evento.DataAbbandonoLavoro = new DateTime(this.chkDataLavoro.Value.Year, this.chkDataLavoro.Value.Month, this.chkDataLavoro.Value.Day);
             }
+            else
+            {
+                this.m_Certificato.Evento.DataAbbandonoLavoro = null;
+            }
 
             try
             {
@@ -128,6 +132,10 @@ namespace Inail
                     // The hour is attached to the work-stop date. For example, 14/03 with "08:45"
                     // becomes 14/03 08:45:00.
                     this.m_Certificato.Evento.OraAbbandonoLavoro = new DateTime(this.chkDataLavoro.Value.Year, this.chkDataLavoro.Value.Month, this.chkDataLavoro.Value.Day, Convert.ToInt32(sOre), Convert.ToInt32(sMin), 0);
+                }
+                else
+                {
+                    this.m_Certificato.Evento.OraAbbandonoLavoro = null;
                 }
             }
             catch (Exception ex)
@@ -189,6 +197,11 @@ namespace Inail
 
                 txtCodiceIstat.Text = "2";
 
+                if (this.m_Certificato != null)
+                {
+                    this.m_Certificato.Evento.NomeComuneEvento = null;
+                }
+
                 btnSeleziona.Enabled = false;
             }
 
@@ -208,6 +221,11 @@ namespace Inail
                 txtIndirizzoEvento.ReadOnly = true;
 
                 txtCodiceIstat.Text = "";
+
+                if (this.m_Certificato != null)
+                {
+                    this.m_Certificato.Evento.NomeComuneEvento = null;
+                }
 
                 btnSeleziona.Enabled = true;
             }
