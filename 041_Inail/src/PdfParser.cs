@@ -292,7 +292,7 @@ namespace Inail
                         // contorno
                         AggiungiCampo(docTemplate, campi, "comune_evento", "1,3,5", cert.Evento.NomeComuneEvento);
                     }
-                    else if (!String.IsNullOrEmpty(cert.Evento.DatiComunali.CodiceISTAT))
+                    else if (cert.Evento.DatiComunali != null && !String.IsNullOrEmpty(cert.Evento.DatiComunali.CodiceISTAT))
                     {
                         // contorno
                         string comune = mille.DecodificaComuneDaCatastale(mille.DecodificaCatastaleDaIstat(cert.Evento.DatiComunali.CodiceISTAT));
@@ -300,7 +300,7 @@ namespace Inail
                     }
 
                     // prescrizioni
-                    if (!String.IsNullOrEmpty(cert.DatiCertificato.Prescrizioni))
+                    if (cert.DatiCertificato != null && !String.IsNullOrEmpty(cert.DatiCertificato.Prescrizioni))
                     {
                         // foglio medico
                         AggiungiCampo(docTemplate, campi, "prescrizioni", "2,4", cert.DatiCertificato.Prescrizioni);
@@ -336,7 +336,7 @@ namespace Inail
                     }
                     // This checks for null only, so an empty job title is still written as an
                     // empty field.
-                    if(cert.DatoreLavoro.MansioneAttuale != null)
+                    if(cert.DatoreLavoro != null && cert.DatoreLavoro.MansioneAttuale != null)
                     {
                         // contorno
                         AggiungiCampo(docTemplate, campi, "lavoro_attuale", "1,3,5", cert.DatoreLavoro.MansioneAttuale);
