@@ -130,7 +130,7 @@ namespace Inail
                     {
                         // The value is bound as a parameter rather than pasted into the SQL text,
                         // so quotes in the code cannot change the statement.
-                        sqlQuery.CommandText = "SELECT * FROM STATI_ESTERI WHERE CODICIO_BELFIORE=@codice_belfiore";
+                        sqlQuery.CommandText = "SELECT * FROM STATI_ESTERI WHERE codice_belfiore=@codice_belfiore";
                         sqlQuery.CommandType = CommandType.Text;
                         DbParameter dbParam = sqlQuery.CreateParameter();
                         dbParam.ParameterName = "@codice_belfiore";
