@@ -341,7 +341,7 @@ namespace Inail
                     !string.IsNullOrEmpty(pz.Domicilio.Comune?.CodiceIstat) &&
                     !string.IsNullOrEmpty(pz.Domicilio.Via))
                 {
-                    if (pz.Domicilio.Via != pz.Residenza.Via || pz.Domicilio.Numero != pz.Residenza.Numero)
+                    if (pz.Residenza == null || pz.Domicilio.Via != pz.Residenza.Via || pz.Domicilio.Numero != pz.Residenza.Numero)
                     {
                         if (pz.Domicilio.Comune?.Provincia == "EE")
                         {
@@ -455,6 +455,11 @@ namespace Inail
                 terza.SetCertificato(certificato);
                 prima.Visible = true;
                 prima.BringToFront();
+                seconda.Visible = false;
+                terza.Visible = false;
+                buttonIndietro.Visible = false;
+                buttonInvia.Visible = false;
+                buttonPdf.Visible = false;
                 buttonAvanti.Visible = true;
             }
             catch (Exception ex)
