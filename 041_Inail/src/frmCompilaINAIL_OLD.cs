@@ -493,6 +493,16 @@ namespace Inail
                         buttonScansiona.Visible = false;
                     }
                 }
+                else if (!tabPage1.Visible)
+                {
+                    //Dopo la terza pagina ritorno alla terza
+                    tabPage3.Visible = true;
+                    tabPage3.BringToFront();
+                    buttonIndietro.Visible = true;
+                    buttonAvanti.Visible = true;
+                    buttonSalvaPdf.Visible = false;
+                    buttonScansiona.Visible = false;
+                }
             }
             catch (Exception ex)
             {
