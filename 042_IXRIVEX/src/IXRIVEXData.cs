@@ -174,7 +174,7 @@ namespace IXRIVEX
             // With a null or empty code there is no codice filter, so the sum covers every
             // indicator row of the doctor. Paz14 relies on this.
             if (!string.IsNullOrEmpty(strver))
-                sqlCmd += " AND codice = " + strver;
+                sqlCmd += " AND codice = " + Quote(strver);
 
             return GetIntScalar(m_Mw.ExecuteSelect(sqlCmd));
 
