@@ -62,11 +62,11 @@ namespace IXRIVEX
             {
                 return m;
             }
-            else if (m.ToLower().Contains("TU003.6"))
+            else if (m.ToUpper().Contains("TU003.6"))
             {
                 return "TU003.6";
             }
-            else if (m.ToLower().Contains("TU005.4"))
+            else if (m.ToUpper().Contains("TU005.4"))
             {
                 return "TU005.4";
             }
@@ -1320,7 +1320,7 @@ namespace IXRIVEX
                         // The stored date is non-null inside this branch, so reading .Value cannot
                         // throw here.
                         DateTime dataPresInLoop = retVal.ScompensoList[0].DataFrequenza_Cardiaca.Value;
-                        if (dataPresInLoop > misPres.DataEsecuzione)
+                        if (dataPresInLoop < misPres.DataEsecuzione)
                         {
                             retVal.ScompensoList[0].FrequenzaCardiaca = misPres.FrequenzaCardiaca;
                             retVal.ScompensoList[0].DataFrequenza_Cardiaca = misPres.DataEsecuzione;
@@ -1343,7 +1343,7 @@ namespace IXRIVEX
                     if (retVal.DiabeteList[0].DataRegPao != null)
                     {
                         DateTime dataInLoop = retVal.DiabeteList[0].DataRegPao.Value;
-                        if (dataInLoop > misPao.DataEsecuzione)
+                        if (dataInLoop < misPao.DataEsecuzione)
                         {
                             retVal.DiabeteList[0].RegPAOmax = misPao.Massima;
                             retVal.DiabeteList[0].RegPAOmin = misPao.Minima;
