@@ -445,7 +445,7 @@ namespace IXRIVEX
                     diabete.DataDiagnosi = problema.DataInizio;
                     current.DiabetePdtaList.Add(diabete);
                 }
-                else if (problema.Icd9 == "I67.8")
+                if (problema.Icd9 == "I67.8")
                 {
                     var tao = new TaoNAOPdta();
                     tao.CodiceTao = problema.Icd9;
@@ -740,7 +740,7 @@ namespace IXRIVEX
                         current.ScompensiList[0].DataRegECG = accBreve.DataRegistrazione;
                     }
                 }
-                else if (accBreve.CodiceAccertamento == "092.24.005")
+                if (accBreve.CodiceAccertamento == "092.24.005")
                 {
                     if (current.DiabetePdtaList.Count > 0)
                     {
@@ -1088,7 +1088,7 @@ namespace IXRIVEX
                         // The cast is valid because this branch runs only when DataRegPao has a
                         // value.
                         DateTime dataAttuale = (DateTime)current.DiabetePdtaList[0].DataRegPao;
-                        if (dataAttuale > pressione.DataEsecuzione)
+                        if (dataAttuale < pressione.DataEsecuzione)
                         {
                             current.DiabetePdtaList[0].RegSenPressoria = pressione.Massima;
                             current.DiabetePdtaList[0].DataRegPao = pressione.DataEsecuzione;
