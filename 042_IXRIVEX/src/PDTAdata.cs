@@ -201,8 +201,8 @@ namespace IXRIVEX
 
         /// <summary>
         /// Lists this doctor's patients that are not deleted. The second column holds the
-        /// last-modification value, but EstraiDati2 reads it as the patient id passed to
-        /// CaricaPDTA.
+        /// last-modification value, and EstraiDati2 reads the first column as the patient id
+        /// passed to CaricaPDTA.
         /// </summary>
         private DataTable GetUtenti(string idMedico)
         {
@@ -280,7 +280,7 @@ namespace IXRIVEX
                 if (!dr.IsNull(1))
                 {
                     DateTime tmp;
-                    if (DateTime.TryParseExact(dr[1].ToString(), "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture,
+                    if (DateTime.TryParseExact(dr[1].ToString(), new string[] { "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd" }, System.Globalization.CultureInfo.InvariantCulture,
                             System.Globalization.DateTimeStyles.None, out tmp))
                     {
                         dataCmplc = tmp;
@@ -380,10 +380,10 @@ namespace IXRIVEX
                 List<Beans.PDTA> fine = new List<Beans.PDTA>();
                 foreach (DataRow dr in GetUtenti(idMedico).Rows)
                 {
-                    // Column 0 is used as the patient code and column 1 as the id for the queries,
+                    // Column 0 is used both as the patient code and as the id for the queries,
                     // following the column order of GetUtenti.
                     string codicePaziente = (string)dr[0];
-                    string idUtente = (string)dr[1];
+                    string idUtente = (string)dr[0];
 
                     // Step 2.1 - Carico il paziente
                     Beans.PDTA ixrivex = CaricaPDTA(idUtente);
