@@ -235,7 +235,7 @@ namespace PelvaFenViewer
 
         private void picSign_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left)
+            if (e.Button == MouseButtons.Left && picSign.Image != null)
             {
                 _selecting = true;
                 _selection = new Rectangle(new Point(e.X, e.Y), new Size());
