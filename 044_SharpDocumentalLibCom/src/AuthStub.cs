@@ -865,11 +865,13 @@ namespace SharpDocumentalLibCom
             {
                 Logger.Error(this, ex);
                 _lastError = ex.Message;
+                response = string.Empty;
             }
             catch (Exception ex)
             {
                 Logger.Error(this, ex);
                 _lastError = ex.Message;
+                response = string.Empty;
             }
             return response;
         }
@@ -994,11 +996,13 @@ namespace SharpDocumentalLibCom
             {
                 Logger.Error(this, ex);
                 _lastError = ex.Message;
+                response = string.Empty;
             }
             catch (Exception ex)
             {
                 Logger.Error(this, ex);
                 _lastError = ex.Message;
+                response = string.Empty;
             }
             return response;
         }
