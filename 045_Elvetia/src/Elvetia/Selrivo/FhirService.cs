@@ -56,7 +56,7 @@ namespace Elvetia.Selrivo
                 {
                     dataRepository.ProcessOperationOutcomeResponse((OperationOutcome)r, null, dataInizioPeriodo);
 
-                    if (((OperationOutcome)r).Issue.Find(iss => iss.Details.Coding.Find(cod => cod.Code == "6999") != null) != null)
+                    if (((OperationOutcome)r).Issue.Find(iss => iss.Details?.Coding.Find(cod => cod.Code == "6999") != null) != null)
                     {
                         throw new SendToQueueException();
                     }
@@ -146,7 +146,7 @@ namespace Elvetia.Selrivo
             else if (r is OperationOutcome)
             {
                 dataRepository.ProcessOperationOutcomeResponse((OperationOutcome)r, patientId, dataInizioPeriodo);
-                if (((OperationOutcome)r).Issue.Find(iss => iss.Details.Coding.Find(cod => cod.Code == "6999") != null) != null)
+                if (((OperationOutcome)r).Issue.Find(iss => iss.Details?.Coding.Find(cod => cod.Code == "6999") != null) != null)
                 {
                     throw new SendToQueueException();
                 }
