@@ -251,9 +251,8 @@ namespace Elvetia.Selrivo
 
           references.OrganizationResource = "urn:uuid:" + Guid.NewGuid().ToString();
           references.PatientResource = "urn:uuid:" + Guid.NewGuid().ToString();
-          // These values are written with spaces, unlike the "urn:uuid:" prefix tested elsewhere.
-          references.PractitionerResource = "urn: uuid: " + Guid.NewGuid().ToString();
-          references.PractitionerMGI = "urn: uuid: " + Guid.NewGuid().ToString();
+          // The practitioner gets a new placeholder too; its MGI code is kept as it is.
+          references.PractitionerResource = "urn:uuid:" + Guid.NewGuid().ToString();
         }
         try
         {
@@ -871,8 +870,8 @@ namespace Elvetia.Selrivo
           }
         };
       }
-      // The "hh" format is 12-hour, so an afternoon time is written with its 12-hour hour.
-      immunization.Date = vaccino.DataEsecuzione.Value.ToString("yyyy-MM-ddThh:mm:ss");
+      // The "HH" format is 24-hour, so an afternoon time keeps its hour.
+      immunization.Date = vaccino.DataEsecuzione.Value.ToString("yyyy-MM-ddTHH:mm:ss");
       var vaccineCode = new List<Coding>();
       if (!String.IsNullOrEmpty(vaccino.CodiceCodifa))
       {
@@ -1121,7 +1120,7 @@ namespace Elvetia.Selrivo
       else
       {
         var noVaxCode = (string)dataRepository.storage.ScalarExecute("select valore from cart_virtual where item_id='codice_no_vax' AND virtual_sub_id='"
-          + idMwImmunization?.Replace("'", "''") + "' AND virtual_id='vaccino' ");
+          + idMwImmunization?.Replace("'", "''") + "' AND virtual_id='vaccino' ") ?? "";
         // A refusal code stored in the current form begins with "R" and is sent without the
         // letter, so "R13: ..." becomes code "13". Anything else is read as an older two-digit
         // code and mapped in the switch below.
@@ -2395,8 +2394,11 @@ namespace Elvetia.Selrivo
             }
           }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+          Logger.Error(ex);
+          references.Data[dataInizio.ToShortDateString()].IsInError = true;
+          references.Data[dataInizio.ToShortDateString()].ErrorDescription = "Problemi di connessione al server.";
         }
       }
     }
@@ -2755,9 +2757,9 @@ namespace Elvetia.Selrivo
       }
       string[] searchParams = new string[] { "performer.identifier=urn:oid:2.16.840.1.113883.2.9.4.3.2|" + dataRepository.GetPractitioner().CodiceFiscale,
         "date=ge" + dataInizio.ToString("yyyy-MM-dd"), "date=le" + dataFine.ToString("yyyy-MM-dd")};
-      // The server search runs only when SincronizzaObservation is off. Otherwise observations
+      // The server search runs only when SincronizzaObservation is on. Otherwise observations
       // stays null and every unknown indicator gets a new urn:uuid.
-      if (!settings.SincronizzaObservation)
+      if (settings.SincronizzaObservation)
       {
         try
         {
@@ -3168,7 +3170,11 @@ namespace Elvetia.Selrivo
       f.LoadData(IdMwPatient.GetIdMw(patientId), Convert.ToDateTime(day), null);
       try
       {
-        bundle = f.GetBundleList(true, true, new CancellationToken())[0];
+        bundle = f.GetBundleList(true, true, new CancellationToken()).FirstOrDefault();
+        if (bundle == null)
+        {
+          return 0;
+        }
         // The bundle is sent only when an activity is marked as changed. Otherwise 0 means there
         // was nothing to send.
         if (bundle.Entry.Find(en => en.Resource.GetType() == typeof(CarePlan)).Resource is CarePlan ccp && ccp.Activity.Find(act => (bool)act.Annotations(typeof(bool)).DefaultIfEmpty(false).FirstOrDefault()) != null)
