@@ -162,6 +162,7 @@ namespace Elvetia.Selrivo
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
 
