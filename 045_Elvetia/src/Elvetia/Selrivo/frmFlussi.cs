@@ -388,8 +388,8 @@ namespace Elvetia.Selrivo
 
         /// <summary>
         /// Sends either the ACN bundles (tab 0) or the indicator bundles (other tabs), then always
-        /// reloads through Estrai in finally. On failure, Estrai also runs from the catch, so the
-        /// grids are rebuilt after the error message. The forced-resend flag is cleared only after
+        /// reloads through Estrai in finally. On failure, the error message is shown first and the
+        /// grids are then rebuilt by the finally. The forced-resend flag is cleared only after
         /// a successful ACN send.
         /// </summary>
         private async void btnOk_Click(object sender, EventArgs e)
@@ -460,7 +460,6 @@ namespace Elvetia.Selrivo
             {
                 Logger.Error(ex);
                 TopMostMessageBox.Show("Invio non effettuato! \r\n - " + ex.Message, "Invio non riuscito.", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Estrai(false, true);
             }
             finally
             {
@@ -717,6 +716,7 @@ namespace Elvetia.Selrivo
             var dataInizioPeriodoCorrente = dpDataDa.Value;
             var dataInizioPeriodoCorrenteStr = new DateTime(dataInizioPeriodoCorrente.Year, dataInizioPeriodoCorrente.Month, 1).ToShortDateString();
             var btnOkenabled = false;
+            sendedWithErrors = false;
             source.Clear();
             sourceDetail.Clear();
             source.ResumeBinding();
@@ -766,7 +766,10 @@ namespace Elvetia.Selrivo
                             // Once it is set, every row turns red and is marked to send.
                             errorreceived = pattiDataRepository.GetReferences(dataInizioPeriodoCorrenteStr).Data[dataInizioPeriodoCorrenteStr].IsInError;
                             if (errorreceived)
+                            {
                                 status = 2;
+                                sendedWithErrors = true;
+                            }
                             // A row must be sent if the month is in error or the Observation
                             // carries a true bool annotation.
                             var background = errorreceived || (bool)obs.Annotations(typeof(bool)).DefaultIfEmpty(false).FirstOrDefault();
@@ -1375,10 +1378,9 @@ namespace Elvetia.Selrivo
                     });
 
                     IVaccinoAdapter<Vaccino> vaccAdap = new VaccinoAdapter(_connectionParams);
-                    // The local vaccination id comes from the string annotation of the first
-                    // "drug" activity of the CarePlan, not from the current "vaccino". With
-                    // several vaccinations, each pass rewrites the same local record.
-                    var itemAnnotation = (string)carePlanToBeDeleted.Activity.Find(ric => ric.Detail.Category.Text == "drug").Detail.Annotations(typeof(string)).FirstOrDefault();
+                    // The local vaccination id comes from the string annotation of the current
+                    // "vaccino" activity.
+                    var itemAnnotation = (string)vaccino.Detail.Annotations(typeof(string)).FirstOrDefault();
                     var vaccinoConInfoAdd = vaccAdap.GetVaccinoByID(itemAnnotation, mwPatientId.IdStr);
                     // The first reason is stored as a pipe-separated string, and only the part
                     // before the first '|' is written back. For "A|B", that is "A".
@@ -1470,7 +1472,7 @@ namespace Elvetia.Selrivo
                     if(sendedWithErrors)
                         TopMostMessageBox.Show("ATTENZIONE: si sono verificati degli errori nella fase di invio, verificare il dettaglio nella colonna Errore",
                             "Errori",MessageBoxButtons.OK,MessageBoxIcon.Warning);
-                    else if(((List<FlussiAcnView>) source.DataSource).Count(c => c.Stato == "Da Inviare")==0)
+                    else if(isFlussoAcn ? ((List<FlussiAcnView>) source.DataSource).Count(c => c.Stato == "Da Inviare")==0 : !btnOk.Enabled)
                         TopMostMessageBox.Show("Invio eseguito con successo");
                     else
                         TopMostMessageBox.Show("Attenzione! Risultano ancora dei flussi da inviare, rieffettuare estrazione ed invio.");
