@@ -23,7 +23,7 @@ namespace Elvetia.Selrivo
             // ticked, so closing with OK keeps it.
             if (!String.IsNullOrEmpty(CodiceMGI))
             {
-                MedicinaDiGruppo medicina = Mgi.MedicineDiGruppoIntegrata.Find(mgi => mgi.codice == CodiceMGI);
+                MedicinaDiGruppo medicina = Mgi.MedicineDiGruppoIntegrata.Find(mgi => mgi.codice == CodiceMGI && (mgi.ulss == "050" + codiceAsl || mgi.ulss == ""));
 
                 if (medicina != null && !String.IsNullOrEmpty(medicina.codice))
                 {
