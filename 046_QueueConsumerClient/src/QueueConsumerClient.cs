@@ -394,8 +394,8 @@ namespace QueueConsumerClient
                
 
                 string sMessage = "SET" + "|" + key + "|" + value;
-                // The value is logged in full, unlike the password in CONNECT.
-                clientLogger.Info(string.Format("SET|{0}|{1}", key, value));
+                // The value is logged in full, except card data, which is masked like the password in CONNECT.
+                clientLogger.Info(string.Format("SET|{0}|{1}", key, key == "card_data" ? "***" : value));
 
                 this.Send(sMessage);
             }
@@ -528,9 +528,12 @@ namespace QueueConsumerClient
                 //resetta sync in progress
                 using (var dao=  new MilleBridge.MilleDbStorage(_dbcp) )
                 {
-                    // The reset also runs when no row was inserted. A null patient throws here, is
-                    // caught below, and the method returns false.
-                    dao.SyncMLInProgressReset(SyncLockType.Queue, patient.IdStr);
+                    // The reset also runs when no row was inserted. Without a patient there is
+                    // nothing to reset.
+                    if (patient != null)
+                    {
+                        dao.SyncMLInProgressReset(SyncLockType.Queue, patient.IdStr);
+                    }
                 }
 
             }
