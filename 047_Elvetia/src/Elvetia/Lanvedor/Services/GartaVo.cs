@@ -626,6 +626,8 @@ namespace Elvetia.Lanvedor.Services
                         nr.Identifier.UniqueID = sottoscrizione.Identifier.UniqueID;
 
                         Elvetia.Lanvedor.Services.NotificationBrokerReference.NotificationMessage[] elencoNotificationMessage = lanvedorServices.notificationBroker.GetNotification(nr);
+                        if (elencoNotificationMessage == null)
+                            continue;
 
                         foreach (Elvetia.Lanvedor.Services.NotificationBrokerReference.NotificationMessage singoloMessage in elencoNotificationMessage)
                         {
@@ -748,8 +750,8 @@ namespace Elvetia.Lanvedor.Services
                     foreach (XmlNode xmlNodeErrore in xmlSingoloEsito.SelectSingleNode("//esitoAnalitico//messaggi").ChildNodes)
                     {
                         Errore error = new Errore();
-                        error.codice = xmlNodeErrore.SelectSingleNode("//codice").InnerText;
-                        error.descrizione = xmlNodeErrore.SelectSingleNode("//descrizione").InnerText;
+                        error.codice = xmlNodeErrore.SelectSingleNode(".//codice").InnerText;
+                        error.descrizione = xmlNodeErrore.SelectSingleNode(".//descrizione").InnerText;
                         esito.errori.Add(error);
                     }
                     esitoRecords.Add(esito);
