@@ -30,7 +30,7 @@ namespace FreenetCli
 
         /// <summary>
         /// Bytes replaced by a space before parsing; they are matched one by one in the UTF-8
-        /// encoding, so a lead or continuation byte of a multi-byte character can be hit too.
+        /// encoding, and only where they stand alone as a character (below 0x80).
         /// </summary>
         static byte[] removeThese = new byte[] { 0x00, 0xA0, 0xB0, 0xE0, 0xF2};
 
@@ -57,8 +57,8 @@ namespace FreenetCli
 
             byte[] bytes = Encoding.UTF8.GetBytes(datipaziente);
 
-            // Each listed byte becomes 0x20; the array keeps its length, so nothing shifts.
-            var byteArray = bytes.Select(c => removeThese.Contains(c) ? (byte)32 : c).ToArray();
+            // Each listed single-byte character becomes 0x20; the array keeps its length, so nothing shifts.
+            var byteArray = bytes.Select(c => c < 0x80 && removeThese.Contains(c) ? (byte)32 : c).ToArray();
 
             var cartellafreenet = Encoding.UTF8.GetString(byteArray);
 
