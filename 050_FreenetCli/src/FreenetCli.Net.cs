@@ -114,7 +114,7 @@ namespace FreenetCli
             codice    = prefisso_per_catalogo + codice_es;
             // The result is trimmed at the end because the stored value may be padded with
             // trailing spaces.
-            codiceCertificato    = codice_mw(codice_es,codice_nt).TrimEnd();
+            codiceCertificato    = (codice_mw(codice_es,codice_nt) ?? "").TrimEnd();
 
             // When there is no mapping, the code falls back to the catalogue prefix followed by
             // the external code. For example prefix "R" and code "0034" give "R0034".
