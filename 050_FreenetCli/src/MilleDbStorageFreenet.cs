@@ -1309,7 +1309,7 @@ VALUES
 		private string FindFarmacoPrincipioAttivo(string co_codifa)
 		{
 			string codes = "";
-			if (string.IsNullOrEmpty (co_codifa))
+			if (!string.IsNullOrEmpty (co_codifa))
 			{
 
 				var item = new MilleBridge.Adapter.FarmacoBaseAdapter(cnn_parameters).GetFarmacoByMinsan(co_codifa);
@@ -1635,7 +1635,7 @@ VALUES
 			}
 			catch (Exception e)
 			{
-
+				logger.Error("Errore lettura PROBLEMA : " + e.Message);
 			}
 
 			return ret;
