@@ -253,7 +253,7 @@ namespace FileDispatch
 							string path2;
 							if (System.IO.Path.GetFileNameWithoutExtension(fileInfo3.Name).Equals(directoryInfo.Name))
 							{
-								path2 = string.Format("{0}{1}{2}{3}", text4, text5, System.IO.Path.GetExtension(fileInfo3.Name), ".msn");
+								path2 = string.Format("{0}\\{1}{2}{3}", text4, text5, System.IO.Path.GetExtension(fileInfo3.Name), ".msn");
 							}
 							else
 							{
