@@ -143,6 +143,7 @@ namespace FileSending
 
                         //elabora il file di uscita
                         EnqueueUploadInfo(fpt_password, sendInfo.filename);
+                        ritornaSuccess = registro.strModalita.Equals("SA");
 
                         MessageBox.Show("Prima della chiamata DLL", "Attenzione");
                         if (registro.strModalita.Equals("S1"))
@@ -208,17 +209,17 @@ namespace FileSending
 
             StringBuilder _filecon = new StringBuilder("<UploadInfo>");
 
-            _filecon.AppendFormat("    <User>{0}</User>", registro.userid);
-            _filecon.AppendFormat("    <Account>{0}</Account>", registro.codicefiscale);
-            _filecon.AppendFormat("    <Subject>{0}</Subject>", registro.nominativo);
-            _filecon.AppendFormat("    <UploadIPAddress>{0}</UploadIPAddress>", registro.m_SFTP_server_address);
-            _filecon.AppendFormat("   <UploadIPPort>{0}</UploadIPPort>", registro.m_SFTP_server_port);
-            _filecon.AppendFormat("    <Allegato>{0}</Allegato>", path);
-            _filecon.AppendFormat("    <SftpUser>{0}</SftpUser>", registro.m_fpt_user);
-            _filecon.AppendFormat("    <Allegato64>{0}</Allegato64>", sFPTPWD);
-            _filecon.AppendFormat("    <User>{0}</User>", registro.millexdefolder);
-            _filecon.AppendFormat("    <Account>{0}</Account>", registro.strModalita);
-            _filecon.AppendFormat("    <Subject>{0}</Subject>", newfilename);
+            _filecon.AppendFormat("    <User>{0}</User>", EscapeXml(registro.userid));
+            _filecon.AppendFormat("    <Account>{0}</Account>", EscapeXml(registro.codicefiscale));
+            _filecon.AppendFormat("    <Subject>{0}</Subject>", EscapeXml(registro.nominativo));
+            _filecon.AppendFormat("    <UploadIPAddress>{0}</UploadIPAddress>", EscapeXml(registro.m_SFTP_server_address));
+            _filecon.AppendFormat("   <UploadIPPort>{0}</UploadIPPort>", EscapeXml(registro.m_SFTP_server_port));
+            _filecon.AppendFormat("    <Allegato>{0}</Allegato>", EscapeXml(path));
+            _filecon.AppendFormat("    <SftpUser>{0}</SftpUser>", EscapeXml(registro.m_fpt_user));
+            _filecon.AppendFormat("    <Allegato64>{0}</Allegato64>", EscapeXml(sFPTPWD));
+            _filecon.AppendFormat("    <User>{0}</User>", EscapeXml(registro.millexdefolder));
+            _filecon.AppendFormat("    <Account>{0}</Account>", EscapeXml(registro.strModalita));
+            _filecon.AppendFormat("    <Subject>{0}</Subject>", EscapeXml(newfilename));
             _filecon.Append("</UploadInfo>");
 
             QueueConsumerClient.QueueConsumerClient _mws = new QueueConsumerClient.QueueConsumerClient();
@@ -226,6 +227,11 @@ namespace FileSending
             log.Debug("EnqueueUploadInfo.Begin Send");
 
             return _mws.InsertQueue("", "", "", "", "", registro.useridInviante, registro.path, registro.m_Tipo_Trasmissione, _filecon.ToString());
+        }
+
+        private static string EscapeXml(object value)
+        {
+            return System.Security.SecurityElement.Escape(Convert.ToString(value));
         }
 
         private string ReadInfoFile(string path)
@@ -238,7 +244,7 @@ namespace FileSending
                     string[] alllines = File.ReadAllLines(registro.path + ".xml");
                     int iposax = alllines[0].IndexOf("*<sftpfile>");
                     if (iposax > 0)
-                        _newvalue = alllines[0].Substring(iposax + 2).Trim();
+                        _newvalue = alllines[0].Substring(iposax + "*<sftpfile>".Length).Trim();
                 }
                 else
                 {
@@ -331,7 +337,7 @@ namespace FileSending
 
                             if (Path.GetFileNameWithoutExtension(f.Name).Equals(m.Name))
                             {
-                                NamefileName = string.Format("{0}{1}{2}.{3}", tempFolderName, tempId, Path.GetExtension(f.Name), "DGScriptEncrypt");
+                                NamefileName = string.Format("{0}\\{1}{2}.{3}", tempFolderName, tempId, Path.GetExtension(f.Name), "DGScriptEncrypt");
                             }
                             else
                             {
