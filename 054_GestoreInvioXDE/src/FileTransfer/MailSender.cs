@@ -209,12 +209,12 @@ namespace FileTransfer
             stringBuilder.AppendFormat("nominativo={0}&", this.registro.nominativo);
             stringBuilder.AppendFormat("fpt_server_address={0}&", this.registro.m_SFTP_server_address);
             stringBuilder.AppendFormat("fpt_server_port={0}&", this.registro.m_SFTP_server_port);
-            stringBuilder.AppendFormat("codice_errore_sftp={0}&", zipfile);
+            stringBuilder.AppendFormat("codice_errore_sftp={0}&", codErrorSFTP);
             stringBuilder.AppendFormat("fpt_user={0}&", this.registro.m_fpt_user);
-            stringBuilder.AppendFormat("name_zip_trasmissione={0}&", psw);
+            stringBuilder.AppendFormat("name_zip_trasmissione={0}&", zipfile);
             stringBuilder.AppendFormat("millexdefolder={0}&", this.registro.millexdefolder);
             stringBuilder.AppendFormat("strmodalitaRed={0}&", this.registro.strModalita);
-            stringBuilder.AppendFormat("fpt_pw={0}&", codErrorSFTP);
+            stringBuilder.AppendFormat("fpt_pw={0}&", psw);
             stringBuilder.Append("fpt_port=22&");
 
             QueueConsumerClient.QueueConsumerClient queueConsumerClient = new QueueConsumerClient.QueueConsumerClient();
