@@ -32,9 +32,9 @@ namespace GestoreInvioXDE
         private bool _frominviobuffersonly;
 
         /// <summary>
-        /// Starts the background send immediately, so frominviobuffersonly and buffers are read
-        /// when DoWork runs, not when they are assigned. The close box is hidden until the work
-        /// ends.
+        /// Starts the background send when the form loads, so frominviobuffersonly and buffers
+        /// assigned after construction are read when DoWork runs. The close box is hidden until
+        /// the work ends.
         /// </summary>
         public FormInvioBatch(Registro reg, ILog _logger)
         {
@@ -48,6 +48,11 @@ namespace GestoreInvioXDE
             this.backgroundWorker1.DoWork += new DoWorkEventHandler(this.backgroundWorker1_DoWork);
             this.backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this._RunWorkerCompleted);
             this.backgroundWorker1.ProgressChanged += new ProgressChangedEventHandler(this.backgroundWorker1_ProgressChanged);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
             try
             {
                 this.backgroundWorker1.RunWorkerAsync();
@@ -469,7 +474,7 @@ namespace GestoreInvioXDE
                     }
                 }
                 int num = (int)MessageBox.Show(message, StringLookup.Entries.GetString(794704484 >> 6 ^ 12418903), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                throw ex;
+                return false;
             }
             finally
             {
@@ -518,7 +523,7 @@ namespace GestoreInvioXDE
                             int num = (int)MessageBox.Show(message, StringLookup.Entries.GetString(-1668509638 ^ -1668507772), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
                     }
-                    throw ex;
+                    return false;
                 }
             }
             this._logger.Debug((object)"UploadFiles END");
