@@ -34,6 +34,7 @@ namespace GestoreInvioXDE {
                           int _timeout) {
             StringBuilder result = new StringBuilder();
             SmtpClient sc = null;
+            MailMessage mm = null;
             this.logfs = null;
             this.logsw = null;
             this.lettura = null;
@@ -137,7 +138,7 @@ namespace GestoreInvioXDE {
                     body = "";
                 }
                 string destination = _to;
-                MailMessage mm = new System.Net.Mail.MailMessage(username, destination);
+                mm = new System.Net.Mail.MailMessage(username, destination);
                 mm.Subject = _subject;
                 mm.Body = body;
                 Attachment myattachment = new System.Net.Mail.Attachment(_filenamepath);
@@ -166,6 +167,9 @@ namespace GestoreInvioXDE {
             finally {
                 if ((sc != null)) {
                     sc.Dispose();
+                }
+                if ((mm != null)) {
+                    mm.Dispose();
                 }
                 if ((this.logsw != null)) {
                     this.logsw.Close();
