@@ -135,6 +135,7 @@ namespace GestoreInvioXDE
                         }
                         InsertJobQueue(passtobeused, sendInfo.filename);
                         MessageBox.Show("Attività di invio con protocollo Sftp inserita in coda", "Invio dati a Thales");
+                        retval = true;
                         if (registro.strModalita.Equals("TRANSITORIO_DORDENEX"))
                         {
                             MailClientLPD m = new MailClientLPD();
@@ -183,26 +184,30 @@ namespace GestoreInvioXDE
             String dre = TrovaDre(filenamepath);
             logger.Debug(" InsertJobQueue :  dre =" + dre);
             System.Text.StringBuilder sb_additionalparameters = new System.Text.StringBuilder("<parameters>");
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Userid\">{0}</parameter>", registro.userid);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"CodiceFiscale\">{0}</parameter>", registro.codicefiscale);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Nominativo\">{0}</parameter>", registro.nominativo);
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Userid\">{0}</parameter>", XmlEscape(registro.userid));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"CodiceFiscale\">{0}</parameter>", XmlEscape(registro.codicefiscale));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Nominativo\">{0}</parameter>", XmlEscape(registro.nominativo));
             
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Server\">{0}</parameter>", registro.m_SFTP_server_address);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Port\">{0}</parameter>", registro.m_SFTP_server_port);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Filenamepath\">{0}</parameter>", filenamepath);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Username\">{0}</parameter>", registro.m_fpt_user);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Password\">{0}</parameter>", fixedpassword);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"Logdir\">{0}</parameter>", registro.millexdefolder);
-            sb_additionalparameters.AppendFormat(" <parameter name = \"modo\">{0}</parameter>", registro.strModalita); //  per transitorio_DORDENEX e sftp l'invio effettivo e' lo stesso
-            sb_additionalparameters.AppendFormat(" <parameter name = \"DataEstrazione\">{0}</parameter>",dre);
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Server\">{0}</parameter>", XmlEscape(registro.m_SFTP_server_address));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Port\">{0}</parameter>", XmlEscape(registro.m_SFTP_server_port));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Filenamepath\">{0}</parameter>", XmlEscape(filenamepath));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Username\">{0}</parameter>", XmlEscape(registro.m_fpt_user));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Password\">{0}</parameter>", XmlEscape(fixedpassword));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"Logdir\">{0}</parameter>", XmlEscape(registro.millexdefolder));
+            sb_additionalparameters.AppendFormat(" <parameter name = \"modo\">{0}</parameter>", XmlEscape(registro.strModalita)); //  per transitorio_DORDENEX e sftp l'invio effettivo e' lo stesso
+            sb_additionalparameters.AppendFormat(" <parameter name = \"DataEstrazione\">{0}</parameter>", XmlEscape(dre));
             sb_additionalparameters.Append("</parameters>");
             QueueConsumerClient.QueueConsumerClient qch = new QueueConsumerClient.QueueConsumerClient();
-            logger.Debug(" prima della scrittura nel db la stringa par =" + sb_additionalparameters.ToString().Replace(String.Format(" <parameter name = \"Password\">{0}</parameter>", fixedpassword), " <parameter name = \"Password\">***</parameter>"));
+            logger.Debug(" prima della scrittura nel db la stringa par =" + sb_additionalparameters.ToString().Replace(String.Format(" <parameter name = \"Password\">{0}</parameter>", XmlEscape(fixedpassword)), " <parameter name = \"Password\">***</parameter>"));
             return qch.InsertQueue("", "", "", "", "",
                     registro.useridInviante,
                     registro.path,
                     registro.m_Tipo_Trasmissione,
                     sb_additionalparameters.ToString());
+        }
+        private static string XmlEscape(object value)
+        {
+            return value == null ? null : System.Security.SecurityElement.Escape(value.ToString());
         }
         private string TrovaDre(string pathOrjson)
         {
