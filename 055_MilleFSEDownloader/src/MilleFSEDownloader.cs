@@ -69,7 +69,9 @@ namespace MilleFSEDownloader
 
         public void Close()
         {
-            _instance?.Invoke((Action)(() => _instance.Close()));
+            var form = _instance;
+            form?.Invoke((Action)(() => form.Close()));
+            Interlocked.CompareExchange(ref _instance, null, form);
         }
 
         public string RequiredAction { 
