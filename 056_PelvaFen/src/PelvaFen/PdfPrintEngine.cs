@@ -193,12 +193,12 @@ namespace PelvaFen
 			_PdfLibrary.SelectPage(2);
 			_PdfLibrary.DrawCapturedPage(num2, 0d, 0d, 210d, 148d);
 			_PdfLibrary.SelectPage(1);
-			// Moves the box 148 units down to capture the other half, then draws it onto page 2
+			// Moves the box 148 units down to capture the other half, then draws it onto page 3
 			// the same way.
 			_PdfLibrary.SetPageBox(2, 0d, 148d, 210d, 148d);
 			 int num3;
 			num3 = _PdfLibrary.CapturePageEx(_PdfLibrary.SelectedPage(), 1);
-			_PdfLibrary.SelectPage(2);
+			_PdfLibrary.SelectPage(3);
 			_PdfLibrary.DrawCapturedPage(num3, 0d, 0d, 210d, 148d);
 		}
 
@@ -266,8 +266,10 @@ namespace PelvaFen
 				{
 					throw new PdfPrintEngineException(PdfPrintEngineErrorCode.ERR_LOADING_STREAM, "<unreadable>");
 				}
-				// The document stays loaded after counting, and it is never removed here.
-				return _PdfLibrary.PageCount();
+				// The document is removed after counting.
+				int pageCount = _PdfLibrary.PageCount();
+				_PdfLibrary.RemoveDocument(_PdfLibrary.SelectedDocument());
+				return pageCount;
 			}
 			else
 			{
