@@ -435,6 +435,8 @@ namespace PelvaFen
             {
                 try
                 {
+                    int docId = _pdfLib.NewDocument();
+
                     //prendo il sorgente e lo imposto come immagine, ritorna un handler
                     imgHandle = _pdfLib.AddImageFromString(source, 0);
 
@@ -465,9 +467,10 @@ namespace PelvaFen
 
                     _pdfLib.DrawImage(0.0, 0.0, _width, _height);
 
-                    // The PDF saved here is whichever document is currently selected in the
-                    // library; no new document is created first.
+                    // The PDF saved here is the new document created for this image; it is
+                    // removed once saved.
                     _pdfSource = _pdfLib.SaveToString();
+                    _pdfLib.RemoveDocument(docId);
 
                 }
                 catch (Exception ex)
@@ -624,6 +627,7 @@ namespace PelvaFen
                     }
 
                     _pdfSource = _pdfLib.SaveToString();
+                    _pdfLib.RemoveDocument(_pdfLib.SelectedDocument());
 
                 }
                 catch (Exception ex)
