@@ -121,11 +121,11 @@ namespace PridaLix.ServiceConnector
             public AuthnStatement AuthnStatement { get; set; }
             [XmlElement(ElementName = "AttributeStatement", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
             public AttributeStatement AttributeStatement { get; set; }
-            [XmlAttribute(AttributeName = "ID", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
+            [XmlAttribute(AttributeName = "ID")]
             public string ID { get; set; }
-            [XmlAttribute(AttributeName = "IssueInstant", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
+            [XmlAttribute(AttributeName = "IssueInstant")]
             public string IssueInstant { get; set; }
-            [XmlAttribute(AttributeName = "Version", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
+            [XmlAttribute(AttributeName = "Version")]
             public string Version { get; set; }
             /// <summary>
             /// Written as wsu:Id. It carries the same value as ID so that an XML signature
