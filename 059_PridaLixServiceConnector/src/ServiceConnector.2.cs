@@ -282,7 +282,7 @@ namespace PridaLix.ServiceConnector
                     if (response.@return == null)
                     {
                         // Se dati sensibili non sono disponibili, prova a leggerli dal messaggio di risposta
-                        response = DeserializeXml<AAGCServiceNew.getElencoPAIResponseReturn>(Tools.GetSoapBody(MessageInspector.xmlResponse), "getElencoPAIDomiciliareResponse");
+                        response = DeserializeXml<AAGCServiceNew.getElencoPAIResponseReturn>(Tools.GetSoapBody(MessageInspector.xmlResponse), "getElencoPAIResponse");
                     }
 
 
