@@ -54,7 +54,7 @@ namespace PridaLix.ServiceConnector
                     AAGCServiceNew.AAGC aagc =
                         channelFactory.CreateChannel();
 
-                    AAGCServiceNew.statoGravidanzaItem statoGravidanzaItem = new AAGCServiceNew.statoGravidanzaItem
+                    AAGCServiceNew.statoGravidanzaItem statoGravidanzaItem = request.gravidanza == null ? null : new AAGCServiceNew.statoGravidanzaItem
                     {
                         stato = request.gravidanza.Value
                     };
