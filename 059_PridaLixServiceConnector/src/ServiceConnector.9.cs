@@ -108,7 +108,7 @@ namespace PridaLix.ServiceConnector
                 req.Method = "POST";
                 req.ContentType = "text/xml";
                 req.Timeout = 30000;
-                req.ClientCertificates.Add(CertificatoDiServizio);
+                req.ClientCertificates.Add(CertificatoDiAutenticazione);
 
                 using (var swriter = new StreamWriter(req.GetRequestStream()))
                 {
@@ -116,7 +116,16 @@ namespace PridaLix.ServiceConnector
                 }
 
                 // reading response string
-                using (var oHttpResponse = (HttpWebResponse)req.GetResponse())
+                HttpWebResponse oHttpResponse;
+                try
+                {
+                    oHttpResponse = (HttpWebResponse)req.GetResponse();
+                }
+                catch (WebException wex) when (wex.Response != null && ((HttpWebResponse)wex.Response).StatusCode == HttpStatusCode.InternalServerError)
+                {
+                    oHttpResponse = (HttpWebResponse)wex.Response;
+                }
+                using (oHttpResponse)
                 {
                     using (var sr = new StreamReader(oHttpResponse.GetResponseStream()))
                     {
