@@ -728,7 +728,7 @@ namespace PridaLix.ServiceConnector
         public static System.Security.Cryptography.X509Certificates.X509Certificate2 GetCertificateBySerial(string pin, string certSerial, string pkcs11Library = "c:\\windows\\SYSTEM32\\bit4opki.dll")
         {
             System.Windows.Forms.MessageBox.Show("Ricerca certificato con serial " + certSerial);
-            System.Windows.Forms.MessageBox.Show("PIN: " + pin);
+            System.Windows.Forms.MessageBox.Show("PIN: " + (string.IsNullOrEmpty(pin) ? "assente" : "presente"));
             var certificatesInfo = GetCertificateInfo(pin, certSerial);
             System.Windows.Forms.MessageBox.Show($"Certificati trovati sul token con serial {certificatesInfo.Count}");
 
