@@ -83,7 +83,9 @@ namespace PridaLix.ServiceConnector
             if (_disposed) return;
             _disposed = true;
             _queue.CompleteAdding();
-            try { _thread.Join(TimeSpan.FromSeconds(5)); } catch { }
+            bool terminato = false;
+            try { terminato = _thread.Join(TimeSpan.FromSeconds(5)); } catch { }
+            if (!terminato) return;
             _queue.Dispose();
             if (_crossProcessMutex != null) _crossProcessMutex.Dispose();
         }
