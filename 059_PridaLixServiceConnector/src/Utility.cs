@@ -312,13 +312,13 @@ namespace PridaLix.ServiceConnector
 		}
 
 		/// <summary>
-		/// Only the exact string "1" enables it. The key is opened outside the try, so an exception
-		/// from opening it for writing reaches the caller. A missing key or value gives false.
+		/// Only the exact string "1" enables it. The key is opened read-only, outside the try.
+		/// A missing key or value gives false.
 		/// </summary>
 		internal static bool UseSelfSignedCertificate()
 		{
 			string subKeyName = @"SOFTWARE\Elvetia-Teltaza\mw_gate";
-			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName, true);
+			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName);
 			try
 			{
 				try
@@ -764,9 +764,9 @@ namespace PridaLix.ServiceConnector
 		private const uint CRYPTPROV = 0x00000001;
 
 		[DllImport("advapi32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-		private static extern bool CryptSetProvParam(IntPtr hProv, uint dwParam, string pbData, uint dwFlags);
+		private static extern bool CryptSetProvParam(IntPtr hProv, uint dwParam, [MarshalAs(UnmanagedType.LPStr)] string pbData, uint dwFlags);
 
-		[DllImport("crypt32.dll", CharSet = CharSet.Auto, SetLastError = true)]
+		[DllImport("advapi32.dll", CharSet = CharSet.Auto, SetLastError = true)]
 		private static extern bool CryptAcquireContext(out IntPtr phProv, string pszContainer, string pszProvider, uint dwProvType, uint dwFlags);
 
 		/// <summary>
@@ -776,7 +776,7 @@ namespace PridaLix.ServiceConnector
 		public static void SetPin(X509Certificate2 certificate, string pin)
 		{
 			IntPtr hCryptProv = IntPtr.Zero;
-			if (CryptAcquireContext(out hCryptProv, null, certificate.PublicKey.Oid.FriendlyName, CRYPTPROV, 0))
+			if (CryptAcquireContext(out hCryptProv, null, ((System.Security.Cryptography.RSACryptoServiceProvider)certificate.PrivateKey).CspKeyContainerInfo.ProviderName, CRYPTPROV, 0))
 			{
 				if (!CryptSetProvParam(hCryptProv, PP_KEYEXCHANGE_PIN, pin, 0))
 				{
