@@ -62,7 +62,7 @@ namespace Utility
                 {
                     req.CookieContainer = new System.Net.CookieContainer();
                 }
-                req.CookieContainer.Add(new Uri("http://127.0.0.1"), cookie);
+                req.CookieContainer.Add(req.RequestUri, cookie);
             }
             if (req.ContentType == "text/xml")
             {
