@@ -1310,7 +1310,7 @@ namespace FSEINI.Access.Dao
 
             // DocumentsInfoList carries the outcome fields, so code, message, warning and error
             // are copied from it.
-            return FillBaseResponse(new DocumentsSearchResponseDataFull() { DocumentsInfoFull = returnList }, documentsInfoList);
+            return FillBaseResponse(new DocumentsSearchResponseDataFull() { DocumentsInfoFull = returnList, DocumentsInfo = BuildDocumentsSearchResponseData(documentsInfoList).DocumentsInfo }, documentsInfoList);
         }
 
         /// <summary>
@@ -1381,9 +1381,9 @@ namespace FSEINI.Access.Dao
                 // mapping below can read Value and Date.
                 logger.Error("Null reference in PatientConsents");
                 //Manage empty consents
-                patientConsents.FeedingConsent = new Consent(ConsentTypeEnum.Feeding);
-                patientConsents.ReadingConsent = new Consent(ConsentTypeEnum.Reading);
-                patientConsents.HistoricalConsent = new Consent(ConsentTypeEnum.Historical);
+                patientConsents.FeedingConsent = patientConsents.FeedingConsent ?? new Consent(ConsentTypeEnum.Feeding);
+                patientConsents.ReadingConsent = patientConsents.ReadingConsent ?? new Consent(ConsentTypeEnum.Reading);
+                patientConsents.HistoricalConsent = patientConsents.HistoricalConsent ?? new Consent(ConsentTypeEnum.Historical);
             }
             return FillBaseResponse(new ConsentsStatusResponseData()
             {
