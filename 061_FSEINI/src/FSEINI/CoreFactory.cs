@@ -8,11 +8,11 @@ namespace FSEINI
     public class CoreFactory
     {
         /// <summary>
-        /// Static and unsynchronized: concurrent first calls can both create an instance, and the
-        /// second Add throws ArgumentException for the duplicate key. Instances are kept for the
+        /// Static; access is serialized through cacheLock. Instances are kept for the
         /// life of the process, so later regionalParams are ignored.
         /// </summary>
         private static Dictionary<string, IFSEINICore> cache = new Dictionary<string, IFSEINICore>();
+        private static readonly object cacheLock = new object();
 
         public static IFSEINICore GetCoreInstance(string code, Dictionary<string, object> regionalParams)
         {
@@ -20,15 +20,18 @@ namespace FSEINI
             // but is cached under its own code.
             var urlCode = GetUrlCode(code);
             var regionCode = GetRegionCode(code);
-            if (cache.ContainsKey(regionCode))
+            lock (cacheLock)
             {
-                return cache[regionCode];
+                if (cache.ContainsKey(regionCode))
+                {
+                    return cache[regionCode];
+                }
+
+                var newInstance = CreateNewInstance(urlCode, regionCode, regionalParams);
+                cache.Add(regionCode, newInstance);
+
+                return newInstance;
             }
-
-            var newInstance = CreateNewInstance(urlCode, regionCode, regionalParams);
-            cache.Add(regionCode, newInstance);
-
-            return newInstance;
         }
 
         private static IFSEINICore CreateNewInstance(string urlCode, string regionCode, Dictionary<string, object> regionalParams)
