@@ -409,7 +409,7 @@ namespace FSEINI.Cores
 
             //
             if (!parsedResult.IsSuccess)
-                logHelper.LogError($"SOAP Fault - Code: {parsedResult.PrimaryError.Code}, Description: {parsedResult.PrimaryError.Description}, Severity: {parsedResult.PrimaryError.Severity}, TraceId: {parsedResult.TraceId}");
+                logHelper.LogError($"SOAP Fault - Code: {parsedResult.PrimaryError?.Code}, Description: {parsedResult.PrimaryError?.Description}, Severity: {parsedResult.PrimaryError?.Severity}, TraceId: {parsedResult.TraceId}");
             else
                 logHelper.LogInfo($"SOAP Success - TraceId: {parsedResult.TraceId}");
 
