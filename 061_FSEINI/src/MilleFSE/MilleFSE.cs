@@ -771,6 +771,7 @@ namespace MilleFSE {
 			String uniqueIdToSend = MilleFSE.GetDocumentIdFromCda(XDocument.Parse(embeddedCda));
 
             var jsonRequestBody = JsonConvert.SerializeObject(new {
+				workflowInstanceId,
 				healthDataFormat = $"{CommonUtils.Utils.FSEINI.HealthDataFormatEnum.CDA_ORDINARY}",
 				injectionMode = $"{CommonUtils.Utils.FSEINI.InjectionModeEnum.none}",
 				confidentiality = "Territorio",
