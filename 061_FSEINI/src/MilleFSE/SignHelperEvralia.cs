@@ -290,7 +290,7 @@ namespace MilleFSE
             var responseString = response?.Content;
 
             // log di debug
-            logHelper?.LogResponse(JsonConvert.SerializeObject(response), "SignDocument_SERIALIZED", ".xml");
+            logHelper?.LogResponse(JsonConvert.SerializeObject(new { StatusCode = response?.StatusCode, StatusDescription = response?.StatusDescription, ResponseStatus = response?.ResponseStatus, ErrorMessage = response?.ErrorMessage, ContentType = response?.ContentType, Headers = response?.Headers }), "SignDocument_SERIALIZED", ".xml");
             logHelper?.LogResponse(responseString, "SignDocument_CONTENT", ".xml");
 
             // NON METTERE I BASE64String NELLE DI SOPRA!!!!
