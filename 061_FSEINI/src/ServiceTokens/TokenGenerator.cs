@@ -63,21 +63,16 @@ namespace ServiceTokens
 			byte[] payload
 			)
 		{
-			// Service tokens share the cached Token with GetToken, so while it is valid the
-			// existing token is returned and the new arguments are not applied.
-			if (string.IsNullOrWhiteSpace(Token)
-				|| !TokenHelper.IsTokenValid(Token))
-			{
-				Token =
-					BuildToken(
-					TokenEnum.RecordLSAToken,
-					Audience,
-					Issuer,
-					Certificate,
-					service, purposeOfUse, dataAccessed, patient, accessReason, actionArea, payload
-					);
-			}
-			return Token;
+			// Service tokens are built fresh for each call and are not stored in the cached
+			// Token used by GetToken, so the given arguments are always applied.
+			return
+				BuildToken(
+				TokenEnum.RecordLSAToken,
+				Audience,
+				Issuer,
+				Certificate,
+				service, purposeOfUse, dataAccessed, patient, accessReason, actionArea, payload
+				);
 		}
 
 
