@@ -399,7 +399,7 @@ namespace Elvetia.Security
                   topmostForm.Controls.Add(checkBox);
 
                   topmostForm.Text = title;
-                  topmostForm.ControlBox = false;
+                  topmostForm.ControlBox = buttons != MessageBoxButtons.OK && buttons != MessageBoxButtons.YesNo;
                   topmostForm.ShowIcon = false;
                   topmostForm.FormBorderStyle = FormBorderStyle.FixedToolWindow;
                   topmostForm.StartPosition = FormStartPosition.CenterScreen;
@@ -567,7 +567,7 @@ namespace Elvetia.Security
                                                              (labelWidth > textWidth ? labelWidth : textWidth)) + tabWidth + formBorderWidth;
 
                   topmostForm.Text = title;
-                  topmostForm.ControlBox = false;
+                  topmostForm.ControlBox = buttons != MessageBoxButtons.OK && buttons != MessageBoxButtons.YesNo;
                   topmostForm.ShowIcon = false;
                   topmostForm.FormBorderStyle = FormBorderStyle.FixedToolWindow;
                   topmostForm.StartPosition = FormStartPosition.CenterScreen;
@@ -716,7 +716,7 @@ namespace Elvetia.Security
                                                              (labelWidth > textWidth ? labelWidth : textWidth)) + tabWidth + formBorderWidth;
 
                   topmostForm.Text = title;
-                  topmostForm.ControlBox = false;
+                  topmostForm.ControlBox = buttons != MessageBoxButtons.OK && buttons != MessageBoxButtons.YesNo;
                   topmostForm.ShowIcon = false;
                   topmostForm.FormBorderStyle = FormBorderStyle.FixedToolWindow;
                   topmostForm.StartPosition = FormStartPosition.CenterScreen;
