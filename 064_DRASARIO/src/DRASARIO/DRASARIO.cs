@@ -83,10 +83,12 @@ namespace DRASARIO
         /// </summary>
         ~DRASARIO()
         {
-            // The finalizer runs on the GC thread and still goes through PD_Stop. On the
-            // helper-server path that sends SOLE_STOP, and if that fails it kills the server
-            // process.
-            PD_Stop();
+            // The finalizer runs on the GC thread. It goes through PD_Stop only off the
+            // helper-server path, because that server process is shared with other clients.
+            if (!"yes".Equals(ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", ProjectId + "_attiva_rpc_server")))
+            {
+                PD_Stop();
+            }
             remoteObject = null;
         }
         #endregion Destructors
@@ -1209,7 +1211,7 @@ namespace DRASARIO
                 {
                     pubK = Properties.Resources.sole_cert_PROD_SARC_DAT;
                     privK = Properties.Resources.sole_cert_PROD_SARC_P12;
-                    certFileName = "sole_cert_PROD_WS";
+                    certFileName = "sole_cert_PROD_SARC";
                 }
                 else
                 {
