@@ -91,8 +91,8 @@ namespace DRASARIO
             string hl7PrescString = getPrescriptionAsHl7MessageString(mittenteCF, servizio, HL7bytedata);
             AmperePortTypeService soleAmpelService = getUserAmpService(mittenteRegione, mittenteASL);
             string soleResultHl7 = soleAmpelService.sendMessageA(servizio, mittenteCF, hl7PrescString);
-            isStatusOk = checkResult(soleResultHl7);
-            status = isStatusOk;
+            status = checkResult(soleResultHl7);
+            isStatusOk = status == 0 ? 1 : 0;
             string result = getHl7PLAIN(soleResultHl7);
             return result;
         }
@@ -208,8 +208,8 @@ namespace DRASARIO
 
         private string getPrescriptionAsHl7MessageString(string mittente, string servizio, byte[] hl7data)
         {
-            string hl7HashCode = HashHelper.GetMd5Hash(mittente + hl7data.ToString());
-            string hl7compressDataString = Convert.ToBase64String(getCompressedData(hl7HashCode)).FormatBase64(60);
+            string hl7HashCode = HashHelper.GetMd5Hash(mittente + Encoding.ASCII.GetString(hl7data));
+            string hl7compressDataString = Convert.ToBase64String(getCompressedData(Encoding.ASCII.GetString(hl7data))).FormatBase64(60);
             string hl7DataString = Convert.ToBase64String(hl7data).FormatBase64(60);
 
             // Converte i dati in formato stringa
@@ -222,10 +222,11 @@ namespace DRASARIO
             }
             else if (servizio == "announcePrescriptions-Pharma")
             {
-                s += "RICETTA";
+                s += "RICETTA|";
             }
 
-            s += "201209250900+0200||PharmacyPADispensing^Z03|MSGID12345|P|2.6|||NE|NE|ITA|UNICODE UTF-8|";
+            DateTime now = DateTime.Now;
+            s += now.ToString("yyyyMMddHHmm") + now.ToString("zzz").Replace(":", "") + "||PharmacyPADispensing^Z03|" + now.ToString("yyyyMMddHHmmssfff") + "|P|2.6|||NE|NE|ITA|UNICODE UTF-8|";
             s += "\r\n";
             s += "ZMT|";
 
@@ -283,7 +284,7 @@ namespace DRASARIO
                 hl7bufferFirstPart = hl7bufferFirstPart.Substring(hl7bufferFirstPart.LastIndexOf("ZAM|"));
 
                 int hl7bufferCompressedFist = hl7bufferFirstPart.IndexOf("\r\n\r\n") + 2;
-                int hl7bufferCompressedLast = hl7bufferFirstPart.LastIndexOf("\r\nZPF")-4;
+                int hl7bufferCompressedLast = hl7bufferFirstPart.Length-4;
 
                 string hl7bufferFirstPartCompressed = hl7bufferFirstPart.Substring(hl7bufferCompressedFist, hl7bufferCompressedLast-hl7bufferCompressedFist);
 
