@@ -476,23 +476,20 @@ namespace Beans
                 case "codice_mw_tipo_prescrizione": this._branca_finale = value; break;
                 case "nome_prescrizione": this._nome = value; break;
                 case "data_richiesta":
-                    // When TryParse fails, dtp is DateTime.MinValue and is stored as a non-null
-                    // date. A bad or empty string therefore never leaves the field null. Parsing
-                    // uses the current culture. The same applies to the two dates below.
+                    // When TryParse fails, the field is set to null, so a bad or empty string
+                    // leaves the date unset. Parsing uses the current culture. The same applies
+                    // to the two dates below.
                     DateTime dtp;
-                    DateTime.TryParse(value, out dtp);
-                    this._data_richiesta = dtp;
+                    this._data_richiesta = DateTime.TryParse(value, out dtp) ? dtp : (DateTime?)null;
                     break;
                 case "data_esecuzione":
                     DateTime dte;
-                    DateTime.TryParse(value, out dte);
-                    this._data_esecuzione = dte;
+                    this._data_esecuzione = DateTime.TryParse(value, out dte) ? dte : (DateTime?)null;
                     break;
 
                 case "data_esecuzione_presunta":
                     DateTime dtep;
-                    DateTime.TryParse(value, out dtep);
-                    this._data_esecuzione_presunta = dtep;
+                    this._data_esecuzione_presunta = DateTime.TryParse(value, out dtep) ? dtep : (DateTime?)null;
                     break;
 
                 // The sigla goes through the obsolete property, so it is written into
@@ -520,8 +517,8 @@ namespace Beans
                 case "codice_mw_tipo_prescrizione": res = this._branca_finale; break;
                 case "nome_prescrizione": res = this._nome; break;
                 case "data_richiesta":
-                    // A date stored as MinValue after a failed parse is not null, so it comes out
-                    // as "0001-01-01".
+                    // A date that failed to parse is stored as null, so it comes out as an empty
+                    // string.
                     if (_data_richiesta != null)
                     {
                         DateTime dtp = _data_richiesta.Value;
