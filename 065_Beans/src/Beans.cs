@@ -354,22 +354,18 @@ namespace Beans
 					break;
 
 				case "data_scadenza":
-					// A value that does not parse leaves dateScad at DateTime.MinValue, and that
-					// is what gets stored: the field is never set back to null here, so
-					// DataScadenza.HasValue is true afterwards.
+					// A value that is empty or does not parse is stored as null, so
+					// DataScadenza.HasValue is false afterwards.
 					DateTime dateScad;
 					// TryParse uses the current culture, so the same text can give different
 					// dates, or fail, on machines with different regional settings.
-					DateTime.TryParse(value, out dateScad);
-					this._datascadenza = dateScad;
+					this._datascadenza = DateTime.TryParse(value, out dateScad) ? dateScad : (DateTime?)null;
 					break;
 
 				case "data_rilascio":
-					// As for data_scadenza, a value that does not parse is stored as
-					// DateTime.MinValue rather than null.
+					// As for data_scadenza, a value that does not parse is stored as null.
 					DateTime dateRila;
-					DateTime.TryParse(value, out dateRila);
-					this._datarilascio = dateRila;
+					this._datarilascio = DateTime.TryParse(value, out dateRila) ? dateRila : (DateTime?)null;
 					break;
 			}
 		}
@@ -394,8 +390,8 @@ namespace Beans
 					break;
 
 				case "data_rilascio":
-					// "[N/A]" only appears when the date is null; a date loaded from text that did
-					// not parse comes back as "0001-01-01".
+					// "[N/A]" appears when the date is null, including a date loaded from text that
+					// did not parse.
 					val = (!this.DataRilascio.HasValue ? "[N/A]" : this.DataRilascio.Value.ToString("yyyy-MM-dd"));
 					break;
 
