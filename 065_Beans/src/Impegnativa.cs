@@ -635,11 +635,12 @@ namespace Beans
                     IdMedicoPrescrittore = new IdMwUser(valore);
                     break;
                 case ExtendedImpegnativaType.DATA:
-                    // DATA must be exactly in the form yyyy-MM-dd, for example "2020-03-15"; any
-                    // other form makes ParseExact throw a FormatException.
+                    // DATA must be exactly in the form yyyy-MM-dd, for example "2020-03-15", or
+                    // dd-MM-yyyy as returned by GetExtendedImpegnativa; any other form makes
+                    // ParseExact throw a FormatException.
                     string format = "yyyy-MM-dd";
                     var culture = new System.Globalization.CultureInfo("it-IT", true);
-                    Data = DateTime.ParseExact(valore, format, culture);
+                    Data = DateTime.ParseExact(valore, new[] { format, "dd-MM-yyyy" }, culture, System.Globalization.DateTimeStyles.None);
                     break;
                 case ExtendedImpegnativaType.OTTO_PER_REGIONE:
                     OttoPerRegione = valore;
