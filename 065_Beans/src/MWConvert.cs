@@ -745,9 +745,8 @@ public static class MWConvert
 
             if (!string.IsNullOrEmpty(data))
             {
-                // The expiry date is written into DataRilascio, so when both dates are present the
-                // release date is overwritten.
-                esenzione.DataRilascio = DateTime.ParseExact(data, MW_FORMAT_TEMPLATE, theCultureInfo);
+                // The expiry date is written into DataScadenza.
+                esenzione.DataScadenza = DateTime.ParseExact(data, MW_FORMAT_TEMPLATE, theCultureInfo);
 
             }
         }
