@@ -260,7 +260,7 @@ namespace Beans
                     result = ((int)this.livelloprivacy).ToString();
                     break;
                 case "id_titolare":
-                    result = (this.IDTitolare.IdEsa);
+                    result = (this.IDTitolare != null) ? this.IDTitolare.IdEsa : string.Empty;
                     break;
                 case "hex_id_paziente_mw":
                     result = (this.IdMw.IdEsa);
