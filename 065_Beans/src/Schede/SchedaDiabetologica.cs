@@ -219,9 +219,9 @@ namespace Beans.Schede
             }
             set
             {
-                // The second drug therapy accepts values below 9, one less than the first,
-                // although both use the same enum; a 9 read here becomes NESSUNO.
-                if (value != null && value < 9)
+                // The second drug therapy accepts values below 10, the same as the first,
+                // since both use the same enum.
+                if (value != null && value < 10)
                     this.TerapiaFarmaco2 = (SchedaDiabetologica_Terapia)value;
                 else
                     this.TerapiaFarmaco2 = SchedaDiabetologica_Terapia.NESSUNO;
