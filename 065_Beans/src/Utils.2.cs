@@ -12,14 +12,14 @@ namespace Beans
         /// <returns></returns>
         public static string ConvertToHex(string toConvert)
         {
-            // Each char becomes unpadded lowercase hex, upper-cased at the end. "A1" gives "4131",
-            // but a char below 0x10 gives one digit and one above 0xFF gives three or more.
+            // Each char becomes lowercase hex of at least two digits, upper-cased at the end. "A1" gives "4131",
+            // but a char above 0xFF gives three or more.
             StringBuilder sp = new StringBuilder("");
             // Throws on null input; an empty string gives an empty result.
             foreach (char c in toConvert)
             {
                 int cint = (int)c;
-                string x = string.Format("{0:x}", cint);
+                string x = string.Format("{0:x2}", cint);
                 sp.Append(x);
             }
 
@@ -47,7 +47,7 @@ namespace Beans
                 raw[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
             
             // ASCII decoding turns bytes above 0x7F into '?'. A round trip through ConvertToHex
-            // holds only for chars 0x10 to 0x7F.
+            // holds only for chars 0x00 to 0x7F.
             return System.Text.Encoding.ASCII.GetString(raw);
         }
     }
