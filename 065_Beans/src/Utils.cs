@@ -142,7 +142,7 @@ namespace Beans
         }
 
         /// <summary>
-        /// This is the reverse of TipoUtenteToString for the letters X, C, S and T. Any other
+        /// This is the reverse of TipoUtenteToString for the letters X, C, S, T and I. Any other
         /// string, including null, gives Sconosciuto rather than throwing.
         /// </summary>
         public static TipoUtente StringToTipoUtente(string tipoUtente)
@@ -162,7 +162,7 @@ namespace Beans
                     return TipoUtente.Titolare;
 
                 case "I":
-                    return TipoUtente.PLS;
+                    return TipoUtente.Infermiere;
             }
             return TipoUtente.Sconosciuto;
         }
