@@ -174,17 +174,16 @@ namespace Beans
             }
             set { 
                 // Keeps whatever currently sits in the expiry slot, so a new batch number does not
-                // erase the expiry. Below 20 characters, the last 6 are taken, or the whole value
-                // left-padded to 6.
+                // erase the expiry. Below 20 characters there is no expiry, so nothing is kept.
                 var old_scad= (lotto !=null && lotto.Length >=20) 
                     ? lotto.Substring(14, 6)
-                    : (lotto?.Length >6 ? lotto.Substring(lotto.Length-6) : (lotto ?? "").PadLeft(6,' '));
+                    : string.Empty;
 
 
                 // Example: with lotto "AB1234567890XY250131", setting "NEW" gives "NEW" plus 11
-                // spaces plus "250131". A value longer than 14 is not cut, which would shift the
-                // expiry slot.
-                this.lotto = value.PadRight(14,' ')+old_scad;
+                // spaces plus "250131". A value longer than 14 is cut to 14, so the expiry slot
+                // does not shift.
+                this.lotto = value.PadRight(14,' ').Substring(0, 14)+old_scad;
             }
         }
 
