@@ -232,11 +232,11 @@ namespace Elvetia.NORVATEC.Gate
                     XmlNamespaceManager xmlnsManager = new XmlNamespaceManager(xdoc.NameTable);
                     xmlnsManager.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
 
-                    XmlNode fault = xdoc.SelectSingleNode("//soap:Fault", xmlnsManager);
+                    XmlNode fault = xdoc.SelectSingleNode("//*[local-name()='Fault']", xmlnsManager);
 
                     if (fault != null)
                     {
-                        string faultMessage = xdoc.SelectSingleNode("faultstring", xmlnsManager).InnerXml;
+                        string faultMessage = fault.SelectSingleNode("faultstring", xmlnsManager).InnerXml;
                         internalMessage = faultMessage;
                         notifyMessage = faultMessage;
 
