@@ -35,6 +35,7 @@ namespace Elvetia.NORVATEC.Gate
             xmlDocFull.LoadXml(strBuilderClinicalDocument.ToString());
 
             XmlNamespaceManager namespaceManager = new XmlNamespaceManager(xmlDocFull.NameTable);
+            namespaceManager.AddNamespace("dm", "urn:hl7-org:v3");
             namespaceManager.AddNamespace("emp", "http://emp.melsarix.gov.it/template/ricetta");
             namespaceManager.AddNamespace("ns1", "http://bodyprocess");
             namespaceManager.AddNamespace("ns2", "http://reusableprocess");
@@ -63,9 +64,9 @@ namespace Elvetia.NORVATEC.Gate
 
         private bool InitializeToscanaComponents()
         {
-            // The card certificate is read only once per instance; later calls reuse DnBfQaMXX and
-            // skip the card.
-            if (DnBfQaMXX == null)
+            // The card certificate is read only once per instance; after a successful read, later
+            // calls reuse DnBfQaMXX and skip the card.
+            if (DnBfQaMXX == null || xHkpcJMmg == null)
             {
                 try
                 {
