@@ -242,9 +242,8 @@ namespace Elvetia.NORVATEC.Gate
 
                         // Aggiuntgo gli errori e gli avvertimenti comuni a piu detail mess a quelli inerenti il singolo messaggio
                         var notifyMessageTemp = string.Join(Environment.NewLine, new[] { warningMessages, detailNotifyMessage }.Where(p => !string.IsNullOrWhiteSpace(p)));
-                        // With nothing to report, the user still gets the success sentence
-                        // followed by the generic retry text.
-                        notifyMessage = string.IsNullOrWhiteSpace(notifyMessageTemp) ? $"La ricetta è stata trasmessa correttamente.{Environment.NewLine}{errormessage}" : notifyMessageTemp ?? "";
+                        // With nothing to report, the user gets only the success sentence.
+                        notifyMessage = string.IsNullOrWhiteSpace(notifyMessageTemp) ? "La ricetta è stata trasmessa correttamente." : notifyMessageTemp ?? "";
                         internalMessage = "La ricetta è stata trasmessa correttamente." + (!string.IsNullOrWhiteSpace(notifyMessageTemp) ? $"{Environment.NewLine}{notifyMessageTemp}" : string.Empty);
                         serverResponseStatusType = ServerResponseStatusType.WRAN;
                     }
@@ -278,7 +277,7 @@ namespace Elvetia.NORVATEC.Gate
                     {
                         { "CodiceEsito", acknowledgementDetail?.text?.Text?.FirstOrDefault() },
                         { "DescrizioneErrore", responseXml.acknowledgement?.FirstOrDefault()?.acknowledgementDetail?.FirstOrDefault(x => x.typeCode == "E")?.text.Text.FirstOrDefault() },
-                        { "NumeroRicetta", responseXml.acknowledgement?.FirstOrDefault()?.acknowledgementDetail?.FirstOrDefault(x => x.typeCode == "E").text?.Text?.FirstOrDefault()?.Substring(0, 10) },
+                        { "NumeroRicetta", TakeLeft(responseXml.acknowledgement?.FirstOrDefault()?.acknowledgementDetail?.FirstOrDefault(x => x.typeCode == "E").text?.Text?.FirstOrDefault(), 10) },
                         { "IDProvenienzaRicetta", responseXml.acknowledgement?.FirstOrDefault()?.acknowledgementDetail?.FirstOrDefault(x => x.typeCode == "E").text?.Text?.FirstOrDefault() },
                         { "IDRicetta", responseXml.acknowledgement?.FirstOrDefault()?.acknowledgementDetail?.FirstOrDefault(x => x.typeCode == "E").text?.Text?.FirstOrDefault() },
                         { "idTrasmissione", responseXml.acknowledgement?.FirstOrDefault()?.acknowledgementDetail?.FirstOrDefault(x => x.typeCode == "E").text?.Text?.FirstOrDefault() },
@@ -355,7 +354,14 @@ namespace Elvetia.NORVATEC.Gate
                 if (e.Message.ToLower().Contains("detail"))
                 {
                     var xmlResponse = new XmlDocument();
-                    xmlResponse.LoadXml(e.Message);
+                    try
+                    {
+                        xmlResponse.LoadXml(e.Message);
+                    }
+                    catch (XmlException)
+                    {
+                        xmlResponse = new XmlDocument();
+                    }
                     var xmlNamespacemanager = new XmlNamespaceManager(xmlResponse.NameTable);
                     xmlNamespacemanager.AddNamespace("ns1", "http://soap.sei.cup.it/");
                     if (xmlResponse.SelectSingleNode("//detail", xmlNamespacemanager) != null)
@@ -404,6 +410,11 @@ namespace Elvetia.NORVATEC.Gate
             // This is reached after an "AE"/"AR" result (ERNO) or when no result code was found
             // (SCCD).
             return serverResponseStatusType;
+        }
+
+        private static string TakeLeft(string text, int length)
+        {
+            return text == null ? null : text.Substring(0, Math.Min(length, text.Length));
         }
 
     }
