@@ -125,9 +125,9 @@ namespace Elvetia.NORVATEC.Gate
                 foreach (var detail in listAckDetail.ToList().FindAll(a.FDUYyJPtG1.JbmrfrKVuP))
                 {
                     var uuid = detail.dataInfo.FirstOrDefault(a.FDUYyJPtG1.Gv1rEpm4aB)?.Value;
-                    // uuid comes from a null-conditional access, so a detail without the matching
-                    // dataInfo throws here and the whole call is treated as an exception.
-                    if (!uuid.Equals("UUID"))
+                    // uuid comes from a null-conditional access, so the comparison is written to
+                    // accept a detail without the matching dataInfo.
+                    if (!"UUID".Equals(uuid))
                         uuidInfo += @"UUID : " + uuid + @" " +
                               detail.dataInfo.FirstOrDefault(a.FDUYyJPtG1.uTHrpBhcFL)?.Value + " ";
                 }
@@ -135,7 +135,7 @@ namespace Elvetia.NORVATEC.Gate
                 foreach (var detail in listAckDetail.ToList().FindAll(a.FDUYyJPtG1.DULrniyANE))
                 {
                     var uuid = detail.dataInfo.FirstOrDefault(a.FDUYyJPtG1.fGMrbaI25V)?.Value;
-                    if (!uuid.Equals("UUID"))
+                    if (!"UUID".Equals(uuid))
                         errorInfo += @"UUID : " + uuid + @" " +
                               detail.dataInfo.FirstOrDefault(a.FDUYyJPtG1.Q69rBF0I6F)?.Value + " ";
                 }
@@ -256,12 +256,19 @@ namespace Elvetia.NORVATEC.Gate
                     return ServerResponseStatusType.NoMessages;
                 }
                 // Here the exception text is expected to be a whole SOAP envelope. If it is not
-                // well-formed XML, LoadXml throws out of the catch block and the finally block
-                // still runs.
+                // well-formed XML, the document stays empty and handling falls through to the
+                // generic failure below.
                 if (ex.Message.ToLower().Contains("not in a valid state to modify"))
                 {
                     XmlDocument xmlEx = new XmlDocument();
-                    xmlEx.LoadXml(ex.Message);
+                    try
+                    {
+                        xmlEx.LoadXml(ex.Message);
+                    }
+                    catch (XmlException)
+                    {
+                        xmlEx = new XmlDocument();
+                    }
                     var namespaceManager = new XmlNamespaceManager(xmlEx.NameTable);
                     namespaceManager.AddNamespace("ns", "http://schemas.xmlsoap.org/soap/envelope/");
                     // faultstring is matched with no namespace prefix; when it is absent, handling
