@@ -51,7 +51,7 @@ namespace Elvetia.NORVATEC.Gate
             // items in the order they appear in the reply.
             foreach (XmlNode n in xml.SelectNodes("S:Envelope/S:Body", namespaces))
             {
-                string nodeName = n.SelectSingleNode("local-name()", namespaces).Attributes["name"].Value;
+                string nodeName = n.LocalName;
                 string value = n.SelectSingleNode("text()", namespaces).InnerXml;
 
                 if (nodeName == "IDProcess")
@@ -73,7 +73,7 @@ namespace Elvetia.NORVATEC.Gate
                 }
                 else if (nodeName.StartsWith("outcome-list"))
                 {
-                    string messageTranscactionId = n.SelectSingleNode("local-name()", namespaces).InnerXml;
+                    string messageTranscactionId = n.LocalName;
                     string messageTranscactionValue = n.SelectSingleNode("text()", namespaces).InnerXml;
 
                     if (messageTranscactionId == "IDProcess")
@@ -101,10 +101,10 @@ namespace Elvetia.NORVATEC.Gate
                 }
                 else if (nodeName.StartsWith("error"))
                 {
-                    if (n.SelectSingleNode("local-name(text()", namespaces) != null)
+                    if (n.SelectSingleNode("outcome/text()", namespaces) != null)
                     {
                         string messageKey = n.SelectSingleNode("outcome/text()", namespaces).InnerXml;
-                        string messageValue = n.SelectSingleNode("local-name()", namespaces).InnerXml;
+                        string messageValue = n.LocalName;
                         string messageSeverityLvl = "";
 
                         if (n.SelectSingleNode("severity/text()", namespaces) != null)
@@ -280,7 +280,7 @@ namespace Elvetia.NORVATEC.Gate
 
             if (!string.IsNullOrEmpty(soapAction))
             {
-                req.Headers.Add("SOAPAction", "\"" + soapAction);
+                req.Headers.Add("SOAPAction", "\"" + soapAction + "\"");
             }
             else
             {
@@ -317,7 +317,7 @@ namespace Elvetia.NORVATEC.Gate
                 req.Proxy = proxy;
             }
 
-            req.Headers.Add("Accept", "");
+            req.Accept = "";
 
             Stream stream = null;
             try
