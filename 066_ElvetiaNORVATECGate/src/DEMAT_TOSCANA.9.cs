@@ -31,9 +31,9 @@ namespace Elvetia.NORVATEC.Gate
                 XmlDocument stream_esito = new XmlDocument();
                 stream_esito.LoadXml(esito);
                 XmlNamespaceManager nsmanager = new XmlNamespaceManager(stream_esito.NameTable);
-                nsmanager.AddNamespace("", "http://xml.regione.toscana.it/dematerializzazioneRicetta");
+                nsmanager.AddNamespace("dr", "http://xml.regione.toscana.it/dematerializzazioneRicetta");
 
-                XmlNodeList lista = stream_esito.SelectNodes("esitoRichiesta/errore", nsmanager);
+                XmlNodeList lista = stream_esito.SelectNodes("dr:esitoRichiesta/dr:errore", nsmanager);
 
                 // An empty list means the reply held no errore element.
                 if (lista.Count > 0)
@@ -41,8 +41,8 @@ namespace Elvetia.NORVATEC.Gate
                     ErroreInvio errore = new ErroreInvio();
                     // Only the first error element is read. The "RicettaDematerializzata_" prefix
                     // is stripped so the code is kept bare.
-                    errore.Codice = lista[0].SelectSingleNode("codice", nsmanager).InnerText.Replace("RicettaDematerializzata_",""); ;
-                    errore.Descrizione = lista[0].SelectSingleNode("testo", nsmanager).InnerText;
+                    errore.Codice = lista[0].SelectSingleNode("dr:codice", nsmanager).InnerText.Replace("RicettaDematerializzata_",""); ;
+                    errore.Descrizione = lista[0].SelectSingleNode("dr:testo", nsmanager).InnerText;
                     // This reply is replaced with code F030 and a fixed message, because a delete
                     // is only attempted when the reminder is documented. A refusal here means the
                     // prescription is already taken in charge.
@@ -219,7 +219,7 @@ namespace Elvetia.NORVATEC.Gate
                 transazioneUuid = prescriptionUid;
             }
             StringBuilder xmlreq = new StringBuilder();
-            xmlreq.AppendLine(@"<xml version=""1.0"" encoding=""utf-8"">");
+            xmlreq.AppendLine(@"<?xml version=""1.0"" encoding=""utf-8""?>");
             xmlreq.AppendLine(@"<sessione xmlns=""http://xml.regione.toscana.it/dematerializzazioneRicetta"">");
 
             xmlreq.AppendLine(@"<creazioneUuid>" + creazioneUuid + @"</creazioneUuid>");
@@ -228,7 +228,7 @@ namespace Elvetia.NORVATEC.Gate
             // milliseconds, e.g. 2024-03-05T14:07:09.123.
             xmlreq.AppendLine("<dataOraMessaggio>" + now.ToString("yyyy-MM-ddTHH:mm:ss.fff") + @"</dataOraMessaggio>");
 
-            xmlreq.AppendLine(@"<messaggio xsi:type=""MessaggioGM"">");
+            xmlreq.AppendLine(@"<messaggio xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xsi:type=""MessaggioGM"">");
 
             xmlreq.AppendLine(@"<tipo>06</tipo>");
 
