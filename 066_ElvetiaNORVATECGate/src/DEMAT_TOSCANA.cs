@@ -163,7 +163,7 @@ namespace Elvetia.NORVATEC.Gate
             }
 
             //Per generare Ticket Salute
-            string PersonalID = docXmlFrom.SelectSingleNode("//prn:PersonalID").InnerText;
+            string PersonalID = docXmlFrom.SelectSingleNode("//*[local-name()='PersonalID']").InnerText;
             // The ticket copy goes to the temp path and is named after the PersonalID, so a later
             // save for the same patient overwrites the earlier file.
             string appData = Path.GetTempPath();
@@ -206,6 +206,7 @@ namespace Elvetia.NORVATEC.Gate
                 ns.AddNamespace("ps", "urn:hl7-org:pharm:datatypes");
                 ns.AddNamespace("na", "urn:toscana");
                 ns.AddNamespace("ds", "http://www.w3.org/2000/09/xmldsig#");
+                ns.AddNamespace("TE", RxDOC_PRE.DocumentElement.NamespaceURI);
 
                 // The foreign reference is added only when a foreign id exists and the name field
                 // also passes the tax code pattern.
@@ -216,11 +217,11 @@ namespace Elvetia.NORVATEC.Gate
 
                     // The new element uses the "na" prefix, and the third argument is taken as its
                     // namespace URI exactly as written.
-                    XmlElement formattedReferenceNumber = RxDOC_PRE.CreateElement("na", "FormattedReferenceNumber", "ps:UniqueReferenceNumber");
+                    XmlElement formattedReferenceNumber = RxDOC_PRE.CreateElement("na", "FormattedReferenceNumber", "urn:toscana");
 
                     // The element is placed right after the existing FormattedReferenceNumber
-                    // child of PromemoriaSalute.
-                    promemoriaSalute1.InsertAfter(formattedReferenceNumber, promemoriaSalute2);
+                    // child of TessPaz.
+                    promemoriaSalute2.ParentNode.InsertAfter(formattedReferenceNumber, promemoriaSalute2);
 
                     XmlAttribute attribute1 = RxDOC_PRE.CreateAttribute("name");
                     attribute1.Value = "ARTICOLO50";
@@ -273,7 +274,7 @@ namespace Elvetia.NORVATEC.Gate
 
             // The pattern expects letters and digits at fixed positions: six letters, two digits,
             // a letter, two digits, a letter, three digits, a letter.
-            return Regex.IsMatch(codice, @"^[a-z]{6}\d\d[a-z]\d\d[a-z]\d\d\d[a-z]$");
+            return Regex.IsMatch(codice, @"^[a-z]{6}\d\d[a-z]\d\d[a-z]\d\d\d[a-z]$", RegexOptions.IgnoreCase);
         }
 
         #endregion
@@ -334,15 +335,15 @@ namespace Elvetia.NORVATEC.Gate
             stb.AppendLine("<in_INPUT_LUOGO_NASCITA></in_INPUT_LUOGO_NASCITA>");
             stb.AppendLine("<in_INPUT_PROVINCIA_LUOGO_NASCITA></in_INPUT_PROVINCIA_LUOGO_NASCITA>");
             stb.AppendLine("<in_INPUT_STATO_LUOGO_NASCITA></in_INPUT_STATO_LUOGO_NASCITA>");
-            stb.AppendLine("<in_INPUT_DATA_NASCITA xsi:nil=\"true\" xmlns=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
-            stb.AppendLine("<in_INPUT_DATA_VALIDITA xsi:nil=\"true\" xmlns=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
-            stb.AppendLine("<in_INPUT_DATA_SCADENZA xsi:nil=\"true\" xmlns=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
+            stb.AppendLine("<in_INPUT_DATA_NASCITA xsi:nil=\"true\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
+            stb.AppendLine("<in_INPUT_DATA_VALIDITA xsi:nil=\"true\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
+            stb.AppendLine("<in_INPUT_DATA_SCADENZA xsi:nil=\"true\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
             // The provider id is inserted as raw text, so characters that are special in XML would
             // make the template fail to load.
             stb.AppendLine("<in_INPUT_ID_USL_ASSIST_PRIMARIA>" + idProvider + "</in_INPUT_ID_USL_ASSIST_PRIMARIA>");
             stb.AppendLine("<in_INPUT_ETICHETTA_ASSISTITO></in_INPUT_ETICHETTA_ASSISTITO>");
-            stb.AppendLine("<in_INPUT_DATA_INIZIO_ASSISTENZA xsi:nil=\"true\" xmlns=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
-            stb.AppendLine("<in_INPUT_DATA_FINE_ASSISTENZA xsi:nil=\"true\" xmlns=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
+            stb.AppendLine("<in_INPUT_DATA_INIZIO_ASSISTENZA xsi:nil=\"true\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
+            stb.AppendLine("<in_INPUT_DATA_FINE_ASSISTENZA xsi:nil=\"true\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"/>");
             stb.AppendLine("<in_INPUT_SCELTA_REVOCA></in_INPUT_SCELTA_REVOCA>");
 
             stb.AppendLine("</DatiPrescrittore>");
