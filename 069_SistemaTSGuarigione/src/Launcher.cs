@@ -67,8 +67,11 @@ namespace SistemaTS_Guarigione
             }
             else
             {
-                _frm.BringToFront();
-                _frm.Activate();
+                _frm.BeginInvoke((MethodInvoker)(() =>
+                {
+                    _frm.BringToFront();
+                    _frm.Activate();
+                }));
             }
         }
 
@@ -90,6 +93,7 @@ namespace SistemaTS_Guarigione
                     var param = cmd.CreateParameter();
                     param.ParameterName = "@id";
                     param.Value = userid;
+                    param.Size = System.Math.Max(1, (userid ?? string.Empty).Length);
                     cmd.Parameters.Add(param);
                     cmd.Prepare();
                     using (var reader = cmd.ExecuteReader())
