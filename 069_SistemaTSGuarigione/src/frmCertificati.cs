@@ -302,10 +302,16 @@ namespace SistemaTS_Guarigione
                             sMailMsg = sMailMsg + System.IO.File.ReadAllText(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "txtfooter.txt"));
                         }
                         string now = DateTime.Now.ToString("dd/MM/yy");
-                        // The return code of SendMail is not checked before the success message is
-                        // shown.
-                        this.SendMail(rtc, "Certificato di Guarigione del " + now + " protezione del ", sMailMsg, codFisMedico, "");
-                        System.Windows.Forms.MessageBox.Show("Email inviata con successo!", "Sistema TS tessera sanitaria");
+                        // The success message is shown only when SendMail does not report a send
+                        // error.
+                        if (this.SendMail(rtc, "Certificato di Guarigione del " + now + " protezione del ", sMailMsg, codFisMedico, "") == 3)
+                        {
+                            System.Windows.Forms.MessageBox.Show("Invio email non riuscito.", "Sistema TS tessera sanitaria", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
+                        else
+                        {
+                            System.Windows.Forms.MessageBox.Show("Email inviata con successo!", "Sistema TS tessera sanitaria");
+                        }
                     }
                 }
             }
