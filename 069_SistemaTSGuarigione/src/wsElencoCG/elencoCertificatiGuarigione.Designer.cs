@@ -10,7 +10,7 @@ namespace SistemaTS_Guarigione.wsElencoCG {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3752.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public partial class elencoCertificatiGuarigione : System.Web.Services.Protocols.HttpWebClientProtocol {
+    public partial class elencoCertificatiGuarigione : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public elencoCertificatiGuarigione(System.Net.WebProxy proxy, Boolean trace) {
             this.Url = global::SistemaTS_Guarigione.Properties.Settings.Default.SistemaTS_Guarigione_wsElencoCG_elencoCertificatiGuarigione;
