@@ -185,7 +185,7 @@ namespace CoreBusiness.MilleEnviroment
                 us.IdMw = IdMwUser.GetIdMw(u.userid);
                 us.CodiceFiscale = u.ut_cf;
                 us.Cognome = u.cognomeuser;
-                us.Nome = u.nomepass;
+                us.Nome = u.nomeuser;
 
                 users.Add(us);
             }
