@@ -226,9 +226,10 @@ namespace CoreBusiness.rgregole
             DataTable dtGenerale = new DataTable();
             int iErrore = 0;
 
-            // The load error code comes back through iErrore; the int return value is the
-            // result-set handle used for all later field reads.
-            int handle = db_rs_load_from_select_s(hRGR, query, ref iErrore);
+            // The result-set handle used for all later field reads comes back through handle;
+            // the int return value is the load error code.
+            int handle = 0;
+            iErrore = db_rs_load_from_select_s(hRGR, query, ref handle);
             if (iErrore == 0)
             {
                 bool next_record = LoadFirstRecord(handle, ref dtGenerale);
