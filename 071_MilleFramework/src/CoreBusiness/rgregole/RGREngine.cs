@@ -1474,8 +1474,8 @@ namespace CoreBusiness.rgregole
 
         /// <summary>
         /// COMMENTO and PRELIEVO are written after every request that has Tipo_Info. The values
-        /// left on the prescription are therefore those current after the last one. A question
-        /// placed after the sample type replaces the text that carried the "PRELIEVO:" prefix.
+        /// left on the prescription are therefore those current after the last one. The
+        /// "PRELIEVO:" prefix is placed once, ahead of the latest question.
         /// </summary>
         public void UpdateRichiesteInfo(List<RichiestaInfo> richieste_info)
         {
@@ -1530,11 +1530,12 @@ namespace CoreBusiness.rgregole
                                 prelievo = o.Tipo_Info.valore;
                             }; break;
                     }
+                    string commento = sql;
                     if (!string.IsNullOrEmpty(prelievo))
                     {
-                        sql = "PRELIEVO: " + prelievo.ToUpper() + "<br>" + sql;
+                        commento = "PRELIEVO: " + prelievo.ToUpper() + "<br>" + sql;
                     }
-                    PrescriptionPutField(lista_campi_singoli.COMMENTO, sql);
+                    PrescriptionPutField(lista_campi_singoli.COMMENTO, commento);
                     PrescriptionPutField(lista_campi_singoli.PRELIEVO, prelievo);
                 }
             }
