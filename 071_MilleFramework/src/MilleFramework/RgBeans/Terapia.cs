@@ -269,9 +269,9 @@ namespace MilleFramework.RgBeans
             this.des_pa = des_pa;
             this.tipo_ricetta = tipo_ricetta;
 
-            // dpc is cut to its first character, so "SI" is stored as "S". Unlike the last
-            // argument it has no null check, so a null dpc throws NullReferenceException here.
-            if (dpc.Length > 1)
+            // dpc is cut to its first character, so "SI" is stored as "S". Like the last
+            // argument, a null dpc is kept as null.
+            if (dpc != null && dpc.Length > 1)
                 dpc = dpc.Substring(0, 1);
             this.dpc = dpc;
             this.posologia = posologia;
