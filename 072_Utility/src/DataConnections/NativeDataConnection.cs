@@ -32,6 +32,7 @@ namespace DataConnections
             if (HandleLocal != IntPtr.Zero)
             {
                 NativeBridge.API_DCN_destroy(HandleLocal);
+                HandleLocal = IntPtr.Zero;
             }
         }
     }
