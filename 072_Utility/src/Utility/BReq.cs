@@ -125,9 +125,9 @@ namespace Utility
                 {
                     WEBClient.CookieContainer = new CookieContainer();
                 }
-                // The cookie is always bound to this fixed host, so it is sent only when url is on
-                // that host.
-                WEBClient.CookieContainer.Add(new Uri("https://prontosoccorso.cup.regione.lazio.it"), cookie);
+                // The cookie is bound to the host of the requested url, so it is sent with this
+                // request.
+                WEBClient.CookieContainer.Add(WEBClient.RequestUri, cookie);
             }
             // se richiesta POST tipo Application/Xml, allora re-inizializza la stringa e inserisce
             // il tag iniziale
