@@ -1,5 +1,6 @@
 using Polly;
 using System;
+using System.Runtime.ExceptionServices;
 
 namespace Utility
 {
@@ -26,12 +27,14 @@ namespace Utility
 
             // A null result counts as failure, so a method returning null or default is reported
             // as if it had failed.
-            if (res.Result != null)
+            if (res.Outcome == OutcomeType.Successful && res.Result != null)
             {
                 return res.Result;
             }
             else if (res.FinalException != null)
             {
+                if (!(res.FinalException is T2))
+                    ExceptionDispatchInfo.Capture(res.FinalException).Throw();
                 lastException = (T2)res.FinalException;
             }
             else
