@@ -19,7 +19,7 @@ namespace Utility
             string res = null;
             try
             {
-                RegistryKey ak = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\MILLEWIN.EXE", true);
+                RegistryKey ak = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\MILLEWIN.EXE", false);
 
                 if (ak != null)
                 {
@@ -75,13 +75,20 @@ namespace Utility
                 throw ex;
             }
         }
+        private static object GetOpzioniValue(string name)
+        {
+            using (RegistryKey k = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Elvetia-Dedalus\OPZIONI", false))
+            {
+                return k == null ? null : k.GetValue(name);
+            }
+        }
         public static string GetMainImagePathFromRegistry()
         {
             string parPath = "";
             try
             {
                 // When ImgDir is absent, an empty string is returned, not null.
-                object objectVal = GetRegKeyOpzioni().GetValue("ImgDir");
+                object objectVal = GetOpzioniValue("ImgDir");
                 if (objectVal != null)
                 {
                     parPath = objectVal.ToString();
@@ -98,7 +105,7 @@ namespace Utility
             List<string> resLst = new List<string>();
             try
             {
-                object objectValImg1 = GetRegKeyOpzioni().GetValue("imgscr1");
+                object objectValImg1 = GetOpzioniValue("imgscr1");
                 if (objectValImg1 != null)
                 {
                     string PathImg = objectValImg1.ToString();
