@@ -137,10 +137,11 @@ namespace Utility
             XmlNode nEccezione = xmlDoc.SelectSingleNode(ResourceLookup.Decoder.oj3EhGSpW3(54872254 ^ 54878406), nmgr);
             if (nEccezione != null)
             {
-                // This lookup uses no namespace manager, and a missing child makes the loop below
-                // throw a NullReferenceException.
-                XmlNode nError = nEccezione.SelectSingleNode(ResourceLookup.Decoder.oj3EhGSpW3(103801042 >> 3 ^ 12965034));
+                // This lookup uses the namespace manager, and a missing child leaves the error list
+                // empty.
+                XmlNode nError = nEccezione.SelectSingleNode(ResourceLookup.Decoder.oj3EhGSpW3(103801042 >> 3 ^ 12965034), nmgr);
                 string delimiter = string.Empty;
+                if (nError != null)
                 foreach (XmlNode nErr in nError.ChildNodes)
                 {
                     sissError cErr = new sissError();
