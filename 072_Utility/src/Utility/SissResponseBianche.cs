@@ -142,12 +142,9 @@ namespace Utility
             XmlNode exceptionListNode = doc.SelectSingleNode("//SOAP-ENV:Body/ns2:ExceptionList", ns);
             if (exceptionListNode != null)
             {
-                // The path starts with "//", so it searches the whole document, not only this
-                // list; the first exception found anywhere is used. If none exists, the result is
-                // null and the loop below throws.
-                var exceptionNode = exceptionListNode.SelectSingleNode("//ns2:exception", ns);
-
+                // Every exception inside this list is read; a list with no exception adds nothing.
                 string prefix = string.Empty;
+                foreach (XmlNode exceptionNode in exceptionListNode.SelectNodes(".//ns2:exception", ns))
                 foreach (XmlNode node in exceptionNode.ChildNodes)
                 {
                     sissError e = new sissError();
