@@ -80,7 +80,7 @@ namespace ExportPatient
         /// Must run before deleteFattureSql2: both subqueries find the invoice rows in cart_certif,
         /// so once those rows are gone these image rows would no longer match.
         /// </summary>
-        private string deleteFattureSql1 = "DELETE from cart_immagini WHERE tabella= 'cart_certif'  AND codice=@codice  AND rowid in ( SELECT rowid FROM cart_certif WHERE codice=cart_immagini.codice AND ce_des='Fattura') OR note in (SELECT rowid FROM cart_certif WHERE codice=cart_immagini.codice AND ce_des='Fattura')";
+        private string deleteFattureSql1 = "DELETE from cart_immagini WHERE tabella= 'cart_certif'  AND codice=@codice  AND ( rowid in ( SELECT rowid FROM cart_certif WHERE codice=cart_immagini.codice AND ce_des='Fattura') OR note in (SELECT rowid FROM cart_certif WHERE codice=cart_immagini.codice AND ce_des='Fattura') )";
 
         private string deleteFattureSql2 = "DELETE from cart_certif WHERE ce_des='Fattura' AND codice=@codice";
 
