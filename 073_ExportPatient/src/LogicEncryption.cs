@@ -166,9 +166,9 @@ namespace ExportPatient
             {
 
                 string strFileName = Path.GetFileName(fullPath);
-                // The temporary copy takes the source name with a "ces_" prefix; two calls for
-                // same-named files in different folders share this path.
-                strFileCriptato = Path.Combine(Path.GetTempPath(), "ces_" + strFileName);
+                // The temporary copy takes the source name with a "ces_" prefix and a fresh GUID,
+                // so each call gets its own path.
+                strFileCriptato = Path.Combine(Path.GetTempPath(), "ces_" + Guid.NewGuid().ToString() + "_" + strFileName);
 
                 bool cPath = false;
 
@@ -189,12 +189,11 @@ namespace ExportPatient
                 // without a sharing conflict.
                 if (cPath)
                 {
-                    EncryptFile(fullPath, strFileCriptato);
+                    cryptoAttachment.EncryptFile(fullPath, strFileCriptato);
                 }
 
-                // EncryptFile logs and swallows its own errors, so the existence of the temporary
-                // copy is the only sign that encryption succeeded; without it a failed attempt
-                // would overwrite the original.
+                // Encryption errors reach the catch below, so the temporary copy is used only
+                // when it was written completely; without it the original is left untouched.
                 if (File.Exists(strFileCriptato) & cPath)
                 {
                     // File.Copy cannot overwrite a read-only target, so the ReadOnly flag is
