@@ -192,10 +192,15 @@ namespace ExportPatient
                     tmpPackFilePath = tempFolderPath + @"\" + Path.GetFileNameWithoutExtension(filenamepath) + "1.paz";
                     Stream myfile = File.OpenRead(filenamepath);
                     LogicEncryption myencogg = new LogicEncryption();
+                    bool encrypted;
+                    using (myfile)
+                    {
+                        encrypted = myencogg.IsEncrypted(myfile);
+                    }
                     // The check happens before decryption so that a file not produced by the
                     // exporter comes back as a format error instead of failing inside DecryptFile.
-                    // The stream opened here is never closed.
-                    if (!myencogg.IsEncrypted(myfile))
+                    // The stream opened here is closed before decryption.
+                    if (!encrypted)
                     {
                         string mess = (String.Format("File {0} in formato scorretto", filenamepath));
                         logger.Error(mess);
@@ -376,7 +381,12 @@ namespace ExportPatient
                     tmpPackFilePath = tempFolderPath + @"\" + Path.GetFileNameWithoutExtension(filenamepath) + "1.paz";
                     Stream myfile = File.OpenRead(filenamepath);
                     LogicEncryption myencogg = new LogicEncryption();
-                    if (!myencogg.IsEncrypted(myfile))
+                    bool encrypted;
+                    using (myfile)
+                    {
+                        encrypted = myencogg.IsEncrypted(myfile);
+                    }
+                    if (!encrypted)
                     {
                         string mess = (String.Format("File {0} in formato scorretto", filenamepath));
                         logger.Error(mess);
@@ -601,6 +611,7 @@ namespace ExportPatient
             }
 
             logger.Debug(String.Format("Inizio ExportInternal  codici {0}  hexuserid {1} exfilenamepath {2} ifatts {3} ifprivacy {4}", codici, hexuserid, exfilenamepath, ifatts, ifprivacy));
+            frmProgressBar pBar = null;
 
             try
             {
@@ -633,7 +644,6 @@ namespace ExportPatient
                     doHeaderFile(hexuserid, currentUser, cod_paz_arr.Length);
                     fileList2bePackaged = new List<FileDescriptor>();
                 }
-                frmProgressBar pBar = null;
 
                 if (forSingleMessage && cod_paz_arr.Length > 1)
                 {
@@ -883,6 +893,11 @@ namespace ExportPatient
                 // An empty return means success; any exception message is returned instead of
                 // being thrown.
                 mess = exc.Message;
+            }
+            finally
+            {
+                if (pBar != null)
+                    pBar.Close();
             }
             return mess;
         }
