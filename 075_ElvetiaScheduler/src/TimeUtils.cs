@@ -95,7 +95,7 @@ namespace Elvetia.Scheduler
             }
 
             int minutes;
-            if (!int.TryParse(time.Substring(3,2), out minutes)) {
+            if (time.Length < 5 || !int.TryParse(time.Substring(3,2), out minutes)) {
                 return false;
             }
 
