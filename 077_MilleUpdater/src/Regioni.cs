@@ -48,7 +48,8 @@ namespace MilleUpdater
 
       /// <summary>
       /// Accepts two digits, or three digits ending in '0', which is cut to its first two: "050"
-      /// becomes "05" (VENETO). Anything else throws, and so does a code not in the table.
+      /// becomes "05" (VENETO). Three digits ending in '1' or '2' keep their last two: "041"
+      /// becomes "41". Anything else throws, and so does a code not in the table.
       /// </summary>
       public static string GetRegionName(string regCode)
       {
@@ -63,6 +64,10 @@ namespace MilleUpdater
             if ((regCode.Length == 3) && (regCode.EndsWith("0")))
             {
                regCode = regCode.Substring(0, 2);
+            }
+            else if ((regCode.Length == 3) && (regCode.EndsWith("1") || regCode.EndsWith("2")))
+            {
+               regCode = regCode.Substring(1, 2);
             }
             else
             {
