@@ -236,6 +236,7 @@ namespace DAO
             _millewin.SetOpzione(TipoOpzione.Opzione_Utente, "sogei_riproponiinps", Utility.GenericUtils.YesNoToStr(cred.RiproponiInps));
 
             _millewin.SetOpzione(TipoOpzione.Opzione_PC, "opzioni\\sogei_stpfasciac_rossa", Utility.GenericUtils.YesNoToStr(cred.StampaFasciaCRossa));
+            _millewin.SetOpzione(TipoOpzione.Opzione_PC, "opzioni\\sogei_stpbarcode", Utility.GenericUtils.YesNoToStr(cred.StampaBarcode));
             _millewin.SetOpzione(TipoOpzione.Opzione_PC, "opzioni\\sogei_disabilita_inviomef", Utility.GenericUtils.YesNoToStr(cred.DisabilitaInvioMelsarix));
 
         }
