@@ -477,7 +477,8 @@ namespace DAO
                     break;
 
                 case DettaglioFarmaco.laq: //codice nota SSN
-                    aitemp = farmaco.NotaSsn.Id;
+                    if (farmaco.NotaSsn != null)
+                        aitemp = farmaco.NotaSsn.Id;
                     break;
 
                 case DettaglioFarmaco.lav: //COMMERCIO
@@ -523,7 +524,8 @@ namespace DAO
                     break;
 
                 case DettaglioFarmaco.gr: //restituisce l'id del regime sss
-                    aitemp = farmaco.RegimeSsn.Id;
+                    if (farmaco.RegimeSsn != null)
+                        aitemp = farmaco.RegimeSsn.Id;
                     break;
 
                 case DettaglioFarmaco.xcl: // classe CUD per codice ricetta
