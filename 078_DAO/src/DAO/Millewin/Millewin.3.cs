@@ -465,7 +465,7 @@ namespace DAO.Millewin
                 cmd_nos002 += " ,pa_pro = " + Quote(paziente.Domicilio.Provincia);
                 cmd_nos002 += " ,pa_cit = " + Quote(paziente.Domicilio.Comune.Nome);
                 cmd_nos002 += " ,pa_cap = " + Quote(paziente.Domicilio.Cap);
-                cmd_nos002 += " ,resid_indi = " + Quote(paziente.Residenza.Numero);
+                cmd_nos002 += " ,resid_indi = " + Quote(paziente.Residenza.Via);
                 cmd_nos002 += " ,resid_civico = " + Quote(paziente.Residenza.Numero);
                 cmd_nos002 += " ,resid_pro = " + Quote(paziente.Residenza.Provincia);
                 cmd_nos002 += " ,comu_resid = " + Quote(paziente.Residenza.Comune.Nome);
