@@ -332,8 +332,8 @@ namespace DAO.Millewin
         }
 
         /// <summary>
-        /// Managed-string variant of the mapping. The value placed in cod_ese_reg by ref is
-        /// discarded, and only the return value is passed back.
+        /// Managed-string variant of the mapping. It returns the value of the mapping above as a
+        /// managed string.
         /// </summary>
         public static string codice_esenzione_millewin_to_regionale_s(string cod_ese, string codice_regione, string asl_medico)
         {
@@ -351,7 +351,7 @@ namespace DAO.Millewin
             {
                 asl_medico = "";
             }
-            return DAO_BASE.RGRegole.codice_esenzione_reg_to_mw_s(cod_ese, codice_regione, asl_medico, ref cod_ese_reg);
+            return codice_esenzione_millewin_to_regionale(cod_ese, codice_regione, asl_medico);
         }
 
         /// <summary>
@@ -847,11 +847,11 @@ namespace DAO.Millewin
             foreach (var id_paziente in idPazienti)
             {
                 pazienti_list += id_paziente.IdEsa + "|";
-                if (iRunner == 500)
+                if (iRunner++ == 500)
                 {
                     iRunner = 1;
-                    pazienti_list = "";
                     res = this.millepat.InserisciAvvisoPerCodicePazienti(pazienti_list, messaggio);
+                    pazienti_list = "";
                     if (res == null || res == "")
                         return false;
                 }
@@ -1114,8 +1114,11 @@ namespace DAO.Millewin
                             ret = milleapp.RefreshSISSConnectionStatus(sSissStatus);
                         }
                     }
+                    else
+                    {
+                        ret = -1;
+                    }
                     SissConnectionStatus($"Millewin.RefreshSISSConnectionStatus -> end");
-                    ret = -1;
                 }
                 else
                 {
