@@ -386,7 +386,7 @@ namespace DAO.Millewin
 
                     if (!String.IsNullOrEmpty(terapia.CodiceMwContinuativo))
                     {
-                        millepat.ScriviAttributo(newObject, "farmaco_continuativo", terapia.CodiceMwContinuativo);
+                        millepat.ScriviAttributo(newObject, "codice_mw_farmaco_continuativo", terapia.CodiceMwContinuativo);
                     }
 
                     if (!String.IsNullOrEmpty(terapia.Posologia))
