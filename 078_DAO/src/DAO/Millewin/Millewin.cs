@@ -263,12 +263,18 @@ namespace DAO.Millewin
             {
                 //è un'allergia
                 tipoCodice = TipoCodice.ICD9CM;
-                codice = (string)riga["codice_icd9_cm"];
+                if (!riga.IsNull("codice_icd9_cm"))
+                {
+                    codice = (string)riga["codice_icd9_cm"];
+                }
                 if (!string.IsNullOrEmpty(codice))
                 {
                     codice = codice.Trim();
                 }
-                nome = (string)riga["nome_problema"];
+                if (!riga.IsNull("nome_problema"))
+                {
+                    nome = (string)riga["nome_problema"];
+                }
                 if (!string.IsNullOrEmpty(nome))
                 {
                     nome = nome.Trim();
@@ -286,9 +292,10 @@ namespace DAO.Millewin
                 {
                     return null;
                 }
-                if (!riga.IsNull("data_inizio"))
+                DateTime dataInizio;
+                if (!riga.IsNull("data_inizio") && DateTime.TryParseExact(Convert.ToString(riga["data_inizio"]), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dataInizio))
                 {
-                    allergia.DataRilievo = DateTime.ParseExact((string)riga["data_inizio"], "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    allergia.DataRilievo = dataInizio;
                 }
                 allergia.Tipo = TipoAllergia.ALLERGIA;
                 allergia.Nome = nome;
@@ -882,8 +889,8 @@ namespace DAO.Millewin
             dt = LeggiDataTable("problema", filtro, campiDaRicercare);
             foreach (DataRow riga in dt.Rows)
             {
-                // Only this last loop swallows per-row failures, such as a DBNull cast or a bad
-                // date; in the first two a bad row aborts the whole read.
+                // Only this last loop swallows per-row failures; in the first two a bad row aborts
+                // the whole read.
                 try
                 {
                     Allergia allergia = CreaAllergiaMillepat(riga, false, false);
