@@ -265,6 +265,7 @@ namespace DAO.Millewin
 
                             //Le prossime operazioni con il pin verranno gestite dal software della Smartcard
                             Mmf.CreaFileMappatoInMemoria("ULTIMO_TENTATIVO");
+                            pinReadMmf = "ULTIMO_TENTATIVO";
                         }
                         else
                         {
@@ -283,6 +284,7 @@ namespace DAO.Millewin
 
                                 //Le prossime operazioni con il pin verranno gestite dal software della Smartcard
                                 Mmf.CreaFileMappatoInMemoria("ULTIMO_TENTATIVO");
+                                pinReadMmf = "ULTIMO_TENTATIVO";
                             }
                         }
                     }
@@ -291,6 +293,7 @@ namespace DAO.Millewin
                         File.Delete(GetAuthTmpPath() + CodiceFiscaleOperatore + "_aut.tmp");
                         File.Delete(GetAuthTmpPath() + CodiceFiscaleOperatore + "_firma.tmp");
                         System.Windows.Forms.MessageBox.Show("Errore durante la selezione del certificato dalla smart card, si consiglia di riavviare Millewin.");
+                        pinReadMmf = null;
                     }
                 }
             }
