@@ -157,9 +157,8 @@ public class MillepatPortingFunctionUtils
             }
             if (codiceRegione == "180")
             {
-                // This is a substring test on the comma list, so a shorter ATC code that is a
-                // prefix of a listed one also matches.
-                if (lista_atc_antipsicotici_pt_calabria.Contains(farmaco.ATC.CodiceAtc))
+                // The ATC code must equal one of the codes in the comma list.
+                if (lista_atc_antipsicotici_pt_calabria.Split(',').Contains(farmaco.ATC.CodiceAtc))
                     descrizione = "1";
             }
         }
