@@ -278,7 +278,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_SOLE
         // exactly the last suffix-length characters.
         if (string.Equals(substring_to_remove.Value, System.Xml.Xsl.Runtime.XsltFunctions.Substring(@string.Value, (System.Xml.Xsl.Runtime.XsltConvert.ToDouble(@string.Value.Length) - System.Xml.Xsl.Runtime.XsltConvert.ToDouble(substring_to_remove.Value.Length)) + 1)))
         {
-            t(__resData, __resData.TextRtfConstruction(System.Xml.Xsl.Runtime.XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"), __resData.TextRtfConstruction(substring_to_remove.Value, "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"));
+            t(__resData, __resData.TextRtfConstruction(System.Xml.Xsl.Runtime.XsltFunctions.Substring(@string.Value, 1d, System.Xml.Xsl.Runtime.XsltConvert.ToDouble(@string.Value.Length) - System.Xml.Xsl.Runtime.XsltConvert.ToDouble(substring_to_remove.Value.Length)), "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"), __resData.TextRtfConstruction(substring_to_remove.Value, "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"));
         } // end if
         else
         {
@@ -295,7 +295,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_SOLE
         System.Xml.Xsl.Runtime.XmlQueryOutput __output = __resData.Output;
         if ((string.Equals(substring_to_remove.Value, System.Xml.Xsl.Runtime.XsltFunctions.Substring(@string.Value, (System.Xml.Xsl.Runtime.XsltConvert.ToDouble(@string.Value.Length) - System.Xml.Xsl.Runtime.XsltConvert.ToDouble(substring_to_remove.Value.Length)) + 1)) && (System.Xml.Xsl.Runtime.XsltConvert.ToDouble(final_length.Value) < System.Xml.Xsl.Runtime.XsltConvert.ToDouble(@string.Value.Length))))
         {
-            u(__resData, __resData.TextRtfConstruction(System.Xml.Xsl.Runtime.XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"), __resData.TextRtfConstruction(substring_to_remove.Value, "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"), __resData.TextRtfConstruction(final_length.Value, "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"));
+            u(__resData, __resData.TextRtfConstruction(System.Xml.Xsl.Runtime.XsltFunctions.Substring(@string.Value, 1d, System.Xml.Xsl.Runtime.XsltConvert.ToDouble(@string.Value.Length) - System.Xml.Xsl.Runtime.XsltConvert.ToDouble(substring_to_remove.Value.Length)), "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"), __resData.TextRtfConstruction(substring_to_remove.Value, "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"), __resData.TextRtfConstruction(final_length.Value, "file:///c:/build/xslt/Sources/_mw_/tools.add.template.xsl"));
         } // end if
         else
         {
