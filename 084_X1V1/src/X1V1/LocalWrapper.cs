@@ -46,11 +46,10 @@ namespace X1V1
         }	// MsgDbg
 
         /// <summary>
-        /// Static and set only by the constructor that takes a config file; with the parameterless
-        /// constructor log stays null unless another instance has set it, and every error path
-        /// would then throw on log.Error.
+        /// Static and replaced by the constructor that takes a config file; until then it is a
+        /// default logger for this type, so error paths can always log.
         /// </summary>
-        static log4net.ILog log;
+        static log4net.ILog log = log4net.LogManager.GetLogger(typeof(LocalWrapper));
 
 
         public LocalWrapper()
