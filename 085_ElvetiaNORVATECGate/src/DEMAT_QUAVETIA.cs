@@ -760,7 +760,7 @@ namespace Elvetia.NORVATEC.Gate
                                 responseSistemaEsterno = "TS-SAC";
                                 DematUtils.DoNotify(NotifyType.NotifyMessageOnly, "Si sta procedendo con il canale ricetta dematerializzata standard, i modelli di stampa ricetta saranno generati in formato SOLE");
                             }
-                            else if (sistemaEsternoValue.Equals("Farmacie") || string.IsNullOrWhiteSpace(cUPValue))
+                            else if ("Farmacie".Equals(sistemaEsternoValue) || string.IsNullOrWhiteSpace(cUPValue))
                             {
                                 responseMetadata.DataSetVersion = "1.0";
                                 responseSistemaEsterno = "SOLE";
