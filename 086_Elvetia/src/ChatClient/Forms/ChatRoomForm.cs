@@ -36,9 +36,9 @@ namespace ChatClient.Forms
                     process.StartInfo.UseShellExecute = true;
                     process.StartInfo.FileName = exePath;
                     process.Start();
-                    // This waits with no timeout. If the service never comes up, the UI thread
-                    // blocks here indefinitely.
-                    while (!IsCoreServiceRunning())
+                    // This waits until the service reports running or the started process exits,
+                    // so a service that dies at start does not block the UI thread.
+                    while (!IsCoreServiceRunning() && !process.HasExited)
                     {
                         System.Threading.Thread.Sleep(10);
                     }
