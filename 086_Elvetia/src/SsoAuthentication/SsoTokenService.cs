@@ -258,9 +258,9 @@ namespace SsoAuthentication
                         {
                             tokenUrl,
                             "***",
-                            GetProxy()?.Address,
-                            cfPaziente,
                             idRoot,
+                            GetProxy()?.Address,
+                            (string.IsNullOrEmpty(tkSyntHIS) ? "vuoto" : "presente"),
                             timeout
                         }));
                         jwtToken = SyncTokenJWT.GetTokenJWTBySSOToken(cfPaziente, idRoot, tkSyntHIS, tokenUrl, timeout, GetProxy());
