@@ -419,7 +419,7 @@ namespace SAR_Lazio
             assistito.cognome = elem.XPathSelectElement("Elenco_pazienti/PAZIENTE/PERSONA/cognome").Value;
             assistito.cognomeMedico = elem.XPathSelectElement("Elenco_pazienti/PAZIENTE/MMG/PERSONA/cognome").Value;
             assistito.comuneNascita = elem.XPathSelectElement("Elenco_pazienti/PAZIENTE/PERSONA/NASCITA/comune").Value;
-            assistito.comuneResidenza = elem.XPathSelectElement("Elenco_pazienti/PAZIENTE/PERSONA/NASCITA/comune").Value;
+            assistito.comuneResidenza = elem.XPathSelectElement("Elenco_pazienti/PAZIENTE/PERSONA/RESIDENZA/INDIRIZZO/comune").Value;
 
             return InserimentoAssistito(username, password, assistito);
         }
