@@ -355,9 +355,17 @@ namespace SAR_Lazio
                 ret = "OK|" + protoc;
                 Logger.Error(this, EP.Data);
 
-                Barcode bc = getBarcodeFromXML(EP.Data);
+                try
+                {
+                    Barcode bc = getBarcodeFromXML(EP.Data);
 
-                SaveProtocollo2(protoc, EP.IdPaziente, EP.IdPrescription,bc);
+                    SaveProtocollo2(protoc, EP.IdPaziente, EP.IdPrescription,bc);
+                }
+                catch (Exception pex)
+                {
+                    Logger.Error(this, pex.StackTrace);
+                    Logger.Error(this, pex.Message);
+                }
             }
             catch (FaultException fex)
             {
