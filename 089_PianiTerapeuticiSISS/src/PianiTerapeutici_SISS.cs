@@ -160,8 +160,8 @@ namespace PianiTerapeutici_SISS
                 foreach (XmlNode nodoErr in lcomunicaz)
                 {
                     elenco.elencoComunicazioni[i] = new PianiTerapeutici_MELSARIX.ElencoProtocolliPTReference.comunicazioneType();
-                    elenco.elencoComunicazioni[i].codice = nodoErr.SelectSingleNode("numProtocollo").InnerText;
-                    elenco.elencoComunicazioni[i].messaggio = nodoErr.SelectSingleNode("dataInizioValidita").InnerText;
+                    elenco.elencoComunicazioni[i].codice = nodoErr.SelectSingleNode("codice").InnerText;
+                    elenco.elencoComunicazioni[i].messaggio = nodoErr.SelectSingleNode("messaggio").InnerText;
                     i++;
                 }
             }
@@ -196,10 +196,10 @@ namespace PianiTerapeutici_SISS
 
             // read response
             XmlNode resp = visualizzazionePianoTerapeuticoAifa.DocumentElement.SelectSingleNode("soap-env:Body/m:GEPT.visualizzazionePianoTerapeuticoAifaResponse/param", ns);
-            // These select the container elements themselves, not their child entries. Each
-            // container becomes one array entry.
-            var lcomunicaz = resp?.SelectNodes("elencoComunicazioni");
-            var lerrori = resp?.SelectNodes("elencoErrori");
+            // These select the child entries inside each container. Each entry becomes one
+            // array entry.
+            var lcomunicaz = resp?.SelectNodes("elencoComunicazioni/Comunicazione");
+            var lerrori = resp?.SelectNodes("elencoErrori/Errore");
 
             VisualizzazionePianoTerapeuticoAifaRicevuta visualizza = new VisualizzazionePianoTerapeuticoAifaRicevuta();
 
@@ -217,8 +217,8 @@ namespace PianiTerapeutici_SISS
                 foreach (XmlNode nodoErr in lcomunicaz)
                 {
                     visualizza.elencoComunicazioni[i] = new PianiTerapeutici_MELSARIX.VisualizzaPTReference.comunicazioneType();
-                    visualizza.elencoComunicazioni[i].codice = nodoErr.SelectSingleNode("numProtocollo").InnerText;
-                    visualizza.elencoComunicazioni[i].messaggio = nodoErr.SelectSingleNode("dataInizioValidita").InnerText;
+                    visualizza.elencoComunicazioni[i].codice = nodoErr.SelectSingleNode("codice").InnerText;
+                    visualizza.elencoComunicazioni[i].messaggio = nodoErr.SelectSingleNode("messaggio").InnerText;
                     i++;
                 }
             }
