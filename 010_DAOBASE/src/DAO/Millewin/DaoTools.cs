@@ -1799,7 +1799,7 @@ namespace DAO.Millewin
             string includePaziente = !string.IsNullOrWhiteSpace(patient?.fullName) ? " relativa all'assistito " + patient?.fullName + ":" : ":";
 
             return DaoTools.GetContactAddress("Selezionare il numero di cellulare per l'invio dell'SMS" + includePaziente,
-                     "Inserire il numero di cellulare per l'invio dell'SMS" + includePaziente, "SMS", "telefono_cellulare",
+                     "Inserire il numero di cellulare per l'invio dell'SMS" + includePaziente, "SMS", "cellulare",
                      xmlPublImpegnativa, silent, askToSave, out selectedAddress, "Invia SMS", "Non inviare SMS", defaultSmsNumber);
         }
 
