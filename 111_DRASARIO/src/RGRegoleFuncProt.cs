@@ -29,7 +29,7 @@ namespace DRASARIO
         /// <summary>
         /// Numero righe lista passaggio parametri per riferimento
         /// </summary>
-        public int ParamByRefCount { get { return _ParamByRefCount; } }
+        public int ParamByRefCount { get { return _ParametersByRef.Count; } }
         /// <summary>
         /// Lista dei parametri da passare per riferimento
         /// </summary>
