@@ -43,7 +43,7 @@ namespace Utility
 
         public int ParamByRefCount
         {
-            get { return _n_parameter_by_ref; }
+            get { return _parameters_by_ref.Count; }
         }
 
         public List<Object> ParametersByRef
@@ -60,10 +60,6 @@ namespace Utility
             _parameters_by_ref = new List<Object>();
         }
 
-        /// <summary>
-        /// The count is raised only here, so list and count stay in step only when parameters are
-        /// added through this method.
-        /// </summary>
         public void AddParamByRef(Object param)
         {
             _parameters_by_ref.Add(param);
