@@ -108,12 +108,11 @@ namespace Utility
         private int _n_parameter_by_ref;
 
         /// <summary>
-        /// Changed only by AddParamByRef and RemoveAtParamByRef, so it matches the list only when
-        /// those methods are used.
+        /// The list's Count, so it matches the list however it was filled.
         /// </summary>
         public int ParamByRefCount
         {
-            get { return this._n_parameter_by_ref; }
+            get { return this._parameters_by_ref.Count; }
         }
 
         /// <summary>
