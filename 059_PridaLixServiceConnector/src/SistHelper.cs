@@ -143,7 +143,7 @@ namespace PridaLix.ServiceConnector
 
         public int ParamByRefCount
         {
-            get { return this._n_parameter_by_ref; }
+            get { return this._parameters_by_ref.Count; }
         }
 
         public List<object> ParametersByRef
@@ -178,8 +178,6 @@ namespace PridaLix.ServiceConnector
         public void AddParamByRef(object param)
         {
             this._parameters_by_ref.Add(param);
-            // The counter is kept in step with the list by hand; code that edits ParametersByRef
-            // directly leaves ParamByRefCount stale.
             _n_parameter_by_ref++;
         }
 
