@@ -44,12 +44,12 @@ namespace X1V1
 
         int _ParamByRefCount;
         /// <summary>
-        /// Counts only items added through AddParamByRef; direct changes to ParametersByRef or
-        /// deserialisation leave it unchanged, so it can differ from the list's Count.
+        /// The list's Count, so direct changes to ParametersByRef and deserialisation are counted
+        /// too.
         /// </summary>
         public int ParamByRefCount
         {
-            get { return _ParamByRefCount; }
+            get { return _ParametersByRef.Count; }
         }
 
         List<object> _ParametersByRef;
