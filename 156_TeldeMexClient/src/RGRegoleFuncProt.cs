@@ -44,12 +44,12 @@ namespace TeldeMex.Client
             set { retValue = value; }
         }
         /// <summary>
-        /// Counts only changes made through AddParamByRef and RemoveAtParamByRef. Adding to
-        /// ParametersByRef directly, as the client does, leaves it unchanged.
+        /// The list's Count, so items added to ParametersByRef directly, as the client does, are
+        /// counted too.
         /// </summary>
         public int ParamByRefCount
         {
-            get { return paramByRefCount; }
+            get { return _ParametersByRef.Count; }
         }
 
         /// <summary>
