@@ -44,7 +44,7 @@ namespace Barcode.Client
 
         /// <summary>
         /// Throws if the buffer is not XML for this type. The by-ref list is refilled from the XML,
-        /// but the counter is not, so ParamByRefCount reads 0 afterwards.
+        /// and ParamByRefCount, which counts the list, with it.
         /// </summary>
         public static RGRegoleFuncProt Deserialize(string buffer)
         {
@@ -103,7 +103,7 @@ namespace Barcode.Client
         {
             get
             {
-                return m_iParamByRef;
+                return m_lstParametersByRef.Count;
             }
         }
 
