@@ -95,8 +95,11 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             {
                 case System.Data.DbType.Int16:
                 case System.Data.DbType.Int32:
-                case System.Data.DbType.Int64:
                     param.OleDbType = OleDbType.Integer;
+                    param.Size = size;
+                    break;
+                case System.Data.DbType.Int64:
+                    param.OleDbType = OleDbType.BigInt;
                     param.Size = size;
                     break;
                 case System.Data.DbType.String:
@@ -134,8 +137,10 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             {
                 case System.Data.DbType.Int16:
                 case System.Data.DbType.Int32:
-                case System.Data.DbType.Int64:
                     param.OleDbType = OleDbType.Integer;
+                    break;
+                case System.Data.DbType.Int64:
+                    param.OleDbType = OleDbType.BigInt;
                     break;
                 case System.Data.DbType.String:
                     param.OleDbType = OleDbType.VarChar;
@@ -206,8 +211,10 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
                 case System.Data.DbType.Boolean:
                 case System.Data.DbType.Int16:
                 case System.Data.DbType.Int32:
-                case System.Data.DbType.Int64:
                     oletipo = OleDbType.Integer;
+                    break;
+                case System.Data.DbType.Int64:
+                    oletipo = OleDbType.BigInt;
                     break;
                 case System.Data.DbType.Date:
                 case System.Data.DbType.DateTime:
