@@ -191,10 +191,10 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
                 case System.Data.DbType.Boolean:
                 case System.Data.DbType.Int16:
                 case System.Data.DbType.Int32:
-                case System.Data.DbType.Int64:
-                    // Int64 maps to Int32, so 64-bit values outside the Int32 range do not fit
-                    // this type.
                     oraTipo = OracleType.Int32;
+                    break;
+                case System.Data.DbType.Int64:
+                    oraTipo = OracleType.Number;
                     break;
                 case System.Data.DbType.Date:
                 case System.Data.DbType.DateTime:
