@@ -153,6 +153,16 @@ namespace DAO.Tests
         }
 
         [Fact]
+        public void DaoTools_SmsNumberOfAnImpegnativa_IsThePatientsMobile()
+        {
+            string publ = "<Publ><Elenco_pazienti><PAZIENTE><id_paziente_mw>P1</id_paziente_mw><PERSONA><nome_persona>anna</nome_persona><cognome>Rossi</cognome>" +
+                "<NASCITA><data_evento>1980-05-01</data_evento></NASCITA><e-mail>anna@example.org</e-mail><telefono_cellulare>3331234567</telefono_cellulare></PERSONA></PAZIENTE></Elenco_pazienti></Publ>";
+
+            Assert.True(DaoTools.GetSmsNumber(publ, DaoTools.Silent.Always, false, out string number));
+            Assert.Equal("3331234567", number);
+        }
+
+        [Fact]
         public void SamlConfiguration_ReadsTheProjectSettingsAndRefusesAMissingCertificate()
         {
             string project = "PRJ" + Guid.NewGuid().ToString("N").Substring(0, 8);
