@@ -163,6 +163,23 @@ namespace DAO.Tests
         }
 
         [Fact]
+        public void DaoTools_PrescriptionCda_GetsTheStylesheetsOfItsPrescriptionType()
+        {
+            using (RegistryKey gate = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\mw_gate"))
+            {
+                gate.SetValue("JALVEBEX_xsl_path_pe_57833-6_PRINT", "Stampa.xsl");
+                gate.SetValue("JALVEBEX_xsl_path_pe_57833-6_VIEW", "Vista.xsl");
+            }
+            var cda = new System.Xml.XmlDocument();
+            cda.LoadXml("<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><code code=\"57833-6\"/></ClinicalDocument>");
+
+            DaoTools.RegionalizzaCdaVeneto(cda, "JALVEBEX", "SATPE");
+
+            Assert.Contains("href=\"stampa.xsl\" title=\"PRINT\"", cda.OuterXml);
+            Assert.Contains("href=\"vista.xsl\" title=\"VIEW\"", cda.OuterXml);
+        }
+
+        [Fact]
         public void SamlConfiguration_ReadsTheProjectSettingsAndRefusesAMissingCertificate()
         {
             string project = "PRJ" + Guid.NewGuid().ToString("N").Substring(0, 8);
