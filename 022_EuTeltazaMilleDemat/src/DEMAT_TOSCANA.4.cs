@@ -120,7 +120,7 @@ namespace Eu.Teltaza.MilleDemat
                 select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
                 {
                     string text7 = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
-                    if (!text7.Equals(DATA_INFO_PARENT_CODE_VALUE))
+                    if (!DATA_INFO_PARENT_CODE_VALUE.Equals(text7))
                     {
                         string text8 = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
                         text6 += string.Format("Errore: {0} - Description: {1}\n", text7, text8);
@@ -134,7 +134,7 @@ namespace Eu.Teltaza.MilleDemat
                 select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
                 {
                     string text10 = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
-                    if (!text10.Equals("OK"))
+                    if (!"OK".Equals(text10))
                     {
                         string text11 = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
                         text9 += string.Format("Warning: {0} - Description: {1}\n", text10, text11);
