@@ -12,6 +12,32 @@ namespace Demat.Tests
 {
     public class ToscanaTests
     {
+        private static PrescriptionDemat Cancellation(string url, string nre)
+        {
+            string cancellation = "<CancellationMessage><AnnullantePrescriptionSpecialistIdentifier>" + nre +
+                "</AnnullantePrescriptionSpecialistIdentifier><CancellablePrescriptionSpecialistIdentifier>PZNPZN80A01H501X" +
+                "</CancellablePrescriptionSpecialistIdentifier><CancelablePrescriptionMedRefId>RSSMRA70A01H501U</CancelablePrescriptionMedRefId></CancellationMessage>";
+            return new PrescriptionDemat
+            {
+                PrescriptionMetadata = new PrescriptionMetadata
+                {
+                    IsCancellation = true,
+                    NreForCancellation = nre,
+                    RegionalParameters = new Dictionary<string, string>
+                    {
+                        { "PublImpegnativa", Convert.ToBase64String(Encoding.UTF8.GetBytes(cancellation)) },
+                        { "ACCESSTOKEN", "token" },
+                        { "HTTP_CALL_URL", url },
+                    },
+                },
+                Actors = new Actors
+                {
+                    UtenteCorrente = new Practitioner { CodiceFiscale = "RSSMRA70A01H501U" },
+                    CredenzialiPerDemat = new Credentials(),
+                },
+            };
+        }
+
         // The Tuscany gate 137 creates: Init, then Main with the host's cancellation message; the
         // HL7v3 cancel goes to the service at HTTP_CALL_URL with the ACCESSTOKEN bearer token.
         [Fact]
@@ -25,28 +51,7 @@ namespace Demat.Tests
                     cfMedico1 = "RSSMRA70A01H501U", codiceAss = "PZNPZN80A01H501X", codRegione = "090",
                     ElencoDettagliPrescrizioni = new[] { new dettaglioPrescrizioneType { codProdPrest = "89.7", quantita = "1" } },
                 });
-                string cancellation = "<CancellationMessage><AnnullantePrescriptionSpecialistIdentifier>" + sent.nre +
-                    "</AnnullantePrescriptionSpecialistIdentifier><CancellablePrescriptionSpecialistIdentifier>PZNPZN80A01H501X" +
-                    "</CancellablePrescriptionSpecialistIdentifier><CancelablePrescriptionMedRefId>RSSMRA70A01H501U</CancelablePrescriptionMedRefId></CancellationMessage>";
-                var prescription = new PrescriptionDemat
-                {
-                    PrescriptionMetadata = new PrescriptionMetadata
-                    {
-                        IsCancellation = true,
-                        NreForCancellation = sent.nre,
-                        RegionalParameters = new Dictionary<string, string>
-                        {
-                            { "PublImpegnativa", Convert.ToBase64String(Encoding.UTF8.GetBytes(cancellation)) },
-                            { "ACCESSTOKEN", "token" },
-                            { "HTTP_CALL_URL", prefix },
-                        },
-                    },
-                    Actors = new Actors
-                    {
-                        UtenteCorrente = new Practitioner { CodiceFiscale = "RSSMRA70A01H501U" },
-                        CredenzialiPerDemat = new Credentials(),
-                    },
-                };
+                var prescription = Cancellation(prefix, sent.nre);
 
                 IDemat gate = new DEMAT_TOSCANA();
                 gate.Init("TOSCANA", new Dictionary<string, object>());
@@ -56,6 +61,22 @@ namespace Demat.Tests
                 Assert.Equal(PrescriptionStatus.DELETED, first.ResponseMetadata.Status);
                 Assert.Equal(ServerResponseStatusType.ERROR, second.ResponseMetadata.ServerResponseStatusType);
                 Assert.Contains("già annullata", second.ResponseMetadata.SuspensionMessage);
+            }
+        }
+
+        // A service that answers a plain-text server error: the cancellation fails as such, and
+        // the doctor is asked whether to delete it from the record anyway.
+        [Fact]
+        public void Main_CancellationFailsOnPlainServerError()
+        {
+            using (var server = new Utility.Tests.LocalServer(_ => "Internal Server Error", 500, "text/plain"))
+            {
+                IDemat gate = new DEMAT_TOSCANA();
+                gate.Init("TOSCANA", new Dictionary<string, object>());
+                var response = gate.Main(Cancellation(server.Url, "090A00000001"));
+
+                Assert.Equal(ServerResponseStatusType.INTERNAL_ERROR, response.ResponseMetadata.ServerResponseStatusType);
+                Assert.Equal("DEMAT_CANCELLATION_FAILED", response.ResponseMetadata.SuspensionType);
             }
         }
 
