@@ -80,6 +80,24 @@ namespace Demat.Tests
             }
         }
 
+        // A reply whose outcome detail carries other entries but no PARENT_CODE is read as the
+        // others: the prescription is cancelled.
+        [Fact]
+        public void Main_CancelsOnReplyWithoutParentCode()
+        {
+            const string reply = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><MCCI_IN000002UV01 xmlns=\"urn:hl7-org:v3\">" +
+                "<acknowledgement><acknowledgementDetail type=\"I\" typeCode=\"I\"><code code=\"FATAL_STD001\"/><text>OK</text><dataInfo Name=\"DETAIL\">OK</dataInfo></acknowledgementDetail>" +
+                "</acknowledgement></MCCI_IN000002UV01></s:Body></s:Envelope>";
+            using (var server = new Utility.Tests.LocalServer(_ => reply))
+            {
+                IDemat gate = new DEMAT_TOSCANA();
+                gate.Init("TOSCANA", new Dictionary<string, object>());
+                var response = gate.Main(Cancellation(server.Url, "090A00000001"));
+
+                Assert.Equal(PrescriptionStatus.DELETED, response.ResponseMetadata.Status);
+            }
+        }
+
         // The memo the gate client previews (206 Utils.GetMemoPreview): the gate's memo stylesheet
         // prints the prescription it is given.
         [Fact]
