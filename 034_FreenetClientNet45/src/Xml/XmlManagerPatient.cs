@@ -275,7 +275,11 @@ namespace FreenetClient.Net45.Xml
         public BundlePaziente ParseSalvaPazienteRequest(String xml_request)
         {
             XmlDocument xdoc = new XmlDocument();
-            xdoc.LoadXml(xml_request);
+            // The DTD is skipped and no external resource is resolved.
+            using (XmlReader reader = XmlReader.Create(new System.IO.StringReader(xml_request), new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
+            {
+                xdoc.Load(reader);
+            }
             XmlNode xmlDati = xdoc.SelectSingleNode("//freenet/dati");
 
             // Controllo se è presente anche il nodo dati
