@@ -71,8 +71,8 @@ namespace X1V1
 
 
 		/// <summary>
-		/// Serialisation errors are swallowed and whatever was written so far is returned, possibly
-		/// an empty or partial string.
+		/// Serialisation errors are thrown as InvalidOperationException, so no empty or partial
+		/// string is returned.
 		/// </summary>
 		public string Serialize()
 		{
@@ -87,6 +87,7 @@ namespace X1V1
                 catch (Exception exp)
                 {
                     string sMessage = string.Empty + exp.Message;
+                    throw new InvalidOperationException(sMessage, exp);
                 }
 
                 return xmlString.ToString();
