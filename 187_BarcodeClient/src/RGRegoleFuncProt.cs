@@ -37,6 +37,7 @@ namespace Barcode.Client
                 catch (Exception exc)
                 {
                     string Error = string.Empty + exc.Message;
+                    throw new InvalidOperationException(Error, exc);
                 }
                 return xmlout.ToString();
             }
