@@ -1168,20 +1168,23 @@ namespace PridaLix
                     // entry with no signed blob.
                     cda2_signed = SignCdaAsync(cda);
 
+                    string esito;
                     if (isNSSN)
                     {
-                        Sist.Servizi.SetRegistraPrescrizioneNSSN(
+                        esito = Sist.Servizi.SetRegistraPrescrizioneNSSN(
                             cda2_signed.ToBase64(),
                             isOscurata,
                             isDematPA);
                     }
                     else
                     {
-                        Sist.Servizi.New_SetRegistraPrescrizione(
+                        esito = Sist.Servizi.New_SetRegistraPrescrizione(
                             cda2_signed.ToBase64(),
                             isOscurata,
                             isDematPA);
                     }
+                    if (esito != "OK")
+                        throw new Exception("Prescrizione non accettata dal servizio SIST: " + esito);
                 }
 
                 logger.Info($"CDA inviato con successo. NSSN: {isNSSN}, ID: {idRicetta}");
@@ -1270,20 +1273,23 @@ namespace PridaLix
 
                 cda2_signed = Main.SignCda(cda);
 
+                string esito;
                 if (isNSSN)
                 {
-                    Sist.Servizi.SetRegistraPrescrizioneNSSN(
+                    esito = Sist.Servizi.SetRegistraPrescrizioneNSSN(
                         cda2_signed.ToBase64(),
                         isOscurata,
                         isDematPA);
                 }
                 else
                 {
-                    Sist.Servizi.New_SetRegistraPrescrizione(
+                    esito = Sist.Servizi.New_SetRegistraPrescrizione(
                         cda2_signed.ToBase64(),
                         isOscurata,
                         isDematPA);
                 }
+                if (esito != "OK")
+                    throw new Exception("Prescrizione non accettata dal servizio SIST: " + esito);
             }
             catch (Exception ex)
             {
