@@ -203,22 +203,24 @@ namespace PridaLix.Prescription.Sender
 
             string base64Cda2 = Utility.ToBase64(cda2_signed);
 
-            // The result of the registration calls is not read; success here means only that no
-            // exception was thrown.
+            // A registration outcome other than OK is raised as an error.
+            string esito;
             if (_parametri.IsNSSN)
             {
-                main.Servizi.SetRegistraPrescrizioneNSSN(
+                esito = main.Servizi.SetRegistraPrescrizioneNSSN(
                     base64Cda2,
                     _parametri.FseOscurata,
                     _parametri.Tutela);
             }
             else
             {
-                main.Servizi.New_SetRegistraPrescrizione(
+                esito = main.Servizi.New_SetRegistraPrescrizione(
                     base64Cda2,
                     _parametri.FseOscurata,
                     _parametri.Tutela);
             }
+            if (esito != "OK")
+                throw new InvalidOperationException("Prescrizione non accettata dal servizio SIST: " + esito);
         }
     }
 }
