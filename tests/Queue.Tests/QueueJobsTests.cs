@@ -122,7 +122,8 @@ namespace Queue.Tests
         }
 
         // 025 jobs 1 and 2: a TELBELIA row registers its signed prescription on SIST and a SIST_DEL row cancels its IUP
-        // (the CDA's id), both through the host bus; each row is then marked sent.
+        // (the CDA's id), both through the host bus; each row is then marked sent. A prescription SIST refuses (one
+        // already registered) is not.
         [Fact]
         public void SistRegistersAndCancelsPrescriptionsAndMarksTheRowsSent()
         {
@@ -133,10 +134,13 @@ namespace Queue.Tests
             var del = QueueRow("SIST_DEL", "C", "N", "<SETANNULLAPRESCRIZIONE><IUP>1600A4000123</IUP></SETANNULLAPRESCRIZIONE>", p);
             var reg = Row(del, "TELBELIA", "C", "N", DateTime.Now.AddMinutes(-1));
             reg.Blob = System.Text.Encoding.UTF8.GetBytes("<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><id extension=\"1600A4000123\"/></ClinicalDocument>");
+            var again = Row(del, "TELBELIA", "C", "N", DateTime.Now);
+            again.Blob = reg.Blob;
             using (var dao = new QueueConsumerDao(Db))
             {
                 dao.Update(reg);
                 dao.Update(del); // rows go in order of update: the cancellation after the registration
+                dao.Update(again);
             }
             ((User)Globals.Millewin.User).CodiceRegionale = "160";
             ((User)Globals.Millewin.User).CodiceAsl = "114";
@@ -157,7 +161,7 @@ namespace Queue.Tests
                 }
             }
 
-            Assert.Equal(new List<string> { "S", "S" }, Statuses(reg, del));
+            Assert.Equal(new List<string> { "S", "S", "W" }, Statuses(reg, del, again));
             Assert.Contains("Prescrizione inviata con successo.", Notices);
             Assert.Contains("Prescrizione 1600A4000123 ANNULLATA!", Notices);
         }
