@@ -281,7 +281,7 @@ public static partial class NormeVio {
     private static void RemoveEndSubstring(XmlQueryRuntime _rt, XPathNavigator @string, XPathNavigator substring_to_remove) {
         XmlQueryOutput _output = _rt.Output;
         if (string.Equals(substring_to_remove.Value, XsltFunctions.Substring(@string.Value, (XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)) + 1))) {
-            RemoveEndSubstring(_rt, _rt.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"), _rt.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"));
+            RemoveEndSubstring(_rt, _rt.TextRtfConstruction(XsltFunctions.Substring(@string.Value, 1d, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"), _rt.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"));
             return;
         } else {
             _output.WriteString(@string.Value);
@@ -291,7 +291,7 @@ public static partial class NormeVio {
     private static void RemoveEndSubstring(XmlQueryRuntime _rt, XPathNavigator @string, XPathNavigator substring_to_remove, XPathNavigator final_length) {
         XmlQueryOutput _output = _rt.Output;
         if (string.Equals(substring_to_remove.Value, XsltFunctions.Substring(@string.Value, (XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)) + 1)) && XsltConvert.ToDouble(final_length.Value) < XsltConvert.ToDouble(@string.Value.Length)) {
-            RemoveEndSubstring(_rt, _rt.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"), _rt.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"), _rt.TextRtfConstruction(final_length.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"));
+            RemoveEndSubstring(_rt, _rt.TextRtfConstruction(XsltFunctions.Substring(@string.Value, 1d, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)), "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"), _rt.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"), _rt.TextRtfConstruction(final_length.Value, "file:///c:/My_Projects_GIT/garneno/Eu.Teltaza.GarneNo.Utility/Sources/_mw_/tools.add.template.xsl"));
             return;
         } else {
             _output.WriteString(@string.Value);
