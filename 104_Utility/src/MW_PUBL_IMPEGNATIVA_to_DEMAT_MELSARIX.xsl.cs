@@ -199,7 +199,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX
         // length of substring_to_remove. The start position is length - N + 1, which is 1-based.
         if (string.Equals(substring_to_remove.Value, XsltFunctions.Substring(@string.Value, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length) + 1)))
         {
-            MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX.u(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
+            MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX.u(runtime, runtime.TextRtfConstruction(XsltFunctions.Substring(@string.Value, 1d, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)), "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
         }
         else
             output.WriteString(@string.Value);
@@ -213,7 +213,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX
         // than final_length.
         if (string.Equals(substring_to_remove.Value, XsltFunctions.Substring(@string.Value, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length) + 1)) && XsltConvert.ToDouble(final_length.Value) < XsltConvert.ToDouble(@string.Value.Length))
         {
-            MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX.v(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(@string.Value, substring_to_remove.Value), "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(final_length.Value, "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
+            MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX.v(runtime, runtime.TextRtfConstruction(XsltFunctions.Substring(@string.Value, 1d, XsltConvert.ToDouble(@string.Value.Length) - XsltConvert.ToDouble(substring_to_remove.Value.Length)), "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(substring_to_remove.Value, "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(final_length.Value, "file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
         }
         else
             output.WriteString(@string.Value);
