@@ -63,10 +63,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_X1V1 {
         // This checks whether the string ends with the substring. The start position is length -
         // sublength + 1 because XPath positions are 1-based.
         if (string.Equals(var_substring_to_remove.Value, XsltFunctions.Substring(var_string.Value, XsltConvert.ToDouble(var_string.Value.Length) - XsltConvert.ToDouble(var_substring_to_remove.Value.Length) + 1))) {
-            // Substring-before cuts at the first occurrence, not the trailing one. The result
-            // matches "strip trailing copies" only when the substring does not also occur earlier
-            // in the string.
-            ex_remove_substring_string(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(var_string.Value, var_substring_to_remove.Value), "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(var_substring_to_remove.Value, "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
+            ex_remove_substring_string(runtime, runtime.TextRtfConstruction(XsltFunctions.Substring(var_string.Value, 1d, XsltConvert.ToDouble(var_string.Value.Length) - XsltConvert.ToDouble(var_substring_to_remove.Value.Length)), "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(var_substring_to_remove.Value, "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
             return;
         }
         output.WriteString(var_string.Value);
@@ -77,7 +74,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_X1V1 {
         // As in the non-safe variant, trailing copies are removed, but only while the string is
         // longer than the final length.
         if (string.Equals(var_substring_to_remove.Value, XsltFunctions.Substring(var_string.Value, XsltConvert.ToDouble(var_string.Value.Length) - XsltConvert.ToDouble(var_substring_to_remove.Value.Length) + 1)) && XsltConvert.ToDouble(var_final_length.Value) < XsltConvert.ToDouble(var_string.Value.Length)) {
-            ex_remove_substring_string_with_safe(runtime, runtime.TextRtfConstruction(XsltFunctions.SubstringBefore(var_string.Value, var_substring_to_remove.Value), "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(var_substring_to_remove.Value, "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(var_final_length.Value, "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
+            ex_remove_substring_string_with_safe(runtime, runtime.TextRtfConstruction(XsltFunctions.Substring(var_string.Value, 1d, XsltConvert.ToDouble(var_string.Value.Length) - XsltConvert.ToDouble(var_substring_to_remove.Value.Length)), "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(var_substring_to_remove.Value, "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"), runtime.TextRtfConstruction(var_final_length.Value, "file:///c:/Users/developer/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/_mw_/tools.add.template.xsl"));
             return;
         }
         output.WriteString(var_string.Value);
