@@ -56,6 +56,18 @@ namespace Programs.Tests
             }
         }
 
+        // The region sends the ICD9 code with or without its dot; either finds the chart's problem.
+        [Fact]
+        public void FenratraFindsTheProblemOfTheIcd9Code()
+        {
+            TestSettings.Init();
+            TestSettings.Sql("DELETE FROM cart_pazpbl WHERE codice='FN039PAZ00000000000003';" +
+                "INSERT INTO cart_pazpbl (rowid, codice, userid, cp_code, data_open) VALUES ('FN039P3', 'FN039PAZ00000000000003', 'FN039MD', '250.00', '2020-01-10')");
+            var paziente = new IdMwPatient("FN039PAZ00000000000003");
+            Assert.Equal("FN039P3", new LogicPrinelin().GetIdProblema(paziente, "25000"));
+            Assert.Equal("FN039P3", new LogicPrinelin().GetIdProblema(paziente, "250.00"));
+        }
+
         [Fact]
         public void FenratraStoreOfNothingIsNotAnImport()
         {
