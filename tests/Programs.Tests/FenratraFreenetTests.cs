@@ -68,6 +68,19 @@ namespace Programs.Tests
             Assert.Equal("FN039P3", new LogicPrinelin().GetIdProblema(paziente, "250.00"));
         }
 
+        // A prescription that fails to import keeps the last extraction date, so the next import fetches it again.
+        [Fact]
+        public void FenratraFailedPrescriptionIsFetchedAgain()
+        {
+            TestSettings.Init();
+            TestSettings.Sql("DELETE FROM paz_opzioni WHERE codice='FN039PAZ00000000000004'");
+            var medico = new User { CodiceFiscale = "MDCFNR70A01H501X", IdMw = new IdMwUser("FN039MD") };
+            var senzaRicette = new IntegrazioneFENRATRA.ServicePrinelin.Prescrizione { DataPrescrizione = new DateTime(2026, 1, 10) };
+            using (var import = new frmImportazione(medico, new LogicPrinelin(), null))
+                Assert.False(import.ClassificaPrescrizioni(new[] { senzaRicette }, "Verdi Anna", new IdMwPatient("FN039PAZ00000000000004"), "01"));
+            Assert.Null(Scalar("SELECT valore FROM paz_opzioni WHERE codice='FN039PAZ00000000000004' AND opzione='FENRATRADate'"));
+        }
+
         [Fact]
         public void FenratraStoreOfNothingIsNotAnImport()
         {
