@@ -26,7 +26,7 @@ namespace Elvetia.Selrivo
         public bool AggiungiIndicatoreTIME { get; set; }
         public bool AggiungiIndicatoreTIME2 { get; set; }
         public bool AggiungiIndicatore6999 { get; set; }
-        public bool SincronizzaObservation { get; set; }
+        public bool SincronizzaObservation { get; set; } = true;
         public bool SincronizzaCarePlan { get; set; } = true;
         public bool SincronizzaMedico { get; set; } = true;
         public bool SincronizzaPaziente { get; set; } = true;
