@@ -131,7 +131,7 @@ namespace Elvetia.Selrivo
                     {
                         foreach (var issue in ((OperationOutcome)entry.Response.Outcome).Issue)
                         {
-                            foreach (var coding in issue.Details.Coding)
+                            foreach (var coding in issue.Details?.Coding ?? new List<Coding>())
                             {
                                 if (!errMessages.Contains(coding.Display))
                                     errMessages.Add(coding.Display);
