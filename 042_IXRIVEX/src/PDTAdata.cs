@@ -219,8 +219,7 @@ namespace IXRIVEX
 
         /// <summary>
         /// Returns the most recent glucose entry and its date. Both come back empty ("" and null)
-        /// when there is no row. The date is kept only if the text is exactly yyyy-MM-dd, so a
-        /// value that also carries a time part leaves it null.
+        /// when there is no row. The date is read with or without its time part.
         /// </summary>
         private KeyValuePair<string, DateTime?> ExecScript2Glicemia(string idProgPaziente)
         {
@@ -241,7 +240,7 @@ namespace IXRIVEX
                 if (!dr.IsNull(1))
                 {
                     DateTime tmp;
-                    if (DateTime.TryParseExact(dr[1].ToString(), "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture,
+                    if (DateTime.TryParseExact(dr[1].ToString(), new string[] { "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd" }, System.Globalization.CultureInfo.InvariantCulture,
                             System.Globalization.DateTimeStyles.None, out tmp))
                     {
                         data = tmp;
@@ -450,15 +449,15 @@ namespace IXRIVEX
                   {
                       Beans.PPIP pppip = new Beans.PPIP();
                       // Rows with any null among the four columns are skipped entirely.
-                      // DataEffettuazione stays at its default when the date is not plain
-                      // yyyy-MM-dd.
+                      // DataEffettuazione stays at its default when the date is not
+                      // yyyy-MM-dd, with or without its time part.
                       if ((!dr.IsNull(0)) && (!dr.IsNull(1)) && (!dr.IsNull(2)) && (!dr.IsNull(3)))
                       {
                           pppip.IdPaziente = new Beans.IdMwPatient((string)dr[0]);
                           pppip.Codice = (string)dr[1];
                           pppip.Descrizione = (string)dr[2];
                           DateTime date;
-                          if (DateTime.TryParseExact((dr[3].ToString()), "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date))
+                          if (DateTime.TryParseExact((dr[3].ToString()), new string[] { "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date))
                           {
                               pppip.DataEffettuazione = date;
                           }
