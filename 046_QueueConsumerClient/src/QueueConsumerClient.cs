@@ -484,6 +484,7 @@ namespace QueueConsumerClient
                         buffer.Add("QueueConsumerClient");
                         string json_cod_fisc_cogn_nome = String.Empty;
                         //source as json of cf/cognome/nome of patient
+                        if( patient != null )
                         using( var ss = new MilleBridge.MilleDbStorage(_dbcp) )
                         { 
                             try
