@@ -122,5 +122,15 @@ namespace Queue.Tests
                 }
             }
         }
+
+        [Fact]
+        public void APatientSyncWithoutAPatientQueuesTheDoctorsRequest()
+        {
+            var user = new IdMwUser("Q" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            using (var client = new QueueConsumerClient.QueueConsumerClient())
+                Assert.True(client.InsertQueuePatient(user.IdEsa, "Sync", ""));
+            using (var dao = new MilleBridge.QueueAdapter.SyncQueueDao(Db))
+                Assert.Single(dao.GetList(user), r => string.IsNullOrEmpty(r.PatientId) && r.Type == "P");
+        }
     }
 }
