@@ -64,7 +64,10 @@ namespace Certificates.Tests
         public void ThePdta15FileOfAltaPadovanaZipsEachPatientsCodedPathway()
         {
             // what the form's EstraiPdta15 and SalvaXml ask of the manager
-            var manager = new ManagerPdta15(Db, Host());
+            var host = Host();
+            Sql($"DELETE FROM cart_press WHERE codice = '{Paz}'; INSERT INTO cart_press (rowid, codice, userid, p_max, p_min, data_open) VALUES " +
+                $"('P160S1', '{Paz}', '{Med}', '150', '95', '2025-02-01'), ('P160S2', '{Paz}', '{Med}', '130', '80', '2025-05-01')");
+            var manager = new ManagerPdta15(Db, host);
             DateTime da = new DateTime(2025, 1, 1), a = new DateTime(2025, 12, 31);
             var pdta = manager.GetDizionarioPdta15(Medico.IdMw, false, da, a, CodiceAziendaSanitaria.AziendaULSS15);
             string file = Path.Combine(Path.GetTempPath(), manager.GetNomeFile("Bianchi", CodiceAziendaSanitaria.AziendaULSS15, da, a) + ".xml");
@@ -80,6 +83,7 @@ namespace Certificates.Tests
             Assert.Equal("VRDNNA50E45H501X", doc.SelectSingleNode("//assistito/codicefiscale").InnerText);
             Assert.Equal("12", doc.SelectSingleNode("//pdta/RegMCV10Anni").InnerText); // the unit is dropped
             Assert.Equal("P", doc.SelectSingleNode("//diabetepdta15/RegGlicata").InnerText); // "pos" is coded
+            Assert.Equal("130", doc.SelectSingleNode("//diabetepdta15/RegPAOmax").InnerText); // the newest reading
         }
 
         [Fact]
