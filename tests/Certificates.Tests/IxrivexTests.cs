@@ -69,6 +69,23 @@ namespace Certificates.Tests
         }
 
         [Fact]
+        public void Pdta3PathwayKeepsTheGlycatedHaemoglobinAndTheAnticoagulantProblemOfADiabetic()
+        {
+            const string paz = "IX042PAZ00000000000004", med = "IX042M4";
+            foreach (var t in new[] { "cart_accert", "cart_pazpbl", "nos_002", "pazienti" })
+                Sql($"DELETE FROM {t} WHERE codice = '{paz}'");
+            Sql($"INSERT INTO pazienti (codice, rowid, cognome, nome, nascita) VALUES ('{paz}', 'IX042R4', 'Neri', 'Elsa', '1945-03-03');" +
+                $"INSERT INTO nos_002 (codice, pa_medi) VALUES ('{paz}', '{med}');" +
+                $"INSERT INTO cart_pazpbl (rowid, codice, userid, cp_code, data_open) VALUES ('IX042P4', '{paz}', '{med}', '250.00', '2020-01-10'), ('IX042P5', '{paz}', '{med}', 'I67.8', '2021-01-10');" +
+                $"INSERT INTO cart_accert (rowid, codice, userid, ac_code, ac_val, data_open) VALUES ('IX042A4', '{paz}', '{med}', '092.24.005', '7.1', '2025-03-01')");
+
+            var pdta = new PDTA3data(Db).EstraiDati(med, new DateTime(2025, 1, 1), new DateTime(2025, 12, 31)).Single();
+
+            Assert.Equal("7.1", pdta.DiabetePdtaList.Single().RegGlicata);
+            Assert.Equal("I67.8", pdta.TaoNaoList.Single().CodiceTao);
+        }
+
+        [Fact]
         public void IndicatorsExportAsXmlAndTransformThroughTheStylesheet()
         {
             // more smokers recorded than adults: the share is capped at 1, written in two digits
