@@ -1464,13 +1464,12 @@ namespace IXRIVEX
             if (ret.ListDiabete.Count > 0 )
             {
 
-                // Unlike the other fields, this keeps the earliest measurement date. The
-                // comparison uses >, so a later reading never replaces an earlier one.
+                // Like the other fields, this keeps the latest measurement date.
                 foreach (Beans.MisurePressione vax in pressioni)
                 {
                     if (ret.ListDiabete[0].DataRegPao != null)
                     {
-                        if (ret.ListDiabete[0].DataRegPao > vax.DataEsecuzione)
+                        if (ret.ListDiabete[0].DataRegPao < vax.DataEsecuzione)
                         {
                             ret.ListDiabete[0].RegPao = true;
                             ret.ListDiabete[0].DataRegPao = vax.DataEsecuzione;
