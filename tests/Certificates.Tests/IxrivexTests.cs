@@ -35,7 +35,7 @@ namespace Certificates.Tests
                 $"INSERT INTO cart_pazpbl (rowid, codice, userid, cp_code, nome_pbl, data_open) VALUES ('IX042P1', '{paz}', '{med}', '250.50', 'Diabete', '2020-01-10');" +
                 $"INSERT INTO cart_accert (rowid, codice, userid, ac_code, ac_val, data_open) VALUES ('IX042A1', '{paz}', '{med}', 'Glyc', '7.9', '2024-01-10')," +
                 $"('IX042A2', '{paz}', '{med}', 'Glyc', '6.8', '2025-03-01'), ('IX042A3', '{paz}', '{med}', 'Glyc', NULL, '2025-06-01');" +
-                $"INSERT INTO cart_press (rowid, codice, userid, p_max, p_min, data_open) VALUES ('IX042S1', '{paz}', '{med}', '135', '85', '2025-02-02')");
+                $"INSERT INTO cart_press (rowid, codice, userid, p_max, p_min, data_open) VALUES ('IX042S1', '{paz}', '{med}', '135', '85', '2025-02-02'), ('IX042S2', '{paz}', '{med}', '140', '90', '2025-01-05')");
 
             var pdta = new IVAQlib(Db).GetPdta2(new DateTime(2025, 12, 31), med).Single(p => p.CodicePaziente.IdStr == paz);
 
