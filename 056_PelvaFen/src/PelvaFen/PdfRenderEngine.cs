@@ -504,9 +504,10 @@ namespace PelvaFen
             {
                 try
                 {
-                    // The first image uses the current page; each later image first adds a new
-                    // page, so n images give n pages. An empty list saves the current document
-                    // without drawing anything.
+                    int docId = _pdfLib.NewDocument();
+
+                    // The first image uses the new document's page; each later image first adds a
+                    // new page, so n images give n pages. An empty list saves the blank document.
                     checkFirst = true;
 
                     foreach (var source in sources)
@@ -545,6 +546,7 @@ namespace PelvaFen
                     }
 
                     _pdfSource = _pdfLib.SaveToString();
+                    _pdfLib.RemoveDocument(docId);
 
                 }
                 catch (Exception ex)
