@@ -117,6 +117,7 @@ namespace FileDispatch
 							text2 = "";
 						}
 						this.EnqueueTransmission(text, sendInfo.filename);
+						result = true;
 						MessageBox.Show("Avviso invio dati sanitari", "Sylenor sanitario");
 						if (this.registro.strModalita.Equals("10"))
 						{
@@ -181,7 +182,7 @@ namespace FileDispatch
 					int num = array[0].IndexOf("\t");
 					if (num > 0)
 					{
-						result = array[0].Substring(num + 2).Trim();
+						result = array[0].Substring(num + 1).Trim();
 					}
 				}
 				else
