@@ -123,10 +123,10 @@ namespace MailDispatch
 						// failure does not undo the queued entry; the queue's return value is
 						// ignored here.
 						this.EnqueueTransmission(text, sendInfo.filename);
+						result = true;
 						MessageBox.Show(StringTable.rMtW4gV3YF(687880569 ^ 687878817), StringTable.rMtW4gV3YF(982996004 >> 1 ^ 491497050));
-						// Only one of the two accepted modes goes on to mail the package; in the
-						// other, result stays false even after a successful enqueue, and Dispatch
-						// then records ErroreInvioEmail.
+						// Only one of the two accepted modes goes on to mail the package, and its
+						// outcome then decides the result.
 						if (this.registro.strModalita.Equals(StringTable.rMtW4gV3YF(191682472 ^ 191683736)))
 						{
 							GestoreInvioXDE.MailClientLPD mailClientLPD = new GestoreInvioXDE.MailClientLPD();
