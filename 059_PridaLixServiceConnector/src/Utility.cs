@@ -346,7 +346,7 @@ namespace PridaLix.ServiceConnector
 		internal static bool UsePersistentSessionForSign()
 		{
 			string subKeyName = @"SOFTWARE\Elvetia-Teltaza\mw_gate";
-			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName, true);
+			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName);
 			try
 			{
 				try
@@ -370,7 +370,7 @@ namespace PridaLix.ServiceConnector
 		internal static bool UseSetPinForPrivateKeyForSign()
 		{
 			string subKeyName = @"SOFTWARE\Elvetia-Teltaza\mw_gate";
-			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName, true);
+			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName);
 			try
 			{
 				try
@@ -394,7 +394,7 @@ namespace PridaLix.ServiceConnector
 		internal static bool UseSignWithMutex()
 		{
 			string subKeyName = @"SOFTWARE\Elvetia-Teltaza\mw_gate";
-			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName, true);
+			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName);
 			try
 			{
 				try
@@ -418,7 +418,7 @@ namespace PridaLix.ServiceConnector
 		internal static bool CallSistDirect()
 		{
 			string subKeyName = @"SOFTWARE\Elvetia-Teltaza\mw_gate";
-			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName, true);
+			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName);
 			try
 			{
 				try
