@@ -129,17 +129,13 @@ namespace PridaLix
             [XmlElement(ElementName = "AttributeStatement", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
             public AttributeStatement AttributeStatement { get; set; }
 
-            /// <summary>
-            /// The SAML namespace is set on this attribute, so it is written as saml:ID rather than
-            /// an unqualified ID.
-            /// </summary>
-            [XmlAttribute(AttributeName = "ID", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
+            [XmlAttribute(AttributeName = "ID")]
             public string ID { get; set; }
 
-            [XmlAttribute(AttributeName = "IssueInstant", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
+            [XmlAttribute(AttributeName = "IssueInstant")]
             public string IssueInstant { get; set; }
 
-            [XmlAttribute(AttributeName = "Version", Namespace = "urn:oasis:names:tc:SAML:2.0:assertion")]
+            [XmlAttribute(AttributeName = "Version")]
             public string Version { get; set; }
 
             /// <summary>
