@@ -94,7 +94,7 @@ namespace PridaLix
             StringBuilder saction1 = new StringBuilder();
             // act is appended to the action URI, for example "Find" ends it with ".../FSE/Find".
             saction1.Append(@"<a:Action s:mustUnderstand=""1"" u:Id=""_1"" xmlns:u=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd"" xmlns:a=""http://www.w3.org/2005/08/addressing"">http://www.health-region.example/Schemas/PDD/SCATEL/FSE/" + act + "</a:Action>");
-            saction1.Append(@"<a:MessageID u:Id=""_2"" xmlns:u=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd"" xmlns:a=""http://www.w3.org/2005/08/addressing"">urn:uuid:eda3b85f-4888-403b-96b6-8ee2ef8a9d5b</a:MessageID>");
+            saction1.Append(@"<a:MessageID u:Id=""_2"" xmlns:u=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd"" xmlns:a=""http://www.w3.org/2005/08/addressing"">urn:uuid:" + Guid.NewGuid().ToString() + "</a:MessageID>");
             saction1.Append(@"<a:ReplyTo u:Id=""_3""  xmlns:a=""http://www.w3.org/2005/08/addressing"" xmlns:u=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd"">");
             saction1.Append(@"<a:Address>http://www.w3.org/2005/08/addressing/anonymous</a:Address>");
             saction1.Append(@"</a:ReplyTo>");
