@@ -80,7 +80,7 @@ namespace SyncRRS_New
                 {
                     request.CookieContainer = new CookieContainer();
                 }
-                request.CookieContainer.Add(new System.Uri("http://127.0.0.1"), cookie);
+                request.CookieContainer.Add(request.RequestUri, cookie);
             }
             if (request.ContentType == "text/xml")
             {
