@@ -95,7 +95,7 @@ namespace SyncRRS_New
                 // shared one.
                 if (httpWebRequest.CookieContainer == null)
                     httpWebRequest.CookieContainer = new CookieContainer();
-                httpWebRequest.CookieContainer.Add(new Uri("http://127.0.0.1"), cookie);
+                httpWebRequest.CookieContainer.Add(httpWebRequest.RequestUri, cookie);
             }
             // Only the default content type gets wrapped; a caller passing "text/xml" explicitly
             // is wrapped too.
