@@ -36,6 +36,9 @@ namespace FSE.Tests
             Assert.Equal("VISUALIZZATO", form.Invoke((Func<object>)(() => row("D2").Cells["stato"].Value)));
             Assert.Equal("RICEVUTO", form.Invoke((Func<object>)(() => row("D1").Cells["stato"].Value)));
             com.Close();
+            // once closed, the host's later calls find no window and do nothing
+            com.UpdateDocumentStatus("[{\"id\":\"D1\",\"stato\":1}]", "scaricato");
+            com.Close();
         }
 
         /// <summary>The host database as the components find it (registry DSN).</summary>
