@@ -450,19 +450,14 @@ namespace Beans
 
                 case "data_scadenza":
                     DateTime scad;
-                    // TryParse uses the current culture. On failure the out value is
-                    // default(DateTime), so a bad or empty string stores DateTime.MinValue rather
-                    // than null.
-                    DateTime.TryParse(value, out scad);
-                    this.data_scad = scad;
+                    // TryParse uses the current culture. A bad or empty string stores null.
+                    this.data_scad = DateTime.TryParse(value, out scad) ? scad : (DateTime?)null;
                     break;
 
                 case "data_esecuzione":
                     DateTime esec;
-                    // Same as data_scadenza: an unparsable value becomes DateTime.MinValue, not
-                    // null.
-                    DateTime.TryParse(value, out esec);
-                    this.data_esecuzione = esec;
+                    // Same as data_scadenza: an unparsable value becomes null.
+                    this.data_esecuzione = DateTime.TryParse(value, out esec) ? esec : (DateTime?)null;
                     break;
 
                 case "nome_farmaco":
