@@ -197,10 +197,8 @@ namespace Beans
 
                 case "data_inizio":
                     DateTime _d;
-                    // On a parse failure _d is DateTime.MinValue and is still assigned, so a bad
-                    // date never leaves DataInizio null.
-                    DateTime.TryParse(value, out _d);
-                    DataInizio = _d;
+                    // On a parse failure DataInizio is left null.
+                    DataInizio = DateTime.TryParse(value, out _d) ? _d : (DateTime?)null;
                     break;
             }
         }
@@ -226,8 +224,7 @@ namespace Beans
                     break;
 
                 case "data_inizio":
-                    // Missing date gives "[N/A]". An unparsed input gives "0001-01-01" instead,
-                    // because SetValuey stored MinValue.
+                    // Missing or unparsed date gives "[N/A]".
                     _result = !DataInizio.HasValue ? "[N/A]" : DataInizio.Value.ToString("yyyy-MM-dd");
                     break;
             }
