@@ -67,10 +67,8 @@ namespace Beans{
                     break;
                 case "data_registrazione" :
                     DateTime data;
-                    // The TryParse result is not checked: an unparsable date leaves data at
-                    // DateTime.MinValue, which is stored as a value rather than as null.
-                    DateTime.TryParse(value, out data);
-                    this.dataregistrazione = data;
+                    // An unparsable date is stored as null.
+                    this.dataregistrazione = DateTime.TryParse(value, out data) ? data : (DateTime?)null;
                     break;
                 case "id_problema_mw"  : this.idproblema = value;
                     break;
