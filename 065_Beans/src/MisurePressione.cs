@@ -134,10 +134,8 @@ namespace Beans
                     break;
                 case "data_esecuzione":
                     DateTime _d;
-                    // An unparsable date does not fail: TryParse leaves DateTime.MinValue, and
-                    // that value is stored as a real date instead of null.
-                    DateTime.TryParse(value, out _d);
-                    this.data_esecuzione = _d;
+                    // An unparsable date does not fail: it is stored as null.
+                    this.data_esecuzione = DateTime.TryParse(value, out _d) ? _d : (DateTime?)null;
                     break;                    
                 case "breve_nota_pressione":
                     this.nota = value;
