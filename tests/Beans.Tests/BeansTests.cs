@@ -46,6 +46,18 @@ namespace Beans.Tests
             Assert.Equal("M", p.ValueFromKey("sesso"));
         }
 
+        // Job 2: an exemption of the export keeps its release and its expiry date apart.
+        [Fact]
+        public void ToPazienteMW_KeepsExemptionReleaseAndExpiryDates()
+        {
+            string xml = "<Cartella_Completa><Elenco_pazienti><PAZIENTE io_id_paziente=\"1\"><PERSONA><cognome>ROSSI</cognome></PERSONA></PAZIENTE></Elenco_pazienti>"
+                + "<Elenco_esenzioni><ESENZIONE io_id_paziente=\"1\"><CODICE_ESENZIONE codice=\"048\" tipo_codice=\"P\"/>"
+                + "<data_rilascio>2020-01-15</data_rilascio><data_scadenza>2025-01-15</data_scadenza></ESENZIONE></Elenco_esenzioni></Cartella_Completa>";
+            Esenzione esenzione = Assert.Single(MWConvert.ToPazienteMW(xml)[0].Esenzioni);
+            Assert.Equal(new System.DateTime(2020, 1, 15), esenzione.DataRilascio);
+            Assert.Equal(new System.DateTime(2025, 1, 15), esenzione.DataScadenza);
+        }
+
         // Job 3: the NRBE of a queued prescription lives in its extended data.
         [Fact]
         public void QueueRow_KeepsNrbeInDataExt()
@@ -91,6 +103,7 @@ namespace Beans.Tests
         {
             Assert.Equal("X", Utils.TipoUtenteToString(TipoUtente.MMG));
             Assert.Equal(TipoUtente.Titolare, Utils.StringToTipoUtente("T"));
+            Assert.Equal(TipoUtente.Infermiere, Utils.StringToTipoUtente(Utils.TipoUtenteToString(TipoUtente.Infermiere)));
             Assert.Equal(TipoUtente.Sconosciuto, Utils.StringToTipoUtente(null));
             Assert.Equal("IZ", PrefissiRegione.GetPrefissoRegione(Regione.ABRUZZO));
         }
