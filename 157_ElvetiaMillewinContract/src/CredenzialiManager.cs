@@ -58,6 +58,7 @@ namespace Elvetia.Millewin.Contract
             _millewin.SetOpzione(TipoOpzione.VerbaleMisto, "sogei_collabsendprescr", Utils.YesNoToStr(cred.CollabSendPrescr));
             _millewin.SetOpzione(TipoOpzione.VerbaleMisto, "sogei_riproponiinps", Utils.YesNoToStr(cred.RiproponiInps));
 			_millewin.SetOpzione (TipoOpzione.ClientMille,"opzioni\\sogei_stpfasciac_rossa",Utils.YesNoToStr(cred.StampaFasciaCRossa));
+            _millewin.SetOpzione(TipoOpzione.ClientMille, "opzioni\\sogei_stpbarcode", Utils.YesNoToStr(cred.StampaBarcode));
             _millewin.SetOpzione(TipoOpzione.ClientMille, "opzioni\\sogei_disabilita_inviomef", Utils.YesNoToStr(cred.DisabilitaInvioMelsarix));
 		}
 
@@ -294,7 +295,6 @@ namespace Elvetia.Millewin.Contract
             cred.CollabSendPrescr = Utils.StrToYesNo(_millewin.GetOpzione(TipoOpzione.VerbaleMisto, "sogei_collabsendprescr"), false);
             cred.RiproponiInps = Utils.StrToYesNo(_millewin.GetOpzione(TipoOpzione.VerbaleMisto, "sogei_riproponiinps"), false);
 			cred.StampaFasciaCRossa = Utils.StrToYesNo(_millewin.GetOpzione(TipoOpzione.ClientMille,"opzioni\\sogei_stpfasciac_rossa"),false);
-            // StampaBarcode is read here but SetCredenziali never writes it.
             cred.StampaBarcode = Utils.StrToYesNo(_millewin.GetOpzione(TipoOpzione.ClientMille, "opzioni\\sogei_stpbarcode"), false);
 
             return cred;
