@@ -75,6 +75,52 @@ namespace Attachments.Tests
             }
         }
 
+        // The window's "Includere fatture" left off: the imported patient's invoice images go, no other patient's.
+        [Fact]
+        public void ImportWithoutInvoicesKeepsOtherPatientsInvoiceImages()
+        {
+            string doctor = "X" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
+            string patient = NewPatient(doctor, "T");
+            string other = NewPatient(doctor, "T");
+            string image = "I" + other.Substring(3, 12);
+            using (var db = new MilleDbStorage(TestSettings.Db))
+            {
+                db.SaveBeans(new cart_certif { rowid = "F" + other.Substring(3, 12), codice = other, ce_des = "Fattura" });
+                Sql(db, "INSERT INTO cart_immagini (codice, rowid, tabella, note) VALUES (@a, @b, 'cart_certif', @c)", other, image, "F" + other.Substring(3, 12));
+            }
+            string file = Path.Combine(Path.GetTempPath(), "export_" + patient);
+            Assert.Equal("", new ExportPatient.MwPatientExporter().Export(patient.StringToHex(), doctor.StringToHex(), file, false));
+
+            using (var form = new NoInvoicesForm())
+                new ExportPatient.MwPatientExporter().ImportFromApp(doctor.StringToHex(), file, form, new System.ComponentModel.DoWorkEventArgs(null), "");
+
+            using (var db = new MilleDbStorage(TestSettings.Db))
+                Assert.Equal(1L, Convert.ToInt64(Sql(db, "SELECT count(*) FROM cart_immagini WHERE rowid = @a", image)));
+        }
+
+        private static object Sql(MilleDbStorage db, string sql, params string[] values)
+        {
+            using (var connection = db.GetDbConnection())
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                for (int i = 0; i < values.Length; i++)
+                    ExportPatient.FileImportManager.AddParameter(command, "@" + (char)('a' + i), System.Data.DbType.String, values[i]);
+                return command.ExecuteScalar();
+            }
+        }
+
+        private class NoInvoicesForm : ExportPatient.ICallerForm
+        {
+            public override void infoMessage(string msg, string tipo, ExportPatient.FileImportManager fmgr)
+            {
+                if (tipo == "totpazienti")
+                    fmgr.opzioniImport.Add("FATTURE", false);
+            }
+
+            public override System.ComponentModel.BackgroundWorker getBckWrk() { return new System.ComponentModel.BackgroundWorker(); }
+        }
+
         [Fact]
         public void OnlyAHolderDoctorMayExport()
         {
