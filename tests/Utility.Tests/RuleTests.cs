@@ -17,6 +17,11 @@ namespace Utility.Tests
             r = PollyHelper.SyncroExecute<string, InvalidOperationException>(() => throw new InvalidOperationException("always"), 2, 1, out last);
             Assert.Null(r);
             Assert.Equal("always", last.Message);
+
+            // A failing call of a value type is a failure too, and an exception the policy does not handle keeps its type.
+            Assert.Equal(0, PollyHelper.SyncroExecute<int, InvalidOperationException>(() => throw new InvalidOperationException("int"), 1, 1, out last));
+            Assert.Equal("int", last.Message);
+            Assert.Throws<FormatException>(() => PollyHelper.SyncroExecute<string, InvalidOperationException>(() => throw new FormatException(), 1, 1, out last));
         }
 
         [Fact]
