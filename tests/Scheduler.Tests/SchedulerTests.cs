@@ -40,6 +40,7 @@ namespace Scheduler.Tests
             Assert.True(TimeUtils.Less("08:59", "09:00"));
             Assert.False(TimeUtils.TimeIsValid("8:30"));
             Assert.False(TimeUtils.TimeIsValid("24:00"));
+            Assert.False(TimeUtils.TimeIsValid("12:3"));
             Assert.Throws<ArgumentException>(() => TimeUtils.Less("25:00", "09:00"));
         }
 
