@@ -26,6 +26,16 @@ namespace Utility.Tests
         }
 
         [Fact]
+        public void HttpPostSendsTheSessionCookieToTheHostOfTheUrl()
+        {
+            using (var server = new LocalServer(body => "{}"))
+            {
+                Assert.Equal("{}", new BReq().HttpPost(server.Url, "{}", "application/json", "", new Cookie("__tiny_sessid", "abc"), 5000));
+                Assert.Contains("__tiny_sessid=abc", server.Header("Cookie"));
+            }
+        }
+
+        [Fact]
         public void SendSoapMessageWrapsTheBodyAddsTheAssertionAndReturnsTheAnswer()
         {
             const string answer = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><r>1</r></s:Body></s:Envelope>";
