@@ -100,9 +100,9 @@ namespace SistemaTS_Guarigione
                     {
                         while (reader.Read())
                         {
-                            // Only the first row is used, read from the column named OPZIONI. A
-                            // NULL there makes the cast throw.
-                            return (string)reader["OPZIONI"];
+                            // Only the first row is used, read from the one selected column, the
+                            // one named by opz. A NULL there makes the cast throw.
+                            return (string)reader[0];
                         }
                     }
                 }
