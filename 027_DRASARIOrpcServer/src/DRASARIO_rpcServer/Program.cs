@@ -99,13 +99,13 @@ namespace DRASARIO_rpcServer
         }
 
         /// <summary>
-        /// Counts only AddParamByRef calls. It is not serialized, so after Deserialize it stays 0
-        /// and ParametersByRef.Count must be used instead.
+        /// Counts only AddParamByRef calls and is not serialized; ParamByRefCount reads the
+        /// list's Count, so it is right after Deserialize too.
         /// </summary>
         private int _n_parameter_by_ref;
         public int ParamByRefCount
         {
-            get { return _n_parameter_by_ref; }
+            get { return _parameters_by_ref.Count; }
         }
         private List<object> _parameters_by_ref;
         public List<object> ParametersByRef
