@@ -639,6 +639,7 @@ namespace PridaLix.ServiceConnector
 				// Encoding.ASCII turns each non-ASCII character into "?", so such a PIN reaches
 				// the card altered.
 				byte[] pinBuffer = System.Text.Encoding.ASCII.GetBytes(pin);
+				Array.Resize(ref pinBuffer, pinBuffer.Length + 1);
 
 				SafeNativeMethods.Execute(() => SafeNativeMethods.CryptAcquireContext(
 					ref providerHandle,
@@ -682,6 +683,7 @@ namespace PridaLix.ServiceConnector
 
 				IntPtr providerHandle = IntPtr.Zero;
 				byte[] pinBuffer = System.Text.Encoding.ASCII.GetBytes(pin);
+				Array.Resize(ref pinBuffer, pinBuffer.Length + 1);
 
 				SafeNativeMethods.Execute(() => SafeNativeMethods.CryptAcquireContext(
 					ref providerHandle,
@@ -733,6 +735,7 @@ namespace PridaLix.ServiceConnector
 			var key = (System.Security.Cryptography.RSACryptoServiceProvider)certificate.PrivateKey;
 
 			byte[] pinBuffer = System.Text.Encoding.ASCII.GetBytes(pin);
+			Array.Resize(ref pinBuffer, pinBuffer.Length + 1);
 
 			SafeNativeMethods.Execute(() => SafeNativeMethods.CryptAcquireContext(
 				ref providerHandle,
