@@ -644,9 +644,8 @@ VALUES
 					cart_visite row = new cart_visite();
 					row.codice = pazientecodice;
 					row.rowid = MilleBridgeUtility.getUid6();
-					// "hh" is a 12-hour clock, so 15:30 is written as "03:30". The time is taken
-					// when the instance was created, not from the contact.
-					var ora = now.ToString("hh:mm");
+					// The time is taken when the instance was created, not from the contact.
+					var ora = now.ToString("HH:mm");
 					if (5 == ora.Length)
 					{
 						row.ora = ora;
@@ -742,7 +741,7 @@ VALUES
 					cart_incent row = new cart_incent();
 					row.codice = pazientecodice;
 					row.rowid = MilleBridgeUtility.getUid6();
-					var ora = now.ToString("hh:mm");
+					var ora = now.ToString("HH:mm");
 					if (5 == ora.Length)
 					{
 						row.ora = ora;
