@@ -60,11 +60,11 @@ namespace CommonUtils.Settings
                     var node = doc.DocumentElement.SelectSingleNode(keyTagName);
                     foreach (XmlNode childNode in node.ChildNodes)
                     {
-                        var name = childNode.Attributes[attributeKeyName]?.InnerText;
+                        var name = childNode.Attributes?[attributeKeyName]?.InnerText;
                         // When no entry matches, the loop ends and the original reference string
                         // is returned. Any exception, such as a missing file, also returns the
                         // key.
-                        if (name.Equals(secretName))
+                        if (secretName.Equals(name))
                         {
                             return childNode.Attributes[attributeValueName]?.InnerText;
                         }
