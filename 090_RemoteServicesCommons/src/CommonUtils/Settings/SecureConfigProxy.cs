@@ -59,6 +59,17 @@ namespace CommonUtils.Settings
                     if (configKey == "appSettings") obj = appSettings = newObj;
                     if (configKey == "connectionStrings") obj = connectionStrings = newObj;
                 }
+                else if (configKey == "connectionStrings" && obj is ConnectionStringsSection)
+                {
+                    // Values are written into a new section, so the section held by the base
+                    // configuration keeps its raw references.
+                    var newSection = new ConnectionStringsSection();
+                    foreach (ConnectionStringSettings cs in ((ConnectionStringsSection)obj).ConnectionStrings)
+                    {
+                        newSection.ConnectionStrings.Add(new ConnectionStringSettings(cs.Name, Map(cs.ConnectionString, configKey), cs.ProviderName));
+                    }
+                    obj = connectionStrings = newSection;
+                }
                 return obj;
             }
         }
