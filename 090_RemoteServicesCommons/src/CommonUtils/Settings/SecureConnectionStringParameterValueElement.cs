@@ -40,6 +40,8 @@ namespace CommonUtils.Settings
                 return null;
             }
 
+            value = KeyVaultMapper.MapConnectionString(value as string);
+
             // Non-string parameters are converted using the invariant culture or the converter
             // named in the configuration.
             if (parameterType != typeof(string))
@@ -47,7 +49,6 @@ namespace CommonUtils.Settings
                 value = this.GetTypeConverter(parameterType).ConvertFromInvariantString(value as string);
             }
 
-            value = KeyVaultMapper.MapConnectionString(value as string);
             return value;
         }
 
@@ -85,7 +86,7 @@ namespace CommonUtils.Settings
                 var op = context.CurrentOperation as ConstructorArgumentResolveOperation;
                 // Constructor argument types are parsed from the signature text, e.g.
                 // "Foo(System.String cs)" gives String. The parameter is then matched by name.
-                Type[] constructorArgTypes = op.ConstructorSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Split(' ')[0])).ToArray();
+                Type[] constructorArgTypes = op.ConstructorSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Trim().Split(' ')[0])).ToArray();
                 requiredType = op.TypeBeingConstructed.GetConstructor(constructorArgTypes).GetParameters().Where(p => p.Name == op.ParameterName).Single().ParameterType;
             }
             else if (context.CurrentOperation is MethodArgumentResolveOperation)
@@ -94,7 +95,7 @@ namespace CommonUtils.Settings
                 // Method name is the token after the return type, e.g. "Void Setup(System.String
                 // cs)" gives "Setup".
                 string methodName = op.MethodSignature.Split('(')[0].Split(' ')[1];
-                Type[] methodArgTypes = op.MethodSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Split(' ')[0])).ToArray();
+                Type[] methodArgTypes = op.MethodSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Trim().Split(' ')[0])).ToArray();
                 requiredType = op.TypeBeingConstructed.GetMethod(methodName, methodArgTypes).GetParameters().Where(p => p.Name == op.ParameterName).Single().ParameterType;
             }
 
