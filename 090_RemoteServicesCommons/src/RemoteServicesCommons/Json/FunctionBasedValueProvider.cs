@@ -17,8 +17,13 @@ namespace RemoteServicesCommons.Json
         public object GetValue(object target)
         {
             // Always outputs a string, even for numeric or date values; a null property value
-            // makes ToString throw.
-            string value = valueGetterFunction(provider.GetValue(target).ToString());
+            // is returned as null.
+            object rawValue = provider.GetValue(target);
+            if (rawValue == null)
+            {
+                return null;
+            }
+            string value = valueGetterFunction(rawValue.ToString());
             return value;
         }
 
