@@ -202,7 +202,7 @@ namespace PatientServer.Core
                                     // they can be matched up. The original exception is then
                                     // rethrown unchanged.
                                     var guid = System.Guid.NewGuid().ToString();
-                                    logger.Error(guid + ": Request generating error: " + request);
+                                    logger.Error(guid + ": Request generating error: " + request.Method + " " + new System.Uri(client.BaseAddress, request.RequestUri));
                                     logger.Error(guid + ": Error parsing xml: " + responseStr);
                                     logger.Error(guid + ": Exception: " + serializationException);
                                     throw;
