@@ -129,7 +129,7 @@ namespace PatientServer.Core
 
             return new CorePatientResponseData
             {
-                PatientMpi = patients[0].Mpi
+                PatientMpi = patients.FirstOrDefault()?.Mpi
             };
         }
 
