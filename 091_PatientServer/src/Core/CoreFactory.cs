@@ -12,8 +12,7 @@ namespace PatientServer.Core
     public static class CoreFactory
     {
         /// <summary>
-        /// A plain Dictionary with no locking. Concurrent first requests for the same code can
-        /// race, and cache.Add throws on a duplicate key.
+        /// A plain Dictionary; every lookup and insert is done while holding a lock on it.
         /// </summary>
         private static Dictionary<string, AbstractCore> cache = new Dictionary<string, AbstractCore>();
 
@@ -28,15 +27,18 @@ namespace PatientServer.Core
         public static AbstractCore GetCoreInstance(string countyId)
         {
             // A null countyId throws ArgumentNullException from the dictionary lookup.
-            if (cache.ContainsKey(countyId))
+            lock (cache)
             {
-                return cache[countyId];
-            }
-            else
-            {
-                var instance = CreateNewInstance(countyId);
-                cache.Add(countyId, instance);
-                return instance;
+                if (cache.ContainsKey(countyId))
+                {
+                    return cache[countyId];
+                }
+                else
+                {
+                    var instance = CreateNewInstance(countyId);
+                    cache.Add(countyId, instance);
+                    return instance;
+                }
             }
         }
 
