@@ -41,7 +41,7 @@ namespace PatientServer.Core.Utils.SOAP
         /// <summary>
         /// Elements are appended in this order: fiscal code from Ids, then Patient.FiscalCode, then
         /// codiceTS, then tipoAnagrafica. When both Ids[0] and Patient are given, codiceFiscale
-        /// appears twice. When Patient is set and LastDigits is not null, codiceTS appears twice.
+        /// appears twice. codiceTS appears once, only when LastDigits is not null.
         /// </summary>
         private void AppendCitizenProfileData(XmlDocument doc, XmlNode node)
         {
@@ -55,7 +55,6 @@ namespace PatientServer.Core.Utils.SOAP
                 {
                     node.AppendChild(doc.CreateElement("codiceFiscale")).InnerText = Patient.FiscalCode;
                 }
-                node.AppendChild(doc.CreateElement("codiceTS")).InnerText = LastDigits;
             }
             if (LastDigits != null)
             {
