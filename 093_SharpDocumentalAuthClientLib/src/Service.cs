@@ -49,13 +49,17 @@ namespace SharpDocumentalAuthClientLib
             {
                 // The log config path is BaseDirectory, then the configuration folder, then the
                 // log file name. If that file is missing on a configured repository, Logger keeps
-                // whatever an earlier instance set, which may be null.
+                // whatever an earlier instance set, or a plain logger named after this type if none.
                 String FilePath = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CommonLib.StringConstants.CONFIGURATION_FOLDER), CommonLib.StringConstants.LOG_CONFIGURATION_FILE);
                 if (File.Exists(FilePath))
                 {
                     LoggerManager.AddToLogger(CommonLib.StringConstants.LOG_APPENDER_NAME, new FileInfo(FilePath));
                     Logger = log4net.LogManager.GetLogger(CommonLib.StringConstants.DOCUMENTAL_SERVICE_LOGGER_NAME, CommonLib.StringConstants.SharpDocumentalAuthClientLib_LOG_NAME);
 
+                }
+                else if (Logger == null)
+                {
+                    Logger = log4net.LogManager.GetLogger(typeof(Service));
                 }
             }
         }
