@@ -33,7 +33,7 @@ namespace SharpDocumentalAuthClientLib.Utilities
 
                 // The text comes from ToString in the current culture, and any '.' is changed to
                 // ',' so later steps can always split on ','.
-                string valueStr = valueToConvert.ToString().Replace(".", ",");
+                string valueStr = Math.Abs((double)valueToConvert).ToString().Replace(".", ",");
 
                 // A whole number such as 5 has no separator, so one is added before the split.
                 if (!valueStr.Contains(","))
@@ -68,6 +68,7 @@ namespace SharpDocumentalAuthClientLib.Utilities
                     }
                 }
 
+                decPart = decPart.Substring(0, sizeOfBigPart);
 
                  valueStr = intPart + "," + decPart;
 
@@ -147,11 +148,20 @@ namespace SharpDocumentalAuthClientLib.Utilities
                     try
                     {
                         valueToConvert = valueToConvert.Replace("SL", "");
+                        bool negative = valueToConvert.StartsWith("Q");
+                        if (negative || valueToConvert.StartsWith("S"))
+                        {
+                            valueToConvert = valueToConvert.Substring(1);
+                        }
                         // The ',' written by ConvertValue is mapped to the current culture's
                         // separator before Double.Parse.
                         valueToConvert = valueToConvert.Replace(",", System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
 
                         temp = Double.Parse(valueToConvert);
+                        if (negative)
+                        {
+                            temp = -temp;
+                        }
                     }
                     catch
                     {
