@@ -49,10 +49,10 @@ namespace MilleBrowser
         private void txtTopMargin_TextChanged(object sender, EventArgs e)
         {
             int enteredValue;
-            // Runs on every keystroke, so an empty or partly typed box shows the warning too.
+            // Runs on every keystroke, so a partly typed box shows the warning too.
             // Int32.TryParse uses the current culture and accepts signs and surrounding spaces.
             // The parsed value is discarded.
-            if (!Int32.TryParse(txtTopMargin.Text, out enteredValue))
+            if (txtTopMargin.Text.Length > 0 && !Int32.TryParse(txtTopMargin.Text, out enteredValue))
             {
                 MessageBox.Show("Valore non valido per Top Margin, inserire un numero.", "MilleBrowser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -61,7 +61,7 @@ namespace MilleBrowser
         private void txtBottomMargin_TextChanged(object sender, EventArgs e)
         {
             int enteredValue;
-            if (!Int32.TryParse(txtBottomMargin.Text, out enteredValue))
+            if (txtBottomMargin.Text.Length > 0 && !Int32.TryParse(txtBottomMargin.Text, out enteredValue))
             {
                 MessageBox.Show("Valore non valido per Bottom Margin, inserire un numero.", "MilleBrowser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -70,7 +70,7 @@ namespace MilleBrowser
         private void txtLeftMargin_TextChanged(object sender, EventArgs e)
         {
             int enteredValue;
-            if (!Int32.TryParse(txtLeftMargin.Text, out enteredValue))
+            if (txtLeftMargin.Text.Length > 0 && !Int32.TryParse(txtLeftMargin.Text, out enteredValue))
             {
                 MessageBox.Show("Valore non valido per Left Margin, inserire un numero.", "MilleBrowser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }           
@@ -79,7 +79,7 @@ namespace MilleBrowser
         private void txtRightMargin_TextChanged(object sender, EventArgs e)
         {
             int enteredValue;
-            if (!Int32.TryParse(txtRightMargin.Text, out enteredValue))
+            if (txtRightMargin.Text.Length > 0 && !Int32.TryParse(txtRightMargin.Text, out enteredValue))
             {
                 MessageBox.Show("Valore non valido per Right Margin, inserire un numero.", "MilleBrowser", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -161,26 +161,26 @@ namespace MilleBrowser
             // 
             // txtBottomMargin
             // 
-            this.txtBottomMargin.Location = new System.Drawing.Point(171, 85);
+            this.txtBottomMargin.Location = new System.Drawing.Point(171, 145);
             this.txtBottomMargin.Name = "txtBottomMargin";
             this.txtBottomMargin.Size = new System.Drawing.Size(100, 22);
-            this.txtBottomMargin.TabIndex = 5;
+            this.txtBottomMargin.TabIndex = 7;
             this.txtBottomMargin.TextChanged += new System.EventHandler(this.txtBottomMargin_TextChanged);
             // 
             // txtLeftMargin
             // 
-            this.txtLeftMargin.Location = new System.Drawing.Point(171, 115);
+            this.txtLeftMargin.Location = new System.Drawing.Point(171, 85);
             this.txtLeftMargin.Name = "txtLeftMargin";
             this.txtLeftMargin.Size = new System.Drawing.Size(100, 22);
-            this.txtLeftMargin.TabIndex = 6;
+            this.txtLeftMargin.TabIndex = 5;
             this.txtLeftMargin.TextChanged += new System.EventHandler(this.txtLeftMargin_TextChanged);
             // 
             // txtRightMargin
             // 
-            this.txtRightMargin.Location = new System.Drawing.Point(171, 145);
+            this.txtRightMargin.Location = new System.Drawing.Point(171, 115);
             this.txtRightMargin.Name = "txtRightMargin";
             this.txtRightMargin.Size = new System.Drawing.Size(100, 22);
-            this.txtRightMargin.TabIndex = 7;
+            this.txtRightMargin.TabIndex = 6;
             this.txtRightMargin.TextChanged += new System.EventHandler(this.txtRightMargin_TextChanged);
             // 
             // txtTopMargin
