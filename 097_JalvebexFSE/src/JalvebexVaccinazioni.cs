@@ -350,9 +350,12 @@ namespace Jalvebex.FSE
             string categoria = luogoSomministrazione == Jalvebex.FSE.JalvebexVaccinazioni.ConvertHexToString("30") ? Jalvebex.FSE.JalvebexVaccinazioni.ConvertHexToString("4920637569207269666572697363653a") : "";
             string separatore = Jalvebex.FSE.JalvebexVaccinazioni.ConvertHexToString("733062356265645F676861323875656430343433383335323230313230");
             string formatoData = Jalvebex.FSE.JalvebexVaccinazioni.ConvertHexToString("644D4D6F79");
-            // Entries are matched on the registry id. An empty id after a failed send matches any
-            // earlier failed or revoked entry, whose id was also cleared.
-            if (result.Data.FindAll(q => q.ImmunizationId == idImmunizzazione).Count == 0)
+            // Entries are matched on the registry id. An empty id after a failed send matches only
+            // a not deleted entry of this same vaccination that has no registry id.
+            Predicate<JsonImmunization> stessaVaccinazione = q => string.IsNullOrEmpty(idImmunizzazione)
+                ? string.IsNullOrEmpty(q.ImmunizationId) && !q.Deleted && q.MwId == vaccinoId
+                : q.ImmunizationId == idImmunizzazione;
+            if (result.Data.FindAll(stessaVaccinazione).Count == 0)
             {
                 // ImmuCheckData joins the fields in a fixed order with the separator, and readers
                 // split it by position. Keep the order when adding fields.
@@ -370,7 +373,7 @@ namespace Jalvebex.FSE
             }
             else
             {
-                foreach (JsonImmunization item in result.Data.FindAll(q => q.ImmunizationId == idImmunizzazione))
+                foreach (JsonImmunization item in result.Data.FindAll(stessaVaccinazione))
                 {
                     try
                     {
