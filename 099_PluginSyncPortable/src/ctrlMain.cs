@@ -82,6 +82,18 @@ namespace Plugin_SyncPortable
             ActionFired.Invoke(this, new ctrlMainArgs(ControlAction.force));
         }
 
+        private bool _stopService = false;
+
+        /// <summary>
+        /// Toggles the sending: the first click stops it (disable), the next starts it again (enable).
+        /// </summary>
+        private void btn_Arresta_Avvia_Click(object sender, EventArgs e)
+        {
+            _stopService = !_stopService;
+            btn_Arresta_Avvia.Text = _stopService ? "Riavvia Invio pazienti su cloud" : "Arresta Invio pazienti su cloud";
+            ActionFired.Invoke(this, new ctrlMainArgs(_stopService ? ControlAction.disable : ControlAction.enable));
+        }
+
         /// <summary>
         /// Enables or disables both buttons together.
         /// </summary>
@@ -143,6 +155,7 @@ namespace Plugin_SyncPortable
             this.btn_Arresta_Avvia.TabIndex = 15;
             this.btn_Arresta_Avvia.Text = "Arresta Invio pazienti su cloud";
             this.btn_Arresta_Avvia.UseVisualStyleBackColor = true;
+            this.btn_Arresta_Avvia.Click += new System.EventHandler(this.btn_Arresta_Avvia_Click);
             // 
             // ctrlMain
             // 
