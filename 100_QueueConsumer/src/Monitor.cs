@@ -838,7 +838,7 @@ namespace QueueConsumer
                             attempt++;
                             Thread.Sleep(400);
                         }
-                        _login_from_queue_consumer_client = true;
+                        _login_from_queue_consumer_client = loginDone;
                     }
                     else
                     {
