@@ -26,10 +26,9 @@ namespace QueueConsumer
             {
                 try
                 {
-                    // If the file holds the JSON literal null, _result becomes null and the
-                    // OrderBy call throws. That exception, like malformed JSON, is swallowed and
-                    // an empty list is returned.
-                    _result = JsonConvert.DeserializeObject<List<PluginBase>>(File.ReadAllText(_plugin_released_file));
+                    // If the file holds the JSON literal null, an empty list is used. Malformed
+                    // JSON throws; that exception is swallowed and an empty list is returned.
+                    _result = JsonConvert.DeserializeObject<List<PluginBase>>(File.ReadAllText(_plugin_released_file)) ?? new List<PluginBase>();
                     _result = _result.OrderBy(o => o.Name).ToList();
                 }
                 catch{ }
