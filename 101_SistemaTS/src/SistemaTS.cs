@@ -119,9 +119,8 @@ namespace SistemaTS
         private int SendCertificatoGuarigione(string userIdEsa, TipoUtente userRole, string patientIdEsa, string regionCode, string aslCode, string funcArgs)
         {
             String libName = "SistemaTS_Guarigione.dll";
-            // This check is relative to the process working directory, but the load below uses the
-            // application base directory. The two can differ.
-            if (!File.Exists(libName))
+            // This check uses the application base directory, the same place the load below uses.
+            if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, libName)))
             {
                 throw new Exception("Missing " + libName + " file in working directory");
             }
@@ -170,7 +169,7 @@ namespace SistemaTS
         private int SendTestRapidiCOVID(string userIdEsa, TipoUtente userRole, string patientIdEsa, string regionCode, string aslCode, string funcArgs)
         {
             String libName = "MilleExtractor.dll";
-            if (!File.Exists(libName))
+            if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MilleExtractor", libName)))
             {
                 throw new Exception("Missing " + libName + " file in working directory");
             }
