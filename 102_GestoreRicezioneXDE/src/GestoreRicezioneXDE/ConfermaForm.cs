@@ -45,7 +45,15 @@ namespace GestoreRicezioneXDE
         {
             // Setting DialogResult and calling Close ends the modal ShowDialog in
             // ConfermaImportazione.
-            DialogResult = DialogResult.OK;
+            if (e.Error != null)
+            {
+                logger.Error("Errore durante l'invio delle conferme", e.Error);
+                DialogResult = DialogResult.Abort;
+            }
+            else
+            {
+                DialogResult = DialogResult.OK;
+            }
             this.Cursor = prevCursor;
             Close();
         }
