@@ -45,13 +45,13 @@ namespace GestoreRicezioneXDE
                 // throws, aborting the whole loop.
                 if (Settings.Instance.modalita.Equals("D"))
                 {
-                    // Values are concatenated without URL encoding, so characters such as '&' in a
-                    // file name change the query.
-                    url = RegistryReader.GetInstance().GetTertiaryPath() + "?filename=" + cs.file + "&esito=" + cs.esito + "&userid=" + Settings.Instance.utente_codicefiscale;
+                    // The file name is URL encoded, so characters such as '&' in it stay inside
+                    // the filename value.
+                    url = RegistryReader.GetInstance().GetTertiaryPath() + "?filename=" + Uri.EscapeDataString(cs.file) + "&esito=" + cs.esito + "&userid=" + Settings.Instance.utente_codicefiscale;
                 }
                 else if (Settings.Instance.modalita.Equals("E"))
                 {
-                    url = RegistryReader.GetInstance().GetSecondaryPath() + "?filename=" + cs.file + "&esito=" + cs.esito + "&userid=" + Settings.Instance.utente_codicefiscale;
+                    url = RegistryReader.GetInstance().GetSecondaryPath() + "?filename=" + Uri.EscapeDataString(cs.file) + "&esito=" + cs.esito + "&userid=" + Settings.Instance.utente_codicefiscale;
                 }
                 else
                 {
