@@ -255,7 +255,7 @@ namespace GestoreRicezioneXDE
 
                     logger.Debug("************ ho ricevuto il documento " + filename);
                 }
-                catch (WebException webex)
+                catch (Exception webex)
                 {
                     String cosa_fare = "impossibile ricevere il documento: " + item.id_documento + "";
                     // listaErrori gets only the short message. The exception text is added
@@ -470,6 +470,7 @@ namespace GestoreRicezioneXDE
             {
                 // Any failure is caught here, so the caller always gets a message string back
                 // rather than an exception.
+                status = false;
                 retval = "Decifratura Fallita del file:" + fileInZip.Name + ">" + ex.Message;
                 listaErrori.Add(retval);
                 retval += Environment.NewLine + Environment.NewLine + ex.StackTrace;
