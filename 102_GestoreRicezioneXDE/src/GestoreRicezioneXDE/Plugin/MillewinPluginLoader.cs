@@ -51,7 +51,7 @@ namespace GestoreRicezioneXDE.Plugin
 							// The match is case-insensitive and uses only the first two
 							// dot-separated parts of the full type name. Any further parts are
 							// ignored.
-							bool flag3 = array[0].ToUpper().Equals("PLUGINCAMPIMILLEWIN") && array[1].ToUpper().Equals("PLUGINSTART");
+							bool flag3 = array[0].ToUpper().Equals(pluginTypeName.Split('.')[0].ToUpper()) && array[1].ToUpper().Equals(pluginTypeName.Split('.')[1].ToUpper());
 							if (flag3)
 							{
 								result = (Activator.CreateInstance(type) as IMillewin);
