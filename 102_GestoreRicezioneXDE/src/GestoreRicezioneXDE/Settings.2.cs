@@ -38,7 +38,7 @@ namespace GestoreRicezioneXDE {
                 // Only the text before the first backslash is kept, so "mail01\x" gives "mail01".
                 int idx = mailserver.IndexOf(@"\");
 
-                mailserver = mailserver.Substring(0, idx);
+                if (idx >= 0) mailserver = mailserver.Substring(0, idx);
 
             }
 
@@ -70,7 +70,7 @@ namespace GestoreRicezioneXDE {
             #region Read from register
 
             Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine;
-            string path = @"\System\CurrentControlSet\Control\Session Manager\System Resources";
+            string path = @"System\CurrentControlSet\Control\Session Manager\System Resources";
             Microsoft.Win32.RegistryKey subKey = key.OpenSubKey(path, false);
             ServerHost = (string)subKey.GetValue(@"ServerHost");
             ServerContext = (string)subKey.GetValue(@"ServerContext");
