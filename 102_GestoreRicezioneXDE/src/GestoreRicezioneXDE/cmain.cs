@@ -88,7 +88,7 @@ namespace GestoreRicezioneXDE
                     password = Functions.Load_rrs_credential(mds, u.userid);
                     if (!String.IsNullOrEmpty(password))
                     {
-                        String msgErroreFse2 = "Rese non disponibili, occorre richiedere un nuovo PIN FSE2. " + password;
+                        String msgErroreFse2 = "Rese non disponibili, occorre richiedere un nuovo PIN FSE2.";
                         MessageBox.Show(msgErroreFse2, "FSE - Errore", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         logger.Error(msgErroreFse2);
                         Norvatec norvatec = new Norvatec();
@@ -239,7 +239,7 @@ namespace GestoreRicezioneXDE
 
         private void Show_Cloud_Warning(users u)
         {
-            MessageBox.Show("Rese non disponibili, occorre richiedere un nuovo PIN FSE2. " + password, "FSE - Errore", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show("Rese non disponibili, occorre richiedere un nuovo PIN FSE2.", "FSE - Errore", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             Norvatec norvatec = new Norvatec();
             norvatec.OpenCloudConfiguration(u.ut_cf, "FSE_SSO_RESET_PSWD");
         }
