@@ -79,8 +79,7 @@ namespace RegistryAccess
 
 		/// <summary>
 		/// Double-checked lock: LoadRegistrySettings runs exactly once, under the lock, before the
-		/// instance is returned. If it throws, _instance is already set, so later calls return a
-		/// partly loaded reader.
+		/// instance is returned. If it throws, _instance stays null, so a later call loads again.
 		/// </summary>
 		public static RegistryReader GetInstance()
 		{
@@ -90,8 +89,9 @@ namespace RegistryAccess
 				{
 					if (_instance == null)
 					{
-						_instance = new RegistryReader();
-						_instance.LoadRegistrySettings();
+						RegistryReader reader = new RegistryReader();
+						reader.LoadRegistrySettings();
+						_instance = reader;
 					}
 				}
 			}
