@@ -187,6 +187,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX
         }
         descrSequence = XmlQueryNodeSequence.CreateOrReuse(previousSequence, textRuntime.TextRtfConstruction(finalDescrGruppo, @"file:///c:/My_Projects_GIT/millecommons/Eu.Teltaza.MilleCommons.Utility/Sources/MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX.xsl"));
         SortNodeSequence(sortRuntime, descrSequence);
+        output.WriteStringUnchecked(finalDescrGruppo);
         // EndRtfConstruction hands back the fragment and restores output to the element writer.
         // That makes WriteEndElement close DescrGruppoEquival. Swapping these two steps would
         // close the wrong element.
