@@ -44,7 +44,7 @@ public static partial class MW_PUBL_IMPEGNATIVA_to_DEMAT_MELSARIX
         output.WriteNamespaceDeclarationUnchecked("tool", "http://xslt-tools.example/xslt-tools");
         // The element is always written; its text is filled only when a child 38 equals "true",
         // otherwise it stays empty.
-        if (HasChildWithValue(runtime, current, 38, "true", false))
+        if (HasChildWithValue(runtime, current, 38, "true", true))
         {
             output.StartElementContentUnchecked();
             // Only "R" selects the residence address; any other code reads the domicile address.
