@@ -211,9 +211,9 @@ namespace Eu.Teltaza.MilleDemat
                     nrbe = richiesta?.nrbe
                 };
                 string jsonRequestBody = JsonConvert.SerializeObject(annullaVisualizzaRequest, Newtonsoft.Json.Formatting.Indented, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-                // This uses the same send test-URL override as the send path to pick the
-                // certificate, not the cancel override read above.
-                X509Certificate2 cert = GetCertificate(string.IsNullOrEmpty(readOnlyMetadata.OPZIONE_GALVEVIA_urltest_invio_demat_nssn));
+                // This uses the cancel test-URL override read above to pick the certificate, so
+                // the certificate matches the endpoint that is called.
+                X509Certificate2 cert = GetCertificate(string.IsNullOrEmpty(readOnlyMetadata.OPZIONE_GALVEVIA_urltest_annulla_demat_non_ssn));
                 byte[] signature = SignData(System.Text.Encoding.UTF8.GetBytes(jsonRequestBody), cert);
                 client.DefaultRequestHeaders.Add(regRegionalParameter_20_2_Tok.Signature, Convert.ToBase64String(signature, Base64FormattingOptions.None));
 
