@@ -36,12 +36,10 @@ namespace CommonLib.API
             {
                 return;
             }
-            // ParentClass is cloned first and the children afterwards, each with their own deep
-            // copy.
+            // ParentClass is shared with the source and the children are deep copied afterwards.
             ID = o.ID == null ? null : String.Copy(o.ID);
-            // Cloning the parent also clones the parent's children, so a deep tree is copied again
-            // for each level.
-            ParentClass = o.ParentClass == null ? null : o.ParentClass.Clone();
+            // The parent link refers to the same parent object as the source node.
+            ParentClass = o.ParentClass;
             // A null child list stays null; otherwise a new list is made and then filled below.
             ClidrenClasses = o.ClidrenClasses == null ? null : new List<RetrievedClassType>();
             ClassName = o.ClassName == null ? null : String.Copy(o.ClassName);
@@ -49,9 +47,10 @@ namespace CommonLib.API
             {
                 foreach (RetrievedClassType loopVariable in o.ClidrenClasses)
                 {
-                    // Each child is cloned recursively; the cloned children still point to a
-                    // separate clone of their own parent, not to this object.
-                    ClidrenClasses.Add(loopVariable.Clone());
+                    // Each child is cloned recursively; the cloned children point to this object.
+                    RetrievedClassType child = loopVariable.Clone();
+                    child.ParentClass = this;
+                    ClidrenClasses.Add(child);
                 }
             }
         }
