@@ -141,8 +141,8 @@ namespace CommonLib
         }
 
         /// <summary>
-        /// Only DocId, ContentName, MimeType, CreatorId, CreationDate and Extension are copied; a
-        /// clone keeps Nota and Descrizione as empty strings.
+        /// DocId, ContentName, MimeType, CreatorId, CreationDate, Extension, Nota and Descrizione
+        /// are copied.
         /// </summary>
         protected void CopyData(DocumentListResponse item)
         {
@@ -158,6 +158,8 @@ namespace CommonLib
             _CreationDate = item._CreationDate;
             // A null Extension in the source overwrites the empty default with null.
             _Extension = item._Extension == null ? null : String.Copy(item._Extension);
+            _Nota = item._Nota == null ? null : String.Copy(item._Nota);
+            _Descrizione = item._Descrizione == null ? null : String.Copy(item._Descrizione);
         }
 
         [System.Xml.Serialization.XmlElement("DocID")]
@@ -316,8 +318,8 @@ namespace CommonLib
         }
 
         /// <summary>
-        /// Copies the same fields as DocumentListResponse.CopyData; Nota, Descrizione, CfPaziente
-        /// and CfMedicoTitolare stay empty in a copy.
+        /// Copies the same fields as DocumentListResponse.CopyData, plus CfPaziente and
+        /// CfMedicoTitolare.
         /// </summary>
         protected void CopyData(DocumentNetListResponse item)
         {
@@ -331,6 +333,10 @@ namespace CommonLib
             _CreatorId = item._CreatorId == null ? null : String.Copy(item._CreatorId);
             _CreationDate = item._CreationDate;
             _Extension = item._Extension == null ? null : String.Copy(item._Extension);
+            _Nota = item._Nota == null ? null : String.Copy(item._Nota);
+            _Descrizione = item._Descrizione == null ? null : String.Copy(item._Descrizione);
+            _CfPaziente = item._CfPaziente == null ? null : String.Copy(item._CfPaziente);
+            _CfMedicoTitolare = item._CfMedicoTitolare == null ? null : String.Copy(item._CfMedicoTitolare);
         }
 
         [System.Xml.Serialization.XmlElement("DocID")]
