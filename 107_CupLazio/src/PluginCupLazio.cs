@@ -189,8 +189,8 @@ namespace CupLazio
                                 codicePrestazione,
                                 LazioConfiguration);
 
-                            // A negative outcome from the booking call stores nothing and shows no
-                            // message. The row is left as it was before the booking.
+                            // A negative outcome from the booking call stores nothing and shows a
+                            // warning. The row is left as it was before the booking.
                             if (resp2.codiceEsito >= 0)
                             {
                                 using (AdoQueueDao dao = new AdoQueueDao(GlobalsNorvatec.BackEnd.CloneToDbConnectionParams()))
@@ -212,6 +212,10 @@ namespace CupLazio
 
                                     dao.Update(prescription_row);
                                 }
+                            }
+                            else
+                            {
+                                TopMostMessageBox.Show($"Attenzione!{CRLF}Prenotazione non effettuata (codice esito {resp2.codiceEsito}).", "Prenotazione CUP Lazio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
 
                         }
