@@ -592,11 +592,11 @@ namespace PianiTerapeutici_VENETO
             }
             // xmlNs is the opening root tag without its ">", for example "<Richiesta xmlns=...";
             // the opening and closing tags are then given the elen prefix. The closing-tag replace
-            // searches for "/" + the whole opening text including its attributes, so it may not
-            // match the real closing tag.
+            // searches for the root element name alone, without the attributes of the opening tag.
             string xmlNs = xmlNs = requestString.Substring(0, requestString.IndexOf(">"));
             requestString = requestString.Replace(xmlNs, "<elen:" + xmlNs.Substring(1));
-            requestString = requestString.Replace("/" + xmlNs.Substring(1), "/elen:" + xmlNs.Substring(1));
+            string rootName = xmlNs.Substring(1).Split(' ')[0];
+            requestString = requestString.Replace("</" + rootName + ">", "</elen:" + rootName + ">");
 
             request_XmlContent.Append(requestString);
             request_XmlContent.Append("</soap:Body>");
