@@ -115,7 +115,7 @@ namespace SyncRRS_New
                         // HasRows alone decides whether the user acts for themself or must be
                         // mapped to a titolare below.
                         anyOwnerWithNotEmptyValue = reader2.HasRows;
-                        if (SSO_attiva)
+                        if (SSO_attiva && anyOwnerWithNotEmptyValue)
                         {
                             _ut_cf = reader2.GetString(1);
                             codici_fiscali[_pa_medi] = _ut_cf;
@@ -149,6 +149,7 @@ namespace SyncRRS_New
                                 // read wins.
                                 Dictionary<string, string> owners = new();
                                 owners[reader3.GetString(0)] = reader3.GetString(1);
+                                codici_fiscali[reader3.GetString(1)] = reader3.GetString(2);
                                 while (reader3.Read())
                                 {
                                     owners[reader3.GetString(0)] = reader3.GetString(1);
@@ -207,6 +208,7 @@ namespace SyncRRS_New
                                 MessageBox.Show("Non si è  abilitati allo scarico pazienti dalla medicina di rete, impossibile procedere con l'operazione richiesta.", "Attenzione", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 codePatient = "Error: collaboratore/segretaria non abilitato/a o titolare senza credenziali.";
                                 Close();
+                                return;
                             }
                         }
                     }
@@ -249,13 +251,14 @@ namespace SyncRRS_New
 
                             if (SSO_attiva)
                             {
-                                if (pa_medi == null || !codici_fiscali.ContainsKey(pa_medi))
+                                if (_pa_medi == null || !codici_fiscali.ContainsKey(_pa_medi))
                                 {
-                                    _logger.LogError($"StartAllineaCloud: pa_medi is {pa_medi} codici_fiscali.ContainsKey:{codici_fiscali.ContainsKey(pa_medi)}");
+                                    _logger.LogError($"StartAllineaCloud: pa_medi is {_pa_medi} codici_fiscali.ContainsKey:{_pa_medi != null && codici_fiscali.ContainsKey(_pa_medi)}");
                                     codePatient = "Error";
                                     Close();
+                                    return;
                                 }
-                                fiscalCode = codici_fiscali[pa_medi];
+                                fiscalCode = codici_fiscali[_pa_medi];
                             }
                             else
                             {
@@ -299,6 +302,8 @@ namespace SyncRRS_New
                 {
                     ShowBaloon("Attenzione errore << NewRRS >>", "Non è stato possibile effettuare il collegamento al Cloud per errore durante la validazione delle credenziali: " + e.Message);
                     // eliminazione delle credenziali
+                    transaction?.Rollback();
+                    transaction = null;
                     using (NpgsqlCommand deleteCommand = new("DELETE FROM user_opzioni WHERE opzione = 'PSSP_RRS_9' and userid = @pa_medi", _SourceConnection))
                     {
                         deleteCommand.Parameters.AddWithValue("@pa_medi", _pa_medi ?? "");
@@ -599,7 +604,7 @@ namespace SyncRRS_New
 
             // A resend still running must finish before the download starts. _t.Wait blocks the UI
             // thread for that time.
-            if (_t != null && !_t.Status.Equals(TaskStatus.RanToCompletion))
+            if (_t != null && !_t.IsCompleted)
             {
                 if (MessageBox.Show("Rinvio pazienti al CLOUD in corso, lo scarico dei pazienti si avvierà automaticamente al termine della procedura. Premere Ok per attendere... Cancel per tornare alla finestra di scarico.",
                                  "Attenzione", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
@@ -865,7 +870,7 @@ namespace SyncRRS_New
         /// </summary>
         private void brRinvia_Click(object sender, EventArgs e)
         {
-            if (_t != null && !_t.Status.Equals(TaskStatus.RanToCompletion))
+            if (_t != null && !_t.IsCompleted)
             {
                 _t.Wait();
             }
