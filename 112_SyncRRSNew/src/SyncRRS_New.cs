@@ -770,7 +770,7 @@ namespace SyncRRS_New
         {
             try
             {
-                if (task != null && !task.Status.Equals(TaskStatus.RanToCompletion))
+                if (task != null && !task.IsCompleted)
                 {
                     return;
                 }
