@@ -9,7 +9,7 @@ namespace Eu.Teltaza.MilleCommons.SOLE
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
    
-    interface ISoleWS
+    public interface ISoleWS
     {
         string GetLastError();
 
