@@ -42,7 +42,8 @@ namespace ClientLibNewRRS
         /// </summary>
         public static ClientNewRRS CreateClientNewRRSFromJWT(string jwtToken, ILogger? logger, string? url = null)
             {
-            return new ClientNewRRS(SyncRRS_New.SyncMLUtility.getUt_CFFromToken(jwtToken), jwtToken, logger, url);
+            string cf = SyncRRS_New.SyncMLUtility.getUt_CFFromToken(jwtToken);
+            return url == null ? new ClientNewRRS(cf, jwtToken, logger) : new ClientNewRRS(cf, jwtToken, logger, url);
 
             }
 
@@ -297,7 +298,7 @@ namespace ClientLibNewRRS
                 _Userid = codiceFiscale; // Adopt codiceFiscale as user id
 
                 // Store the valid JWT token
-                sToken[_Userid] = jwtToken;
+                lock (sToken) sToken[_Userid] = jwtToken;
 
                 // Create a gRPC channel
                 var handler = new Grpc.Net.Client.Web.GrpcWebHandler(Grpc.Net.Client.Web.GrpcWebMode.GrpcWeb, new System.Net.Http.HttpClientHandler()); // .NET Framework has no SocketsHttpHandler (HTTP/2): gRPC-Web over HTTP/1.1
@@ -381,6 +382,11 @@ namespace ClientLibNewRRS
                                 break;
                             }
                         }
+                        if (Userid == null)
+                        {
+                            Userid = _ut_cf;
+                            recoverUserid = true;
+                        }
                     }
                     else//no SSO
                     {
@@ -418,7 +424,7 @@ namespace ClientLibNewRRS
                 _client = new RemoteClientNewRRS.ServiceRRS.ServiceRRSClient(_channel);
                 _Userid = Userid;
                 NewRRS.Box b = new NewRRS.Box();
-                // Only the non-SSO path that read Userid from the token gets here. The server's
+                // Only a path that filled a missing Userid with the codice fiscale gets here. The server's
                 // "userid" replaces the codice fiscale as the sToken key, and the caller's ref
                 // Userid is updated too. _Userid was set just above because send_command looks up
                 // the token by _Userid, and get_user_data must go out with the codice fiscale.
@@ -600,6 +606,7 @@ namespace ClientLibNewRRS
                 mess.Userid = _Userid;
 
                 string token = String.Empty;
+                lock (sToken)
                 if(sToken.ContainsKey(_Userid)){
                     token = sToken[_Userid];  
                 }else{
@@ -608,11 +615,12 @@ namespace ClientLibNewRRS
                 // The token is verified and possibly renewed before every call, and the result is
                 // stored back. When no token is cached, an empty string is handed over and the
                 // miss is logged.
-                sToken[_Userid] = SyncRRS_New.SyncMLUtility.VerifyAndRenewToken(token, sync_user_name, sync_user_password, usernameMMG_BackendOwner, this._ut_cf);
+                string renewed = SyncRRS_New.SyncMLUtility.VerifyAndRenewToken(token, sync_user_name, sync_user_password, usernameMMG_BackendOwner, this._ut_cf);
+                lock (sToken) sToken[_Userid] = renewed;
 
 
                 Metadata meta = new Metadata();
-                meta.Add("Authorization", "Bearer " + sToken[_Userid]);
+                meta.Add("Authorization", "Bearer " + renewed);
                 meta.Add("grpc-internal-encoding-request", "gzip");// http call from browser
 
 
