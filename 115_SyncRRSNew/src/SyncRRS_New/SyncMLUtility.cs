@@ -307,13 +307,13 @@ namespace SyncRRS_New
             }
         }
         /// <summary>
-        /// Reads the 32-bit view of HKLM. The key is opened writable, so the caller needs write
-        /// rights on it. Returns null when the key or value is missing.
+        /// Reads the 32-bit view of HKLM. The key is opened read-only. Returns null when the key
+        /// or value is missing.
         /// </summary>
         public static String getValueFromReg(String key, String val)
         {
             var registrykey = @"SOFTWARE\ElsaVel\" + key;
-            return (String)RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(registrykey, true)?.GetValue(val);
+            return (String)RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(registrykey, false)?.GetValue(val);
         }
 
         /// <summary>
