@@ -71,11 +71,9 @@ namespace MilleImporter
         }
 
         /// <summary>
-        /// This overload does not chain to the parameterless constructor, so IDENTIFICATIVO_PRIVATO
-        /// stays null unless SetValues fills it. Code that reads the nested object must allow for
-        /// null here.
+        /// this() runs first so IDENTIFICATIVO_PRIVATO exists before the row values are applied.
         /// </summary>
-        public Resource(Dictionary<string, string> resourceRow)
+        public Resource(Dictionary<string, string> resourceRow) : this()
         {
             MilleImporterExtensionMethods.SetValues(this, resourceRow);
         }
