@@ -570,6 +570,7 @@ namespace MilleImporter
                 if (string.Equals(Path.GetFileName(file), "trigger.xml", StringComparison.OrdinalIgnoreCase))
                 {
                     File.Delete(file);
+                    lockedFiles.TryRemove(file, out int _);
                     return;
                 }
 
@@ -1861,7 +1862,7 @@ namespace MilleImporter
                             string notaAggiornamento = NOTA_STATUS_INSERITO_NUOVO_REFERTO;
                             AddTo_IMP_4_REPORTS(resource, esito_accertamento ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? ResourceStatus.ACQUISITO : statusAggiornamento : ResourceStatus.DA_NOTIFICARE_NO_PAZIENTE, esito_accertamento ? string.IsNullOrWhiteSpace(resource.Attribute_id_risorsa_mw) ? NOTA_STATUS_INSERITO_NUOVO_REFERTO : notaAggiornamento : NOTA_STATUS_FALLITO_INSERIMENTO);
                             isToBeRemove = true;
-                            _dataManager.CompletaAccertamentoCalcolato(new IdMwPatient(resource.Attribute_id_paziente_mw), resource.Attribute_id_risorsa_mw);
+                            _dataManager?.CompletaAccertamentoCalcolato(new IdMwPatient(resource.Attribute_id_paziente_mw), resource.Attribute_id_risorsa_mw);
                         }
                     }
                 }
@@ -1928,8 +1929,10 @@ namespace MilleImporter
                     int reportIdColumIndex = allColumnNames.IndexOf("report_id");
                     StringBuilder sb = new StringBuilder($"INSERT INTO {tableName} ({string.Join(", ", allColumnNames)}) VALUES ");
                     var newInsert = 0;
+                    ResourceStatus initialStatus = status;
                     while (transposedResourcesQueue.TryDequeue(out IResource resource))
                     {
+                        status = initialStatus;
                         #region Inizio raccolta dati
                         resource.Attribute_id_paziente_mw = patient.Attribute_id_paziente_mw;
                         resource.IDENTIFICATIVO_PRIVATO.Identificativo = patient.IDENTIFICATIVO_PRIVATO.Identificativo;
@@ -2030,8 +2033,11 @@ namespace MilleImporter
                                 str_Status = AddTo_IMP_4_REPORTS(resource, status, statusNote);
                             }
                             values[reportIdColumIndex] = str_Status;
-                            sb.Append("(").Append(string.Join(", ", values)).Append("), ");
-                            newInsert++;
+                            if (!status.Equals(ResourceStatus.SCARTATO))
+                            {
+                                sb.Append("(").Append(string.Join(", ", values)).Append("), ");
+                                newInsert++;
+                            }
                         }
                         else
                         {
@@ -2060,7 +2066,7 @@ namespace MilleImporter
                     }
                     sb.Length -= 2;
                     // Aggiunta della clausola di return per le righe processate
-                    if (newInsert > 0 && !status.Equals(ResourceStatus.SCARTATO))
+                    if (newInsert > 0 && !initialStatus.Equals(ResourceStatus.SCARTATO))
                     {
                         sb.Append(" RETURNING rowid");
                         using (DbConnection conn = milledb.ProviderFactory.CreateConnection())
@@ -2072,7 +2078,7 @@ namespace MilleImporter
                                 select.CommandText = sb.ToString();
                                 using (DbDataReader rdr = select.ExecuteReader())
                                 {
-                                    if (status.Equals(ResourceStatus.SOSPESO))
+                                    if (initialStatus.Equals(ResourceStatus.SOSPESO))
                                     {
                                         List<string> rowids = new List<string>();
                                         while (rdr.Read())
