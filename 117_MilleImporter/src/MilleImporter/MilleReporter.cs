@@ -999,6 +999,7 @@ namespace MilleImporter
                     {
                         // GetUniqueFilename keeps an earlier archive for the same type and date
                         // from being overwritten.
+                        Directory.CreateDirectory(defaultPath);
                         File.WriteAllBytes(Tools.GetUniqueFilename(Path.Combine(defaultPath, defaultFileName)), pdfBytes);
                     }
                     else
