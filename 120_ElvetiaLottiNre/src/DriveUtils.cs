@@ -11,7 +11,7 @@ namespace Elvetia.LottiNre
         /// because SetLastError is set.
         /// </summary>
         [DllImport("kernel32.dll", EntryPoint = "GetVolumeInformation", CharSet = CharSet.Auto, SetLastError = true)]
-        static extern Int64 GetVolumeInformation(
+        static extern Int32 GetVolumeInformation(
            string PathName,
            StringBuilder VolumeNameBuffer,
            UInt32 VolumeNameSize,
