@@ -333,17 +333,17 @@ namespace Elvetia.LottiNre
                         o.Nre = "";
                     }
                     rimaste += (o.TotNre - o.N);
-                    lotto.AppendChild(doc.CreateElement("regione", o.CodRegione));
-                    lotto.AppendChild(doc.CreateElement("raggruppamento", o.CodRagLotto));
-                    lotto.AppendChild(doc.CreateElement("identificativo", o.IdentificativoLotto));
-                    lotto.AppendChild(doc.CreateElement("codice", o.CodLotto));
-                    lotto.AppendChild(doc.CreateElement("data", o.Data.ToString("yyyy-MM-dd hh:mm:ss")));
-                    lotto.AppendChild(doc.CreateElement("min", Convert.ToString(o.MinProtocollo)));
-                    lotto.AppendChild(doc.CreateElement("max", Convert.ToString(o.MaxProtocollo)));
-                    lotto.AppendChild(doc.CreateElement("totali", Convert.ToString(o.TotNre)));
-                    lotto.AppendChild(doc.CreateElement("erogati", Convert.ToString(o.N)));
-                    lotto.AppendChild(doc.CreateElement("NRE", o.Nre));
-                    lotto.AppendChild(doc.CreateElement("sDataUpd", o.DataUpd.ToString("yyyy-MM-dd hh:mm:ss")));
+                    lotto.AppendChild(CreaElementoTesto(doc, "regione", o.CodRegione));
+                    lotto.AppendChild(CreaElementoTesto(doc, "raggruppamento", o.CodRagLotto));
+                    lotto.AppendChild(CreaElementoTesto(doc, "identificativo", o.IdentificativoLotto));
+                    lotto.AppendChild(CreaElementoTesto(doc, "codice", o.CodLotto));
+                    lotto.AppendChild(CreaElementoTesto(doc, "data", o.Data.ToString("yyyy-MM-dd hh:mm:ss")));
+                    lotto.AppendChild(CreaElementoTesto(doc, "min", Convert.ToString(o.MinProtocollo)));
+                    lotto.AppendChild(CreaElementoTesto(doc, "max", Convert.ToString(o.MaxProtocollo)));
+                    lotto.AppendChild(CreaElementoTesto(doc, "totali", Convert.ToString(o.TotNre)));
+                    lotto.AppendChild(CreaElementoTesto(doc, "erogati", Convert.ToString(o.N)));
+                    lotto.AppendChild(CreaElementoTesto(doc, "NRE", o.Nre));
+                    lotto.AppendChild(CreaElementoTesto(doc, "sDataUpd", o.DataUpd.ToString("yyyy-MM-dd hh:mm:ss")));
                     string xvalido = (valido == true) ? "true" : "false";
                     lotto.SetAttribute("valido", xvalido);
                     root.AppendChild(lotto);
@@ -467,6 +467,13 @@ namespace Elvetia.LottiNre
         /// When no name is given, the file is LottiNRE.db3. Without a path, the name is used as
         /// given and resolves relative to the current directory.
         /// </summary>
+        private static XmlElement CreaElementoTesto(XmlDocument doc, string nome, string valore)
+        {
+            XmlElement elemento = doc.CreateElement(nome);
+            elemento.InnerText = valore ?? "";
+            return elemento;
+        }
+
         private string GetConnection()
         {
             string nome = string.IsNullOrEmpty(this.Nome) ? "LottiNRE.db3" : this.Nome;
@@ -579,14 +586,14 @@ namespace Elvetia.LottiNre
                     {
                         return false;
                     }
-                    totNre = 1000000000;
+                    totNre = 10000;
                     break;
                 case "3":
                     if (len != 4)
                     {
                         return false;
                     }
-                    totNre = 1000000000;
+                    totNre = 100000;
                     break;
                 case "4":
                     if (len != 0)
