@@ -18,7 +18,7 @@ namespace Elvetia.LottiNre.regionalizzazioni {
 
         public override RichiestaLottoServiceReference.LottoRicevutaNRE PrendiLotto(string cfMedico, string codAslAss, string identificativoLotto, string nomeServizio, string passwordServizio, string fingerprintProduttore = "", string versioneLotto = "", string cfAssistito = "") {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-            nreRichiestaLottoPort RichiestaLottoService = new nreRichiestaLottoPort();
+            NreRichiestaLottoWebReference.nreRichiestaLottoPort RichiestaLottoService = new NreRichiestaLottoWebReference.nreRichiestaLottoPort();
             string urlServizio = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("client.servizioNre", "endpoint.RichiestaLotto", codAslAss);
             if (String.IsNullOrEmpty(urlServizio))
                 urlServizio = "https://nreservices.regione.basilicata.it/servizionre_teltaza/cgi-bin/ws_richiesta_lotto";
