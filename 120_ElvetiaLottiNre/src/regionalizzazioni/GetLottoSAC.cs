@@ -71,11 +71,11 @@ namespace Elvetia.LottiNre.regionalizzazioni
                                         "mw_gate",
                                         "Evralia_Demat_Millelight", codRegione)))
             {
-                // If the key is missing, the cast value is null and Equals throws. PrendiLotto
+                // If the key is missing, the cast value is null and the flag is false. PrendiLotto
                 // reports any exception from this setup as code -8.
                 bool Cert_store_location_for_local_debug =
-                            ((string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate",
-                            "Cert_store_location_for_local_debug", codRegione)).Equals("1");
+                            "1".Equals((string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate",
+                            "Cert_store_location_for_local_debug", codRegione));
 
                 string Evralia_Certificate_SerialNumber = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate",
                     "Evralia_Certificate_SerialNumber", codRegione);
