@@ -71,8 +71,8 @@ namespace PelleRa.InvioSarServiceReference {
                 + "<soapenv:Body>"
                 + "<inv:inviaFileSanita>"
                 + "<inviaFileSanitaRequest>"
-                + "<Parametri nomeFileAllegato=\"" + "\">"
-                + "<Utenza telematico1=\"" + "\" telematico2=\"" + "\" telematico3 =\"" + "\" utenteMMG=\"" + "\" prodottoCME = \"" + userInfo.ProdottoCME + "\" versioneAddOn = \"" + userInfo.VersioneAddOn + "\"" + " />"
+                + "<Parametri nomeFileAllegato=\"" + parametri.nomeFileAllegato + "\">"
+                + "<Utenza telematico1=\"" + parametri.telematico1 + "\" telematico2=\"" + parametri.telematico2 + "\" telematico3 =\"" + parametri.telematico3 + "\" utenteMMG=\"" + "\" prodottoCME = \"" + userInfo.ProdottoCME + "\" versioneAddOn = \"" + userInfo.VersioneAddOn + "\"" + " />"
                 + "</Parametri>"
                 + "<inviaFileSanita>" + System.Convert.ToBase64String(zipAttachment) + "</inviaFileSanita>"
                 + "</inviaFileSanitaRequest>"
@@ -82,10 +82,10 @@ namespace PelleRa.InvioSarServiceReference {
 
             string xmlResponse = null;
 
-            // The envelope goes to disk first and the bytes sent are read back from that file, so
-            // the logged request matches what was posted. WriteAllText writes UTF-8 without a BOM.
+            // The envelope goes to disk first; the bytes sent and the logged request both come from
+            // this call's envelope. WriteAllText writes UTF-8 without a BOM.
             System.IO.File.WriteAllText(tracciato, content);
-            var data = System.IO.File.ReadAllBytes(tracciato);
+            var data = new System.Text.UTF8Encoding(false).GetBytes(content);
             using (var stream = request.GetRequestStream())
             {
                 stream.Write(data, 0, data.Length);
@@ -98,7 +98,7 @@ namespace PelleRa.InvioSarServiceReference {
                 // below only sees other non-error codes.
                 using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse())
                 {
-                    if (TraceExtension.TraceExtension.XmlRequest != null) DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(System.IO.File.ReadAllText(tracciato), Constants.DEBUG_EXTERNAL_CONNECTION_TYPE, Constants.DEBUG_MESSAGE_COMPONENT, "LABPS", false);
+                    if (TraceExtension.TraceExtension.XmlRequest != null) DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(content, Constants.DEBUG_EXTERNAL_CONNECTION_TYPE, Constants.DEBUG_MESSAGE_COMPONENT, "LABPS", false);
 
 
                     if (webResponse != null)
