@@ -77,9 +77,6 @@ namespace PelleRa
 
                 msg = StringProtection.Decode(10254) + exres;
 
-                // The prescription payload is written to the log at Error level on every
-                // successful send.
-                _log.Error(EP.Data);
                 LACN.Barcode NRE = CreateImage(EP.Data);
 
                 // Runs only after InvioRicette returns, so no comment is stored when the send
