@@ -52,11 +52,11 @@ namespace PelleRa
 
         private void InizializzaEsitoFlussi(string codiceFiscale, string codiceAsl)
         {
-            // Without card data the dialog is asked to close, but the lines below still run.
+            // Without card data the service is not set up and the dialog is closed when it loads.
             if (!LeggiDatiCardAccesso(codiceFiscale))
             {
                 MessageBox.Show("Non è stata trovata la SmartCard di accesso per il Genio SARC/NORLEBEX", "Errore");
-                this.Close();
+                return;
             }
 
             MainNorlebex = new Main();
@@ -99,6 +99,12 @@ namespace PelleRa
 
         private void frmEsitoFlussi_Load(object sender, EventArgs e)
         {
+            if (MainNorlebex == null)
+            {
+                this.Close();
+                return;
+            }
+
             this.Cursor = Cursors.WaitCursor;
             try
             {
