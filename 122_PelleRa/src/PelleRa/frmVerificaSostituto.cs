@@ -63,11 +63,10 @@ namespace PelleRa {
 
     private void InizializeServicesNORLEBEX(string codiceFiscaleMedico, string codiceAslMedico) {
 
-      // Close does not stop this method, so initialisation continues below even when card data is
-      // missing.
+      // Without card data the services are not set up and the form is closed when it loads.
       if (!GetCardData(codiceFiscaleMedico)) {
         System.Windows.Forms.MessageBox.Show("Operazione non consentita!", Utility.alert_header);
-        this.Close();
+        return;
       }
 
       // Inizializza Configurazione iniziale di NORLEBEX
@@ -109,6 +108,10 @@ namespace PelleRa {
     #endregion Codice gestione Card
 
     private void frmVerificaSostituto_Load(object sender, EventArgs e) {
+      if (objMain == null) {
+        this.Close();
+        return;
+      }
       this.Cursor = Cursors.WaitCursor;
       try {
         AbilitaVerificaPuntuale(user.Tipo == TipoUtente.MedicoAssistenza);
