@@ -276,6 +276,10 @@ namespace DradeVia
                                     ssoManager.ChangePwd(ssoEmail, newPass, ssoCode, WebProxy);
                                     closeDlg = true;
                                 }
+                                else
+                                {
+                                    replay = true;
+                                }
                                 #endregion
                             }
                             catch (Exception exc)
@@ -422,6 +426,11 @@ namespace DradeVia
 
             bool succeeded = false;
             codeAuthType = AuthType.Local;
+            if (!DradeViaExtensionMethod.IsNoCloud(user) && !CheckLoginAttempts(user, out string attemptsMsg))
+            {
+                errMsg = attemptsMsg;
+                return null;
+            }
             if (!string.IsNullOrWhiteSpace(ssoEmail) || DradeViaExtensionMethod.IsNoCloud(user))
             {
                 succeeded = Authenticate(user, ssoEmail, ((INorvatecUser)user).Username, password, out codeAuthType, out errMsg);
@@ -584,7 +593,11 @@ namespace DradeVia
         {
             try
             {
-                SaveLocalPassword(user, newPassword);
+                if (!SaveLocalPassword(user, newPassword))
+                {
+                    errMsg = Strings.StringTable.Get(1527595652 >> 2 ^ 381897439);
+                    return false;
+                }
                 errMsg = string.Empty;
                 LogHelper.LogInfo(Strings.StringTable.Get(-2142949464 ^ -2142947948), null, "");
                 return true;
@@ -755,7 +768,13 @@ namespace DradeVia
             }
             else if (reachable)
             {
-                SaveAuthType(user, AuthType.Cloud, false, ssoEmail);
+                try
+                {
+                    SaveAuthType(user, AuthType.Cloud, false, ssoEmail);
+                }
+                catch (Exception)
+                {
+                }
             }
             return token;
         }
