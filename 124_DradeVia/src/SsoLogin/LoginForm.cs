@@ -160,7 +160,7 @@ namespace SsoLogin
             this.resetGrid.Left = 0;
             // The group title holds the selected user's first name in title case followed by the
             // surname in upper case.
-            gChangePassword.Text = "Cambio password per l'utente " + System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(((INorvatecUser)this.GetCurrentUser())?.Nome?.ToLower()) + " " + ((INorvatecUser)this.GetCurrentUser())?.Cognome?.ToUpper();
+            gChangePassword.Text = "Cambio password per l'utente " + System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(((INorvatecUser)this.GetCurrentUser())?.Nome?.ToLower() ?? String.Empty) + " " + ((INorvatecUser)this.GetCurrentUser())?.Cognome?.ToUpper();
             txtNew.Select();
             cancelButton.Text = "Indietro";
         }
