@@ -300,6 +300,7 @@ namespace Eu.Teltaza.MilleCommons.SISS
                 string methodName, string forcedBaseUrl, DelegateLogHelper delegateLogHelper = null, byte[] file = null, bool returnRawResponse = false)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            ServicePointManager.ServerCertificateValidationCallback -= new RemoteCertificateValidationCallback(TrustingCallBack);
             ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(TrustingCallBack);
             List<HttpStatusCode> oRetryResults = new List<HttpStatusCode>() { HttpStatusCode.BadGateway, HttpStatusCode.InternalServerError, HttpStatusCode.RequestTimeout, HttpStatusCode.GatewayTimeout };
             string baseUrl = forcedBaseUrl;
@@ -437,6 +438,7 @@ namespace Eu.Teltaza.MilleCommons.SISS
                 string methodName, string forcedBaseUrl, DelegateLogHelper delegateLogHelper = null, byte[] file = null)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+            ServicePointManager.ServerCertificateValidationCallback -= new RemoteCertificateValidationCallback(TrustingCallBack);
             ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(TrustingCallBack);
             List<HttpStatusCode> oRetryResults = new List<HttpStatusCode>() { HttpStatusCode.BadGateway, HttpStatusCode.InternalServerError, HttpStatusCode.RequestTimeout, HttpStatusCode.GatewayTimeout };
             string baseUrl = forcedBaseUrl;
