@@ -1018,9 +1018,12 @@ namespace Elvetia.NORVATEC.Gate
             {
                 LogError("DEMAT_EMILIA_ROMAGNA - SendDematCancellation: " + exc.Message, exc, "");
 
-                // Unlike the send path, XmlRequest is read here without a null check.
-                LoggerObject lo = new LoggerObject(TraceExtension.TraceExtension.XmlRequest.InnerXml, parametri.cfMedico, utenteCorrente.CodiceRegione);
-                _loggerCanc.Error(lo, exc);
+                // As in the send path, the request XML is logged only if the trace extension captured it.
+                if (TraceExtension.TraceExtension.XmlRequest != null)
+                {
+                    LoggerObject lo = new LoggerObject(TraceExtension.TraceExtension.XmlRequest.InnerXml, parametri.cfMedico, utenteCorrente.CodiceRegione);
+                    _loggerCanc.Error(lo, exc);
+                }
 
                 if (exc.Message != null)
                 {
