@@ -327,7 +327,7 @@ namespace LACN
         /// </summary>
         private string TrattaDato(string Dato)
         {
-            return Dato.Replace("à", "a'").
+            return (Dato ?? "").Replace("à", "a'").
                 Replace("ò", "o'").
                 Replace("è", "e'").
                 Replace("é", "e'").
