@@ -1,5 +1,6 @@
 using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace LACN
 {
@@ -35,7 +36,7 @@ namespace LACN
                 fastZip.UseZip64 = UseZip64.Off;
             }
 
-            fastZip.CreateZip(Zipfilename, floder, false, file);
+            fastZip.CreateZip(Zipfilename, floder, false, @"(^|[\\/])" + Regex.Escape(file).Replace(";", @"\;") + "$");
             #endregion ZipFile (no-password)
         }
         public static void ZipFile(string filename, string zipfilename, string password)
@@ -46,7 +47,7 @@ namespace LACN
             string file = Path.GetFileName(filename);
             FastZipEvents evt = null;
             // This variant leaves UseZip64 at the library default.
-            new FastZip(evt) { Password = password }.CreateZip(zipfilename, folder, false, file);
+            new FastZip(evt) { Password = password }.CreateZip(zipfilename, folder, false, @"(^|[\\/])" + Regex.Escape(file).Replace(";", @"\;") + "$");
             #endregion ZipFile (password)
         }
     }
