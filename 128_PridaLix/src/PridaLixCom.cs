@@ -1296,12 +1296,16 @@ namespace PridaLix
                         oscurato = GetOscuramentoFSE(oscurato, IdMwPatient.GetIdMw(idPaziente).IdStr, paziente.IDTitolare.IdStr);
                         risultatoInvio = AggiornaVaccino(immuReference, vaccino, inoculatore1, categoriaRischioSani, categoriaRischioCondizione, lotto, expiryDate, paziente, oscurato, gravidanza,
                             siteInoculo, viaDiSomministrazione, dataEsecuzione, aicFarmaco);
+                        if (string.IsNullOrEmpty(risultatoInvio))
+                        {
+                            immuReference.ImmuCheckData = string.Empty;
+                        }
                         break;
                     default:
                         return "OK";
                 }
                 // The JSON list is saved whether or not the send succeeded. The error text and the
-                // new fingerprint are stored with it.
+                // fingerprint, cleared after a failed update so it is sent again, are stored with it.
                 AggiornaListaVacciniPaziente(reference, vaccino, categoria);
 
                 // An empty result means neither success nor a recognised duplicate. The error text
@@ -1891,7 +1895,7 @@ namespace PridaLix
 
             try
             {
-                using (FileStream fs = new FileStream(filenameExcel, FileMode.Open))
+                using (FileStream fs = new FileStream(filenameExcel, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     using (ZipArchive zip = new ZipArchive(fs, ZipArchiveMode.Read))
                     {
@@ -1922,18 +1926,19 @@ namespace PridaLix
                                 Dictionary<int, string> dictionaryIndexValue = new Dictionary<int, string>();
                                 XDocument xdoc = XDocument.Parse(xmlSharedStringsContent);
                                 int count = 0;
-                                foreach (XElement el in xdoc.Descendants().Where(p => p.Name.LocalName.Equals("t")))
+                                foreach (XElement el in xdoc.Descendants().Where(p => p.Name.LocalName.Equals("si")))
                                 {
-                                    // Shared strings are numbered in order of their <t> elements,
-                                    // starting at 0. Angle brackets are escaped before the text is
-                                    // put back into XML.
-                                    dictionaryIndexValue.Add(count++, el.Value.Replace("<", "&lt;").Replace(">", "&gt;"));
+                                    // Shared strings are numbered in order of their <si> elements,
+                                    // starting at 0, joining the text of all their runs. Ampersands
+                                    // and angle brackets are escaped before the text is put back
+                                    // into XML.
+                                    dictionaryIndexValue.Add(count++, string.Concat(el.Descendants().Where(p => p.Name.LocalName.Equals("t")).Select(p => p.Value)).Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;"));
                                 }
                                 foreach (KeyValuePair<int, string> kvp in dictionaryIndexValue)
                                 {
-                                    // Each index cell "<v>n</v>" is replaced with an inline
-                                    // string. "<v>0</v>" becomes "<is><t>first string</t></is>".
-                                    xmlString = xmlString.Replace(string.Format("<v>{0}</v>", kvp.Key), "<is><t>" + kvp.Value + "</t></is>");
+                                    // Each shared-string cell (t="s") "<v>n</v>" is replaced with an
+                                    // inline string. "<v>0</v>" becomes "<is><t>first string</t></is>".
+                                    xmlString = Regex.Replace(xmlString, @"(<c\b[^>]*\bt=""s""[^>]*>)<v>" + kvp.Key + "</v>", m => m.Groups[1].Value + "<is><t>" + kvp.Value + "</t></is>");
                                 }
                             }
                         }
