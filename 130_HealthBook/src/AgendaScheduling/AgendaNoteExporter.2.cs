@@ -216,9 +216,20 @@ namespace AgendaScheduling
 
             Hl7.Fhir.Serialization.FhirJsonParser jp = new Hl7.Fhir.Serialization.FhirJsonParser();
             sPayload = response.Content;
-            // Parse throws if the content is not a valid Bundle, for example when the call failed
-            // and returned an error body or nothing.
-            foreach (var entry in jp.Parse<Bundle>(sPayload).Entry)
+            // When the content is not a valid Bundle, for example when the call failed and
+            // returned an error body or nothing, the parse error is stored and an empty string
+            // is returned.
+            Bundle bundle;
+            try
+            {
+                bundle = jp.Parse<Bundle>(sPayload);
+            }
+            catch (System.Exception ex)
+            {
+                ex4abTThaf = ex.Message;
+                return sReturn;
+            }
+            foreach (var entry in bundle.Entry)
             {
                 // Entries of other resource types in the bundle are skipped; only Location entries
                 // become XML elements.
