@@ -206,8 +206,9 @@ namespace AgendaScheduling
             oParams.Add("start", new FhirDateTime(sDate));
             oParams.Add("end", new FhirDateTime(sDate));
             oParams.Add("actor", new ResourceReference("Location/" + sNoteBookID));
-            // With the default empty practitioner this becomes the bare reference "Practitioner/".
-            oParams.Add("agent", new ResourceReference("Practitioner/" + sFHIRRefPractitioner));
+            // With the default empty practitioner no agent parameter is sent.
+            if (!string.IsNullOrEmpty(sFHIRRefPractitioner))
+                oParams.Add("agent", new ResourceReference("Practitioner/" + sFHIRRefPractitioner));
 
 
             if (iUseFhirClient != 0)
@@ -369,7 +370,7 @@ namespace AgendaScheduling
             if (iMode == 0)
             {
 
-                sPath = "/Appointment/${appointmentID}";
+                sPath = "/Appointment/{appointmentID}";
                 RestClient oClient = CreateClient(W1Has0bI6Q, sJWTToken, 60000);
                 RestRequest oRequest = new RestRequest();
                 oRequest.Method = Method.Post;
