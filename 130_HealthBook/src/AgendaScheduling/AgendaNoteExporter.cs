@@ -195,8 +195,8 @@ namespace AgendaScheduling
                     {
                         tokenType = tokenParam.Value.ToString();
                     }
-                    // ResponseUri may be null when no response arrived, which would throw here.
-                    var responseUri = response.ResponseUri.ToString();
+                    // ResponseUri may be null when no response arrived.
+                    var responseUri = response.ResponseUri?.ToString();
                     var responseContent = response.Content;
                     var hl7direction = "";
                     if (isHl7Request)
