@@ -265,7 +265,7 @@ namespace HealthBook.Forms
             {
                 if (e.ColumnIndex == ((DataGridView)sender).Columns["DataDecesso"].Index)
                 {
-                    ((DataGridView)sender).Rows[e.RowIndex].Cells[e.ColumnIndex].Value = ((Morte)((DataGridView)sender).Rows[e.RowIndex].Cells["Decesso"].Value).Data.ToShortDateString();
+                    e.Value = ((Morte)((DataGridView)sender).Rows[e.RowIndex].Cells["Decesso"].Value).Data.ToShortDateString();
                 }
             }
             catch (Exception ex)
