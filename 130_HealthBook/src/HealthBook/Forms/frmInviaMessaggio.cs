@@ -49,9 +49,8 @@ namespace HealthBook.Forms
 
         private void btnInvia_Click(object sender, EventArgs e)
         {
-            // Runs in both modes: the pickers are hidden in single-patient mode but keep their
-            // values, so an inverted range still blocks the send there.
-            if (DateTime.Compare(dtNotificationDataFine.Value, dtNotificationDataInizio.Value) < 0)
+            // Runs only in broadcast mode: the pickers are hidden and unused in single-patient mode.
+            if (string.IsNullOrEmpty(_idPaziente) && DateTime.Compare(dtNotificationDataFine.Value, dtNotificationDataInizio.Value) < 0)
             {
                 System.Windows.Forms.MessageBox.Show("Attenzione: la data di fine deve essere successiva alla data di inizio.", SalutePersonale.programName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
