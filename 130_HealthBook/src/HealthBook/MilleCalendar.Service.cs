@@ -341,7 +341,7 @@ namespace HealthBook
                 sOperationPostfix = sOperation + "_" + sOptionalPostFix;
             }
 
-            if (sJSON != "")
+            if (!string.IsNullOrEmpty(sJSON))
             {
                 string sJSONWithRoot = AddRootToJSON(sJSON);
 
