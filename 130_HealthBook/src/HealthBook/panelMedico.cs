@@ -551,6 +551,8 @@ namespace HealthBook
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     this.Cursor = Cursors.WaitCursor;
+                    try
+                    {
 
                     MilleLocation l = frm.Ambulatorio;
                     // The practitioner id comes from the JWT and the organization from the local
@@ -566,7 +568,7 @@ namespace HealthBook
 
                     l = s.LocationCreate(l, _mmgAuth.JwtToken);
                     // A null result adds nothing and shows no message. The cursor is reset in
-                    // either case, but only if no exception escapes.
+                    // either case.
                     if (l != null)
                     {
                         dgvAmbulatori.DataSource = null;
@@ -580,7 +582,16 @@ namespace HealthBook
                 
                     }
 
-                    this.Cursor = Cursors.Default;
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("Errore durante l'aggiunta dell'ambulatorio: " + ex.Message, SalutePersonale.programName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        Logger.Error(ex);
+                    }
+                    finally
+                    {
+                        this.Cursor = Cursors.Default;
+                    }
 
                 }
             }
