@@ -715,7 +715,7 @@ namespace HealthBook
                             if (filenameWithoutPath.Length > 60)
                                 filenameWithoutPath = filenameWithoutPath.Substring(0, 60);
 
-                            var descrAllegato = AggiungiAllegato(_pazienteMw.IdMw.IdEsa, localfilename, filenameWithoutPath);
+                            var descrAllegato = _pazienteMw != null ? AggiungiAllegato(_pazienteMw.IdMw.IdEsa, localfilename, filenameWithoutPath) : null;
 
                             if (descrAllegato != null)
                             {
@@ -1971,6 +1971,8 @@ namespace HealthBook
         private bool _sortDirection;
         private void dataGridView_pendenze_ColumnHeaderMouseClick_1(object sender, DataGridViewCellMouseEventArgs e)
         {
+            if (dataGridView_pendenze.Columns[e.ColumnIndex] is DataGridViewButtonColumn)
+                return;
             if (e.ColumnIndex == _previousIndex)
             {
                 _sortDirection = !_sortDirection;
