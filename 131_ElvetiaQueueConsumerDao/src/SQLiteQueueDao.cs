@@ -667,7 +667,8 @@ namespace Elvetia.Queue.Consumer.Dao
                 }
 
 
-                filters.Add(this.CreateSQLFilter(dates, "date_send"));
+                if (dates.Count > 0)
+                    filters.Add(this.CreateSQLFilter(dates, "date_send"));
             }
 
             if (SubTypes != null && SubTypes.Count > 0)
@@ -1027,13 +1028,13 @@ namespace Elvetia.Queue.Consumer.Dao
             using (var Connection = this.CreateConnection())
             {
 
-                string SQL_ACTIVE = "delete from app_queue where (strftime('%d','now') - strftime('%d',date_ins)) > @D";
+                string SQL_ACTIVE = "delete from app_queue where (julianday('now','localtime') - julianday(date_ins)) > @D";
 
                 using (var dbCmd = Connection.CreateCommand())
                 {
                     dbCmd.CommandText = SQL_ACTIVE;
-                    dbCmd.Parameters.Add(this.CreateParameter(dbCmd, "@D", System.Data.DbType.String));
-                    dbCmd.Parameters["@D"].Value = day.ToString();
+                    dbCmd.Parameters.Add(this.CreateParameter(dbCmd, "@D", System.Data.DbType.Int32));
+                    dbCmd.Parameters["@D"].Value = day;
                     dbCmd.ExecuteNonQuery();
                 }
             }
