@@ -226,6 +226,7 @@ namespace SyncClient
         public Beans.PazienteNet GetPatientToSync()
         {
             Beans.PazienteNet toRet = null;
+            mutexSync.WaitOne();
             try
             {
                 // Returns null when the queue is empty; callers must treat null as "nothing left".
@@ -236,6 +237,7 @@ namespace SyncClient
             {
                 logger.Error(this, ex);
             }
+            mutexSync.ReleaseMutex();
             return toRet;
         }
 
