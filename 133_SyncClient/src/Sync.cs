@@ -443,7 +443,11 @@ namespace SyncClient
                 {
                     mproxy = proxy;
                 }
-                SyncUtils.logCall(url.Replace(_header.Target, ""), postData, cdt_start, false, false);
+                SyncMLHCred logCred = _header.Credential;
+                _header.Credential = null;
+                string logData = JsonConvert.SerializeObject(_request, serializerSettings);
+                _header.Credential = logCred;
+                SyncUtils.logCall(url.Replace(_header.Target, ""), logData, cdt_start, false, false);
                 string ret = client.HttpPost(url, postData, UserAgent, bodyauth, null, timeOut, mproxy);
                 SyncUtils.logCall(url.Replace(_header.Target, ""), ret, cdt_start, true, false);
 
