@@ -280,13 +280,15 @@ namespace SyncClient
                     try
                     {
                         // The parameters are rebuilt on every pass. appQueueIds is taken from the
-                        // full download and is not reduced when patient rows are removed.
+                        // full download and loses the ids of any patient whose rows are removed.
                         json_par = new JObject();
                         json_par.Add("0", GetJsonConnectionParameters(true, user_rrs, user_cf));
                         json_par.Add("1", JToken.FromObject(appQueueIds));
                         json_par.Add("2", true);
                         json_par.Add("3", new_status);
                         saveBeanSuccess = SaveFromCloudPrescriptions(listOfObj, json_par, timeout);
+                        if (!saveBeanSuccess)
+                            throw new Exception("SaveFromCloudPrescriptions failed");
                     }
                     catch (MilleBridge.Exceptions.MissingPatientException mpEx)
                     {
@@ -303,6 +305,7 @@ namespace SyncClient
                         // left out.
                         idStrMissingPatients.Add(mpEx.PatientCode.IdStr);
                         listOfObj = RemovePatientObjectFromList(listOfObj, mpEx.PatientCode);
+                        appQueueIds.RemoveAll(id => aqList.Any(a => Guid.Parse(a.id) == id && a.patient_id == mpEx.PatientCode.IdEsa));
                     }
                 }
 
