@@ -232,9 +232,8 @@ namespace MilleMessage
                 // optionValues is not empty.
                 AddOrUpdateWizardAction(actionType, optionName, "", optionValues.First().Key, "N.D.", execActionEvenIfRadioNotChecked);
             }
-            // This passes the option value, whereas the CheckedChanged handler passes the radio
-            // Text, which is the key.
-            OnSelectedIndexChanged?.Invoke(thisControl, initialCheckedValue);
+            // This passes the radio Text, which is the key, as the CheckedChanged handler does.
+            OnSelectedIndexChanged?.Invoke(thisControl, initialText);
 
             pnlBody.Controls.Add(thisControl);
             _nextControlTop += thisControl.Height + CONTROLS_BOTTOM_PADDING;
@@ -317,11 +316,10 @@ namespace MilleMessage
             };
             thisControl.EnabledChanged += (sender, e) =>
             {
-                // On re-enable, the value is stored in the invariant DateTime.ToString format, not
-                // in the "yyyy-MM-dd" format used elsewhere, and it is stored even when the
-                // checkbox is cleared.
+                // On re-enable, the value is stored as "yyyy-MM-dd", or as an empty string when
+                // the checkbox is cleared.
                 if (thisControl.Enabled)
-                    AddOrUpdateWizardAction(actionType, optionName, thisControl.Value.ToString(CultureInfo.InvariantCulture), label, thisControl.Value.ToString(CultureInfo.InvariantCulture), execActionEvenIfFieldEmpty);
+                    AddOrUpdateWizardAction(actionType, optionName, thisControl.Checked ? thisControl.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : string.Empty, label, thisControl.Checked ? thisControl.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : string.Empty, execActionEvenIfFieldEmpty);
                 else
                     RemoveWizardAction(actionType, optionName);
             };
@@ -437,9 +435,9 @@ namespace MilleMessage
                 }
                 _wizardEnqueuedActions.TryGetValue(actionKey, out string wizardAction);                
                 // The recorded value is split on "§" and indexed by the field's position. A
-                // recorded value with fewer parts than fieldNames throws an out-of-range error,
-                // and a null value leaves the text null.
-                txtCredentialsField.Text = wizardAction?.Split(new string[] { "§" }, StringSplitOptions.None)[fieldNames.IndexOf(fieldName)];
+                // field with no matching part, or a null value, leaves the text null.
+                string[] recordedParts = wizardAction?.Split(new string[] { "§" }, StringSplitOptions.None);
+                txtCredentialsField.Text = recordedParts != null && fieldNames.IndexOf(fieldName) < recordedParts.Length ? recordedParts[fieldNames.IndexOf(fieldName)] : null;
 
                 // For the "sogei" credentials, an empty username defaults to userCf.
                 if ("sogei".Equals(idCredenziali) && "Nome utente".Equals(fieldName) && string.IsNullOrWhiteSpace(txtCredentialsField.Text))
