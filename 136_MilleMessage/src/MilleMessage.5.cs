@@ -446,7 +446,7 @@ namespace MilleMessage
         {
             // The expected format is "ACTION=p1§p2". A string without '=' makes kv[1] throw, and
             // an unknown action name throws an exception.
-            var kv = requestedAction.Split('=');
+            var kv = requestedAction.Split(new[] { '=' }, 2);
             string action = kv[0];
             var actionParameters = kv[1].Split('§');
 
