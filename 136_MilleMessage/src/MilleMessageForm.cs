@@ -622,7 +622,7 @@ namespace MilleMessage
                             // are removed so they don't reach the summary or get saved.
                             if (!credentials.Select(c => c.addonCode).Contains(credentialsKey))
                             {
-                                RemoveWizardAction(WizardAction.SALVA_CREDENZIALI, credentialsKey);
+                                RemoveWizardAction(a.Key);
                             }
                         });
 
