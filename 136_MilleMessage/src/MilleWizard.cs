@@ -463,7 +463,7 @@ namespace MilleMessage
                     var userComment = CultureInfo.InvariantCulture.TextInfo.ToTitleCase(userAttributes["nomeuser"]?.ToLower() ?? string.Empty) + " " + userAttributes["cognomeuser"]?.ToUpper() + " (" + userAttributes["ut_cf"] + ") (" + userAttributes["userid"] + ") ";
 
                     var insertStatementLogAccessi = $"INSERT INTO log_accessi (userid, cognome, nome, cf, esito, macchina_id, nome_computer, operazione, descrizione, fail_code, applicazione) VALUES" +
-                        $" ({ToQuote(_dataManager.User.IdMw.IdStr)}, {ToQuote(_dataManager.User.Cognome)}, {ToQuote(_dataManager.User.Nome)}, {ToQuote(_dataManager.User.CodiceFiscale)}, {ToQuote(esito)}, {ToQuote(milleMachineCode)}, {ToQuote(userComputerName)}," +
+                        $" ({ToQuote(_dataManager?.User?.IdMw?.IdStr)}, {ToQuote(_dataManager?.User?.Cognome)}, {ToQuote(_dataManager?.User?.Nome)}, {ToQuote(_dataManager?.User?.CodiceFiscale)}, {ToQuote(esito)}, {ToQuote(milleMachineCode)}, {ToQuote(userComputerName)}," +
                         $" 'NEW_USER', {ToQuote(userComment)}, {ToQuote(failCode)}, 'WIZARD')";
                     milleDbStorageLog.SqlExecute(insertStatementLogAccessi);
 
