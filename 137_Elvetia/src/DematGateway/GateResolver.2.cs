@@ -324,9 +324,11 @@ namespace DematGateway
             else if(queueParameters.ContainsKey(chiaveCredenzialiValida))
             {
                 Beans.User intestatario = ResolveUser(gateParameters);
-                // ResolveUser can return null, and this line would then throw a
-                // NullReferenceException to the caller, because this method has no catch.
-                credenziali = DEMAT_client.Rml60V04i(queueParameters, idCredenziali, intestatario.CodiceFiscale);
+                // ResolveUser can return null, and the credentials then stay null.
+                if (intestatario != null)
+                {
+                    credenziali = DEMAT_client.Rml60V04i(queueParameters, idCredenziali, intestatario.CodiceFiscale);
+                }
             }
             else
             {
