@@ -165,6 +165,7 @@ namespace Elvetia.NORVATEC.DematClient
                     if (ret != null)
                     {
                         ret.Close();
+                        dematInstance = null;
                     }
                     ret = DEMAT_client.GetDematInstance(assemblyFullyQualifiedName, fileName, Elvetia.NORVATEC.Contract.GlobalsNorvatec.PluginPathDir, projectId, regioneId); // LAVORO // carica il dll tramite la DLL delegata
                     if (ret != null)
