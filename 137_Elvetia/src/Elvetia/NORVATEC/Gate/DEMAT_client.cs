@@ -613,10 +613,10 @@ namespace Elvetia.NORVATEC.Gate
                     if (nre == string.Empty && !ManagerProxy.getInstance().DebugMessageManager.ShowWarningAndAskConfirmationToExit("ATTENZIONE: terminati NRE disponibili su questa postazione." + Environment.NewLine
                             + "L'impegnativa corrente non è stata inviata." + Environment.NewLine + Environment.NewLine + "Scaricare lotto NRE.", string.Empty, string.Empty, true))
                     {
-                        nre = "NRE_FITTIZIO_DI_DEBUG";
+                        nre = string.Empty;
                     }
 
-                    // Reached when the user chose to stop, so the caller receives an empty string.
+                    // Reached whenever no number was found, so the caller receives an empty string.
                     if (nre == string.Empty)
                     {
                         logger.Warn("nessun NRE trovato: verificare di avere scaricato un lotto NRE.");
