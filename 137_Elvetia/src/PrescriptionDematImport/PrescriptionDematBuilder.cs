@@ -514,8 +514,8 @@ namespace PrescriptionDematImport
                             int.TryParse(impegnativaConcreta.Descendants("Diagnosis").Where(node => ((string)node.Attribute("NreUid")).Equals(uuid)).Select((Func<XElement, string>)((XElement node) => (string)node.Element("Quantity"))).FirstOrDefault(), out PISedute);
 
                             // The element comes from the Visite or Esami sequences, so its local
-                            // name is compared here against "Visits" as the code stands.
-                            bool IsVaria = el.Name.LocalName.Equals("Visits") ? true : false;
+                            // name is compared here against "Visite".
+                            bool IsVaria = el.Name.LocalName.Equals("Visite") ? true : false;
 
                             CodicePrescrizioneDemat codice_prescrizione = new CodicePrescrizioneDemat(el.Descendants("Prescription").Select((Func<XElement, string>)((XElement node) => (string)node.Element("Code"))).FirstOrDefault(), el.Descendants("Prescription").Select((Func<XElement, string>)((XElement node) => (string)node.Element("Description"))).FirstOrDefault());
 
