@@ -1209,7 +1209,7 @@ namespace PrescriptionQueue
                 nazione = DEMAT_client.iwYurdfNK(gateParameters, row.DataExt.DecodeParameters()).CodiceRegionale;
                 iup = norvatecSist.GeneraIupOffline(nazione);
                 string parameter = row.DataExt.DecodeParameters().GetParameter(ObfuscatedStringLookup.C9P5cKMuk3(unchecked(-199113720 + -890547440) ^ -1089647190));
-                if (parameter != string.Empty)
+                if (!string.IsNullOrEmpty(parameter))
                 {
                     // The stored prescription is Base64 of UTF-8 text, in the same form
                     // DematerializeRow writes.
