@@ -1049,7 +1049,8 @@ namespace Elvetia.NORVATEC.Gate {
                         internalMessage = e.Message;
                         notifyMessage = DematMelsarixMessage.MSG_SERV_AUTHENTICATION_ERROR;
                         return ServerResponseStatusTypes.FAILED;
-                    } else if (e.Message.ToLower().Contains("timeout")) {
+                    } else if (e.Message.ToLower().Contains("timeout") ||
+                               e.Message.ToLower().Contains("timed out")) {
 
                         internalMessage = e.Message;
                         notifyMessage = DematMelsarixMessage.MSG_SERV_NON_RAGG_TIMEOUT;
