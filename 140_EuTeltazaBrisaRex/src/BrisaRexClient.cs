@@ -104,7 +104,7 @@ namespace Eu.Teltaza.BrisaRex
         private PatientIdentifier getXDSbPatientIdentifier(Core.PatientIdentifier e)
         {
             PatientIdentifier ret = new PatientIdentifier();
-            ret.ID = e.Id;
+            ret.ID = e.ID;
             ret.AuthorityDomainId = e.AuthorityDomainId;
             return ret;
         }
