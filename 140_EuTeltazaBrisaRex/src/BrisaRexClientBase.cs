@@ -142,8 +142,8 @@ namespace Eu.Teltaza.BrisaRex
                 strEnvelopeTemplate = Regex.Replace(strEnvelopeTemplate, "\\$EXPIRYTIME\\$", dtNow.AddMinutes(5).ToString(UTCDATETIMEFORMATTEMPLATE), RegexOptions.IgnoreCase);
 
                 //sostituzioni nel template
-                strEnvelopeTemplate = RegexReplace(strEnvelopeTemplate, "\\$USERNAME\\$", Username.Replace("$", "$$"), "Username");
-                strEnvelopeTemplate = RegexReplace(strEnvelopeTemplate, "\\$PASSWORD\\$", Password.Replace("$", "$$"), "Password");
+                strEnvelopeTemplate = RegexReplace(strEnvelopeTemplate, "\\$USERNAME\\$", System.Security.SecurityElement.Escape(Username).Replace("$", "$$"), "Username");
+                strEnvelopeTemplate = RegexReplace(strEnvelopeTemplate, "\\$PASSWORD\\$", System.Security.SecurityElement.Escape(Password).Replace("$", "$$"), "Password");
                 string url = string.IsNullOrEmpty(WebServiceEndpoint.Url) ? string.Empty : WebServiceEndpoint.Url;
                 strEnvelopeTemplate = RegexReplace(strEnvelopeTemplate, "\\$TOURL\\$", url, "EndPointUrl", true);
 
@@ -173,13 +173,13 @@ namespace Eu.Teltaza.BrisaRex
                 {
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.LoadXml(strResponse);
-                    XmlNode respTokenNode = xmlDoc.DocumentElement.SelectSingleNode("/soap:Envelope/soap:Body/RequestSecurityTokenResponse");
+                    XmlNode respTokenNode = xmlDoc.DocumentElement.SelectSingleNode("/*[local-name()='Envelope']/*[local-name()='Body']/*[local-name()='RequestSecurityTokenResponse']");
                     if (respTokenNode != null)
                     {
                         retToken = new DalbenoSecurityToken();
                         retToken.Username = Username;
                         retToken.ValueType = GetSingleNodeValue(respTokenNode, "TokenType");
-                        XmlNode xmlNode = respTokenNode.SelectSingleNode("LifetimeTokenmeTokenm");
+                        XmlNode xmlNode = respTokenNode.SelectSingleNode("*[local-name()='Lifetime']");
                         if (xmlNode != null)
                         {
                             string createdDate = GetSingleNodeValue(xmlNode, "Created");
@@ -188,7 +188,7 @@ namespace Eu.Teltaza.BrisaRex
                                 retToken.Created = DateTime.ParseExact(createdDate, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal);
                             }
                         }
-                        xmlNode = respTokenNode.SelectSingleNode("RequestedSecurityTokenTokem");
+                        xmlNode = respTokenNode.SelectSingleNode("*[local-name()='RequestedSecurityToken']");
                         if (xmlNode != null)
                         {
                             retToken.Assertion = xmlNode.InnerXml;
@@ -271,7 +271,7 @@ namespace Eu.Teltaza.BrisaRex
 
 
                 //sostituisce il WCF endPointUrl prelevato da server and http
-                strEnvelope = RegexReplace(strEnvelope, "<wsa:Address>.*?</wsa:Address>", endpoint.Url, "EndPointUrl", true);
+                strEnvelope = RegexReplace(strEnvelope, "<wsa:Address>.*?</wsa:Address>", "<wsa:Address>" + endpoint.Url.Replace("$", "$$") + "</wsa:Address>", "EndPointUrl", true);
 
 
                 strEnvelope = Regex.Replace(strEnvelope, "--uuid:[a-f0-9\\-]*", string.Empty, RegexOptions.IgnoreCase);
@@ -419,7 +419,7 @@ namespace Eu.Teltaza.BrisaRex
                 System.Security.Cryptography.Xml.SignedXml signed = new System.Security.Cryptography.Xml.SignedXml(xmlDocument);
 
                 // Find the "Signature" node and create a new XMlNodeList object
-                System.Xml.XmlElement signatureNode = (System.Xml.XmlElement)xmlDocument.SelectSingleNode("Signature");
+                System.Xml.XmlElement signatureNode = (System.Xml.XmlElement)xmlDocument.GetElementsByTagName("Signature", System.Security.Cryptography.Xml.SignedXml.XmlDsigNamespaceUrl)[0];
                 if (signatureNode == null)
                 {
                     return false;
@@ -428,7 +428,7 @@ namespace Eu.Teltaza.BrisaRex
                 signed.LoadXml(signatureNode);
 
                 // Get the certificate from the XML signature
-                System.Security.Cryptography.X509Certificates.X509Certificate2 certificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(new System.Text.UTF8Encoding().GetBytes(xmlDocument.SelectSingleNode("Issuer").InnerText));
+                System.Security.Cryptography.X509Certificates.X509Certificate2 certificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(new System.Text.UTF8Encoding().GetBytes(xmlDocument.SelectSingleNode(".//*[local-name()='X509Certificate']").InnerText));
                 if (certificate == null)
                 {
                     return false; // no cert
@@ -540,7 +540,7 @@ namespace Eu.Teltaza.BrisaRex
                     System.Text.RegularExpressions.Match m = new System.Text.RegularExpressions.Regex(BoundarySearchStringWCF + "[0-9]*").Match(responseString);
                     if (m.Success)
                     {
-                        string boundaryString = BoundarySearchStringWCF + m.Groups[0].Value;
+                        string boundaryString = m.Groups[0].Value;
                         int firstPartBoundaryStarts = responseString.IndexOf(BoundarySearchStringWCF);
                         char[] arr = responseString.ToCharArray();
                         Array.Reverse(arr);
