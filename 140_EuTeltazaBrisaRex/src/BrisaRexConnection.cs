@@ -48,13 +48,13 @@ namespace Eu.Teltaza.BrisaRex {
 				throw new BrisaRexException(ExceptionLevel.Error, ExceptionOrigin.Client, "Provider cannot be empty.");
 			
 			//find what kind of provider it is
-			if (providerGuid.Contains("PROVIDER=SYSTEM.DATA.SQLCLIENT"))
+			if (providerGuid.Contains("SYSTEM.DATA.SQLCLIENT"))
 				parName = "SqlServer";
-			else if (providerGuid.Contains("PROVIDER=MICROSOFT.JET.OLEDB.4.0"))
+			else if (providerGuid.Contains("MICROSOFT.JET.OLEDB.4.0"))
 				parName = "OleDb";
-			else if (providerGuid.Contains("PROVIDER=SYSTEM.DATA.ODBC"))
+			else if (providerGuid.Contains("SYSTEM.DATA.ODBC"))
 				parName = "Odbc";
-			else if (providerGuid.Contains("PROVIDER=ORACLE.DATAACCESS.CLIENT"))
+			else if (providerGuid.Contains("ORACLE.DATAACCESS.CLIENT"))
 				parName = "DataAccessClient";
 			else
 				throw new BrisaRexException(ExceptionLevel.Error, ExceptionOrigin.Client, "Wrong information into connectionstring.");
