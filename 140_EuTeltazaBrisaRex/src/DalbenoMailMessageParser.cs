@@ -32,14 +32,14 @@ namespace Eu.Teltaza.BrisaRex
 				
 				// The "lab" test runs before the "epis" one, so a message that matches both is
 				// read with the lab prefixes.
-				if (mxdoc.InnerXml.IndexOf("//dalbeno:idCentro")>0) 
+				if (mxdoc.SelectSingleNode("//dalbeno:idCentro", mXmlMgr) != null) 
 				{
 					NamspaceVersion = "lab";	
 					CorporateNamepaceUri = "http://www.iro.engineering.com/iro/v3.0/IRO/MEDIATORE/IROGW/LABORATORIO/V3.0";	
 					BodyHeaderPath = "lab";
 
 				}	
-				else if (mxdoc.InnerXml.IndexOf("//dalbeno:idRegioneCentroNativo")>0) 
+				else if (mxdoc.SelectSingleNode("//dalbeno:idRegioneCentroNativo", mXmlMgr) != null) 
 				{
 					NamspaceVersion = "epis";	
 					CorporateNamepaceUri = "http://www.iro.engineering.com/iro/v3.0/ObjectLibrary/PLUGIN/MESSAGE_DATA/V3.0";	
