@@ -143,9 +143,9 @@ namespace Eu.Teltaza.BrisaRex
                     string username = String.Empty;
                     try
                     {
-                        // Matches on qualified name, so a prefixed element such as saml:Assertion
-                        // will not match here, unlike the local-name queries elsewhere.
-                        username = BrisaRexClientBase.GetSingleNodeValue(xmlDoc, "/*[name()='Assertion']/*[name()='Subject']/*[name()='NameID']");
+                        // GetSingleNodeValue matches each step of the path on its local name, so a
+                        // prefixed element such as saml:Assertion matches here.
+                        username = BrisaRexClientBase.GetSingleNodeValue(xmlDoc, "Assertion/Subject/NameID");
                     } catch
                     {
 
@@ -167,22 +167,21 @@ namespace Eu.Teltaza.BrisaRex
                                 switch (attrKey)
                                 {
                                     case "Givename":
-                                        // The leading // searches the whole document, not just
-                                        // this node, so every case reads the first AttributeValue
-                                        // in the assertion.
-                                        Givename = node.SelectSingleNode("//*[local-name()='AttributeValue']").InnerText;
+                                        // The leading .// searches only this node, so each case
+                                        // reads the first AttributeValue of its own attribute.
+                                        Givename = node.SelectSingleNode(".//*[local-name()='AttributeValue']").InnerText;
                                         break;
                                     case "Lastname":
-                                        Lastname = node.SelectSingleNode("//*[local-name()='AttributeValue']").InnerText;
+                                        Lastname = node.SelectSingleNode(".//*[local-name()='AttributeValue']").InnerText;
                                         break;
                                     case "CodiceFiscale":
-                                        CodiceFiscale = node.SelectSingleNode("//*[local-name()='AttributeValue']").InnerText;
+                                        CodiceFiscale = node.SelectSingleNode(".//*[local-name()='AttributeValue']").InnerText;
                                         break;
                                     case "ProcessingSessionId":
-                                        SessionIndex = node.SelectSingleNode("//*[local-name()='AttributeValue']").InnerText;
+                                        SessionIndex = node.SelectSingleNode(".//*[local-name()='AttributeValue']").InnerText;
                                         break;
                                     case "http://egov.provincia.tn.it/saml/attribute/role":
-                                        var roles = node.SelectSingleNode("//*[local-name()='AttributeValue']").InnerText.Split(',');
+                                        var roles = node.SelectSingleNode(".//*[local-name()='AttributeValue']").InnerText.Split(',');
                                         var roleList = new List<DalbenoRole>();
                                         foreach (var role in roles)
                                         {
@@ -214,7 +213,7 @@ namespace Eu.Teltaza.BrisaRex
                                         // Add throws on a repeated attribute name, which ends the
                                         // parsing. In that case SAMLAttribute is never assigned.
                                         attributes.Add(node.Attributes["Name"].Value,
-                                                       node.SelectSingleNode("//*[local-name()='AttributeValue']").InnerText);
+                                                       node.SelectSingleNode(".//*[local-name()='AttributeValue']").InnerText);
                                         break;
                                 }
                             }
