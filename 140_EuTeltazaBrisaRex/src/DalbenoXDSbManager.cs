@@ -242,7 +242,7 @@ namespace Eu.Teltaza.BrisaRex
                     //create docunique if missing
                     if (string.IsNullOrEmpty(XDSDoc.DocumentUniqueId))
                     {
-                        XDSDoc.DocumentUniqueId = "2.25." + string.Format("{0:D20}", new Random().Next(999)) + DateTime.Now.ToString("yyyyMMddHHmmss");
+                        XDSDoc.DocumentUniqueId = "2.25." + string.Format("{0:D20}", BitConverter.ToUInt64(Guid.NewGuid().ToByteArray(), 0)) + DateTime.Now.ToString("yyyyMMddHHmmss");
                     }
 
                     //create extrobjguid if missing
@@ -598,7 +598,7 @@ namespace Eu.Teltaza.BrisaRex
             }
 
             SoapMessage = SoapMessage.Replace("<QueryId />", QueryId);
-            SoapMessage = SoapMessage.Replace("<QueryType />", XDSbQueryReturnType.LeafClass.ToString());
+            SoapMessage = SoapMessage.Replace("<QueryType />", returnType.ToString());
             SoapMessage = SoapMessage.Replace("<Params />", Param);
 
             //send soap and get XML result
@@ -720,11 +720,11 @@ namespace Eu.Teltaza.BrisaRex
                     int index = ExtrinsicObj.Attributes["status"].Value.ToLower().IndexOf("approved");
                     if (index > 0)
                     {
-                        DocumentMetadata.status = (XDSbStatus)Enum.Parse(typeof(XDSbStatus), ExtrinsicObj.Attributes["status"].Value.Substring(index + 11));
+                        DocumentMetadata.status = (XDSbStatus)Enum.Parse(typeof(XDSbStatus), ExtrinsicObj.Attributes["status"].Value.Substring(index));
                     }
                 }
 
-                foreach (XmlNode Classification in ExtrinsicObj.SelectNodes("//*[local-name()=\'Classification\']"))
+                foreach (XmlNode Classification in ExtrinsicObj.SelectNodes(".//*[local-name()=\'Classification\']"))
                 {
                     string ClassificationScheme = Classification.Attributes["classificationScheme"].Value;
                     switch (ClassificationScheme)
@@ -881,10 +881,10 @@ namespace Eu.Teltaza.BrisaRex
                         //mandatory field (autori)
                         XDSbAuthor author = new XDSbAuthor();
 
-                        ValueList = authorNode.SelectSingleNode("//ns6:Slot[@name='authorPerson']/ns9:ValueList/ns9:Value");
+                        ValueList = authorNode.SelectSingleNode(".//*[local-name()='Slot'][@name='authorPerson']/*[local-name()='ValueList']/*[local-name()='Value']");
                         if (ValueList != null)
                         {
-                            string[] person = GetSingleNodeValue(ValueList, "authorPerson").Split('^');
+                            string[] person = ValueList.InnerText.Split('^');
                             author.Id = person.Length > 0 ? person[0] : string.Empty;
                             author.FamilyName = person.Length > 1 ? person[1] : string.Empty;
                             author.GivenName = person.Length > 2 ? person[2] : string.Empty; ;
@@ -892,7 +892,7 @@ namespace Eu.Teltaza.BrisaRex
                             author.DomainId.Replace("&amp;", string.Empty);
                         }
 
-                        ValueList = authorNode.SelectSingleNode("//ns6:Slot[@name='authorInstitution']/ns9:ValueList");
+                        ValueList = authorNode.SelectSingleNode(".//*[local-name()='Slot'][@name='authorInstitution']/*[local-name()='ValueList']");
                         if (ValueList != null)
                         {
 
@@ -902,7 +902,7 @@ namespace Eu.Teltaza.BrisaRex
                             }
                         }
 
-                        ValueList = authorNode.SelectSingleNode("//ns6:Slot[@name='authorSpecialty']/ns9:ValueList");
+                        ValueList = authorNode.SelectSingleNode(".//*[local-name()='Slot'][@name='authorSpecialty']/*[local-name()='ValueList']");
                         if (ValueList != null)
                         {
                             foreach (XmlNode xnode3 in ValueList.SelectNodes("//*[local-name()=\"Value\"]"))
@@ -911,7 +911,7 @@ namespace Eu.Teltaza.BrisaRex
                             }
                         }
 
-                        ValueList = authorNode.SelectSingleNode("//ns6:Slot[@name='authorRole']/ns9:ValueList");
+                        ValueList = authorNode.SelectSingleNode(".//*[local-name()='Slot'][@name='authorRole']/*[local-name()='ValueList']");
                         if (ValueList != null)
                         {
                             foreach (XmlNode xnode4 in ValueList.SelectNodes("//*[local-name()=\"Value\"]"))
@@ -1101,7 +1101,7 @@ namespace Eu.Teltaza.BrisaRex
             string retval = string.Empty;
             if (!string.IsNullOrEmpty(Filter.XDSDocumentEntryEntryUUID))
             {
-                retval += GetSlotPartial("$XDSDocumentEntryEntryUUID", SecurityElement.Escape(string.Format("({0})", Filter.XDSDocumentEntryEntryUUID)));
+                retval += GetSlotPartial("$XDSDocumentEntryEntryUUID", SecurityElement.Escape(string.Format("('{0}')", Filter.XDSDocumentEntryEntryUUID)));
             }
             if (!string.IsNullOrEmpty(Filter.XDSDocumentEntryUniqueId))
             {
@@ -1188,7 +1188,7 @@ namespace Eu.Teltaza.BrisaRex
                 if (pos > 0)
                 {
                     retval.ID = pid.Substring(0, pos);
-                    pos = pid.IndexOf("^", pos);
+                    pos = pid.IndexOf("&", pos);
                     int posend = pid.IndexOf("&", pos = pos + 1);
                     if (posend > 0)
                     {
