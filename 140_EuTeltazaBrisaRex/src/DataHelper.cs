@@ -152,10 +152,10 @@ namespace Eu.Teltaza.BrisaRex
             // REGOLE COMUNI A TUTTI GI PARAMETRI DOVE E' APPLICABILE IL DBCS
 
             // REGOLA S.E. "è" -> "e"
-            s = s.Replace("è", "e");
+            s = s.Replace("È", "e");
 
             // REGOLA S.O. caratteri \ " -> " "
-            s = s.Replace(SecurityElement.Escape("\""), " ");
+            s = s.Replace("\"", " ");
             // Apostrophes are replaced with spaces, so a name such as D'ANGELO is stored as D
             // ANGELO.
             s = s.Replace("'", " ");
