@@ -88,7 +88,7 @@ namespace Eu.Teltaza.BrisaRex
                 // The first 14 characters of this stamp (the date and time down to the second)
                 // fill the creation time, and the full string with milliseconds is the message id.
                 // Both come from one clock reading, so they always agree.
-                string sTimeStamp = DateTime.Now.ToString("yyyyMMddhhmmss.fff", CultureInfo.InvariantCulture);
+                string sTimeStamp = DateTime.Now.ToString("yyyyMMddHHmmss.fff", CultureInfo.InvariantCulture);
 
                 sRetVal = DalbenoSoapResourceManager.Get(SOAP_PATIENTMANAGER);
                 // The resource template is adapted in place: the request element and the template
@@ -432,7 +432,7 @@ namespace Eu.Teltaza.BrisaRex
                 sRetVal = string.Empty;
 
                 DateTime ts = DateTime.Now;
-                string sTimeStamp = ts.ToString("yyyyMMddhhmmss.fff", CultureInfo.InvariantCulture);
+                string sTimeStamp = ts.ToString("yyyyMMddHHmmss.fff", CultureInfo.InvariantCulture);
 
                 switch (operationType)
                 {
