@@ -176,8 +176,11 @@ namespace Eu.Teltaza.BrisaRex
                 if (patient.DataNascita != null)
                 {
                     string dataNascita;
-                    if (String.Compare(_localDbConnectionStringBuilder.ConnectionString, "ACCESS94", true) == 0
-                            || String.Compare(_localDbConnectionStringBuilder.ConnectionString, "ACCESS", true) == 0)
+                    object provider;
+                    _localDbConnectionStringBuilder.TryGetValue("Provider", out provider);
+                    string providerName = Convert.ToString(provider);
+                    if (String.Compare(providerName, "microsoft.ACE.OLEDB.12.0", true) == 0
+                            || String.Compare(providerName, "microsoft.Jet.OLEDB.4.0", true) == 0)
                         //Microsoft Access accetta solo la scrittura americana della data e quindi anno-mese-giorno
                         dataNascita = String.Format(@"#{0}-{1}-{2} 00:00:00#", patient.DataNascita.Value.Year, patient.DataNascita.Value.Month, patient.DataNascita.Value.Day);
                     else
