@@ -47,29 +47,31 @@ namespace Eu.Teltaza.BrisaRex
             {
                 //Template 
                 soapMessage = String.Format(@"<soap12:Envelope xmlns:soap12=""http://www.w3.org/2003/05/soap-envelope""  
+                                                               xmlns:wsa=""http://www.w3.org/2005/08/addressing""
+                                                               xmlns:wsse=""http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd""
                                                                xmlns:trec=""http://Zeed/IntegrationEngine/Web/Service/TrecWsI"">
                                           <soap12:Header>
                                               {0}{1}
                                           </soap12:Header>
+                                          <soap12:Body>
                                           <trec:IIA_Abstract>
-                                              <Version>{2}</Version>
+                                              <Version>replace-version-string</Version>
                                               <MessageFormat>BASE64</MessageFormat>
                                               <Message>replace-base64-string</Message>
                                           </trec:IIA_Abstract>
+                                          </soap12:Body>
                                       </soap12:Envelope>",
-                    soapVersion == SoapVersion.Soap11 ? String.Empty : @"<wsa:Action soap:mustUnderstand=""true"">{0}</wsa:Action>", //eventuale wsa
+                    soapVersion == SoapVersion.Soap11 ? String.Empty : String.Format(@"<wsa:Action soap12:mustUnderstand=""true"">{0}</wsa:Action>", wsaAction), //eventuale wsa
                     useSecurity ? @"<wsse:Security soap12:mustUnderstand=""true"">
                                     <wsse:UsernameToken>
                                         <wsse:Username>Qkup2Ezq2q</wsse:Username>
                                         <wsse:Password>Qkup2Ezq2q</wsse:Password>
                                     </wsse:UsernameToken>
-                                  </wsse:Security>" : String.Empty, //eventuale security
-                    wsaAction
-                    ); //eventuale action
+                                  </wsse:Security>" : String.Empty //eventuale security
+                    );
 
-                // The action is filled in by the second String.Format placeholder inside the
-                // header fragment, because the outer format call leaves that inner {0} in place as
-                // text.
+                // The action is formatted into the header fragment before the outer template is
+                // built; the version placeholder is replaced once the version name is chosen.
                 String iiaVersion = string.Empty;
                 // Only Select has both a full and a short version name; Insert and Update always
                 // use the full name, whatever useFullIIAVersion says.
@@ -102,6 +104,7 @@ namespace Eu.Teltaza.BrisaRex
 
                 // The literal placeholder must match the template exactly; if the template
                 // changes, this replace silently does nothing and the body is never inserted.
+                soapMessage = soapMessage.Replace(@"<Version>replace-version-string</Version>", @"<Version>" + iiaVersion + @"</Version>");
                 soapMessage = soapMessage.Replace(@"<Message>replace-base64-string</Message>", bodySoapMessage);
 
                 //Fine template
