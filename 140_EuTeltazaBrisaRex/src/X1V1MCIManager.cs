@@ -177,7 +177,10 @@ namespace Eu.Teltaza.BrisaRex
                 attribute.Value = describedValueSet.version;
                 valueSetElement.Attributes.Append(attribute);
 
-                XmlNode MessageCodeNode = xDocRequestMessage.SelectSingleNode("/soapenv:Envelope/soapenv:Body/urn:RetrieveMultipleValueSetsRequest");
+                XmlNamespaceManager nsManager = new XmlNamespaceManager(xDocRequestMessage.NameTable);
+                nsManager.AddNamespace("soapenv", "http://schemas.xmlsoap.org/soap/envelope/");
+                nsManager.AddNamespace("urn", "urn:hl7-org:v3");
+                XmlNode MessageCodeNode = xDocRequestMessage.SelectSingleNode("/soapenv:Envelope/soapenv:Body/urn:RetrieveMultipleValueSetsRequest", nsManager);
 
                 // Elementi di concetto
                 if (describedValueSet.ConceptList.Count > 0)
