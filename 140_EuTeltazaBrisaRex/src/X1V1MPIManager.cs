@@ -309,11 +309,10 @@ namespace Eu.Teltaza.BrisaRex
                  } 
 
                 // Trimming runs after the required-field check and changes the caller's object. A
-                // null name or gender throws here when its flag is off, and that exception is
-                // wrapped as an insert internal error.
-                Pat.FamilyName = Pat.FamilyName.Trim();
-                Pat.GivenName = Pat.GivenName.Trim();
-                Pat.Gender = Pat.Gender.Trim();
+                // null name or gender is left as null when its flag is off.
+                Pat.FamilyName = Pat.FamilyName == null ? null : Pat.FamilyName.Trim();
+                Pat.GivenName = Pat.GivenName == null ? null : Pat.GivenName.Trim();
+                Pat.Gender = Pat.Gender == null ? null : Pat.Gender.Trim();
 
                 theMessage = Hl7Helper.CreateHl7MessageMPI_PatientFeed(PatientManager_OperationType.Insert,
                                                                                GatewayDLLVersion, SendingFacility, Pat);
