@@ -993,6 +993,7 @@ namespace Eu.Teltaza.BrisaRex
                     {
                         #region Ricerca su locale
                         LocalCommandHelper localCommandHelper = new LocalCommandHelper(LocalDbConnectionStringBuilder, this);
+                        clausola = "ID_PERSONA:" + paziente.IdPersona.ToString();
                         X1V1PatientList localCopyOfpatient = localCommandHelper.ExecuteLocalCommand(PatientManager_OperationType.Select, clausola);
 
                         // The skip rules apply only when exactly one local row matches. Zero or
@@ -1510,7 +1511,7 @@ namespace Eu.Teltaza.BrisaRex
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@dataMorte", DbType.DateTime, patient.DataDecesso));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@dataImmigrazione", DbType.DateTime, patient.DataImmigrazione));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@codInternoComuneNascita", DbType.Int32, patient.CodiceInternoComuneNascita));
-                dbCmd.Parameters.Add(dbMgr.GetParameter("@codInternoNazionalita", DbType.Int32, patient.CodiceInternoNazionalita));
+                dbCmd.Parameters.Add(dbMgr.GetParameter("@codInternoNazionalita", DbType.String, patient.CodiceInternoNazionalita));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@codInternoComuneResidenza", DbType.Int32, patient.CodiceInternoComuneResidenza));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@indirizzoResidenza", DbType.String, DataHelper.TranslateToLHAFormat(patient.IndirizzoResidenza)));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@capResidenza", DbType.String, patient.CapResidenza));
@@ -1693,7 +1694,7 @@ namespace Eu.Teltaza.BrisaRex
                             // This tries to turn the code after "AA" into a readable reason. If
                             // the substring is not a number, or the code is not listed, the raw
                             // operationResult is kept unchanged.
-                            string supposedCode = operationResult.Substring(operationResult.IndexOf("AA") + 1, 4).Trim();
+                            string supposedCode = operationResult.Substring(operationResult.IndexOf("AA") + 2, Math.Min(4, operationResult.Length - operationResult.IndexOf("AA") - 2)).Trim();
                             try
                             {
                                 switch (Convert.ToInt32(supposedCode))
