@@ -218,7 +218,7 @@ namespace Plugin_ePrescription
                     // order, so the oldest prescription is sent first.
                     List<string> appTypes = new List<string> { "MELSARIX", "" };
                     List<string> statuses = new List<string> { "R", "X" };
-                    List<string> subtypes = new List<string> { "N", "E" };
+                    List<string> subtypes = new List<string> { "N", "E", "D" };
                     List<IdMwUser> userIds = new List<IdMwUser> { ((User)Globals.User).IdMw };
                     List<string> orderBys = new List<string> { "date_ins" };
 
@@ -270,7 +270,7 @@ namespace Plugin_ePrescription
                         // In smart-card mode the Password only holds the "cns_mode" marker, so
                         // missing username or PIN does not skip the entry; login goes through the
                         // card in ManageCNS.
-                        if (Cred.Password.ToLower() != "cns_mode")
+                        if ((Cred.Password ?? string.Empty).ToLower() != "cns_mode")
                         {
                             if (string.IsNullOrEmpty(Cred.Username) || string.IsNullOrEmpty(Cred.Password) || string.IsNullOrEmpty(Cred.Pincode))
                             {
