@@ -76,14 +76,14 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_Basilicata_LUMIR
 						paziente.CodiceFiscale, //codice fiscale paziente
 						parametri); //i parametri della ricetta web
 
-				// The empty tax code check runs only after the message is built, and it does not
-				// return: the row is marked ERROR here, yet the send below still proceeds and can
-				// overwrite that status with PROCESSED or a later ERROR.
+				// The empty tax code check runs only after the message is built: the row is
+				// marked ERROR here and the send below is skipped.
 				if (user.CodiceFiscale == string.Empty)
 				{
 					row.Data = string.Empty;
 					UpdateRow(row, QueueStatusName.ERROR, string.Empty, NotifyType.ERROR,
 						"I codici fiscali non sono impostati");
+					return;
 				}
 
 				//ottengo le credenziali da usare per la comunicazione http
