@@ -486,6 +486,12 @@ namespace Elvetia.NORVATEC.Framework
                     if (mustPrint)
                     {
                         rslt = SendSelectedPrescriptionsMgr(row);
+
+                        if (rslt.Count > 0)
+                        {
+                            byte o;
+                            LockedPrescriptions.TryRemove(row.PrescriptionId, out o);
+                        }
                     }
                     else
                     {
@@ -599,22 +605,20 @@ namespace Elvetia.NORVATEC.Framework
 
                             // A locked row is skipped and produces no summary, so the result can
                             // have fewer entries than presList.
-                            if ( LockedPrescriptions.ContainsKey(row.PrescriptionId) )
+                            if ( !LockedPrescriptions.TryAdd(row.PrescriptionId, 0) )
                             {
                                 logger.Error(String.Format("Locked prescription, SKIPPED - id: {0}, nre: {1}, patient id: {2}", row.PrescriptionId, row.Nre, row.PatientId));
                                 logger.Error(String.Format("Locked prescription, SKIPPED - stack:/r/n{0}", System.Environment.StackTrace));
                             }
                             else
                             {
-                                // Lock prescription
-                                LockedPrescriptions.TryAdd(row.PrescriptionId, 0);
-
                                 //impostazione dei parametri cupsolve
                                 if (this._dataManager.Base.Dparameters != null && this._dataManager.Base.Dparameters.ContainsKey("lockCredenziali"))
                                 {
                                     // When lockCredenziali is configured, its value is used as a
                                     // parameter name marked "_BLOCKED" for this row.
                                     dParams.AddParameter(this._dataManager.Base.Dparameters["lockCredenziali"].Value, "_BLOCKED");
+                                    dParams["lockCredenziali"] = this._dataManager.Base.Dparameters["lockCredenziali"];
                                 }
 
                                 // This replaces the shared data manager parameters with this row's
