@@ -27,7 +27,9 @@ namespace PridaLix
         {
             if (reply.IsFault)
             {
-                using (XmlDictionaryReader reader = reply.GetReaderAtBodyContents())
+                MessageBuffer buffer = reply.CreateBufferedCopy(int.MaxValue);
+                reply = buffer.CreateMessage();
+                using (XmlDictionaryReader reader = buffer.CreateMessage().GetReaderAtBodyContents())
                 {
                     System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                     doc.Load(reader);
@@ -35,9 +37,14 @@ namespace PridaLix
                     // The paths starting with "//" search the whole body document, not just the
                     // first child of detail, so the first errorCode and message anywhere in the
                     // fault are the ones used.
-                    XmlNode error = doc.SelectSingleNode("//detail", nsmgr).FirstChild;
-                    string errorCode = error.SelectSingleNode("//errorCode").InnerText;
-                    string errorMessage = error.SelectSingleNode("//message").InnerText;
+                    XmlNode detail = doc.SelectSingleNode("//detail", nsmgr);
+                    XmlNode error = detail != null ? detail.FirstChild : null;
+                    XmlNode errorCodeNode = error != null ? error.SelectSingleNode("//errorCode") : null;
+                    XmlNode errorMessageNode = error != null ? error.SelectSingleNode("//message") : null;
+                    if (errorCodeNode == null || errorMessageNode == null)
+                        return;
+                    string errorCode = errorCodeNode.InnerText;
+                    string errorMessage = errorMessageNode.InnerText;
                     FaultCode code = new FaultCode(errorCode);
                     Message newMessage = Message.CreateMessage(reply.Version, code, errorMessage, "");
                     // Assigning the ref parameter hands the caller the rebuilt fault in place of
