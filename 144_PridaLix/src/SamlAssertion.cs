@@ -438,12 +438,13 @@ namespace PridaLix
                 // There is no XML declaration, so the string can be placed inside another document
                 // such as a SOAP header, where a declaration would make the XML invalid.
                 settings.OmitXmlDeclaration = true;
-                // Passing explicit namespaces fixes the saml, wsu and xsi prefixes. It also stops
+                // Passing explicit namespaces fixes the saml, wsu, xsi and xs prefixes. It also stops
                 // the serializer from adding its default xsi and xsd declarations.
                 XmlSerializerNamespaces ns1 = new XmlSerializerNamespaces();
                 ns1.Add("saml", "urn:oasis:names:tc:SAML:2.0:assertion");
                 ns1.Add("wsu", @"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd");
                 ns1.Add("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+                ns1.Add("xs", "http://www.w3.org/2001/XMLSchema");
                 using (var stringWriter = new System.IO.StringWriter())
                 using (var xmlWriter = System.Xml.XmlWriter.Create(stringWriter, settings))
                 {
