@@ -1235,9 +1235,8 @@ namespace PridaLix
 
                     if (response.@return.elencoComunicazioni != null)
                     {
-                        // The loop bound is Count - 1, so the last message in the list is never
-                        // read.
-                        for (int i = 0; i < response.@return.elencoComunicazioni.ToList().Count - 1; i++)
+                        // Every message in the list is read, including the last one.
+                        for (int i = 0; i < response.@return.elencoComunicazioni.ToList().Count; i++)
                         {
                             CVPServiceDemat.comunicazione comunic = response.@return.elencoComunicazioni[i];
                             switch (comunic.codice)
@@ -1441,8 +1440,8 @@ namespace PridaLix
 
                     if (response.Body.@return.elencoComunicazioneNSSN != null)
                     {
-                        // The last message is skipped, as in New_ChkPrescrizioneDemat.
-                        for (int i = 0; i < response.Body.@return.elencoComunicazioneNSSN.Count - 1; i++)
+                        // Every message is read, as in New_ChkPrescrizioneDemat.
+                        for (int i = 0; i < response.Body.@return.elencoComunicazioneNSSN.Count; i++)
                         {
                             var comunic = response.Body.@return.elencoComunicazioneNSSN[i];
                             switch (comunic.codice)
@@ -2310,9 +2309,9 @@ namespace PridaLix
         }
 
         /// <summary>
-        /// Wraps the value in a root element and returns its InnerXml, which decodes entities such
-        /// as &amp;amp;lt; once. Throws XmlException when the value is not well-formed as element
-        /// content.
+        /// Wraps the value in a root element and returns its InnerText, which decodes entities such
+        /// as &amp;amp;lt; once; a value that already holds markup comes back as its InnerXml.
+        /// Throws XmlException when the value is not well-formed as element content.
         /// </summary>
         public static string XmlDecode(string value)
         {
@@ -2320,7 +2319,7 @@ namespace PridaLix
 
             response.LoadXml("<root>" + value + "</root>");
 
-            return response.DocumentElement.InnerXml;
+            return response.DocumentElement.SelectSingleNode("*") != null ? response.DocumentElement.InnerXml : response.DocumentElement.InnerText;
         }
         /// <summary>
         /// Restituisce il documento CDA e lo stato della prescrizione NSSN identificata.
