@@ -2,6 +2,7 @@ using System.IO.MemoryMappedFiles;
 using System.IO;
 using System;
 using System.Security.AccessControl;
+using System.Threading;
 
 namespace SharedMemory
 {
@@ -22,12 +23,24 @@ namespace SharedMemory
         {
             try
             {
-                using (var videoStream = mappedFile.CreateViewStream())
+                using (var mutex = new Mutex(false, mutexName))
                 {
-                    BinaryWriter cfidnf = new BinaryWriter(videoStream);
-                    // Writes a length prefix, then UTF-8 bytes, always from the block's start,
-                    // overwriting the previous message.
-                    cfidnf.Write(message);
+                    try { mutex.WaitOne(); } catch (AbandonedMutexException) { }
+                    try
+                    {
+                        using (var videoStream = mappedFile.CreateViewStream())
+                        {
+                            BinaryWriter cfidnf = new BinaryWriter(videoStream);
+                            // Writes a length prefix, then UTF-8 bytes, always from the block's start,
+                            // overwriting the previous message.
+                            cfidnf.Write(message);
+                            cfidnf.Flush();
+                        }
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
+                    }
                 }
             }
             catch (Exception)
@@ -39,11 +52,22 @@ namespace SharedMemory
         {
             try
             {
-                using (var videoStream = mappedFile.CreateViewStream())
+                using (var mutex = new Mutex(false, mutexName))
                 {
-                    BinaryReader reader = new BinaryReader(videoStream);
-                    // Reads that prefix first, so an empty block returns an empty text.
-                    return reader.ReadString();
+                    try { mutex.WaitOne(); } catch (AbandonedMutexException) { }
+                    try
+                    {
+                        using (var videoStream = mappedFile.CreateViewStream())
+                        {
+                            BinaryReader reader = new BinaryReader(videoStream);
+                            // Reads that prefix first, so an empty block returns an empty text.
+                            return reader.ReadString();
+                        }
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
+                    }
                 }
             }
             catch (Exception)
