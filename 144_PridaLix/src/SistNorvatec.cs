@@ -1142,7 +1142,7 @@ namespace PridaLix
                         protocollotransazione,
                         xmlParams,
                         codiceMedicoPrescrittore,
-                        "PridaLix.Main.GetConfigPath()",
+                        Utility.AppPath() + "\\PridaLix.dll.config",
                         isOscurata,
                         isDematPA,
                         isProtected,
@@ -1201,7 +1201,7 @@ namespace PridaLix
         /// </summary>
         public static bool UseSistProcessInvoker()
         {
-            RegistryKey hkey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Dedalus\\mw_gate", true);
+            RegistryKey hkey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Dedalus\\mw_gate", false);
 
             try
             {
