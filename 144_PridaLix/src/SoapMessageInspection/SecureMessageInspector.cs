@@ -53,7 +53,7 @@ namespace SoapMessageInspection
             XmlNamespaceManager nsmgr = new XmlNamespaceManager(doc.NameTable);
             nsmgr.AddNamespace("wsse", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd");
             string AssertionTag = string.Empty;
-            XmlNode node = doc.SelectSingleNode("//wsse:Security/saml:Assertion", nsmgr);
+            XmlNode node = doc.SelectSingleNode("//wsse:Security/*[local-name()='Assertion']", nsmgr);
             // If the header has no Assertion element, AssertionTag stays empty and only the
             // generated content is used.
             if (node != null)
@@ -100,7 +100,7 @@ namespace SoapMessageInspection
             // the identity assertion, the authorization assertion and the attribute assertion.
             string newXML = AssertionTag + sb.ToString() + identityAssertion + authorizationAssertion + assertion;
 
-            Utility.Tools.SetXmlValue(doc, nsmgr, "//wsse:Security/saml:Assertion", newXML);
+            Utility.Tools.SetXmlValue(doc, nsmgr, "//wsse:Security/*[local-name()='Assertion']", newXML);
             return xmlWrite(doc);
         }
 
