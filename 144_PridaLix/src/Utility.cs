@@ -194,9 +194,9 @@ namespace PridaLix
         private static string RegistryTestHost()
         {
             Microsoft.Win32.RegistryKey key;
-            key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", true);
             try
             {
+                key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", true);
                 string valore = "";
                 try
                 {
@@ -228,7 +228,7 @@ namespace PridaLix
         public static bool UseSelfSignedCertificate()
         {
             Microsoft.Win32.RegistryKey key;
-            key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", true);
+            key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", false);
             try
             {
                 string valore = "";
@@ -260,7 +260,7 @@ namespace PridaLix
         public static string SetPinTypeFromRegistry()
         {
             Microsoft.Win32.RegistryKey key;
-            key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", true);
+            key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\mw_gate", false);
             try
             {
                 string valore = "";
