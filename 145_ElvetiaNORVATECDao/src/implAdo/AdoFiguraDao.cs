@@ -46,13 +46,15 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                 using (DbConnection connection = DbManager.GetDatabaseConnection(true, _connectionString, "Npgsql"))
                 using (DbCommand command = connection.CreateCommand())
                 {
-                    // fi_funz is compared with the enum name of Amministratore as a string, so
-                    // rows that store the role as a letter code or a number are compared as text.
+                    // fi_funz is read as text and compared with the enum name, the letter code and
+                    // the integer of Amministratore, so rows in any of these stored forms are excluded.
                     string query =
-                            "SELECT * FROM figure WHERE fi_funz != @fi_funz " +
+                            "SELECT * FROM figure WHERE CAST(fi_funz AS text) NOT IN (@fi_funz, @fi_funz_cod, @fi_funz_num) " +
                             "AND fi_medi = @fi_medi";
 
                     DbManager.AddParameter(command, "@fi_funz", DbType.String, TipoUtente.Amministratore.ToString());
+                    DbManager.AddParameter(command, "@fi_funz_cod", DbType.String, "A");
+                    DbManager.AddParameter(command, "@fi_funz_num", DbType.String, ((int)TipoUtente.Amministratore).ToString());
                     DbManager.AddParameter(command, "@fi_medi", DbType.String, codiceMedico.IdStr);
                     command.CommandType = CommandType.Text;
                     command.CommandText = query;
