@@ -88,10 +88,11 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                     {
                         // Each column name is checked before it is concatenated into the SET list.
                         CheckColumnName(column.Key);
-                        sets += column.Key + " = @" + column.Key + " ";
+                        sets += (sets.Length > 0 ? ", " : "") + column.Key + " = @" + column.Key + " ";
                         DbManager.AddParameter(command, "@" + column.Key, column.Value, queueRow.Id);
                     }
 
+                    DbManager.AddParameter(command, "@id", System.Data.DbType.Guid, new Guid(queueRow.Id));
                     string sql = "UPDATE app_queue SET " + sets + "WHERE id = @id";
 
                     command.CommandText = sql;
@@ -956,7 +957,7 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                     {
                         // Rows whose date_upd is NULL are treated as dated 1999-01-01, so they are
                         // always old enough to be deleted.
-                        string sql = "DELETE FROM app_queue WHERE (date(ifnull(date_upd,'1999-01-01')) <= @date)";
+                        string sql = "DELETE FROM app_queue WHERE (date(coalesce(date_upd,'1999-01-01')) <= @date)";
 
                         // The cutoff is now minus daysToPreserve days. With 30, a row last updated
                         // more than 30 days ago is deleted. A value of 0 deletes everything up to
@@ -1655,7 +1656,7 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                     {
                         // DEMAT rows are deleted only when status is 2 or higher, so older DEMAT
                         // rows in status 0 or 1 stay whatever their age.
-                        string sql = "DELETE FROM app_queue WHERE ((date(ifnull(date_upd,'1999-01-01')) <= @date) AND (project_name == 'DEMAT') AND (status >= 2))";
+                        string sql = "DELETE FROM app_queue WHERE ((date(coalesce(date_upd,'1999-01-01')) <= @date) AND (project_name = 'DEMAT') AND (status >= 2))";
 
                         DateTime dateCompare = DateTime.Now;
                         dateCompare = dateCompare.AddDays(-daysToPreserve);
@@ -1891,8 +1892,8 @@ namespace Elvetia.NORVATEC.Dao.implAdo
             DbManager.AddParameter(command, "@titolareNome", System.Data.DbType.String, queueRow.TitolareNome);
             DbManager.AddParameter(command, "@printed", System.Data.DbType.Boolean, queueRow.Printed);
             DbManager.AddParameter(command, "@printed_by_sender", System.Data.DbType.Boolean, queueRow.PrintedBySender);
-            DbManager.AddParameter(command, "@sender_id", System.Data.DbType.String, senderIdMwUser.IdStr);
-            DbManager.AddParameter(command, "@receiver_id", System.Data.DbType.String, receiverIdMwUser.IdStr);
+            DbManager.AddParameter(command, "@sender_id", System.Data.DbType.String, senderIdMwUser != null ? senderIdMwUser.IdStr : null);
+            DbManager.AddParameter(command, "@receiver_id", System.Data.DbType.String, receiverIdMwUser != null ? receiverIdMwUser.IdStr : null);
             DbManager.AddParameter(command, "@info", System.Data.DbType.String, info);
 
         }
@@ -2020,7 +2021,7 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                 // Only "M" maps to maschio; anything else, including NULL or an empty value,
                 // becomes femmina.
                 paziente.Sesso = (sesso == "M") ? Sesso.maschio : Sesso.femmina;
-                paziente.DataNascita = (DateTime?)reader["nascita"];
+                paziente.DataNascita = reader["nascita"] is DBNull ? null : (DateTime?)reader["nascita"];
 
                 return paziente;
             }
