@@ -321,7 +321,17 @@ namespace LibNewRRS
                   if (local == null && remote == null) continue;
                   if (string.IsNullOrEmpty(item.pa_medi))
                   {
-                      if (string.IsNullOrEmpty(item.codice_fiscale)) continue;
+                      if (string.IsNullOrEmpty(item.codice_fiscale))
+                      {
+                         local?.Close();
+                         remote?.Close();
+                         local = null;
+                         remote = null;
+                         SourceConnection = null;
+                         TargetConnection = null;
+                         win.Close();
+                         continue;
+                      }
                   }
                }
 
