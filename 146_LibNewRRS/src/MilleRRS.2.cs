@@ -136,7 +136,7 @@ public partial class MilleRRS : RRS
                         {
                             // OFFSET 1 always spares the newest token, even when it is older than
                             // the configured interval. Only older tokens are listed.
-                            command.CommandText = "SELECT gettone_id FROM gettoni_memory WHERE time_rilascio <= NOW() - INTERVAL '" + Settings.global.NEWRRS_INTERVAL_TOKENS_DELETE + "' ORDER BY time_rilascio DESC OFFSET 1 ROW;";
+                            command.CommandText = "SELECT gettone_id FROM (SELECT gettone_id, time_rilascio FROM gettoni_memory ORDER BY time_rilascio DESC OFFSET 1 ROW) s WHERE time_rilascio <= NOW() - INTERVAL '" + Settings.global.NEWRRS_INTERVAL_TOKENS_DELETE + "' ORDER BY time_rilascio DESC;";
                         }
                         else
                         {
@@ -340,6 +340,7 @@ public partial class MilleRRS : RRS
                         else if (table == "active_patients")
                         {
                             command_sql = "SELECT l.codice from pazienti l, nos_002 n where l.codice = n.codice and n.pa_drevoca is null and n.pa_medi = @pa_medi";
+                            command_sql2 = "";
 
                         }
                         else if (table == "delstory")
