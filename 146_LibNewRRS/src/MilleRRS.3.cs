@@ -474,7 +474,7 @@ public partial class MilleRRS : RRS
                 string[] keys = DB.get_Table_Keys(table);
                 string[] cols = columns.Split(',');
                 Command.CommandText = $@"SELECT {string.Join(",", cols.Where(key => key != null).Select(key => $"m." + key + " AS m_" + key))} , {string.Join(",", cols.Where(key => key != null).Select(key => $"c." + key + " AS c_" + key))} from {table} AS c JOIN {table}_memory m ON   {string.Join(" AND ", keys.Select(key => $"c." + key + " = m." + key))} 
-                                                    WHERE  {string.Join(" OR ", cols.Where(key => key != null).Select(key => $"m." + key + " != c." + key))};";
+                                                    WHERE  {string.Join(" OR ", cols.Where(key => key != null).Select(key => $"m." + key + " IS DISTINCT FROM c." + key))};";
 
                 using (DbDataReader reader = await Command.ExecuteReaderAsync())
                 {
