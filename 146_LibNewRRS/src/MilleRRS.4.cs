@@ -130,6 +130,26 @@ public partial class MilleRRS : RRS
             
             }
 
+            // A received row that is missing here cancels any pending deletion for the same row.
+            // For agenda the row id is matched against codice, and for the other tables against
+            // riga_id.
+            if (!(new[] { "delstory", "gettoni", "ut_story", "crossage", "agendae", "user_opzioni", "users" }.Contains(table)))
+            {
+                ResetCommand(command);
+
+                if (table == "agenda")
+                {
+                    // The join runs before the update and insert, so only rows that are still
+                    // missing are selected here.
+                    command.CommandText = $"delete from delstory  where tabella  = '{table}' and codice in ( select m.rowid from {table}_memory m left  join {table} as c on {string.Join(" AND ", keys.Where(key =>  key != null).Select(key => "m." + key + " = c." + key))} WHERE c.{keys[0]} IS  NULL );";
+                }
+                else
+                {
+                    command.CommandText = $"delete from delstory  where tabella  = '{table}' and riga_id in ( select m.rowid from {table}_memory m left  join {table} as c on {string.Join(" AND ", keys.Where(key =>  key != null).Select(key => "m." + key + " = c." + key))} WHERE c.{keys[0]} IS  NULL );";
+                }
+                await command.ExecuteNonQueryAsync();
+            }
+
             if (table == "users")
             {
                 string sColumnFigure = DB.get_DDL_Columns("figure");
@@ -207,26 +227,7 @@ public partial class MilleRRS : RRS
             }
 
 
-            // A received row that is missing here cancels any pending deletion for the same row.
-            // For agenda the row id is matched against codice, and for the other tables against
-            // riga_id.
-            if (!(new[] { "delstory", "gettoni", "ut_story", "crossage", "agendae", "user_opzioni", "users" }.Contains(table)))
-            {
-                ResetCommand(command);
-
-                if (table == "agenda")
-                {
-                    // The join runs after the insert, so rows that were just inserted are already
-                    // present and are not selected here.
-                    command.CommandText = $"delete from delstory  where tabella  = '{table}' and codice in ( select m.rowid from {table}_memory m left  join {table} as c on {string.Join(" AND ", keys.Where(key =>  key != null).Select(key => "m." + key + " = c." + key))} WHERE c.{keys[0]} IS  NULL );";
-                }
-                else
-                {
-                    command.CommandText = $"delete from delstory  where tabella  = '{table}' and riga_id in ( select m.rowid from {table}_memory m left  join {table} as c on {string.Join(" AND ", keys.Where(key =>  key != null).Select(key => "m." + key + " = c." + key))} WHERE c.{keys[0]} IS  NULL );";
-                }
-                await command.ExecuteNonQueryAsync();
-            }
-            else  if(table == "delstory")
+            if(table == "delstory")
             {
                 // The rows are buffered first because the same command is reused for the
                 // per-record statements, and the reader must be closed before those run.
@@ -269,12 +270,11 @@ public partial class MilleRRS : RRS
                             sCommand = b.Parameters["pa_medi"];
                             string escaped_medi = sCommand.Replace("'", "''");
                             // With pa_medi present, the deletes run only when nos_002 holds a row
-                            // with that userid. Here the codice in the subquery refers to p.codice
-                            // on both sides.
-                            command.CommandText = $"DELETE FROM delstory WHERE codice  = '{escaped_rowid}' AND tabella != 'pazienti'AND EXISTS (SELECT codice FROM nos_002 p WHERE codice = p.codice AND userid= '{escaped_medi}');\r\n" +
-                                                 $"DELETE FROM gettoni  WHERE info_id = '{escaped_rowid}' AND EXISTS (SELECT codice FROM nos_002 p WHERE codice = p.codice AND userid= '{escaped_medi}');\r\n" +
+                            // with that userid for this patient code.
+                            command.CommandText = $"DELETE FROM delstory WHERE codice  = '{escaped_rowid}' AND tabella != 'pazienti'AND EXISTS (SELECT codice FROM nos_002 p WHERE p.codice = '{escaped_rowid}' AND userid= '{escaped_medi}');\r\n" +
+                                                 $"DELETE FROM gettoni  WHERE info_id = '{escaped_rowid}' AND EXISTS (SELECT codice FROM nos_002 p WHERE p.codice = '{escaped_rowid}' AND userid= '{escaped_medi}');\r\n" +
                                                  $"DELETE FROM APP_QUEUE WHERE patient_id = '{rowid.StringToHex()}' AND EXISTS (SELECT codice FROM nos_002 WHERE codice = '{escaped_rowid}' AND userid= '{escaped_medi}');\r\n" +
-                                                 $"DELETE FROM pazienti WHERE codice  = '{escaped_rowid}' AND EXISTS (SELECT codice FROM nos_002 p WHERE codice = p.codice AND userid= '{escaped_medi}');";
+                                                 $"DELETE FROM pazienti WHERE codice  = '{escaped_rowid}' AND EXISTS (SELECT codice FROM nos_002 p WHERE p.codice = '{escaped_rowid}' AND userid= '{escaped_medi}');";
                         }
                         else
                         {
