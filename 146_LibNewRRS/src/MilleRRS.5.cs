@@ -66,8 +66,8 @@ public partial class MilleRRS : RRS
 			await outStream.WriteAsync(b.Data[tableName].ToByteArray());
 		};
 		string[] xKeys = DB.get_Table_Keys(tableName);
-		// Keys are read from tableName itself, not from the _memory table just loaded.
-		sql = $"select {string.Join(",", xKeys)} from {tableName};";
+		// Keys are read from the _memory table just loaded.
+		sql = $"select {string.Join(",", xKeys)} from {tableName}_memory;";
 		command.CommandText = sql;
 		using (NpgsqlDataReader reader = await command.ExecuteReaderAsync())
 		{
