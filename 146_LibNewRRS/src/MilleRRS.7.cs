@@ -421,9 +421,9 @@ AND n.pa_medi = m.pa_medi
                                         AddUntypedParameter(cmd, "keptpid", item.Value.StringToHex());
                                         AddUntypedParameter(cmd, "duppid", item.Key.StringToHex());
                                         query=$@"UPDATE {TableName}_memory as c SET patient_id = @keptpid
-                                                     where c.patient_id = @duppid AND ( {string.Join(" AND ",Keys.Where(key=> key != null).Select(key=> $"c.{key}"))} )
-                                                     IN ( SELECT ({string.Join(" AND ",Keys.Where(key=> key != null).Select(key=> $"m.{key}"))}) FROM {TableName}_memory m LEFT JOIN {TableName}_memory c ON {string.Join(" AND ",Keys.Where(key=> key != null).Select(key=> $"m.{key} = c.{key}"))}
-                                                     AND   c.patient_id =@keptpid WHERE c.patient_id is null and @duppid);";
+                                                     where c.patient_id = @duppid AND ( {string.Join(" , ",Keys.Where(key=> key != null).Select(key=> $"c.{key}"))} )
+                                                     IN ( SELECT {string.Join(" , ",Keys.Where(key=> key != null).Select(key=> $"m.{key}"))} FROM {TableName}_memory m LEFT JOIN {TableName}_memory c ON {string.Join(" AND ",Keys.Where(key=> key != null).Select(key=> $"m.{key} = c.{key}"))}
+                                                     AND   c.patient_id =@keptpid WHERE c.patient_id is null and m.patient_id = @duppid);";
                                         cmd.CommandText = query;
                                         await cmd.ExecuteNonQueryAsync();
                                         query = $"UPDATE {TableName}_memory as c SET {string.Join(",",extractcolumn.Where(key => key != null && key != "patient_id").Select(key => $"{key} = m.{key}"))} FROM (\r\n                                                     SELECT {string.Join(",", extractcolumn.Where(key=> key != null && key != "patient_id" ).Select(key=> key ?? ""))} FROM {TableName}_memory\r\n                                                     WHERE patient_id =  @duppid ) AS m WHERE {string.Join(" AND ",Keys.Where(key=> key != null).Select(key=> $"m.{key} = c.{key}"))}\r\n                                                     AND c.patient_id = @keptpid AND m.date_upd > c.date_upd;";
@@ -466,9 +466,8 @@ AND n.pa_medi = m.pa_medi
                                     }
                                     // The duplicate code's leftover rows are removed for every
                                     // table except app_queue, which has already deleted by
-                                    // patient_id. In tables without codice this statement still
-                                    // runs.
-                                    if (TableName != "app_queue")
+                                    // patient_id. Tables without codice are skipped.
+                                    if (TableName != "app_queue" && columns.Contains("codice"))
                                     {
                                         cmd.CommandText = $"delete from {TableName}_memory where codice =  @dupcode;";
                                         AddUntypedParameter(cmd, "dupcode", item.Key);
