@@ -108,10 +108,9 @@ namespace NewRRS
                         using var reader = cmd.ExecuteReader(CommandBehavior.Default);
                         if (reader.Read())
                         {
-                            // xmax is '0' for a freshly inserted row and non-zero for a row
-                            // rewritten by this statement, so a non-zero value means the old code
-                            // was found and changed. No row read means no patient had OldCodice.
-                            if (reader[0].ToString() != "0")
+                            // A returned row means the old code was found and changed. No row
+                            // read means no patient had OldCodice.
+                            if (!reader.IsDBNull(0))
                             {
                                 result.UpdatedCount++;
                             }
@@ -182,19 +181,19 @@ namespace NewRRS
                 // overwritten on every pass so no value carries over from the previous row.
                 foreach (var p in patientsList)
                 {
-                    // A failed row is only counted and logged, then the loop continues; in
-                    // PostgreSQL a failed statement aborts the transaction, so later rows and the
-                    // final Commit also fail.
+                    // A failed row is only counted and logged, then rolled back to its savepoint
+                    // so later rows and the final Commit can still succeed.
                     try
                     {
+                        transaction.Save("patient_row");
                         cmd.Parameters["@codice"].Value = p.Codice;
                         cmd.Parameters["@codiceFiscale"].Value = (object?)p.CodiceFiscale ?? DBNull.Value;
                         cmd.Parameters["@cognome"].Value = p.Cognome;
                         cmd.Parameters["@nome"].Value = (object?)p.Nome ?? DBNull.Value;
 
                    
-                        cmd.Parameters["@nascita"].Value = p.Nascita;
-                        cmd.Parameters["@decesso"].Value = p.Decesso;
+                        cmd.Parameters["@nascita"].Value = IsValidDate(p.Nascita) ? (object)p.Nascita : DBNull.Value;
+                        cmd.Parameters["@decesso"].Value = IsValidDate(p.Decesso) ? (object)p.Decesso : DBNull.Value;
                     
                         cmd.Parameters["@paconvenzione"].Value = p.PaConvenzione;
                         cmd.Parameters["@paDrevoca"].Value = p.PaDrevoca; 
@@ -224,6 +223,7 @@ namespace NewRRS
                     }
                     catch (Exception ex)
                     {
+                        transaction.Rollback("patient_row");
                         result.ErrorCount++;
                         result.ErrorMessages.Add($"Error processing patient {p.Codice} {p.CodiceFiscale} : {ex.Message}");
                     }
@@ -464,9 +464,9 @@ namespace NewRRS
                 cmd.Parameters.Add("@codice", NpgsqlTypes.NpgsqlDbType.Varchar);
                 cmd.Parameters.Add("@tipo", NpgsqlTypes.NpgsqlDbType.Varchar);
                 cmd.Parameters.Add("@attivata", NpgsqlTypes.NpgsqlDbType.Varchar);
-                // data_upd is sent as a date, so the time part is dropped and two updates on the
-                // same day do not replace each other.
-                cmd.Parameters.Add("@data_upd", NpgsqlTypes.NpgsqlDbType.Date);
+                // data_upd is sent as a timestamp, so the time part is kept and a later update on
+                // the same day replaces an earlier one.
+                cmd.Parameters.Add("@data_upd", NpgsqlTypes.NpgsqlDbType.Timestamp);
                                              
 
                 foreach (var privacyData in privacyDataList)
