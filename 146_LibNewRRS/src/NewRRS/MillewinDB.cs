@@ -44,11 +44,12 @@ namespace NewRRS
                     {
                         // The view and logger are stored before Initialize runs because Initialize
                         // reports progress and errors through them.
-                        instance = new MillewinDB();
+                        var created = new MillewinDB();
                         view = _view;
                         _iLogger = l;
+                        created.Initialize(connection);
+                        instance = created;
                     }
-                    instance.Initialize(connection);
                 }
             }
             return instance;
