@@ -245,9 +245,9 @@ public class Synchro
                 var tokens_local = await get_time_rilascio(type, "1", pa_medi, remote, local);
                 logger.LogInformation("last time_last Doctor receiving ( time_rilascio di " + pa_medi + " ultima ricezione ): " + tokens_local["time_rilascio"]);
 
-                // This reuses the emit token (tokens), not tokens_local, as the start time for
+                // This uses the receive token (tokens_local) as the start time for
                 // receiving.
-                time_rilascio = tokens["time_rilascio"];
+                time_rilascio = tokens_local["time_rilascio"];
                 if (!await updating_data(type, pa_medi, "pazienti", time_rilascio, remote, local, NewRRS.Settings.@global.TOTAL_CONCURRENT_PATIENTS_EMIT, DateTime.Now.ToString(), patients_time_rilascio_emitted, null, true))
                 {
                     await insert_token( synchro_type.FULL, pa_medi, "1", now_ts.Parameters["now_ts"], remote, local);
@@ -1237,7 +1237,7 @@ public class Synchro
                         prev_rv.Parameters["time_rilascio"] =  time_rilascio;
 
                         // Gettoni runs resend everything and must leave no tokens behind.
-                        if (type != synchro_type.EMIT_ALL_WITH_GETTONI)
+                        if (type != synchro_type.EMIT_ALL_WITH_GETTONI && !NewRRS.Settings.@global.CHECK)
                             await sender.insert_tokens(prev_rv);
                     }
                     // CHECK mode only compares the data; received_patients is never called.
