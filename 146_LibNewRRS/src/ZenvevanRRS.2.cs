@@ -48,6 +48,10 @@ public partial class MilleRRS
         {
             if (b.Codes.Keys.Count == 0)
             {
+                if (transaction != null)
+                {
+                    await transaction.RollbackAsync();
+                }
                 return return_value;
             }
 
@@ -80,7 +84,7 @@ public partial class MilleRRS
                             string columns_with_prefix = columns.Replace(",", ",f.");
                             columns_with_prefix = columns_with_prefix.Replace("f.time_last", " now()::timestamptz AT TIME ZONE 'Europe/Rome'");
                             columns_with_prefix = "f." + columns_with_prefix;
-                            select = $@"WITH codice_filtri (codice_filtrato, time_last) AS (VALUES {string.Join(",", b.Codes.Select(code => $"('{code.Key.StringToHex()}', {(string.IsNullOrEmpty(code.Value) ? "null::timestamptz" : "'" + EscapeSqlLiteral(code.Value) + "'::timestamptz")})"))}) 
+                            select = $@"WITH codice_filtri (codice_filtrato, time_last) AS (VALUES {string.Join(",", b.Codes.Select(code => $"('{EscapeSqlLiteral(code.Key)}', {(string.IsNullOrEmpty(code.Value) ? "null::timestamptz" : "'" + EscapeSqlLiteral(code.Value) + "'::timestamptz")})"))}) 
                                                                 SELECT DISTINCT {columns_with_prefix}
                                                                 FROM 
                                                                     {table} f
