@@ -408,7 +408,7 @@ public partial class MilleRRS : RRS
                 NpgsqlDataReader reader = await command.ExecuteReaderAsync();
                 await reader.ReadAsync();
 
-                if (reader.HasRows)
+                if (!reader.IsDBNull(0))
                 {
                     if (reader.GetString(0) == "1")
                     {
