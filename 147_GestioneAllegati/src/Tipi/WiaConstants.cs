@@ -19,7 +19,7 @@ namespace GestioneAllegati.Tipi
 
         public static int WIA_DPS_SCAN_AHEAD_PAGES = 3094;
 
-        public static int WIA_DPS_DOCUMENT_HANDLING_CAPACITY = 3099;
+        public static int WIA_DPS_DOCUMENT_HANDLING_CAPACITY = 3089;
 
         public static int WIA_IPA_ITEM_FLAGS = 4101;
 
@@ -316,7 +316,7 @@ namespace GestioneAllegati.Tipi
             property.Append(properti.PropertyID + " - ");
             property.Append(properti.Name + ": ");
             Object valore = properti.Value;
-            property.AppendLine(valore.ToString());
+            property.AppendLine(valore != null ? valore.ToString() : String.Empty);
             try
             {
                 // Only the first matching flag is printed, checked from the highest bit down. For
