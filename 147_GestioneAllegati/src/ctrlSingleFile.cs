@@ -356,8 +356,13 @@ namespace GestioneAllegati
         private void pictureBoxCloud_MouseHover(object sender, EventArgs e)
         {
             // Tag is always set in setCloudStatus, and the constructor calls it only when
-            // AllegatoOriginario is not null. Before that, Tag is null and ToString would throw.
+            // AllegatoOriginario is not null. Before that, Tag is null and no tooltip is shown.
             // Each hover also creates a new ToolTip.
+            if (pictureBoxCloud.Tag == null)
+            {
+                return;
+            }
+
             if (pictureBoxCloud.Tag.ToString() == "cloudOn")
             {
                 ToolTip ttOn = new ToolTip();
