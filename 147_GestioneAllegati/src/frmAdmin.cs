@@ -148,7 +148,7 @@ namespace GestioneAllegati
                     {
                         return (allegatiQui.Find((aQui) =>
                         {
-                            if (aQui.AllegatoOriginario.Testo == aCloud.Id) return true;
+                            if (aQui.AllegatoOriginario != null && aQui.AllegatoOriginario.Testo == aCloud.Id) return true;
                             if (aQui.Duplicati != null && aQui.Duplicati.Count > 0)
                             {
                                 foreach (var d in aQui.Duplicati)
@@ -308,14 +308,14 @@ namespace GestioneAllegati
                         {
                             continua = false;
                         };
-                        var allegati = letturaDaDbLogica.GetAllegatiMedico(medicoTitolare.IdMw.IdStr);
-                        bool possoContinuare = true;
-                        loading.SetPazienti(allegati.Count);
-                        // Set before any deletion, so the caller reloads even if the loop stops
-                        // partway through.
-                        reloadForm = true;
                         try
                         {
+                            var allegati = letturaDaDbLogica.GetAllegatiMedico(medicoTitolare.IdMw.IdStr);
+                            bool possoContinuare = true;
+                            loading.SetPazienti(allegati.Count);
+                            // Set before any deletion, so the caller reloads even if the loop stops
+                            // partway through.
+                            reloadForm = true;
                             foreach (var a in allegati)
                             {
                                 if (!continua)
