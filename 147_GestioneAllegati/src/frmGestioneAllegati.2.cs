@@ -732,11 +732,18 @@ namespace GestioneAllegati
             }
             else if (ctrlPdfReader1.LoadedPdf)
             {
-                // The PDF zoom moves in steps of 5 and has no limit shown here. This line has no
-                // try, so text in the box that is not a number throws into the caller.
-                int test = Convert.ToInt32(double.Parse(toolStripTextBoxZoom.Text) - 5);
-                ctrlPdfReader1.Zoom(test);
-                toolStripTextBoxZoom.Text = test.ToString();
+                // The PDF zoom moves in steps of 5 and has no limit shown here. Text in the box
+                // that is not a number is logged and the zoom is left as it is.
+                try
+                {
+                    int test = Convert.ToInt32(double.Parse(toolStripTextBoxZoom.Text) - 5);
+                    ctrlPdfReader1.Zoom(test);
+                    toolStripTextBoxZoom.Text = test.ToString();
+                }
+                catch (Exception ex)
+                {
+                    logger.Error(this, ex);
+                }
             }
             else if (pdfRenderer1.Document != null)
             {
@@ -789,10 +796,17 @@ namespace GestioneAllegati
             }
             else if (ctrlPdfReader1.LoadedPdf)
             {
-                int test = Convert.ToInt32(double.Parse(toolStripTextBoxZoom.Text));
-                test += 5;
-                ctrlPdfReader1.Zoom(test);
-                toolStripTextBoxZoom.Text = test.ToString();
+                try
+                {
+                    int test = Convert.ToInt32(double.Parse(toolStripTextBoxZoom.Text));
+                    test += 5;
+                    ctrlPdfReader1.Zoom(test);
+                    toolStripTextBoxZoom.Text = test.ToString();
+                }
+                catch (Exception ex)
+                {
+                    logger.Error(this, ex);
+                }
             }
             else if (pdfRenderer1.Document != null)
             {
