@@ -82,14 +82,15 @@ namespace GestioneAllegati
                     if (documentViewerMain.IsDocumentLoaded)
                     {
                         //mostra il documento pdf
-                        documentViewerMain.Zoom.ZoomPercent = Double.Parse(toolStripTextBoxZoom.Text);
+                        double zoomPercent;
+                        if (Double.TryParse(toolStripTextBoxZoom.Text, out zoomPercent))
+                            documentViewerMain.Zoom.ZoomPercent = zoomPercent;
                     }
                     else if (!string.IsNullOrEmpty(webBrowser1.DocumentText))
                     {
                         try
                         {
                             int newVal1 = int.Parse(this.toolStripTextBoxZoom.Text);
-                            newVal1 = newVal1 + 10;
                             this.webBrowser1.Document.Body.Style = "zoom:" + newVal1.ToString() + "%;";
                             this.toolStripTextBoxZoom.Text = newVal1.ToString();
 
@@ -125,11 +126,14 @@ namespace GestioneAllegati
                     }
                     else if (ctrlPdfReader1.LoadedPdf)
                     {
-                        // int.Parse throws on an empty or non-numeric box, and this branch and the
-                        // next have no handler around the parse.
-                        int newValue = int.Parse(this.toolStripTextBoxZoom.Text);
-                        this.ctrlPdfReader1.Zoom(newValue);
-                        this.toolStripTextBoxZoom.Text = newValue.ToString();
+                        // double.Parse throws on an empty or non-numeric box, and the next branch
+                        // has no handler around the parse.
+                        int newValue;
+                        if (int.TryParse(this.toolStripTextBoxZoom.Text, out newValue))
+                        {
+                            this.ctrlPdfReader1.Zoom(newValue);
+                            this.toolStripTextBoxZoom.Text = newValue.ToString();
+                        }
                     }
                     else if (pdfRenderer1.Document != null)
                     {
@@ -214,6 +218,21 @@ namespace GestioneAllegati
             but.Enabled = false;
         }
 
+        private object TagVisualizzatoreAttivo()
+        {
+            if (documentViewerMain.IsDocumentLoaded && documentViewerMain.Tag != null)
+                return documentViewerMain.Tag;
+            if (!string.IsNullOrEmpty(webBrowser1.DocumentText) && webBrowser1.Tag != null)
+                return webBrowser1.Tag;
+            if (!string.IsNullOrEmpty(richTextBox1.Text) && richTextBox1.Tag != null)
+                return richTextBox1.Tag;
+            if (ctrlPdfReader1.LoadedPdf && ctrlPdfReader1.Tag != null)
+                return ctrlPdfReader1.Tag;
+            if (pdfRenderer1.Document != null && pdfRenderer1.Tag != null)
+                return pdfRenderer1.Tag;
+            return null;
+        }
+
         private void buttonSalvaNota_Click(object sender, EventArgs e)
         {
             try
@@ -287,7 +306,7 @@ namespace GestioneAllegati
                         //Aggiorna allegato su cloud
                         if (ok == true && modalitaCloud == false)
                         {
-                            Allegato att = (Allegato)this.documentViewerMain.Tag;
+                            Allegato att = (Allegato)TagVisualizzatoreAttivo();
                             if (cloudLogica.CloudEnabled && cloudLogica.CheckIdCloud(att))
                                 cloudLogica.AggiornaNota(att.Testo, textBoxNota.Text);
                         }
