@@ -612,9 +612,11 @@ namespace GestioneAllegati
         private Boolean UploadMassivoAllegati(List<ExtendedAttachment> allegati, LogicCloud cLogic, ref String message, ref Int32 quanti)
         {            
             // toggleEnable flips Enabled rather than setting it, so the two calls must stay
-            // paired. The form ends up enabled again only if it was enabled on entry. An exception
-            // in between leaves the form disabled.
+            // paired. The form ends up enabled again only if it was enabled on entry. The second
+            // call runs in a finally block, so an exception in between still restores the form.
             toggleEnable();
+            try
+            {
             IdeUploadManager idMng = new IdeUploadManager(criptLogica, aggiuntaFileLogica, letturaDaDbLogica, medicoLoggato);
             List<ExtendedAttachment> allegati_verificati = new List<ExtendedAttachment>();
             foreach(ExtendedAttachment em in allegati)
@@ -641,8 +643,12 @@ namespace GestioneAllegati
             Boolean ret = idMng.UploadMassivoAllegati(allegati_verificati, cLogic, pazienteVisitato, ref message, false, false);
             quanti = allegati_verificati.Count;
 
-            toggleEnable();
             return ret;
+            }
+            finally
+            {
+                toggleEnable();
+            }
         }
 
         /// <summary>
