@@ -773,8 +773,7 @@ namespace GestioneAllegati
                     // The first filter keeps the source extension. For example, a .pdf source
                     // suggests "*.pdf".
                     saveFileDialog1.Filter = "Default|*" + ext + "|Tutti i file|*.*";
-                    saveFileDialog1.ShowDialog();
-                    if (!string.IsNullOrEmpty(saveFileDialog1.FileName))
+                    if (saveFileDialog1.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(saveFileDialog1.FileName))
                     {
                         this.criptLogica.DecryptFile(inputFilePath, saveFileDialog1.FileName);
                     }
@@ -842,7 +841,7 @@ namespace GestioneAllegati
 
                     this.allegatiFiltrati = allegati.FindAll(delegate (ExtendedAttachment a)
                     {
-                        return a.DataVisualizzata >= dataDa && a.DataVisualizzata <= dataA;
+                        return a.DataVisualizzata.HasValue && a.DataVisualizzata.Value.Date >= dataDa && a.DataVisualizzata.Value.Date <= dataA;
                     });
 
                     PopolaListaAllegati(this.allegatiFiltrati);
