@@ -221,6 +221,7 @@ namespace GestioneAllegati
                 /// secondo form, form di crittografia slinte
                 InitializeComponent();
                 Cursor.Current = Cursors.WaitCursor;
+                medicoLoggato = medico;
                 Inizializza();
                 current_modo = modobatch;
 
@@ -555,6 +556,10 @@ namespace GestioneAllegati
             {
                 Task.Run(() =>
                 {
+                    if (medicoLoggato == null)
+                    {
+                        return;
+                    }
                     var allegati = letturaDaDbLogica.GetAllegatiMedico(medicoLoggato.IdMw.IdStr);
 
                     try
@@ -751,6 +756,7 @@ namespace GestioneAllegati
 
                     var entry = new ZipEntry(Path.GetFileName(filePath));
                     entry.DateTime = File.GetLastWriteTime(filePath);
+                    entry.AESKeySize = 256;
 
                     stream.PutNextEntry(entry);
 
