@@ -79,16 +79,24 @@ namespace GestioneAllegati
                         this.textBoxSpazioTotale.Text = ((Convert.ToDouble(spazioTotale) / 1048576)).ToString("N2");
                     }
 
-                    // The designer starts both checkboxes checked, so these calls only ever set
-                    // them to true. Setting Checked fires the CheckedChanged handlers, which write
+                    // The designer starts both checkboxes checked, so each is set here to the
+                    // stored value. Setting Checked fires the CheckedChanged handlers, which write
                     // the value back through impostazioniLogic.
                     if (impostazioniLogic.GetDownloadAutomatico(utente))
                     {
                         this.checkBoxDownloadAuto.Checked = true;
                     }
+                    else
+                    {
+                        this.checkBoxDownloadAuto.Checked = false;
+                    }
                     if (impostazioniLogic.GetUploadAutomatico(utente))
                     {
                         this.checkBoxUploadAutomatico.Checked = true;
+                    }
+                    else
+                    {
+                        this.checkBoxUploadAutomatico.Checked = false;
                     }
                     // Enabled and Visible both start false in the designer. They are only set
                     // here, after the space query and the flag reads, so any exception above
