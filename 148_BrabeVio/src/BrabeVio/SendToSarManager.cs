@@ -295,7 +295,14 @@ namespace BrabeVio
                 if (exc.Message.ToLower().Contains("validazione dei dati anagrafici errore nei dati anagrafici"))
                 {
                     System.Xml.XmlDocument xml = new XmlDocument();
-                    xml.LoadXml(exc.Message);
+                    try
+                    {
+                        xml.LoadXml(exc.Message);
+                    }
+                    catch (XmlException)
+                    {
+                        xml = new XmlDocument();
+                    }
                     XmlNamespaceManager xnm = new XmlNamespaceManager(xml.NameTable);
                     xnm.AddNamespace("ns1", "http://acquisizioneonline.aop.teltaza.eu");
 
