@@ -251,15 +251,15 @@ namespace X1V1
                     nsmgr,
                     espressioneXPath_submissionSet + @"/rim:ExtrinsicObject/rim:Slot[@name=""sourcePatientInfo""]/rim:ValueList/rim:Value[5]");
 
-                // The address needs at least six '^' components. It takes 0 street, 2 city, 4
-                // postal code and 5 state, and skips components 1 and 3.
+                // The address needs at least five '^' components. It takes 0 street, 2 city, 3
+                // state and 4 postal code, and skips component 1 and any later ones.
                 if (!string.IsNullOrEmpty(sourcePatientInfoAddressValuePatientId))
                 {
                     string[] splittedXMLNODES1 = sourcePatientInfoAddressValuePatientId.Split('|')[1].Split('^');
                     string sourcePatientInfoSplittedAddressStreet = splittedXMLNODES1[0];
                     string sourcePatientInfoSplittedAddressCity = splittedXMLNODES1[2];
                     string sourcePatientInfoSplittedAddressPostalCode = splittedXMLNODES1[4];
-                    string sourcePatientInfoSplittedAddressState = splittedXMLNODES1[5];
+                    string sourcePatientInfoSplittedAddressState = splittedXMLNODES1[3];
                     documentRequest.sourcePatientInfo.StreetAddress = sourcePatientInfoSplittedAddressStreet;
                     documentRequest.sourcePatientInfo.City = sourcePatientInfoSplittedAddressCity;
                     documentRequest.sourcePatientInfo.PostalCode = sourcePatientInfoSplittedAddressPostalCode;
