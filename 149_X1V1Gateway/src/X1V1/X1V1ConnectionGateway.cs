@@ -394,9 +394,11 @@ namespace X1V1
 
             try
             {
+                Stopwatch taimer;
+                x1v1XdsbManager.SecurityToken = null;
                 try
                 {
-                    Stopwatch taimer = Stopwatch.StartNew();
+                    taimer = Stopwatch.StartNew();
                     x1v1XdsbManager.SecurityToken = x1v1GatewayClient.RequestSecurityToken(username, password, securitySAMLVersion);
                     taimer.Stop();
                     logger.Info("X1V1 GATEWAY - GET TOKEN (NEW TYPE: carbon): durata della chiamata x1v1GatewayClient.RequestSecurityToken(username='" + username + "'): " + taimer.ElapsedMilliseconds.ToString() + " ms");
