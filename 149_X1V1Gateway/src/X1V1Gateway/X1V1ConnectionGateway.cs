@@ -241,7 +241,7 @@ namespace X1V1Gateway
             string key = "X1V1GatewayToken" + _projectId;
 
             X1V1SecurityToken tkp = ManagerProxy.getInstance().TokenManager.GetToken<X1V1SecurityToken>(key, Convert.ToBase64String(Encoding.UTF8.GetBytes(username)));
-            if (tkp != null && !tkp.IsExpired)
+            if (tkp != null && !tkp.IsExpired && username == loggedUsername && password == loggedPassword)
             {
                 ret = LoginResponse.Succeeded;
                 loggedUsername = username;
