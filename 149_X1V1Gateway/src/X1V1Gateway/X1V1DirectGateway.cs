@@ -34,7 +34,7 @@ namespace X1V1Gateway
             endpointSwitchFormat = StringCatalog.Decoder.Decode(-520621035 ^ -520636505);
             tokenTimingFormat = StringCatalog.Decoder.Decode(221942609 ^ 221960083);
             tokenServiceKey = StringCatalog.Decoder.Decode(unchecked(-1386601418 - 234696511) ^ -1621315269);
-            forceSsl3 = true;
+            forceSsl3 = false;
             securityBaseUrl = string.Empty;
             serviceBaseUrl = string.Empty;
             securityPath = string.Empty;
@@ -321,7 +321,8 @@ namespace X1V1Gateway
                     loggedUsername = username;
                     loggedPassword = password;
                 }
-                DAO.Sylenor.ManagerProxy.getInstance().TokenManager.PutToken<X1V1SecurityToken>(manager.SecurityToken, tokenServiceKey, loggedUsername, manager.SecurityToken.Expires);
+                if (manager.SecurityToken != null)
+                    DAO.Sylenor.ManagerProxy.getInstance().TokenManager.PutToken<X1V1SecurityToken>(manager.SecurityToken, tokenServiceKey, loggedUsername, manager.SecurityToken.Expires);
             }
             catch (Exception ex)
             {
