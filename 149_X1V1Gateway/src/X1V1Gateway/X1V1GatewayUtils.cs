@@ -154,8 +154,8 @@ namespace X1V1Gateway
           xdSbDocument.DocumentDescription = documentDescription;
         xdSbDocument.creationTime = useUTC ? DateTime.UtcNow : DateTime.Now;
         xdSbDocument.DocumentLanguage = "it-IT";
-        string setAuthorId = MilleUtils.GetValue(xmlDocument, nsMgr, xPath + "/" + authorsNode + "/" + "Author" + "[0]/" + "@" + "id");
-        string setAuthorInstitution = MilleUtils.GetValue(xmlDocument, nsMgr, xPath + "/" + authorsNode + "/" + "Author" + "[0]/" + "@" + "Slot");
+        string setAuthorId = MilleUtils.GetValue(xmlDocument, nsMgr, xPath + "/" + authorsNode + "/" + "Author" + "[1]/" + "@" + "id");
+        string setAuthorInstitution = MilleUtils.GetValue(xmlDocument, nsMgr, xPath + "/" + authorsNode + "/" + "Author" + "[1]/" + "@" + "Slot");
         string documentAuthorId = MilleUtils.GetValue(xmlDocument, nsMgr, xPath + "/" + sourcePatientNode + "/" + "@" + "id");
         string documentAuthorInstitution = MilleUtils.GetValue(xmlDocument, nsMgr, xPath + "/" + sourcePatientNode + "/" + "@" + "id");
         // The document-entry author is used unless the submission-set author below differs from
@@ -762,8 +762,11 @@ namespace X1V1Gateway
       x1v1DsubManager.WebServiceEndpoint.SendTimeout = X1V1GatewayUtils.GetTimeoutByParametroChiamataAsl(projectId, regionCode, "2.2.12");
       XmlDocument xmlDocument = new XmlDocument();
       xmlDocument.LoadXml(documento);
+      XmlNamespaceManager nsMgr = new XmlNamespaceManager(xmlDocument.NameTable);
+      nsMgr.AddNamespace("document", "urn:ihe:iti:xds-b:2007");
+      nsMgr.AddNamespace("rim", "urn:oasis:names:tc:ebxml-regrep:xsd:rim:3.0");
       // The same value serves as the subscription user id and as the $patientId filter.
-      string str2 = xmlDocument.SelectSingleNode("document:ProvideAndRegisterDocumentSetRequest/document:SubmitObjectsRequest/rim:RegistryObjectList/rim:ExtrinsicObject/rim:Classification[@classificationScheme='urn:uuid:41a5887f-8865-4c09-adf7-e362475b143a']/rim:Slot[@name='urn:uuid:2ebdc0b9-b4b9-4512-9498-8f9d1702e26c']/@value").InnerText.Trim();
+      string str2 = xmlDocument.SelectSingleNode("document:ProvideAndRegisterDocumentSetRequest/document:SubmitObjectsRequest/rim:RegistryObjectList/rim:ExtrinsicObject/rim:Classification[@classificationScheme='urn:uuid:41a5887f-8865-4c09-adf7-e362475b143a']/rim:Slot[@name='urn:uuid:2ebdc0b9-b4b9-4512-9498-8f9d1702e26c']/@value", nsMgr).InnerText.Trim();
       string Role = "1.2.840.114350.1.13.111.2.7.1";
       // Only this region uses a different role value.
       if (regionCode == X1V1.X1V1Gateway.RegionCodeCalabria)
