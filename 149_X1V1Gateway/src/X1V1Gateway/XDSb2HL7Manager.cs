@@ -225,6 +225,8 @@ namespace X1V1Gateway
             {
                 string mMessage = e.Message;
                 sbSoap.Replace("<@generaUUIDAdHocQueryId/>", "<!--Errore-->");
+                if (sbSoap.ToString().IndexOf("@generaCDA", StringComparison.Ordinal) < 0)
+                    sbSoap.Append("<!--Errore-->@generaCDA");
                 sbSoap.Replace("@generaCDA", mMessage);
             }
             // completo il messaggio alla busta esterna
@@ -442,7 +444,7 @@ SOAP XDS.b doPatientDocumentListQuery" + Environment.NewLine + sbSoap.ToString()
                 sbSoap.Replace("@generaID_PUBLICATO", id_published);
                 sbSoap.Replace("@generaDocument", binaryData);
                 // The request wrapper tags are removed on success. In the catch only the opening
-                // tag is replaced, by an error comment.
+                // tag is replaced, by an error comment followed by the error text.
                 sbSoap.Replace("<RetrieveDocumentSetRequest xmlns=\"urn:ihe:iti:xds-b:2007\">", "");
                 sbSoap.Replace("</RetrieveDocumentSetRequest>", "");
                 sbSoap.Replace("@generaDOCUMENTUNIQUEID", documentUniqueId);
@@ -451,7 +453,7 @@ SOAP XDS.b doPatientDocumentListQuery" + Environment.NewLine + sbSoap.ToString()
             catch (Exception e)
             {
                 string mMessage = e.Message;
-                sbSoap.Replace("<RetrieveDocumentSetRequest xmlns=\"urn:ihe:iti:xds-b:2007\">", "<!--Errore-->");
+                sbSoap.Replace("<RetrieveDocumentSetRequest xmlns=\"urn:ihe:iti:xds-b:2007\">", "<!--Errore-->@generaCDA");
                 sbSoap.Replace("@generaCDA", mMessage);
             }
 
@@ -606,6 +608,8 @@ xmlns:SOAP-ENV=""http://www.w3.org/2003/05/soap-envelope"" xmlns:a=""http://www.
                                             </NotificationMessage>";
 
             string soapResponseAsString = GatewayResourceHelper.GetLocalizedString(soapDSUB_ListNotify);
+            // The body and envelope are closed by the append after the messages are added.
+            soapResponseAsString = soapResponseAsString.Replace("</SOAP-ENV:Body>", "").Replace("</SOAP-ENV:Envelope>", "");
             string notificationMessagesAsString = GatewayResourceHelper.GetLocalizedString(notificationMessages);
             StringBuilder sbSoap = new StringBuilder(soapResponseAsString);
             sbSoap.Replace("@generaUUIDMessageId", DateTime.Now.ToString("yyyyMMdd_HHmmssffffff"));
@@ -618,11 +622,11 @@ xmlns:SOAP-ENV=""http://www.w3.org/2003/05/soap-envelope"" xmlns:a=""http://www.
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(documento);
                 // timestamp of the request
-                string timestamp = xmlDoc.SelectSingleNode("timestamp").InnerText.Trim();
-                string identificativog = xmlDoc.SelectSingleNode("identificativog").InnerText.Trim();
+                string timestamp = xmlDoc.DocumentElement.SelectSingleNode("timestamp").InnerText.Trim();
+                string identificativog = xmlDoc.DocumentElement.SelectSingleNode("identificativog").InnerText.Trim();
                 // ReferenceToConversation is declared outside the try. If reading fails before
                 // this line, the appended element is empty.
-                ReferenceToConversation = xmlDoc.SelectSingleNode("referencetoconversation").InnerText.Trim();
+                ReferenceToConversation = xmlDoc.DocumentElement.SelectSingleNode("referencetoconversation").InnerText.Trim();
                 List<XDSbDocument> xdsbDocuments;
                 if (!messageAndDocuments)
                 {
@@ -650,20 +654,20 @@ xmlns:SOAP-ENV=""http://www.w3.org/2003/05/soap-envelope"" xmlns:a=""http://www.
                         xdsbDocument.AffinityDomainMetadata.TryGetValue(XDSbAffinityDomainMetadata.SubmissionSetSourceId, out AffinityDomainMetadataValue mValue);
                         xdsbDocument.AffinityDomainMetadata.TryGetValue(XDSbAffinityDomainMetadata.DocumentEntryUniqueId, out AffinityDomainMetadataValue sValue);
                         string pid = xdsbDocument.patientId?.ID;
-                        string pidoid = xdsbDocument.patientId?.IDAssigningAuthority.UniversalID;
+                        string pidoid = xdsbDocument.patientId?.IDAssigningAuthority?.UniversalID;
                         // An empty or missing repository id becomes an empty string instead of
                         // failing Trim.
                         string repositoryUniqueId = (!string.IsNullOrEmpty(xdsbDocument.RepositoryUniqueId)) ? xdsbDocument.RepositoryUniqueId.Trim('\'') : String.Empty;
                         string href = String.Format(@"http://localhost:5545/logicaldocument?scenario={0}&repositoryid={1}&lform={2}&docuid={3}", xdsbDocument.DocumentUniqueId, repositoryUniqueId, mValue.Value, sValue.Value);
                         sbSoap.Append(notificationMessagesAsString);
                         sbSoap.Replace("@generaNOTIFICATIONID", xdsbDocument.RepositoryUniqueId);
-                        sbSoap.Replace("@generaOID", href);
+                        sbSoap.Replace("@generaOID", href.Replace("&", "&amp;"));
                         sbSoap.Replace("@generacreationTime", xdsbDocument.creationTime.ToString("yyyyMMdd_HHmmssffffff"));
                         sbSoap.Replace("@generaPIDOID", "");
                         sbSoap.Replace("@generajobId", sValue.Value);
-                        // pidoid is dereferenced without a null check. A document without an
-                        // authority throws here and the whole list becomes an error reply.
-                        if (pidoid.Equals("2.16.840.1.113883.2.9.4.3.3"))
+                        // pidoid is null for a document without a patient id or authority,
+                        // and such a document takes the else branch.
+                        if ("2.16.840.1.113883.2.9.4.3.3".Equals(pidoid))
                         {
                             sbSoap.Replace("@generaPID", pid);
                             sbSoap.Replace("@generaCID", "");
@@ -783,9 +787,9 @@ SOAP NAV doMailMessageRemove" + Environment.NewLine + X1V1Gateway_soapResponse.T
             string mValue = string.Empty;
             string mKey = string.Empty;
 
-            // The count comes from a path relative to the root element, while the indexed queries
-            // below use an absolute /token path. Both match only when the root element is token.
-            XmlNodeList nodi = doc.DocumentElement.SelectNodes("token/da-subject/attributes/da-attribute");
+            // The count and the indexed queries below both use an absolute /token path. Both
+            // match only when the root element is token.
+            XmlNodeList nodi = doc.SelectNodes("/token/da-subject/attributes/da-attribute");
             XmlNamespaceManager manager = new XmlNamespaceManager(doc.NameTable);
             manager.AddNamespace("auth", "urn:oasis:names:tc:SAML:2.0:assertion");
             StringBuilder X1V1Query = new StringBuilder();
