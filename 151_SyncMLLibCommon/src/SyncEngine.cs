@@ -499,7 +499,11 @@ namespace SyncMLLibCommon
                 if (!string.IsNullOrEmpty(patientId))
                     res = _dbStorage.ProcessDelStoryBeans(list).ToString();
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                logger.Error("Failed to process delstory", ex);
+                res = "-1";
+            }
             return res;
         }
 
@@ -814,7 +818,11 @@ namespace SyncMLLibCommon
                     res = _dbStorage.SaveMillewinBeans(beans, time_rilascio, time_rilascio, update_time_last, false, false).ToString();
 
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                logger.Error("Failed to process user " + userId, ex);
+                res = "-1";
+            }
             return res;
         }
 
