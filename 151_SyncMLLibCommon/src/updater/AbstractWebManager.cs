@@ -109,14 +109,17 @@ namespace SyncMLLibCommon.updater
             }
             finally
             {
-                // Clears cached region and version and deletes downloaded files so the next run
-                // starts fresh on the shared instance.
-                this.Reset();
-                // Timer is stopped before the lock is released, so a late tick cannot lock again
-                // after release.
-                progressTimer?.Dispose();
-                // Adding zero minutes releases the lock; it runs even when the update fails.
-                LockUpdate(0);
+                if (progressTimer != null)
+                {
+                    // Clears cached region and version and deletes downloaded files so the next run
+                    // starts fresh on the shared instance.
+                    this.Reset();
+                    // Timer is stopped before the lock is released, so a late tick cannot lock again
+                    // after release.
+                    progressTimer.Dispose();
+                    // Adding zero minutes releases the lock; it runs even when the update fails.
+                    LockUpdate(0);
+                }
             }
         }
 
@@ -270,8 +273,15 @@ namespace SyncMLLibCommon.updater
 
         private void TimerLock(object state)
         {
-            double minutesDelta=(double)state;
-            this.LockUpdate(minutesDelta);
+            try
+            {
+                double minutesDelta=(double)state;
+                this.LockUpdate(minutesDelta);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
         }
         #endregion
 
