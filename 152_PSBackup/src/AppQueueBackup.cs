@@ -63,6 +63,15 @@ namespace PSBackup
 					{
 						var pathDatabaseDaCreareSeNonEsiste = Path.Combine(backupFolder, "app_queue", tmpAnnoDb + ".db3");
 
+						// An existing zip for this year is unpacked first, so its rows are kept.
+						if (!File.Exists(pathDatabaseDaCreareSeNonEsiste) && File.Exists(pathDatabaseDaCreareSeNonEsiste + ".zip"))
+						{
+							using (ZipArchive archivioAnno = ZipFile.OpenRead(pathDatabaseDaCreareSeNonEsiste + ".zip"))
+							{
+								archivioAnno.GetEntry(tmpAnnoDb + ".db3").ExtractToFile(pathDatabaseDaCreareSeNonEsiste);
+							}
+						}
+
 						// If a .db3 for this year is still present, new rows go into it instead of
 						// into a fresh copy of the template.
 						if (!File.Exists(pathDatabaseDaCreareSeNonEsiste))
@@ -100,7 +109,7 @@ namespace PSBackup
 							DeleteRows(idRigheEsportate);
 
 							// The uncompressed file is removed once it is zipped. A later run for
-							// the same year starts again from the template.
+							// the same year starts again from the zipped copy.
 							File.Delete(pathDatabaseDaCreareSeNonEsiste);
 						}
 					}
