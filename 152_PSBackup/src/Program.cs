@@ -487,8 +487,11 @@ namespace PSBackup
                     sendNotifyErrorMail(sSERVER_ADDRESS_Local, sNOME_AMBULATORIO, sBackupErrorFilePath, odbcEx.Message, proxySrv, proxyUsr, proxyPwd);
 
 
-                // Exit here skips the finally block, so NORVATECServer is not restarted after a restore
+                // Exit here skips the finally block, so NORVATECServer is restarted here after a restore
                 // that hits an ODBC error.
+                if (restartService)
+                    backupService.Start();
+
                 System.Environment.Exit((int)ExitCode.SQLError);
             }
             catch (Exception ex)
@@ -501,6 +504,9 @@ namespace PSBackup
                 }
                 if (!bbRestore & bNotifyError)
                     sendNotifyErrorMail(sSERVER_ADDRESS_Local, sNOME_AMBULATORIO, sBackupErrorFilePath, ex.Message, proxySrv, proxyUsr, proxyPwd);
+
+                if (restartService)
+                    backupService.Start();
 
                 System.Environment.Exit((int)ExitCode.GenericError);
             }
