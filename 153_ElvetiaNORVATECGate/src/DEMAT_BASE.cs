@@ -2423,12 +2423,11 @@ namespace Elvetia.NORVATEC.Gate
                     #endregion
 
                     clientLottiNRE = null;
-                    // If the user declines to exit at the "NRE finished" warning, a fixed
-                    // placeholder string is used as the NRE and the empty-NRE message below is
-                    // skipped.
+                    // If the user declines to exit at the "NRE finished" warning, the NRE stays
+                    // empty and the empty-NRE message below is set.
                     if (nre == string.Empty && !ManagerProxy.getInstance().DebugMessageManager.ShowWarningAndAskConfirmationToExit("ATTENZIONE: terminati NRE disponibili su questa postazione." + Environment.NewLine + "L'impegnativa corrente non è stata inviata." + Environment.NewLine + Environment.NewLine + "Scaricare lotto NRE.", string.Empty, string.Empty, true))
                     {
-                        nre = "NRE_FITTIZIO_DI_DEBUG";
+                        nre = string.Empty;
                     }
 
                     if (nre == string.Empty)
