@@ -145,7 +145,7 @@ namespace SistemaTS
         private int SendCertificatoEsenzione(string userIdEsa, TipoUtente userRole, string patientIdEsa, string regionCode, string aslCode, string funcArgs)
         {
             String libName = "SistemaTS_Esenzione.dll";
-            if (!File.Exists(libName))
+            if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, libName)))
             {
                 throw new Exception("Missing " + libName + " file in working directory");
             }
