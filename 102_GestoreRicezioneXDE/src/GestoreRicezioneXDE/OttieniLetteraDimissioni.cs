@@ -212,7 +212,7 @@ namespace GestoreRicezioneXDE
                     par.GetBasePath() + Functions.DIR_SEP + 
                     par.GetEdition() + Functions.URI_SEP +
                     par.GetVersion() + Functions.URI_GETSEQUENCE +
-                    item.id_documento + Functions.URI_DOCLETT_DEFINEVERSION);
+                    Uri.EscapeDataString(item.id_documento) + Functions.URI_DOCLETT_DEFINEVERSION);
                 webRequest.Method = Functions.POST;
 
                 if (par.IsDebugEnabled())
@@ -372,7 +372,7 @@ namespace GestoreRicezioneXDE
 
             WebRequest webRequest = WebRequest.Create(
                 RegistryReader.GetInstance().GetTertiaryPath() +  Functions.URI_CONFIRM +
-                file2confirm + Functions.URI_FARMACIA + Settings.Instance.utente_codicefiscale);
+                Uri.EscapeDataString(file2confirm) + Functions.URI_FARMACIA + Settings.Instance.utente_codicefiscale);
             webRequest.Method = Functions.POST;
             if (par.IsDebugEnabled())
             {
