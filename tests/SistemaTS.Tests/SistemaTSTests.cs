@@ -199,5 +199,29 @@ namespace SistemaTS.Tests
             Assert.Throws<Exception>(() => com.ExecFunc("", "Z", "", "", "", "SendCertificatoEsenzione", ""));
             Assert.Equal(-1, com.ExecFunc("", "T", "", "", "", "GetCovidDGC", ""));
         }
+
+        // The host may start in another folder (HostCom from the repository root): the certificate
+        // windows' libraries are found in the component's folder, where they are loaded from.
+        [Fact]
+        public void SistemaTS_ExecFunc_FindsTheCertificateLibraries_FromAnotherWorkingDirectory()
+        {
+            string cwd = Environment.CurrentDirectory;
+            var timer = new System.Windows.Forms.Timer { Interval = 500 };
+            timer.Tick += (s, e) => { foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) f.Close(); };
+            try
+            {
+                Environment.CurrentDirectory = System.IO.Path.GetTempPath();
+                timer.Start();
+                var com = new global::SistemaTS.SistemaTS();
+                // No patient: each window's launcher only warns (the box is closed by the timer).
+                Assert.Equal(-1, com.ExecFunc("", "T", "", "", "", "SendCertificatoGuarigione", ""));
+                Assert.Equal(-1, com.ExecFunc("", "T", "", "", "", "SendCertificatoEsenzione", ""));
+            }
+            finally
+            {
+                timer.Stop();
+                Environment.CurrentDirectory = cwd;
+            }
+        }
     }
 }
