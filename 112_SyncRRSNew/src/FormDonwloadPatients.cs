@@ -991,7 +991,7 @@ namespace SyncRRS_New
         /// </summary>
         private void FormDonwloadPatients_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (_t == null || _t.Status.Equals(TaskStatus.RanToCompletion))
+            if (_t == null || _t.IsCompleted)
             {
                 if (_remote != null)
                     _remote.Close();
