@@ -117,9 +117,7 @@ namespace SyncRRS_New
         }
         public static void MenuWindow_Click(Object sender, EventArgs e)
         {
-            // A task that faulted or was cancelled does not have RanToCompletion, so it still
-            // counts as running here and blocks new work until the process restarts.
-            if (task != null && !task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task != null && !task.IsCompleted)
             {
                 if (_viewSynchro.InvokeRequired) _viewSynchro.Invoke((System.Action)(() => _viewSynchro.Show()));
                 else _viewSynchro.Show();
@@ -150,7 +148,7 @@ namespace SyncRRS_New
         }
         public static void GetDuplicatedPatients(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, GetDuplicatedPatients: true);
             }
@@ -160,7 +158,7 @@ namespace SyncRRS_New
         }
         public static void CheckPatientsOversize(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, CheckPatientsOversize: true);
             }
@@ -171,35 +169,35 @@ namespace SyncRRS_New
 
         public static void ResetTime_Sincro(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, ResetTime_Sincro: true);
             }
         }
         public static void DeleteTokenConcurrentSynchro(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, DeleteTokenConcurrentSynchro: true);
             }
         }
         public static void DeleteTokenAgenda(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, DeleteToken: "4");
             }
         }
         public static void DeleteTokenPatients(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, DeleteToken: "2");
             }
         }
         public static void DeleteTokenOwner(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, DeleteToken: "1");
             }
@@ -207,7 +205,7 @@ namespace SyncRRS_New
 
         public static void MenuStartSynchro(Object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true);
             }
@@ -217,7 +215,7 @@ namespace SyncRRS_New
 
         public static void MenuStartCheck(Object sender, EventArgs e)
         {
-            if (task != null && !task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task != null && !task.IsCompleted)
             {
                 ShowBaloon("Attenzione avviso << NewRRS >>", "Sincronizzazione NewRRS in corso non è possibile modificare lo stato");
                 return;
@@ -484,7 +482,7 @@ namespace SyncRRS_New
         public string getState()
         {
             string result = "0";
-            if (task != null && !task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task != null && !task.IsCompleted)
             {
                 result = "1";
             }
@@ -503,7 +501,7 @@ namespace SyncRRS_New
 
         public void login(string username, string pwd, string MilleDSN)
         {
-            if (task != null && !task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task != null && !task.IsCompleted)
             {
                 return;
             }
@@ -626,7 +624,7 @@ namespace SyncRRS_New
 
             public void Backup(string username, string pwd, string Path)
         {
-            if (task != null && !task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task != null && !task.IsCompleted)
             {
                 return;
             }
@@ -693,7 +691,7 @@ namespace SyncRRS_New
 
         public void Restore(string path)
         {
-            if (task != null && !task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task != null && !task.IsCompleted)
             {
                 return;
             }
