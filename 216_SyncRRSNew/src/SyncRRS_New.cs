@@ -97,7 +97,7 @@ namespace SyncRRS_New
         /// </summary>
         private static System.Timers.Timer aTimer = null;
         /// <summary>
-        /// The one background job. Every entry point checks that it is null or RanToCompletion
+        /// The one background job. Every entry point checks that it is null or completed
         /// before starting a new one, so a second request is dropped while a job is running.
         /// </summary>
         private static Task task = null;
@@ -197,12 +197,11 @@ namespace SyncRRS_New
         }
         private void MenuWindow_Click(object sender, EventArgs e)
         {
-            // The window is shown only while a job is running. "Running" here means any status
-            // other than RanToCompletion.
+            // The window is shown only while a job is running.
             if (task != null)
             {
                 // Controlla se il task è in corso
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     // FormSynchro is also driven from pool threads, so it is shown through Invoke
                     // when the caller is not its UI thread.
@@ -257,7 +256,7 @@ namespace SyncRRS_New
         {
             // When a job is already running, no new job is started but the progress window is
             // still shown.
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, true);
 
@@ -278,7 +277,7 @@ namespace SyncRRS_New
 
         private void CheckPatientsOversize(object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, false, false, true);
 
@@ -299,7 +298,7 @@ namespace SyncRRS_New
 
         private void ResetTime_Sincro(object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, false, false, false, true);
             }
@@ -307,7 +306,7 @@ namespace SyncRRS_New
 
         private void DeleteTokenConcurrentSynchro(object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, false, true);
             }
@@ -315,7 +314,7 @@ namespace SyncRRS_New
 
         private void DeleteTokenAgenda(object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 // Token types passed to deleteToken by menu: "1" is Titolare, "2" is Pazienti, "4"
                 // is Agenda, and "9" (from DeleteTokenConcurrentSynchro) is concurrent syncs.
@@ -326,7 +325,7 @@ namespace SyncRRS_New
         }
         private void DeleteTokenPatients(object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, false, false, false, false, "2");
             }
@@ -334,14 +333,14 @@ namespace SyncRRS_New
 
         private void DeleteTokenOwner(object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true, false, false, false, false, "1");
             }
         }
         private void MenuStartSynchro(object sender, EventArgs e)
         {
-            if (task == null || task.Status.Equals(TaskStatus.RanToCompletion))
+            if (task == null || task.IsCompleted)
             {
                 InternaldoWork(userid, MilleDSN, true);
 
@@ -364,7 +363,7 @@ namespace SyncRRS_New
             if (task != null)
             {
                 // Controlla se il task è in corso
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
 
                     ShowBaloon("Attenzione avviso << NewRRS >>", "Sincronizzazione NewRRS in corso non è possibile modificare lo stato");
@@ -569,7 +568,7 @@ namespace SyncRRS_New
         }
 
         /// <summary>
-        /// Returns "1" while the background job exists and has not reached RanToCompletion, and "0"
+        /// Returns "1" while the background job exists and has not completed, and "0"
         /// otherwise.
         /// </summary>
         public string getState()
@@ -578,7 +577,7 @@ namespace SyncRRS_New
             if (task != null)
             {
                 // Controlla se il task è in corso
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     busy = "1";
                 }
@@ -614,7 +613,7 @@ namespace SyncRRS_New
             if (task != null)
             {
                 // Controlla se il task è in corso, altrimenti esce
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     return;
                 }
@@ -791,7 +790,7 @@ namespace SyncRRS_New
             if (task != null)
             {
                 // Controlla se il task è in corso, altrimenti esce
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     return;
                 }
@@ -884,7 +883,7 @@ namespace SyncRRS_New
             if (task != null)
             {
                 // Controlla se il task è in corso, altrimenti esce
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     return;
                 }
@@ -1003,7 +1002,7 @@ namespace SyncRRS_New
             if (task != null)
             {
                 // Controlla se il task è in corso, altrimenti esce
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     return;
                 }
