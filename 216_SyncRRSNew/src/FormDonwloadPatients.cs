@@ -136,6 +136,7 @@ namespace SyncRRS_New
                                 MessageBox.Show("Non si è  abilitati allo scarico pazienti dalla medicina di rete, impossibile procedere con l'operazione richiesta.", "Attenzione", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 codePatient = "Error: collaboratore/segretaria non abilitato/a o titolare senza credenziali.";
                                 Close();
+                                return;
                             }
                         }
                     }
@@ -211,6 +212,8 @@ namespace SyncRRS_New
                 if (ex.Message.ToLower().Contains("password scaduta") || ex.Message.ToLower().Contains("password invalida") || ex.Message.ToLower().Contains("credenziali bloccate"))
                 {
                     ShowBaloon("Attenzione errore << NewRRS >>", "Non è stato possibile effettuare il collegamento al Cloud per errore durante la validazione delle credenziali: " + ex.Message);
+                    transaction?.Rollback();
+                    transaction = null;
                     using (var cmd = new NpgsqlCommand("DELETE FROM user_opzioni WHERE opzione = 'PSSP_RRS_9' and userid = @pa_medi", _SourceConnection))
                     {
                         cmd.Parameters.AddWithValue("pa_medi", _pa_medi);
@@ -538,9 +541,7 @@ namespace SyncRRS_New
             // Attendere se il Task _t è in esecuzione
             if (_t != null)
             {
-                // A faulted or cancelled resend is also not RanToCompletion. Wait then rethrows
-                // its exception as an AggregateException, and this happens outside the try below.
-                if (!_t.Status.Equals(TaskStatus.RanToCompletion))
+                if (!_t.IsCompleted)
                 {
                     if (MessageBox.Show("Rinvio pazienti al CLOUD in corso, lo scarico dei pazienti si avvierà automaticamente al termine della procedura. Premere Ok per attendere... Cancel per tornare alla finestra di scarico.", "Attenzione", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                     {
@@ -786,7 +787,7 @@ namespace SyncRRS_New
             if (_t != null)
             {
                 // Se il Task è in esecuzione, attendo il suo completamento
-                if (!_t.Status.Equals(TaskStatus.RanToCompletion))
+                if (!_t.IsCompleted)
                 {
                     _t.Wait(); // oppure `await _t` per sincronizzazione asincrona
                 }
@@ -917,7 +918,7 @@ namespace SyncRRS_New
         {
             // The connections are closed here only when no resend exists or it has run to
             // completion. Otherwise the task closes them itself when it finishes.
-            if (_t == null || _t.Status.Equals(TaskStatus.RanToCompletion))
+            if (_t == null || _t.IsCompleted)
             {
                 if (_remote != null) _remote.Close();
                 if (_local != null) _local.Close();
