@@ -196,7 +196,7 @@ internal class FormDonwloadPatients : Form
                     reader.Read();
                     HasRows_mediFiglio = reader.HasRows;
 
-                    if (SSOattivo)
+                    if (SSOattivo && HasRows_mediFiglio)
                     { 
                         _ut_cf = reader.GetString(1);
                         codici_fiscali[_pa_medi] =  _ut_cf;
@@ -224,6 +224,7 @@ internal class FormDonwloadPatients : Form
                             // potrebbero esserci più padri disponibili per la condivisione agli stessi parametri di figliazione 
                             Dictionary<string, string> holders = new Dictionary<string, string>();
                             holders[reader_mediPadre.GetString(0)] = reader_mediPadre.GetString(1);
+                            codici_fiscali[reader_mediPadre.GetString(1)] = reader_mediPadre.GetString(2);
                             while (reader_mediPadre.Read())
                             {
                                 holders[reader_mediPadre.GetString(0)] = reader_mediPadre.GetString(1);
@@ -290,6 +291,7 @@ internal class FormDonwloadPatients : Form
                                             "Attenzione", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             codePatient = "Error: collaboratore/segretaria non abilitato/a o titolare senza credenziali.";
                             Close();
+                            return;
                         }
                     }
                 }
@@ -336,13 +338,14 @@ internal class FormDonwloadPatients : Form
                         if (SSOattivo)
                         {
                             /* 07/12/2021  medi-ospite: recuperare il cf dalla collection corretta ) */
-                            if (pa_medi == null || !codici_fiscali.ContainsKey(pa_medi))
+                            if (_pa_medi == null || !codici_fiscali.ContainsKey(_pa_medi))
                             {
-                                _logger.LogError($"StartAllineaCloud: pa_medi is {pa_medi} codici_fiscali.ContainsKey:{codici_fiscali.ContainsKey(pa_medi)}");
+                                _logger.LogError($"StartAllineaCloud: pa_medi is {_pa_medi} codici_fiscali.ContainsKey:{_pa_medi != null && codici_fiscali.ContainsKey(_pa_medi)}");
                                 codePatient = "Error";
                                 Close();
+                                return;
                             }
-                            password_completa = codici_fiscali[pa_medi];
+                            password_completa = codici_fiscali[_pa_medi];
                         }
                         else
                             password_completa = reader.GetString(0);
@@ -392,7 +395,8 @@ internal class FormDonwloadPatients : Form
             if (e.Message.ToLower().Contains("password scaduta") || e.Message.ToLower().Contains("password invalida") || e.Message.ToLower().Contains("credenziali bloccate"))
             {
                 ShowBaloon("Attenzione errore << NewRRS >>", "Non è stato possibile effettuare il collegamento al Cloud per errore durante la validazione delle credenziali: " + e.Message);
-
+                transaction?.Rollback();
+                transaction = null;
                 using var cmd = new NpgsqlCommand("DELETE FROM user_opzioni WHERE opzione = 'PSSP_RRS_9' and userid = @userid",_SourceConnection);
                 cmd.Parameters.AddWithValue("@userid", _pa_medi);
                 cmd.ExecuteNonQuery();
@@ -428,7 +432,7 @@ internal class FormDonwloadPatients : Form
         // thread.
         if (_t != null)
         { 
-            if (!_t.Status.Equals(TaskStatus.RanToCompletion))
+            if (!_t.IsCompleted)
             { 
                 _t.Wait();
             }
@@ -805,7 +809,7 @@ internal class FormDonwloadPatients : Form
         // A running resend shares _remote and _local, so the download either waits for it,
         // blocking the UI thread, or is abandoned.
         if (_t != null) {
-            if (!_t.Status.Equals(TaskStatus.RanToCompletion))
+            if (!_t.IsCompleted)
             {
                 if (MessageBox.Show("Rinvio pazienti al CLOUD in corso, lo scarico dei pazienti si avvierà automaticamente al termine della procedura. Premere Ok per attendere... Cancel per tornare alla finestra di scarico.", "Attenzione", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) ==DialogResult.OK) 
                 { 
@@ -1136,7 +1140,7 @@ internal class FormDonwloadPatients : Form
     /// </summary>
     private void FormDonwloadPatients_FormClosed(object sender, FormClosedEventArgs e)
     {
-        if (_t == null || _t.Status.Equals(TaskStatus.RanToCompletion))
+        if (_t == null || _t.IsCompleted)
         {
             if (_remote != null)
             {
