@@ -124,7 +124,7 @@ namespace SyncRRS_New
         {
             if (task != null)
             {
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     if (SyncRRS_New._viewSynchro.InvokeRequired)
                     {
@@ -168,7 +168,7 @@ namespace SyncRRS_New
 
         public static void GetDuplicatedPatients(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, true, false, false, false, null);
             }
@@ -189,7 +189,7 @@ namespace SyncRRS_New
 
         public static void CheckPatientsOversize(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, false, false, true, false, null);
             }
@@ -209,7 +209,7 @@ namespace SyncRRS_New
 
         public static void ResetTime_Sincro(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, false, false, false, true, null);
             }
@@ -217,7 +217,7 @@ namespace SyncRRS_New
 
         public static void DeleteTokenConcurrentSynchro(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, false, true, false, false, null);
             }
@@ -225,7 +225,7 @@ namespace SyncRRS_New
 
         public static void DeleteTokenAgenda(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, false, false, false, false, "4");
             }
@@ -233,7 +233,7 @@ namespace SyncRRS_New
 
         public static void DeleteTokenPatients(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, false, false, false, false, "2");
             }
@@ -241,7 +241,7 @@ namespace SyncRRS_New
 
         public static void DeleteTokenOwner(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, false, false, false, false, "1");
             }
@@ -249,7 +249,7 @@ namespace SyncRRS_New
 
         public static void SetAftEnabled(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true, false, false, false, false, null, SetAftEnabled :true);
             }
@@ -257,7 +257,7 @@ namespace SyncRRS_New
 
         public static void MenuStartSynchro(System.Object sender, EventArgs e)
         {
-            if (SyncRRS_New.task == null || SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+            if (SyncRRS_New.task == null || SyncRRS_New.task.IsCompleted)
             {
                 SyncRRS_New.InternaldoWork(SyncRRS_New.userid, SyncRRS_New.MilleDSN, true);
             }
@@ -280,7 +280,7 @@ namespace SyncRRS_New
         {
             if (SyncRRS_New.task != null)
             {
-                if (!SyncRRS_New.task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!SyncRRS_New.task.IsCompleted)
                 {
                     ShowBaloon("Millecloud RRS.net: avviso sul servizio di sincronizzazione", "Sincronizzazione NewRRS in corso non è possibile modificare lo stato");                    
                     return;
@@ -579,7 +579,7 @@ namespace SyncRRS_New
             string ret = "0";
             if (task != null)
             {
-                if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                if (!task.IsCompleted)
                 {
                     ret = "1";
                 }
@@ -610,7 +610,7 @@ namespace SyncRRS_New
                 // returns without doing anything.
                 if (task != null)
                 {
-                    if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                    if (!task.IsCompleted)
                     {
                         return;
                     }
@@ -736,7 +736,7 @@ namespace SyncRRS_New
             {
                 if (task != null)
                 {
-                    if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                    if (!task.IsCompleted)
                     {
                         return;
                     }
@@ -808,7 +808,7 @@ namespace SyncRRS_New
             {
                 if (task != null)
                 {
-                    if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                    if (!task.IsCompleted)
                     {
                         return;
                     }
@@ -913,7 +913,7 @@ namespace SyncRRS_New
             {
                 if (task != null)
                 {
-                    if (!task.Status.Equals(TaskStatus.RanToCompletion))
+                    if (!task.IsCompleted)
                     {
                         return;
                     }
