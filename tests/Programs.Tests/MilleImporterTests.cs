@@ -42,27 +42,29 @@ namespace Programs.Tests
             {
                 key.SetValue("MILLE_IMPORTER_attiva_VACCINAZIONE", "yes");
                 key.SetValue("MILLE_IMPORTER_path_cartella_download", folder);
+                key.SetValue("MILLE_IMPORTER_giorni_prima_di_scartare_VACCINAZIONE", "0");
             }
 
             new MilleImporter.MilleImporter().Start("IM117MD", "VRDNNA70A41H501Z");
             File.WriteAllText(Path.Combine(folder, "VRDNNA70A41H501Z", "vaccinazioni.xml"),
                 "<MILLEWIN><tipo_xml>Vaccinazioni</tipo_xml><PAZIENTE io_id_paziente=\"P1\"><cognome>ROSSI</cognome><nome_persona>MARIO</nome_persona>" +
-                "<codice_fiscale>RSSMRA50A01H501U</codice_fiscale></PAZIENTE><VACCINO io_id_paziente=\"P1\"><data_esecuzione>2024-02-20</data_esecuzione>" +
+                "<codice_fiscale>RSSMRA50A01H501U</codice_fiscale></PAZIENTE><VACCINO io_id_paziente=\"P1\"><data_esecuzione>2024-01-10</data_esecuzione>" +
+                "<codice_minsan>999999999</codice_minsan><numero_richiamo>1</numero_richiamo><lotto>L2024X</lotto></VACCINO><VACCINO io_id_paziente=\"P1\"><data_esecuzione>2024-02-20</data_esecuzione>" +
                 "<codice_minsan>926032017</codice_minsan><numero_richiamo>1</numero_richiamo><lotto>L2024A</lotto></VACCINO></MILLEWIN>");
             File.WriteAllText(Path.Combine(folder, "VRDNNA70A41H501Z", "vaccinazioni2.xml"), "<MILLEWIN><tipo_xml>Vaccinazioni</tipo_xml><PAZIENTE io_id_paziente=\"P2\"><cognome>NERI</cognome>" +
                 "<nome_persona>ANNA</nome_persona><codice_fiscale>NRENNA55A41H501C</codice_fiscale></PAZIENTE><VACCINO io_id_paziente=\"P2\"><data_esecuzione>2024-03-05</data_esecuzione>" +
                 "<codice_minsan>926032017</codice_minsan><numero_richiamo>2</numero_richiamo><lotto>L2024B</lotto></VACCINO></MILLEWIN>");
 
             // Two files at once, read by parallel steps that each look up the database settings: both acquired once, written to the chart, reported,
-            // and their waiting rows removed.
+            // and their waiting rows removed. A vaccine unknown to the chart, ahead of a known one, is discarded alone.
             object status = null;
             for (int i = 0; i < 60 && status == null; i++)
             {
                 Thread.Sleep(500);
                 status = Scalar("SELECT string_agg(status || ' ' || dettaglio, ', ' ORDER BY dettaglio) FROM imp_4_reports r WHERE codice_fiscale_medico_destinatario='VRDNNA70A41H501Z' " +
-                    "AND NOT EXISTS (SELECT 1 FROM imp_vaccinations v WHERE v.codice_fiscale_medico_destinatario = r.codice_fiscale_medico_destinatario) HAVING count(*) = 2");
+                    "AND NOT EXISTS (SELECT 1 FROM imp_vaccinations v WHERE v.codice_fiscale_medico_destinatario = r.codice_fiscale_medico_destinatario) HAVING count(*) = 3");
             }
-            Assert.Equal("ACQUISITO  VAXIGRIP TETRA (dose 1), ACQUISITO  VAXIGRIP TETRA (dose 2)", status);
+            Assert.Equal("SCARTATO  (dose 1), ACQUISITO  VAXIGRIP TETRA (dose 1), ACQUISITO  VAXIGRIP TETRA (dose 2)", status);
             Assert.Equal("IM117 Antinfluenzale, IM117 Antinfluenzale", Scalar("SELECT string_agg(va_code || ' ' || va_tipo, ', ') FROM cart_vaccini WHERE codice LIKE 'IM117PAZ%' AND co_codifa='926032017'"));
         }
 
