@@ -29,6 +29,13 @@ namespace Regional.Tests
             var nre = Call(wrapper, "DammiNRE", "RSSMRA70A01H501U", 0, 0, 0);
             Assert.Equal("120B21654321000", nre.RetValue);
             Assert.Equal(0L, Convert.ToInt64(nre.ParametersByRef[3]));
+
+            // A lot with identifier 2 holds 4 protocol digits, so 10000 numbers; the summary carries each value as element text.
+            added = Call(wrapper, "AggiungiLotto", "RSSMRA70A01H501U", DateTime.Now, "120", "B2", "2", "12345", 0, 0, 0);
+            Assert.Equal(0L, Convert.ToInt64(added.RetValue));
+            string info = Convert.ToString(Call(wrapper, "InfoLotto", "RSSMRA70A01H501U", 0, 0).RetValue);
+            Assert.Contains("<identificativo>2</identificativo><codice>12345</codice>", info);
+            Assert.Contains("<totali>10000</totali>", info);
         }
     }
 }
