@@ -1585,7 +1585,9 @@ namespace HealthBook
             oParameters.Add("start", new Hl7.Fhir.Model.FhirDateTime(sDate));
             oParameters.Add("end", new Hl7.Fhir.Model.FhirDateTime(sDate));
             oParameters.Add("schedule-reference", new Hl7.Fhir.Model.ResourceReference("Schedule/" + sNoteBookID));
-            oParameters.Add("practitioner-reference", new Hl7.Fhir.Model.ResourceReference("Practitioner/" + sFHIRRefPractitioner));
+            // With the default empty practitioner no practitioner reference is sent.
+            if (!string.IsNullOrEmpty(sFHIRRefPractitioner))
+                oParameters.Add("practitioner-reference", new Hl7.Fhir.Model.ResourceReference("Practitioner/" + sFHIRRefPractitioner));
             if (bTestingOnly)
             {
                 Hl7.Fhir.Rest.FhirClient oClient = new Hl7.Fhir.Rest.FhirClient(FHIRBaseURL);
