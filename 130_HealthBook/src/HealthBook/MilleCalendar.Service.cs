@@ -235,9 +235,8 @@ namespace HealthBook
                         sBody = p.Value.ToString();
                     }
 
-                    // ResponseUri can be null when the request did not reach a server. ToString
-                    // would then throw.
-                    string sResponseURI = oResponse.ResponseUri.ToString();
+                    // ResponseUri can be null when the request did not reach a server.
+                    string sResponseURI = oResponse.ResponseUri?.ToString();
                     string sResponseJSON = oResponse.Content;
                     string sType = bFHIR ? "FHIR" : "WEBAPI";
                     string sFile = TempPath + @"\Requests\" + sType + "_" + sOperationPostfix + "_(" + sResource.Replace("/", "_") + ").json";
