@@ -45,6 +45,8 @@ namespace Queue.Tests
                 Assert.Equal("ABC1234", read.UserIdMw.IdStr);
                 Assert.Equal(new[] { "first", "second" }, dao.GetRHEntry(e.Id).Select(h => h.Response).OrderBy(r => r));
                 Assert.Equal(1, dao.GetCount(new List<string> { "S" }, new List<IdMwUser> { new IdMwUser("ABC1234") }, new List<string> { "R" }));
+                // Two open ends (MinValue) set no date bound.
+                Assert.Contains(dao.Get(null, null, null, null, null, null, new List<DateTime> { DateTime.MinValue, DateTime.MinValue }, null), q => q.Id == e.Id);
             }
         }
 
