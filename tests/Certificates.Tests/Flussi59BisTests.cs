@@ -119,6 +119,20 @@ namespace Certificates.Tests
         }
 
         [Fact]
+        public void TheFlowsZipHoldsOnlyItsFileAmongOthersOfLikeName()
+        {
+            // What the 59bis send does with 59bisCalsadex.xml in its folder (LACN's Zip).
+            string dir = Path.Combine(Path.GetTempPath(), "zip59bis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (var name in new[] { "59bisCalsadex.xml", "old_59bisCalsadex.xml", "59bisCalsadex.xml.bak" })
+                File.WriteAllText(Path.Combine(dir, name), name);
+            LACN.Zip.ZipFile(Path.Combine(dir, "59bisCalsadex.xml"), Path.Combine(dir, "59bisCalsadex.zip"), false);
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(Path.Combine(dir, "59bisCalsadex.zip")))
+                Assert.Equal(new[] { "59bisCalsadex.xml" }, zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>().Select(e => e.Name));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void SavingTheFlowToFileWritesTheDoctorAndEachPatientsVisits()
         {
             string file = Path.Combine(Path.GetTempPath(), "flusso59bis_" + Guid.NewGuid().ToString("N") + ".xml");
