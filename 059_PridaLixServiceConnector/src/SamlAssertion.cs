@@ -62,9 +62,8 @@ namespace PridaLix.ServiceConnector
         public class AttributeValue
         {
             /// <summary>
-            /// Serialized as xsi:type. The "xs:string" value relies on an "xs" prefix being in
-            /// scope where the assertion is finally placed, because SerializeToString declares only
-            /// saml, wsu and xsi.
+            /// Serialized as xsi:type. The "xs:string" value uses the "xs" prefix that
+            /// SerializeToString declares beside saml, wsu and xsi.
             /// </summary>
             [XmlAttribute(AttributeName = "type", Namespace = "http://www.w3.org/2001/XMLSchema-instance")]
             public string Type { get; set; }
@@ -554,6 +553,7 @@ namespace PridaLix.ServiceConnector
                 ns.Add("saml", "urn:oasis:names:tc:SAML:2.0:assertion");
                 ns.Add("wsu", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd");
                 ns.Add("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+                ns.Add("xs", "http://www.w3.org/2001/XMLSchema");
 
                 using (var stringWriter = new StringWriter())
                 using (var writer = XmlWriter.Create(stringWriter, settings))
