@@ -492,9 +492,10 @@ namespace PridaLix.ServiceConnector
 		private static string RegistryTestHost()
 		{
 			string subKeyName = @"SOFTWARE\Elvetia-Teltaza\mw_gate";
-			RegistryKey chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName, true);
+			RegistryKey chiave;
 			try
 			{
+				chiave = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKeyName, true);
 				var retVal = string.Empty;
 				try
 				{
