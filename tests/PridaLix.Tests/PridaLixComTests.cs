@@ -61,6 +61,8 @@ namespace PridaLix.Tests
                 Assert.Equal("OK", main.Servizi.New_SetRegistraPrescrizione(Convert.ToBase64String(Main.SignCda(cda)), false, false));
 
                 Assert.Contains("extension=\"1600A4000777\"", com.GetPrescrizioneIdentificata("PZNPZN80A01H501X", "1600A4000777"));
+                // SIST may also send the CDA entity-encoded: it reads back as the same markup.
+                Assert.Equal(cda, Servizi.XmlDecode(System.Security.SecurityElement.Escape(cda)));
                 Assert.Equal("PRESCRITTA", com.GetStatoPrescrizione("PZNPZN80A01H501X", "1600A4000777"));
                 Assert.Equal("True", com.SetAnnullaPrescrizione("1600A4000777"));
                 Assert.Equal("ANNULLATA", com.GetStatoPrescrizione("PZNPZN80A01H501X", "1600A4000777"));
