@@ -205,6 +205,35 @@ namespace SyncRRS.Tests
         }
 
         [Fact]
+        public void A_received_patient_deletion_removes_only_a_patient_of_its_doctor()
+        {
+            // The cloud's deletion of RRSP010 sent for doctor RRS0009, who has another patient here.
+            Clean();
+            Sql(Cloud, "INSERT INTO delstory(ds_id, tabella, codice, riga_id, userid, accorpato_su, data_upd, time_last) VALUES ('RRSD009', 'pazienti', 'RRSP010', '', 'RRS0009', '', now(), now())");
+            foreach (var (patient, doctor) in new[] { ("RRSP009", "RRS0009"), ("RRSP010", "RRS0010") })
+                Sql(Local, "INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES (@p0, 'Bianchi', 'Luca', '1980-05-01', now(), now()); " +
+                           "INSERT INTO nos_002(codice, pa_medi, userid, data_upd, time_last) VALUES (@p0, @p1, @p1, now(), now())", patient, doctor);
+            Box deletion;
+            using (var cloud = new NpgsqlConnection(Cloud))
+            {
+                cloud.Open();
+                MillewinDB.GetIstance(cloud, null, NullLogger.Instance);
+                var box = new Box();
+                box.Parameters["table"] = "delstory";
+                box.Codes["RRSD009"] = "";
+                deletion = new MilleRRS(cloud, false, NullLogger.Instance).emit_table(box).Result;
+            }
+            deletion.Parameters["pa_medi"] = "RRS0009";
+            using (var local = new NpgsqlConnection(Local))
+            {
+                local.Open();
+                new MilleRRS(local, false, NullLogger.Instance).received_table(deletion).Wait();
+            }
+            Assert.Equal("Bianchi", Scalar(Local, "SELECT cognome FROM pazienti WHERE codice = 'RRSP010'"));
+            Clean();
+        }
+
+        [Fact]
         public void Synchro_Doctor_stops_when_another_workstation_holds_the_doctors_sync_token()
         {
             Clean();
