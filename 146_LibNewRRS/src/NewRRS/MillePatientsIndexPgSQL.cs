@@ -196,7 +196,7 @@ namespace NewRRS
                         cmd.Parameters["@decesso"].Value = IsValidDate(p.Decesso) ? (object)p.Decesso : DBNull.Value;
                     
                         cmd.Parameters["@paconvenzione"].Value = p.PaConvenzione;
-                        cmd.Parameters["@paDrevoca"].Value = p.PaDrevoca; 
+                        cmd.Parameters["@paDrevoca"].Value = IsValidDate(p.PaDrevoca) ? (object)p.PaDrevoca : DBNull.Value;
                         cmd.Parameters["@dataUpd"].Value = p.DataUpd;
                         cmd.Parameters["@userid"].Value = userid;
 
