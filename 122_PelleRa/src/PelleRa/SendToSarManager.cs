@@ -150,13 +150,20 @@ namespace PelleRa
                     throw new Beans.ePrescriptionException(Beans.ePrescriptionErrorType.ErroreGenerico, msg);
                 }
 
-                // Message text matching this pattern is parsed as XML; LoadXml throws XmlException
-                // if the text is not well-formed, and that exception leaves this method.
+                // Message text matching this pattern is parsed as XML; text that is not well-formed
+                // leaves msg as set above.
                 if (ex.Message.ToLower().Contains(StringProtection.Decode(10500)))
                 {
 
                     System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
-                    xmlDoc.LoadXml(ex.Message);
+                    try
+                    {
+                        xmlDoc.LoadXml(ex.Message);
+                    }
+                    catch (System.Xml.XmlException)
+                    {
+                        xmlDoc = new System.Xml.XmlDocument();
+                    }
 
                     System.Xml.XmlNamespaceManager nsmgr = new System.Xml.XmlNamespaceManager(xmlDoc.NameTable);
                     nsmgr.AddNamespace(StringProtection.Decode(10530), StringProtection.Decode(10542));
