@@ -833,7 +833,7 @@ namespace Eu.Teltaza.BrisaRex
                                             DocumentMetadata.sourcePatientInfo.StreetAddress = split3.Length > 0 ? split3[0] : string.Empty;
                                             DocumentMetadata.sourcePatientInfo.City = split3.Length > 2 ? split3[2] : string.Empty;
                                             DocumentMetadata.sourcePatientInfo.PostalCode = split3.Length > 4 ? split3[4] : string.Empty;
-                                            DocumentMetadata.sourcePatientInfo.State = split3.Length > 5 ? split3[5] : string.Empty;
+                                            DocumentMetadata.sourcePatientInfo.State = split3.Length > 3 ? split3[3] : string.Empty;
                                             break;
                                     }
                                 }
