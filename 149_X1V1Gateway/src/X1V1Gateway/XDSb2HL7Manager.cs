@@ -203,14 +203,14 @@ namespace X1V1Gateway
                         sbSoap.Replace("@generajobId", mValue1.Value);
                         sbSoap.Replace("@generaUNIQUEID", sValue.Value);
                         sbSoap.Replace("@generaDOCUMENTHASH0", mValue2.Value);
-                        if ((document.patientId?.IDAssigningAuthority.UniversalID).Equals("2.16.840.1.113883.2.9.4.3.3"))
+                        if ("2.16.840.1.113883.2.9.4.3.3".Equals(document.patientId?.IDAssigningAuthority?.UniversalID))
                         {
-                            sbSoap.Replace("@generaSLOTpID", document.patientId.ID);
+                            sbSoap.Replace("@generaSLOTpID", document.patientId?.ID);
                             sbSoap.Replace("@generaSLOTmID", "");
                         }
                         else
                         {
-                            sbSoap.Replace("@generaSLOTpID", document.patientId.ID);
+                            sbSoap.Replace("@generaSLOTpID", document.patientId?.ID);
                             sbSoap.Replace("@generaSLOTmID", "");
                         }
                     }
