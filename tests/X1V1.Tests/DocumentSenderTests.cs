@@ -129,6 +129,19 @@ namespace X1V1.Tests
         }
 
         [Fact]
+        public void SendDocumentCarriesTheSubmissionSetAuthor()
+        {
+            var sender = new global::X1V1.X1V1();
+            sender.Init(Project, "EMILIA-ROMAGNA");
+            sender.LoginFull("RSSMRA80A01H501U", "secret");
+
+            string metadata = Metadata.Replace("</RegistryPackage>", "<Authors xmlns=\"\"><Author id=\"BNCGVN75C41L219Y^Bianchi^Giovanni\"/></Authors></RegistryPackage>");
+            sender.SendDocument("FSE", metadata, "<?xml version=\"1.0\"?><ClinicalDocument xmlns=\"urn:hl7-org:v3\"/>", "2.2.1.1", "");
+
+            Assert.Contains("BNCGVN75C41L219Y", fixture.Gateway.Requests[fixture.Gateway.Requests.Count - 1]);
+        }
+
+        [Fact]
         public void SendDocumentCarriesTheTokenAndReturnsTheAnswer()
         {
             var gateway = fixture.Gateway;
