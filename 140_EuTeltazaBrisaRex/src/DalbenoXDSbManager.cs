@@ -745,7 +745,7 @@ namespace Eu.Teltaza.BrisaRex
                             DocumentMetadata.XDSDocumentEntryIdentificativoOrdine = Classification.Attributes["nodeRepresentation"].Value;
                             break;
                         default:
-                            XmlNode ValueNode = Classification.SelectSingleNode("//*[local-name()=\'Name\']");
+                            XmlNode ValueNode = Classification.SelectSingleNode(".//*[local-name()=\'Name\']");
                             if (ValueNode != null)
                             {
                                 string val = ValueNode.Attributes["value"].Value;
@@ -759,7 +759,7 @@ namespace Eu.Teltaza.BrisaRex
                 }
 
                 XmlNode ValueList = null;
-                foreach (XmlNode slot in ExtrinsicObj.SelectNodes("//*[local-name()=\'Slot\']"))
+                foreach (XmlNode slot in ExtrinsicObj.SelectNodes("./*[local-name()=\'Slot\']"))
                 {
                     string name = slot.Attributes["name"].Value;
                     switch (name)
@@ -786,8 +786,8 @@ namespace Eu.Teltaza.BrisaRex
                             DocumentMetadata.sourcePatientId = StringToPatientIdentifier(spatId);
                             break;
                         case "sourcePatientInfo":
-                            ValueList = slot.SelectSingleNode("//*[local-name()=\'ValueList\']");
-                            foreach (XmlNode xnode in ValueList.SelectNodes("//*[local-name()=\"Value\"]"))
+                            ValueList = slot.SelectSingleNode(".//*[local-name()=\'ValueList\']");
+                            foreach (XmlNode xnode in ValueList.SelectNodes(".//*[local-name()=\"Value\"]"))
                             {
                                 string inval = xnode.InnerText;
                                 int seppos = inval.IndexOf('|', 0);
@@ -849,7 +849,7 @@ namespace Eu.Teltaza.BrisaRex
                 }
 
                 //DocTitle
-                ValueList = ExtrinsicObj.SelectSingleNode("//*[local-name()=\'Name\']");
+                ValueList = ExtrinsicObj.SelectSingleNode(".//*[local-name()=\'Name\']");
                 if (ValueList != null)
                 {
                     try
@@ -860,7 +860,7 @@ namespace Eu.Teltaza.BrisaRex
                 }
 
                 //Comment
-                ValueList = ExtrinsicObj.SelectSingleNode("//*[local-name()=\'Description\']");
+                ValueList = ExtrinsicObj.SelectSingleNode(".//*[local-name()=\'Description\']");
                 if (ValueList != null)
                 {
                     try
@@ -870,7 +870,7 @@ namespace Eu.Teltaza.BrisaRex
                     catch { }
                 }
 
-                XmlNodeList AuthorList = ExtrinsicObj.SelectNodes("//*[local-name()=\'Classification\']");
+                XmlNodeList AuthorList = ExtrinsicObj.SelectNodes(".//*[local-name()=\'Classification\']");
                 DocumentMetadata.Authors.Clear();
                 foreach (XmlNode authorNode in AuthorList)
                 {
@@ -896,7 +896,7 @@ namespace Eu.Teltaza.BrisaRex
                         if (ValueList != null)
                         {
 
-                            foreach (XmlNode xnode2 in ValueList.SelectNodes("//*[local-name()=\"Value\"]"))
+                            foreach (XmlNode xnode2 in ValueList.SelectNodes(".//*[local-name()=\"Value\"]"))
                             {
                                 author.authorInstitution.Add(xnode2.InnerText);
                             }
@@ -905,7 +905,7 @@ namespace Eu.Teltaza.BrisaRex
                         ValueList = authorNode.SelectSingleNode(".//*[local-name()='Slot'][@name='authorSpecialty']/*[local-name()='ValueList']");
                         if (ValueList != null)
                         {
-                            foreach (XmlNode xnode3 in ValueList.SelectNodes("//*[local-name()=\"Value\"]"))
+                            foreach (XmlNode xnode3 in ValueList.SelectNodes(".//*[local-name()=\"Value\"]"))
                             {
                                 author.authorSpecialty.Add(xnode3.InnerText);
                             }
@@ -914,7 +914,7 @@ namespace Eu.Teltaza.BrisaRex
                         ValueList = authorNode.SelectSingleNode(".//*[local-name()='Slot'][@name='authorRole']/*[local-name()='ValueList']");
                         if (ValueList != null)
                         {
-                            foreach (XmlNode xnode4 in ValueList.SelectNodes("//*[local-name()=\"Value\"]"))
+                            foreach (XmlNode xnode4 in ValueList.SelectNodes(".//*[local-name()=\"Value\"]"))
                             {
                                 author.authorRole.Add(xnode4.InnerText);
                             }
@@ -924,9 +924,9 @@ namespace Eu.Teltaza.BrisaRex
                     }
                     else
                     {
-                        string displayName = authorNode.SelectSingleNode("//*[local-name()=\'Name\']").Attributes["value"].Value;
+                        string displayName = authorNode.SelectSingleNode(".//*[local-name()=\'Name\']").Attributes["value"].Value;
                         string codingScheme = authorNode.Attributes["codingScheme"].Value;
-                        ValueList = authorNode.SelectSingleNode("//*[local-name()=\'ValueList\']");
+                        ValueList = authorNode.SelectSingleNode(".//*[local-name()=\'ValueList\']");
                         string nodeRepresentation = GetSingleNodeValue(ValueList, "nodeRepresentation");
 
                         //aggiornare la lista dei parametri affinity domain (struttura base)
@@ -975,12 +975,12 @@ namespace Eu.Teltaza.BrisaRex
         private Dictionary<string, string> ExternalIdentifier(XmlNode ExtrinsicObj)
         {
             Dictionary<string, string> retval = new Dictionary<string, string>();
-            foreach (XmlNode XN in ExtrinsicObj.SelectNodes("//*[local-name()=\'ExternalIdentifier\']"))
+            foreach (XmlNode XN in ExtrinsicObj.SelectNodes(".//*[local-name()=\'ExternalIdentifier\']"))
             {
                 try
                 {
                     string key = XN.Attributes["value"].Value;
-                    string value = XN.SelectSingleNode("//*[local-name()=\'Name\']").Attributes["value"].Value;
+                    string value = XN.SelectSingleNode(".//*[local-name()=\'Name\']").Attributes["value"].Value;
                     retval.Add(value, key);
                 }
                 catch (Exception ex)
