@@ -197,7 +197,7 @@ namespace Eu.Teltaza.BrisaRex
             {
                 string sMessageBody = string.Empty;
 
-                string sTimeStamp = DateTime.Now.ToString("yyyyMMddhhmmss.fff", CultureInfo.InvariantCulture);
+                string sTimeStamp = DateTime.Now.ToString("yyyyMMddHHmmss.fff", CultureInfo.InvariantCulture);
 
                 sRetVal = DalbenoSoapResourceManager.Get(SOAP_PATIENTMANAGER);
                 sRetVal = sRetVal.Replace(SOAP_PATIENTMANAGER_RESQUEST_PATIENTFEED, SOAP_PATIENTMANAGER_RESQUEST);
