@@ -125,7 +125,7 @@ namespace Eu.Teltaza.BrisaRex
                         DataHelper.TranslateToLHAFormatXML(patient.FamilyName),
                         DataHelper.TranslateToLHAFormatXML(patient.GivenName),
                         DataHelper.ToString(patient.BirthDate, "yyyyMMdd", CultureInfo.InvariantCulture),
-                        SecurityElement.Escape(patient.Gender.ToUpper()));
+                        SecurityElement.Escape((patient.Gender ?? string.Empty).ToUpper()));
 
                 //addresses
                 sMessageBody += ManageAddress(patient.BirthAddress);
