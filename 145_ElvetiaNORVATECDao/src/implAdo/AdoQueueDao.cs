@@ -1617,7 +1617,7 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                     {
                         // Same cutoff rule as Discard(int), limited to non-DEMAT rows. A NULL
                         // project_name fails "!=" in SQL, so such rows are kept.
-                        string sql = "DELETE FROM app_queue WHERE ((date(ifnull(date_upd,'1999-01-01')) <= @date) AND (project_name != 'DEMAT'))";
+                        string sql = "DELETE FROM app_queue WHERE ((date(coalesce(date_upd,'1999-01-01')) <= @date) AND (project_name != 'DEMAT'))";
 
                         DateTime dateCompare = DateTime.Now;
                         dateCompare = dateCompare.AddDays(-daysToPreserve);
