@@ -167,7 +167,7 @@ namespace Eu.Teltaza.X1V1Gateway
                 {
                     string UsernameToken = X1V1SoapResourceManager.Get("SAML20UsernameToken");
                     requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_USERNAME_OR_ASSERTION_TOKEN", UsernameToken, "UserToken");
-                    requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_USERNAME", Username, "SecurityUsername");
+                    requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_USERNAME", HttpUtility.HtmlEncode(Username), "SecurityUsername");
 
                     string strToReplace = HttpUtility.HtmlEncode(Password);
                     requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_PASSWORD", HttpUtility.HtmlEncode(Password), "SecurityPassword");
@@ -276,7 +276,7 @@ namespace Eu.Teltaza.X1V1Gateway
 
                 if (!String.IsNullOrEmpty(UserName) && !String.IsNullOrEmpty(UserRole))
                 {
-                    requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_USERNAME", UserName, "SecurityUsername");
+                    requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_USERNAME", HttpUtility.HtmlEncode(UserName), "SecurityUsername");
                     requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_USERROLE", UserRole, "SecurityUserRole");
                 }
                 else
