@@ -374,11 +374,10 @@ namespace Eu.Teltaza.X1V1Gateway
 				}
 
 				// -------- se l'MPI è configurato come case insensitive le seguenti trim non influiscono
-				Pat.FamilyName = Pat.FamilyName.Trim();
-				// GivenName and Gender must be non-null at this point even when not required. A
-				// null ends in the generic catch below as INSERT_INTERNAL_ERROR.
-				Pat.GivenName = Pat.GivenName.Trim();
-				Pat.Gender = Pat.Gender.Trim();
+				Pat.FamilyName = Pat.FamilyName == null ? null : Pat.FamilyName.Trim();
+				// A null name or gender is left as null when its flag is off.
+				Pat.GivenName = Pat.GivenName == null ? null : Pat.GivenName.Trim();
+				Pat.Gender = Pat.Gender == null ? null : Pat.Gender.Trim();
 
 				// Insert produces event A28 in MSH.9.
 				soapMessageMpiInsert = CreateHl7MessageMPI_PatientFeed(PatientManager_OperationType.Insert, Pat);
@@ -484,9 +483,9 @@ namespace Eu.Teltaza.X1V1Gateway
 				}
 
 				// -------- se l'MPI è configurato come case insensitive le seguenti trim non influiscono
-				Pat.FamilyName = Pat.FamilyName.Trim();
-				Pat.GivenName = Pat.GivenName.Trim();
-				Pat.Gender = Pat.Gender.Trim();
+				Pat.FamilyName = Pat.FamilyName == null ? null : Pat.FamilyName.Trim();
+				Pat.GivenName = Pat.GivenName == null ? null : Pat.GivenName.Trim();
+				Pat.Gender = Pat.Gender == null ? null : Pat.Gender.Trim();
 
 				soapMessageMpiInsert = CreateHl7MessageMPI_PatientFeed(PatientManager_OperationType.Insert, Pat);
 				soapMessageMpiInsert = HandleSecurity(soapMessageMpiInsert);
