@@ -1695,7 +1695,7 @@ namespace Eu.Teltaza.X1V1Gateway
                 command.Parameters.Add(DbManager.GetParameter("@DataDecesso", DbType.DateTime, patient.DataDecesso));
                 command.Parameters.Add(DbManager.GetParameter("@DataImmigrazione", DbType.DateTime, patient.DataImmigrazione));
                 command.Parameters.Add(DbManager.GetParameter("@CodiceInternoComuneNascita", DbType.Int32, patient.CodiceInternoComuneNascita));
-                command.Parameters.Add(DbManager.GetParameter("@CodiceInternoNazionalita", DbType.Int32, patient.CodiceInternoNazionalita));
+                command.Parameters.Add(DbManager.GetParameter("@CodiceInternoNazionalita", DbType.String, patient.CodiceInternoNazionalita));
                 command.Parameters.Add(DbManager.GetParameter("@CodiceinternoComResidenza", DbType.Int32, patient.CodiceInternoComuneResidenza));
                 command.Parameters.Add(DbManager.GetParameter("@IndirizzoResidenza", DbType.String, DataHelper.TranslateToLHAFormat(patient.IndirizzoResidenza)));
                 command.Parameters.Add(DbManager.GetParameter("@CAPResidenza", DbType.String, patient.CapResidenza));
