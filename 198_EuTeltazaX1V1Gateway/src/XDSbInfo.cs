@@ -84,11 +84,14 @@ namespace Eu.Teltaza.X1V1Gateway
         {
             bool retval;
 
+            if (ReferenceEquals(CompareObj1, null) || ReferenceEquals(CompareObj2, null))
+                return ReferenceEquals(CompareObj1, CompareObj2);
+
             try
             {
                 // Authors match on Id and DomainId compared case-insensitively; names,
                 // institutions, roles and specialties are ignored. If either side is null the
-                // exception is caught and the result is false, so two null authors are not equal.
+                // result is true only when both are null.
                 retval = (String.Compare(CompareObj1.Id, CompareObj2.Id, true) == 0 &&
                           String.Compare(CompareObj1.DomainId, CompareObj2.DomainId, true) == 0);
             }
@@ -104,10 +107,13 @@ namespace Eu.Teltaza.X1V1Gateway
         {
             bool retval;
 
+            if (ReferenceEquals(CompareObj1, null) || ReferenceEquals(CompareObj2, null))
+                return !ReferenceEquals(CompareObj1, CompareObj2);
+
             try
             {
-                // Mirror of ==, but an exception also gives false, so with a null operand both ==
-                // and != return false.
+                // Mirror of ==; with a null operand the result is true only when exactly one
+                // side is null.
                 retval = (String.Compare(CompareObj1.Id, CompareObj2.Id, true) != 0 ||
                           String.Compare(CompareObj1.DomainId, CompareObj2.DomainId, true) != 0);
             }
