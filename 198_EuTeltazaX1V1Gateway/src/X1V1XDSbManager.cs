@@ -379,7 +379,7 @@ namespace Eu.Teltaza.X1V1Gateway
                             // example "042". The current local time in SIMPLEDATEFORMATTEMPLATE is
                             // appended to it. The generated value is written back into the entry,
                             // so a caller reusing the same object resends the same unique id.
-                            string prefix = string.Format("{0:000}", new Random().Next(999));
+                            string prefix = string.Format("{0:000}", new Random(Guid.NewGuid().GetHashCode()).Next(999));
                             docuniqueid = prefix + DateTime.Now.ToString(SIMPLEDATEFORMATTEMPLATE);
                             XDSDocEntry.DocumentUniqueId = "2.16.840.1.113883.2.9.2.0.0.0^" + docuniqueid;
                         }
@@ -2837,7 +2837,7 @@ namespace Eu.Teltaza.X1V1Gateway
                                 throw new X1V1GatewayException(FunctName + ": DocumentUniqueId non configurato! IMPOSSIBILE PROCEDERE");
                             }
                             // Three-digit random prefix.
-                            string prefix = string.Format("{0:000}", new Random().Next(999));
+                            string prefix = string.Format("{0:000}", new Random(Guid.NewGuid().GetHashCode()).Next(999));
                             docuniqueid = prefix + DateTime.Now.ToString(SIMPLEDATEFORMATTEMPLATE);
                             // Written back to the entry.
                             XDSDocEntry.DocumentUniqueId = "2.16.840.1.113883.2.9.2.0.0.0^" + docuniqueid;
