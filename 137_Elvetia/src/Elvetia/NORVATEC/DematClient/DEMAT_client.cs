@@ -557,12 +557,11 @@ namespace Elvetia.NORVATEC.DematClient
 
                     clientLottiNRx = null;
 
-                    // The debug placeholder number is used only when no number was found and the
-                    // user declines to exit at the warning. If the user confirms, nrxNumber stays
-                    // empty and the caller sees that no number is available.
+                    // When no number was found, nrxNumber stays empty whether or not the user
+                    // confirms the exit at the warning, and the caller sees that no number is available.
                     if (nrxNumber == string.Empty && !DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.ShowWarningAndAskConfirmationToExit("ATTENZIONE: terminati " + nrxName + " disponibili su questa postazione." + System.Environment.NewLine + "L'impegnativa corrente non è stata inviata." + System.Environment.NewLine + System.Environment.NewLine + "Scaricare lotto " + nrxName + ".", string.Empty, string.Empty, true))
                     {
-                        nrxNumber = nrxName + "_FITTIZIO_DI_DEBUG";
+                        nrxNumber = string.Empty;
                     }
 
                     if (!string.IsNullOrEmpty(nrxNumber))
