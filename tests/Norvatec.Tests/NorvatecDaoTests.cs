@@ -61,6 +61,26 @@ namespace Norvatec.Tests
         }
 
         [Fact]
+        public void QueueStore_SavesARowWithoutReceiverAndDiscardsOldDematRows()
+        {
+            GlobalsNorvatec.BackEnd = BackEnd();
+            var row = NewRow();
+            row.ReceiverId = null;
+            row.Status = PrescriptionStatus.P;
+            row.DateUpd = new DateTime(1950, 1, 1);
+            using (var dao = DaoFactory.getQueueDao())
+            {
+                dao.Push(row);
+                Assert.NotNull(dao.FindById(row.Id));
+
+                // Keeps everything after 1960, so only rows as old as this one go.
+                dao.DiscardDematPrescriptions((DateTime.Now - new DateTime(1960, 1, 1)).Days);
+
+                Assert.Null(dao.FindById(row.Id));
+            }
+        }
+
+        [Fact]
         public void DaoEngine_RoutesPushAndFindCalls()
         {
             GlobalsNorvatec.BackEnd = BackEnd();
