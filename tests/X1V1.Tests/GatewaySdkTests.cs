@@ -30,6 +30,18 @@ namespace X1V1.Tests
         }
 
         [Fact]
+        public void AuthorComparesWithNullForTheQueryFilter()
+        {
+            // FindDocuments sends the author filter only when it is != null.
+            XDSbAuthor none = null;
+            var author = new XDSbAuthor { Id = "RSSMRA80A01H501U" };
+
+            Assert.True(author != null);
+            Assert.False(author == null);
+            Assert.True(none == null);
+        }
+
+        [Fact]
         public void DepositedDocumentIsFoundAndRetrieved()
         {
             string url = Loopback.NewUrl();
