@@ -32,6 +32,8 @@ namespace CommonUtils.Settings
                 return value;
             }
 
+            value = KeyVaultMapper.MapAppSetting(value as string);
+
             if (parameterType != typeof(string))
             {
                 // Conversion uses the invariant culture, so numbers and dates in config must use
@@ -39,7 +41,6 @@ namespace CommonUtils.Settings
                 value = this.GetTypeConverter(parameterType).ConvertFromInvariantString(value as string);
             }
 
-            value = KeyVaultMapper.MapAppSetting(value as string);
             return value;
         }
 
@@ -76,7 +77,7 @@ namespace CommonUtils.Settings
                 var op = context.CurrentOperation as ConstructorArgumentResolveOperation;
                 // Parses signature text, e.g. "Foo(System.String name,System.Int32 n)" gives the
                 // types String and Int32. Type names must be resolvable by Type.GetType.
-                Type[] constructorArgTypes = op.ConstructorSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Split(' ')[0])).ToArray();
+                Type[] constructorArgTypes = op.ConstructorSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Trim().Split(' ')[0])).ToArray();
                 requiredType = op.TypeBeingConstructed.GetConstructor(constructorArgTypes).GetParameters().Where(p => p.Name == op.ParameterName).Single().ParameterType;
             }
             else if (context.CurrentOperation is MethodArgumentResolveOperation)
@@ -85,7 +86,7 @@ namespace CommonUtils.Settings
                 // Takes the second space-separated token before "(" as the method name, e.g. "Void
                 // Init(...)" gives "Init".
                 string methodName = op.MethodSignature.Split('(')[0].Split(' ')[1];
-                Type[] methodArgTypes = op.MethodSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Split(' ')[0])).ToArray();
+                Type[] methodArgTypes = op.MethodSignature.Split('(')[1].Split(')')[0].Split(',').Select(x => Type.GetType(x.Trim().Split(' ')[0])).ToArray();
                 requiredType = op.TypeBeingConstructed.GetMethod(methodName, methodArgTypes).GetParameters().Where(p => p.Name == op.ParameterName).Single().ParameterType;
             }
 
