@@ -165,8 +165,7 @@ namespace Calsavio.BELVATO
                     idAssociazione = risultato;
                 }
                 // The attachment is updated with the registry id on success. On a refusal it is
-                // updated with an empty id, so all refused sends share the entry whose
-                // ImmunizationId is "".
+                // updated with an empty id, which matches only this vaccination's refused entry.
                 AggiornaAllegatoVaccinazioni(new IdMwPatient(preparazione), new IdMwUser(inoculatore), idAssociazione, false, errore,
                     codizioneRischioVaccinazione, categoriaRischioVaccinazione, luogoSomministrazione, gravidanza, viaSomm, sitoInoculo,
                     lotto, data_scadenza_lotto, aicFarmaco, pregresso_covid, data_tampone_covid, descrizione, descrizionePreparazione, operatore);
@@ -209,8 +208,12 @@ namespace Calsavio.BELVATO
             // data.
             string domicilio = luogoSomministrazione == "S" ? "S" : "";
             // A new entry is created only when no entry already has this id, so duplicates are
-            // never added for the same id.
-            if (riferimento.Data.FindAll(d => d.ImmunizationId == idAssociazione).Count == 0)
+            // never added for the same id. An empty id matches only a not deleted entry of this
+            // same vaccination that has no registry id.
+            Predicate<JsonImmunization> stessaVaccinazione = d => string.IsNullOrEmpty(idAssociazione)
+                ? string.IsNullOrEmpty(d.ImmunizationId) && !d.Deleted && d.MwId == idVaccino
+                : d.ImmunizationId == idAssociazione;
+            if (riferimento.Data.FindAll(stessaVaccinazione).Count == 0)
             {
                 JsonImmunization immunizzazione = new JsonImmunization();
                 immunizzazione.Deleted = false;
@@ -225,9 +228,8 @@ namespace Calsavio.BELVATO
             }
             else
             {
-                // Every entry with a matching id is updated. With an empty id this includes all
-                // earlier refused sends.
-                foreach (JsonImmunization immunizzazione in riferimento.Data.FindAll(d => d.ImmunizationId == idAssociazione))
+                // Every entry with a matching id is updated.
+                foreach (JsonImmunization immunizzazione in riferimento.Data.FindAll(stessaVaccinazione))
                 {
                     try
                     {
