@@ -105,7 +105,7 @@ namespace FSE.Tests
                     cmd.ExecuteNonQuery();
                 }
                 sql(clean + "INSERT INTO users (userid, ut_cf, nomeuser, cognomeuser) VALUES ('VACCJ01', 'VRDMRA70A01H501Z', 'MARIO', 'VERDI');" +
-                    "INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCJV1', @p0, 'VACCJ01', 'AICJ0001', '2026-01-10');" +
+                    "INSERT INTO cart_vaccini (rowid, codice, userid, co_codifa, va_data) VALUES ('VACCJV1', @p0, 'VACCJ01', 'AICJ0001', '2026-01-10'), ('VACCJV2', @p0, 'VACCJ01', 'AICJ0001', '2026-01-10'), ('VACCJV3', @p0, 'VACCJ01', 'AICJ0001', '2026-01-10');" +
                     "INSERT INTO marcheassvaccinale (assvacfarmaco, assvaccinalemw) VALUES ('AICJ0001', 'ASSFLU');", paziente);
                 try
                 {
@@ -121,6 +121,13 @@ namespace FSE.Tests
 
                     com.CancellaVaccinazione(xml, "medico", "pw");
                     Assert.Empty(stub.Vaccinazioni);
+
+                    // Sends the registry refuses (no lot) keep one entry each in the patient's list of those sent.
+                    com.InvioVaccinazione(xml.Replace(hex("VACCJV1"), hex("VACCJV2")).Replace("L123", ""), "medico", "pw");
+                    com.InvioVaccinazione(xml.Replace(hex("VACCJV1"), hex("VACCJV3")).Replace("L123", ""), "medico", "pw");
+                    string inviate = new NpgsqlCommand("SELECT dati FROM cart_immagini WHERE codice = @p0 AND rowid = 'RFMQXL'", cnn) { Parameters = { new NpgsqlParameter("p0", paziente) } }.ExecuteScalar() as string;
+                    Assert.Contains("\"MwId\":\"VACCJV2\"", inviate);
+                    Assert.Contains("\"MwId\":\"VACCJV3\"", inviate);
                 }
                 finally
                 {
