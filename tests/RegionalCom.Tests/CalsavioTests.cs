@@ -58,6 +58,13 @@ namespace RegionalCom.Tests
                 using (var stub = new VaccinazioniStub(Url))
                 {
                     var com = new Calsavio.BELVATO.VaccinazioniBELVATO();
+                    // Sends the registry refuses (no lot) keep one entry each in the patient's list of those sent.
+                    com.InvioVaccinazione(xml.Replace("L123", ""), "medico", "pw");
+                    com.InvioVaccinazione(xml.Replace(Hex("VACCTV1"), Hex("VACCTV2")).Replace("L123", ""), "medico", "pw");
+                    string rifiutate = Sql("SELECT dati FROM cart_immagini WHERE codice = @p AND rowid = 'VACCINAZIONI_INVIATE'");
+                    Assert.Contains("\"MwId\":\"VACCTV1\"", rifiutate);
+                    Assert.Contains("\"MwId\":\"VACCTV2\"", rifiutate);
+
                     string id = com.InvioVaccinazione(xml, "medico", "pw");
                     Assert.Equal("L123", (string)stub.Vaccinazioni.Single(v => v.Id == id && v.CodiceFiscale == Cf).Dati.GetValue("CodiceLotto", StringComparison.OrdinalIgnoreCase));
 
