@@ -452,7 +452,10 @@ namespace SyncClient
 
                 //Log prima della chiamata
                 SyncUtils.logCall(url.Replace(_header.Target, ""), Environment.StackTrace, text2, false, false);
-                SyncUtils.logCall(url.Replace(_header.Target, ""), text, text2, true, false);
+                SyncMLHCred logCred = _header.Credential;
+                _header.Credential = null;
+                SyncUtils.logCall(url.Replace(_header.Target, ""), JsonConvert.SerializeObject(obj, settings), text2, true, false);
+                _header.Credential = logCred;
 
                 string str = string.Empty;
                 try
