@@ -306,7 +306,8 @@ namespace Elvetia.NORVATEC.DematClient
             else if (parametri.ContainsKey(key))
             {
                 Beans.User idUtente = safe_GetUtenteCorrente(glb_params);
-                credenziali = DEMAT_client.GetCredenzialiFromQueueParameters(parametri, idCredenziali, idUtente.CodiceFiscale);
+                if (idUtente != null)
+                    credenziali = DEMAT_client.GetCredenzialiFromQueueParameters(parametri, idCredenziali, idUtente.CodiceFiscale);
             }
             else
             {
