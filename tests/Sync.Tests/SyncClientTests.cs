@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using MilleBridge;
 using MilleBridge.DBModel;
@@ -48,6 +50,25 @@ namespace Sync.Tests
             Assert.True(sync.VerificaCredenziali("rrsuser", "rrspwd", "rrsuser", out int days));
             Assert.Equal(90, days);
             Assert.ThrowsAny<Exception>(() => sync.VerificaCredenziali("rrsuser", "wrong", "rrsuser", out days));
+        }
+
+        [Fact]
+        public void VerificaCredenziali_LogsTheRequestWithoutThePassword()
+        {
+            var settings = DAO.Millewin.ManagerProxy.getInstance().PropertiesManager;
+            settings.setResourceForNation(string.Empty, DAO.Millewin.ManagerProxy.LOG_WEBSERVICE, "1");
+            try
+            {
+                Assert.True(new SyncClient.Sync(SyncMLLibCommonTests.Db, "rrsuser", "rrspwd").VerificaCredenziali("rrsuser", "rrspwd", "rrsuser", out int days));
+            }
+            finally
+            {
+                settings.setResourceForNation(string.Empty, DAO.Millewin.ManagerProxy.LOG_WEBSERVICE, "0");
+            }
+            string log = File.ReadAllText(Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "request_*.xml", SearchOption.AllDirectories)
+                .Where(f => f.Contains("VerificaCredenziali")).OrderBy(File.GetLastWriteTime).Last());
+            Assert.Contains("rrsuser", log);
+            Assert.DoesNotContain("rrspwd", log);
         }
 
         [Fact]
