@@ -102,6 +102,8 @@ namespace Gate.Tests
                     var summaries = engine.PrescriptionPushExt(p.EncodeParameters(), "PLACE_HOLDER_SAASPE", user.IdMw, "GTC0000000000000000001", "GTC0001", "", user.IdMw, "DEMAT", "2.0");
 
                     Assert.Equal("CANCELLATA CON SUCCESSO", Assert.Single(summaries).Descrizione);
+                    // the sent prescription is unlocked again, so a later send is not skipped
+                    Assert.Empty(engine.LockedPrescriptions);
                 }
             }
             finally
