@@ -218,31 +218,18 @@ namespace GestioneAllegati
             but.Enabled = false;
         }
 
-        private object TagVisualizzatoreAttivo()
-        {
-            if (documentViewerMain.IsDocumentLoaded && documentViewerMain.Tag != null)
-                return documentViewerMain.Tag;
-            if (!string.IsNullOrEmpty(webBrowser1.DocumentText) && webBrowser1.Tag != null)
-                return webBrowser1.Tag;
-            if (!string.IsNullOrEmpty(richTextBox1.Text) && richTextBox1.Tag != null)
-                return richTextBox1.Tag;
-            if (ctrlPdfReader1.LoadedPdf && ctrlPdfReader1.Tag != null)
-                return ctrlPdfReader1.Tag;
-            if (pdfRenderer1.Document != null && pdfRenderer1.Tag != null)
-                return pdfRenderer1.Tag;
-            return null;
-        }
-
         private void buttonSalvaNota_Click(object sender, EventArgs e)
         {
             try
             {
                 bool ok = false;
+                Allegato attivo = null;
                 // The note is attached to the document in the first viewer that both has content
                 // and carries an Allegato in its Tag; if none does, ok stays false and an error
                 // message is shown.
                 if (documentViewerMain.IsDocumentLoaded && documentViewerMain.Tag != null)
                 {
+                    attivo = (Allegato)documentViewerMain.Tag;
                     // In cloud mode the note is updated by attachment Id; otherwise it is saved
                     // locally through the add-file logic.
                     if (modalitaCloud)
@@ -256,6 +243,7 @@ namespace GestioneAllegati
                 }
                 else if (!string.IsNullOrEmpty(webBrowser1.DocumentText) && webBrowser1.Tag != null)
                 {
+                    attivo = (Allegato)webBrowser1.Tag;
                     if (modalitaCloud)
                     {
                         ok = cloudLogica.AggiornaNota(((Allegato)webBrowser1.Tag).Id, textBoxNota.Text);
@@ -267,6 +255,7 @@ namespace GestioneAllegati
                 }
                 else if (!string.IsNullOrEmpty(richTextBox1.Text) && richTextBox1.Tag != null)
                 {
+                    attivo = (Allegato)richTextBox1.Tag;
                     if (modalitaCloud)
                     {
                         ok = cloudLogica.AggiornaNota(((Allegato)richTextBox1.Tag).Id, textBoxNota.Text);
@@ -278,6 +267,7 @@ namespace GestioneAllegati
                 }
                 else if (ctrlPdfReader1.LoadedPdf && ctrlPdfReader1.Tag != null)
                 {
+                    attivo = (Allegato)ctrlPdfReader1.Tag;
                     if (modalitaCloud)
                     {
                         ok = cloudLogica.AggiornaNota(((Allegato)ctrlPdfReader1.Tag).Id, textBoxNota.Text);
@@ -289,6 +279,7 @@ namespace GestioneAllegati
                 }
                 else if (pdfRenderer1.Document != null && pdfRenderer1.Tag != null)
                 {
+                    attivo = (Allegato)pdfRenderer1.Tag;
                     if (modalitaCloud)
                     {
                         ok = cloudLogica.AggiornaNota(((Allegato)pdfRenderer1.Tag).Id, textBoxNota.Text);
@@ -306,7 +297,7 @@ namespace GestioneAllegati
                         //Aggiorna allegato su cloud
                         if (ok == true && modalitaCloud == false)
                         {
-                            Allegato att = (Allegato)TagVisualizzatoreAttivo();
+                            Allegato att = attivo;
                             if (cloudLogica.CloudEnabled && cloudLogica.CheckIdCloud(att))
                                 cloudLogica.AggiornaNota(att.Testo, textBoxNota.Text);
                         }
