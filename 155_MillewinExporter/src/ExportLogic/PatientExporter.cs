@@ -282,9 +282,9 @@ namespace ExportLogic
             {
                 try
                 {
-                    // Only files directly in the export folder are counted. Files inside the
-                    // certificates subfolder do not count toward this check.
-                    string[] files = Directory.GetFiles(exportFolder);
+                    // Files in the export folder and in its subfolders, such as the certificates
+                    // subfolder, are counted.
+                    string[] files = Directory.GetFiles(exportFolder, "*", SearchOption.AllDirectories);
                     string zipPath = Path.Combine(folder, StringLookup.IQ3HpMXntM(160313569 + -1101551600 ^ -941238969));
 
                     if (files != null && files.Length != 0)
@@ -311,7 +311,17 @@ namespace ExportLogic
 
         private byte[] DecodeCertificateText(string text)
         {
-            byte[] array = Convert.FromBase64String(text);
+            byte[] array;
+
+            try
+            {
+                array = Convert.FromBase64String(text);
+            }
+            catch (FormatException ex)
+            {
+                this.log.Error((object)ex);
+                return null;
+            }
 
             if (array == null)
                 return null;
