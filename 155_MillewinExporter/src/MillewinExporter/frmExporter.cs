@@ -138,8 +138,9 @@ namespace MillewinExporter
         /// <param name="z"></param>
         private void swkExport_DoWork(object o, DoWorkEventArgs z)
         {
-            string dirtarget = txtTargetDir.Text;
-            foreach (object p in chklPazienti.CheckedItems)
+            object[] args = (object[])z.Argument;
+            string dirtarget = (string)args[0];
+            foreach (object p in (object[])args[1])
             {
                 // Cancellation is checked only between patients, so the current patient always
                 // finishes. After a cancel, the shared exemptions and assessments below are still
@@ -266,7 +267,7 @@ namespace MillewinExporter
                     using (MilleBridge.Adapter.UserAdapter userAdp = new MilleBridge.Adapter.UserAdapter(Utility.GenericUtils.GetParamsFromMillePs_dsn(Utility.GenericUtils.MilleDbCnnString())))
                     {
                         u = (Beans.User)userAdp.GetUserFromUsername(aaxUser);
-                        if (aaxUser == null)
+                        if (u == null)
                         {
                             MessageBox.Show("Username errato", "USER_NOT_AVAILABLE", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return;
@@ -290,7 +291,7 @@ namespace MillewinExporter
                         using (MilleBridge.Adapter.UserAdapter userAdp = new MilleBridge.Adapter.UserAdapter(Utility.GenericUtils.GetParamsFromMillePs_dsn(Utility.GenericUtils.MilleDbCnnString())))
                         {
                             u = (Beans.User)userAdp.GetUserFromUsername(username);
-                            if (username == null)
+                            if (u == null)
                             {
                                 MessageBox.Show("Username errato", "USER_NOT_AVAILABLE", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return;
@@ -487,7 +488,9 @@ namespace MillewinExporter
 
             // RunWorkerAsync throws if the worker is already busy. The Export button is disabled
             // first so a second start cannot happen.
-            swkExport_backgroundWorker.RunWorkerAsync();
+            object[] items = new object[chklPazienti.CheckedItems.Count];
+            chklPazienti.CheckedItems.CopyTo(items, 0);
+            swkExport_backgroundWorker.RunWorkerAsync(new object[] { txtTargetDir.Text, items });
         }
         /// <summary>
         /// Metodo per prompt arresto procedura esportazione
