@@ -236,7 +236,15 @@ namespace MillewinExporter
                         }
                         else
                         {
-                            byte[] certSignedByArray = uncompressMillewinLzo(certSignedBlob);
+                            byte[] certSignedByArray = null;
+                            try
+                            {
+                                certSignedByArray = uncompressMillewinLzo(certSignedBlob);
+                            }
+                            catch (FormatException ex)
+                            {
+                                logger.Error(ex);
+                            }
 
                             if (certSignedByArray != null)
                             {
@@ -294,9 +302,9 @@ namespace MillewinExporter
                 //Faccio la compressione.
                 try
                 {
-                    // Only files directly inside tmp are counted. If there are none, the folder is
+                    // Files inside tmp and its subfolders are counted. If there are none, the folder is
                     // neither zipped nor deleted.
-                    string[] files = Directory.GetFiles(tmp);
+                    string[] files = Directory.GetFiles(tmp, "*", SearchOption.AllDirectories);
                     string outZip = Path.Combine(outDefaultPath, "ALLEGATI.zip");
                     if(files != null && files.Length > 0)
                     {
@@ -461,7 +469,7 @@ namespace MillewinExporter
                         using (MemoryStream ms = new MemoryStream())
                         {
                             part.Content.DecodeTo(ms);
-                            mimeBytes = ms.GetBuffer();
+                            mimeBytes = ms.ToArray();
                         }
                         xmlContent += enc.GetString(mimeBytes);
                     }
