@@ -251,10 +251,9 @@ namespace PatientExport
             {
                 try
                 {
-                    // Only files at the top level of the Attachments folder are counted here. If
-                    // only certificates exist, their subfolder holds the files, and this array can
-                    // be empty.
-                    string[] files = Directory.GetFiles(nomeCartellaAllegati);
+                    // Files in the Attachments folder and in its subfolders are counted here, so
+                    // certificates in their subfolder are included.
+                    string[] files = Directory.GetFiles(nomeCartellaAllegati, "*", SearchOption.AllDirectories);
                     string zipPath = Path.Combine(folder, "Attachments.zip");
 
                     if (files != null && files.Length > 0)
@@ -402,7 +401,7 @@ namespace PatientExport
 
             if (IsPdf(data))
             {
-                return new KeyValuePair<byte[], string>(data, ".xml");
+                return new KeyValuePair<byte[], string>(data, ".pdf");
             }
             else if (IsMime(data))
             {
