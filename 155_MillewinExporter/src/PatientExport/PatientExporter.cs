@@ -329,10 +329,17 @@ namespace PatientExport
 
         private byte[] DecodeBase64(string sIn)
         {
-            // FromBase64String throws FormatException on text that is not valid Base64. Nothing
-            // here catches it, so the exception reaches the caller of PazienteAllegati and stops
-            // the remaining certificates of that patient.
-            byte[] arrayIn = System.Convert.FromBase64String(sIn);
+            // FromBase64String throws FormatException on text that is not valid Base64. Such
+            // text returns null, so that certificate is skipped.
+            byte[] arrayIn;
+            try
+            {
+                arrayIn = System.Convert.FromBase64String(sIn);
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
 
             if (arrayIn == null)
             {
@@ -499,9 +506,8 @@ namespace PatientExport
                         using (MemoryStream memoryStream = new MemoryStream())
                         {
                             theImageData.Content.DecodeTo(memoryStream);
-                            // GetBuffer returns the stream's whole internal array, so its length
-                            // can exceed the number of bytes written.
-                            abyte = memoryStream.GetBuffer();
+                            // ToArray returns only the bytes written to the stream.
+                            abyte = memoryStream.ToArray();
                         }
                         tempString += encAscII.GetString(abyte);
                     }
