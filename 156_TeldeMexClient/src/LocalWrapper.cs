@@ -17,11 +17,10 @@ namespace TeldeMex.Client
     public class LocalWrapper: ILottiWrapper, IDisposable
     {
         /// <summary>
-        /// Static and assigned only by the constructor that takes a log config file, so it is
-        /// shared by every instance and stays null if only the parameterless constructor has run,
-        /// making the first log call throw.
+        /// Static and replaced by the constructor that takes a log config file, so it is
+        /// shared by every instance; until then it is a default logger for this type.
         /// </summary>
-        private static ILog log = null;
+        private static ILog log = LogManager.GetLogger(typeof(LocalWrapper));
 
         /// <summary>
         /// Holds the message of the last failure for DammiLastError; cleared on success by the add
@@ -123,8 +122,8 @@ namespace TeldeMex.Client
                 log.Error(ex);
             }
 
-            // The full reply is logged at Info level, including any serialized payload.
-            log.Info("[FUNC]" + name + "=>" + ret + StringDecoder.Decode(128));
+            // Only the reply length is logged at Info level, not the serialized payload.
+            log.Info("[FUNC]" + name + "=>" + (ret ?? "").Length + StringDecoder.Decode(128));
 
             return ret;
         }
