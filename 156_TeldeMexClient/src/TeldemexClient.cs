@@ -700,7 +700,7 @@ namespace TeldeMex.Client
                     path += tcpPort.ToString();
                 }
 
-                path += metodo;
+                path += "/" + metodo;
 
                 path = path + "/" + function;
 
