@@ -169,12 +169,15 @@ namespace RalreDor
                 xmlSource = reader.ReadToEnd();
             }
 
+            if (!string.IsNullOrEmpty(session_id))
+                this._session = session_id;
+
             return this.SignDocString(xslt_full_path, automatic, docType, signMode, processId, xmlSource);
 
         }
 
         /// <summary>
-        /// Signs with the session stored by OpenSignSession or CloseSignSession. On a server
+        /// Signs with the session stored by OpenSignSession, CloseSignSession, SignDoc or SignPdf. On a server
         /// failure it records the error and then throws.
         /// </summary>
         public string SignDocString(string xslt_full_path, bool automatic, string docType, string signMode, string processId, string xml_source)
@@ -230,6 +233,9 @@ namespace RalreDor
                 }
 
                 string base64Pdf = Convert.ToBase64String(pdf);
+
+                if (!string.IsNullOrEmpty(session_id))
+                    this._session = session_id;
 
                 //Utilizza le istanze globali
                 SignDocResponse signResponse = _engine.SignDoc(this._session, base64Pdf, automatic, docType, signMode, processId, this._url);
