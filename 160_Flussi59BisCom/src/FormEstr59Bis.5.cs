@@ -367,7 +367,7 @@ namespace Flussi59BisCom
                         case tipoErrore.Avviso:
                             // For a warning the stored description is used as the tooltip, falling
                             // back to "Errore" when it is empty.
-                            if (String.IsNullOrEmpty(dataGridView1.Rows[e.RowIndex].Cells["colDescErrore"].Value.ToString()))
+                            if (String.IsNullOrEmpty(Convert.ToString(dataGridView1.Rows[e.RowIndex].Cells["colDescErrore"].Value)))
                                 message = "Errore";
                             else
                                 message = dataGridView1.Rows[e.RowIndex].Cells["colDescErrore"].Value.ToString();
