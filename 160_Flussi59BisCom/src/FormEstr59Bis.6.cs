@@ -216,14 +216,14 @@ namespace Flussi59BisCom
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
                     }
-                    // oPgeskxgqh was already positioned above by Matricola. This block may move it
-                    // again, to the index of the matching row in WUotSwnJge.
-                    if (oPgeskxgqh.Count > 0)
+                    // iuAtAOuE9X is moved to the index of the matching row in H37tGwLa9g.
+                    if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = WUotSwnJge.IndexOf(WUotSwnJge.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = H37tGwLa9g.IndexOf(H37tGwLa9g.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
-                            oPgeskxgqh.Position = _index;
+                            iuAtAOuE9X.Position = _index;
                     }
                     if (ojaeKUXbdZ.Count > 0)
                     {
