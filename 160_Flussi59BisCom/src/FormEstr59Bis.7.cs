@@ -67,11 +67,11 @@ namespace Flussi59BisCom
 							this.bsPpip.Position = num;
 						}
 					}
-					// This block searches pdta but moves bsAssistiti, so the assistiti position
-					// set above can be replaced by the patient's index in pdta.
+					// This block searches assistiti and moves bsAssistiti, so the assistiti
+					// position set above is kept at the patient's index in assistiti.
 					if (this.bsAssistiti.Count > 0)
 					{
-						num = this.pdta.IndexOf(this.pdta.Find(x => x.Equals(idMwPatient)));
+						num = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
 						if (num >= 0)
 						{
 							this.bsAssistiti.Position = num;
@@ -255,6 +255,7 @@ namespace Flussi59BisCom
 			}
 			catch (Exception ex)
 			{
+				MessageBox.Show("SalvaZip" + Environment.NewLine + ex.Message, "ERRORE", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				this.logger.Error(this, ex);
 			}
 			// Outside a finally, but the catch swallows every exception, so the cursor is always
