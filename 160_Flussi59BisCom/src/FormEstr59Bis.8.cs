@@ -15,7 +15,7 @@ namespace Flussi59BisCom
             // Only clicks on a button column of a data row open the message box; RowIndex is -1
             // for a header click, so that case is skipped.
             DataGridView dgv = (DataGridView)sender;
-            if (dgv.Columns[e.ColumnIndex] is DataGridViewButtonColumn && e.RowIndex>=0)
+            if (e.ColumnIndex>=0 && e.RowIndex>=0 && dgv.Columns[e.ColumnIndex] is DataGridViewButtonColumn)
             {
                 try
                 {
