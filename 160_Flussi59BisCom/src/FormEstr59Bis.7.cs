@@ -264,14 +264,20 @@ namespace Flussi59BisCom
 		}
 		
 		/// <summary>
-		/// No try here: an exception from ManagerPdta15 leaves the wait cursor on and goes to the
-		/// caller.
+		/// An exception from ManagerPdta15, already logged there, is shown to the user.
 		/// </summary>
 		private void SalvaXml(string percorso)
 		{
 			this.Cursor = Cursors.WaitCursor;
-			ManagerPdta15 managerPdta15 = new ManagerPdta15(this.sorgenteDati, this.storage);
-			managerPdta15.StampaAltaPadovana(percorso, this.codiceFlusso, this.elencoCodici, this.utente, this.dtpDataFine.Value);
+			try
+			{
+				ManagerPdta15 managerPdta15 = new ManagerPdta15(this.sorgenteDati, this.storage);
+				managerPdta15.StampaAltaPadovana(percorso, this.codiceFlusso, this.elencoCodici, this.utente, this.dtpDataFine.Value);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("SalvaXml" + Environment.NewLine + ex.Message, "ERRORE", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			}
 			this.Cursor = Cursors.Default;
 		}
 		

@@ -230,9 +230,9 @@ namespace Flussi59BisCom
             }
             catch (Exception ex)
             {
-                // Any failure is only logged; the caller gets no exception and no sign that the
-                // file was not written.
+                // Any failure is logged and then passed on to the caller.
                 log.Error(this, ex);
+                throw;
             }
         }
     }
