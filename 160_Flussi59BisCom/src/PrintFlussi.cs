@@ -231,8 +231,10 @@ namespace Flussi59BisCom
                         l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
                     l.DrawText(235, top, a.CodiceFiscale);
                     firstInCicle = false;
+                    int righeRimaste = a.Ricoveri.Count;
                     foreach (Beans.Ricovero r in a.Ricoveri)
                     {
+                        righeRimaste--;
                         l.DrawText(320, top, r.DataEffettuazione.ToString("dd-MM-yyyy"));
                         l.DrawText(375, top, r.NomePrestazione.ToString());
 
@@ -250,11 +252,14 @@ namespace Flussi59BisCom
                             top = NewPage(l, top);
                             top = RicoveriHeader(l, width, height, ref top, sx, text);
                             l.SetTextSize(7.0);
-                            l.DrawText(15, top, a.Cognome);
-                            l.DrawText(95, top, a.Nome);
-                            if (a.DataNascita.HasValue)
-                                l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
-                            l.DrawText(235, top, a.CodiceFiscale);
+                            if (righeRimaste > 0)
+                            {
+                                l.DrawText(15, top, a.Cognome);
+                                l.DrawText(95, top, a.Nome);
+                                if (a.DataNascita.HasValue)
+                                    l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
+                                l.DrawText(235, top, a.CodiceFiscale);
+                            }
                         }
                     }
                 }
@@ -383,7 +388,7 @@ namespace Flussi59BisCom
                         {
                             DrawPageHeader(l, width, height, sx, text);
                             top = NewPage(l, top);
-                            top = VisiteHeader(l, width, height, ref top, sx, text);
+                            top = AppuntamentiAmbulatorialiHeader(l, width, height, ref top, sx, text);
                             l.SetTextSize(7.0);
                             l.DrawText(15, top, a.Cognome);
                             l.DrawText(95, top, a.Nome);
