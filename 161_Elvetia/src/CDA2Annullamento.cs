@@ -218,8 +218,8 @@ namespace Elvetia
     {
       // num is 1 only when Sesso is exactly "Maschio". In that case the birthplace and the name
       // below are sent with nullFlavor MSK instead of their values.
-      int num = Utility.ValueNull(xmlDoc.SelectSingleNode("Sesso")) == "Maschio" ? 1 : 0;
-      string idPaziente = Utility.ValueNull(xmlDoc.SelectSingleNode("CodiceFiscale"));
+      int num = Utility.ValueNull(xmlDoc.SelectSingleNode("//Sesso")) == "Maschio" ? 1 : 0;
+      string idPaziente = Utility.ValueNull(xmlDoc.SelectSingleNode("//CodiceFiscale"));
       RecordTarget recordTarget = new RecordTarget();
       recordTarget.PatientRole.Id.Add((III) new II()
       {
@@ -230,23 +230,23 @@ namespace Elvetia
       AD ad1 = new AD();
       IADXPCollection items1 = ad1.Items;
       adxpcity adxpcity1 = new adxpcity();
-      adxpcity1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("Comune"));
+      adxpcity1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//Comune"));
       items1.Add((IADXP) adxpcity1);
       IADXPCollection items2 = ad1.Items;
       adxppostalCode adxppostalCode1 = new adxppostalCode();
-      adxppostalCode1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("Cap"));
+      adxppostalCode1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//Cap"));
       items2.Add((IADXP) adxppostalCode1);
       IADXPCollection items3 = ad1.Items;
       adxpcensusTract adxpcensusTract1 = new adxpcensusTract();
-      adxpcensusTract1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("VALDERA"));
+      adxpcensusTract1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//VALDERA"));
       items3.Add((IADXP) adxpcensusTract1);
       IADXPCollection items4 = ad1.Items;
       adxpstreetName adxpstreetName1 = new adxpstreetName();
-      adxpstreetName1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("Indirizzo"));
+      adxpstreetName1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//Indirizzo"));
       items4.Add((IADXP) adxpstreetName1);
       IADXPCollection items5 = ad1.Items;
       adxphouseNumber adxphouseNumber1 = new adxphouseNumber();
-      adxphouseNumber1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("Civico"));
+      adxphouseNumber1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//Civico"));
       items5.Add((IADXP) adxphouseNumber1);
       IADXPCollection items6 = ad1.Items;
       adxpcountry adxpcountry = new adxpcountry();
@@ -256,17 +256,17 @@ namespace Elvetia
       recordTarget.PatientRole.Patient.AdministrativeGenderCode.CodeSystem = "2.16.840.1.113883.5.1";
       // The raw Sesso text is written as the gender code as it stands; it is not mapped to a code
       // from the gender code system.
-      recordTarget.PatientRole.Patient.AdministrativeGenderCode.Code = Utility.ValueNull(xmlDoc.SelectSingleNode("Sesso"));
+      recordTarget.PatientRole.Patient.AdministrativeGenderCode.Code = Utility.ValueNull(xmlDoc.SelectSingleNode("//Sesso"));
       AD ad2 = new AD();
       if (num == 0)
       {
         IADXPCollection items7 = ad2.Items;
         adxpcity adxpcity2 = new adxpcity();
-        adxpcity2.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("ComuneNascita"));
+        adxpcity2.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//ComuneNascita"));
         items7.Add((IADXP) adxpcity2);
         IADXPCollection items8 = ad2.Items;
         adxpcensusTract adxpcensusTract2 = new adxpcensusTract();
-        adxpcensusTract2.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("ProvNascita"));
+        adxpcensusTract2.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//ProvNascita"));
         items8.Add((IADXP) adxpcensusTract2);
         IADXPCollection items9 = ad2.Items;
         adxpcountry adxpcountryNascita = new adxpcountry();
@@ -277,18 +277,18 @@ namespace Elvetia
         ad2.NullFlavor = "MSK";
       recordTarget.PatientRole.Patient.Birthplace.Place.Addr = (IAD) ad2;
       // DataNascita must be exactly yyyyMMdd or ParseExact throws.
-      DateTime dateTime = DateTime.ParseExact(Utility.ValueNull(xmlDoc.SelectSingleNode("DataNascita")), "yyyyMMdd", (IFormatProvider) null);
+      DateTime dateTime = DateTime.ParseExact(Utility.ValueNull(xmlDoc.SelectSingleNode("//DataNascita")), "yyyyMMdd", (IFormatProvider) null);
       recordTarget.PatientRole.Patient.BirthTime.AsDateTime = dateTime;
       PN pn = new PN();
       if (num == 0)
       {
         IENXPCollection items10 = pn.Items;
         enfamily enfamily1 = new enfamily();
-        enfamily1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("Cognome"));
+        enfamily1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//Cognome"));
         items10.Add((IENXP) enfamily1);
         IENXPCollection items11 = pn.Items;
         engiven engiven1 = new engiven();
-        engiven1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("Nome"));
+        engiven1.Text = Utility.ValueNull(xmlDoc.SelectSingleNode("//Nome"));
         items11.Add((IENXP) engiven1);
       }
       else
