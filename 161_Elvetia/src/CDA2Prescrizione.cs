@@ -196,7 +196,7 @@ namespace Elvetia
                 }
                 //Se il campo prescrizioneCodiceBranca è numerico allora è un impegnativa per
                 //prestazione specialistica, altrimenti per presidi
-                else if (Utility.IsNumeric(prescrizioneCodiceBranca.Substring(1, 1)))
+                else if (prescrizioneCodiceBranca.Length > 1 && Utility.IsNumeric(prescrizioneCodiceBranca.Substring(1, 1)))
                 {
                     tipoImpeganativa = TipoImpegnativa.Specialistica;
                 }
@@ -685,19 +685,20 @@ namespace Elvetia
                 PrioritàIsReallyThisOne = ConstantStrings.StringLookup.GetString(2064039553 ^ 2064038121);
             }
 
-            // The code is looked up in the three dictionaries with the indexer. If no check
-            // matched, or the code is not a key, every form except HL7Code throws
-            // KeyNotFoundException.
+            // The code is looked up in the three dictionaries with TryGetValue. If no check
+            // matched, or the code is not a key, every form except HL7Code returns an empty
+            // string.
+            string valore;
             switch (enRP)
             {
                 case enRitornoPriorità.HL7Code:
                     return PrioritàIsReallyThisOne;
                 case enRitornoPriorità.HL7Description:
-                    return PrieHL7dsc[PrioritàIsReallyThisOne];
+                    return PrieHL7dsc.TryGetValue(PrioritàIsReallyThisOne, out valore) ? valore : "";
                 case enRitornoPriorità.SogeiCode:
-                    return PrieCSSogei[PrioritàIsReallyThisOne];
+                    return PrieCSSogei.TryGetValue(PrioritàIsReallyThisOne, out valore) ? valore : "";
                 case enRitornoPriorità.SogeiDescription:
-                    return PrieCSDsc[PrioritàIsReallyThisOne];
+                    return PrieCSDsc.TryGetValue(PrioritàIsReallyThisOne, out valore) ? valore : "";
                 default:
                     return "";
             }
