@@ -39,7 +39,10 @@ namespace NorvatecFrameworkBLEngine
             int retValue = -1;
             try
             {
-                retValue = new MilleBridge.MilleDbStorage(backEnd).CountPrescrizioni(codice, status, dataset);
+                using (var mille = new MilleBridge.MilleDbStorage(backEnd))
+                {
+                    retValue = mille.CountPrescrizioni(codice, status, dataset);
+                }
             }
             catch
             {
@@ -53,7 +56,10 @@ namespace NorvatecFrameworkBLEngine
             Dictionary<int, int> retValue = null;
             try
             {
-                retValue = new MilleBridge.MilleDbStorage(backEnd).MultiCountPrescrizioni(codice, status, dataset);
+                using (var mille = new MilleBridge.MilleDbStorage(backEnd))
+                {
+                    retValue = mille.MultiCountPrescrizioni(codice, status, dataset);
+                }
             }
             catch
             {
@@ -63,18 +69,20 @@ namespace NorvatecFrameworkBLEngine
 
         public List<Prescription> GetPrescriptions(DBConnectionParams backEnd, string status, string codice, int limit, int dataset = 0, string newStatus = "", bool update = false)
         {
-            var mymille = new MilleBridge.MilleDbStorage(backEnd);
-            mymille.FRecuperaPrescrizioni(codice, status, limit, update, dataset, newStatus);
-            var imps = mymille.cart_impegnative;
-            var rimps = mymille.cart_righe_impegnative;
-            var accs = mymille.cart_accert;
-            var riabils = mymille.cart_riabil;
-            var teraps = mymille.cart_terap;
-            var pazs = mymille.pazienti;
-            var noss = mymille.nos021;
-            var qs = mymille.app_queue_light;
+            using (var mymille = new MilleBridge.MilleDbStorage(backEnd))
+            {
+                mymille.FRecuperaPrescrizioni(codice, status, limit, update, dataset, newStatus);
+                var imps = mymille.cart_impegnative;
+                var rimps = mymille.cart_righe_impegnative;
+                var accs = mymille.cart_accert;
+                var riabils = mymille.cart_riabil;
+                var teraps = mymille.cart_terap;
+                var pazs = mymille.pazienti;
+                var noss = mymille.nos021;
+                var qs = mymille.app_queue_light;
 
-            return componiPrescriptions(qs, imps, rimps, accs, riabils, teraps, pazs, noss);
+                return componiPrescriptions(qs, imps, rimps, accs, riabils, teraps, pazs, noss);
+            }
         }
 
         public string GetProjectAttribute(string txType, string infoProject, string regionCode)
@@ -1023,7 +1031,10 @@ namespace NorvatecFrameworkBLEngine
             string retval = "0";
             try
             {
-                retval = new MilleBridge.MilleDbStorage(backEnd).GetPrescriptions(codice, status, limit, update, dataset, newStatus);
+                using (var mille = new MilleBridge.MilleDbStorage(backEnd))
+                {
+                    retval = mille.GetPrescriptions(codice, status, limit, update, dataset, newStatus);
+                }
                 retval = retval.CompressedBase64String();
             }
             catch
@@ -1804,7 +1815,7 @@ namespace NorvatecFrameworkBLEngine
                             var attachment = new ExtendedPromemoriaEmailToken();
                             attachment.PromemmoriaStream = new MemoryStream(Convert.FromBase64String(base64Pdf));
                             attachment.Entry = pdfName;
-                            attachment.IsTherapy = true;
+                            attachment.IsTherapy = tmp.IsTherapy;
                             listAttachments.Add(attachment);                    
                             // Version 2.7 switches sendReminderMailNRE to its dataset-27 mode,
                             // where the attachments are not added and the subject names the NRE
@@ -1827,9 +1838,9 @@ namespace NorvatecFrameworkBLEngine
                                 tmp.Descrizione += "\r\nPromemoria inviato per e-mail al paziente";
 
                                 var v_nre_cup = string.IsNullOrEmpty(tmp.NRE) ? tmp.NRBE : tmp.NRE;
-                                attachment.Entry = pdfName;
-                                attachment.Message = "n. " + v_nre_cup + " del " + tmp.DataInserimento.ToString("dd/MM/yyyy") + " relativa al CF: " + patientId.Substring(0, 4) + "*";
-                                attachment.IsTherapy = tmp.IsTherapy;
+                                attachmentCup.Entry = "Prenotazione " + promemoriaLabel + ".pdf";
+                                attachmentCup.Message = "n. " + v_nre_cup + " del " + tmp.DataInserimento.ToString("dd/MM/yyyy") + " relativa al CF: " + patientId.Substring(0, 4) + "*";
+                                attachmentCup.IsTherapy = tmp.IsTherapy;
                                 listAttachments.Add(attachmentCup);
                                 if (tmp.DatasetVersion == "2.7") bTest = true;
                             }
@@ -1922,8 +1933,8 @@ namespace NorvatecFrameworkBLEngine
                                 // missing from the parameters.
                                 Dparameters["NRE_id_eff"].Value = tmp.NRBE;
                             }
-                            // SendSms walks the whole reminderLst, not just this item.
-                            if (SendSms(Dparameters, reminderLst).ToUpper().Equals("OK"))
+                            // SendSms is given only this item.
+                            if (SendSms(Dparameters, new List<PrescriptionSummary> { tmp }).ToUpper().Equals("OK"))
                             {
                                 prescriptionDone.Printed = true;
                                 conn.Push(prescriptionDone);
@@ -1991,15 +2002,22 @@ namespace NorvatecFrameworkBLEngine
             // The token cache is keyed by the physician's tax code and is static, so it is shared
             // by every engine instance in the process; a cached token is reused only while
             // IsValidJwt accepts it.
-            var tmpToken = mbJwtToken.ContainsKey(cfMedico) ? mbJwtToken[cfMedico] : string.Empty;
+            string tmpToken;
+            lock (mbJwtToken)
+            {
+                tmpToken = mbJwtToken.ContainsKey(cfMedico) ? mbJwtToken[cfMedico] : string.Empty;
+            }
             var jwtValid = GenericUtils.IsValidJwt(tmpToken);
             if (string.IsNullOrEmpty(tmpToken) || !jwtValid)
             {
                 tmpToken = client.JwtLogin(username, password, "T");
                 // Remove before Add because Dictionary.Add throws on a duplicate key; Remove is a
                 // no-op when the key is absent.
-                mbJwtToken.Remove(cfMedico);
-                mbJwtToken.Add(cfMedico, tmpToken);
+                lock (mbJwtToken)
+                {
+                    mbJwtToken.Remove(cfMedico);
+                    mbJwtToken.Add(cfMedico, tmpToken);
+                }
             }
             return tmpToken;
         }
