@@ -82,10 +82,9 @@ namespace ControlManager
 		{
 			Elvetia.Scheduler.SchedulerDatabaseDAO dao = new Elvetia.Scheduler.SchedulerDatabaseDAO();
 			Elvetia.Scheduler.SchedulerDatabase database;
-			// The existence check uses the startup folder, but the load and write pass a bare file
-			// name, which resolves against the current directory; both must be the same folder.
+			// The existence check, the load and the write all use the file in the startup folder.
 			if (File.Exists(Path.Combine(Application.StartupPath, "scheduled_tasks.xml")))
-				database = dao.LoadDatabase("scheduled_tasks.xml");
+				database = dao.LoadDatabase(Path.Combine(Application.StartupPath, "scheduled_tasks.xml"));
 			else
 				database = new Elvetia.Scheduler.SchedulerDatabase();
 
@@ -97,7 +96,7 @@ namespace ControlManager
 
 			Elvetia.Scheduler.ScheduledTask newtask = CreateTask(nome_task, command_line, dayOfWeek, app_file_name, startTime);
 			database.Add(newtask);
-			dao.WriteToFile("scheduled_tasks.xml", database);
+			dao.WriteToFile(Path.Combine(Application.StartupPath, "scheduled_tasks.xml"), database);
 
 			// The service is restarted so it picks up the rewritten file.
 			RestartSchedulerService();
@@ -108,7 +107,7 @@ namespace ControlManager
 			Elvetia.Scheduler.SchedulerDatabaseDAO dao = new Elvetia.Scheduler.SchedulerDatabaseDAO();
 			Elvetia.Scheduler.SchedulerDatabase database;
 			if (File.Exists(Path.Combine(Application.StartupPath, "scheduled_tasks.xml")))
-				database = dao.LoadDatabase("scheduled_tasks.xml");
+				database = dao.LoadDatabase(Path.Combine(Application.StartupPath, "scheduled_tasks.xml"));
 			else
 				return false;
 			return database.FindTaskByDescription(nome_task) != null;
@@ -143,7 +142,7 @@ namespace ControlManager
 			Elvetia.Scheduler.SchedulerDatabaseDAO dao = new Elvetia.Scheduler.SchedulerDatabaseDAO();
 			Elvetia.Scheduler.SchedulerDatabase database;
 			if (File.Exists(Path.Combine(Application.StartupPath, "scheduled_tasks.xml")))
-				database = dao.LoadDatabase("scheduled_tasks.xml");
+				database = dao.LoadDatabase(Path.Combine(Application.StartupPath, "scheduled_tasks.xml"));
 			else
 				database = new Elvetia.Scheduler.SchedulerDatabase();
 
