@@ -698,6 +698,7 @@ namespace ControlManager
 			else
 			{
 				Tools.RegistrySet(Tools.HKLM(), "SOFTWARE\\Elvetia-Teltaza\\backup", "backup_pwd", "");
+				backup_pwd_text = String.Empty;
 
 				btn_bck_pwd_modify.Enabled = false;
 				txt_bck_pwd.Text = String.Empty;
@@ -739,6 +740,7 @@ namespace ControlManager
 				{
 					Tools.RegistrySet(Tools.HKLM(), "SOFTWARE\\Elvetia-Teltaza\\backup", "backup_pwd",
 						Crypto.EncryptText(txt_bck_pwd.Text));
+					backup_pwd_text = txt_bck_pwd.Text;
 
 					txt_bck_pwd_repeat.Text = String.Empty;
 					txt_bck_pwd.Enabled = false;
@@ -763,7 +765,6 @@ namespace ControlManager
 
 		private void txt_bck_pwd_TextChanged(object sender, EventArgs e)
 		{
-			backup_pwd_text = txt_bck_pwd.Text;
 			btn_bck_pwd_save.Enabled = _check_bck_pwd();
 		}
 
