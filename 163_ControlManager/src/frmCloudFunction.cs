@@ -41,6 +41,7 @@ namespace ControlManager
         private bool isSSOActive = false;
         private string _ssoToken = String.Empty;
         private bool loaded = false;
+        private bool _erroreVerificaCredenziali = false;
 
         /// <summary>
         /// Messaggio visualizzato in tool tip quando il controllo Primo Invio è disabilitato
@@ -203,9 +204,9 @@ namespace ControlManager
             int expiring_days = 0;
             if (chk_enable_cloud.Checked)
             {
-                String message;
+                String message = null;
                 // abilitazione/disabilitazione sincronizzazione
-                if (!isSSOActive && !VerificaCredenzialiCloud(_rrsUser, _rrsPwd, out expiring_days, out message))
+                if (!isSSOActive && !VerificaCredenzialiCloud(_rrsUser, _rrsPwd, out expiring_days, out message) && !_erroreVerificaCredenziali)
                 {
                     message = message ?? "Attenzione! Le credenziali attualmente impostate non sono valide.";
                     MessageBox.Show(message + Environment.NewLine + @"Il cloud per il momento sarà disattivato.", "Impostazioni Cloud", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -223,6 +224,10 @@ namespace ControlManager
                         gigiDb.SetCredenzialiRRSNet(_utenteCorrente.IdMw.IdStr, _rrsUser, _rrsPwd);
                         txt_password.Text = _rrsPwd;
                     }
+                }
+                else if (!isSSOActive && _erroreVerificaCredenziali)
+                {
+                    MessageBox.Show(message, "Impostazioni Cloud", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
                 else
                 {
@@ -435,6 +440,7 @@ namespace ControlManager
         {
             validityDays = 0;
             message = String.Empty;
+            _erroreVerificaCredenziali = false;
             if (String.IsNullOrEmpty(user) || String.IsNullOrEmpty(pwd))
             {
                 message = "Credenziali non impostate.";
@@ -472,6 +478,7 @@ namespace ControlManager
                     message = @"Errore imprevisto durante la verifica delle credenziali cloud:" + Environment.NewLine + ex.Message;
                 }
                 Logger.Error(ex);
+                _erroreVerificaCredenziali = true;
                 return (false);
             }
 
