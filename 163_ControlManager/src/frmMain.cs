@@ -89,7 +89,11 @@ namespace ControlManager
             miVerificaEsclusioniAntivirus.Enabled = pgRegistryKeyFounded;
             miImpostaRegistryKey.Enabled = !pgRegistryKeyFounded;
             //ATTENZIONE: voce da disabilitare in caso di cliente
-            object debug = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Elvetia-Teltaza").GetValue("debug");
+            object debug;
+            using (RegistryKey keyDebug = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza"))
+            {
+                debug = keyDebug?.GetValue("debug");
+            }
             if (debug == null)
             {
                 miProntuario.Visible = false;
@@ -387,6 +391,10 @@ namespace ControlManager
             }
             // The whole switch is wrapped in one pair of quotes so that a folder path with spaces
             // stays a single argument. For example, C:\My Backups gives "/B=C:\My Backups".
+            if (backup_folder.EndsWith("\\"))
+            {
+                backup_folder += "\\";
+            }
             c_line = "\"/B=" + backup_folder;
             c_line += "\"";
             return c_line;
@@ -575,12 +583,11 @@ namespace ControlManager
 
                                     to_save.Add(deleted_story);
 
-                                    // The patient's data is re-saved only when the delstory record
-                                    // was actually written (delCount > 0). Otherwise the deletion
-                                    // is not logged and the reinsert is skipped.
+                                    // The patient's data is re-saved even when the delstory record
+                                    // was not written (delCount is 0), because the patient has
+                                    // already been deleted from the database.
                                     int delCount = msd.SaveMillewinBeans(to_save, DateTime.Now, DateTime.Now, true, true, false);
 
-                                    if (delCount > 0)
                                     {
                                         string tlast = MilleBridgeUtility.getGUid();
                                         // The same patient's beans are saved again with the code
@@ -668,6 +675,10 @@ namespace ControlManager
 
         private void miImpostaRegistryKey_Click(object sender, EventArgs e)
         {
+            if (!CheckAdmin(true))
+            {
+                return;
+            }
             using (FolderBrowserDialog fd = new FolderBrowserDialog())
             {
                 if (fd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -675,9 +686,11 @@ namespace ControlManager
                     // PgData is always derived as the "Data" subfolder of the chosen Postgres
                     // home. The title is reset because frmMain_Load's warning text no longer
                     // applies.
-                    RegistryKey keyToInsert = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\database");
-                    keyToInsert.SetValue("HomePostgres", fd.SelectedPath);
-                    keyToInsert.SetValue("PgData", System.IO.Path.Combine(fd.SelectedPath, "Data"));
+                    using (RegistryKey keyToInsert = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Teltaza\database"))
+                    {
+                        keyToInsert.SetValue("HomePostgres", fd.SelectedPath);
+                        keyToInsert.SetValue("PgData", System.IO.Path.Combine(fd.SelectedPath, "Data"));
+                    }
                     // The key must be read again first, because EnableMenuItems depends on
                     // pgRegistryKeyFounded.
                     VerificaPGRegistryKey();
