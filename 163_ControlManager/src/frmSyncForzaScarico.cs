@@ -484,57 +484,65 @@ namespace ControlManager
             barProgress.Maximum = this.server_patients.Count;
             barProgress.Value = 0;
 
-            using (var dao = new MilleDbStorage(dbLocal))
+            this.Enabled = false;
+            try
             {
-                foreach (var key in this.server_patients)
+                using (var dao = new MilleDbStorage(dbLocal))
                 {
-                    try
+                    foreach (var key in this.server_patients)
                     {
-                        //setto il lock
-                        dao.SyncMLInProgressSet(SyncLockType.Patient, key, 5);
+                        try
+                        {
+                            //setto il lock
+                            dao.SyncMLInProgressSet(SyncLockType.Patient, key, 5);
 
-                        IdMwPatient idMwPatient = new IdMwPatient(key);
-                        // The three true flags select the download direction. btnUpload_Click
-                        // calls the same method with false, false, true to send instead.
-                        if (_syncWorker.SyncPatient(idMwPatient.IdEsa, true, true, true))
-                        {
-                            Logger.Debug("Forzato scarico per il paziente: " + idMwPatient.IdStr);
-                            nPatientsSent++;
+                            IdMwPatient idMwPatient = new IdMwPatient(key);
+                            // The three true flags select the download direction. btnUpload_Click
+                            // calls the same method with false, false, true to send instead.
+                            if (_syncWorker.SyncPatient(idMwPatient.IdEsa, true, true, true))
+                            {
+                                Logger.Debug("Forzato scarico per il paziente: " + idMwPatient.IdStr);
+                                nPatientsSent++;
+                            }
+                            else
+                            {
+                                Logger.Error("Scarico fallito dal cloud per il paziente (sarà inserito nella sync_queue): " + idMwPatient.IdStr);
+                                // A failed patient is written to sync_queue so the next start can
+                                // retry it. InsertSyncQueue logs its own errors and never throws back
+                                // into the loop.
+                                InsertSyncQueue(this._medicoCorrente.IdMw.IdStr, idMwPatient);
+                                nPatientsError++;
+                            }
                         }
-                        else
+                        catch (Exception exc)
                         {
-                            Logger.Error("Scarico fallito dal cloud per il paziente (sarà inserito nella sync_queue): " + idMwPatient.IdStr);
-                            // A failed patient is written to sync_queue so the next start can
-                            // retry it. InsertSyncQueue logs its own errors and never throws back
-                            // into the loop.
-                            InsertSyncQueue(this._medicoCorrente.IdMw.IdStr, idMwPatient);
+                            Logger.Error("Scarico Pazienti in DischargePatientFromCloud: " + exc.Message);
+                            InsertSyncQueue(this._medicoCorrente.IdMw.IdStr, new IdMwPatient(key));
                             nPatientsError++;
                         }
-                    }
-                    catch (Exception exc)
-                    {
-                        Logger.Error("Scarico Pazienti in DischargePatientFromCloud: " + exc.Message);
-                        InsertSyncQueue(this._medicoCorrente.IdMw.IdStr, new IdMwPatient(key));
-                        nPatientsError++;
-                    }
-                    finally
-                    {
-                        //rilascio il lock
-                        dao.SyncMLInProgressReset(SyncLockType.Patient, key);
-                    }
+                        finally
+                        {
+                            //rilascio il lock
+                            dao.SyncMLInProgressReset(SyncLockType.Patient, key);
+                        }
 
-                    Logger.Info(nPatientsSent + " Pazienti scaricati dal cloud");
-                    // This casts DataSource to a list of pazienti. If LoadPazienti never bound the
-                    // grid, for example because its load failed, the cast or Count throws.
-                    Console.WriteLine(nPatientsSent + " di " + ((List<MilleBridge.DBModel.pazienti>)this.dgvPazienti.DataSource).Count() + " Pazienti scaricati dal cloud");
+                        Logger.Info(nPatientsSent + " Pazienti scaricati dal cloud");
+                        // This casts DataSource to a list of pazienti. If LoadPazienti never bound the
+                        // grid, for example because its load failed, the cast or Count throws.
+                        Console.WriteLine(nPatientsSent + " di " + ((List<MilleBridge.DBModel.pazienti>)this.dgvPazienti.DataSource).Count() + " Pazienti scaricati dal cloud");
 
-                    barProgress.Value = barProgress.Value + 1;
-                    lblProgressBar.Text = "Elaborati " + barProgress.Value + " pazienti di " + barProgress.Maximum + "...";
-                    // DoEvents repaints the progress bar between patients, because the loop runs
-                    // on the UI thread. It also lets other button clicks run while the loop is
-                    // still going.
-                    System.Windows.Forms.Application.DoEvents();
+                        barProgress.Value = barProgress.Value + 1;
+                        lblProgressBar.Text = "Elaborati " + barProgress.Value + " pazienti di " + barProgress.Maximum + "...";
+                        // DoEvents repaints the progress bar between patients, because the loop runs
+                        // on the UI thread. The form is disabled meanwhile, so no other click runs
+                        // while the loop is still going.
+                        System.Windows.Forms.Application.DoEvents();
+                    }
                 }
+            }
+            finally
+            {
+                this.Enabled = true;
             }
 
             if (nPatientsError > 0)
@@ -555,7 +563,8 @@ namespace ControlManager
             {
                 var patToken = _syncWorker.FindLastPatientDischargeToken(this._medicoCorrente.IdMw.IdStr);
                 var gettoneScarico = patToken == null ? new DateTime(1900, 1, 1, 0, 0, 0) : patToken.time_rilascio;
-                if (gettoneScarico >= dpDataDa.Value)
+                var dataUsata = this.OptCompleto.Checked ? new DateTime(1900, 1, 1, 0, 0, 0) : (this.optDataInizio.Checked ? dpDataDa.Value.Date : dpDataDa.Value);
+                if (gettoneScarico >= dataUsata)
                 {
                     if (patToken == null)
                     {
@@ -724,10 +733,16 @@ namespace ControlManager
         /// <summary>
         /// Admin only. Sends the loaded list to the cloud using the same lock and progress pattern
         /// as the download. Failures are not queued and no tokens are changed. server_patients must
-        /// already be loaded; if it is null, the opening log line throws.
+        /// already be loaded; if it is null, a notice is shown and nothing is sent.
         /// </summary>
         private void btnUpload_Click(object sender, EventArgs e)
         {
+            if (server_patients == null)
+            {
+                MessageBox.Show("Nessun elenco pazienti caricato.", "Scarico Pazienti", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+
             Logger.Debug("Richiamata funzione per l'invio di un elenco di pazienti: " + server_patients.Count + " pazienti da inviare");
 
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
