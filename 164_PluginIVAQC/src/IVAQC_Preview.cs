@@ -264,7 +264,7 @@ namespace Plugin_IVAQC
 		/// <summary>
 		/// Sends the current request and reports the outcome in a message box. The loop repeats the
 		/// whole sequence, including a new token, only while the two-factor check in the catch
-		/// block returns true. Any other failure is rethrown to the caller.
+		/// block returns true. Any other send failure is shown to the user as a mapped message.
 		/// </summary>
 		public void CallFlussoIXRIVEXService(string serviceAudience)
 		{
@@ -341,6 +341,7 @@ namespace Plugin_IVAQC
 						if (xmlDocument.SelectSingleNode("//soap:Envelope//soap:Body//soap:Fault//detail//wsse:FailedAuthentication//wsrf-bf:ErrorCode", xmlNamespaceManager) is XmlNode xmlNode2 && xmlNode2.InnerText == "ERR_00044" && string.IsNullOrEmpty(serviceAudience))
 						{
 							CallFlussoIXRIVEXService(configByKeyAndRegion);
+							return;
 						}
 						// This generic text is used only when no faultstring node exists under
 						// Body/Fault.
@@ -412,13 +413,9 @@ namespace Plugin_IVAQC
 				{
 					_delegateLog("FlussoIXRIVEX ex:" + ex2.Message, LogLevel.Error, MethodBase.GetCurrentMethod().Name, ex2);
 					// The decision to retry comes from the two-factor check on the exception text.
-					// A false result rethrows the exception, so only retryable errors get mapped
-					// to a message below.
+					// A true result repeats the send after the message below; every error is
+					// mapped to a message.
 					flag = ((IAuth)new MwinAuth2F()).VerifyNotValidAuth2F(ex2.Message, "VENETO", "IXRIVEX", _millewin.User.CodiceRegione, _millewin.User.CodiceFiscale);
-					if (!flag)
-					{
-						throw ex2;
-					}
 					// The matching is case-insensitive and the first matching phrase wins. For
 					// example, a text containing both "unauthorized" and "timeout" gets the
 					// authentication message.
