@@ -241,6 +241,7 @@ namespace RalbeVel.Algorithms
                             string targetGiorni = "180";
                             string targetDettaglioTipoRichiesta = "valido";
                             string targetAccertamentoRisultato = "false";
+                            bool perCodiceCatalogo = valori.regione == "080";
 
                             // The answer item must repeat every field of the request exactly,
                             // compared as strings. A change to any request value must be mirrored
@@ -250,7 +251,9 @@ namespace RalbeVel.Algorithms
                                 .OfType<JObject>()
                                 .FirstOrDefault(item =>
                                     (string)item["tipo_richiesta"] == targetTipoRichiesta &&
-                                    (string)item["richiesta_id_lunga"] == targetRichiestaIdLunga &&
+                                    (perCodiceCatalogo
+                                        ? (string)item["richiesta_codice_catalogo"] == "4494.154"
+                                        : (string)item["richiesta_id_lunga"] == targetRichiestaIdLunga) &&
                                     (string)item["richiesta_accertamento_giorni"] == targetGiorni &&
                                     (string)item["dettaglio_tipo_richiesta"] == targetDettaglioTipoRichiesta &&
                                     (string)item["richiesta_accertamento_solo_con_risultato"] == targetAccertamentoRisultato);
