@@ -42,10 +42,10 @@ namespace RalbeVel.Algorithms
             if (valori.eta_in_anni < 35 || valori.eta_in_anni > 69)
             {
                 results.messaggioAnalitycs += "Il calcolo ha significato solo per pazienti con età tra i 35 ed i 69 anni (oltre tale età valutare clinicamente)";
-            }else if(valori.stato_eventi_cardiovascolari == "true")
+            }else if(string.Equals(valori.stato_eventi_cardiovascolari, "true", StringComparison.OrdinalIgnoreCase))
             {
                 results.messaggioAnalitycs += "Calcolo non utilizzabile per pregresso evento CV";
-            }else if(valori.stato_gravidanza == "true")
+            }else if(string.Equals(valori.stato_gravidanza, "true", StringComparison.OrdinalIgnoreCase))
             {
                 results.messaggioAnalitycs += "Calcolo non utilizzabile in gravidanza";
             }
