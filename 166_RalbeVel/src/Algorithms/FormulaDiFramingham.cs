@@ -90,6 +90,7 @@ namespace RalbeVel.Algorithms
                 if (valori.hdl == 0 && isRidottoNota13 == false) { listaParametriMancanti += " HDL colesterolo,"; }
                 if (Pa == 0) { listaParametriMancanti += " pressione sistolica,"; }
                 if (Pd == 0 && isRidottoNota13 == false) { listaParametriMancanti += " pressione diastolica,"; }
+                if (valori.eta == 0) { listaParametriMancanti += " età,"; }
 
                 if (string.IsNullOrEmpty(listaParametriMancanti) == false) { results.messaggioAnalitycs += "Dati mancanti:" + listaParametriMancanti; }
             }
