@@ -71,7 +71,7 @@ namespace RalbeVel.Algorithms
 				}
 				else
 				{
-					results.applicabile = true;
+					results.applicabile = valori.unita_misura.ToLower( ) == "mg/dl";
 				}
 
 				if (results.applicabile)
