@@ -168,10 +168,11 @@ namespace RalbeVel.Algorithms
 						results.risultato_numerico = valori.k_per_cistatina_c_eta_dip * ( 1.00 / valori.cistatina_c_mg_l );
 						results.risultato_numerico = Math.Round( results.risultato_numerico, 1 );
 					}
-					// applicabile stays true here even though no value was computed.
+					// With neither value present no result was computed, so it is not applicable.
 					if ( valori.cistatina_c_mg_l == 0 && valori.creatinina == 0 )
 					{
 						results.messaggioAnalitycs = "Valutabile solo con la creatinina o con la cistatina C misurata. ";
+						results.applicabile = false;
 					}
 				}
 				else
