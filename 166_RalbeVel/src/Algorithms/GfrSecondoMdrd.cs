@@ -93,7 +93,7 @@ namespace RalbeVel.Algorithms
 				{
 					results.messaggioAnalitycs += "creatinina misurata e inferiore a 40 mg/dl; ";
 				}
-				// This overrides a failed unit check, so a result is computed whenever these three
+				// A result is computed only when the unit check and these three
 				// conditions pass.
 				if ( !string.IsNullOrEmpty( results.messaggioAnalitycs ) )
 				{
@@ -102,7 +102,7 @@ namespace RalbeVel.Algorithms
 				}
                 else
                 {
-					results.applicabile = true;
+					results.applicabile = valori.unita_misura.ToLower( ) == "mg/dl";
 				}
 
 				if ( results.applicabile )
