@@ -2,6 +2,7 @@ using RalbeVel.Algorithms;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace RalbeVel.Algorithms
@@ -19,7 +20,7 @@ namespace RalbeVel.Algorithms
             Results results = new Results();
             Valori valori = new Valori();
 
-            MessageBox.Show("pesoideale.Do");
+            System.Diagnostics.Debug.WriteLine("pesoideale.Do");
 
 
             results.found = true;
@@ -53,7 +54,12 @@ namespace RalbeVel.Algorithms
                 return;
             }
 
-            valori.altezza = Double.Parse(valori.altezza_in_cm);
+            if (!Double.TryParse(valori.altezza_in_cm, NumberStyles.Float, CultureInfo.InvariantCulture, out valori.altezza)
+                && !Double.TryParse(valori.altezza_in_cm, NumberStyles.Float, CultureInfo.CurrentCulture, out valori.altezza))
+            {
+                results.messaggioAnalitycs += "Dati non validi";
+                return;
+            }
 
             // The formula works in inches above 60. For example, 170 cm is 66.93 in, giving 64.47
             // kg for a man and 60.10 kg for a woman.
@@ -63,12 +69,12 @@ namespace RalbeVel.Algorithms
             // Any value other than "M" (case-insensitive), including "F", uses the female formula.
             if (valori.sesso.ToUpper() == "M")
             {
-                MessageBox.Show("pesoideale.M");
+                System.Diagnostics.Debug.WriteLine("pesoideale.M");
                 results.risultato_numerico = 51.65d + 1.85d * (valori.altezza_in_pollici - 60.0d);
             }
             else
             { 
-                MessageBox.Show("pesoideale.F");
+                System.Diagnostics.Debug.WriteLine("pesoideale.F");
                 results.risultato_numerico = 48.67d + 1.65d * (valori.altezza_in_pollici - 60.0d);
             }
 
