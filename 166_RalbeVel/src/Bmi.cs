@@ -194,7 +194,7 @@ namespace RalbeVel
             }
             if (!String.IsNullOrEmpty(valori.eta_in_anni))
             {
-                valori.eta = int.Parse(valori.eta_in_anni);
+                valori.eta = (int)double.Parse(valori.eta_in_anni);
                 valori.eta_dec = double.Parse(valori.eta_in_anni);
                 if (valori.eta < 2)
                 {
@@ -214,7 +214,7 @@ namespace RalbeVel
                 results.risultato_informazione = String.Format("{0:0.0} ", results.risultato_numerico);
                 string aggiunta = String.Empty;
                 results.risultato_fuori_norma = "true";
-                if (valori.eta_dec <= 18)
+                if (valori.eta_dec >= 18)
                 {
                     if (results.risultato_numerico < soglia_sottopeso_grave)
                     {
@@ -293,7 +293,7 @@ namespace RalbeVel
             double[] bmi_p25_p85;
             if (eta_dec < 2)
             {
-                bmi_p25_p85 = new double[] { 0, 0, 0, 0 };
+                bmi_p25_p85 = new double[] { 25, 25, 30, 30 };
             }
             else if (eta_dec < 2.5)
             {
