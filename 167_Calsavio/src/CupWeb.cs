@@ -156,10 +156,9 @@ namespace Calsavio
                 scriptPath = scriptPath.Replace("__VAL4__", patient);
                 scriptPath = scriptPath.Replace("__VAL5__", correlationid);
 
-                // The page is written next to the host executable, so that folder must be
-                // writable; a failure here ends in the empty catch below and nothing is shown to
-                // the user.
-                String html_path = Path.GetDirectoryName(Application.ExecutablePath) + @"\tmp";
+                // The page is written to the user's temporary folder and removed once the window
+                // closes; a failure here ends in the catch below, which warns the user.
+                String html_path = Path.Combine(Path.GetTempPath(), "tmp");
                 String html_path_file = html_path + @"\__redirect.html";
 
                 if (!Directory.Exists(html_path))
@@ -198,12 +197,15 @@ namespace Calsavio
                     // Modal: Manager does not return until the user closes the portal window.
                     form.ShowDialog();
                 }
+                File.Delete(html_path_file);
                 // Pauses the calling thread for one second after the window closes.
                 Thread.Sleep(1000);
                 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                TopMostMessageBox.Show("Non è stato possibile aprire il portale.\r\n" + ex.Message,
+                "Informazioni precompilazione busta sanitaria", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
