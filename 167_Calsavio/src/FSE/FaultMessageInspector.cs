@@ -33,7 +33,7 @@ namespace Calsavio.FSE
 
                     XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
 
-                    var nodeFault = doc.SelectSingleNode("//soap:Envelope/soap:Body", ns).FirstChild;
+                    var nodeFault = doc.DocumentElement;
 
                     string codiceErrore = nodeFault.SelectSingleNode("faultcode").InnerText;
                     string errore = nodeFault.SelectSingleNode("faultstring").InnerText;
