@@ -182,10 +182,10 @@ namespace Calsavio.FSE
         {
             var cdaXml = new XmlDocument();
             cdaXml.LoadXml(consensoTextDecoded);
-            var idPaziente = ConvertHexToString(cdaXml.SelectSingleNode("//soap:Subject").InnerText);
-            var idMedico = cdaXml.SelectSingleNode("//soap:Author").InnerText;
-            var medicoSecret = ConvertHexToString(cdaXml.SelectSingleNode("//soap:IdMedico").InnerText);
-            var role = cdaXml.SelectSingleNode("//soap:Role").InnerText;
+            var idPaziente = ConvertHexToString(cdaXml.SelectSingleNode("//*[local-name()='Subject']").InnerText);
+            var idMedico = cdaXml.SelectSingleNode("//*[local-name()='Author']").InnerText;
+            var medicoSecret = ConvertHexToString(cdaXml.SelectSingleNode("//*[local-name()='IdMedico']").InnerText);
+            var role = cdaXml.SelectSingleNode("//*[local-name()='Role']").InnerText;
             var patient = ((IPatientAdapter<Beans.IPaziente>)new PazienteAdapter(MilleConnectionsParams)).GetPatientFromId(medicoSecret);
             var idMedicoCf = patient.IdentificativoEsterno.FirstOrDefault(id => id.Key == "CF").Value;
 
@@ -225,6 +225,7 @@ namespace Calsavio.FSE
 
         private void UpdateConsenso(string idPaziente, string cpsw, string field, string consenso)
         {
+            field = "STR_" + field;
             using (var mwDb = new MilleDbStorage(MilleConnectionsParams))
             {
                 using (DbConnection myConn = CreateDbConnection(MilleConnectionsParams.ConnectionString()))
@@ -274,7 +275,9 @@ namespace Calsavio.FSE
                         {
                             while (rdr.Read())
                             {
-                                dictionary.Add(rdr[0].ToString(), rdr[1].ToString());
+                                dictionary["C1"] = rdr[0].ToString();
+                                dictionary["C2"] = rdr[1].ToString();
+                                dictionary["C3"] = rdr[2].ToString();
                             }
                         }
                     }
@@ -345,7 +348,7 @@ namespace Calsavio.FSE
                 xml.AppendLine("            </hl7:assignedEntity></hl7:subject>");
                 xml.AppendLine("            <hl7:author><hl7:assignedAuthor>");
                 xml.AppendLine("                <hl7:id assigningAuthorityName=\"CF\" extension=\"" + cfMedico + "\" /></hl7:assignedAuthor></hl7:author><hl7:HealhtCareProvisionDeclaration><hl7:author><hl7:assignedEntity>");
-                xml.AppendLine("                <hl7:id root=\"" + GetFedCohesionProfile(username, password) + "\" extension=\"<username>\" />");
+                xml.AppendLine("                <hl7:id root=\"" + GetFedCohesionProfile(username, password) + "\" extension=\"" + username + "\" />");
                 xml.AppendLine("            </hl7:assignedEntity></hl7:author><hl7:patient>");
                 xml.AppendLine("                <hl7:id root=\"" + cfPaziente + "\" assigningAuthorityName=\"CF\" />");
                 xml.AppendLine("            </hl7:patient>");
@@ -434,8 +437,8 @@ namespace Calsavio.FSE
                 {
                     var cdaXml = new XmlDocument();
                     cdaXml.LoadXml(datiXml);
-                    var idpazConsenso = ConvertHexToString(cdaXml.SelectSingleNode("//soap:Subject").InnerText);
-                    var actionId = cdaXml.SelectSingleNode("//soap:Action").InnerText;
+                    var idpazConsenso = ConvertHexToString(cdaXml.SelectSingleNode("//*[local-name()='Subject']").InnerText);
+                    var actionId = cdaXml.SelectSingleNode("//*[local-name()='Action']").InnerText;
                     var dictionary = new Dictionary<string, string>();
                     GetConsensiMillewin(idpazConsenso, dictionary);
                     consenso = dictionary.DefaultIfEmpty(new KeyValuePair<string, string>(actionId, "")).FirstOrDefault(c => c.Key == actionId).Value;
@@ -452,16 +455,17 @@ namespace Calsavio.FSE
                     var cdaXml = new XmlDocument();
                     cdaXml.LoadXml(datiXml);
 
-                    var xmlPatientId = ConvertHexToString(cdaXml.SelectSingleNode("//soap:Patient").InnerText);
-                    var cda = cdaXml.SelectSingleNode("//soap:CDA").InnerText;
+                    var xmlPatientId = ConvertHexToString(cdaXml.SelectSingleNode("//*[local-name()='Patient']").InnerText);
+                    var cda = cdaXml.SelectSingleNode("//*[local-name()='CDA']").InnerText;
                     var cdaDecoded = Convert.FromBase64String(cda);
                     cda = Encoding.GetEncoding("iso-8859-1").GetString(cdaDecoded);
 
                     var doc = XDocument.Parse(cda);
-                    doc.Descendants("hl7:id").Remove();
-                    doc.Descendants("hl7:effectiveTime").Remove();
-                    doc.Descendants("hl7:setId").Remove();
-                    doc.Descendants("hl7:versionNumber").Remove();
+                    XNamespace hl7 = "urn:hl7-org:v3";
+                    doc.Descendants(hl7 + "id").Remove();
+                    doc.Descendants(hl7 + "effectiveTime").Remove();
+                    doc.Descendants(hl7 + "setId").Remove();
+                    doc.Descendants(hl7 + "versionNumber").Remove();
                     cda = doc.ToString();
 
                     var xsltCode = new XPathDocument(new StringReader(cda));
