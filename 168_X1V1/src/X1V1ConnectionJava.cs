@@ -12,10 +12,10 @@ namespace X1V1
     public class X1V1ConnectionJava : IX1V1Wrapper, IDisposable, IX1V1ConnectorWrapper
     {
         /// <summary>
-        /// Static, so every instance shares one native object handle and each constructor call
-        /// replaces it. Zero means no Java object exists.
+        /// Per instance, so each connector keeps its own native object handle. Zero means no
+        /// Java object exists.
         /// </summary>
-        private static uint javaObjectHandle = 0;
+        private uint javaObjectHandle = 0;
         private static readonly ILog log = LogManager.GetLogger(typeof(X1V1ConnectionJava));
 
         private MsgDbgFunction msgDbgFunction;
@@ -143,7 +143,7 @@ namespace X1V1
         }
 
         /// <summary>
-        /// Nothing is released here. The JVM and the static handle remain alive for the rest of the
+        /// Nothing is released here. The JVM and the object handle remain alive for the rest of the
         /// process.
         /// </summary>
         public void Dispose()
@@ -263,7 +263,7 @@ namespace X1V1
             try
             {
                 // The text comes from the Java side's own state, so it reflects whichever login
-                // call ran last on the shared handle.
+                // call ran last on this instance's handle.
                 return new String(CallJavaString(javaObjectHandle, HisOaZohJ1VU71qv1U.YkOEyg3oJ(-600684648 ^ -600685778)));
             }
             catch (Exception ex)
