@@ -131,11 +131,11 @@ namespace Elvetia.NORVATEC.Gate
                     string codiceEsito = string.Empty;
                     string descrizioneEsito = string.Empty;
                     var xmlMwPrescrizioneConPrestazioni = xmlMwPrescription;
-                    // The items are counted and read on a copy whose opening wrapper tag text has
+                    // The items are counted and read on a copy whose wrapper tags have
                     // been removed, so that PrestazioneRichiesta can be addressed directly under
                     // the root. xmlMwPrescription itself is not altered by this step.
                     xmlMwPrescrizioneConPrestazioni = xmlMwPrescrizioneConPrestazioni.Replace("<PrestazioniRichieste>", "");
-                    xmlMwPrescrizioneConPrestazioni = xmlMwPrescrizioneConPrestazioni.Replace("</PrestazioniRichieste/>", "");
+                    xmlMwPrescrizioneConPrestazioni = xmlMwPrescrizioneConPrestazioni.Replace("</PrestazioniRichieste>", "");
                     numeroPrestazioniCheAppartengonoAlMedesimoGruppo = MilleUtils.GetOccurrences(xmlMwPrescrizioneConPrestazioni, rootPre + "/PrestazioneRichiesta");
                     for (var i = 1; i <= numeroPrestazioniCheAppartengonoAlMedesimoGruppo; i++)
                     {
