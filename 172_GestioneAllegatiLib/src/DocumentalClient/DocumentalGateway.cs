@@ -314,8 +314,8 @@ namespace DocumentalClient
 
         /// <summary>
         /// Requires a non-blank patient id and a user folder from CreateUserFolder or GetFolder.
-        /// Only DocumentalException is caught here, so any other exception from the service reaches
-        /// the caller. lastError is not cleared at the start.
+        /// Any exception from the service is caught and recorded in lastError. lastError is not
+        /// cleared at the start.
         /// </summary>
         public string GetOrCreatePatientFolder(string patientExternalId)
         {
@@ -348,6 +348,11 @@ namespace DocumentalClient
                 }
             }
             catch (DocumentalException ex)
+            {
+                Logger.Error(this, ex);
+                lastError = ex.Message;
+            }
+            catch (Exception ex)
             {
                 Logger.Error(this, ex);
                 lastError = ex.Message;
