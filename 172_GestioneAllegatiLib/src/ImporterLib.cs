@@ -357,6 +357,11 @@ namespace GestioneAllegatiLib
                 Logger.Error(this, ex);
                 this._errMessage = ex.Message;
             }
+            catch (Exception ex)
+            {
+                Logger.Error(this, ex);
+                this._errMessage = ex.Message;
+            }
             return result;
         }
 
