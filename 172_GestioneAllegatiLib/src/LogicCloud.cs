@@ -530,7 +530,7 @@ namespace GestioneAllegatiLib
                 metaData = libCloud.SetNewUserFolder(
                                medicoLoggato.RrsnetUsername,
                                medicoLoggato.RrsnetPassword.rrs_pwd_decrypt(),
-                               medicoTitolare.CodiceFiscale);
+                               titolareNonCensito.CodiceFiscale);
                 if (string.IsNullOrEmpty(metaData))
                 {
                     if (changeCloudStatus)
