@@ -130,7 +130,7 @@ namespace GestioneAllegatiLib
             try
             {
                 var filename = Path.GetFileName(fullPath);
-                newpath = Path.Combine(Path.GetTempPath(), "ces_" + filename);
+                newpath = Path.Combine(Path.GetTempPath(), "ces_" + Guid.NewGuid().ToString() + "_" + filename);
                 Boolean criptaFile = false;
                 // The read handle is closed before the file is overwritten, which is why the check
                 // and the replace are split.
