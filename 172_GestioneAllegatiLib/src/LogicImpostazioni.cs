@@ -944,11 +944,20 @@ namespace GestioneAllegatiLib
 
                 RegistryKey regKeyLocal = Microsoft.Win32.Registry.LocalMachine;
 
-                // Both keys are opened writable, so this needs write access to HKLM. A failure is
-                // only logged and leaves regKeyOpzioni null.
-                RegistryKey milleWinKey = regKeyLocal.OpenSubKey("SOFTWARE\\Elvetia-Teltaza", true);
+                // Both keys are opened writable when HKLM allows it. Without write access OPZIONI
+                // is opened read-only. Other failures are only logged and leave regKeyOpzioni null.
+                RegistryKey milleWinKey;
+                try
+                {
+                    milleWinKey = regKeyLocal.OpenSubKey("SOFTWARE\\Elvetia-Teltaza", true);
 
-                regKeyOpzioni = regKeyLocal.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\OPZIONI", true);
+                    regKeyOpzioni = regKeyLocal.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\OPZIONI", true);
+                }
+                catch (System.Security.SecurityException)
+                {
+                    regKeyOpzioni = regKeyLocal.OpenSubKey("SOFTWARE\\Elvetia-Teltaza\\OPZIONI", false);
+                    return;
+                }
 
                 // Creates OPZIONI under the parent key when it is missing, then reopens it
                 // writable, because the handle from CreateSubKey is not kept.
@@ -1393,7 +1402,7 @@ namespace GestioneAllegatiLib
                 // With nothing stored yet, the given paths are joined in order with a trailing ";"
                 // after each, and null or empty entries are skipped. For example ["C:\A", "",
                 // "D:\B"] gives "C:\A;D:\B;".
-                if (string.IsNullOrEmpty(savedPaths))
+                if (string.IsNullOrWhiteSpace(savedPaths))
 
                 {
 
