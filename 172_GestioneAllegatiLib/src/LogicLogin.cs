@@ -64,13 +64,13 @@ namespace GestioneAllegatiLib
                     string codcomb = string.Empty;
                     if (!DradeVia.DradeVia.VerifyPassword_LOCAL(user1, codcomb, password, out message))
                     {
-                        // A failed check clears the user, but an exception thrown by the check
-                        // leaves user1 set and is only logged, so the user is returned.
+                        // A failed check clears the user, and so does an exception thrown by the check.
                         user1 = null;
                     }
                 }
                 catch (Exception exc)
                 {
+                    user1 = null;
                     logger.Error(exc);
                 }
             }
