@@ -328,14 +328,10 @@ namespace GestioneAllegatiLib
                 int ret = ExecuteCommand(libreOfficePath, commandFormat);
                 outputFileFullPath = fileNameWithoutPath + ".pdf";
                 outputFileFullPath = System.IO.Path.Combine(tmpFileDir, outputFileFullPath);
-                // The file is checked for existence only on exit code 0; for any other code the
-                // expected path is still returned.
-                if (ret == 0)
+                // A non-zero exit code or a missing output file means the conversion failed.
+                if (ret != 0 || !File.Exists(outputFileFullPath))
                 {
-                    if (!File.Exists(outputFileFullPath))
-                    {
-                        return null;
-                    }
+                    return null;
                 }
             }
             catch (Exception exc)
@@ -359,15 +355,20 @@ namespace GestioneAllegatiLib
 
             var process = System.Diagnostics.Process.Start(processInfo);
 
-            // Waits at most 9 seconds, but ExitCode throws if the process is still running, and
-            // that error goes to the caller's catch.
-            process.WaitForExit(9000);
+            // Output is read while waiting, so a process that fills its output buffer does not
+            // block. Waits at most 9 seconds; a process still running is stopped and -1 returned.
+            var outputTask = process.StandardOutput.ReadToEndAsync();
+            var errorTask = process.StandardError.ReadToEndAsync();
+            if (!process.WaitForExit(9000))
+            {
+                process.Kill();
+                process.Close();
+                return -1;
+            }
 
             int exitCode;
-            // Output is read only after the wait, so a process that fills its output buffer can
-            // block until the timeout.
-            var output = process.StandardOutput.ReadToEnd();
-            var error = process.StandardError.ReadToEnd();
+            var output = outputTask.Result;
+            var error = errorTask.Result;
             exitCode = process.ExitCode;
             if (error != null && error.Length > 0)
             {
