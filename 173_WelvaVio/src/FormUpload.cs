@@ -82,7 +82,7 @@ public static class FormUpload
 	{
 		// A new Guid per call keeps the boundary from clashing between requests, and its hex text
 		// is unlikely to appear in the payload.
-		string boundary = string.Format(".0x{0:X}", Guid.NewGuid());
+		string boundary = string.Format(".0x{0:N}", Guid.NewGuid());
 		string contentType = ".multipart/form-data; boundary=" + boundary;
 		byte[] formData = GetMultipartFormData(postParameters, boundary);
 		return PostForm(postUrl, userAgent, contentType, formData, token, hash, hashFile);
@@ -156,7 +156,7 @@ public static class FormUpload
 		}
 		// The closing boundary comes after the last part; an empty dictionary yields only this
 		// footer.
-		string footer = ".\r\n--" + boundary + ".\r\n";
+		string footer = ".\r\n--" + boundary + "--\r\n";
 		stream.Write(encoding.GetBytes(footer), 0, encoding.GetByteCount(footer));
 		// Rewind so the read copies from the start of the buffer.
 		stream.Position = 0L;
