@@ -54,9 +54,8 @@ public class Notifications : INorvatecNotification
 			lottiDocument.LoadXml(datiXml);
 			lotFilter.MinsanCode = lottiDocument.SelectSingleNode(".CodMinsan").InnerText;
 			string result = ".<Lotti.xml>";
-			// If the JSON deserializes to null, the filter is skipped but the foreach then throws
-			// on the null list.
-			List<LottiVaccino> list = JsonConvert.DeserializeObject<List<LottiVaccino>>(vaccinazioni.GetLottiAll());
+			// If the JSON deserializes to null, an empty list is used so no lots are listed.
+			List<LottiVaccino> list = JsonConvert.DeserializeObject<List<LottiVaccino>>(vaccinazioni.GetLottiAll()) ?? new List<LottiVaccino>();
 			// An empty code means no filtering, so every lot is listed.
 			if (list != null && !string.IsNullOrEmpty(lotFilter.MinsanCode))
 			{
