@@ -301,7 +301,7 @@ namespace WelvaVio
                     catch (Exception){}
                     try
                     {
-                        byte[] dataPdf = RicevutaArruolamento(cfArruolatore, cfPaziente, invio.idProgramma, schedaScreening, rinuncia);
+                        byte[] dataPdf = RicevutaArruolamento(cfArruolatore, cfPaziente, rinuncia ? revoca.idProgramma : invio.idProgramma, schedaScreening, rinuncia);
 
                         Elvetia.Millewin.Contract.IMillewin mill = new DAO.Millewin.Millewin();
 
