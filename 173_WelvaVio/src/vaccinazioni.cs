@@ -189,7 +189,7 @@ namespace WelvaVio
 			}
 
 			// certificato digitale
-			var cert = new X509Certificate2("GalveviaAPIClientCert.pfx\\" + urlApi, "<CERTIFICATE_PASSWORD>");
+			var cert = new X509Certificate2(urlApi + "\\GalveviaAPIClientCert.pfx", "<CERTIFICATE_PASSWORD>");
 			// The signature covers this serialized text. dto must not change after this line, or
 			// the signed text and the request body would differ.
 			var jsonData = JsonConvert.SerializeObject(dto);
@@ -221,12 +221,12 @@ namespace WelvaVio
 
 				// The response text is read whether the call succeeded or failed. Success and
 				// failure are told apart only by the presence of idSomministrazione.
-				jsonResponse = client.Execute(request).Content;
+				jsonResponse = client.Execute(request).Content ?? string.Empty;
 
 				DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(jsonData, "WelvaVio_Vaccinazioni", "Comp_Vaccinazioni", "Response", false);
 				DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogResponse(jsonResponse, "WelvaVio_Vaccinazioni", "Comp_Vaccinazioni", "Data", false);
 
-				string idSomministrazione = JsonConvert.DeserializeObject<VaccinazioneResponse>(jsonResponse, settings).idSomministrazione;
+				string idSomministrazione = JsonConvert.DeserializeObject<VaccinazioneResponse>(jsonResponse, settings)?.idSomministrazione;
 
 				// A non-empty id means the registry stored the record. From this point the id is
 				// returned even if the receipt step fails.
@@ -276,12 +276,12 @@ namespace WelvaVio
 					// A missing id is read as an error body. Business code 164 means a vaccination
 					// is already recorded for that patient on that date.
 					var error = JsonConvert.DeserializeObject<Failure>(jsonResponse);
-					if (error.apierror.businessErrorCode == "164")
+					if (error?.apierror?.businessErrorCode == "164")
 					{
 						Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Data di somministrazione per questo paziente già presente.", "Salvataggio vaccinazioni non eseguito", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return "";
 					}
-					else if (error.apierror.statusCode == "503")
+					else if (error?.apierror?.statusCode == "503")
 					{
 
 						Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Servizio non al momento non disponibile, riprovare più tardi.", "Salvataggio vaccinazioni non eseguito", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -289,12 +289,12 @@ namespace WelvaVio
 					}
 					else
 					{
-						Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Errore nella chiamata. " + error.apierror.message, "Salvataggio vaccinazioni non eseguito", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						Eu.Teltaza.MilleCommons.Utility.TopMostMessageBox.Show("Errore nella chiamata. " + error?.apierror?.message, "Salvataggio vaccinazioni non eseguito", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return "";
 					}
 				}
 			}
-			catch (WebException)
+			catch (Exception)
 			{
 				DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogResponse(jsonResponse, "WelvaVio_Vaccinazioni", "Comp_Vaccinazioni", "ResponseError", false);
 
@@ -696,7 +696,7 @@ namespace WelvaVio
 					pathToCert = "8443";
 				}
 
-				var cert = new X509Certificate2("GalveviaAPIClientCert.pfx\\" + pathToCert, "<CERTIFICATE_PASSWORD>");
+				var cert = new X509Certificate2(pathToCert + "\\GalveviaAPIClientCert.pfx", "<CERTIFICATE_PASSWORD>");
 
 				// The signed text and the body are built from the same anonymous object with the
 				// same field order. Both must stay in step for the signature to match the body.
