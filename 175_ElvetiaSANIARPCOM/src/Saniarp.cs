@@ -74,7 +74,7 @@ namespace Elvetia.SANIARP.COM
     /// </summary>
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    interface ISaniarp
+    public interface ISaniarp
     {
         bool invioTelematicoSanita(string xmlPath, string username, string password);
 
