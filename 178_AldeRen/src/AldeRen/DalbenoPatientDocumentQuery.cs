@@ -89,9 +89,8 @@ namespace AldeRen
                 XDSbDocument document = manager.RetrieveDocumentSet(documentUniqueId, repositoryUniqueId);
                 string sDoc = String.Format("Ricevuto Documento: mimeType = {0}\r\n\r\n", document.mimeType);
 
-                // Encoding.Default is the system ANSI code page, so UTF-8 documents may be decoded
-                // incorrectly.
-                Encoding enc = Encoding.Default;
+                // Document bytes are decoded as UTF-8.
+                Encoding enc = Encoding.UTF8;
                 string content = "";
                 if (document.FileByteStream != null)
                 {
