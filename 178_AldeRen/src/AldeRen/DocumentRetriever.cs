@@ -82,9 +82,9 @@ namespace AldeRen
 
                 XDSbDocument document = xdsManager.RetrieveDocumentSet(repositoryId, documentId);
 
-                // On .NET Framework, Encoding.Default is the machine's ANSI code page. The decoded
-                // text therefore depends on the host's regional settings.
-                Encoding latin_1 = Encoding.Default;
+                // ISO-8859-1 maps each byte to exactly one character, so the decoded text does not
+                // depend on the host's regional settings.
+                Encoding latin_1 = Encoding.GetEncoding(28591);
                 String StringBase64 = "";
                 // A missing byte stream is reported as an error response naming the requested
                 // identifier.
