@@ -85,7 +85,7 @@ namespace DalbenoNotificationBridge
                     {
                         sb2.Remove(0, sb2.Length);
                         sb2.Append(r);
-                        sb.Append(sb2.ToString().Replace("KEYValue1", notif.MessageId));
+                        sb.Append(sb2.ToString().Replace("KEYVALUE1", notif.MessageId));
                         sb2.Remove(0, sb2.Length);
                         // Trim strips single quotes only at either end, so "'1.2.3'" becomes
                         // "1.2.3" and inner quotes stay.
@@ -94,7 +94,7 @@ namespace DalbenoNotificationBridge
                         // documentUniqueId|repositoryUniqueId|nodeRepresentation, with the
                         // quote-stripped repository id in the middle.
                         string dumpcsv = string.Format("{0}|{1}|{2}", notifdoc.documentUniqueId, repositoryUniqueId, notifdoc.nodeRepresentation);
-                        sb2.Append(sb.ToString().Replace("KEYValue1|MessageId",dumpcsv));
+                        sb2.Append(sb.ToString().Replace("KeyName1",dumpcsv));
                         sb.Remove(0, sb.Length);
                         sb.Append(sb2.ToString().Replace("creationTime", notifdoc.creationTime));
                         sb2.Remove(0, sb2.Length);
@@ -112,10 +112,11 @@ namespace DalbenoNotificationBridge
             catch (Exception e)
             {
                 string err = e.Message;
+                log.Error("ProcessNotificationXml :: " + err, e);
                 sb2.Remove(0, sb2.Length);
                 sb2.Append(sb.ToString().Replace("KEYValue1", "ID "));
                 sb.Remove(0, sb.Length);
-                sb.Append(sb2.ToString().Replace("XXX1", err));
+                sb.Append(sb2.ToString().Replace("</Detail>", " " + err + "</Detail>"));
                 sb2.Remove(0, sb2.Length);
                 // Both the try path and this catch path must leave the text in sb2, because the
                 // closing steps rebuild the result from sb2 alone.
