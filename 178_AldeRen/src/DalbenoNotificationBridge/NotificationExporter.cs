@@ -112,12 +112,16 @@ namespace DalbenoNotificationBridge {
 
 
                         loopHolder.Append(bodyTextLoopOutput.ToString().Replace(StringTable.DjJWlEQATQ(unchecked(26375402 + -87192053) ^ -60814363), idoc.patientId));
+                        bodyTextLoopOutput.Remove(0, bodyTextLoopOutput.Length);
+                        bodyTextLoopOutput.Append(loopHolder.ToString());
 
                         log.Debug(StringTable.DjJWlEQATQ(-1062068074 ^ -1062065710) + yy);
 
                     }
 
                 }
+                loopHolder.Remove(0, loopHolder.Length);
+                loopHolder.Append(bodyTextLoopOutput.ToString());
             } catch (Exception e) {
                 string ex = e.Message;
                 loopHolder.Remove(0, loopHolder.Length);
