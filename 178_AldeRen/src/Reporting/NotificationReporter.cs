@@ -89,12 +89,8 @@ namespace Reporting
                 log.Debug(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(140773490 ^ 140775220) + notifications.Count.ToString() + hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(1025618043 ^ -1343464605 ^ -1831998364));
 
                 temp.Remove(0, temp.Length);
-                // Status placeholders are set to their success values before any entries are
-                // appended. temp then holds the header, so the catch block can rebuild from a
+                // temp then holds the header, so the catch block can rebuild from a
                 // consistent state.
-                temp.Append(retval_notifications.ToString().Replace(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(2068113247 >> 5 ^ 64626860), hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(-257777745 ^ 976159046 ^ -896689851)));
-                retval_notifications.Remove(0, retval_notifications.Length);
-                retval_notifications.Append(temp.ToString().Replace(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(1500791844 ^ 1500791696), hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(924406522 << 3 ^ -1194684390)));
                 temp.Remove(0, temp.Length);
                 temp.Append(retval_notifications.ToString());
 
@@ -137,12 +133,20 @@ namespace Reporting
                 }
 
 
+                // Status placeholders are set to their success values only after all entries are
+                // appended, so the catch block can still fill them with failure values.
+                temp.Remove(0, temp.Length);
+                temp.Append(retval_notifications.ToString().Replace(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(2068113247 >> 5 ^ 64626860), hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(-257777745 ^ 976159046 ^ -896689851)));
+                retval_notifications.Remove(0, retval_notifications.Length);
+                retval_notifications.Append(temp.ToString().Replace(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(1500791844 ^ 1500791696), hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(924406522 << 3 ^ -1194684390)));
+                temp.Remove(0, temp.Length);
+                temp.Append(retval_notifications.ToString());
             }
             catch (Exception ex)
             {
                 // Overwrites the status placeholders with failure values. Entries already appended
                 // before the failure stay in the output.
-                string message = ex.Message;
+                string message = System.Security.SecurityElement.Escape(ex.Message);
                 temp.Remove(0, temp.Length);
                 temp.Append(retval_notifications.ToString().Replace(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(924406522 << 3 ^ -1194684346), hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(1984293004 >> 3 ^ 248034405)));
                 retval_notifications.Remove(0, retval_notifications.Length);
@@ -153,7 +157,7 @@ namespace Reporting
             // temp always holds the latest full buffer at this point, on both the success path and
             // the error path.
             retval_notifications.Remove(0, retval_notifications.Length);
-            retval_notifications.Append(temp.ToString().Replace(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(unchecked(-(-867054008)) ^ 867055812), msg_result));
+            retval_notifications.Append(temp.ToString().Replace(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(unchecked(-(-867054008)) ^ 867055812), System.Security.SecurityElement.Escape(msg_result)));
             // A closing fragment is appended after all entries, so the template leaves the root
             // element open.
             retval_notifications.Append(hyJ0MURkv6HYjS1T2wq.StringLookup.votRtbEJ3Y(unchecked(-(-518579576)) ^ 518581484));
