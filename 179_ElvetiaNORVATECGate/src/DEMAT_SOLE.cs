@@ -368,8 +368,6 @@ namespace Elvetia.NORVATEC.Gate {
                                                     nsmgr + 
                                                     ":gdspP/" + 
                                                     nsmgr + 
-                                                    ":DataRicezione*/" + 
-                                                    nsmgr + 
                                                     ":setdataRiceviIEGDSP2011/" + 
                                                     nsmgr + 
                                                     ":DataRicezione");
