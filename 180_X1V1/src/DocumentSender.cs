@@ -303,7 +303,7 @@ return documento;
         /// <summary>
         /// Reads the registry reply and either returns on success or throws. Unparsable XML gives
         /// X1V1_ERROR_1. A root with no status attribute is scanned for gateway codes. A status
-        /// containing "Success" returns. A status containing "Failed" is mapped by its errorCode.
+        /// containing "Success" returns. A status containing "Failed" or "Failure" is mapped by its errorCode.
         /// Any other status throws a plain Exception.
         /// </summary>
         private void CheckResponse(string responseData)
@@ -316,7 +316,7 @@ return documento;
                 throw new X1V1ConnectionException("X1V1_ERROR_1", new Exception("Response received from X1V1: " + responseData));
             }
             XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlDoc.NameTable);
-            nsmgr.AddNamespace("rs", "urn:oasis:names:tc:ebxml-regrep:rs:3.0");
+            nsmgr.AddNamespace("rs", "urn:oasis:names:tc:ebxml-regrep:xsd:rs:3.0");
             nsmgr.AddNamespace("", "urn:oasis:names:tc:ebxml-regrep:xsd:rs:3.0");
             // Only the status attribute of the root element is read; a status deeper in the reply
             // is ignored.
@@ -406,13 +406,13 @@ return documento;
             {
                 return;
             }
-            if (!retcode.Contains("Failed"))
+            if (!retcode.Contains("Failed") && !retcode.Contains("Failure"))
             {
                 throw new System.Exception("Response received from X1V1: " + retcode);
             }
             // Only the first RegistryError's errorCode is checked, even when the reply lists
             // several.
-            string faultCode = xmlDoc.DocumentElement.SelectSingleNode("//rs:RegistryError/@errorCode", nsmgr).InnerText;
+            string faultCode = xmlDoc.DocumentElement.SelectSingleNode("//rs:RegistryError/@errorCode", nsmgr)?.InnerText ?? retcode;
             if (faultCode == "XDSPatientNotKnown")
             {
                 throw new X1V1IHEException(faultCode, new System.Exception("Response received from X1V1: " + responseData));
