@@ -195,7 +195,7 @@ namespace Elvetia.NORVATEC.Gate
             {
                 this.responseMetadata.DataSetVersion = "";
                 this.responseMetadata.ReturnedAuthenticationCode = nre;
-                if (esitoregione == "BUSINESS_ERROR_DESDUPLICATION")
+                if (esitoregione == "DESDUPLICATION")
                     return Eu.Teltaza.MilleCommons.Beans.ServerResponseStatusType.RedundantPrescription;
                 // "WAIT" means the region has taken the prescription but has not yet given out an
                 // NRE. The caller gets WaitingToComplete and Info = "WAITLIST".
