@@ -92,7 +92,7 @@ namespace GarroRex
                 }
                 // This call passes serviceAudience through to the token request. The recursive
                 // retry below relies on that parameter to decide whether to stop.
-                samlToken = GetSamlAssertion_VENETO(urlSAML, credentialsWithProxy, cfIntestatarioCredenzialiSAML, cfUtenteCorrente, cfTitolareAssistito, esito, codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration, codiceOTP, delegateLog, delegateLogFile, serviceAudience).Assertion;
+                samlToken = GetSamlAssertion_VENETO(urlSAML, credentialsWithProxy, cfIntestatarioCredenzialiSAML, cfUtenteCorrente, cfTitolareAssistito, cfAssistito, codiceRegioneForLoadConfiguration, codiceAslForLoadConfiguration, codiceOTP, delegateLog, delegateLogFile, serviceAudience).Assertion;
             }
             catch (SoapClientException scex)
             {
@@ -304,7 +304,7 @@ namespace GarroRex
                     string codiceOTP = millewin.GetOpzionePerAssociante(profI.CodiceFiscale, "ConsensoSegnalazioneCodiceOTP");
                     Beans.Credenziali credentialsWithProxy = DaoTools.GetCredenzialsWithProxyByMillewin(esito, profI.CodiceFiscale, false, millewin);
 
-                    return GetSamlAssertion_VENETO(urlToSpendToken, credentialsWithProxy, profI.CodiceFiscale, profIstanza.CodiceFiscale, profIst.CodiceFiscale, cfAssistito, profI.CodiceRegione, codiceOTP, null, delegateLog, delegateLogFile, serviceAudience);
+                    return GetSamlAssertion_VENETO(urlToSpendToken, credentialsWithProxy, profI.CodiceFiscale, profIstanza.CodiceFiscale, profIst.CodiceFiscale, cfAssistito, profI.CodiceRegione, null, codiceOTP, delegateLog, delegateLogFile, serviceAudience);
                 }
                 catch (Exception ex)
                 {
