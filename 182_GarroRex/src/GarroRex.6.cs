@@ -208,7 +208,7 @@ namespace GarroRex
                     res.Item = InvioPrescrittoRichiestaNonEsente.Item1;
             }
 
-            if (!String.IsNullOrEmpty(value = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.InformazioniPresc.Esenzione)))
+            if (!String.IsNullOrEmpty(value = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.InformazioniPresc.Esenzione)) && value != SelrivoCostants.ASSISTITONONESENTE)
                 res.Item = value;
 
             if (!String.IsNullOrEmpty(value = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.InformazioniPresc.CodReddito)))
