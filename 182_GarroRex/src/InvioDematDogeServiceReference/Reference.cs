@@ -668,6 +668,7 @@ namespace GarroRex.InvioDematDogeServiceReference {
             }
         }
         
+        [System.Xml.Serialization.XmlElementAttribute("sorgente")]
         public string WDsorgente {
             get {
                 return this.sorgenteField;
