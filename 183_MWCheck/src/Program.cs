@@ -443,9 +443,10 @@ namespace MWCheck
                     }
                     Console.WriteLine(error);
                 } while (!Process.WaitForExit(2000));
+                Process.WaitForExit();
 
-                // Called after WaitForExit(int) returned true; remaining asynchronous output may
-                // still be pending, so the last lines can be missing from output.
+                // Called after WaitForExit() without a timeout, which also waits for the
+                // remaining asynchronous output to be handled.
                 Process.CancelOutputRead(); // Annulla la lettura asincrona dell'output
                 output = outputBuilder.ToString();
 
@@ -536,7 +537,7 @@ namespace MWCheck
             {
                 // The GestioneStudio_ip_server override wins; when missing, the database server
                 // address is used for NORVATEC too.
-                result = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza", true).GetValue("GestioneStudio_ip_server").ToString();
+                result = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza", false).GetValue("GestioneStudio_ip_server").ToString();
             }
             catch
             {
@@ -555,7 +556,7 @@ namespace MWCheck
 			string result = string.Empty;
 			try
 			{
-				RegistryKey key1=Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza",true);
+				RegistryKey key1=Registry.LocalMachine.OpenSubKey("SOFTWARE\\Elvetia-Teltaza",false);
 				string strPortatileMode="no";
 				try
 				{
@@ -666,9 +667,13 @@ namespace MWCheck
 				string errPort;
 				string param_connessione_server = string.Empty;
 				string registryPath = "SOFTWARE\\Elvetia-Teltaza\\param_connessione_server";
-				// GetMillewinOdbcValue never returns null, so the fallback never applies and an
-				// unset port stays empty, making check_port_base fail on int.Parse.
-				string port = GetMillewinOdbcValue("port",strODBCMill)??"5432";
+				// GetMillewinOdbcValue never returns null, so an unset port arrives empty and
+				// falls back to 5432.
+				string port = GetMillewinOdbcValue("port",strODBCMill);
+				if(string.IsNullOrEmpty(port))
+				{
+					port="5432";
+				}
 
 				// When the stored IP still answers, its hostname is saved under
 				// param_connessione_server keyed by DSN name, so a later run can re-resolve it
@@ -803,7 +808,7 @@ namespace MWCheck
 			// a value that IPAddress.TryParse accepted. An empty or whitespace-only output becomes
 			// the error case, and only CR/LF are trimmed from the returned name.
 			executePowerShell($"(Resolve-DnsName -Name {ip} -ErrorAction SilentlyContinue).NameHost", out hostname);
-			if (string.IsNullOrEmpty(hostname))
+			if (string.IsNullOrWhiteSpace(hostname))
 			{
 				errMsg = $"GetServerHostnameByPowershell :errore nel risolvere {ip}";
 			}
