@@ -310,9 +310,8 @@ public class FOEngine : IDocumentRenderer
 	{
 		Stream stream = null;
 		Stream stream2 = null;
-		// The FO text goes to the driver as given, without the utf-16 rewrite done by
-		// PreprocessFOCode.
-		string xmlmessage = fo_text;
+		// The FO text goes through the same utf-16 rewrite done by PreprocessFOCode.
+		string xmlmessage = PreprocessFOCode(fo_text);
 		try
 		{
 			string[] args = new string[4]
@@ -625,6 +624,10 @@ public class FOEngine : IDocumentRenderer
 	{
 		// Decodes with the machine's ANSI code page, so the text depends on the system settings
 		// where this runs.
+		if (pdf == null)
+		{
+			return null;
+		}
 		return Encoding.Default.GetString(pdf);
 	}
 
