@@ -74,9 +74,11 @@ namespace Barcode.Client
 
                 //Salva e controlla la correttezza del barcode -> gestisce già le eccezioni di BL
                 var retVal = 0;
-                // The return code is not inspected here, so the log entry is written and the
-                // dialog closes with OK whatever SetBarcode reports.
+                // A non-zero return code from SetBarcode means the barcode was not saved, so
+                // nothing is logged and the dialog stays open.
                 _client.SetBarcode(_nomeStampante, Barcode, OrdineInverso, out retVal);
+                if (retVal != 0)
+                    return;
 
                 //Logga l'operazione -> gestisce già le eccezioni di BL
                 BarcodeClient.ScriviLogBlocchetto(_nomeStampante, Barcode, _user, true);
