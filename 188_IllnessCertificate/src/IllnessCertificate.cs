@@ -1228,7 +1228,7 @@ namespace IllnessCertificate
             {
                 // Exact type check: a class derived from SoapException goes to the generic throw
                 // further down.
-                if (ex.GetType() == typeof(System.Web.Services.Protocols.SoapException))
+                if (ex.GetType() == typeof(System.Web.Services.Protocols.SoapException) && ((System.Web.Services.Protocols.SoapException)ex).Detail != null)
                 {
                     if (((System.Web.Services.Protocols.SoapException)ex).Detail.InnerText.ToLower().Contains("rejected by policy"))
                     {
