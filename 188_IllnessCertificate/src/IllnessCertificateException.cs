@@ -27,7 +27,17 @@ namespace IllnessCertificate
         // A constructor is needed for serialization when an
         // exception propagates from a remoting server to the client. 
         protected IllnessCertificateException(System.Runtime.Serialization.SerializationInfo info,
-            System.Runtime.Serialization.StreamingContext context) { }
+            System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+            this.errortype = (IllnessCertificateErrorType)info.GetValue("ErrorType", typeof(IllnessCertificateErrorType));
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
+            System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorType", errortype);
+        }
 
         /// <summary>
         /// Use this constructor when callers must be able to tell failure kinds apart through
