@@ -1386,9 +1386,9 @@ namespace IllnessCertificate
             ris.Residenza.Via = datiCertificato.residenza.via;
 
             ris.Reperibilita = new Reperibilita();
-            // Reads reperibilita without a null check, although its address is checked.
-            ris.Reperibilita.Cognome = datiCertificato.reperibilita.cognome;
-            if (datiCertificato.reperibilita.indirizzo != null)
+            // Reperibilita stays empty when the certificate carries none.
+            ris.Reperibilita.Cognome = datiCertificato.reperibilita != null ? datiCertificato.reperibilita.cognome : null;
+            if (datiCertificato.reperibilita != null && datiCertificato.reperibilita.indirizzo != null)
             {
                 ris.Reperibilita.Indirizzo = new Indirizzo_IC();
                 ris.Reperibilita.Indirizzo.Cap = datiCertificato.reperibilita.indirizzo.cap;
