@@ -635,6 +635,11 @@ namespace SISS
                         {
                             // The OK/KO values set below are overwritten, so the caller receives
                             // the status enum's name.
+                            if (helper == null)
+                            {
+                                sResult = "KO";
+                                break;
+                            }
                             loginStatus status = helper.LoginStatus();
                             sResult = "";
 							if (status == loginStatus.completed)
@@ -671,11 +676,11 @@ namespace SISS
             }
 
             // When this regional flag is on, every reply is prefixed with the login status and a
-            // '|' separator, for example "completed|OK". This needs a live helper, so it throws
-            // after a logout.
+            // '|' separator, for example "completed|OK". Without a live helper, for example after
+            // a logout, the status is reported as KO.
             if(Utility.GenericUtils.string2logic(ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "SISS_check_connection_status", "030")?.ToString() ?? ""))
             {
-                sResult = $"{helper.LoginStatus().ToString()}|{sResult}";
+                sResult = $"{helper?.LoginStatus().ToString() ?? "KO"}|{sResult}";
             }
 
             return sResult;
