@@ -129,9 +129,10 @@ namespace SISS
             {
                 string sIdDocumento = jFascicolo.SelectToken("documento.docPrincipale.idDocumento")?.ToString() ?? string.Empty;
                 string sDataRiferimento = jFascicolo.SelectToken("documento.dataRedazioneDocumento")?.ToString() ?? string.Empty;
-                // Runs even when the date token is absent; an empty string makes Substring throw,
-                // so every entry needs a date of at least 12 characters.
-                sDataRiferimento = SissTools.SissDateTimeString2DateTimeString(sDataRiferimento);
+                // Converted only when the date has at least 12 characters; otherwise it is kept
+                // as read.
+                if (sDataRiferimento.Length >= 12)
+                    sDataRiferimento = SissTools.SissDateTimeString2DateTimeString(sDataRiferimento);
                 string sCodiceTipoDocumento = jFascicolo.SelectToken("documento.codTipoDocumento")?.ToString() ?? string.Empty;
                 string sFormato = jFascicolo.SelectToken("documento.docPrincipale.formato")?.ToString() ?? string.Empty;
                 // Only the first service in "prestazioni" is kept; others are ignored.
