@@ -172,7 +172,7 @@ namespace CyriVan
             payload.FseDocumentMetadata.authenticator.Item = person;
 
             DateTime dateTime;
-            DateTime.TryParseExact("20220309113714+0100", "yyyyMMddHHmmss+0100", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime);
+            dateTime = DateTime.Now;
             payload.FseDocumentMetadata.created = new CyriVan.fseService.dateTime { value = dateTime.ToString("s") };
 
 
@@ -246,24 +246,29 @@ namespace CyriVan
 
         private static string GetSaml2Nodo()
         {
-            // The placeholder is filled after signing, so the signed content is the template with
-            // the literal "<generator>" text. Any change to the template or to this order changes
-            // what the signature covers.
-            return AddSignature("CyriVan.FSE.SAMLTEMPLATE.xml").Replace("<generator>", DateTime.Now.ToString("yyyyMMddHHmmss+0100"));
+            // The placeholder is filled before signing, so the signature covers the generated
+            // timestamp. Any change to the template or to this order changes what the signature
+            // covers.
+            return AddSignature("CyriVan.FSE.SAMLTEMPLATE.xml", xml => xml.Replace("<generator>", DateTime.Now.ToString("yyyyMMddHHmmss+0100")));
         }
         private static string GetSaml2Attributo(ClinicalDocument c)
         {
-            // Placeholders are replaced after the signature is computed over the raw template, as
-            // in GetSaml2Nodo. {unitOperativaMansioniID} and {roleID} both receive the same
+            // Placeholders are replaced before the signature is computed, as in GetSaml2Nodo.
+            // {unitOperativaMansioniID} and {roleID} both receive the same
             // organization id.
-            return AddSignature("CyriVan.FSE.SAMLTEMPLATEATTRIBUTO.xml").Replace("{userID}", c.Author[0].AssignedAuthor.Id.SingleOrDefault(x => x.Root == "1.2.380.3.10.1.4.2").Extension)
+            return AddSignature("CyriVan.FSE.SAMLTEMPLATEATTRIBUTO.xml", xml => xml.Replace("{userID}", c.Author[0].AssignedAuthor.Id.SingleOrDefault(x => x.Root == "1.2.380.3.10.1.4.2").Extension)
                 .Replace("{unitOperativaMansioniID}", c.Author[0].AssignedAuthor.RepresentedOrganization.AsOrganizationPartOf.WholeOrganization.Id[0].Extension)
                 .Replace("{roleID}", c.Author[0].AssignedAuthor.RepresentedOrganization.AsOrganizationPartOf.WholeOrganization.Id[0].Extension)
                 .Replace("{purposeOfUse}", "DISPOSAL")
-                .Replace("{roleCode}", $"{c.Code.Code}^{c.Code.CodeSystem}");
+                .Replace("{roleCode}", $"{c.Code.Code}^{c.Code.CodeSystem}"));
         }
 
         static string AddSignature(string resource)
+        {
+            return AddSignature(resource, xml => xml);
+        }
+
+        private static string AddSignature(string resource, Func<string, string> fill)
         {
             // Build the xml
             Assembly _assembly;
@@ -275,7 +280,7 @@ namespace CyriVan
             using (Stream stream = _assembly.GetManifestResourceStream(resource))
             using (StreamReader reader = new StreamReader(stream))
             {
-                onlyxml = reader.ReadToEnd();
+                onlyxml = fill(reader.ReadToEnd());
             }
 
             // cert.pem is read relative to the process working directory. A missing file throws
