@@ -104,9 +104,6 @@ namespace CyriVan.InvioSarServiceReference {
             }
             try {
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse()) {
-                    // Closing the request stream again after the response arrives has no effect on
-                    // the already sent body.
-                    request.GetRequestStream().Close();
                     if (response != null) {
                         // With HttpWebRequest a non-2xx status normally raises WebException
                         // instead, so this check only rejects other 2xx codes.
