@@ -203,10 +203,9 @@ namespace CyriVan
             if (String.IsNullOrEmpty(xmlReturn.InnerXml))
                 return String.Empty;
 
-            // This removes the "<element>" opening tags from the serialized text and then reparses
-            // it. The XML must therefore contain no "<element>" tags, or must have matching
-            // closing tags removed elsewhere, or the reparse throws.
-            xmlReturn.InnerXml = xmlReturn.InnerXml.Replace("<element>", "");
+            // This removes the "<element>" opening and "</element>" closing tags from the
+            // serialized text and then reparses it, keeping their content in place.
+            xmlReturn.InnerXml = xmlReturn.InnerXml.Replace("<element>", "").Replace("</element>", "");
             // The string path returns the XML text; the file path saves InviaSal.xml in the temp
             // folder, zips it and returns the zip path.
             if (returnString)
@@ -323,6 +322,8 @@ namespace CyriVan
                         throw new Beans.ePrescriptionException(Beans.ePrescriptionErrorType.UsernameOrPasswordError, Message);
                     }
                 }
+                Message = "Errore nel comunicare con il SAL, nessun esito ricevuto.";
+                throw new Beans.ePrescriptionException(Beans.ePrescriptionErrorType.RicicaForNotVerified, Message);
             }
             catch (Exception exSal)
             {
