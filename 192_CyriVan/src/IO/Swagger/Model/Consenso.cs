@@ -113,11 +113,15 @@ namespace IO.Swagger.Model
             {
                 this._Consenso = consenso;
             }
+            this.VersioneInformativa = versioneInformativa;
 
             // The optional delegate codes and the acquisition date are stored as given, so null
             // stays null and is left out of the JSON.
             this.CfDelegato1 = cfDelegato1;
             this.CfDelegato2 = cfDelegato2;
+            this.CodiceFarmacia = codiceFarmacia;
+            this.RegioneFarmacia = regioneFarmacia;
+            this.AslFarmacia = aslFarmacia;
             this.DataConsenso = dataConsenso;
         }
 
