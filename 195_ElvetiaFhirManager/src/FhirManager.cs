@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Reflection;
 using Hl7.Fhir.Model;
 using Hl7.Fhir.Rest;
 using System.Net.Security;
@@ -324,7 +325,16 @@ namespace Eu.Teltaza.MilleCommons.FhirManager
             try
             {
                 OperationOutcome oc = null;
-                returnBundle = fhirManager.Search<Patient>(criteria, out oc);
+                object[] searchArgs = new object[] { criteria, null };
+                try
+                {
+                    returnBundle = (Bundle)typeof(FhirManager).GetMethod("Search").MakeGenericMethod(resourceType).Invoke(fhirManager, searchArgs);
+                }
+                catch (TargetInvocationException tie)
+                {
+                    throw tie.InnerException;
+                }
+                oc = (OperationOutcome)searchArgs[1];
                 // An OperationOutcome is turned into an exception whose message is the outcome
                 // serialized as XML, so callers see the server's error text.
                 if (returnBundle == null && oc != null)
