@@ -368,9 +368,9 @@ namespace SyncCom.VelneVel
             }
 
             // The remote search runs when a titolare with an rrsnet username was chosen, or when
-            // the user is not a Collaboratore_Di_Studio. A Collaboratore_Di_Studio whose chosen
-            // titolare has no rrsnet username gets the warning and no search.
-            if (flag || mTipoUtente != TipoUtente.Collaboratore_Di_Studio)
+            // the user is neither a Collaboratore_Di_Studio nor a Sostituto. A collaboratore or
+            // sostituto whose chosen titolare has no rrsnet username gets the warning and no search.
+            if (flag || (mTipoUtente != TipoUtente.Collaboratore_Di_Studio && mTipoUtente != TipoUtente.Sostituto))
             {
                 // With basic credentials, the token is checked and renewed before each request.
                 // This uses motoreSync, which only the constructor taking a Sync assigns.
@@ -938,7 +938,7 @@ namespace SyncCom.VelneVel
             // Column2
             // 
             this.Column2.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
-            this.Column2.HeaderText = "Stato";
+            this.Column2.HeaderText = "Data di nascita";
             this.Column2.Name = "Column2";
             this.Column2.ReadOnly = true;
             this.Column2.Width = 95;
@@ -946,7 +946,7 @@ namespace SyncCom.VelneVel
             // Column3
             // 
             this.Column3.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
-            this.Column3.HeaderText = "Data di nascita";
+            this.Column3.HeaderText = "Codice Fiscale";
             this.Column3.Name = "Column3";
             this.Column3.ReadOnly = true;
             this.Column3.Width = 93;
