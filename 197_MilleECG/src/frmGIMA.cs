@@ -152,9 +152,9 @@ namespace MilleECG
                                     + (_paziente.DataNascita == null ? "0000" : ((DateTime)_paziente.DataNascita).ToString("yyyy"))
                                     + (_paziente.DataNascita == null ? "00" : ((DateTime)_paziente.DataNascita).ToString("MM"))
                                     + (_paziente.DataNascita == null ? "00" : ((DateTime)_paziente.DataNascita).ToString("dd")) + ","
-                                    + (String.IsNullOrEmpty(txtPIVACoop.Text) ? _practitioner.PartitaIva : txtPIVACoop.Text) + ","
+                                    + (String.IsNullOrEmpty(txtPIVACoop.Text) ? txtPIVA.Text : txtPIVACoop.Text) + ","
                                     + transactionID + "," //transactionID
-                                    + _practitioner.PartitaIva;
+                                    + txtPIVA.Text;
 
                 this.LogHelper?.LogDebug($"PatientID indicato dal qrCode: {_gimaPatientID}", null, "");
 
@@ -441,9 +441,9 @@ namespace MilleECG
 
             SettingsFieldsForPIVACoop();
 
-            // This checks only the VAT number before rebuilding. A missing patient tax code is not
-            // checked here as it is in the constructor.
-            if (!String.IsNullOrEmpty(txtPIVA.Text)) //se c'è la PIVA provo a creare il QRCode
+            // This checks the VAT number and the patient tax code before rebuilding, as the
+            // constructor does.
+            if (!String.IsNullOrEmpty(txtPIVA.Text) && !String.IsNullOrEmpty(_paziente.CodiceFiscale)) //se c'è la PIVA provo a creare il QRCode
             {
                 CreaQrCode(); //ricrea il qrCode con le nuove informazioni
             }
