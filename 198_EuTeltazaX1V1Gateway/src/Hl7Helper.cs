@@ -1536,9 +1536,8 @@ namespace Eu.Teltaza.X1V1Gateway
 						ErrMsg = GetSingleNodeValue(xmlOutDoc.DocumentElement, "ERR/ERR.3/CWE.2");
 						ErrCode = GetSingleNodeValue(xmlOutDoc.DocumentElement, "ERR/ERR.3/CWE.1");
 						string severity = GetSingleNodeValue(xmlOutDoc.DocumentElement, "ERR/ERR.4");
-						// isWarning is already false on entry, so in 2.5 replies an "E" severity
-						// does not change the result.
-						if (string.Compare(severity, "E") == 0) isWarning = false;
+						// In 2.5 replies a "W" severity in ERR.4 marks the reply as a warning.
+						if (string.Compare(severity, "W") == 0) isWarning = true;
 					}
 					break;
 				// An MSA.1 that is unknown or missing returns ErrCode "0" with a fixed message;
