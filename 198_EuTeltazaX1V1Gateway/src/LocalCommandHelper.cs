@@ -79,7 +79,7 @@ namespace Eu.Teltaza.X1V1Gateway
                             &&
                             (String.IsNullOrEmpty(patient.TesseraSanitaria) && String.IsNullOrEmpty(patient.CodiceFiscale) && String.IsNullOrEmpty(patient.CodiceSTP))
                         )
-                        || !string.IsNullOrEmpty(patient.TEAM_CIN)
+                        && string.IsNullOrEmpty(patient.TEAM_CIN)
                     )
                     throw new X1V1GatewayException(ExceptionLevel.Error, ExceptionOrigin.Client, X1V1GatewayLangResources.INSUFF_SEARCH_FILTER);
 
