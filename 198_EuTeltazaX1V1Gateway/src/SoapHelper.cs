@@ -114,12 +114,12 @@ namespace Eu.Teltaza.X1V1Gateway
 
             using (XmlReader xmlReader = XmlReader.Create(soapReader, xmlSettings))
             {                                
-                // Only the SOAP 1.1 namespace is matched here, so a reply that uses the 1.2
-                // envelope namespace fails with "tag Envelope mancante".
-                if (!xmlReader.ReadToDescendant("Envelope", "http://schemas.xmlsoap.org/soap/envelope/")) //Envelope - nodo padre della busta SOAP
+                // Both the SOAP 1.1 and the SOAP 1.2 envelope namespaces are matched here; Body
+                // is then looked up in the namespace the Envelope uses.
+                if (!ReadToSoapEnvelope(xmlReader)) //Envelope - nodo padre della busta SOAP
                     throw new X1V1GatewayException(ExceptionLevel.Error, ExceptionOrigin.Internal, "tag Envelope mancante");
 
-                if (!xmlReader.ReadToDescendant("Body", "http://schemas.xmlsoap.org/soap/envelope/")) //Body - nodo dove inizia la risposta HL7
+                if (!xmlReader.ReadToDescendant("Body", xmlReader.NamespaceURI)) //Body - nodo dove inizia la risposta HL7
                     throw new X1V1GatewayException(ExceptionLevel.Error, ExceptionOrigin.Internal, "tag Body mancante");
 
                 // Each ReadToDescendant goes one level deeper, so the Response element must sit
@@ -169,6 +169,17 @@ namespace Eu.Teltaza.X1V1Gateway
                 // gateway exception.
                 return Encoding.UTF8.GetString(Convert.FromBase64String(hl7Response));
             }
+        }
+
+        private static bool ReadToSoapEnvelope(XmlReader xmlReader)
+        {
+            while (xmlReader.Read())
+            {
+                if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.LocalName == "Envelope" &&
+                    (xmlReader.NamespaceURI == "http://schemas.xmlsoap.org/soap/envelope/" || xmlReader.NamespaceURI == "http://www.w3.org/2003/05/soap-envelope"))
+                    return true;
+            }
+            return false;
         }
     }        
 }
