@@ -86,6 +86,7 @@ namespace Eu.Teltaza.X1V1Gateway
 
 				//Azione in esecuzione
 				string action = @"http://docs.oasis-open.org/wsn/bw-2/NotificationProducer/SubscribeRequest";
+				ResetWebServiceEndpoint();
 
 				string result = string.Empty;
 				try
@@ -150,7 +151,8 @@ namespace Eu.Teltaza.X1V1Gateway
                 header = header.Replace("PLACEHOLDER_ADDITIONALHEADERS", additionalHeaders);
                                 
                 //Azione in esecuzione
-				string action = @"http://docs.oasis-open.org/wsn/bw2/SubscriptionManager/UnsubscribeRequest";
+				string action = @"http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/UnsubscribeRequest";
+				ResetWebServiceEndpoint();
 
 				string result = string.Empty;
 				try
@@ -200,8 +202,8 @@ namespace Eu.Teltaza.X1V1Gateway
 
                 header = header.Replace("PLACEHOLDER_BODY", body);
 
-                // This permanently changes the shared WebServiceEndpoint.Url, and later calls on
-                // this instance use the changed URL.
+                // This changes the shared WebServiceEndpoint.Url until the next pull-point call or
+                // a Subscribe/Unsubscribe on this instance restores it.
                 CheckWebServiceEndpoint(subscriptionId);
 
                 //Azione in esecuzione
@@ -359,11 +361,11 @@ namespace Eu.Teltaza.X1V1Gateway
         {
             
             List<XDSbDocument> docList = new List<XDSbDocument>();
-            // The messages are fetched before the repository endpoint is validated.
-            List<XDSbDocument> notifiedDocuments = this.GetMessages(subscriptionId, SubscriptionTopic, MaximumNumber);
             
             if (XDSbRepositoryEndpoint == null || String.IsNullOrEmpty(XDSbRepositoryEndpoint.Url))
                 throw new X1V1GatewayException(ExceptionLevel.Error, ExceptionOrigin.Client, "Endpoint di Retrieve non correttamente configurato");
+            // The messages are fetched after the repository endpoint is validated.
+            List<XDSbDocument> notifiedDocuments = this.GetMessages(subscriptionId, SubscriptionTopic, MaximumNumber);
 
 
             // No notifications gives an empty list, not null.
@@ -483,12 +485,12 @@ namespace Eu.Teltaza.X1V1Gateway
                                 // If the uniqueId identifier or the repositoryUniqueId slot is
                                 // missing, SelectSingleNode returns null. The dereference throws
                                 // and is reported as an Internal error.
-                                doc2.DocumentUniqueId = elem.SelectSingleNode("//*[local-name()='ExternalIdentifier'][*/*/@value='XDSDocumentEntry.uniqueId']")
+                                doc2.DocumentUniqueId = elem.SelectSingleNode(".//*[local-name()='ExternalIdentifier'][*/*/@value='XDSDocumentEntry.uniqueId']")
                                     .Attributes["value"].Value;
-                                doc2.RepositoryUniqueId = elem.SelectSingleNode("//*[local-name()='Slot'][@name='repositoryUniqueId']/*[local-name()='ValueList']/*[local-name()='Value']")
+                                doc2.RepositoryUniqueId = elem.SelectSingleNode(".//*[local-name()='Slot'][@name='repositoryUniqueId']/*[local-name()='ValueList']/*[local-name()='Value']")
                                     .InnerText.Trim();
 
-                                string dateString = elem.SelectSingleNode("//*[local-name()='Slot'][@name='creationTime']/*[local-name()='ValueList']/*[local-name()='Value']")
+                                string dateString = elem.SelectSingleNode(".//*[local-name()='Slot'][@name='creationTime']/*[local-name()='ValueList']/*[local-name()='Value']")
                                     .InnerText.Trim();
                                 // ISO8601 times in XDS get generate from a conformant CDA with creationTime element
                                 // in other cases the documents don't have quite the same format (B2B: just dates; XDSb test kit: not separated)
@@ -506,7 +508,7 @@ namespace Eu.Teltaza.X1V1Gateway
                                 // The patient id is optional. Its absence is only logged.
                                 try
                                 {
-                                    documentExtPatId = elem.SelectSingleNode("//*[local-name()='ExternalIdentifier'][@identificationScheme='urn:uuid:58a6f841-87b3-4a3e-92fd-a8ffeff98427']")
+                                    documentExtPatId = elem.SelectSingleNode(".//*[local-name()='ExternalIdentifier'][@identificationScheme='urn:uuid:58a6f841-87b3-4a3e-92fd-a8ffeff98427']")
                                     .Attributes["value"].Value;
                                 }
                                 catch (Exception)
@@ -537,7 +539,7 @@ namespace Eu.Teltaza.X1V1Gateway
                                 // their prior values.
                                 foreach (AffinityDomainMetadataValue val in doc2.AffinityDomainMetadata.Values)
                                 {
-                                    XmlNode classification = elem.SelectSingleNode("//*[local-name()='Classification'][@classificationScheme='" + val.ClassificationScheme + "']");
+                                    XmlNode classification = elem.SelectSingleNode(".//*[local-name()='Classification'][@classificationScheme='" + val.ClassificationScheme + "']");
                                     if (classification != null)
                                     {
                                         val.Value = classification.Attributes["nodeRepresentation"].Value;
@@ -582,14 +584,29 @@ namespace Eu.Teltaza.X1V1Gateway
             }            
         }
         
+        private object extendedEndpoint;
+        private string extendedEndpointBaseUrl;
+        private string extendedEndpointUrl;
+
+        private void ResetWebServiceEndpoint()
+        {
+            if (extendedEndpoint != null && ReferenceEquals(extendedEndpoint, WebServiceEndpoint) && WebServiceEndpoint.Url == extendedEndpointUrl)
+                WebServiceEndpoint.Url = extendedEndpointBaseUrl;
+            extendedEndpoint = null;
+        }
+
         private void CheckWebServiceEndpoint(string subscriptionId)
         {
+            ResetWebServiceEndpoint();
             if (!WebServiceEndpoint.Url.EndsWith(subscriptionId))
             {
+                extendedEndpoint = WebServiceEndpoint;
+                extendedEndpointBaseUrl = WebServiceEndpoint.Url;
                 if (!WebServiceEndpoint.Url.EndsWith("/"))
                     WebServiceEndpoint.Url += "/";
 
                 WebServiceEndpoint.Url += subscriptionId;
+                extendedEndpointUrl = WebServiceEndpoint.Url;
             }
         }
  	}
