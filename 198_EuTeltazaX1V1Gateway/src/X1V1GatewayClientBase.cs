@@ -170,7 +170,7 @@ namespace Eu.Teltaza.X1V1Gateway
                     requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_USERNAME", HttpUtility.HtmlEncode(Username), "SecurityUsername");
 
                     string strToReplace = HttpUtility.HtmlEncode(Password);
-                    requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_PASSWORD", HttpUtility.HtmlEncode(Password), "SecurityPassword");
+                    requestTemplate = RegexReplace(requestTemplate, "PLACEHOLDER_PASSWORD", strToReplace.Replace("$", "$$"), "SecurityPassword");
 
                     #region claim ws-trust
                     if (ClaimList == null)
