@@ -60,8 +60,9 @@ namespace Eu.Teltaza.X1V1Gateway
 
       foreach (string key in builder.Keys)
       {
-        // Provider is dropped in any letter case; it travels separately as _providerName.
-        if (string.Compare(key.ToLower(), "provider") == 0)
+        // Provider is dropped in any letter case, except for OleDb, whose connection string needs it;
+        // it also travels separately as _providerName.
+        if (string.Compare(key.ToLower(), "provider") == 0 && _providerName != "System.Data.OleDb")
           continue;
 
         // Each pair ends in a semicolon, so keys a=1 and b=2 give "a=1;b=2;".
@@ -142,7 +143,7 @@ namespace Eu.Teltaza.X1V1Gateway
 
       if (ConnectionInformation != null)
       {
-        _conn = new Eu.Teltaza.X1V1Gateway.X1V1GatewayConnection(ConnectionInformation);
+        _conn = new Eu.Teltaza.X1V1Gateway.X1V1GatewayConnection(ConnectionInformation, ProviderName);
         _conn.Username = this.Username;
         _conn.Password = this.Password;
         _conn.Source = this.Source;
