@@ -527,6 +527,8 @@ namespace Eu.Teltaza.X1V1Gateway
                         // prefix.
                         if (!isString)
                         {
+                            if (hasToken)
+                                return SetStringToken(cmd.Substring(startIndex, index - startIndex).ToUpper(), isString);
                             ++index;
                             return ",";
                         }
