@@ -123,8 +123,8 @@ namespace Eu.Teltaza.X1V1Gateway
             // as written.
             if (this.UseSecurityFlag)   //-- aggiungo la parte SECURITY nell'Header
             {
-                SOAPMessage += @"  <soap:Header>    <a:Action soap:mustUnderstand=""1"">http://www.teltaza.eu/mci/RetrieveMultipleValueSets</a:Action>    <a:MessageID>PLACEHOLDER_MESSAGEUUID</a:MessageID>    <a:To soap:mustUnderstand=""1"">PLACEHOLDER_HEADER_TO</a:To>" +
-                               @"PLACEHOLDER_SECURITYHEADERSECTION  </soap:Header>";
+                SOAPMessage += @"  <soapenv:Header>    <a:Action soapenv:mustUnderstand=""1"">http://www.teltaza.eu/mci/RetrieveMultipleValueSets</a:Action>    <a:MessageID>PLACEHOLDER_MESSAGEUUID</a:MessageID>    <a:To soapenv:mustUnderstand=""1"">PLACEHOLDER_HEADER_TO</a:To>" +
+                               @"PLACEHOLDER_SECURITYHEADERSECTION  </soapenv:Header>";
             }
 
             SOAPMessage += @"  <soapenv:Body>    <ns2:RetrieveMultipleValueSetsRequest xmlns:ns2=""http://wgs/mc/bind"" xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance""    xsi:type=""ns2:RetrieveMultipleValueSetsRequest"">    </ns2:RetrieveMultipleValueSetsRequest>  </soapenv:Body></soapenv:Envelope>";
