@@ -849,10 +849,10 @@ namespace Eu.Teltaza.X1V1Gateway
 
 				// inizio blocco aggiuntivo PD1
 				if (((patient.PrimaryFacilities != null && patient.PrimaryFacilities.Count > 0)
-							|| (patient.PrimaryCareProvider != null && !string.IsNullOrEmpty(patient.PrimaryCareProvider.IdList[0].ID))))
+							|| (patient.PrimaryCareProvider != null && patient.PrimaryCareProvider.IdList.Count > 0 && !string.IsNullOrEmpty(patient.PrimaryCareProvider.IdList[0].ID))))
 				{
-					// The condition above reads PrimaryCareProvider.IdList[0], so a provider with
-					// an empty IdList throws here. The throw is wrapped as GENERIC_ERROR.
+					// The condition above reads PrimaryCareProvider.IdList[0] only when IdList has
+					// at least one entry, so a provider with an empty IdList is skipped.
 					msgData += "    <PD1>";
 
 					// facility
@@ -871,7 +871,7 @@ namespace Eu.Teltaza.X1V1Gateway
 					}
 
 					// pcp
-					if (patient.PrimaryCareProvider != null && !string.IsNullOrEmpty(patient.PrimaryCareProvider.IdList[0].ID))
+					if (patient.PrimaryCareProvider != null && patient.PrimaryCareProvider.IdList.Count > 0 && !string.IsNullOrEmpty(patient.PrimaryCareProvider.IdList[0].ID))
 					{
 						// Only the first provider id is sent, while FindPatients reads every PD1.4
 						// repeat.
