@@ -779,6 +779,7 @@ namespace Eu.Teltaza.X1V1Gateway
                                     + " ,DescrizioneDiagnosi"
                                     + " FROM AppCn_Diagnosi_Tab "
                                     + " WHERE CodiceEsenzione + '.' + CodiceDiagnosi IN ({0})", inExpression);
+                                if (esenzioniDiagnosiCodes.Count > 0)
                                 using (DataTable table = dbManager.Fill(command))
                                 {
                                     for (int i = 0; i < table.Rows.Count; i++)
@@ -1011,10 +1012,18 @@ namespace Eu.Teltaza.X1V1Gateway
                         else if (patientIdentifierType == PatientManager_PatientIdentifierType.CodiceFiscale)
                             filter.CodiceFiscale = patientIdentifier;
                         // This writes X1V1Only into the manager's own strategy before searching,
-                        // so the lookup cannot be answered from the local copy. The change stays
-                        // on the instance after this method returns.
+                        // so the lookup cannot be answered from the local copy. The previous
+                        // strategy is restored after the search.
+                        PatientManager_AccessStrategy previousStrategy = this.CurrentAccessStrategy;
                         this.CurrentAccessStrategy = PatientManager_AccessStrategy.X1V1Only;
-                        listOnX1V1 = this.FindPatients(filter, PatientManager_AdditionalInfo.None, HL7Version.HL7v23);
+                        try
+                        {
+                            listOnX1V1 = this.FindPatients(filter, PatientManager_AdditionalInfo.None, HL7Version.HL7v23);
+                        }
+                        finally
+                        {
+                            this.CurrentAccessStrategy = previousStrategy;
+                        }
                     }
                     else
                     {
@@ -1026,6 +1035,7 @@ namespace Eu.Teltaza.X1V1Gateway
                             tempPatient.IdPersona = Convert.ToInt64(patientIdentifier);
                         }
                         catch { throw new X1V1GatewayException(ExceptionLevel.Error, ExceptionOrigin.Internal, String.Format("Id aziendale assistito non valido: {0}", patientIdentifier)); }
+                        LocalSelectQuery = String.Format("SELECT * FROM Anagrafe WHERE IdPersona={0}", tempPatient.IdPersona);
 
                         listOnX1V1 = new X1V1PatientList();
                         listOnX1V1.Add(tempPatient);
@@ -1070,8 +1080,17 @@ namespace Eu.Teltaza.X1V1Gateway
                             filter.IdPersona = patientOnX1V1.IdPersona;
                             // The strategy is forced to X1V1Only again so that the single-patient
                             // fetch always comes from the central registry.
+                            PatientManager_AccessStrategy strategyBeforeFetch = this.CurrentAccessStrategy;
                             this.CurrentAccessStrategy = PatientManager_AccessStrategy.X1V1Only;
-                            X1V1PatientList remoteList = this.FindPatients(filter, PatientManager_AdditionalInfo.None, HL7Version.HL7v23);
+                            X1V1PatientList remoteList;
+                            try
+                            {
+                                remoteList = this.FindPatients(filter, PatientManager_AdditionalInfo.None, HL7Version.HL7v23);
+                            }
+                            finally
+                            {
+                                this.CurrentAccessStrategy = strategyBeforeFetch;
+                            }
 
                             //verifica che ci sia un solo assistito sul DB principale
                             if (remoteList.Count != 1)
@@ -1263,12 +1282,20 @@ namespace Eu.Teltaza.X1V1Gateway
                         }
 
                         // The strategy is forced to X1V1Only here too, before the remote lookup.
-                        // It stays X1V1Only for every later call on this instance.
+                        // The previous strategy is restored after the lookup.
+                        PatientManager_AccessStrategy previousStrategy = this.CurrentAccessStrategy;
                         this.CurrentAccessStrategy = PatientManager_AccessStrategy.X1V1Only;
-                        listFound = this.FindPatients(filter,
-                            PatientManager_AdditionalInfo.None,
-                            HL7Version.HL7v23,
-                            2);
+                        try
+                        {
+                            listFound = this.FindPatients(filter,
+                                PatientManager_AdditionalInfo.None,
+                                HL7Version.HL7v23,
+                                2);
+                        }
+                        finally
+                        {
+                            this.CurrentAccessStrategy = previousStrategy;
+                        }
                     }
 
                     if (listFound.Count == 0)
@@ -1683,11 +1710,11 @@ namespace Eu.Teltaza.X1V1Gateway
            + "  , @TimestampUltimaModifica  "
            + "  , @TimestampUltimaSincronizzX1V1)";
 
-                // ToUpper is called directly on TesseraSanitaria, CodiceFiscale, Sesso and
-                // CodiceFiscaleMedicoMMG, so each must be non-null here.
+                // ToUpper is called directly on Sesso, so it must be non-null here. TesseraSanitaria,
+                // CodiceFiscale and CodiceFiscaleMedicoMMG may be null.
                 command.Parameters.Add(DbManager.GetParameter("@IdPersona", DbType.Int64, patient.IdPersona));
-                command.Parameters.Add(DbManager.GetParameter("@TesseraSanitaria", DbType.String, patient.TesseraSanitaria.ToUpper()));
-                command.Parameters.Add(DbManager.GetParameter("@CodiceFiscale", DbType.String, patient.CodiceFiscale.ToUpper()));
+                command.Parameters.Add(DbManager.GetParameter("@TesseraSanitaria", DbType.String, patient.TesseraSanitaria == null ? null : patient.TesseraSanitaria.ToUpper()));
+                command.Parameters.Add(DbManager.GetParameter("@CodiceFiscale", DbType.String, patient.CodiceFiscale == null ? null : patient.CodiceFiscale.ToUpper()));
                 command.Parameters.Add(DbManager.GetParameter("@Cognome", DbType.String, DataHelper.TranslateToLHAFormat(patient.Cognome)));
                 command.Parameters.Add(DbManager.GetParameter("@Nome", DbType.String, DataHelper.TranslateToLHAFormat(patient.Nome)));
                 command.Parameters.Add(DbManager.GetParameter("@Sesso", DbType.String, patient.Sesso.ToUpper()));
@@ -1711,7 +1738,7 @@ namespace Eu.Teltaza.X1V1Gateway
                 command.Parameters.Add(DbManager.GetParameter("@CodiceMedicoMMG", DbType.Int32, patient.CodiceMedicoMMG));
                 command.Parameters.Add(DbManager.GetParameter("@CodiceRegionaleMedicoMMG", DbType.String, patient.CodiceRegionaleMedicoMMG));
                 command.Parameters.Add(DbManager.GetParameter("@CognomeNomeMedicoMMG", DbType.String, DataHelper.TranslateToLHAFormat(patient.CognomeNomeMedicoMMG)));
-                command.Parameters.Add(DbManager.GetParameter("@CodiceFiscaleMedicoMMG", DbType.String, patient.CodiceFiscaleMedicoMMG.ToUpper()));
+                command.Parameters.Add(DbManager.GetParameter("@CodiceFiscaleMedicoMMG", DbType.String, patient.CodiceFiscaleMedicoMMG == null ? null : patient.CodiceFiscaleMedicoMMG.ToUpper()));
                 command.Parameters.Add(DbManager.GetParameter("@DataSceltaMedicoMMG", DbType.DateTime, patient.DataSceltaMedicoMMG));
                 command.Parameters.Add(DbManager.GetParameter("@CodiceRegioneASLAssistenza", DbType.Int32, patient.CodiceRegioneASLAssistenza));
                 command.Parameters.Add(DbManager.GetParameter("@CodiceASLAssistenza", DbType.Int32, patient.CodiceASLAssistenza));
@@ -2069,9 +2096,10 @@ namespace Eu.Teltaza.X1V1Gateway
                             // For "NO_ABI*0003" this gives "0003", which becomes 3 (DATA NASCITA).
                             // If the text is too short or not numeric, the exception is swallowed
                             // and the server message is kept.
-                            string abiPart =outputMessage.Substring(outputMessage.IndexOf("*") +1,4).Trim();
+                            string abiPart = String.Empty;
                             try
                             {
+                                abiPart =outputMessage.Substring(outputMessage.IndexOf("*") +1,4).Trim();
                                 int tmp = Convert.ToInt32(abiPart);
                                 switch (tmp)
                                 {
@@ -2425,6 +2453,9 @@ namespace Eu.Teltaza.X1V1Gateway
                 // Every SET fragment ends with ", ". The trailing separator is trimmed before
                 // WHERE is appended, otherwise the SQL would not parse.
                 command.CommandText = command.CommandText.TrimEnd(' ', ',');
+                if (String.IsNullOrEmpty(WhereClauses))
+                    throw new X1V1GatewayException(ExceptionLevel.Error, ExceptionOrigin.Client,
+                        "Nessun identificativo dell'assistito specificato per la UPDATE in Anagrafe Locale");
                 command.CommandText += WhereClauses;
 
 
