@@ -200,9 +200,11 @@ namespace MilleACN
 
                     bool certificato_ok;
 
-                    // certificato_ok is not checked afterwards, so a failed SISS send that does
-                    // not throw still closes the dialog as if it succeeded.
+                    // A failed SISS send that does not throw is turned into an exception, so the
+                    // dialog stays open and the user sees the error.
                     certificato_siss._send_data_to_siss(certificato, ACTION_DELETE, paziente.IdMw.IdEsa, Elvetia.Millewin.Contract.Globals.Millewin, out certificato_ok);
+                    if (!certificato_ok)
+                        throw new Exception("Annullamento del certificato non riuscito.");
                 }
 				return string.Empty;
 			}
