@@ -438,7 +438,7 @@ namespace MilleACN
         private void update_app_queue_info ( QueueEntry entry, IllnessCertificateData Data ) {
             using (QueueConsumerDao dao = new QueueConsumerDao (this.Connection)) {
                 entry = dao.Update (entry);
-                if ( "S".Equals (entry.Status) ) {
+                if ( "C".Equals (entry.Status) ) {
                     // ReSharper disable once InvertIf
                     if ( "M".Equals (entry.Subtype) || "D".Equals (entry.Subtype) ) {
                         // A cancellation points at the certificate id itself, a correction at the
