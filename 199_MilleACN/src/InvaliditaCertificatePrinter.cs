@@ -408,6 +408,8 @@ namespace MilleACN
                                         pHeight = addRow(pHeight, AltezzaRigaLista);
                                     }
                                 }
+                                else
+                                    pHeight = addRow(pHeight, AltezzaRiga);
                             }
                             else
                             {
