@@ -428,10 +428,9 @@ namespace MilleACN
             certificate.Medico.CodiceFiscale = rootNode.SelectSingleNode("medico/codiceFiscale", nsmgr).InnerText;
             certificate.Medico.Cognome = rootNode.SelectSingleNode("medico/cognome", nsmgr).InnerText;
             certificate.Medico.Nome = rootNode.SelectSingleNode("medico/nome", nsmgr).InnerText;
-            // This reads codiceASL and, below, residenzaAbituale/indirizzo and CAP, while
-            // GenerateXml writes codiceAsl, via and cap, so a file produced by GenerateXml does
-            // not load back through these paths.
-            certificate.Medico.CodiceAsl = rootNode.SelectSingleNode("medico/codiceASL", nsmgr).InnerText;
+            // This reads codiceAsl or codiceASL and, below, residenzaAbituale/via or indirizzo and
+            // cap or CAP, so both the names GenerateXml writes and the other names load.
+            certificate.Medico.CodiceAsl = rootNode.SelectSingleNode("medico/codiceAsl | medico/codiceASL", nsmgr).InnerText;
             certificate.Medico.CodiceRegione = rootNode.SelectSingleNode("medico/regione", nsmgr).InnerText;
 
             certificate.Lavoratore.CodiceFiscale = rootNode.SelectSingleNode("lavoratore/codiceFiscale", nsmgr).InnerText;
@@ -450,8 +449,8 @@ namespace MilleACN
             certificate.Lavoratore.ComuneNascita = rootNode.SelectSingleNode("lavoratore/comuneNascita", nsmgr).InnerText;
             certificate.Lavoratore.ProvinciaNascita = rootNode.SelectSingleNode("lavoratore/provinciaNascita", nsmgr).InnerText;
 
-            certificate.Residenza.Via = rootNode.SelectSingleNode("lavoratore/residenzaAbituale/indirizzo", nsmgr).InnerText;
-            certificate.Residenza.Cap = rootNode.SelectSingleNode("lavoratore/residenzaAbituale/CAP", nsmgr).InnerText;
+            certificate.Residenza.Via = rootNode.SelectSingleNode("lavoratore/residenzaAbituale/via | lavoratore/residenzaAbituale/indirizzo", nsmgr).InnerText;
+            certificate.Residenza.Cap = rootNode.SelectSingleNode("lavoratore/residenzaAbituale/cap | lavoratore/residenzaAbituale/CAP", nsmgr).InnerText;
             certificate.Residenza.CodiceCatastale = rootNode.SelectSingleNode("lavoratore/residenzaAbituale/idComune", nsmgr).InnerText;
             certificate.Residenza.Comune = rootNode.SelectSingleNode("lavoratore/residenzaAbituale/comune", nsmgr).InnerText;
             certificate.Residenza.Provincia = rootNode.SelectSingleNode("lavoratore/residenzaAbituale/provincia", nsmgr).InnerText;
@@ -475,7 +474,8 @@ namespace MilleACN
                 dataRilascio = dataRilascio.Substring(0, 4) + "-" + dataRilascio.Substring(4, 2) + "-" + dataRilascio.Substring(6, 2);
                 certificate.DataFine = Convert.ToDateTime(dataRilascio);
             }
-            dataRilascio = rootNode.SelectSingleNode("certificato/codiceDiagnosi", nsmgr).InnerText;
+            XmlNode diagnosiNode = rootNode.SelectSingleNode("certificato/codiceDiagnosi", nsmgr);
+            dataRilascio = diagnosiNode == null ? string.Empty : diagnosiNode.InnerText;
             if (!string.IsNullOrEmpty(dataRilascio))
             {
                 certificate.CodiceDiagnosi = dataRilascio;
@@ -539,10 +539,9 @@ namespace MilleACN
                     string sMess = ex.Message;
                 }
                 pdf.Flush();
-                // GetBuffer returns the whole internal buffer, which can be longer than the
-                // written data, so trailing zero bytes may follow the PDF. Encoding.Default is the
+                // ToArray returns only the written data. Encoding.Default is the
                 // system ANSI code page, and decoding binary PDF data through it can alter bytes.
-                result = Encoding.Default.GetString(tmpStream.GetBuffer()); 
+                result = Encoding.Default.GetString(tmpStream.ToArray()); 
                 pdf = null;
             }
 
@@ -633,8 +632,7 @@ namespace MilleACN
                         }
                      }
                     // A new page is added only while rows remain. An exception inside the loop is
-                    // swallowed and the loop repeats without advancing the page, which can loop
-                    // without end if DrawOn keeps failing.
+                    // swallowed; the loop repeats only if rows were drawn, otherwise it stops.
                     if (!tblArt.HasMoreData())
                         break;
                     p1 = new Page(pdf, Letter.PORTRAIT);
@@ -642,6 +640,8 @@ namespace MilleACN
                 catch( Exception ex)
                 {
                     string err = ex.Message;
+                    if (tblArt.Rendered == start)
+                        break;
                 }
             }
         }
