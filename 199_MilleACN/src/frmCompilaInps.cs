@@ -1046,7 +1046,7 @@ namespace MilleACN
                         QueueEntry imb = null;
                         // Editing a queued, unsent certificate overwrites its row; new
                         // certificates, amendments and cancellations always insert a new row.
-                        if (this._bEdit && !this._bRettifica && !this._bAnnulla)
+                        if (this._bEdit && !this._bRettifica && !this._bAnnulla && !string.IsNullOrEmpty(this._ID))
                         {
                             imb = this._update_certificate(this._ID, cd.Serialize());
                         }
