@@ -323,9 +323,9 @@ namespace MilleACN
 
                 tbUsername.Text = user;
                 if (cbCNS.Checked) {
-                    // In smart card mode the field shows the "cns_mode" marker rather than the
-                    // holder's password, matching what SaveData stores.
-                    tbPassword.Text = "cns_mode";
+                    // In smart card mode the field is left empty rather than showing the
+                    // holder's password, matching what LoadData shows.
+                    tbPassword.Text = string.Empty;
                     tbPassword.Enabled = false;
                 } else {
                     tbPassword.Text = pass.ToUpper() == "_BLOCKED" ? string.Empty : pass;
