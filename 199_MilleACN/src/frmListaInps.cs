@@ -329,7 +329,10 @@ namespace MilleACN
         private void lvCertificati_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (this.lvCertificati.SelectedItems.Count == 0)
+            {
+                EnableButton();
                 return;
+            }
             // The protocol comes from the visible first column, so it is set even when there is no
             // queue entry.
             _protocol = this.lvCertificati.SelectedItems[0].SubItems[0].Text;
@@ -458,12 +461,21 @@ namespace MilleACN
             }
             else
             {
-                using (MedicalCertificateManager medicalCertificateManager = new MedicalCertificateManager(Elvetia.Millewin.Contract.Globals.Millewin))
+                try
                 {
-                    string messageContext = frmMain.Pin;
-                    string protocol = this.lvCertificati.SelectedItems[0].SubItems[0].Text;
-                    IllnessCertificateData certificate = medicalCertificateManager.GetCertificato(paziente.CodiceFiscale, protocol, ref messageContext);
-                    file = AcnUtils.rePrint_PDF(TipoStampa.Copia, certificate);
+                    using (MedicalCertificateManager medicalCertificateManager = new MedicalCertificateManager(Elvetia.Millewin.Contract.Globals.Millewin))
+                    {
+                        string messageContext = frmMain.Pin;
+                        string protocol = this.lvCertificati.SelectedItems[0].SubItems[0].Text;
+                        IllnessCertificateData certificate = medicalCertificateManager.GetCertificato(paziente.CodiceFiscale, protocol, ref messageContext);
+                        file = AcnUtils.rePrint_PDF(TipoStampa.Copia, certificate);
+                    }
+                }
+                catch (Exception mainException)
+                {
+                    MessageBox.Show(mainException.Message);
+                    logger.Error(mainException.Message, mainException);
+                    return;
                 }
             }
 
