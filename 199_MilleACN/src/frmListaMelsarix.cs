@@ -105,9 +105,9 @@ namespace MilleACN
 					dpDataDa.Value,
 					dpDataA.Value
 				};
-				// Entries are filtered by status S or E, response R or X, the current user's
-				// identifier and the picked date range; the other criteria are passed as null.
-				List<QueueEntry> list = queueConsumerDao.Get(null, status, response, idUser, null, null, value, null);
+				// Entries are filtered by subtype MELSARIX, status S or E, response R or X, the current
+				// user's identifier and the picked date range; the other criteria are passed as null.
+				List<QueueEntry> list = queueConsumerDao.Get(subtype, status, response, idUser, null, null, value, null);
 				List<dbgRowQueueEntry> list2 = new List<dbgRowQueueEntry>();
 				foreach (QueueEntry item in list)
 				{
