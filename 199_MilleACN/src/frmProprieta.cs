@@ -332,7 +332,7 @@ namespace MilleACN
                     if (string.IsNullOrEmpty(tbUsername.Text) || string.IsNullOrEmpty(tbPassword.Text) || string.IsNullOrEmpty(tbPincode.Text))
                     {
                         bool credenzialiNonPresenti = false;
-                        foreach (User u in utentiPerCredenziali)
+                        foreach (User u in utentiPerCredenziali ?? new List<User>())
                         {
                             X509Certificate2 x509Certificate;
                             Credenziali crnz = DAO.Millewin.EncryptedCredentialsWrapper.GetCredenziali("sogei", true,
@@ -507,7 +507,7 @@ namespace MilleACN
                 }
             }
             else
-                if (GenericUtils.isDematAttiva())
+                if (chkAttivaDematerializzata.Visible && GenericUtils.isDematAttiva())
             {
                 RegistryKey rk = Registry.LocalMachine;
                 RegistryKey key = rk.OpenSubKey("SOFTWARE\\Elvetia-Dedalus\\mw_gate", true);
