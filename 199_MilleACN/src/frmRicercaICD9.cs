@@ -212,12 +212,13 @@ namespace MilleACN
 
                 private void lvProblemiPaziente_MouseDoubleClick(object sender, MouseEventArgs e)
                 {
+                        lvCodici.SelectedItems.Clear();
                         btnOk_Click(sender, null);
                 }
 
                 public void Dispose()
                 {
-
+                        base.Dispose();
                 }
 
                 private void editDex_KeyDown(object sender, KeyEventArgs e)
