@@ -358,10 +358,9 @@ namespace Eu.Teltaza.MilleDemat
                     // Elimino dal tracciato i dataCodes accorpati
                     foreach (string dc in dataCodesToRemove)
                     {
-                        // Nodes are matched by cod_prest text, not by id_prest. The queued value
-                        // is an id, so this finds a node only where the two values coincide;
-                        // otherwise n is null and the catch below ends the removals.
-                        XmlNode n = doc.SelectSingleNode(ret + "/DettagliImp/DettagliPrestazioni[cod_prest/text()[.= '" + dc + "']]");
+                        // Nodes are matched by id_prest text, the value queued for each merged
+                        // duplicate; if none is found, n is null and the catch below ends the removals.
+                        XmlNode n = doc.SelectSingleNode(ret + "/DettagliImp/DettagliPrestazioni[id_prest/text()[.= '" + dc + "']]");
                         n.RemoveAll();
                         n.ParentNode.RemoveChild(n);
                     }
@@ -373,6 +372,8 @@ namespace Eu.Teltaza.MilleDemat
                 }
 
             }
+            if (doc.FirstChild is XmlDeclaration)
+                doc.RemoveChild(doc.FirstChild);
             return doc.InnerXml;
         }
 
