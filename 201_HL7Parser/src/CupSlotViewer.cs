@@ -65,11 +65,12 @@ namespace HL7Parser
     }
 
     /// <summary>
-    /// This public Dispose hides the IDisposable one and does nothing; Dispose(bool) releases the
+    /// This public Dispose hides the inherited one and forwards to it, so Dispose(bool) releases the
     /// components.
     /// </summary>
     public void Dispose()
     {
+      base.Dispose();
     }
 
     /// <summary>
@@ -181,10 +182,9 @@ namespace HL7Parser
     internal static string GetNodeText(XmlNode xn, string value)
     {
       string result = string.Empty;
-      // The pattern starts with "//", so it searches the whole document, not just under xn: every
-      // child node finds the same first match, and creds can hold that one text repeated once per
-      // child.
-      string pattern = @"//" + value.ToLower() + @"/text()";
+      // The pattern starts with ".//", so it searches only under xn: each child node finds its own
+      // first match.
+      string pattern = @".//" + value.ToLower() + @"/text()";
       XmlNode retNode = null;
       XmlNode check = xn.SelectSingleNode(pattern);
       retNode = check;
