@@ -32,12 +32,12 @@ namespace HL7Parser
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(file);
 
-                // Only the first child of the document's first node is checked; if it is not an
+                // Only the first child of the document's root element is checked; if it is not an
                 // MSH element the header stays at its defaults and resource parsing still runs.
-                if (doc.FirstChild.ChildNodes[0].Name.Contains("MSH"))
+                if (doc.DocumentElement.ChildNodes.Count > 0 && doc.DocumentElement.ChildNodes[0].Name.Contains("MSH"))
                 {
                     //MSH container
-                    XmlNode MSH = doc.FirstChild.ChildNodes[0];
+                    XmlNode MSH = doc.DocumentElement.ChildNodes[0];
                     // IdPlacerAppointment and Nre read the same MSH.9/MSG.2 token, and
                     // IdFillerAppointment and AssigningAuthority both read MSH.9/MSG.3, so each
                     // pair always holds equal values.
@@ -61,9 +61,9 @@ namespace HL7Parser
                     HL7.Header.RiferimentoTelefonico = GetHL7_TokenValue(MSH, "MSH._13"); //Riferimento telefonico
                 }
 
-                // Resources are gathered from the children of the first document node, whether or
+                // Resources are gathered from the children of the root element, whether or
                 // not the MSH header was found.
-                foreach (XmlNode nd in doc.ChildNodes[0].ChildNodes)
+                foreach (XmlNode nd in doc.DocumentElement.ChildNodes)
                 {
                     if (nd.Name.Contains("xml-fragment"))  //Risorse
                     {
@@ -82,7 +82,7 @@ namespace HL7Parser
                                 if (font.Name.Contains("AIL"))  //Servizi;
                                 {
                                     SQR_S25_SERVICE s = new SQR_S25_SERVICE();
-                                    s.ID = GetHL7_TokenValue(font, "AIL.3"); //ID della Prestazione
+                                    s.ID = GetHL7_TokenValue(font, "AIL.3") ?? GetHL7_TokenNode(font, "AIL.3").InnerText; //ID della Prestazione
                                     s.PRESTAZIONE_CODICE = GetHL7_TokenValue(font, "AIL.3/TQ3.4/CE.1");
                                     s.PRESTAZIONE_DESCRIZIONE = GetHL7_TokenValue(font, "AIL.3/TQ3.4/CE.2");
                                     s.CVPcode = GetHL7_TokenValue(font, "AIL.3/TQ3.5/CE.1");
@@ -120,7 +120,7 @@ namespace HL7Parser
                                 if (font.Name.Contains("AIL"))  //Luogo di Erogazione
                                 {
                                     SQR_S25_LOCATION_RESOURCE lr = new SQR_S25_LOCATION_RESOURCE();
-                                    lr.ID = GetHL7_TokenValue(font, "AIL.3");  //ID della Prestazione
+                                    lr.ID = GetHL7_TokenValue(font, "AIL.3") ?? GetHL7_TokenNode(font, "AIL.3").InnerText;  //ID della Prestazione
                                     // PRESIDIO_ID and PRESIDIO_DESCRIZIONE are read from the same
                                     // AIL.3.2 token. Because name matching uses Contains, "AIL.3"
                                     // can also match a child named "AIL.3.2".
