@@ -316,9 +316,9 @@ namespace HL7Parser
                     builder.AppendLine(StringLookup.wNoZ6tXdmq(-749694681 ^ 589192633 ^ -263267664) + EscapeXml(paziente.Residenza.Comune.CodiceIstat) + StringLookup.wNoZ6tXdmq(-354516680 ^ -354510984));
                     builder.AppendLine(StringLookup.wNoZ6tXdmq(-611436687 ^ -611442395) + EscapeXml(paziente.Residenza.Comune.CodiceIstat.Substring(0, 3)) + StringLookup.wNoZ6tXdmq(-1215144250 ^ -1215149920));
                 }
-                if (!string.IsNullOrEmpty(paziente.Residenza.Via))
+                if (!string.IsNullOrEmpty(paziente.Residenza.Cap))
                 {
-                    builder.AppendLine(StringLookup.wNoZ6tXdmq(926524336 ^ 926528970) + EscapeXml(paziente.Residenza.Via) + StringLookup.wNoZ6tXdmq(~657342172 ^ -657336401));
+                    builder.AppendLine(StringLookup.wNoZ6tXdmq(926524336 ^ 926528970) + EscapeXml(paziente.Residenza.Cap) + StringLookup.wNoZ6tXdmq(~657342172 ^ -657336401));
                 }
             }
             // The default country is used unless the prescription names a foreign state, in which
@@ -486,7 +486,7 @@ namespace HL7Parser
             builder.AppendLine("<HL7>");
             // A new GUID is generated for every call, so each message carries a distinct key even
             // for identical input.
-            builder.AppendLine("<AGS0_1_key_ags><![CDATA[" + System.Guid.NewGuid().ToString());
+            builder.AppendLine("<AGS0_1_key_ags><![CDATA[" + System.Guid.NewGuid().ToString() + "]]></AGS0_1_key_ags>");
             builder.AppendLine("</HL7>");
             builder.AppendLine("</DB>");
             builder.AppendLine("<DB>"); 
@@ -564,7 +564,7 @@ namespace HL7Parser
             builder.AppendLine("<DB>"); 
             builder.AppendLine("<NOMECAMPO>" + NomeTag + "</NOMECAMPO>");
             builder.AppendLine("<HL7>");
-            builder.AppendLine("<AGS0_1_key_ags><![CDATA[" + System.Guid.NewGuid().ToString());
+            builder.AppendLine("<AGS0_1_key_ags><![CDATA[" + System.Guid.NewGuid().ToString() + "]]></AGS0_1_key_ags>");
             builder.AppendLine("</HL7>");
             builder.AppendLine("</DB>");
             builder.AppendLine("<DB>"); 
