@@ -424,7 +424,7 @@ namespace Elvetia.NORVATEC.PatientsClient
                     p = core.GetSinglePatient(patientServicePractitioner, revocation.FiscalCode.Trim(), true);
                     if (revocation.PractitionerRevocationDate != null)
                     {
-                        if (p.PractitionerRevocationDate == null)
+                        if (p != null && p.PractitionerRevocationDate == null)
                             p.PractitionerRevocationDate = revocation.PractitionerRevocationDate;
                     }
                     LogFile(projectId, JsonConvert.SerializeObject(p), LogCommon.GetResponseFilename(nameof(AbstractCore.GetSinglePatient)+"_for_GetLastRevocation", ".json"), false);
@@ -435,6 +435,7 @@ namespace Elvetia.NORVATEC.PatientsClient
                     LogError($"Eccezione in PatientServer.dll -> {ex.Message}", ex); throw ex;
                 }
 
+                if (p == null) continue;
                 var revokedPatient = GetPatientFull(p, codiceFontePerSalvataggioIdAnagrafico, assistitoSsn: "true");
                 choices.Add(revokedPatient);
             }
@@ -760,8 +761,8 @@ namespace Elvetia.NORVATEC.PatientsClient
                     CodiceFiscale = pazese.Patient?.CodiceFiscale,
                     Cognome = pazese.Patient?.Cognome,
                     Nome = pazese.Patient?.Nome,
-                    CodiceAsl = pazese.Patient.AslAppartenenza?.Codice,
-                    CodiceRegione = pazese.Patient.AslAppartenenza?.CodiceRegione,
+                    CodiceAsl = pazese.Patient?.AslAppartenenza?.Codice,
+                    CodiceRegione = pazese.Patient?.AslAppartenenza?.CodiceRegione,
                     CodiceEsenzione = pazese.Codice_nazionale_esenzione,
                     DataDa = pazese.Data_inizio_esenzione ?? DateTime.MinValue,
                     DataA = pazese.Data_scadenza_esenzione ?? DateTime.MaxValue,
