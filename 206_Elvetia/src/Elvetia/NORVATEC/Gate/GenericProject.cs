@@ -183,8 +183,9 @@ namespace Elvetia.NORVATEC.Gate
                     var isPlannedWorkPrescription = !String.IsNullOrEmpty(prescription.Iup) && prescription.Iup.StartsWith("O");
                     var insertInQueueForPrimaryProject = (!anySecondaryProject || prescription.ProjectName != "SISS") && (prescription.ProjectName != "TELBELIA" || isPlannedWorkPrescription);
                     
-                    // SecondaryProjects is checked for null above, but this loop would throw on a
+                    // SecondaryProjects is checked for null above, and this loop is skipped for a
                     // null list.
+                    if (prescription.SecondaryProjects != null)
                     foreach (string secondaryProject in prescription.SecondaryProjects)
                     {
                         if (millewin.User.Tipo != TipoUtente.DISPRG_AL_FARMACIA && prescription.ProjectName != "SISS")
@@ -211,9 +212,8 @@ namespace Elvetia.NORVATEC.Gate
                                 else
                                 {
                                     QueueParameter promemoria = new QueueParameter("PROMEMORIA", prescription.PrintBuffer);
-                                    // Dictionary.Add throws if PROMEMORIA is already present, and
-                                    // the catch then marks the row BLOCKED.
-                                    parametri.Add("PROMEMORIA", promemoria);
+                                    // An existing PROMEMORIA entry is replaced.
+                                    parametri["PROMEMORIA"] = promemoria;
                                     par = parametri.EncodeParameters();
                                 }
                             }
