@@ -221,12 +221,12 @@ namespace Elvetia.NORVATEC.Gate
 
         void StampaTestoConLarghezzaMassima(Graphics g, int x, int y, string txt, Font f, int larghezza)
         {
-            Font fontDaStampare = new Font(f.FontFamily, f.SizeInPoints);
+            Font fontDaStampare = new Font(f.FontFamily, f.SizeInPoints, f.Style);
             // The size shrinks by 10% per pass until the text fits. Example: 10 pt, then 9, then
             // 8.1.
             while (PointsToMmcent(g.MeasureString(txt, fontDaStampare).Width) > larghezza)
             {
-                fontDaStampare = new Font(fontDaStampare.FontFamily, fontDaStampare.SizeInPoints * 0.9F);
+                fontDaStampare = new Font(fontDaStampare.FontFamily, fontDaStampare.SizeInPoints * 0.9F, fontDaStampare.Style);
             }
             StampaTesto(g, x, y, txt, fontDaStampare);
         }
