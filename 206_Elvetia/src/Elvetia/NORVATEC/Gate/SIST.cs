@@ -590,11 +590,10 @@ namespace Elvetia.NORVATEC.Gate
             Utility.Converter.Unit um_left = new Utility.Converter.Unit(dleft, Utility.Converter.UnitTypes.mm);
             Utility.Converter.Unit um_top = new Utility.Converter.Unit(dtop, Utility.Converter.UnitTypes.mm);
 
-            // The offsets are converted from millimetres to inches and then truncated to int. For
-            // example, 25.4 mm becomes 1.0 inch, then 1, then 14 twips. Any offset under 25.4 mm
-            // truncates to 0.
-            dleft = um_left.To(Utility.Converter.UnitTypes.inch).Value;
-            dtop = um_top.To(Utility.Converter.UnitTypes.inch).Value;
+            // The offsets are converted from millimetres to hundredths of an inch and then
+            // truncated to int. For example, 25.4 mm becomes 1.0 inch, then 100, then 1440 twips.
+            dleft = um_left.To(Utility.Converter.UnitTypes.inch).Value * 100;
+            dtop = um_top.To(Utility.Converter.UnitTypes.inch).Value * 100;
 
             STRUCT_RECT rect;
             rect.top = HundredthInchToTwips((int)dleft);
