@@ -73,7 +73,7 @@ namespace Elvetia.NORVATEC.Gate
                 // fallback.
                 if (xslTypeDemat == null)
                 {
-                    xslTypeDemat = MilleUtils.GetXsl("DEMAT_MELSARIX_to_PROMEMORIA.xsl");
+                    xslTypeDemat = MilleUtils.GetXsl("DEMAT_MELSARIX_to_PROMEMORIA");
                 }
                 impegnativa = MilleUtils.TransformXml(impegnativa, xslTypeDemat, ManagerProxy.getInstance().XmlResolver);
                 ManagerProxy.getInstance().DebugLogManager.LogFile(impegnativa, "GestioneStudioPreview_fop.xml", true);
@@ -196,7 +196,10 @@ namespace Elvetia.NORVATEC.Gate
             }
             catch (Exception)
             {
-                appReg.SetValue("GestioneStudio_CollaboratoreStampaNonConcessi", "");
+                if (appReg != null)
+                {
+                    appReg.SetValue("GestioneStudio_CollaboratoreStampaNonConcessi", "");
+                }
             }
             return result;
         }
