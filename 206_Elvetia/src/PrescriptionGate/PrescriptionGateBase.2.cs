@@ -193,6 +193,7 @@ namespace PrescriptionGate
 				// secondary project is listed, and for another project unless the identifier has
 				// the given prefix.
 				bool insertInQueueForSecondaryProject = (!secondariaAppSimulata || !(queueRow.ProjectName == LZPGSiDrOkrDh6hrkFT.bNc7PZbpCq(59558836 ^ 59559476))) && (!(queueRow.ProjectName == LZPGSiDrOkrDh6hrkFT.bNc7PZbpCq(unchecked(-732836258 - 154905440) ^ -887739418)) || iupHasPrefix);
+				if (queueRow.SecondaryProjects != null)
 				foreach (string secondaryProject in queueRow.SecondaryProjects)
 				{
 					if (millewin.User.Tipo != TipoUtente.Paziente && queueRow.ProjectName != LZPGSiDrOkrDh6hrkFT.bNc7PZbpCq(-1652622815 ^ -1652621407))
