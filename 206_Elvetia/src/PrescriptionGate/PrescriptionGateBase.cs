@@ -279,7 +279,7 @@ namespace PrescriptionGate
 
                     // Secondary projects are enqueued only for doctor users and never for
                     // "migrate". Pharmacies just iterate without effect.
-                    foreach (string target in prescription.SecondaryProjects)                        
+                    foreach (string target in prescription.SecondaryProjects ?? Enumerable.Empty<string>())                        
                     {
 
                         if (dataManager.User.Tipo != TipoUtente.Farmacia && prescription.ProjectName != "migrate")
