@@ -136,7 +136,7 @@ namespace SistGate
                 if (!param.Parameter.ContainsKey(KCEXAE))
                     param.Parameter.Add(KCEXAE, 0);
                 if (File.Exists(PKFLDR))
-                    tempoScadenzaCartaInMinuti = Convert.ToInt16(File.ReadAllText(QMRTZV));
+                    tempoScadenzaCartaInMinuti = Convert.ToInt16(File.ReadAllText(PKFLDR));
                 // Current User
                 var millewin = (IMillewin)param.Parameter[GEZKCK];
                 medic = ((INorvatecUser)millewin.User).CodiceFiscale;
