@@ -106,10 +106,13 @@ namespace Elvetia.NORVATEC.Gate.DematDoge
                     if (idx2 > 0)
                     {
                         idx2 += "boundary=".Length;
-                        // The boundary value is taken up to the next ';', so another parameter
-                        // must follow it. Quotes are stripped and "--" is added in front to form
+                        // The boundary value is taken up to the next ';' or the end of the
+                        // header. Quotes are stripped and "--" is added in front to form
                         // the delimiter as it appears in the body.
-                        string boundary = "--" + webresponse.ContentType.Substring(idx2, webresponse.ContentType.IndexOf(";", idx2) - idx2);
+                        int idxEnd = webresponse.ContentType.IndexOf(";", idx2);
+                        if (idxEnd < 0)
+                            idxEnd = webresponse.ContentType.Length;
+                        string boundary = "--" + webresponse.ContentType.Substring(idx2, idxEnd - idx2);
                         boundary = boundary.Replace("\"", string.Empty);
                         List<string> parts = new List<string>();
                         // Each part runs from after a delimiter and its CRLF to before the CRLF
@@ -155,7 +158,7 @@ namespace Elvetia.NORVATEC.Gate.DematDoge
                                 if (j == idxMsgEMXML)
                                     continue;
                                 string part = parts[j];
-                                foreach (string part2 in parts)
+                                foreach (string part2 in parts.ToList())
                                 {
                                     idx = part2.IndexOf(attachId);
                                     if (idx < 0)
@@ -463,10 +466,10 @@ namespace Elvetia.NORVATEC.Gate.DematDoge
             try
             {
                 // Permette di formare un body fault e di farlo rilanciare come SoapException al chiamante
-                string faultcode = xn.SelectSingleNode("soap:faultcode", xnm).InnerText;
-                string faultstring = xn.SelectSingleNode("soap:faultstring", xnm).InnerText;
-                string faultactor = xn.SelectSingleNode("soap:faultactor", xnm).InnerText;
-                XmlNode faultdetail = xn.SelectSingleNode("soap:detail", xnm).ChildNodes[0];
+                string faultcode = xn.SelectSingleNode("faultcode | soap:faultcode", xnm).InnerText;
+                string faultstring = xn.SelectSingleNode("faultstring | soap:faultstring", xnm).InnerText;
+                string faultactor = xn.SelectSingleNode("faultactor | soap:faultactor", xnm).InnerText;
+                XmlNode faultdetail = xn.SelectSingleNode("detail | soap:detail", xnm).ChildNodes[0];
                 // The fault code keeps its prefix and is used as a name with no namespace, e.g.
                 // "soap:Server".
                 throw new System.Web.Services.Protocols.SoapException(faultstring, new XmlQualifiedName(faultcode), faultactor, faultdetail);
