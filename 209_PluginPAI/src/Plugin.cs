@@ -88,6 +88,8 @@ namespace Plugin_PAI
             // queued prescriptions.
             if (count % _pcs_interval == 0)
             {
+                if (pic == null)
+                    return;
                 string output = pic.PaiManager();
                 // An output starting with "Nessun" raises no notification, so only non-empty
                 // results reach the user.
@@ -173,8 +175,8 @@ namespace Plugin_PAI
             {
                 string protocolCode = null;
                 // Keys are "ProcedureRequest/<procedure>" or "MedicationRequest/<procedure>". Two
-                // lines with the same procedure make Add throw, and the whole entry goes to the
-                // catch below.
+                // lines with the same procedure share one key, and the later line's value is
+                // kept.
                 var dict = new Dictionary<string, ReturningValues>(); //<resource/idplan_definition,returningvalue>
                 var bundle = new Bundle();
 
@@ -217,7 +219,7 @@ namespace Plugin_PAI
                             // When lines carry different protocols, the last matching line's
                             // protocol is the one sent.
                             protocolCode = acc.pai_protocollo;
-                            dict.Add("ProcedureRequest/" + acc.pai_procedura, val);
+                            dict["ProcedureRequest/" + acc.pai_procedura] = val;
                         }
                     }
                     if (imp.TipoRicetta == TipoImpegnativa.Farmaceutica)
@@ -226,7 +228,7 @@ namespace Plugin_PAI
                         if (!string.IsNullOrEmpty(terapia.pai_procedura))
                         {
                             protocolCode = terapia.pai_protocollo;
-                            dict.Add("MedicationRequest/" + terapia.pai_procedura, val);
+                            dict["MedicationRequest/" + terapia.pai_procedura] = val;
                         }
                     }
                 }
@@ -346,7 +348,7 @@ namespace Plugin_PAI
                 }
 
                 // If an exception fires before this line, pic stays null and later polling passes
-                // will throw.
+                // are skipped.
                 pic = new CorePCS();
                 // projectType is cast directly to enIntegrationType, so the numbers 1 and 2 must
                 // match that enum.
