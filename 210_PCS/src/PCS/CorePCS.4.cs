@@ -39,9 +39,9 @@ namespace PCS
             // code. Among the matches, only the entry with the highest numeric VersionId is kept.
             if (string.IsNullOrEmpty(dbStorage.CarePlanID))
             {
-                string search = "patient=Patient/" + dbStorage.CodiceFiscalePaziente;
+                string search = "Patient/" + dbStorage.CodiceFiscalePaziente;
                 SearchParams sp = new SearchParams();
-                sp.Add("_id", search);
+                sp.Add("patient", search);
                 Bundle b1 = GetProxy().Search<CarePlan>(sp, null);
                 if (b1 != null && b1.Entry.Count > 0)
                 {
@@ -97,14 +97,14 @@ namespace PCS
                     // Prestazione elements that have neither Prescrizioni nor Comunicazioni are
                     // dropped before the merge.
                     d_exchangeData.Descendants("Prestazione").Where(q => q.Element("Prescrizioni") == null && q.Element("Comunicazioni") == null).Remove();
-                    // If the exchange record has no Allegato or Corpo, this throws. The catch then
+                    // If the target document has no Allegato or Corpo, this throws. The catch then
                     // returns xdocMM unchanged.
-                    if (d_exchangeData.Element("Allegato")
+                    if (d_xdocMM.Element("Allegato")
                         .Element("Corpo")
                         .Element("PrestazioneErogata") == null)
                     {
-                        // The branch depends on whether the exchange data, not the target
-                        // document, already has PrestazioneErogata. In either case the services
+                        // The branch depends on whether the target document already has
+                        // PrestazioneErogata. In either case the services
                         // are added to the target's Corpo.
                         d_xdocMM.Element("Allegato").Element("Corpo").Add(new XElement("PrestazioneErogata", d_exchangeData.Descendants("Prestazione")));
                     }
@@ -282,9 +282,9 @@ namespace PCS
                         //we must rely on codice fiscale
                         var patient = GetProxy().Read<Patient>(cp.Key.Subject.Reference, null, fhirUrl);
                         // This needs an identifier with system "CF" and a coding "NNITA".
-                        // Otherwise Value is read from null and the exception escapes the loop.
-                        var patId = patient.Identifier.Find(q => q.System == "CF" && q.Type.Coding.Find(q1 => q1.Code == "NNITA") != null).Value;
-                        IPazienteBase idMw = patientAdapter.GetPatientFromCF(GetUser().IdMw.IdStr, patId);
+                        // Otherwise patId is null and the plan is logged as unresolved.
+                        var patId = patient.Identifier.Find(q => q.System == "CF" && q.Type.Coding.Find(q1 => q1.Code == "NNITA") != null)?.Value;
+                        IPazienteBase idMw = patId == null ? null : patientAdapter.GetPatientFromCF(GetUser().IdMw.IdStr, patId);
                         if (idMw != null)
                         {
                             pid = idMw.IdMw;
@@ -395,9 +395,9 @@ namespace PCS
                 }
                 pmo.AnagraficaAssistito.Add(anagraficaAssistito);
                 // The file is written once per patient, and each write holds every patient added
-                // so far. Files created within the same minute share a name, and FileMode.Create
+                // so far. Files created within the same second share a name, and FileMode.Create
                 // overwrites the earlier one.
-                using (System.IO.Stream writer = new System.IO.FileStream("xmlFormat" + DateTime.Now.ToString("yyyyMMddHHMMSS"), FileMode.Create, FileAccess.Write, FileShare.None))
+                using (System.IO.Stream writer = new System.IO.FileStream("xmlFormat" + DateTime.Now.ToString("yyyyMMddHHmmss"), FileMode.Create, FileAccess.Write, FileShare.None))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(PaiManagerXMLObject));
                     serializer.Serialize(writer, pmo);
