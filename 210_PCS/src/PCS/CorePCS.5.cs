@@ -255,13 +255,13 @@ namespace PCS
         }
         private bool? ParseBooleanNode(XmlNode xmlNode)
         {
-            // A missing node or a null Value means no drop flag was given and yields null.
+            // A missing node or an empty text means no drop flag was given and yields null.
             // Otherwise any integer above zero counts as true, e.g. "1" gives true and "0" gives
             // false.
-            if (xmlNode == null || xmlNode.Value == null)
+            if (xmlNode == null || string.IsNullOrEmpty(xmlNode.InnerText))
                 return null;
             else
-                return Convert.ToInt32(xmlNode?.Value) > 0 ? true : false;
+                return Convert.ToInt32(xmlNode?.InnerText) > 0 ? true : false;
         }
     }
 }
