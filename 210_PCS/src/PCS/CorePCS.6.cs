@@ -69,6 +69,7 @@ namespace PCS
             }
             catch (Exception ex)
             {
+                log?.Error(ex);
               
                 return "";
             }
@@ -143,6 +144,7 @@ namespace PCS
             }
             catch (Exception ex)
             {
+                log?.Error(ex);
                
             }
 
@@ -169,6 +171,10 @@ namespace PCS
             // 1) richiamare la chiamata di login
             
             string jwt = FetchSessionToken(cfUtente, nomeUtente, cognomeUtente, ruoloUtente);
+            if (string.IsNullOrEmpty(jwt))
+            {
+                return retValue;
+            }
             
             // 2) richiamare l api che riceve il jwt e il json del case
 
