@@ -87,7 +87,7 @@ namespace PCS
             }
             catch (Exception ex)
             {
-                log.Error(ex);
+                log?.Error(ex);
                 return string.Empty;
             }
         }
@@ -248,6 +248,8 @@ namespace PCS
             log.Debug("PaiMAnager");
             if (patientAdapter == null)
                 patientAdapter = new PazienteBaseAdapter(connectionParams);
+            if (dbStorage == null)
+                dbStorage = new MilleDbStorage(connectionParams);
             string result = null;
             int ps = 0;
             int p = 0;
