@@ -232,7 +232,7 @@ namespace PCS
             DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(xml, "HEMA", "SendPatient", ".xml");
             var response = client.Execute(request);
             DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogResponse($"{response.StatusCode.ToString()}\r\n{response.ErrorMessage}", "HEMA", "SendPatient", ".xml");
-            return true;
+            return response.ResponseStatus == ResponseStatus.Completed && (int)response.StatusCode >= 200 && (int)response.StatusCode < 300;
         }
     }
 }
