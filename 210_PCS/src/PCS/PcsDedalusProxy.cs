@@ -282,7 +282,7 @@ namespace PCS
                         {
                                 // get care plan from answer
                                 Hl7.Fhir.Rest.SearchParams pm = new Hl7.Fhir.Rest.SearchParams();
-                                pm.Add("_id", "Task/" + tResource.Id);
+                                pm.Add("activity-reference", "Task/" + tResource.Id);
                                 Bundle ct = Search<CarePlan>(pm, null);
                                 // Takes the first match without a count check; an empty search
                                 // result throws here and stops the loop.
@@ -320,14 +320,15 @@ namespace PCS
                         
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    Logger.Error(ex);
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.Error(ex);
             }
 
 
