@@ -77,9 +77,7 @@ namespace PCS.Security
                     serverUrl = "https://203.0.113.10:8223/pcstokenjwtserverinterface/api/tokenjwt/admin?";
                 StringBuilder stringBuilder = new StringBuilder();
                 stringBuilder.AppendLine("{");
-                stringBuilder.AppendLine(",");
                 stringBuilder.AppendLine("\"custom_claims\": {");
-                stringBuilder.AppendLine("{");
                 stringBuilder.AppendLine("\"task_identifier\": \"" + taskId + "\",");
                 stringBuilder.AppendLine("\"practitionerRole\": \"Specialist doctor in cardiology\",");
                 stringBuilder.AppendLine("\"cf\": \"XXXXXX00X00X000X\",");
@@ -91,7 +89,7 @@ namespace PCS.Security
                 // contain '+', '/' and '='. For example, a payload of 300 bytes encodes to 400
                 // characters.
                 string base64String = Convert.ToBase64String(Encoding.UTF8.GetBytes(stringBuilder.ToString()));
-                serverUrl = serverUrl + "payload=" + base64String;
+                serverUrl = serverUrl + "payload=" + Uri.EscapeDataString(base64String);
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serverUrl);
                 // The timeout is in milliseconds, so 5000 is five seconds before GetResponse
                 // throws a WebException.
