@@ -147,10 +147,13 @@ namespace VelnoLin
                             }
                             break;
                         case "x":
-                            // Stopping does not reset the variable, so a later 's' reports
-                            // "already started" and 'q' still asks to stop.
+                            // Stopping resets the variable, so a later 's' starts a new engine
+                            // and 'q' exits without asking.
                             if(engine != null)
+                            {
                                 engine.EndEngine();
+                                engine = null;
+                            }
                             break;
                         default:
                             Console.WriteLine("Invalid choice! ");
