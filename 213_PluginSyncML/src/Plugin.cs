@@ -223,8 +223,8 @@ namespace Plugin_SyncML
             try
             {
                 JWT_Token = SyncUtils.VerifyAndRenewTokenJWT(backend_owner_userid, backend_owner_username, rrs_user_utente_collegato, rrs_pwd_utente_collegato, this.User.IdMw.IdStr, Connection, proxy);
-                PutLocalParams("SyncML_JWTToken_" + backend_owner.Key, JWT_Token);
-                PutLocalParams("SyncML_UserName_" + backend_owner.Key, backend_owner_username);
+                PutLocalParams("SyncML_JWTToken_" + backend_owner_userid, JWT_Token);
+                PutLocalParams("SyncML_UserName_" + backend_owner_userid, backend_owner_username);
             }
             catch (Exception ex)
             {
@@ -635,7 +635,7 @@ namespace Plugin_SyncML
                 // One client per associated user. A new JWT is requested only when the session has
                 // none for that user yet.
                 Sync newSync = new Sync(Connection, rrs_user_utente_collegato, rrs_pwd_utente_collegato);
-                _syncWorker.webproxy = proxy;
+                newSync.webproxy = proxy;
 
                 bool userSync = false;
                 gettoni userToken = null;
@@ -858,6 +858,7 @@ namespace Plugin_SyncML
 		private bool _sync_patient_ospite(pazienti_nos02 paziente, bool deletePatient, Sync syncWorker)
         {
             bool result = true;
+            bool lockedByOther = false;
             LoggerAssistenza.Debug("*** Inizio per il paziente" + paziente.codice + " ***");
             using (MilleDbStorage dbs = new MilleDbStorage(Connection))
             {
@@ -885,6 +886,7 @@ namespace Plugin_SyncML
 
                             if (dbs.SyncMLInProgressCheck(SyncLockType.Paziente, paziente.codice))
                             {
+                                lockedByOther = true;
                                 return result;
                             }
 
@@ -933,7 +935,8 @@ namespace Plugin_SyncML
                 }
                 finally
                 {
-                    dbs.SyncMLInProgressReset(SyncLockType.Paziente, paziente.codice);
+                    if (!lockedByOther)
+                        dbs.SyncMLInProgressReset(SyncLockType.Paziente, paziente.codice);
                     LoggerAssistenza.Debug("*** Fine per il paziente" + paziente.codice + " ***");
                 }
             }
@@ -991,6 +994,8 @@ namespace Plugin_SyncML
                 // lock, so only one of them works on a user at a time.
                 dbs.SyncMLInProgressSet(SyncLockType.Utente, this.User.IdMw.IdStr);
 
+                try
+                {
                 // The result overwrites _sync_enabled, so one failed user sync stops DoWork's
                 // regular work until the long interval runs Start again. On an H12 station the
                 // last argument is false.
@@ -1017,9 +1022,13 @@ namespace Plugin_SyncML
                     LoggerAppQueue.Error("ERRORE: " + ex.Message);
                 }
 
+                }
+                finally
+                {
                 LoggerAssistenza.Debug("_sync_user - User " + this.User.IdMw.IdStr + "  : rimuovo lock sull'utente");
 
                 dbs.SyncMLInProgressReset(SyncLockType.Utente, this.User.IdMw.IdStr);
+                }
 
             }
 
@@ -1120,6 +1129,7 @@ namespace Plugin_SyncML
         private void _process_patient(Beans.Commons.SyncQueue queue_element, UserInfoForSyncro userInfo)
         {
             IdMwPatient id = new IdMwPatient(queue_element.PatientId);
+            bool lockedByOther = false;
 
             if (_isPostazioneH12) {
                 //verifico che il paziente sia ancora presente in locale prima di aggiornare, nel caso sia stato riportato al server non fa nulla
@@ -1308,6 +1318,7 @@ namespace Plugin_SyncML
                         if (dbs.SyncMLInProgressCheck(SyncLockType.Paziente, id.IdStr))
                         {
                             LoggerAssistenza.Debug("+++ " + id.IdStr + " - il paziente risulta già lockato rimetto la riga in stato N +++");
+                            lockedByOther = true;
                             ResetElementStatus(queue_element, "N");
                             return;
                         }
@@ -1377,7 +1388,8 @@ namespace Plugin_SyncML
                 using (MilleDbStorage dbs = new MilleDbStorage(Connection))
                 {
                     LoggerAssistenza.Debug("+++ " + id.IdStr + " - rimuovo lock sul paziente +++");
-                    dbs.SyncMLInProgressReset(SyncLockType.Paziente, id.IdStr);
+                    if (!lockedByOther)
+                        dbs.SyncMLInProgressReset(SyncLockType.Paziente, id.IdStr);
 
                 }
             }
