@@ -45,7 +45,7 @@ namespace BarcodeModules
 
 		public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 		{
-			if (request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(563756173 ^ 563756243))
+			if (request.UriParts.Length > 2 && request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(563756173 ^ 563756243))
 			{
 				string function = request.QueryString[StringDecoding.StringDecryptor.vJFIhuoeUE(-1103192852 << 3 ^ -235608304)].Value;
 				string result = HandleRequest(function, ((HttpInput)request.Form)[StringDecoding.StringDecryptor.vJFIhuoeUE(~-276593522 ^ 276593655)].LastValue);
