@@ -64,11 +64,20 @@ namespace FileDownloadModules
 			{
 				log.Error(this, ex);
 				log.Error(StringDecoding.StringDecryptor.vJFIhuoeUE(1083022329 ^ 1083022009) + request.Uri.LocalPath);
+				response.Status = HttpStatusCode.NotFound;
 			}
 			catch (Exception ex)
 			{
 				log.Error(this, ex);
 				log.Error(StringDecoding.StringDecryptor.vJFIhuoeUE(unchecked(-(871249753)) ^ -871249433) + request.Uri.LocalPath);
+				if (ex is UnauthorizedAccessException)
+				{
+					response.Status = HttpStatusCode.Forbidden;
+				}
+				else if (ex is DirectoryNotFoundException)
+				{
+					response.Status = HttpStatusCode.NotFound;
+				}
 			}
 			return true;
 		}
