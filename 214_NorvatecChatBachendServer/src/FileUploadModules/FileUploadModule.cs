@@ -6,6 +6,7 @@ using log4net.Config;
 using JsonFunctionModules;
 using System;
 using System.IO;
+using System.Net;
 
 namespace FileUploadModules
 {
@@ -55,6 +56,7 @@ namespace FileUploadModules
 			{
 				log.Error(this, ex);
 				log.Error(StringDecoding.StringDecryptor.vJFIhuoeUE(1575938808 << 5 ^ -1109565888) + request.Form.Files[0].UploadFilename);
+				response.Status = ex is UnauthorizedAccessException ? HttpStatusCode.Forbidden : HttpStatusCode.InternalServerError;
 			}
 			return true;
 		}
