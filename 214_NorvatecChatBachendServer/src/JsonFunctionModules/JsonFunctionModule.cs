@@ -94,12 +94,13 @@ namespace JsonFunctionModules
 
 		public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 		{
-			if (request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(910680456 ^ 910680534))
+			if (request.UriParts.Length > 2 && request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(910680456 ^ 910680534))
 			{
 				string result = ProcessJsonRequest(((HttpInput)request.Form)[StringDecoding.StringDecryptor.vJFIhuoeUE(-1733933505 ^ -1733933383)].LastValue);
 				WriteResponse(response, result);
+				return true;
 			}
-			return true;
+			return false;
 		}
 
 		public RGRegoleFuncProt InvokeFunction(RGRegoleFuncProt message)
