@@ -64,12 +64,12 @@ namespace NorvatecChatBachendServer.Engine
             catch (FileNotFoundException ex)
 			{
                 Logger.Error(this, ex);
-                Logger.Error("Upload richiesto per file: " + request.Form.Files[0].UploadFilename);
+                Logger.Error("Upload richiesto per file: " + request.Uri);
             }
             catch (Exception ex)
             {
                 Logger.Error(this, ex);
-                Logger.Error("Upload richiesto per file: " + request.Form.Files[0].UploadFilename);
+                Logger.Error("Upload richiesto per file: " + request.Uri);
             }
             return true;
         }
