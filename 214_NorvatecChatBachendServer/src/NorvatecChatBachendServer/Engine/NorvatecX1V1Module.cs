@@ -41,7 +41,7 @@ namespace NorvatecChatBachendServer.Engine
         public override bool Process(IHttpRequest request, IHttpResponse response, HttpServer.Sessions.IHttpSession session)
         {
             // Func.do
-            if (request.UriParts[2] == "Func.do")
+            if (request.UriParts.Length > 2 && request.UriParts[2] == "Func.do")
             {
                 String response_msg = string.Empty;
 
