@@ -363,8 +363,12 @@ namespace Plugin_Lanvedor_Medir
                                     OnNotify(new NotifyArgs(NotifyType.Information, "MEDIR", "Documento inviato con successo."));
                                 }
                             }
-                            // Every row reaching this point is closed as sent ("X"/"S"), including
-                            // rows whose Data was empty and so were not sent. Rows closed this way
+                            else
+                            {
+                                continue;
+                            }
+                            // Every row reaching this point is closed as sent ("X"/"S"); rows whose
+                            // Data was empty were not sent and stay queued. Rows closed this way
                             // are purged by _check_for_delete after 168 hours.
                             row.RecordType = "X";
                             row.Status = "S";

@@ -19,7 +19,7 @@ namespace PluginBase.Tests
     public class LanvedorMedirPluginTests
     {
         [Fact]
-        public void WithoutACardReaderADocumentRowIsClosedUnsent()
+        public void WithoutACardReaderADocumentRowStaysQueued()
         {
             var db = X1V1PluginTests.Db;
             ManagerProxy.getInstance().PropertiesManager.setResourceForRegion("mw_gate", "MEDIR_url", "200", "http://127.0.0.1:8141/medir/");
@@ -46,7 +46,7 @@ namespace PluginBase.Tests
             using (var dao = new QueueConsumerDao(db))
                 done = dao.Get(row.Id);
 
-            Assert.True("S" == done.Status && "X" == done.RecordType && done.Response != "OK", done.Status + " " + done.RecordType + " " + done.Response);
+            Assert.True("N" == done.Status && "C" == done.RecordType, done.Status + " " + done.RecordType + " " + done.Response);
         }
     }
 }
