@@ -561,7 +561,7 @@ namespace PianiTerapeutici_MELSARIX
         /// <returns></returns>
         private static T Deserialize<T>(string xElement, string nameSpace)
         {
-            using (var reader = new MemoryStream(Encoding.ASCII.GetBytes(xElement)))
+            using (var reader = new StringReader(xElement))
             {
                 var xs = new XmlSerializer(typeof(T), nameSpace);
 
