@@ -631,7 +631,7 @@ namespace Plugin_PridaDex
                                         }
                                         catch (Exception e)
                                         {
-                                            qEntry.Status = "W";
+                                            qEntry.Status = e is ServerErrorException ? "E" : "W";
                                             Logger.Error("Errore in sincronizzazione paziente dal plugin PridaDex. Codice Fiscale " + p.codice_fiscale);
                                             Logger.Error(e);
                                         }
