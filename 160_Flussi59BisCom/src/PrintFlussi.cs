@@ -301,8 +301,10 @@ namespace Flussi59BisCom
                         l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
                     l.DrawText(235, top, a.CodiceFiscale);
                     firstInCicle = false;
+                    int righeRimaste = visite.Count;
                     foreach (Beans.Visita v in visite)
                     {
+                        righeRimaste--;
                         l.DrawText(320, top, v.DataEffettuazione.ToString("dd-MM-yyyy"));
 
                         // The user must be an INorvatecUser, or the cast throws InvalidCastException.
@@ -327,11 +329,14 @@ namespace Flussi59BisCom
                             top = NewPage(l, top);
                             top = VisiteHeader(l, width, height, ref top, sx, text);
                             l.SetTextSize(7.0);
-                            l.DrawText(15, top, a.Cognome);
-                            l.DrawText(95, top, a.Nome);
-                            if (a.DataNascita.HasValue)
-                                l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
-                            l.DrawText(235, top, a.CodiceFiscale);
+                            if (righeRimaste > 0)
+                            {
+                                l.DrawText(15, top, a.Cognome);
+                                l.DrawText(95, top, a.Nome);
+                                if (a.DataNascita.HasValue)
+                                    l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
+                                l.DrawText(235, top, a.CodiceFiscale);
+                            }
 
                         }
                     }
@@ -376,8 +381,10 @@ namespace Flussi59BisCom
                         l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
                     l.DrawText(235, top, a.CodiceFiscale);
                     firstInCicle = false;
+                    int righeRimaste = visite.Count;
                     foreach (Beans.Visita v in visite)
                     {
+                        righeRimaste--;
                         l.DrawText(320, top, v.DataEffettuazione.ToString("dd-MM-yyyy"));
                         l.DrawText(375, top, v.Tipologia.ToString());
                         l.DrawText(480, top, (String.IsNullOrEmpty(v.Nota) ? string.Empty : v.Nota));
@@ -390,11 +397,14 @@ namespace Flussi59BisCom
                             top = NewPage(l, top);
                             top = AppuntamentiAmbulatorialiHeader(l, width, height, ref top, sx, text);
                             l.SetTextSize(7.0);
-                            l.DrawText(15, top, a.Cognome);
-                            l.DrawText(95, top, a.Nome);
-                            if (a.DataNascita.HasValue)
-                                l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
-                            l.DrawText(235, top, a.CodiceFiscale);
+                            if (righeRimaste > 0)
+                            {
+                                l.DrawText(15, top, a.Cognome);
+                                l.DrawText(95, top, a.Nome);
+                                if (a.DataNascita.HasValue)
+                                    l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
+                                l.DrawText(235, top, a.CodiceFiscale);
+                            }
                         }
                     }
                 }
@@ -438,8 +448,10 @@ namespace Flussi59BisCom
                         l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
                     l.DrawText(235, top, a.CodiceFiscale);
                     firstInCicle = false;
+                    int righeRimaste = a.Ppips.Count;
                     foreach (Beans.PPIP p in a.Ppips)
                     {
+                        righeRimaste--;
                         l.DrawText(320, top, p.DataEffettuazione.ToString("dd-MM-yyyy"));
                         // The option strings are compared exactly and are case-sensitive.
                         // "NASCONDI CODPDST" hides both the code column and the NP marks.
@@ -465,11 +477,14 @@ namespace Flussi59BisCom
                             top = NewPage(l, top);
                             top = PPIPsHeader(l, width, height, ref top, sx, text);
                             l.SetTextSize(7.0);
-                            l.DrawText(15, top, a.Cognome);
-                            l.DrawText(95, top, a.Nome);
-                            if (a.DataNascita.HasValue)
-                                l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
-                            l.DrawText(235, top, a.CodiceFiscale);
+                            if (righeRimaste > 0)
+                            {
+                                l.DrawText(15, top, a.Cognome);
+                                l.DrawText(95, top, a.Nome);
+                                if (a.DataNascita.HasValue)
+                                    l.DrawText(175, top, a.DataNascita.Value.ToString("dd-MM-yyyy"));
+                                l.DrawText(235, top, a.CodiceFiscale);
+                            }
 
                         }
                     }
