@@ -87,6 +87,14 @@ namespace Certificates.Tests
         }
 
         [Fact]
+        public void APdta15FileThatCannotBeWrittenIsReportedToTheForm()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "p160-" + Guid.NewGuid().ToString("N"), "Bianchi.xml");
+            Assert.ThrowsAny<IOException>(() => new ManagerPdta15(Db, null).StampaAltaPadovana(file, CodiceAziendaSanitaria.AziendaULSS15,
+                new Dictionary<Assistito59Bis, PDTA15>(), Medico, new DateTime(2025, 12, 31)));
+        }
+
+        [Fact]
         public void TheLifestyleSearchForTheDoctorFindsNothingWhileItsExaminationCodesAreHidden()
         {
             var millewin = Host();
