@@ -283,12 +283,20 @@ namespace PatientExport
 
         /// <summary>
         /// Strips a four-byte header from the Base64-decoded text and passes the rest, re-encoded
-        /// as Base64, to the LZO wrapper. An invalid Base64 string throws here, and the exception
-        /// leaves the whole certificate loop, because the caller does not catch it per certificate.
+        /// as Base64, to the LZO wrapper. An invalid Base64 string returns null, so that certificate
+        /// is skipped.
         /// </summary>
         private byte[] DecodeCertificateText(string text)
         {
-            byte[] decoded = System.Convert.FromBase64String(text);
+            byte[] decoded;
+            try
+            {
+                decoded = System.Convert.FromBase64String(text);
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
             if (decoded == null)
             {
                 return null;
