@@ -297,7 +297,7 @@ namespace PatientExport
             {
                 try
                 {
-                    string[] csOperazioni = System.IO.Directory.GetFiles(sAllegatiFolder);
+                    string[] csOperazioni = System.IO.Directory.GetFiles(sAllegatiFolder, "*", SearchOption.AllDirectories);
 
                     string sFileZip = Path.Combine(sFolder, "allegati.zip");
 
