@@ -754,47 +754,55 @@ namespace ControlManager
             barProgress.Maximum = this.server_patients.Count;
             barProgress.Value = 0;
 
-            using (var dao = new MilleDbStorage(dbLocal))
+            this.Enabled = false;
+            try
             {
-                foreach (var key in this.server_patients)
+                using (var dao = new MilleDbStorage(dbLocal))
                 {
-                    try
+                    foreach (var key in this.server_patients)
                     {
-                        //setto il lock
-                        dao.SyncMLInProgressSet(SyncLockType.Patient, key, 5);
+                        try
+                        {
+                            //setto il lock
+                            dao.SyncMLInProgressSet(SyncLockType.Patient, key, 5);
 
-                        IdMwPatient idMwPatient = new IdMwPatient(key);
-                        // The flags false, false, true select sending rather than the download
-                        // done in btnDownload_Click.
-                        if (_syncWorker.SyncPatient(idMwPatient.IdEsa, false, false, true))
-                        {
-                            Logger.Debug("Forzato invio per il paziente: " + idMwPatient.IdStr);
-                            nPatientsSent++;
+                            IdMwPatient idMwPatient = new IdMwPatient(key);
+                            // The flags false, false, true select sending rather than the download
+                            // done in btnDownload_Click.
+                            if (_syncWorker.SyncPatient(idMwPatient.IdEsa, false, false, true))
+                            {
+                                Logger.Debug("Forzato invio per il paziente: " + idMwPatient.IdStr);
+                                nPatientsSent++;
+                            }
+                            else
+                            {
+                                Logger.Error("Invio fallito per il paziente: " + idMwPatient.IdStr);
+                                nPatientsError++;
+                            }
                         }
-                        else
+                        catch (Exception exc)
                         {
-                            Logger.Error("Invio fallito per il paziente: " + idMwPatient.IdStr);
+                            Logger.Error("Scarico Pazienti in DischargePatientFromCloud: " + exc.Message);
                             nPatientsError++;
                         }
-                    }
-                    catch (Exception exc)
-                    {
-                        Logger.Error("Scarico Pazienti in DischargePatientFromCloud: " + exc.Message);
-                        nPatientsError++;
-                    }
-                    finally
-                    {
-                        //rilascio il lock
-                        dao.SyncMLInProgressReset(SyncLockType.Patient, key);
-                    }
+                        finally
+                        {
+                            //rilascio il lock
+                            dao.SyncMLInProgressReset(SyncLockType.Patient, key);
+                        }
 
-                    Logger.Info(nPatientsSent + " Pazienti inviato al cloud");
-                    Console.WriteLine(nPatientsSent + " di " + ((List<MilleBridge.DBModel.pazienti>)this.dgvPazienti.DataSource).Count() + " Pazienti inviati al cloud");
+                        Logger.Info(nPatientsSent + " Pazienti inviato al cloud");
+                        Console.WriteLine(nPatientsSent + " di " + ((List<MilleBridge.DBModel.pazienti>)this.dgvPazienti.DataSource).Count() + " Pazienti inviati al cloud");
 
-                    barProgress.Value = barProgress.Value + 1;
-                    lblProgressBar.Text = "Elaborati " + barProgress.Value + " pazienti di " + barProgress.Maximum + "...";
-                    System.Windows.Forms.Application.DoEvents();
+                        barProgress.Value = barProgress.Value + 1;
+                        lblProgressBar.Text = "Elaborati " + barProgress.Value + " pazienti di " + barProgress.Maximum + "...";
+                        System.Windows.Forms.Application.DoEvents();
+                    }
                 }
+            }
+            finally
+            {
+                this.Enabled = true;
             }
 
             if (nPatientsError > 0)
