@@ -52,7 +52,7 @@ namespace ControlManager
 		private System.Windows.Forms.NotifyIcon notifyIcon1;
 
 		string _app_file_name = "PSBackup.exe";
-		string _scheduled_tasks_file = "scheduled_tasks.xml";
+		string _scheduled_tasks_file = Path.Combine(Application.StartupPath, "scheduled_tasks.xml");
 		private GroupBox groupBox2;
 		private Button btnTestMail;
 		private TextBox txtMail;
