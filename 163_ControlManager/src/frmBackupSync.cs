@@ -17,7 +17,7 @@ namespace ControlManager
         private SchedulerDatabase _database;
         private SchedulerDatabaseDAO _dao;
         private string _app_file_name = "NewSync.exe";
-        private string _scheduled_tasks_file = "scheduled_tasks.xml";
+        private string _scheduled_tasks_file = Path.Combine(Application.StartupPath, "scheduled_tasks.xml");
         private string _cnn_file_name = "NewSync_dns_connection_batch.ini";
         private System.Windows.Forms.ListBox lstw_Job;
         private System.Windows.Forms.Button btn_add_task;
