@@ -20,7 +20,7 @@ namespace ControlManager
 		/// This executable name is passed to every task this form creates.
 		/// </summary>
 		private string _app_file_name = "NewSync.exe";
-		private string _scheduled_tasks_file = "scheduled_tasks.xml";
+		private string _scheduled_tasks_file = Path.Combine(Application.StartupPath, "scheduled_tasks.xml");
         private string _cnn_file_name = "NewSync_dns_connection_batch.ini";
 
 		/// <summary>
