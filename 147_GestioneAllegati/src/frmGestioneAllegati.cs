@@ -649,7 +649,7 @@ namespace GestioneAllegati
                 //recupero path di backup da job_scheduler se presente
                 try
                 {
-                    string file = "scheduled_tasks.xml";
+                    string file = Path.Combine(Application.StartupPath, "scheduled_tasks.xml");
                     SchedulerDatabase database;
                     SchedulerDatabaseDAO database2 = new SchedulerDatabaseDAO();
                     if (File.Exists(Path.Combine(Application.StartupPath, file)))
