@@ -49,8 +49,8 @@ namespace RalbeVel.Algorithms
 				valori.cdc_razza = ( string.IsNullOrEmpty( valori_sanitizzato_cdc_razza ) ) ? "R0" : valori_sanitizzato_cdc_razza.Trim( ).Substring( 0, 2 );
 
 				object oggetto_sanitizzato_result;
-				// The flag is compared as text with "true", so a boolean that turns into "True"
-				// does not match.
+				// The flag is compared as text with "true" in any case, so a boolean that turns into
+				// "True" also matches.
 				valori.stato_gravidanza = ( parameters.TryGetValue( "stato.stato3.in_gravidanza", out oggetto_sanitizzato_result ) ) ? oggetto_sanitizzato_result.ToString( ) : "false";
 
 				valori.eta_in_anni = double.Parse( ( string )parameters[ "eta_in_anni" ]);
@@ -80,7 +80,7 @@ namespace RalbeVel.Algorithms
 				}
                 // A pregnancy blocks the calculation and is given as a condition the patient must
                 // meet.
-                if (valori.stato_gravidanza == "true")
+                if (string.Equals(valori.stato_gravidanza, "true", StringComparison.OrdinalIgnoreCase))
                 {
 					results.messaggioAnalitycs += "paziente NON in gravidanza; ";	
 				}
