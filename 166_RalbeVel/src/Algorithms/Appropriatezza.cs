@@ -76,9 +76,9 @@ namespace RalbeVel.Algorithms
 
 
 
-            // GetParametroAsString returns "false" for a missing or empty value, so only the exact
-            // string "true" enables the pregnancy block.
-            if (valori.stato_gravidanza == "true")
+            // GetParametroAsString returns "false" for a missing or empty value, so only the string
+            // "true", in any case, enables the pregnancy block.
+            if (string.Equals(valori.stato_gravidanza, "true", StringComparison.OrdinalIgnoreCase))
             {
 
                 // Any pregnancy rule match starts at level 2. The texts of the rules do not change
