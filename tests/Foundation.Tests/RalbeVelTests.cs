@@ -39,6 +39,14 @@ namespace Foundation.Tests
         }
 
         [Fact]
+        public void Appropriatezza_Region080AnswerByCatalogueCodeWarns()
+        {
+            var r = Run("appropriatezza_prescrittiva", "{\"code_atc\":\"C01BD01\",\"codice_regione\":\"080\",\"lk_array_valori_aggiuntivi\":[{\"tipo_richiesta\":\"UA\",\"richiesta_codice_catalogo\":\"4494.154\",\"richiesta_accertamento_giorni\":\"180\",\"dettaglio_tipo_richiesta\":\"valido\",\"richiesta_accertamento_solo_con_risultato\":\"false\",\"valore_aggiuntivo_ua_valido\":\"false\"}]}");
+            Assert.Equal(1, (int)r["valore_esecuzione"]);
+            Assert.Contains("TSH", (string)r["messaggio_ritorno"]);
+        }
+
+        [Fact]
         public void Interazioni_ListsEveryPairWhenNoneGiven()
         {
             var r = Run("interazione_farmaci", "{\"lista_farmaci\":[{\"in_codifa\":\"1\",\"co_atc\":\"A\",\"in_attivo\":\"x\",\"desc\":\"a\"},{\"in_codifa\":\"2\",\"co_atc\":\"B\",\"in_attivo\":\"y\",\"desc\":\"b\"},{\"in_codifa\":\"3\",\"co_atc\":\"C\",\"in_attivo\":\"z\",\"desc\":\"c\"}],\"lista_interazioni\":[]}");
