@@ -47,6 +47,13 @@ namespace Foundation.Tests
         }
 
         [Fact]
+        public void Gfr_CreatinineNotInMgDl_NotApplicable()
+        {
+            Assert.False((bool)Run("gfr_secondo_ckd_epi_over70", "{\"accertamento.risultato.creatinina\":\"1\",\"eta_in_anni\":\"80\",\"sesso\":\"M\",\"creatinina_unita_misura\":\"umol/l\"}")["applicabile"]);
+            Assert.False((bool)Run("gfr_secondo_mdrd", "{\"accertamento.risultato.creatinina\":\"1\",\"accertamento.risultato.cdc_race_and_ethnicity_code\":\"\",\"eta_in_anni\":\"60\",\"sesso\":\"M\",\"creatinina_unita_misura\":\"umol/l\"}")["applicabile"]);
+        }
+
+        [Fact]
         public void Interazioni_ListsEveryPairWhenNoneGiven()
         {
             var r = Run("interazione_farmaci", "{\"lista_farmaci\":[{\"in_codifa\":\"1\",\"co_atc\":\"A\",\"in_attivo\":\"x\",\"desc\":\"a\"},{\"in_codifa\":\"2\",\"co_atc\":\"B\",\"in_attivo\":\"y\",\"desc\":\"b\"},{\"in_codifa\":\"3\",\"co_atc\":\"C\",\"in_attivo\":\"z\",\"desc\":\"c\"}],\"lista_interazioni\":[]}");
