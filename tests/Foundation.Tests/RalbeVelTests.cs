@@ -54,6 +54,13 @@ namespace Foundation.Tests
         }
 
         [Fact]
+        public void Bmi_AdultUnderweight()
+        {
+            var r = Run("bmi", "{\"peso_in_kg\":\"50\",\"altezza_in_cm\":\"175\",\"eta_in_anni\":\"40\",\"sesso\":\"M\"}");
+            Assert.Equal("<<", (string)r["risultato_fuori_norma_dettaglio"]);
+        }
+
+        [Fact]
         public void Interazioni_ListsEveryPairWhenNoneGiven()
         {
             var r = Run("interazione_farmaci", "{\"lista_farmaci\":[{\"in_codifa\":\"1\",\"co_atc\":\"A\",\"in_attivo\":\"x\",\"desc\":\"a\"},{\"in_codifa\":\"2\",\"co_atc\":\"B\",\"in_attivo\":\"y\",\"desc\":\"b\"},{\"in_codifa\":\"3\",\"co_atc\":\"C\",\"in_attivo\":\"z\",\"desc\":\"c\"}],\"lista_interazioni\":[]}");
