@@ -919,7 +919,7 @@ namespace HealthBook
             try
             {
                 string filenameSolo = Path.GetFileName(fullPath);
-                pathEncrypted = Path.Combine(Path.GetTempPath(), "ces_" + filenameSolo);
+                pathEncrypted = Path.Combine(Path.GetTempPath(), "ces_" + Guid.NewGuid().ToString() + "_" + filenameSolo);
 
                 var encrypt = false;
                 using (var fs = new FileStream(fullPath, FileMode.Open, FileAccess.Read))
