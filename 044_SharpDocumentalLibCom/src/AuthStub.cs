@@ -444,8 +444,6 @@ namespace SharpDocumentalLibCom
                 return folderId;
             }
 
-            // Only DocumentalException is caught here. Any other exception from the service call
-            // reaches the COM caller.
             try
             {
                 if (_wsSharpDocumentalAuth != null)
@@ -464,6 +462,11 @@ namespace SharpDocumentalLibCom
                 }
             }
             catch (DocumentalException ex)
+            {
+                Logger.Error(this, ex);
+                _lastError = ex.Message;
+            }
+            catch (Exception ex)
             {
                 Logger.Error(this, ex);
                 _lastError = ex.Message;
