@@ -88,9 +88,8 @@ namespace XdsDocumentRetrieval
 
 
                 var rname = string.Format("RetrieveDocumentSetResult.{0}", res.mimeType); 
-				// On .NET Framework Encoding.Default is the machine's ANSI code page, so the
-				// decoded text depends on system settings.
-				var encoding = Encoding.Default; var content = "";
+				// Document bytes are decoded as UTF-8.
+				var encoding = Encoding.UTF8; var content = "";
                 if (res.FileByteStream != null)
                 {
                     rname += encoding.GetString(res.FileByteStream);
