@@ -128,9 +128,8 @@ namespace DocumentRetrieval
                 content = string.Format(sYHDdTHsdW5pPIAqAQX.gHnfghHU8Pa5Cv9IoSZ
                     .E0hH8AuDxT(-443416429 ^ -443413139), retrieved.mimeType);
                 System.Text.Encoding encoding;
-                // On .NET Framework this is the machine's ANSI code page, so non-ASCII bytes may
-                // decode differently from one server to another.
-                encoding = System.Text.Encoding.Default;
+                // Document bytes are decoded as UTF-8.
+                encoding = System.Text.Encoding.UTF8;
                 string documentText;
                 documentText = "";
                 // A document with no bytes is treated as a failure and reported with its key.
