@@ -113,6 +113,43 @@ namespace Demat.Tests
             }
         }
     
+        // TELBELIA: the region refuses a send as a duplicate (its business duplicate outcome): the gate answers RedundantPrescription.
+        [Fact]
+        public void Telbelia_ADuplicateSendIsRedundant()
+        {
+            Assembly assembly;
+            var gate = LoadGate("TELBELIA", out assembly, new Dictionary<string, object> { { "pdssist", new DuplicateSist() } });
+            var send = Cancellation("1600A4000999");
+            send.PrescriptionMetadata.IsCancellation = false;
+
+            var response = gate.Main(send);
+
+            Assert.Equal(ServerResponseStatusType.RedundantPrescription, response.ResponseMetadata.ServerResponseStatusType);
+        }
+
+        // The regional SIST component as it answers a prescription it already holds.
+        private class DuplicateSist : Elvetia.NORVATEC.Contract.INorvatecSist
+        {
+            public void CheckAndSetPrescription(out bool isDemat, out string codAutenticazione, out string codIup, out string anomalie, out string nomeMedico, out string cognomeMedico,
+                out string regionalInformation, out string comunicationForMemo, string publImpegnativa, string idMedicoPrescrittore, string codiceFiscaleOperatore,
+                string codiceRegionaleOperatore, string codiceAsl, bool offline, bool iupDaCollaboratore, string xmlParams)
+            {
+                isDemat = false; codAutenticazione = codIup = nomeMedico = cognomeMedico = regionalInformation = comunicationForMemo = string.Empty;
+                anomalie = "BUSINESS_ERROR_DESDUPLICATION";
+            }
+            public void CheckAndSetPrescriptionNSSN(out bool isDemat, out string codAutenticazione, out string codIup, out string anomalie, out string nomeMedico, out string cognomeMedico,
+                out string regionalInformation, out string comunicationForMemo, out string nrbe, out string pinNrbe, out string dateTimeOfTransaction, out byte[] printStream,
+                string publImpegnativa, string idMedicoPrescrittore, string codiceFiscaleOperatore, string codiceRegionaleOperatore, string codiceAsl, bool offline,
+                bool iupDaCollaboratore, string xmlParams) => throw new NotSupportedException();
+            public bool SmartCardAssente() => false;
+            public string GetIupFromSist(string publImpegnativa, string idMedicoPrescrittore, string codiceFiscaleOperatore, string codiceRegionaleOperatore, string codiceAsl, bool offline, bool iupDaCollaboratore) => string.Empty;
+            public string GetPublImpegnativa(string idPaziente, string idImpegnativa, object millewin) => string.Empty;
+            public string GeneraIupOffline(string codicePrescrittore) => string.Empty;
+            public bool SetAnnullaPrescrizione(string iup, string codiceFiscaleOperatore, string codiceRegionaleOperatore, string codiceAsl, out string anomalie) => throw new NotSupportedException();
+            public bool setAnnullaPrescrizioneNSSN(string cfPaziente, string codiceFiscaleOperatore, string codiceRegionaleOperatore, string CodiceAsl, string nre, out string anomalie) => throw new NotSupportedException();
+            public void Dispose() { }
+        }
+    
         // OBDALIN: a prescription sent with the region's send client is viewed through the gate's
         // DematVisualization, then cancelled through Main at the region's address (the host's
         // OBDALIN.UrlWebService option); the view then shows it cancelled (state 4).
