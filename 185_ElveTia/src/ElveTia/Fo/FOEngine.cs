@@ -634,6 +634,10 @@ public class FOEngine : IDocumentRenderer
 	private string ConvertToBase64(byte[] pdf)
 	{
 		// InsertLineBreaks splits the output into lines of 76 characters.
+		if (pdf == null)
+		{
+			return null;
+		}
 		return Convert.ToBase64String(pdf, Base64FormattingOptions.InsertLineBreaks);
 	}
 
