@@ -116,8 +116,6 @@ namespace BrabeVio.InvioSarServiceReference
                     {
                         DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(System.IO.File.ReadAllText(nomeFile), "", "SOAP", "invioTelematicoSanita", false);
                     }
-                    request.GetRequestStream().Close();
-
                     if (response != null)
                     {
                         if (response.StatusCode != HttpStatusCode.OK)
