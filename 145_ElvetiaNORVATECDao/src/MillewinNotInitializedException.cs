@@ -11,9 +11,9 @@ namespace Elvetia.NORVATEC.Dao
         public MillewinNotInitializedException(string message, Exception innerException) : base(message, innerException) { }
 
         /// <summary>
-        /// Deserialization constructor; it does not pass info and context to the base, so message
-        /// and inner exception are not restored.
+        /// Deserialization constructor; it passes info and context to the base, so message and
+        /// inner exception are restored.
         /// </summary>
-        public MillewinNotInitializedException(SerializationInfo info, StreamingContext context) { }
+        public MillewinNotInitializedException(SerializationInfo info, StreamingContext context) : base(info, context) { }
     }
 } // Elvetia.NORVATEC.Dao
