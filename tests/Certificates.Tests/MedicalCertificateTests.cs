@@ -46,6 +46,20 @@ namespace Certificates.Tests
         }
 
         [Fact]
+        public void ACertificateSentWithoutReachabilityIsReprinted()
+        {
+            using (var stub = new INPSCertificatiStub("http://127.0.0.1:18095/"))
+            {
+                var mc = new MedicalCertificate("120");
+                var data = mc.InvioCertificatoMalattia(ServiceCert, false, null, "medico01", "pwd", null, null, null, stub.BaseUrl, Certificato(), null);
+
+                var copia = mc.RistampaCertificatoMalattia(ServiceCert, stub.BaseUrl, "medico01", "pwd", false, null, null, null,
+                    data.Medico, "RSSMRA80A01H501U", data.Receipt.IdCertificato, null);
+                Assert.Equal("RSSMRA80A01H501U", copia.Lavoratore.CodiceFiscale);
+            }
+        }
+
+        [Fact]
         public void TheServiceErrorsBecomeAnIllnessCertificateException()
         {
             using (var stub = new INPSCertificatiStub("http://127.0.0.1:18094/"))
