@@ -34,6 +34,19 @@ namespace Foundation.Tests
         }
 
         [Fact]
+        public void StartMillewinWithoutADsnPortChecksTheServerOnTheDefaultPort()
+        {
+            using (var db = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Elvetia-Teltaza\\Database"))
+                db.SetValue("Connectstring", "DSN=mille_mwcheck;UID=user");
+            using (var dsn = Registry.CurrentUser.CreateSubKey("SOFTWARE\\ODBC\\ODBC.INI\\mille_mwcheck"))
+                dsn.SetValue("Servername", "127.0.0.9");
+            var log = Path.GetTempFileName();
+
+            Assert.Equal(0, Run("/A=start_millewin /L=" + log, out _));
+            Assert.Equal("start_millewin", File.ReadAllLines(log)[1]);
+        }
+
+        [Fact]
         public void AFailedCheckWritesItsCodeAndErrorToTheLogAndExitsWithIt()
         {
             var log = Path.GetTempFileName();
