@@ -59,6 +59,16 @@ namespace RegionalCom.Tests
         }
 
         [Fact]
+        public void SissDocumentWithoutDraftingDateIsStillListed()
+        {
+            string json = "{\"fascicolo\":[{\"documento\":{\"docPrincipale\":{\"idDocumento\":\"D1\",\"formato\":\"PDF\"},\"codTipoDocumento\":\"REF\"}}]}";
+            var links = new List<SissDocumentLink>();
+
+            Assert.Equal(1, links.FromJSON(json));
+            Assert.Contains("<Doc><uri>D1</uri>", links.ToXML());
+        }
+
+        [Fact]
         public void MonthlyFormIdentifierUsesDecemberOnlyForAsl098()
         {
             var com = new WelvaVio.WelvaVio();
