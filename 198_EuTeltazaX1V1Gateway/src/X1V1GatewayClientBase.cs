@@ -467,7 +467,7 @@ namespace Eu.Teltaza.X1V1Gateway
                     {
                         cbBackup = ServicePointManager.ServerCertificateValidationCallback;
                         ServicePointManager.ServerCertificateValidationCallback =
-                            (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
+                            (sender, certificate, chain, sslPolicyErrors) => true;
                     }
 
                     if (SSLForceSsl3Protocol)
