@@ -62,8 +62,8 @@ namespace Eu.Teltaza.BrisaRex {
 			//recompose connection string without provider infos
 			foreach (string key in builder.Keys) {
 				// Every key except the provider is copied back as "key=value;", so the database
-				// manager never sees the provider entry.
-				if (String.Compare(key.ToLower(), "provider") != 0)
+				// manager never sees the provider entry, except for OleDb, whose connection string needs it.
+				if (String.Compare(key.ToLower(), "provider") != 0 || parName == "OleDb")
 					connectionInfos += String.Format("{0}={1};", key, builder[(String)key]);
 			}
 
@@ -155,13 +155,13 @@ namespace Eu.Teltaza.BrisaRex {
 
 		/// <summary>
 		/// Returns null when the connection string is null; otherwise the clone opens its own
-		/// database manager from the connection string, used as a configured name, and copies only
-		/// credentials and source.
+		/// database manager from the connection string and provider, and copies only credentials
+		/// and source.
 		/// </summary>
 		public object Clone() {
 			BrisaRexConnection c = null;
 			if (ConnectionInformation != null) {
-				c = new BrisaRexConnection(ConnectionInformation);
+				c = new BrisaRexConnection(ConnectionInformation, ProviderName);
 				c.Username = Username;
 				c.Password = Password;
 				c.Source = Source;
