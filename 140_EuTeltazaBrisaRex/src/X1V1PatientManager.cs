@@ -1502,8 +1502,8 @@ namespace Eu.Teltaza.BrisaRex
                     "@posizioneAssistenziale,@utenteInserimento,@fonteInserimento,@timestampInserimento,@utenteUltimaModifica,@fonteUltimaModifica,@timestampUltimaModifica,@timestampSynchro"
                     + ")";
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@idPersona", DbType.Int64, patient.IdPersona));
-                dbCmd.Parameters.Add(dbMgr.GetParameter("@tesseraSanitaria", DbType.String, patient.TesseraSanitaria.ToUpper()));
-                dbCmd.Parameters.Add(dbMgr.GetParameter("@codiceFiscale", DbType.String, patient.CodiceFiscale.ToUpper()));
+                dbCmd.Parameters.Add(dbMgr.GetParameter("@tesseraSanitaria", DbType.String, patient.TesseraSanitaria == null ? null : patient.TesseraSanitaria.ToUpper()));
+                dbCmd.Parameters.Add(dbMgr.GetParameter("@codiceFiscale", DbType.String, patient.CodiceFiscale == null ? null : patient.CodiceFiscale.ToUpper()));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@cognome", DbType.String, DataHelper.TranslateToLHAFormat(patient.Cognome)));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@nome", DbType.String, DataHelper.TranslateToLHAFormat(patient.Nome)));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@sesso", DbType.String, patient.Sesso.ToUpper()));
@@ -1527,7 +1527,7 @@ namespace Eu.Teltaza.BrisaRex
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@codMedicoMMG", DbType.Int32, patient.CodiceMedicoMMG));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@codRegionaleMedMmg", DbType.String, patient.CodiceRegionaleMedicoMMG));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@cognomeNomeMedMmg", DbType.String, DataHelper.TranslateToLHAFormat(patient.CognomeNomeMedicoMMG)));
-                dbCmd.Parameters.Add(dbMgr.GetParameter("@codFiscaleMedMmg", DbType.String, patient.CodiceFiscaleMedicoMMG.ToUpper()));
+                dbCmd.Parameters.Add(dbMgr.GetParameter("@codFiscaleMedMmg", DbType.String, patient.CodiceFiscaleMedicoMMG == null ? null : patient.CodiceFiscaleMedicoMMG.ToUpper()));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@dataSceltaMedMmg", DbType.DateTime, patient.DataSceltaMedicoMMG));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@codRegioneASLAssistenza", DbType.Int32, patient.CodiceRegioneASLAssistenza));
                 dbCmd.Parameters.Add(dbMgr.GetParameter("@codASLAssistenza", DbType.Int32, patient.CodiceASLAssistenza));
@@ -2047,6 +2047,8 @@ namespace Eu.Teltaza.BrisaRex
 
                 //Treat query bug safely
                 dbCmd.CommandText = dbCmd.CommandText.TrimEnd(' ', ',');
+                if (string.IsNullOrEmpty(clausolaWhere))
+                    throw new BrisaRexException(ExceptionLevel.Error, ExceptionOrigin.Client, "No patient identifier defined for the local update!");
                 dbCmd.CommandText += clausolaWhere;
 
                 dbMgr.ExecuteNonQuery(dbCmd);
