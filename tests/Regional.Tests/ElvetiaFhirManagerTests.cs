@@ -49,6 +49,22 @@ namespace Regional.Tests
         }
 
         [Fact]
+        public void FhirServiceSearch_SearchesTheResourceTypeItIsGiven()
+        {
+            using (var server = NewServer())
+            {
+                server.Resources["CarePlan/1"] = new CarePlan { Id = "1", Status = RequestStatus.Active, Intent = CarePlan.CarePlanIntent.Plan,
+                    Identifier = { new Identifier("urn:oid:2.16.840.1.113883.2.9.4.3.2", "PT-0001") } };
+
+                string json = FhirManager.FhirServiceSearch(server.BaseUrl, "Hl7.Fhir.Model.CarePlan", new[] { "identifier=PT-0001" },
+                    "<saml:Assertion/>", null, 0, (m, l, n) => { }, (t, f, o) => { });
+
+                Assert.Contains("\"resourceType\":\"CarePlan\"", json);
+                Assert.Contains("PT-0001", json);
+            }
+        }
+
+        [Fact]
         public void DeleteCarePlan_SendsThePlanRevoked()
         {
             using (var server = NewServer())
