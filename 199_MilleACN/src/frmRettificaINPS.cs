@@ -205,8 +205,9 @@ namespace MilleACN {
                 else {
                     CertificatoMalattia cm = new CertificatoMalattia ();
                     bool dummy = false;
-                    // The out flag is required by the call and is not read afterwards.
                     cm._send_data_to_siss (icd, ACTION_MODIFY, this.paziente.IdMw.IdEsa, Globals.Millewin, out dummy);
+                    if (!dummy)
+                        throw new Exception ("Rettifica del certificato non riuscita.");
                 }
                 return string.Empty;
             }
