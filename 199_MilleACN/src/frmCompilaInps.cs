@@ -885,8 +885,8 @@ namespace MilleACN
 
         /// <summary>
         /// Builds the certificate from the form fields, then either sends it to the regional system
-        /// or queues and dispatches it. Returns the dispatch result, or true after any regional
-        /// attempt.
+        /// or queues and dispatches it. Returns the dispatch result, or the result of the regional
+        /// send.
         /// </summary>
         private bool InviaESalvaCertificato(IllnessCertificate.TipoStampa TipoStampa)
         {
@@ -1019,8 +1019,7 @@ namespace MilleACN
                             new SissTranslate.CertificatoMalattia();
 
                         // A successful regional send is recorded as a queue row with status "E"
-                        // and a send date. The method returns true even when the send failed, so
-                        // the form closes either way.
+                        // and a send date; a failed one keeps the form open.
                         consTranslate._send_data_to_siss(
                             cd,
                             ACTION_COMPILE,
@@ -1036,7 +1035,7 @@ namespace MilleACN
                             "E",
                             true);
                         }
-                        return true;
+                        return succeeded;
                     }
                     #endregion SISS
 
