@@ -29,6 +29,18 @@ namespace RegionalCom.Tests
         }
 
         [Fact]
+        public void CupSlotReplyWithAnXmlDeclarationIsParsed()
+        {
+            string xml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><SQR_S25><MSH><MSH.9><MSG.2>NRE123</MSG.2></MSH.9><MSH.14>DISP</MSH.14></MSH>"
+                + "<xml-fragment><SCH.3>P7</SCH.3></xml-fragment></SQR_S25>";
+
+            SQR_S25_SCHEDULE schedule = SQR_S25_SCHEDULE.Deserialize(xml);
+
+            Assert.Equal(("NRE123", "DISP"), (schedule.Header.Nre, schedule.Header.DisponibilitaCodice));
+            Assert.Equal("P7", Assert.Single(schedule.RESOURCES).codiceProposta);
+        }
+
+        [Fact]
         public void SaniarpSendExposesTheReceiptAndFailsOnRejection()
         {
             string good = Path.GetTempFileName(), bad = Path.GetTempFileName();
