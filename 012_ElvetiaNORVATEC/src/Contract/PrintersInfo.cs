@@ -20,13 +20,13 @@ namespace Elvetia.NORVATEC.Contract
         [XmlIgnore]
         public string FileName { get; set; }
 
-        /// <summary>The settings of the user; a user whose InheritedUserSettings names another user gets that user's.</summary>
+        /// <summary>The settings of the user; a user whose InheritedUserSettings names another user gets that user's; a user with none gets empty settings.</summary>
         public NorvatecUserPrinterSettings UserSelectedPrinter_get(Beans.Interface.IIdMw user)
         {
             var own = UserSelectedPrinters.FirstOrDefault(x => x.UserId == user?.IdStr && string.IsNullOrEmpty(x.AssociatedId));
             if (own != null && !string.IsNullOrEmpty(own.InheritedUserSettings))
                 return UserSelectedPrinters.FirstOrDefault(x => x.UserId == own.InheritedUserSettings && string.IsNullOrEmpty(x.AssociatedId)) ?? own;
-            return own;
+            return own ?? new NorvatecUserPrinterSettings();
         }
 
         /// <summary>The settings the receiver keeps for prints sent by the sender; null when there are none.</summary>
