@@ -116,7 +116,7 @@ namespace Elvetia.NORVATEC.Gate
                 // default printers have the same name. Both forms would then draw from one
                 // printer.
                 string sPrinterRedSelected = GlobalsNorvatec.PrinterSettings.UserSelectedPrinter_get(_millewin.User.IdMw).Red.Default.Name;
-                bool verificaCarta = GlobalsNorvatec.PrinterSettings.UserSelectedPrinter_get(_millewin.User.IdMw).White.Default.Name.Equals(sPrinterRedSelected);
+                bool verificaCarta = string.Equals(GlobalsNorvatec.PrinterSettings.UserSelectedPrinter_get(_millewin.User.IdMw).White.Default.Name, sPrinterRedSelected);
  
                 ret = Print_Buffer(row, null, verificaCarta, isFasciaC, barcodeRequired, sspsPrinter);
             }
