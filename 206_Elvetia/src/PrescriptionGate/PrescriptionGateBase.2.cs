@@ -213,10 +213,9 @@ namespace PrescriptionGate
 							else
 							{
 								QueueParameter bufferParameter = new QueueParameter(LZPGSiDrOkrDh6hrkFT.bNc7PZbpCq(846917052 ^ 846914690), queueRow.PrintBuffer);
-								// Dictionary.Add throws if the key already came in with the
-								// decoded parameters. The catch below then marks the row as an
-								// error.
-								queueParameters.Add(LZPGSiDrOkrDh6hrkFT.bNc7PZbpCq(unchecked(-(430474407)) ^ -430476697), bufferParameter);
+								// An entry that already came in with the decoded parameters is
+								// replaced.
+								queueParameters[LZPGSiDrOkrDh6hrkFT.bNc7PZbpCq(unchecked(-(430474407)) ^ -430476697)] = bufferParameter;
 								dataExtParameters = QueueParameterExtensionMethods.EncodeParameters(queueParameters);
 							}
 						}
