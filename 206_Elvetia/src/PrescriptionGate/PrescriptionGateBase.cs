@@ -302,7 +302,7 @@ namespace PrescriptionGate
                                 else
                                 {
                                     var p = new QueueParameter("pPrintBuffer", prescription.PrintBuffer);
-                                    parameters.Add("pPrintBuffer", p);
+                                    parameters["pPrintBuffer"] = p;
                                     // paramStr is re-encoded here, so pPrintBuffer also reaches
                                     // every later target and the main-target enqueue.
                                     paramStr = parameters.EncodeParameters();
