@@ -34,13 +34,14 @@ namespace LocalFunctionModules
 
 		public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 		{
-			if (request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(270361900 ^ 270361970))
+			if (request.UriParts.Length > 2 && request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(270361900 ^ 270361970))
 			{
 				string function = request.QueryString[StringDecoding.StringDecryptor.vJFIhuoeUE(1899969394 ^ 1899969282)].Value;
 				string result = HandleRequest(function, ((HttpInput)request.Form)[StringDecoding.StringDecryptor.vJFIhuoeUE(~-1837380864 ^ 1837380729)].LastValue);
 				WriteResponse(response, result);
+				return true;
 			}
-			return true;
+			return false;
 		}
 
 		private string HandleRequest(string function, string data)
