@@ -35,7 +35,7 @@ namespace LocalWrapperModules
 
 		public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 		{
-			if (request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(526621052 ^ 526621234))
+			if (request.UriParts.Length > 2 && request.UriParts[2] == StringDecoding.StringDecryptor.vJFIhuoeUE(526621052 ^ 526621234))
 			{
 				string function = request.QueryString[StringDecoding.StringDecryptor.vJFIhuoeUE(204397418 ^ 204397338)].Value;
 				string result = HandleRequest(function, ((HttpInput)request.Form)[StringDecoding.StringDecryptor.vJFIhuoeUE(1925706624 >> 3 ^ 240713462)].LastValue);
