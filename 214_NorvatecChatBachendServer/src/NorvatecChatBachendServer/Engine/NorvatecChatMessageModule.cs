@@ -84,7 +84,7 @@ namespace NorvatecChatBachendServer.Engine
         public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 		{
 
-			if (request.UriParts[2] == "Func.do")
+			if (request.UriParts.Length > 2 && request.UriParts[2] == "Func.do")
 			{
 				var func_response = FUNC(((HttpInput)request.Form)["__xml__"].LastValue);
 
