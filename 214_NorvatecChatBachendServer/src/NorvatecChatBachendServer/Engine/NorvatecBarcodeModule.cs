@@ -46,7 +46,7 @@ namespace NorvatecChatBachendServer.Engine
 
 		public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 		{
-			if (request.UriParts[2] == "Func.do")
+			if (request.UriParts.Length > 2 && request.UriParts[2] == "Func.do")
 			{
 				var func_res = string.Empty;
 				var func_name = request.QueryString["func_name"].Value;
