@@ -31,7 +31,7 @@ namespace NorvatecChatBachendServer.Engine
 
 		public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 		{
-			if (request.UriParts[2] == "FuncNrc.do")
+			if (request.UriParts.Length > 2 && request.UriParts[2] == "FuncNrc.do")
 			{
 				var func_res = string.Empty;
 				var func_name = request.QueryString["func_name"].Value;
