@@ -75,7 +75,7 @@ namespace BarcodeHttp
 
         public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
         {
-            if(request.UriParts[2] == Obfuscation.LCYFrizwaufHEle8SQ(@"k<BoD:<enX4}6"))
+            if(request.UriParts.Length > 2 && request.UriParts[2] == Obfuscation.LCYFrizwaufHEle8SQ(@"k<BoD:<enX4}6"))
             {
                 // Throws if the query value is absent, because the indexer result is dereferenced
                 // directly.
