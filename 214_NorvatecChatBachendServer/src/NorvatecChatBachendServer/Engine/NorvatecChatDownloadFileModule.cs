@@ -65,6 +65,7 @@ namespace NorvatecChatBachendServer.Engine
 			{
                 Logger.Error(this, ex);
                 Logger.Error("Upload richiesto per file: " + request.Uri);
+                response.Status = HttpStatusCode.NotFound;
             }
             catch (Exception ex)
             {
