@@ -5,6 +5,7 @@ using log4net;
 using log4net.Config;
 using System;
 using System.IO;
+using System.Net;
 
 namespace NorvatecChatBachendServer.Engine
 {
@@ -52,6 +53,7 @@ namespace NorvatecChatBachendServer.Engine
 			{
                 Logger.Error(this, ex);
                 Logger.Error("Upload richiesto per file: " + request.Form.Files[0].UploadFilename);
+                response.Status = HttpStatusCode.InternalServerError;
 			}
             return true;
         }
