@@ -31,7 +31,7 @@ namespace Elvetia.NORVATEC.ThinChatClient
 
         public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
         {
-            if (request.UriParts[0] == "oauth" && request.UriParts[1] == "call")
+            if (request.UriParts.Length > 1 && request.UriParts[0] == "oauth" && request.UriParts[1] == "call")
             {
                 // fai il relay del messaggio nella wpf
                 // accoda la richiesta da elaborare nella wpf sync
@@ -55,7 +55,7 @@ namespace Elvetia.NORVATEC.ThinChatClient
                 response_out(response, s);
             }
 
-            else if (request.UriParts[2] == "Func.do")
+            else if (request.UriParts.Length > 2 && request.UriParts[2] == "Func.do")
             {
                 string param = request.Form["__xml__"].LastValue;
                 string s = FUNC(param);
