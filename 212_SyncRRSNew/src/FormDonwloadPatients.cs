@@ -562,7 +562,7 @@ internal class FormDonwloadPatients : Form
                 }
             }
         }
-        if(e.ColumnIndex == dataGridViewListPatients.Columns["Selezionato"].Index)
+        if(e.RowIndex > -1 && e.ColumnIndex == dataGridViewListPatients.Columns["Selezionato"].Index)
         {
             if (e.Value != null)
             {
