@@ -286,7 +286,7 @@ namespace SyncRRS_New
             }
 
             // checkbox
-            if (e.ColumnIndex == dataGridViewListPatients.Columns["Selezionato"].Index && e.Value != null)
+            if (e.RowIndex > -1 && e.ColumnIndex == dataGridViewListPatients.Columns["Selezionato"].Index && e.Value != null)
             {
                 //Checkbox
                 dataGridViewListPatients.Rows[e.RowIndex].Cells[e.ColumnIndex].ToolTipText = "Seleziona paziente da scaricare.";
