@@ -373,7 +373,7 @@ namespace SyncRRS_New
                     }
                 }
             }
-            if (e.ColumnIndex == dataGridViewListPatients.Columns["Selezionato"].Index && e.Value != null)
+            if (e.RowIndex > -1 && e.ColumnIndex == dataGridViewListPatients.Columns["Selezionato"].Index && e.Value != null)
             {
                 dataGridViewListPatients.Rows[e.RowIndex].Cells[e.ColumnIndex].ToolTipText = "Seleziona paziente da scaricare.";
             }
