@@ -698,6 +698,8 @@ namespace Plugin_SyncPortable
                     LoggerAssistenza.Debug("_sync_user - User " + User.IdMw.IdStr + "  : inserisco lock sull'utente");
                     db.SyncMLInProgressSet(SyncLockType.User, User.IdMw.IdStr, 5d);
                 }
+                try
+                {
                 // The SyncUser result replaces _sync_enabled, so a failed user sync disables later
                 // DoWork cycles until Start succeeds again.
                 _sync_enabled = _syncWorker.SyncUser(
@@ -720,8 +722,12 @@ namespace Plugin_SyncPortable
                     Logger.Error("SyncPrescriptions " + (fromCloud ? " from cloud" : "from local") + ":" + ex.Message);
                     LoggerAssistenza.Error("SyncPrescriptions " + (fromCloud ? " from cloud" : "from local") + ":" + ex.Message);
                 }
+                }
+                finally
+                {
                 LoggerAssistenza.Debug("_sync_user - User " + User.IdMw.IdStr + "  : rimuovo lock sull'utente");
                 db.SyncMLInProgressReset(SyncLockType.User, User.IdMw.IdStr);
+                }
             }
 
             if (_sync_enabled == false)
@@ -740,6 +746,7 @@ namespace Plugin_SyncPortable
         private void _process_patient(SyncQueue queue_element, UserInfoForSyncro userInfo)
         {
             var patient_id = new IdMwPatient(queue_element.PatientId);
+            bool lockedByOther = false;
             Sync client;
             DateTime lastTimeDischargePatient = userInfo.LastTimeDischargePatient;
             // When a JWT is in use it is revalidated before each patient. The renewed token is
@@ -768,6 +775,7 @@ namespace Plugin_SyncPortable
                     if (dbstorage.SyncMLInProgressCheck(SyncLockType.Patient, patient_id.IdStr))
                     {
                         LoggerAssistenza.Debug("+++ " + patient_id.IdStr + " - il paziente risulta già lockato rimetto la riga in stato N +++");
+                        lockedByOther = true;
                         ResetElementStatus(queue_element, "N");
                         return;
                     }
@@ -825,12 +833,13 @@ namespace Plugin_SyncPortable
             }
             finally
             {
-                // Runs on every path, including the early return and exceptions, so the patient
-                // lock set above is released.
+                // Runs on every path, including exceptions, so the patient lock set above is
+                // released; a lock held by another worker is left to it.
                 using (var dbstorage = new MilleDbStorage(dbcpLocal))
                 {
                     LoggerAssistenza.Debug("+++ " + patient_id.IdStr + " - rimuovo lock sul paziente +++");
-                    dbstorage.SyncMLInProgressReset(SyncLockType.Patient, patient_id.IdStr);
+                    if (!lockedByOther)
+                        dbstorage.SyncMLInProgressReset(SyncLockType.Patient, patient_id.IdStr);
                 }
             }
         }
