@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -64,6 +65,30 @@ namespace Norvatec.Tests
         public void X1V1Engine_UnknownFunctionGivesAnEmptyValore()
         {
             Assert.Equal(string.Empty, CallX1V1("NoSuchFunction", "x"));
+        }
+
+        [Fact]
+        public void Engine_StoresAnUploadedFileAfterTheJsonModule()
+        {
+            var engine = new Engine();
+            int port = FreePort();
+            engine.StartEngine(port);
+            string name = "upload_" + Guid.NewGuid().ToString("N") + ".txt";
+            string source = Path.Combine(Path.GetTempPath(), name);
+            string stored = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+            File.WriteAllText(source, "referto");
+            try
+            {
+                using (var client = new WebClient())
+                    client.UploadFile("http://127.0.0.1:" + port + "/bs/chat/upload", source);
+                Assert.Equal("referto", File.ReadAllText(stored));
+            }
+            finally
+            {
+                engine.EndEngine();
+                File.Delete(source);
+                File.Delete(stored);
+            }
         }
     }
 }
