@@ -731,7 +731,7 @@ namespace TeldeMex.Client
             {
                 request.CookieContainer = new System.Net.CookieContainer();
             }
-            request.CookieContainer.Add(new Uri("http://127.0.0.1/"), cookie);
+            request.CookieContainer.Add(request.RequestUri, cookie);
             using (StreamWriter writer = new StreamWriter(request.GetRequestStream()))
             {
                 // WriteLine adds a line break after the body. Disposing the writer closes the
