@@ -47,35 +47,35 @@ namespace Elvetia.NORVATEC.Gate
 
             // The red default name comes from mwRedPrinter, so only the colleague's name is read
             // here. Every value falls back to empty when no red settings exist.
-            string name_RED = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.Name;
-            string SourceName_RED = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.SourceName;
-            string SourceName_RED_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.SourceName;
-            string Orientamento_RED = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.Orientamento;
-            string Orientamento_RED_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.Orientamento;
-            string PaperSize_RED = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.PaperSize;
-            string PaperSize_RED_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.PaperSize;
-            string stampaNomeBasso_RED = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.StampaNomeBasso;
+            string name_RED = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.Name;
+            string SourceName_RED = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.SourceName;
+            string SourceName_RED_collab = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.SourceName;
+            string Orientamento_RED = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.Orientamento;
+            string Orientamento_RED_collab = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.Orientamento;
+            string PaperSize_RED = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.PaperSize;
+            string PaperSize_RED_collab = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Collaboratore.PaperSize;
+            string stampaNomeBasso_RED = norvatecUserPrinterSettings.Red == null ? string.Empty : norvatecUserPrinterSettings.Red.Default.StampaNomeBasso;
 
             // As with red, the white default name comes from mwWhitePrinter and only the
             // colleague's name is read.
-            string name_WHITE = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.Name;
-            string SourceName_WHITE = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Default.SourceName;
-            string SourceName_WHITE_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.SourceName;
-            string Orientamento_WHITE = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Default.Orientamento;
-            string Orientamento_WHITE_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.Orientamento;
-            string PaperSize_WHITE = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Default.PaperSize;
-            string PaperSize_WHITE_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.PaperSize;
+            string name_WHITE = norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.Name;
+            string SourceName_WHITE = norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Default.SourceName;
+            string SourceName_WHITE_collab = norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.SourceName;
+            string Orientamento_WHITE = norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Default.Orientamento;
+            string Orientamento_WHITE_collab = norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.Orientamento;
+            string PaperSize_WHITE = norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Default.PaperSize;
+            string PaperSize_WHITE_collab = norvatecUserPrinterSettings.White == null ? string.Empty : norvatecUserPrinterSettings.White.Collaboratore.PaperSize;
 
             // The promemoria printer has no name parameter, so both the default and the
             // colleague's name come from the user's Demat settings.
-            string name_PROM = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.Name;
-            string name_PROM_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.Name;
-            string SourceName_PROM = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.SourceName;
-            string SourceName_PROM_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.SourceName;
-            string Orientamento_PROM = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.Orientamento;
-            string Orientamento_PROM_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.Orientamento;
-            string PaperSize_PROM = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.PaperSize;
-            string PaperSize_PROM_collab = norvatecUserPrinterSettings == null || norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.PaperSize;
+            string name_PROM = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.Name;
+            string name_PROM_collab = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.Name;
+            string SourceName_PROM = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.SourceName;
+            string SourceName_PROM_collab = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.SourceName;
+            string Orientamento_PROM = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.Orientamento;
+            string Orientamento_PROM_collab = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.Orientamento;
+            string PaperSize_PROM = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Default.PaperSize;
+            string PaperSize_PROM_collab = norvatecUserPrinterSettings.Demat == null ? string.Empty : norvatecUserPrinterSettings.Demat.Collaboratore.PaperSize;
 
             var sspsPrinterName = "";
             // The sspsPrinter argument is used only when the user chose to pick a printer before
