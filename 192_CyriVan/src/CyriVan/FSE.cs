@@ -263,12 +263,7 @@ namespace CyriVan
                 .Replace("{roleCode}", $"{c.Code.Code}^{c.Code.CodeSystem}"));
         }
 
-        static string AddSignature(string resource)
-        {
-            return AddSignature(resource, xml => xml);
-        }
-
-        private static string AddSignature(string resource, Func<string, string> fill)
+        static string AddSignature(string resource, Func<string, string> fill)
         {
             // Build the xml
             Assembly _assembly;
