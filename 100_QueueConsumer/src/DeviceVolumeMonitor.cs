@@ -3,7 +3,7 @@ using System;
 namespace QueueConsumer
 {
     /// <summary>
-    /// Utility's volume monitor with its events raised as this program's DeviceVolumeAction (Monitor.2.cs).
+    /// Utility's volume monitor with its events raised as this program's DeviceVolumeAction (DeviceVolumeAction.cs).
     /// </summary>
     public class DeviceVolumeMonitor : Utility.DeviceVolumeMonitor
     {
