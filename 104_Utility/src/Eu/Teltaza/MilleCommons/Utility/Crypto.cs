@@ -7,7 +7,7 @@ namespace Eu.Teltaza.MilleCommons.Utility
 {
     /// <summary>
     /// Text encryption used for the encrypted debug logs and stored credentials (callers: DAO_BASE
-    /// DebugLogManager, DAO credentials, 163, 196). Written from its callers for issue 6: AES with a
+    /// DebugLogManager, DAO credentials, 163, 196). Written from its callers: AES with a
     /// key derived from a fixed pass phrase, random IV in front, Base64 out. The product's own key
     /// is not in the code.
     /// </summary>

@@ -2,7 +2,7 @@ using System.Globalization;
 
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 6: DradeVia shows the users of its login list with it.
+    // DradeVia shows the users of its login list with it.
     public static partial class MilleUtils
     {
         /// <summary>Order of the parts of a person's displayed name.</summary>

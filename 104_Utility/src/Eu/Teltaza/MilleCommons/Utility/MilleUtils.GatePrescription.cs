@@ -1,6 +1,6 @@
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 14 (the gate client 137, the gate host 206, the framework 143 and DEMAT_BASE).
+    // For the gate client 137, the gate host 206, the framework 143 and DEMAT_BASE.
     public static partial class MilleUtils
     {
         /// <summary>Placeholder the host program leaves in the print buffer (and in DataExt) where the IUP goes.</summary>

@@ -2,7 +2,7 @@ using Microsoft.Win32;
 
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 10 (Plugin_SOLE NFPSendText): the host program's versions from HKLM VERSIONI.
+    // Plugin_SOLE NFPSendText: the host program's versions from HKLM VERSIONI.
     public static partial class MilleUtils
     {
         /// <summary>Setup_MW under HKLM VERSIONI. "_NOT_SAFE": a missing key or value throws to the caller.</summary>

@@ -2,7 +2,7 @@ using System.Xml;
 
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 6 (DAO's DaoTools writes IHE metadata with prefixed paths).
+    // DAO's DaoTools writes IHE metadata with prefixed paths.
     public static partial class MilleUtils
     {
         /// <summary>

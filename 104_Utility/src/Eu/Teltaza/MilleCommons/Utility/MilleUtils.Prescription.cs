@@ -6,7 +6,7 @@ using Eu.Teltaza.MilleCommons.Beans;
 
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 6: the prescription-XML steps DAO's DaoTools calls, written from its
+    // The prescription-XML steps DAO's DaoTools calls, written from its
     // callers and the paths the DAO already fills (Intestazione/MEDICO_*/MMG, SOFTWARE_INVIANTE).
     public static partial class MilleUtils
     {

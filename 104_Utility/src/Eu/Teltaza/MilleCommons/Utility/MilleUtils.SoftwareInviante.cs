@@ -1,6 +1,6 @@
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 10 (PluginBASE.ModifyMwPrescription): the software identifier in the prescription XML.
+    // PluginBASE.ModifyMwPrescription: the software identifier in the prescription XML.
     public static partial class MilleUtils
     {
         /// <summary>

@@ -3,7 +3,7 @@ using System.Xml.Linq;
 
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 24 (005_FSEINI Core logs failed calls with ex.Serialize()): an exception is
+    // 005_FSEINI Core logs failed calls with ex.Serialize(): an exception is
     // not XmlSerializer-serialisable (its Data is an IDictionary), so it is written as its type,
     // message and stack, inner exceptions nested.
     public static partial class MilleUtilsExtensionMethods

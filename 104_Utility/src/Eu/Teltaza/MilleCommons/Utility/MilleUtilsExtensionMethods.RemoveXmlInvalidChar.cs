@@ -1,6 +1,6 @@
 namespace Eu.Teltaza.MilleCommons.Utility
 {
-    // Added for issue 10 (plug-in 142): the extension form of MilleUtils.RemoveXmlInvalidChar.
+    // Plug-in 142: the extension form of MilleUtils.RemoveXmlInvalidChar.
     public static partial class MilleUtilsExtensionMethods
     {
         public static string RemoveXmlInvalidChar(this string xml)
