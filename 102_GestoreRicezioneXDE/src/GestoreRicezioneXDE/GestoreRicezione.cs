@@ -52,14 +52,14 @@ namespace GestoreRicezioneXDE
             // Growth is relative to the size at the previous resize. For example, going from 800
             // to 880 wide gives 0.1, so a control 700 wide grows by 70 to 770. The int casts
             // truncate, so rounding loss builds up over many small resizes.
-            double num1 = ((double)this.Width - (double)this.width) / (double)this.width;
-            double num2 = ((double)this.Height - (double)this.height) / (double)this.height;
+            double widthGrowth = ((double)this.Width - (double)this.width) / (double)this.width;
+            double heightGrowth = ((double)this.Height - (double)this.height) / (double)this.height;
             foreach (Control control in this.Controls)
             {
-                control.Width += (int)((double)control.Width * num1);
-                control.Height += (int)((double)control.Height * num2);
-                control.Left += (int)((double)control.Left * num1);
-                control.Top += (int)((double)control.Top * num2);
+                control.Width += (int)((double)control.Width * widthGrowth);
+                control.Height += (int)((double)control.Height * heightGrowth);
+                control.Left += (int)((double)control.Left * widthGrowth);
+                control.Top += (int)((double)control.Top * heightGrowth);
             }
             // The baseline is reset here so the next resize scales from the current size, not the
             // original one.
@@ -123,17 +123,17 @@ namespace GestoreRicezioneXDE
             }
             else
             {
-                int num1 = 0;
-                int num2 = 0;
+                int checkedSiblings = 0;
+                int checkedParentSiblings = 0;
                 // A root leaf has no ancestors to update.
                 if (node.Parent == null)
                     return;
                 foreach (TreeNode node1 in node.Parent.Nodes)
                 {
                     if (node1.Checked)
-                        ++num1;
+                        ++checkedSiblings;
                 }
-                if (num1 > 0)
+                if (checkedSiblings > 0)
                 {
                     node.Parent.Checked = true;
                     TreeNode parent = node.Parent;
@@ -142,9 +142,9 @@ namespace GestoreRicezioneXDE
                     foreach (TreeNode node1 in parent.Parent.Nodes)
                     {
                         if (node1.Checked)
-                            ++num2;
+                            ++checkedParentSiblings;
                     }
-                    if (num2 <= 0)
+                    if (checkedParentSiblings <= 0)
                         return;
                     parent.Parent.Checked = true;
                 }
@@ -157,9 +157,9 @@ namespace GestoreRicezioneXDE
                     foreach (TreeNode node1 in parent.Parent.Nodes)
                     {
                         if (node1.Checked)
-                            ++num2;
+                            ++checkedParentSiblings;
                     }
-                    if (num2 != 0)
+                    if (checkedParentSiblings != 0)
                         return;
                     parent.Parent.Checked = false;
                 }
