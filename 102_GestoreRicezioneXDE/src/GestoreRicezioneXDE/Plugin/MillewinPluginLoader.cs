@@ -34,34 +34,34 @@ namespace GestoreRicezioneXDE.Plugin
 			// Only the top folder is scanned, since GetFiles without a SearchOption does not
 			// recurse.
 			FileInfo[] files = directoryInfo.GetFiles("*.dll");
-			bool flag = false;
+			bool found = false;
 			foreach (FileInfo fileInfo in files)
 			{
 				try
 				{
 					foreach (Type type in Assembly.LoadFrom(fileInfo.FullName).GetTypes())
 					{
-						bool flag2 = typeof(IMillewin).IsAssignableFrom(type) && !type.IsAbstract;
-						if (flag2)
+						bool isPluginType = typeof(IMillewin).IsAssignableFrom(type) && !type.IsAbstract;
+						if (isPluginType)
 						{
-							string[] array = type.FullName.Split(new char[]
+							string[] nameParts = type.FullName.Split(new char[]
 							{
 								'.'
 							});
 							// The match is case-insensitive and uses only the first two
 							// dot-separated parts of the full type name. Any further parts are
 							// ignored.
-							bool flag3 = array[0].ToUpper().Equals(pluginTypeName.Split('.')[0].ToUpper()) && array[1].ToUpper().Equals(pluginTypeName.Split('.')[1].ToUpper());
-							if (flag3)
+							bool nameMatches = nameParts[0].ToUpper().Equals(pluginTypeName.Split('.')[0].ToUpper()) && nameParts[1].ToUpper().Equals(pluginTypeName.Split('.')[1].ToUpper());
+							if (nameMatches)
 							{
 								result = (Activator.CreateInstance(type) as IMillewin);
-								flag = true;
+								found = true;
 								break;
 							}
 						}
 					}
 					// The search stops at the first matching type, so later DLLs are never loaded.
-					bool flag4 = flag;
+					bool flag4 = found;
 					if (flag4)
 					{
 						break;
@@ -97,11 +97,11 @@ namespace GestoreRicezioneXDE.Plugin
 
 		private string GetMillewinPath()
 		{
-			string text = (string)((RegistryKey)Registry.LocalMachine.OpenSubKey("Software\\Elvetia\\Millewin", false)).GetValue("DATA_PATH");
+			string dataPath = (string)((RegistryKey)Registry.LocalMachine.OpenSubKey("Software\\Elvetia\\Millewin", false)).GetValue("DATA_PATH");
 			// Keeps everything before the first "BIN", so "C:\App\BIN\data" gives "C:\App\". If
 			// "BIN" is absent, IndexOf returns -1 and Substring throws.
-			int num = text.IndexOf("BIN");
-			return text.Substring(0, num);
+			int binIndex = dataPath.IndexOf("BIN");
+			return dataPath.Substring(0, binIndex);
 		}
 
 		private ILog log;
