@@ -19,8 +19,7 @@ namespace GestoreRicezioneXDE.Plugin
 			// Utils.Init runs only when an instance was created. A null result is returned
 			// unchanged.
 			IMillewin millewin = this.FindPlugin("PluginCampiMillewinCommon.PluginStart");
-			bool flag = millewin != null;
-			if (flag)
+			if (millewin != null)
 			{
 				Utils.Init(millewin);
 			}
@@ -61,8 +60,7 @@ namespace GestoreRicezioneXDE.Plugin
 						}
 					}
 					// The search stops at the first matching type, so later DLLs are never loaded.
-					bool flag4 = found;
-					if (flag4)
+					if (found)
 					{
 						break;
 					}
@@ -85,8 +83,7 @@ namespace GestoreRicezioneXDE.Plugin
 				catch (Exception ex5)
 				{
 					this.log.Error("Impossibile caricare nessuna dll : " + fileInfo.FullName + ex5);
-					bool flag5 = ex5.InnerException != null;
-					if (flag5)
+					if (ex5.InnerException != null)
 					{
 						this.log.Error("Inner exception è\n " + ex5);
 					}
@@ -97,7 +94,7 @@ namespace GestoreRicezioneXDE.Plugin
 
 		private string GetMillewinPath()
 		{
-			string dataPath = (string)((RegistryKey)Registry.LocalMachine.OpenSubKey("Software\\Elvetia\\Millewin", false)).GetValue("DATA_PATH");
+			string dataPath = (string)Registry.LocalMachine.OpenSubKey("Software\\Elvetia\\Millewin", false).GetValue("DATA_PATH");
 			// Keeps everything before the first "BIN", so "C:\App\BIN\data" gives "C:\App\". If
 			// "BIN" is absent, IndexOf returns -1 and Substring throws.
 			int binIndex = dataPath.IndexOf("BIN");
