@@ -119,27 +119,27 @@ namespace RegistryAccess
 			// The parse result is ignored; a missing or non-numeric timeout leaves _timeout at 0.
 			int.TryParse(GetTimeoutText(), out _timeout);
 			// A null edition throws here because Equals is called on it.
-			string text = GetEdition().Equals(StringDecryptor.LookupText.dCjPZVdbcq(-748422807 ^ -793513441 ^ 63970052)) ? StringDecryptor.LookupText.dCjPZVdbcq(unchecked(-1374080169 + -746228839) ^ -2120305026) : StringDecryptor.LookupText.dCjPZVdbcq(unchecked(-9369454 + 1231993302) ^ 1222627860);
+			string pathPrefix = GetEdition().Equals(StringDecryptor.LookupText.dCjPZVdbcq(-748422807 ^ -793513441 ^ 63970052)) ? StringDecryptor.LookupText.dCjPZVdbcq(unchecked(-1374080169 + -746228839) ^ -2120305026) : StringDecryptor.LookupText.dCjPZVdbcq(unchecked(-9369454 + 1231993302) ^ 1222627860);
 			// The three paths differ only in their fixed separators; each is built from prefix,
 			// base path, edition and version in the same order.
-			SetPrimaryPath(text + GetBasePath() + StringDecryptor.LookupText.dCjPZVdbcq(-1198199420 ^ -1394628178 ^ 340479606) + GetEdition() + StringDecryptor.LookupText.dCjPZVdbcq(166069649 ^ 166073651) + GetVersion() + StringDecryptor.LookupText.dCjPZVdbcq(-890808226 ^ -890812674));
-			SetSecondaryPath(text + GetBasePath() + StringDecryptor.LookupText.dCjPZVdbcq(2089886656 ^ 2089888156) + GetEdition() + StringDecryptor.LookupText.dCjPZVdbcq(unchecked(-1795428968 + -815352161) ^ 1684190357) + GetVersion() + StringDecryptor.LookupText.dCjPZVdbcq(245902791 ^ 245904169));
-			SetTertiaryPath(text + GetBasePath() + StringDecryptor.LookupText.dCjPZVdbcq(1379086670 >> 4 ^ 86194504) + GetEdition() + StringDecryptor.LookupText.dCjPZVdbcq(2002962696 ^ 2002966954) + GetVersion() + StringDecryptor.LookupText.dCjPZVdbcq(~-533997905 ^ 534001216));
+			SetPrimaryPath(pathPrefix + GetBasePath() + StringDecryptor.LookupText.dCjPZVdbcq(-1198199420 ^ -1394628178 ^ 340479606) + GetEdition() + StringDecryptor.LookupText.dCjPZVdbcq(166069649 ^ 166073651) + GetVersion() + StringDecryptor.LookupText.dCjPZVdbcq(-890808226 ^ -890812674));
+			SetSecondaryPath(pathPrefix + GetBasePath() + StringDecryptor.LookupText.dCjPZVdbcq(2089886656 ^ 2089888156) + GetEdition() + StringDecryptor.LookupText.dCjPZVdbcq(unchecked(-1795428968 + -815352161) ^ 1684190357) + GetVersion() + StringDecryptor.LookupText.dCjPZVdbcq(245902791 ^ 245904169));
+			SetTertiaryPath(pathPrefix + GetBasePath() + StringDecryptor.LookupText.dCjPZVdbcq(1379086670 >> 4 ^ 86194504) + GetEdition() + StringDecryptor.LookupText.dCjPZVdbcq(2002962696 ^ 2002966954) + GetVersion() + StringDecryptor.LookupText.dCjPZVdbcq(~-533997905 ^ 534001216));
 			name = StringDecryptor.LookupText.dCjPZVdbcq(-966828824 ^ -966835236);
 			registryKey2 = registryKey.OpenSubKey(name, writable: false);
-			string text2 = (string)registryKey2.GetValue(StringDecryptor.LookupText.dCjPZVdbcq(-1546160425 ^ 1351023336 ^ -212757689));
+			string debugFlagText = (string)registryKey2.GetValue(StringDecryptor.LookupText.dCjPZVdbcq(-1546160425 ^ 1351023336 ^ -212757689));
 			// Both a missing and an empty value fall back to the fixed default text.
-			if (string.IsNullOrEmpty(text2))
+			if (string.IsNullOrEmpty(debugFlagText))
 			{
-				text2 = StringDecryptor.LookupText.dCjPZVdbcq(209461609 ^ 209469177);
+				debugFlagText = StringDecryptor.LookupText.dCjPZVdbcq(209461609 ^ 209469177);
 			}
 			Settings.DebugLevel debuglevel = Settings.DebugLevel.off;
 			// int.Parse throws FormatException on non-numeric registry text, which aborts the
 			// load.
-			int num = int.Parse(text2);
+			int debugFlag = int.Parse(debugFlagText);
 			// 500 and above maps to all, 400 to 499 to debug, negatives to off, and 0 to 399 to
 			// info. For example, 450 gives debug and 0 gives info, never off.
-			debuglevel = ((num >= 500) ? Settings.DebugLevel.all : ((num >= 400) ? Settings.DebugLevel.debug : ((num < 0) ? Settings.DebugLevel.off : Settings.DebugLevel.info)));
+			debuglevel = ((debugFlag >= 500) ? Settings.DebugLevel.all : ((debugFlag >= 400) ? Settings.DebugLevel.debug : ((debugFlag < 0) ? Settings.DebugLevel.off : Settings.DebugLevel.info)));
 			Settings.Instance.debuglevel = debuglevel;
 		}
 
