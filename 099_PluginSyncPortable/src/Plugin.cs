@@ -1272,19 +1272,19 @@ namespace Plugin_SyncPortable
         /// </summary>
         private void FinalizeBackgoundWorkers()
         {
-            bool flag = true;
+            bool anyWorkerLeft = true;
 
-            while (flag)
+            while (anyWorkerLeft)
             {
                 // The flag is cleared at the start of each pass and set again for any slot that is
                 // still non-null, so the loop ends only on a pass that finds every slot already
                 // released.
-                flag = !flag;
+                anyWorkerLeft = !anyWorkerLeft;
                 for (int ix = 0; ix < maxThreads; ++ix)
                 {
                     if (threadArray[ix] != null)
                     {
-                        flag = true;
+                        anyWorkerLeft = true;
                         if (threadArray[ix].IsBusy)
                         {
                             if (!threadArray[ix].CancellationPending)
@@ -1301,7 +1301,7 @@ namespace Plugin_SyncPortable
                         }
                     }
                 }
-                if (flag)
+                if (anyWorkerLeft)
                     Thread.Sleep(50);
             }
         }
