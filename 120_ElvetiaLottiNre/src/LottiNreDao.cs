@@ -541,10 +541,10 @@ WHERE CF = @Cf AND CodRegione = @CodRegione AND CodRagLotto = @CodRagLotto AND I
                 using (DbCommand cmd = conn.CreateCommand())
                 {
                     cmd.CommandText = sql;
-                    var num = Convert.ToInt32(cmd.ExecuteScalar());
+                    var tableCount = Convert.ToInt32(cmd.ExecuteScalar());
                     // The dispositivo table is created and filled only together with lotto, so a
                     // database that has lotto but lacks dispositivo is not repaired here.
-                    if ( num == 0)
+                    if ( tableCount == 0)
                     {
                         nuovoDb = true;
                         
@@ -569,8 +569,8 @@ WHERE CF = @Cf AND CodRegione = @CodRegione AND CodRagLotto = @CodRagLotto AND I
                     // existed get it added without losing their batches.
                     sql = @"SELECT count(*) from sqlite_master where type= 'table' and tbl_name = 'lotto_cache'";
                     cmd.CommandText = sql;
-                    var num = Convert.ToInt32(cmd.ExecuteScalar());
-                    if (num == 0)
+                    var tableCount = Convert.ToInt32(cmd.ExecuteScalar());
+                    if (tableCount == 0)
                     {
                         cmd.CommandText = SQL_CREATE_LOTTO_CACHE;
                         cmd.ExecuteNonQuery();
