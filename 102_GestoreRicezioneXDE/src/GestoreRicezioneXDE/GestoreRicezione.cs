@@ -75,7 +75,7 @@ namespace GestoreRicezioneXDE
 
         private void Rebind()
         {
-            this.logger.Debug((object)AppLogMessage.START_RICEZIONE_FILE);
+            this.logger.Debug(AppLogMessage.START_RICEZIONE_FILE);
             // The current cursor is saved so it can be put back after the wait cursor, whatever
             // the dialog returns.
             Cursor cursor = this.Cursor;
@@ -102,7 +102,7 @@ namespace GestoreRicezioneXDE
                 }
             }
             this.Cursor = cursor;
-            this.logger.Debug((object)AppLogMessage.END_RICEZIONE_FILE);
+            this.logger.Debug(AppLogMessage.END_RICEZIONE_FILE);
         }
 
         /// <summary>
