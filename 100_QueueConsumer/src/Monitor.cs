@@ -163,8 +163,7 @@ namespace QueueConsumer
         /// <param name="message"></param>
         public string SendMessageAndWaitForResponse(string message)
         {
-            string toReturn = MsgDispacher(message);
-            return toReturn;
+            return MsgDispacher(message);
         }
 
         #endregion

@@ -694,8 +694,7 @@ namespace LACN
 
             // The report carries the doctor the caller gave (else Globals.User). The sending code
             // picks the ASL from CodiceAsl, so both are expected to describe the same doctor.
-            XmlDocument doc = xmlManager.CreateXml(Utente, DataDa, DataA, assistiti);
-            return doc;
+            return xmlManager.CreateXml(Utente, DataDa, DataA, assistiti);
         }
 
         /// <summary>

@@ -1688,8 +1688,7 @@ namespace Plugin_Invio_DORDENEX
         private string ComputeTreatmentEndDate(DateTime startDate, float duration)
         {
             DateTime endDate = startDate.AddDays(duration);
-            string formattedDate = endDate.ToString("yyyy-MM-ddTHH:mm:sszzz");
-            return formattedDate;
+            return endDate.ToString("yyyy-MM-ddTHH:mm:sszzz");
         }
         private string ComputeAgeRange(DateTime dateOfBirth)
         {

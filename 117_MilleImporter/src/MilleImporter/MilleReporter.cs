@@ -589,8 +589,7 @@ namespace MilleImporter
                 filterList.Add(string.Join(" OR ", mediciDestinatari.Select(m => "codice_fiscale_medico_destinatario = '" + m.CodiceFiscale?.Replace("'", "''") + "'").ToArray()));
             }
 
-            var whereFilterhere = filterList.Count > 0 ? "WHERE " + string.Join(" AND ", filterList.Where(f => !string.IsNullOrEmpty(f)).Select(f => "(" + f + ")")) : string.Empty;
-            return whereFilterhere;
+            return filterList.Count > 0 ? "WHERE " + string.Join(" AND ", filterList.Where(f => !string.IsNullOrEmpty(f)).Select(f => "(" + f + ")")) : string.Empty;
         }
 
         private static string GetSqlForReportDataTable(List<IUser> mediciDestinatari, List<ResourceType> resourceTypes, List<string> filterList)

@@ -93,8 +93,7 @@ namespace PelleRa
             MemoryStream stream = new MemoryStream(byteArray);
 
             XmlSerializer srcXml = new XmlSerializer(typeof(CardData));
-            CardData cd = (CardData)srcXml.Deserialize(stream);
-            return cd;
+            return (CardData)srcXml.Deserialize(stream);
         }
 
         private void frmEsitoFlussi_Load(object sender, EventArgs e)

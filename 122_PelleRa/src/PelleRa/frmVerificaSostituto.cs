@@ -102,8 +102,7 @@ namespace PelleRa {
       byte[] byteArray = Encoding.ASCII.GetBytes(input);
       MemoryStream stream = new MemoryStream(byteArray);
       XmlSerializer ser = new XmlSerializer(typeof(CardData));
-      CardData crd = (CardData)ser.Deserialize((Stream)stream);
-      return crd;
+      return (CardData)ser.Deserialize(stream);
     }
     #endregion Codice gestione Card
 
