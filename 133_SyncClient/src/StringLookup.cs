@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's string table that Sync.6.cs and SyncClient_Regexp_Filo.cs read
+// Stand-in for the obfuscator's string table that Sync.ConnectionAndPasswordChange.cs and SyncClient_Regexp_Filo.cs read
 // their texts from. The table is not in the repository: only the called signatures are here,
 // decoding nothing; every lookup returns string.Empty.
 namespace StringLookup

@@ -2,7 +2,7 @@ using MilleBridge.DBModel;
 
 namespace SyncClient
 {
-    // The predicates and selectors that Sync.5.cs and SyncClient_Regexp_Filo.cs hand to List.Find,
+    // The predicates and selectors that Sync.DelStoryAndSyncTokens.cs and SyncClient_Regexp_Filo.cs hand to List.Find,
     // FindAll, RemoveAll and Select: each keeps the value it compares with.
 
     /// <summary>Selects the patient by its code.</summary>
