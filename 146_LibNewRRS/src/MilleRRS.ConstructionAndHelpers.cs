@@ -1,8 +1,7 @@
-// Written for this build: the part of MilleRRS that the repository lacks (MilleRRS.8.cs is an
-// empty file): construction on an open PostgreSQL connection, the logger, the identity, the
-// command/log helpers the other MilleRRS files call, and the four RRS operations found nowhere
-// else (the rest of the class stands in MilleRRS.*.cs and, under the name ZenvevanRRS, in
-// ZenvevanRRS.cs/.2.cs).
+// Written for this build: the part of MilleRRS that the repository lacks: construction on an open
+// PostgreSQL connection, the logger, the identity, the command/log helpers the other MilleRRS
+// files call, and the four RRS operations found nowhere else (the rest of the class stands in
+// MilleRRS.*.cs and, under the name ZenvevanRRS, in ZenvevanRRS.cs and ZenvevanRRS.EmitPatients.cs).
 using System;
 using System.Globalization;
 using System.Linq;
