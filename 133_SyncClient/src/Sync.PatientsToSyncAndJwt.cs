@@ -32,7 +32,7 @@ namespace SyncClient
 			string resourceForNation = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SyncBuffer");
 			// Page size comes from the SyncBuffer resource and falls back to 200 when empty. A
 			// value that is not numeric makes int.Parse throw before any sync starts.
-			int num = (string.IsNullOrEmpty(resourceForNation) ? 200 : int.Parse(resourceForNation));
+			int pageSize = (string.IsNullOrEmpty(resourceForNation) ? 200 : int.Parse(resourceForNation));
 			// This is filled by PrescriptionDo through ref and read back as the next page cursor.
 			DateTime recordSyncEnd = default(DateTime);
 			string jsonConnectionParameters = BuildConnectionParameters(true, "", "", "", 0).ToString();
@@ -43,7 +43,7 @@ namespace SyncClient
 				{
 				case SyncSide.SERVER:
 				{
-					int num3 = 0;
+					int pageIndex = 0;
 					// Pages until the cursor comes back as 1900-01-01. Each batch's end time, from
 					// PrescriptionDo via recordSyncEnd, becomes the next request's TimeRilascio,
 					// so the same window is not fetched twice.
@@ -55,7 +55,7 @@ namespace SyncClient
 						syncMLPrescriptionRequestGet.OppositeTimeRilascio = timeStartSyncroPatientFilter;
 						syncMLPrescriptionRequestGet.JsonConnectionParameters = jsonConnectionParameters;
 						syncMLPrescriptionRequestGet.Header = _header;
-						syncMLPrescriptionRequestGet.Limit = num;
+						syncMLPrescriptionRequestGet.Limit = pageSize;
 						syncMLPrescriptionRequestGet.not_in_status = not_in_status;
 						ChangePwdLog.Debug("Sync.SyncPatient<<Request>> Ilmio.queue   with para.tempo_rilascio_start: " + timeStartSyncroFilter);
 						SyncMLResponse syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.GET, syncMLPrescriptionRequestGet, 60000);
@@ -64,7 +64,7 @@ namespace SyncClient
 						// end, so the run still counts as 200.
 						if (syncMLResponse.Status == 204)
 						{
-							if (num3 == 0)
+							if (pageIndex == 0)
 							{
 								ChangePwdLog.Debug("Sync.SyncPatient<<Request>> Nessuna prescrizione da ricevere dal cloud");
 								return syncMLResponse.Status;
@@ -77,15 +77,15 @@ namespace SyncClient
 						{
 							return syncMLResponse.Status;
 						}
-						string text = syncMLResponse.Data.UncompressedString();
-						List<app_queue> list2 = JsonConvert.DeserializeObject<List<app_queue>>(text);
+						string json = syncMLResponse.Data.UncompressedString();
+						List<app_queue> rows = JsonConvert.DeserializeObject<List<app_queue>>(json);
 						if (ChangePwdLog.IsDebugEnabled)
 						{
-							if (num3 == 0)
+							if (pageIndex == 0)
 							{
 								ChangePwdLog.Debug("Sync.SyncPatient<<Request>> UserId   :");
 							}
-							foreach (app_queue app_queue in list2)
+							foreach (app_queue app_queue in rows)
 							{
 								ChangePwdLog.Debug(app_queue.prescription_id + "  prescription_id(Hex) :" + app_queue.prescription_id.HexToString());
 							}
@@ -96,43 +96,43 @@ namespace SyncClient
 						timeStartSyncroFilter = recordSyncEnd;
 						// A batch shorter than the limit is the last one. With the default limit
 						// of 200, a page of 150 ends the loop and a page of 200 asks again.
-						if (list2.Count < num)
+						if (rows.Count < pageSize)
 						{
 							return 200;
 						}
-						num3++;
+						pageIndex++;
 					}
 					return 200;
 				}
 				case SyncSide.CLIENT:
 				{
-					int num3 = 0;
+					int pageIndex = 0;
 					SyncMLResponse syncMLResponse = new SyncMLResponse();
 					// Same cursor paging as the cloud side, but the local queue is read first
 					// (Browse) and each batch is then uploaded with Set.
 					while (timeStartSyncroFilter != new DateTime(1900, 1, 1))
 					{
 						ChangePwdLog.Debug("Sync.SyncPatient<<Request>> Molo.queue    with para.tempo_rilascio_start: " + timeStartSyncroFilter);
-						string text2 = syncEngine.PrescriptionDo(SyncMethod.GET, userid, timeStartSyncroFilter, timeStartSyncroPatientFilter, not_in_status, num, string.Empty, UpdateTimeLast, out recordSyncEnd);
+						string compressedBatch = syncEngine.PrescriptionDo(SyncMethod.GET, userid, timeStartSyncroFilter, timeStartSyncroPatientFilter, not_in_status, pageSize, string.Empty, UpdateTimeLast, out recordSyncEnd);
 						// An empty result from Browse returns 204 even after earlier pages were
 						// sent, unlike the cloud branch, which turns that case into 200.
-						if (string.IsNullOrEmpty(text2))
+						if (string.IsNullOrEmpty(compressedBatch))
 						{
-							if (num3 == 0)
+							if (pageIndex == 0)
 							{
 								ChangePwdLog.Debug("Sync.SyncPatient<<Send>> Nessun prescrizion da inviare al cloud");
 							}
 							return 204;
 						}
-						string text3 = text2.UncompressedString();
-						List<app_queue> list3 = JsonConvert.DeserializeObject<List<app_queue>>(text3);
+						string json = compressedBatch.UncompressedString();
+						List<app_queue> rows = JsonConvert.DeserializeObject<List<app_queue>>(json);
 						if (ChangePwdLog.IsDebugEnabled)
 						{
-							if (num3 == 0)
+							if (pageIndex == 0)
 							{
 								ChangePwdLog.Debug("Sync.SyncPatient<<Send>> UserId   :");
 							}
-							foreach (app_queue app_queue in list3)
+							foreach (app_queue app_queue in rows)
 							{
 								ChangePwdLog.Debug(app_queue.prescription_id + "  prescription_id(Hex) :" + app_queue.prescription_id.HexToString());
 							}
@@ -142,7 +142,7 @@ namespace SyncClient
 						timeStartSyncroFilter = recordSyncEnd;
 						SyncMLUserRequestPut syncMLUserRequestPut = new SyncMLUserRequestPut();
 						syncMLUserRequestPut.UserId = userid;
-						syncMLUserRequestPut.Data = text2;
+						syncMLUserRequestPut.Data = compressedBatch;
 						syncMLUserRequestPut.TimeStartSyncro = timeStart;
 						syncMLUserRequestPut.UpdateTimeLast = UpdateTimeLast;
 						syncMLUserRequestPut.JsonConnectionParameters = jsonConnectionParameters;
@@ -151,7 +151,7 @@ namespace SyncClient
 						// caller, and only when the loop ends on the 1900-01-01 cursor.
 						syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.PUT, syncMLUserRequestPut, 60000);
 						// A short batch returns 200 no matter what the Set call answered.
-						if (list3.Count < num)
+						if (rows.Count < pageSize)
 						{
 							return 200;
 						}
@@ -209,9 +209,9 @@ namespace SyncClient
 					syncMLUserRequestGet.Header = _header;
 					// With SARA credentials the route gets a SARA/ segment. The trailing /false
 					// asks for codes only; the detail methods send /true.
-					bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
-					string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/false";
-					SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserRequestGet, 60000);
+					bool isSara = _header.Credential.Type == SyncMLHCredType.SARA;
+					string url = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (isSara ? "SARA/" : "") + "/false";
+					SyncMLResponse syncMLResponse = PostWithCredential(url, _header.Credential, syncMLUserRequestGet, 60000);
 					// On any status other than 200 the cloud list stays empty and no error is
 					// raised.
 					if (syncMLResponse.Status == 200)
@@ -319,9 +319,9 @@ namespace SyncClient
 					syncMLUserRequestGet.FindOnlyChange = true;
 					syncMLUserRequestGet.JsonConnectionParameters = jsonConnectionParameters;
 					syncMLUserRequestGet.Header = _header;
-					bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
-					string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/true";
-					SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserRequestGet, 60000);
+					bool isSara = _header.Credential.Type == SyncMLHCredType.SARA;
+					string url = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (isSara ? "SARA/" : "") + "/true";
+					SyncMLResponse syncMLResponse = PostWithCredential(url, _header.Credential, syncMLUserRequestGet, 60000);
 					if (syncMLResponse.Status == 200)
 					{
 						list = JsonConvert.DeserializeObject<List<pazienti>>(syncMLResponse.Data);
@@ -359,9 +359,9 @@ namespace SyncClient
 				syncMLUserRequestGet.FindOnlyChange = true;
 				syncMLUserRequestGet.JsonConnectionParameters = jsonConnectionParameters;
 				syncMLUserRequestGet.Header = _header;
-				bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
-				string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (flag ? "SARA/" : "") + "/true";
-				SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserRequestGet, 60000);
+				bool isSara = _header.Credential.Type == SyncMLHCredType.SARA;
+				string url = _header.Target + "/Sync/Lib/V1/SyncUser/GetPatientListToSync/" + (isSara ? "SARA/" : "") + "/true";
+				SyncMLResponse syncMLResponse = PostWithCredential(url, _header.Credential, syncMLUserRequestGet, 60000);
 				if (syncMLResponse.Status == 200)
 				{
 					list = JsonConvert.DeserializeObject<List<pazienti>>(syncMLResponse.Data);
@@ -376,41 +376,41 @@ namespace SyncClient
 
 		public bool IsRunningFirstSendingOnAzure(string userid)
 		{
-			bool flag = false;
+			bool isRunning = false;
 			try
 			{
-				bool flag2 = _header.Credential.Type == SyncMLHCredType.SARA;
-				string text = _header.Target + "/Sync/Lib/V1/SyncUser/GetFirstSendingOnAzureStatus/" + (flag2 ? "SARA/" : "");
+				bool isSara = _header.Credential.Type == SyncMLHCredType.SARA;
+				string url = _header.Target + "/Sync/Lib/V1/SyncUser/GetFirstSendingOnAzureStatus/" + (isSara ? "SARA/" : "");
 				SyncMLUserSemaforoRequest syncMLUserSemaforoRequest = new SyncMLUserSemaforoRequest();
 				syncMLUserSemaforoRequest.UserName = userid;
 				syncMLUserSemaforoRequest.Header = _header;
-				SyncMLResponse syncMLResponse = PostWithCredential(text, _header.Credential, syncMLUserSemaforoRequest, 60000);
+				SyncMLResponse syncMLResponse = PostWithCredential(url, _header.Credential, syncMLUserSemaforoRequest, 60000);
 				// 101 means the first upload is still running and 200 means it is not. Any other
 				// status is read as not running.
 				if (syncMLResponse.Status == 101)
 				{
-					flag = true;
+					isRunning = true;
 				}
 				else if (syncMLResponse.Status == 200)
 				{
-					flag = false;
+					isRunning = false;
 				}
 			}
 			catch (Exception ex)
 			{
 				// Setting the flag here does nothing to the caller, because the exception is
 				// rethrown.
-				flag = true;
+				isRunning = true;
 				errorLog.Error(this, ex);
 				throw ex;
 			}
-			return flag;
+			return isRunning;
 		}
 
 		public string GetTokenJWT(string userRrrs, string sync_user_name, string sync_user_password)
 		{
-			int num;
-			return GetTokenJWT(userRrrs, sync_user_name, sync_user_password, out num);
+			int validityDays;
+			return GetTokenJWT(userRrrs, sync_user_name, sync_user_password, out validityDays);
 		}
 
 		public string GetTokenJWT(string userRrrs, string sync_user_name, string sync_user_password, out int validityDays)
@@ -426,13 +426,13 @@ namespace SyncClient
 					throw new Exception("no userRrrs");
 				}
 				string url = _header.Target + "/Sync/Lib/V1/SyncUser/ServerGetSaraToken/";
-				SyncMLPassword obj = new SyncMLPassword
+				SyncMLPassword passwordRequest = new SyncMLPassword
 				{
 					Header = _header,
 					JsonConnectionParameters = GetJsonConnectionParameters(true, userRrrs, "", "", "", "", 0).ToString()
 				};
-				obj.CurrentTime = DateTime.Now;
-				obj.Header = _header;
+				passwordRequest.CurrentTime = DateTime.Now;
+				passwordRequest.Header = _header;
 				// HTTP Basic header: base64 of UTF-8 "name:password". For example, "a:b" gives
 				// "Basic YTpi".
 				string postHeader = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(sync_user_name + ":" + sync_user_password), Base64FormattingOptions.None);
@@ -440,34 +440,34 @@ namespace SyncClient
 				{
 					TypeNameHandling = TypeNameHandling.All
 				};
-				string text = JsonConvert.SerializeObject(obj, settings);
+				string requestJson = JsonConvert.SerializeObject(passwordRequest, settings);
 				string resourceForNation = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("", "SyncTimeout");
 				// The timeout comes from the SyncTimeout resource, in milliseconds, and defaults
 				// to 10000.
-				int num = (string.IsNullOrEmpty(resourceForNation) ? 10000 : int.Parse(resourceForNation));
+				int timeoutMs = (string.IsNullOrEmpty(resourceForNation) ? 10000 : int.Parse(resourceForNation));
 				BReq bReq = new BReq();
 				// This stamp ties together the request, stack and response log entries of one
 				// call. "hh" is a 12-hour clock, so morning and evening stamps can repeat.
-				string text2 = DateTime.Now.ToString("yyyyMMddhhmmssfff");
+				string callStamp = DateTime.Now.ToString("yyyyMMddhhmmssfff");
 
                 //Log prima della chiamata
-                SyncUtils.logCall(url.Replace(_header.Target, ""), Environment.StackTrace, text2, false, false);
+                SyncUtils.logCall(url.Replace(_header.Target, ""), Environment.StackTrace, callStamp, false, false);
                 SyncMLHCred logCred = _header.Credential;
                 _header.Credential = null;
-                SyncUtils.logCall(url.Replace(_header.Target, ""), JsonConvert.SerializeObject(obj, settings), text2, true, false);
+                SyncUtils.logCall(url.Replace(_header.Target, ""), JsonConvert.SerializeObject(passwordRequest, settings), callStamp, true, false);
                 _header.Credential = logCred;
 
-                string str = string.Empty;
+                string response = string.Empty;
                 try
                 {
-                    str = bReq.HttpPost(url, text, UserAgent, postHeader, null, num, mproxy);
+                    response = bReq.HttpPost(url, requestJson, UserAgent, postHeader, null, timeoutMs, mproxy);
 
                     //Log della risposta
-                    SyncUtils.logCall(url.Replace(_header.Target, ""), str, text2, true, false);
+                    SyncUtils.logCall(url.Replace(_header.Target, ""), response, callStamp, true, false);
                 }
                 catch (Exception ex)
                 {
-                    SyncUtils.logCall(url.Replace(_header.Target, ""), ex.Message, text2, true, false);
+                    SyncUtils.logCall(url.Replace(_header.Target, ""), ex.Message, callStamp, true, false);
                     // Only a timeout, found by matching text in the message, clears the saved
                     // credentials. The part before the first ':' of the credential data is the key
                     // for SetCredenzialiRRSNet.
@@ -492,10 +492,10 @@ namespace SyncClient
                     throw ex;
                 }
 
-                JObject jObject = JObject.Parse(str);
-				string result2 = (string)jObject["UsernameSaraSync"];
-				string str2 = (string)jObject["TokenJWT"];
-				string str3 = (string)jObject["ErrCod"];
+                JObject jObject = JObject.Parse(response);
+				string saraUserName = (string)jObject["UsernameSaraSync"];
+				string tokenJwt = (string)jObject["TokenJWT"];
+				string errCod = (string)jObject["ErrCod"];
 				if (jObject["ValidityPeriod"] == null)
 				{
 					// -1 means the server sent no ValidityPeriod.
@@ -507,12 +507,12 @@ namespace SyncClient
 				}
 				// A token or an error code in the reply is treated as a failure and turned into an
 				// error message. Only the UsernameSaraSync value is returned.
-				if (!string.IsNullOrEmpty(str2) || !string.IsNullOrEmpty(str3))
+				if (!string.IsNullOrEmpty(tokenJwt) || !string.IsNullOrEmpty(errCod))
 				{
-					string exceptionDescription = ErrorMessageFromCode(str2, str3);
+					string exceptionDescription = ErrorMessageFromCode(tokenJwt, errCod);
 					throw new Exception(exceptionDescription);
 				}
-				result = result2;
+				result = saraUserName;
 			}
 			catch (Exception ex)
 			{
@@ -526,8 +526,8 @@ namespace SyncClient
 		{
 			try
 			{
-				bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
-				string url = _header.Target + "/Sync/Lib/V1/SyncUser/PutFirstSendingOnAzureStatus/" + (flag ? "SARA/" : "");
+				bool isSara = _header.Credential.Type == SyncMLHCredType.SARA;
+				string url = _header.Target + "/Sync/Lib/V1/SyncUser/PutFirstSendingOnAzureStatus/" + (isSara ? "SARA/" : "");
 				PostWithCredential(url, _header.Credential, new SyncMLUserSemaforoRequest
 				{
 					UserName = usernamerrs,
@@ -549,9 +549,9 @@ namespace SyncClient
 			SyncEngine syncEngine = new SyncEngine(ConnectionParams);
 			if (syncSide == SyncSide.SERVER)
 			{
-				bool flag = _header.Credential.Type == SyncMLHCredType.SARA;
+				bool isSara = _header.Credential.Type == SyncMLHCredType.SARA;
 				// Unlike the other routes, there is no '/' before the optional SARA/ segment.
-				string url = _header.Target + "/Sync/Lib/V1/SyncUser/GetValueUser" + (flag ? "SARA/" : "");
+				string url = _header.Target + "/Sync/Lib/V1/SyncUser/GetValueUser" + (isSara ? "SARA/" : "");
 				SyncMLResponse syncMLResponse = PostWithCredential(url, _header.Credential, userid, 60000);
 				if (syncMLResponse.Status == 200)
 				{
