@@ -392,17 +392,17 @@ namespace X1V1Gateway
 
     public static bool IsProvideAndRegisterService(string parametroChiamataAsl)
     {
-      bool flag;
+      bool isProvideAndRegister;
       try
       {
         // A null parameter throws here; "2.2" counts as provide-and-register in this list.
-        flag = parametroChiamataAsl.Equals("2.2") || parametroChiamataAsl.Equals("2.2.1.1") || (parametroChiamataAsl.Equals("2.2.1.2") || parametroChiamataAsl.Equals("2.2.2.1")) || (parametroChiamataAsl.Equals("2.2.2.2") || parametroChiamataAsl.Equals("2.2.2.3"));
+        isProvideAndRegister = parametroChiamataAsl.Equals("2.2") || parametroChiamataAsl.Equals("2.2.1.1") || (parametroChiamataAsl.Equals("2.2.1.2") || parametroChiamataAsl.Equals("2.2.2.1")) || (parametroChiamataAsl.Equals("2.2.2.2") || parametroChiamataAsl.Equals("2.2.2.3"));
       }
       catch (Exception ex)
       {
         throw ex;
       }
-      return flag;
+      return isProvideAndRegister;
     }
 
     private static string BuildFacadeMimeMessage(string i)
@@ -504,7 +504,7 @@ namespace X1V1Gateway
       string regionCode,
       string parametroChiamataAsl)
     {
-      int num;
+      int timeout;
       try
       {
         string regKey = "Ws_Timeout_" + X1V1GatewayUtils.GetRegkeySuffixByParametroChiamataAsl(parametroChiamataAsl);
@@ -513,33 +513,33 @@ namespace X1V1Gateway
         // the defaults below.
         if (timeoutFromPropertiesManager > 0)
         {
-          num = timeoutFromPropertiesManager;
-          X1V1GatewayUtils.logger.Info("GetTimeoutByParametroChiamataAsl Chiave letta '" + regKey + "' valore '" + num.ToString() + "'");
+          timeout = timeoutFromPropertiesManager;
+          X1V1GatewayUtils.logger.Info("GetTimeoutByParametroChiamataAsl Chiave letta '" + regKey + "' valore '" + timeout.ToString() + "'");
         }
         else if (parametroChiamataAsl.Equals("2.2"))
-          num = 10000;
+          timeout = 10000;
         else if (parametroChiamataAsl.Equals("CHECK-SCP-CF"))
-          num = 10000;
+          timeout = 10000;
         else if (X1V1GatewayUtils.IsProvideAndRegisterService(parametroChiamataAsl))
         {
           regKey = "Ws_Timeout_ProvideAndRegister";
           int propertyManager = X1V1GatewayUtils.GetTimeoutFromPropertiesManager(regKey, projectId, regionCode);
           // A second, shared key covers every provide-and-register code without its own key. Only
           // a value above zero overrides the 20000 default.
-          num = propertyManager <= 0 ? 20000 : propertyManager;
+          timeout = propertyManager <= 0 ? 20000 : propertyManager;
         }
         else if (parametroChiamataAsl.Equals("2.2.1.1"))
-          num = 20000;
+          timeout = 20000;
         else if (parametroChiamataAsl.Equals("2.2.1.2"))
-          num = 20000;
+          timeout = 20000;
         else
-          num = 20000;
+          timeout = 20000;
       }
       catch (Exception ex)
       {
         throw ex;
       }
-      return num;
+      return timeout;
     }
 
     public static SoapVersion GetSoapVersionByParametroChiamataAsl(
@@ -671,43 +671,43 @@ namespace X1V1Gateway
       string regionCode,
       string parametroChiamataAsl)
     {
-      string str1;
+      string soapAction;
       try
       {
         string regKey = "Ws_SOAPAction_" + X1V1GatewayUtils.GetRegkeySuffixByParametroChiamataAsl(parametroChiamataAsl);
         string x1V1Resource = (string) X1V1GatewayUtils.GetX1V1Resource("WsImpl", regKey, projectId, regionCode);
         if (!string.IsNullOrEmpty(x1V1Resource))
         {
-          str1 = x1V1Resource;
-          X1V1GatewayUtils.logger.Info("GetSoapActionByParametroChiamataAsl Chiave letta '" + regKey + "' valore '" + str1 + "'");
+          soapAction = x1V1Resource;
+          X1V1GatewayUtils.logger.Info("GetSoapActionByParametroChiamataAsl Chiave letta '" + regKey + "' valore '" + soapAction + "'");
         }
         else if (parametroChiamataAsl.Equals("2.16.840.1.113883.2.9.2.80.3.2.1.4") || parametroChiamataAsl.Equals("2.16.840.1.113883.2.9.2.80.4.5.1.1"))
         {
-          str1 = "http://attributequery.example/IntegrazioneERP/AttributeQueryService/AttributeQuery";
+          soapAction = "http://attributequery.example/IntegrazioneERP/AttributeQueryService/AttributeQuery";
         }
         else if (X1V1GatewayUtils.IsProvideAndRegisterService(parametroChiamataAsl))
         {
           regKey = "Ws_SOAPAction_ProvideAndRegister";
           x1V1Resource = (string) X1V1GatewayUtils.GetX1V1Resource("WsImpl", regKey, projectId, regionCode);
           if (!string.IsNullOrEmpty(x1V1Resource))
-            str1 = x1V1Resource;
+            soapAction = x1V1Resource;
           else
-            str1 = "urn:oasis:names:tc:ebxml-regrep:xdsb:2007:ProvideAndRegisterDocumentSet-b";
+            soapAction = "urn:oasis:names:tc:ebxml-regrep:xdsb:2007:ProvideAndRegisterDocumentSet-b";
         }
         else if (parametroChiamataAsl.Equals("2.2.7.1") || parametroChiamataAsl.Equals("2.2.7.2"))
-          str1 = string.Empty;
+          soapAction = string.Empty;
         else if (parametroChiamataAsl.Equals("2.2.6.1"))
-          str1 = string.Empty;
+          soapAction = string.Empty;
         else if (parametroChiamataAsl.Equals("2.2.6.2"))
-          str1 = string.Empty;
+          soapAction = string.Empty;
         else
-          str1 = string.Empty;
+          soapAction = string.Empty;
       }
       catch (Exception ex)
       {
         throw ex;
       }
-      return str1;
+      return soapAction;
     }
 
     public static string WRAP_X1V1SoapRequest(
@@ -756,7 +756,7 @@ namespace X1V1Gateway
       string regionCode,
       string documento)
     {
-      string str1 = string.Empty;
+      string subscriptionId = string.Empty;
       x1v1DsubManager.WebServiceEndpoint.Url = X1V1GatewayUtils.GetEndpointByParametroChiamataAsl(projectId, regionCode, "2.2.12");
       x1v1DsubManager.WebServiceEndpoint.Version = X1V1GatewayUtils.GetSoapVersionByParametroChiamataAsl(projectId, regionCode, "2.2.12");
       x1v1DsubManager.WebServiceEndpoint.SendTimeout = X1V1GatewayUtils.GetTimeoutByParametroChiamataAsl(projectId, regionCode, "2.2.12");
@@ -766,7 +766,7 @@ namespace X1V1Gateway
       nsMgr.AddNamespace("document", "urn:ihe:iti:xds-b:2007");
       nsMgr.AddNamespace("rim", "urn:oasis:names:tc:ebxml-regrep:xsd:rim:3.0");
       // The same value serves as the subscription user id and as the $patientId filter.
-      string str2 = xmlDocument.SelectSingleNode("document:ProvideAndRegisterDocumentSetRequest/document:SubmitObjectsRequest/rim:RegistryObjectList/rim:ExtrinsicObject/rim:Classification[@classificationScheme='urn:uuid:41a5887f-8865-4c09-adf7-e362475b143a']/rim:Slot[@name='urn:uuid:2ebdc0b9-b4b9-4512-9498-8f9d1702e26c']/@value", nsMgr).InnerText.Trim();
+      string patientId = xmlDocument.SelectSingleNode("document:ProvideAndRegisterDocumentSetRequest/document:SubmitObjectsRequest/rim:RegistryObjectList/rim:ExtrinsicObject/rim:Classification[@classificationScheme='urn:uuid:41a5887f-8865-4c09-adf7-e362475b143a']/rim:Slot[@name='urn:uuid:2ebdc0b9-b4b9-4512-9498-8f9d1702e26c']/@value", nsMgr).InnerText.Trim();
       string Role = "1.2.840.114350.1.13.111.2.7.1";
       // Only this region uses a different role value.
       if (regionCode == X1V1.X1V1Gateway.RegionCodeCalabria)
@@ -775,17 +775,17 @@ namespace X1V1Gateway
       try
       {
         X1V1SubscriptionPolicy subscriptionPolicy = new X1V1SubscriptionPolicy();
-        subscriptionPolicy.UserId = str2;
+        subscriptionPolicy.UserId = patientId;
         subscriptionPolicy.Role = Role;
         subscriptionPolicy.SourceId = sourceId;
         string Consumer = "";
         DSUBTopicExpression topicExpression = DSUBTopicExpression.SDREventStream;
-        string str3 = "";
+        string queryId = "";
         XDSbStoredQueryFilter queryFilter = new XDSbStoredQueryFilter();
-        queryFilter.CustomFilters.Add("$patientId", str2);
-        str1 = x1v1DsubManager.SubscribeRequest(Consumer, topicExpression, queryFilter, str3, subscriptionPolicy, null);
+        queryFilter.CustomFilters.Add("$patientId", patientId);
+        subscriptionId = x1v1DsubManager.SubscribeRequest(Consumer, topicExpression, queryFilter, queryId, subscriptionPolicy, null);
         x1v1DsubManager.WebServiceEndpoint.Url = X1V1GatewayUtils.GetEndpointByParametroChiamataAsl(projectId, regionCode, "2.2.12." + "2");
-        x1v1DsubManager.CreatePullPoint(str1);
+        x1v1DsubManager.CreatePullPoint(subscriptionId);
       }
       catch (Exception ex)
       {
@@ -793,7 +793,7 @@ namespace X1V1Gateway
         X1V1GatewayUtils.logger.Error(ex.Message);
         throw ex;
       }
-      return str1;
+      return subscriptionId;
     }
 
     public static System.Collections.Generic.List<XDSbDocument> WRAP_DSUB_GetMessages(
@@ -1090,8 +1090,8 @@ namespace X1V1Gateway
       }
       // Ensures one leading and one trailing slash: "abc" becomes "/abc/", and "/abc/" stays as it
       // is.
-      string str1 = (regKey.StartsWith("/") ? "" : "/") + regKey;
-      return str1 + (str1.EndsWith("/") ? "" : "/");
+      string endpointDetail = (regKey.StartsWith("/") ? "" : "/") + regKey;
+      return endpointDetail + (endpointDetail.EndsWith("/") ? "" : "/");
     }
 
     public static string GetEndpointBaseFromFileForSecurity()
