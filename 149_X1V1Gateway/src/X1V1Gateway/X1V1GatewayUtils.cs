@@ -1072,8 +1072,7 @@ namespace X1V1Gateway
       if (string.IsNullOrEmpty(str))
         str = "X1V1GatewaySecurityService.asmx";
       // Only a leading slash is ensured here; no trailing slash is added.
-      string str1 = (str.StartsWith("/") ? "" : "/") + str;
-      return str1;
+      return (str.StartsWith("/") ? "" : "/") + str;
     }
 
     public static string GetEndpointDetailForWebServices(string projectId, string regionCode)
