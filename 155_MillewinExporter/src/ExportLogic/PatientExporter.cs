@@ -99,7 +99,7 @@ namespace ExportLogic
         internal void ExportPatientFiles(PazienteMW patient, string folder)
         {
             string exportFolder = Path.Combine(folder, StringLookup.IQ3HpMXntM(~-1786466317 ^ 1786469652));
-            bool flag = false;
+            bool anyFileWritten = false;
 
             // An attachment is exported only when it has a file name and that file is found in one
             // of the image directories. A failure on one attachment is logged and the loop
@@ -110,7 +110,7 @@ namespace ExportLogic
                     Directory.CreateDirectory(exportFolder);
 
                 string path = RegistryUtility.GetMainImagePathFromRegistry();
-                List<string> path2 = RegistryUtility.ImageAdditionalPaths();
+                List<string> additionalPaths = RegistryUtility.ImageAdditionalPaths();
 
                 foreach (Allegato current in patient.Allegati)
                 {
@@ -120,14 +120,14 @@ namespace ExportLogic
                         {
                             // The directory is found again on every export and overwrites whatever
                             // NomeDirectory held before.
-                            current.NomeDirectory = this.FindImageDirectory(current.NomeFile, path, path2);
+                            current.NomeDirectory = this.FindImageDirectory(current.NomeFile, path, additionalPaths);
 
                             if (!string.IsNullOrWhiteSpace(current.NomeDirectory))
                                 current.FullPathName = Path.Combine(current.NomeDirectory, current.NomeFile);
 
                             if (!string.IsNullOrWhiteSpace(current.FullPathName))
                             {
-                                flag = true;
+                                anyFileWritten = true;
 
                                 string destinationName = current.NomeFile;
                                 string destinationPath = Path.Combine(exportFolder, destinationName);
@@ -198,46 +198,46 @@ namespace ExportLogic
                     if (!string.IsNullOrWhiteSpace(certificateText))
                     {
                         string fileName = StringLookup.IQ3HpMXntM(-2087445553 ^ -2087446891);
-                        byte[] array = null;
+                        byte[] certificateBytes = null;
 
                         // These two recognised text forms are written unchanged as UTF-8. Any
                         // other text is treated as Base64 and decoded.
                         if (certificateText.StartsWith(StringLookup.IQ3HpMXntM(117981249 ^ 117984549)))
                         {
-                            array = System.Text.Encoding.UTF8.GetBytes(certificateText);
+                            certificateBytes = System.Text.Encoding.UTF8.GetBytes(certificateText);
                             fileName = StringLookup.IQ3HpMXntM(-1304489618 ^ -1304486860);
                         }
                         else if (certificateText.StartsWith(StringLookup.IQ3HpMXntM(-2119592416 ^ -2119591088)))
                         {
-                            array = System.Text.Encoding.UTF8.GetBytes(certificateText);
+                            certificateBytes = System.Text.Encoding.UTF8.GetBytes(certificateText);
                             fileName = StringLookup.IQ3HpMXntM(-1551310780 ^ -1551307462);
                         }
                         else
                         {
-                            byte[] array2 = this.DecodeCertificateText(certificateText);
+                            byte[] decodedBytes = this.DecodeCertificateText(certificateText);
 
-                            if (array2 != null)
+                            if (decodedBytes != null)
                             {
-                                KeyValuePair<byte[], string>? keyValuePair = this.DetectContent(array2);
+                                KeyValuePair<byte[], string>? keyValuePair = this.DetectContent(decodedBytes);
 
                                 // Unrecognised content gives a null array, so nothing is written
                                 // for this certificate.
                                 if (keyValuePair != null)
                                 {
-                                    array = keyValuePair.Value.Key;
+                                    certificateBytes = keyValuePair.Value.Key;
                                     fileName = keyValuePair.Value.Value;
                                 }
                                 else
                                 {
-                                    array = null;
+                                    certificateBytes = null;
                                     fileName = null;
                                 }
                             }
                         }
 
-                        if (array != null)
+                        if (certificateBytes != null)
                         {
-                            flag = true;
+                            anyFileWritten = true;
 
                             string id = current2.Id;
                             // The certificate id becomes part of a file name, so characters
@@ -258,7 +258,7 @@ namespace ExportLogic
                             // actually written, including any prefix added to avoid a name clash.
                             idsPath.Add(current2.Id, id);
 
-                            File.WriteAllBytes(certificatePath, array);
+                            File.WriteAllBytes(certificatePath, certificateBytes);
                         }
                     }
                 }
@@ -278,7 +278,7 @@ namespace ExportLogic
 
             // The folder is zipped only when at least one attachment or certificate was written in
             // this run.
-            if (flag)
+            if (anyFileWritten)
             {
                 try
                 {
@@ -311,11 +311,11 @@ namespace ExportLogic
 
         private byte[] DecodeCertificateText(string text)
         {
-            byte[] array;
+            byte[] decodedBytes;
 
             try
             {
-                array = Convert.FromBase64String(text);
+                decodedBytes = Convert.FromBase64String(text);
             }
             catch (FormatException ex)
             {
@@ -323,20 +323,20 @@ namespace ExportLogic
                 return null;
             }
 
-            if (array == null)
+            if (decodedBytes == null)
                 return null;
 
-            if (array.Length < 4)
+            if (decodedBytes.Length < 4)
                 return null;
 
             // Drops the first four decoded bytes before LZO decoding; only the rest is re-encoded
             // as Base64. For example, 10 decoded bytes leave 6 for DecryptLzoString. Input shorter
             // than four bytes returns null, so the certificate is skipped.
-            byte[] array2 = new byte[array.Length - 4];
-            Array.Copy(array, 4, array2, 0, array.Length - 4);
+            byte[] payload = new byte[decodedBytes.Length - 4];
+            Array.Copy(decodedBytes, 4, payload, 0, decodedBytes.Length - 4);
 
-            string @string = Convert.ToBase64String(array2);
-            return this.lzoWrapper.DecryptLzoString(@string, true);
+            string payloadBase64 = Convert.ToBase64String(payload);
+            return this.lzoWrapper.DecryptLzoString(payloadBase64, true);
         }
 
         private bool IsPdf(byte[] data)
@@ -344,7 +344,7 @@ namespace ExportLogic
             if (data == null || data.Length < 4)
                 return false;
 
-            byte[] array = new byte[]
+            byte[] signature = new byte[]
             {
                 37,
                 80,
@@ -352,7 +352,7 @@ namespace ExportLogic
                 70
             };
 
-            if (data[0] == array[0] && data[1] == array[1] && data[2] == array[2] && data[3] == array[3])
+            if (data[0] == signature[0] && data[1] == signature[1] && data[2] == signature[2] && data[3] == signature[3])
                 return true;
 
             return false;
@@ -363,7 +363,7 @@ namespace ExportLogic
             if (data == null || data.Length < 5)
                 return false;
 
-            byte[] array = new byte[]
+            byte[] signature = new byte[]
             {
                 123,
                 92,
@@ -372,7 +372,7 @@ namespace ExportLogic
                 102
             };
 
-            if (data[0] == array[0] && data[1] == array[1] && data[2] == array[2] && data[3] == array[3] && data[4] == array[4])
+            if (data[0] == signature[0] && data[1] == signature[1] && data[2] == signature[2] && data[3] == signature[3] && data[4] == signature[4])
                 return true;
 
             return false;
@@ -383,7 +383,7 @@ namespace ExportLogic
             if (data == null || data.Length < 4)
                 return false;
 
-            byte[] array = new byte[]
+            byte[] signature = new byte[]
             {
                 77,
                 73,
@@ -391,7 +391,7 @@ namespace ExportLogic
                 69
             };
 
-            if (data[0] == array[0] && data[1] == array[1] && data[2] == array[2] && data[3] == array[3])
+            if (data[0] == signature[0] && data[1] == signature[1] && data[2] == signature[2] && data[3] == signature[3])
                 return true;
 
             return false;
@@ -402,7 +402,7 @@ namespace ExportLogic
             if (data == null || data.Length < 4)
                 return false;
 
-            byte[] array = new byte[]
+            byte[] signature = new byte[]
             {
                 60,
                 63,
@@ -411,7 +411,7 @@ namespace ExportLogic
                 108
             };
 
-            if (data[0] == array[0] && data[1] == array[1] && data[2] == array[2] && data[3] == array[3])
+            if (data[0] == signature[0] && data[1] == signature[1] && data[2] == signature[2] && data[3] == signature[3])
                 return true;
 
             return false;
@@ -468,15 +468,15 @@ namespace ExportLogic
                     {
                         // A non-text part is decoded through its transfer encoding and appended as
                         // 1252 text.
-                        byte[] array = null;
+                        byte[] partBytes = null;
 
                         using (MemoryStream memoryStream = new MemoryStream())
                         {
                             mimePart.Content.DecodeTo(memoryStream);
-                            array = memoryStream.ToArray();
+                            partBytes = memoryStream.ToArray();
                         }
 
-                        text += encoding.GetString(array);
+                        text += encoding.GetString(partBytes);
                     }
                     else if (mimePart.ContentType != null)
                     {
