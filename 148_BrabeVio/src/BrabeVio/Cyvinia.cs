@@ -214,10 +214,10 @@ namespace BrabeVio
         // null dataAccoglienza or protocolloSac on the left side throws.
         list.Sort((Comparison<ElencoEsitoRicetteRecord>) ((p1, p2) =>
         {
-          int num = p1.dataAccoglienza.CompareTo(p2.dataAccoglienza);
-          if (num == 0)
-            num = p1.protocolloSac.CompareTo(p2.protocolloSac);
-          return -num;
+          int comparison = p1.dataAccoglienza.CompareTo(p2.dataAccoglienza);
+          if (comparison == 0)
+            comparison = p1.protocolloSac.CompareTo(p2.protocolloSac);
+          return -comparison;
         }));
         XmlDocument xmlDocument = new XmlDocument();
         XmlNode node1 = (XmlNode) xmlDocument.CreateElement("elenco_rec");
@@ -303,10 +303,10 @@ namespace BrabeVio
       ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback) ((sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None);
       ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
       ElencoSinteticoService service = new ElencoSinteticoService();
-      string str1 = CyviniaUtility.UrlFromRegistry("url_regione_elenco_sintetico");
-      if (string.IsNullOrEmpty(str1))
-        str1 = "https://servizi-on-line.sistemacyvinia.it/app3WebServiceTest/services/Elenco_sinetico_servizio_rest_service?wsdl";
-      service.Url = str1;
+      string url = CyviniaUtility.UrlFromRegistry("url_regione_elenco_sintetico");
+      if (string.IsNullOrEmpty(url))
+        url = "https://servizi-on-line.sistemacyvinia.it/app3WebServiceTest/services/Elenco_sinetico_servizio_rest_service?wsdl";
+      service.Url = url;
       X509Certificate2 sslCertificateName = DAO.Millewin.CyviniaUtility.GetSSLCertificateName();
       if (sslCertificateName != null)
         service.ClientCertificates.Add((X509Certificate) sslCertificateName);
@@ -353,10 +353,10 @@ namespace BrabeVio
         // negated string comparison as the analytic list.
         list.Sort((Comparison<ElencoStatoInviiRecord>) ((p1, p2) =>
         {
-          int num = p1.dataInvio.CompareTo(p2.dataInvio);
-          if (num == 0)
-            num = p1.protocolloSac.CompareTo(p2.protocolloSac);
-          return -num;
+          int comparison = p1.dataInvio.CompareTo(p2.dataInvio);
+          if (comparison == 0)
+            comparison = p1.protocolloSac.CompareTo(p2.protocolloSac);
+          return -comparison;
         }));
         XmlDocument xmlDocument = new XmlDocument();
         XmlNode node1 = (XmlNode) xmlDocument.CreateElement("elenco_rec");
@@ -434,7 +434,7 @@ namespace BrabeVio
         // The Authorization header is built by hand so every request carries Basic credentials.
         // For example, user "user" and password "pw" give "Basic dXNlcjpwdw==". The credentials
         // are UTF-8 encoded with no line breaks.
-        string str1 = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
+        string authorization = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
         EndpointAddress to = new EndpointAddress(address);
         ListaAssistitiEsentiSoapClient assistitiEsentiSoapClient = new ListaAssistitiEsentiSoapClient((Binding) customBinding, to);
         assistitiEsentiSoapClient.ClientCredentials.UserName.UserName = username;
@@ -449,7 +449,7 @@ namespace BrabeVio
         using (new OperationContextScope((IContextChannel) assistitiEsentiSoapClient.InnerChannel))
         {
           HttpRequestMessageProperty requestMessageProperty = new HttpRequestMessageProperty();
-          ((NameValueCollection) requestMessageProperty.Headers)["Authorization"] = str1;
+          ((NameValueCollection) requestMessageProperty.Headers)["Authorization"] = authorization;
           // Replacing the HttpRequestMessageProperty makes the hand-built Authorization header the
           // one sent with the request.
           OperationContext.Current.OutgoingMessageProperties[HttpRequestMessageProperty.Name] = (object) requestMessageProperty;
@@ -652,7 +652,7 @@ namespace BrabeVio
           }
         });
         customBinding.Elements.Find<SecurityBindingElement>().IncludeTimestamp = false;
-        string str1 = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
+        string authorization = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
         EndpointAddress to = new EndpointAddress(address);
         RicercaEsenzioniPatoSoapClient esenzioniPatoSoapClient = new RicercaEsenzioniPatoSoapClient((Binding) customBinding, to);
         esenzioniPatoSoapClient.ClientCredentials.UserName.UserName = username;
@@ -663,7 +663,7 @@ namespace BrabeVio
         using (new OperationContextScope((IContextChannel) esenzioniPatoSoapClient.InnerChannel))
         {
           HttpRequestMessageProperty requestMessageProperty = new HttpRequestMessageProperty();
-          ((NameValueCollection) requestMessageProperty.Headers)["Authorization"] = str1;
+          ((NameValueCollection) requestMessageProperty.Headers)["Authorization"] = authorization;
           OperationContext.Current.OutgoingMessageProperties[HttpRequestMessageProperty.Name] = (object) requestMessageProperty;
           BrabeVio.EsenzioniPatologiaServiceReference.Request parameters = new BrabeVio.EsenzioniPatologiaServiceReference.Request();
           parameters.CF = cfPaziente;
@@ -719,7 +719,7 @@ namespace BrabeVio
           }
         });
         customBinding.Elements.Find<SecurityBindingElement>().IncludeTimestamp = false;
-        string str1 = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
+        string authorization = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
         EndpointAddress to = new EndpointAddress(address);
         RicercaEsenzioniRedSoapClient esenzioniRedSoapClient = new RicercaEsenzioniRedSoapClient((Binding) customBinding, to);
         esenzioniRedSoapClient.ClientCredentials.UserName.UserName = username;
@@ -730,7 +730,7 @@ namespace BrabeVio
         using (new OperationContextScope((IContextChannel) esenzioniRedSoapClient.InnerChannel))
         {
           HttpRequestMessageProperty requestMessageProperty = new HttpRequestMessageProperty();
-          ((NameValueCollection) requestMessageProperty.Headers)["Authorization"] = str1;
+          ((NameValueCollection) requestMessageProperty.Headers)["Authorization"] = authorization;
           OperationContext.Current.OutgoingMessageProperties[HttpRequestMessageProperty.Name] = (object) requestMessageProperty;
           BrabeVio.EsenzioniRedditoServiceReference.Request parameters = new BrabeVio.EsenzioniRedditoServiceReference.Request();
           parameters.CF = cfPaziente;
