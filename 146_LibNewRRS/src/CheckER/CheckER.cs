@@ -492,7 +492,7 @@ public class CheckER
     /// </summary>
     public static bool CompareSchemas(DatabaseSchema extractedSchema, DatabaseSchema designedSchema, RRS? conn, bool checkDesigned = false)
     {
-        bool flag = true;
+        bool schemasMatch = true;
 
         try
         {
@@ -503,7 +503,7 @@ public class CheckER
                 // A missing table skips all further checks for that table.
                 if (!extractedSchema.Tables.ContainsKey(designedTable.Value.TableName))
                 {
-                    flag = false;
+                    schemasMatch = false;
                     Logging(conn, $"Table {designedTable.Value.TableName} is missing in the local database.");
                     continue;
                 }
@@ -515,12 +515,12 @@ public class CheckER
                     var extractedColumn = extractedTable.Columns.Find(c => c.ColumnName == designedColumn.ColumnName);
                     if (extractedColumn == null)
                     {
-                        flag = false;
+                        schemasMatch = false;
                         Logging(conn, $"Column {designedColumn.ColumnName} in table {designedTable.Value.TableName} is missing in the local database.");
                     }
                     else if (extractedColumn.DataType != designedColumn.DataType)
                     {
-                        flag = false;
+                        schemasMatch = false;
                         Logging(conn, $"Column {designedColumn.ColumnName} in table {designedTable.Value.TableName} has different data type. Expected: {designedColumn.DataType}, Found: {extractedColumn.DataType}");
                     }
                 }
@@ -533,7 +533,7 @@ public class CheckER
                         var designedColumn = designedTable.Value.Columns.Find(c => c.ColumnName == extractedColumn.ColumnName);
                         if (designedColumn == null)
                         {
-                            flag = false;
+                            schemasMatch = false;
                             Logging(conn, $"Column {extractedColumn.ColumnName} in table {extractedTable.TableName} is missing in the design.");
                         }
                     }
@@ -545,7 +545,7 @@ public class CheckER
                     // the key is ignored.
                     if (!extractedTable.PrimaryKeys.Contains(designedPrimaryKey))
                     {
-                        flag = false;
+                        schemasMatch = false;
                         Logging(conn, $"Primary key {designedPrimaryKey} in table {designedTable.Value.TableName} is missing in the local database.");
                     }
                 }
@@ -557,7 +557,7 @@ public class CheckER
                     {
                         if (!designedTable.Value.PrimaryKeys.Contains(extractedPrimaryKey))
                         {
-                            flag = false;
+                            schemasMatch = false;
                             Logging(conn, $"Primary key {extractedPrimaryKey} in table {extractedTable.TableName} is missing in the design.");
                         }
                     }
@@ -570,7 +570,7 @@ public class CheckER
                     var extractedForeignKey = extractedTable.ForeignKeys.Find(fk => fk.ColumnName == designedForeignKey.ColumnName && fk.ForeignTableName == designedForeignKey.ForeignTableName && fk.ForeignColumnName == designedForeignKey.ForeignColumnName);
                     if (extractedForeignKey == null)
                     {
-                        flag = false;
+                        schemasMatch = false;
                         Logging(conn, $"Foreign key {designedForeignKey.ColumnName} in table {designedTable.Value.TableName} referencing {designedForeignKey.ForeignTableName}.{designedForeignKey.ForeignColumnName} is missing in the local database.");
                     }
                 }
@@ -583,7 +583,7 @@ public class CheckER
                         var designedForeignKey = designedTable.Value.ForeignKeys.Find(fk => fk.ColumnName == extractedForeignKey.ColumnName && fk.ForeignTableName == extractedForeignKey.ForeignTableName && fk.ForeignColumnName == extractedForeignKey.ForeignColumnName);
                         if (designedForeignKey == null)
                         {
-                            flag = false;
+                            schemasMatch = false;
                             Logging(conn, $"Foreign key {extractedForeignKey.ColumnName} in table {extractedTable.TableName} referencing {extractedForeignKey.ForeignTableName}.{extractedForeignKey.ForeignColumnName} is missing in the design.");
                         }
                     }
@@ -595,7 +595,7 @@ public class CheckER
                     var index = extractedTable.Indexes.Find(idx => idx.IndexName == designedIndex.IndexName);
                     if (index == null)
                     {
-                        flag = false;
+                        schemasMatch = false;
                         Logging(conn, $"Index {designedIndex.IndexName} in table {designedTable.Value.TableName} is missing in the local database.");
                     }
                     else
@@ -603,14 +603,14 @@ public class CheckER
                         var missingColumns = designedIndex.ColumnNames.Except(index.ColumnNames).ToList();
                         if (missingColumns.Any())
                         {
-                            flag = false;
+                            schemasMatch = false;
                             Logging(conn, $"Index {designedIndex.IndexName} in table {designedTable.Value.TableName} is missing columns: {string.Join(", ", missingColumns)}");
                         }
 
                         var extraColumns = index.ColumnNames.Except(designedIndex.ColumnNames).ToList();
                         if (extraColumns.Any())
                         {
-                            flag = false;
+                            schemasMatch = false;
                             Logging(conn, $"Index {designedIndex.IndexName} in table {designedTable.Value.TableName} has extra columns: {string.Join(", ", extraColumns)}");
                         }
                     }
@@ -624,7 +624,7 @@ public class CheckER
                         var designedIndex = designedTable.Value.Indexes.Find(idx => idx.IndexName == extractedIndex.IndexName);
                         if (designedIndex == null)
                         {
-                            flag = false;
+                            schemasMatch = false;
                             Logging(conn, $"Index {extractedIndex.IndexName} in table {extractedTable.TableName} is missing in the design.");
                         }
                     }
@@ -637,11 +637,11 @@ public class CheckER
                 var extraTables = extractedSchema.Tables.Keys.Except(designedSchema.Tables.Keys).ToList();
                 if (extraTables.Any())
                 {
-                    flag = false;
+                    schemasMatch = false;
                     Logging(conn, $"Local database has extra tables: {string.Join(", ", extraTables)}");
                 }
             }
-            if (flag)
+            if (schemasMatch)
                 Logging(conn, $"DBSchema is correct");
         }
         catch (Exception ex)
@@ -652,7 +652,7 @@ public class CheckER
 
         }
 
-        return flag;
+        return schemasMatch;
     }
 
 
