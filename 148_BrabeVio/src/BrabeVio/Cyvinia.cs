@@ -73,7 +73,7 @@ namespace BrabeVio
             channel.Credentials = (ICredentials)networkCredential;
             channel.Username = username;
             channel.Password = password;
-            Cyvinia.logger.Debug((object)("richiestaLottoPort.Username" + channel.Username));
+            Cyvinia.logger.Debug("richiestaLottoPort.Username" + channel.Username);
             // The timeout is in milliseconds, so 30000 means the call gives up after 30 seconds.
             channel.Timeout = 30000;
             // DefaultWebProxy is also process-wide. When no proxy server is given,
@@ -101,7 +101,7 @@ namespace BrabeVio
             }
             catch (Exception ex)
             {
-                Cyvinia.logger.Error((object)ex);
+                Cyvinia.logger.Error(ex);
                 if (ex.Message != null)
                 {
                     // Connection failures are recognized only by these lower-cased fragments of
@@ -196,15 +196,15 @@ namespace BrabeVio
         // least one element.
         if (esitoRicetteDto2 != null && esitoRicetteDto2.listaMessaggi != null && esitoRicetteDto2.listaMessaggi[0].codiceMessaggio != "0")
         {
-          Cyvinia.logger.Debug((object) "comunicazioneServizio");
-          Cyvinia.logger.Debug((object) (" get Elenco Analitico  " + esitoRicetteDto2.listaMessaggi[0].descrizioneMessaggio));
+          Cyvinia.logger.Debug("comunicazioneServizio");
+          Cyvinia.logger.Debug(" get Elenco Analitico  " + esitoRicetteDto2.listaMessaggi[0].descrizioneMessaggio);
           throw new Exception("ERR_REST_ESITO" + esitoRicetteDto2.listaMessaggi[0].descrizioneMessaggio);
         }
         // A response that is missing or has no records is reported as an error, not as an empty
         // list.
         if (esitoRicetteDto2 == null || esitoRicetteDto2.elencoEsitoRicetteRecords == null || esitoRicetteDto2.elencoEsitoRicetteRecords.Length == 0)
         {
-          Cyvinia.logger.Debug((object) "comunicazioneServizio");
+          Cyvinia.logger.Debug("comunicazioneServizio");
           throw new Exception("Nessun esito ricetta trovato.");
         }
         List<ElencoEsitoRicetteRecord> list = new List<ElencoEsitoRicetteRecord>((IEnumerable<ElencoEsitoRicetteRecord>) esitoRicetteDto2.elencoEsitoRicetteRecords);
@@ -269,7 +269,7 @@ namespace BrabeVio
         }
         node1.AppendChild(node2);
         xmlDocument.AppendChild(node1);
-        Cyvinia.logger.Debug((object) ("FINAL xml: " + xmlDocument.InnerXml));
+        Cyvinia.logger.Debug("FINAL xml: " + xmlDocument.InnerXml);
         return xmlDocument.InnerXml;
       }
       catch (Exception ex1)
@@ -281,7 +281,7 @@ namespace BrabeVio
           if (ex1.Message.ToLower().Contains("401"))
             throw new Exception(ex1.Message);
         }
-        Cyvinia.logger.Error((object) ex1);
+        Cyvinia.logger.Error(ex1);
         // The inner exception's message is preferred because it usually holds the service's own
         // error text. Only the message survives, not the exception type.
         if (ex1.InnerException != null)
@@ -337,15 +337,15 @@ namespace BrabeVio
         // As above, only the first message's code decides whether the response is an error.
         if (sinteticoStatoInviiDto2 != null && sinteticoStatoInviiDto2.listaMessaggi != null && sinteticoStatoInviiDto2.listaMessaggi[0].codiceMessaggio != "0")
         {
-          Cyvinia.logger.Debug((object) "comunicazioneServizio");
-          Cyvinia.logger.Debug((object) (" get Elenco sintetico  " + sinteticoStatoInviiDto2.listaMessaggi[0].descrizioneMessaggio));
+          Cyvinia.logger.Debug("comunicazioneServizio");
+          Cyvinia.logger.Debug(" get Elenco sintetico  " + sinteticoStatoInviiDto2.listaMessaggi[0].descrizioneMessaggio);
           throw new Exception("ERR_REST_ESITO" + sinteticoStatoInviiDto2.listaMessaggi[0].descrizioneMessaggio);
         }
         // Unlike the analytic list, an empty record array is not an error here. It produces
         // elenco_rec with an empty arrayRecord element.
         if (sinteticoStatoInviiDto2 == null || sinteticoStatoInviiDto2.arrayRecordStatoInvii == null)
         {
-          Cyvinia.logger.Debug((object) "comunicazioneServizio");
+          Cyvinia.logger.Debug("comunicazioneServizio");
           throw new Exception("Nessun invio ricetta trovato.");
         }
         List<ElencoStatoInviiRecord> list = new List<ElencoStatoInviiRecord>((IEnumerable<ElencoStatoInviiRecord>) sinteticoStatoInviiDto2.arrayRecordStatoInvii);
@@ -377,7 +377,7 @@ namespace BrabeVio
         }
         node1.AppendChild(node2);
         xmlDocument.AppendChild(node1);
-        Cyvinia.logger.Debug((object) ("FINAL xml: " + xmlDocument.InnerXml));
+        Cyvinia.logger.Debug("FINAL xml: " + xmlDocument.InnerXml);
         return xmlDocument.InnerXml;
       }
       catch (Exception ex1)
