@@ -55,7 +55,7 @@ namespace ExportLogic
             }
             catch (Exception ex)
             {
-                this.log.Error((object)ex);
+                this.log.Error(ex);
             }
         }
 
@@ -149,7 +149,7 @@ namespace ExportLogic
                     }
                     catch (Exception ex)
                     {
-                        this.log.Error((object)ex);
+                        this.log.Error(ex);
                     }
                 }
             }
@@ -304,7 +304,7 @@ namespace ExportLogic
                 }
                 catch (Exception ex)
                 {
-                    this.log.Error((object)ex);
+                    this.log.Error(ex);
                 }
             }
         }
@@ -319,7 +319,7 @@ namespace ExportLogic
             }
             catch (FormatException ex)
             {
-                this.log.Error((object)ex);
+                this.log.Error(ex);
                 return null;
             }
 
@@ -480,7 +480,7 @@ namespace ExportLogic
                     }
                     else if (mimePart.ContentType != null)
                     {
-                        this.log.Debug((object)((object)mimePart.ContentType).ToString());
+                        this.log.Debug(mimePart.ContentType.ToString());
                     }
                 }
 
@@ -534,7 +534,7 @@ namespace ExportLogic
             }
             catch (Exception ex)
             {
-                this.log.Error((object)ex);
+                this.log.Error(ex);
             }
 
             return result;
@@ -557,7 +557,7 @@ namespace ExportLogic
             }
             catch (Exception ex)
             {
-                this.log.Error((object)ex);
+                this.log.Error(ex);
             }
         }
 
@@ -596,7 +596,7 @@ namespace ExportLogic
             }
             catch (Exception ex)
             {
-                this.log.Error((object)ex);
+                this.log.Error(ex);
             }
         }
 
@@ -640,7 +640,7 @@ namespace ExportLogic
             catch (Exception ex)
             {
                 // Any failure is logged and whatever was collected so far is returned, never null.
-                this.log.Error((object)ex);
+                this.log.Error(ex);
             }
 
             return list;
