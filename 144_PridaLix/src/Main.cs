@@ -312,17 +312,17 @@ namespace PridaLix
             {
                 return null;
             }
-            string[] array = Directory.GetFiles("cert", "*.cer");
+            string[] certificateFiles = Directory.GetFiles("cert", "*.cer");
             X509Certificate2 x509Certificate = null;
-            string empty = string.Empty;
-            string[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            string chosenPath = string.Empty;
+            string[] candidates = certificateFiles;
+            for (int i = 0; i < candidates.Length; i++)
             {
-                string text = array2[i];
+                string certificatePath = candidates[i];
                 try
                 {
                     X509Certificate2 x509Certificate2 = new X509Certificate2();
-                    x509Certificate2.Import(text);
+                    x509Certificate2.Import(certificatePath);
                     // Only certificates whose subject contains the host and that are valid now are
                     // considered.
                     if (x509Certificate2.Subject.Contains(subject) && x509Certificate2.NotAfter.CompareTo(DateTime.Now) >= 0 && x509Certificate2.NotBefore.CompareTo(DateTime.Now) <= 0)
@@ -330,12 +330,12 @@ namespace PridaLix
                         if (x509Certificate == null)
                         {
                             x509Certificate = x509Certificate2;
-                            empty = text;
+                            chosenPath = certificatePath;
                         }
                         else if (x509Certificate.NotAfter.Subtract(DateTime.Now).TotalMinutes > x509Certificate2.NotAfter.Subtract(DateTime.Now).TotalMinutes)
                         {
                             x509Certificate = x509Certificate2;
-                            empty = text;
+                            chosenPath = certificatePath;
                         }
                     }
                 }
@@ -348,7 +348,7 @@ namespace PridaLix
                 DAO.Millewin.ManagerProxy.getInstance().DebugMessageManager.MsgDbg("RecuperaCertificatoServizioDaCartella", string.Format("Certificato recuperato da file : {0}{1}{0}Valido dal:{2}{0}Valido al:{3}", new object[]
                 {
                     Environment.NewLine,
-                    empty,
+                    chosenPath,
                     x509Certificate.NotBefore.ToShortDateString(),
                     x509Certificate.NotAfter.ToShortDateString()
                 }), Eu.Teltaza.MilleCommons.Beans.LogLevel.MIN);
