@@ -797,10 +797,10 @@ namespace Elvetia.NORVATEC.Framework
 
                     if (doc.SelectNodes("//Publ_Impegnativa/Elenco_prescrizioni_farmaci").Count > 0)
                     {
-                        int num = MilleUtils.GetOccurrences(doc, "//Publ_Impegnativa/Elenco_prescrizioni_farmaci/PRESCRIZIONE_FARMACO");
+                        int drugCount = MilleUtils.GetOccurrences(doc, "//Publ_Impegnativa/Elenco_prescrizioni_farmaci/PRESCRIZIONE_FARMACO");
 
-                        // XPath positions start at 1, so the loop runs from 1 to num inclusive.
-                        for (int i = 1; i <= num; i++)
+                        // XPath positions start at 1, so the loop runs from 1 to drugCount inclusive.
+                        for (int i = 1; i <= drugCount; i++)
                         {
                             string value = MilleUtils.GetValue(doc, "//Publ_Impegnativa/Elenco_prescrizioni_farmaci/PRESCRIZIONE_FARMACO[" + i.ToString() + "]/nome_farmaco_stampato");
 
