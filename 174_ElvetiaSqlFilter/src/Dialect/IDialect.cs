@@ -1,35 +1,15 @@
 namespace Elvetia.SqlFilter.Dialect
 {
-    /// <summary>
-    /// Operators pass through unchanged, and placeholders are "@" followed by a running counter.
-    /// </summary>
-    public class PostGreSqlDialect : IDialect
-    {
-        private int m_incrementor;
+	public interface IDialect
+	{
+		/// <summary>
+		/// Maps a generic operator name to this database system's operator text.
+		/// </summary>
+		string GetOperator(string op);
 
-        public string GetOperator(string op)
-        {
-            return op;
-        }
-
-        public string GetNewParameter()
-        {
-            return "@" + m_incrementor++;
-        }
-    }
-
-    public class SqlServerDialect : IDialect
-    {
-        private int m_incrementor;
-
-        public string GetOperator(string op)
-        {
-            return op;
-        }
-
-        public string GetNewParameter()
-        {
-            return "@" + m_incrementor++;
-        }
-    }
+		/// <summary>
+		/// Returns a parameter name for each call.
+		/// </summary>
+		string GetNewParameter();
+	}
 }
