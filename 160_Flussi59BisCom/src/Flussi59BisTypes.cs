@@ -15,7 +15,7 @@ namespace Flussi59BisCom
     public partial class FormEstr59Bis
     {
         /// <summary>
-        /// Added: the extraction worker's arguments under the names the .2 piece gives them (user,
+        /// Added: the extraction worker's arguments under the names the PopulateAndRefresh piece gives them (user,
         /// identification, elaboration, in EstrazioneArgs' order), so Bw_DoWork reads them as usual.
         /// </summary>
         private class Qj6vNDpkYZ4mmkFqj1Z : EstrazioneArgs

@@ -1,4 +1,4 @@
-// Added: members the form's pieces (FormEstr59Bis.cs, .2.cs ... .10.cs) use and no piece holds.
+// Added: members the form's pieces (FormEstr59Bis.cs and its FormEstr59Bis.*.cs pieces) use and no piece holds.
 // Each thing has one real field; the names the other versions' pieces give it are thin private
 // aliases to that field. The missing methods are written from their callers and the pieces
 // beside them, and do their work through the methods those pieces already hold.
