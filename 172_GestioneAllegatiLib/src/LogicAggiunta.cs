@@ -129,7 +129,7 @@ namespace GestioneAllegatiLib
                         }
                         bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
                         adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, piano.Id, "cart_concessioni_pip", 0, annotazioneOld, userId, changeFileName);
-                        //Fix bug #18171 - riferimenti al file mancanti nel piano
+                        //Riferimenti al file mancanti nel piano
                         if (!changeFileName)
                         {
                             AggiustaPagine(eAtt, userId);
@@ -143,7 +143,7 @@ namespace GestioneAllegatiLib
                         // For pages after the first, the annotation argument carries the target
                         // id, linking the page to the first row of the element.
                         adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, MilleBridgeUtility.getUid6(), "cart_concessioni_pip", pagina, piano.Id, userId, changeFileName);
-                        //Fix bug #18171 - riferimenti al file mancanti nel piano
+                        //Riferimenti al file mancanti nel piano
                         if (!changeFileName)
                         {
                             AggiustaPagine(eAtt, userId);
@@ -187,7 +187,7 @@ namespace GestioneAllegatiLib
                         }
                         bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
                         adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, conc.Id, "cart_concessioni_pip", 0, annotazioneOld, userId, changeFileName);
-                        //Fix bug #18171 - riferimenti mancanti di allegati al piano
+                        //Riferimenti mancanti di allegati al piano
                         if (!changeFileName)
                         {
                             AggiustaPagine(eAtt, userId);
@@ -199,7 +199,7 @@ namespace GestioneAllegatiLib
                     {
                         bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
                         adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, MilleBridgeUtility.getUid6(), "cart_concessioni_pip", pagina, conc.Id, userId, changeFileName);
-                        //Fix bug #18171- riferimenti mancanti ad allegati nel piano
+                        //Riferimenti mancanti ad allegati nel piano
                         if (!changeFileName)
                         {
                             AggiustaPagine(eAtt, userId);
@@ -252,7 +252,7 @@ namespace GestioneAllegatiLib
 							modificaRisultato = true;
 						}
 
-						//Fix bug #18171- Eliminazione dei riferimenti al file mancanti nel piano 
+						//Eliminazione dei riferimenti al file mancanti nel piano 
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -269,7 +269,7 @@ namespace GestioneAllegatiLib
 							modificaRisultato = true;
 						}
 
-						//Fix bug #18171- Eliminazione dei riferimenti al file mancanti nel piano 
+						//Eliminazione dei riferimenti al file mancanti nel piano 
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -330,7 +330,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, cert.Id, "cart_certif", 0,
 						                               annotazioneOld, userId, changeFileName);
-						//Fix bug #18171 - riferimenti mancanti di allegati al piano
+						//Riferimenti mancanti di allegati al piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -343,7 +343,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, MilleBridgeUtility.getUid6(), "cart_certif", pagina, cert.Id, userId,
 						                               changeFileName);
-						//Fix bug #18171- riferimenti mancanti ad allegati nel piano
+						//Riferimenti mancanti ad allegati nel piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -389,7 +389,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, cert.Id, "cart_descriz", 0,
 						                               annotazioneOld, userId, changeFileName);
-						//Fix bug #18171 - riferimenti mancanti di allegati al piano
+						//Riferimenti mancanti di allegati al piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -402,7 +402,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, MilleBridgeUtility.getUid6(), "cart_descriz", pagina, cert.Id, userId,
 						                               changeFileName);
-						//Fix bug #18171- riferimenti mancanti ad allegati nel piano
+						//Riferimenti mancanti ad allegati nel piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -449,7 +449,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, problema.Id, "cart_problemi", 0,
 						                               annotazioneOld, userId, changeFileName);
-						//Fix bug #18171 - riferimenti mancanti di allegati al piano
+						//Riferimenti mancanti di allegati al piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -462,7 +462,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, MilleBridgeUtility.getUid6(), "cart_problemi", pagina, problema.Id, userId,
 						                               changeFileName);
-						//Fix bug #18171- riferimenti mancanti ad allegati nel piano
+						//Riferimenti mancanti ad allegati nel piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -508,7 +508,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, all.Id, "cart_immagini", pagina,
 						                               annotazioneOld, userId, changeFileName);
-						//Fix bug #18171 - riferimenti mancanti di allegati al piano
+						//Riferimenti mancanti di allegati al piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -521,7 +521,7 @@ namespace GestioneAllegatiLib
 						bool changeFileName = CheckDelStory(eAtt.AllegatoOriginario);
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, MilleBridgeUtility.getUid6(), "cart_immagini", pagina, all.Id, userId,
 						                               changeFileName);
-						//Fix bug #18171- riferimenti mancanti ad allegati nel piano
+						//Riferimenti mancanti ad allegati nel piano
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
@@ -555,7 +555,7 @@ namespace GestioneAllegatiLib
 					if (eAtt.AllegatoOriginario.Riferimento != "cart_immagini")
 					{
 						adapterAllegati.UpdateAllegato(eAtt.AllegatoOriginario, MilleBridgeUtility.getUid6(), "cart_immagini", 0, " ", userId, changeFileName);
-						//Fix bug #18171- riferimenti mancanti ad allegati nei piani
+						//Riferimenti mancanti ad allegati nei piani
 						if (!changeFileName)
 						{
 							AggiustaPagine(eAtt, userId);
