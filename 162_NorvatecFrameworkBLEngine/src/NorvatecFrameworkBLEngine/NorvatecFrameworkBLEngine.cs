@@ -241,7 +241,7 @@ namespace NorvatecFrameworkBLEngine
             Utility.SMTPEmail.PDFMemoryItem oggettoAllegato = null;
             // In dataset-27 mode no prescription attachments are added; only the NRE list PDF is
             // sent.
-            if (!bdataset27)     // MEV#34817
+            if (!bdataset27)
             {
                 // One password protects every encrypted attachment, and it is sent in a separate
                 // second mail only if at least one attachment was encrypted.
@@ -347,7 +347,7 @@ namespace NorvatecFrameworkBLEngine
                 XmlElement el_CFPaziente128 = doc.CreateElement("CFPaziente128");
                 el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(cfPaziente, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.A);
 
-                //Fix MEV#3093 preso spunto da DE0085 su gestione caratteri speciali
+                //Gestione caratteri speciali
                 if (el_CFPaziente128.InnerText.Contains("Ï") || el_CFPaziente128.InnerText.Contains("Ì"))
                 {
                     el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(cfPaziente, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.C);
@@ -468,7 +468,7 @@ namespace NorvatecFrameworkBLEngine
             XmlElement el_CFPaziente128 = doc.CreateElement("CFPaziente128");
             el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(cfPaziente, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.A);
 
-            //Fix MEV#3093 preso spunto da DE0085 su gestione caratteri speciali
+            //Gestione caratteri speciali
             if (el_CFPaziente128.InnerText.Contains("Ï"))
             {
                 el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(cfPaziente, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.C);
@@ -495,7 +495,7 @@ namespace NorvatecFrameworkBLEngine
                 el_CFPaziente128 = doc.CreateElement("Nre128_1");
                 el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(nre1, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.A);
 
-                //Fix MEV#3093 preso spunto da DE0085 su gestione caratteri speciali
+                //Gestione caratteri speciali
                 if (el_CFPaziente128.InnerText.Contains("Ï"))
                 {
                     el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(nre1, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.C);
@@ -510,7 +510,7 @@ namespace NorvatecFrameworkBLEngine
                 el_CFPaziente128 = doc.CreateElement("Nre128_2");
                 el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(nre2, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.A);
 
-                //Fix MEV#3093 preso spunto da DE0085 su gestione caratteri speciali
+                //Gestione caratteri speciali
                 if (el_CFPaziente128.InnerText.Contains("Ï"))
                 {
                     el_CFPaziente128.InnerText = Eu.Teltaza.MilleCommons.Utility.MilleUtils.Code128(nre2, Eu.Teltaza.MilleCommons.Utility.MilleUtils.C128StartType.C);
@@ -1774,7 +1774,7 @@ namespace NorvatecFrameworkBLEngine
 
             bool bconSolofarmaceuttiche = true;
             string tipoNRE = string.Empty;
-            bool bSendSMS = true;       // MEV#34844
+            bool bSendSMS = true;
             bool bTest = false;
             IHealthBookClient iClient = null;
             var listAttachments = new List<ExtendedPromemoriaEmailToken>();
@@ -1822,7 +1822,6 @@ namespace NorvatecFrameworkBLEngine
                             // type.
                             if (tmp.DatasetVersion == "2.7") bTest = true;
 
-                            // MEV#34818
                             if (string.IsNullOrEmpty(attachmentName))
                             {
                                 attachmentName = string.IsNullOrEmpty(tmp.NRE) ? "Elenco_NRBE.pdf" : "Elenco_NRE.pdf";
@@ -1844,7 +1843,6 @@ namespace NorvatecFrameworkBLEngine
                                 listAttachments.Add(attachmentCup);
                                 if (tmp.DatasetVersion == "2.7") bTest = true;
                             }
-                            // FINE MEV#34818
                             tmp.IsConcessoSSN = !string.IsNullOrEmpty(tmp.NRE); //Non devo passare attraverso NORVATECClient per ricreare l'oggetto, vi è solo una variabile che dice se la prescrizione è concessa
 
                             if (!tmp.IsTherapy)
@@ -1896,7 +1894,6 @@ namespace NorvatecFrameworkBLEngine
                                 {
                                     bconSolofarmaceuttiche = false;
                                 }
-                                // MEV#34818
                                 Dictionary<string, QueueParameter> beansParams = prescriptionDone.DataExt.DecodeParameters();
                                 if (beansParams.ContainsKey("CupReservation") && beansParams.ContainsKey("CupDocument"))
                                 {
@@ -1908,7 +1905,6 @@ namespace NorvatecFrameworkBLEngine
                                     docTosend2.Paziente = patientId;
                                     iClient.SetDocument(jwtToken, docTosend2);
                                 }
-                                // FINE MEV#34818
                                 tmp.Descrizione += "\r\n Promemoria inviato via Pridadex al paziente";
                                 prescriptionDone.Printed = true;
                                 conn.Push(prescriptionDone);
@@ -1924,7 +1920,7 @@ namespace NorvatecFrameworkBLEngine
                                 tmp.Descrizione += "\r\nErrore durante l'invio del promemoria :" + ex.Message;
                             }
                         }
-                        else if (bSendSMS && tmp.DatasetVersion == "2.6")       // MEV#34844
+                        else if (bSendSMS && tmp.DatasetVersion == "2.6")
                         {
                             if (string.IsNullOrEmpty(tmp.NRE))
                             {
