@@ -240,14 +240,12 @@ namespace HealthBook.Manager.Services
             // is returned early. The identity fields and the clinical lists then stay unset.
             if (pb == null) throw new Exception("Paziente non trovato");
 
-            // task 36748. >
             PazienteMW pazienteMW = new PazienteMW();
             pazienteMW.ErrorMessage = pb.ErrorMessage;
             if (!string.IsNullOrEmpty(pazienteMW.ErrorMessage))
             {
                 return pazienteMW;
             }
-            // < task 36748. 
             pazienteMW.Id = pb.Id;
             pazienteMW.Cognome = pb.Cognome;
             pazienteMW.Nome = pb.Nome;
