@@ -71,7 +71,7 @@ namespace RalbeVel.Algorithms
             if (valori.stato_ipertrofia_v_s == "true") { IpertrofiaV_s = 1; }
             if (valori.stato_diabete == "true") { diabete = 1; }
 
-            // #3800 - la fascia degli anni da considerare cuore è <=79 e non <79 per l'esattezza
+            // La fascia degli anni da considerare cuore è <=79 e non <79 per l'esattezza
             if (valori.eta > 79)
             {
                 results.messaggioAnalitycs = "Il calcolo ha significato solo per pazienti con età inferiore a 80 anni!";
