@@ -10,7 +10,7 @@ namespace Flussi59BisCom
 	public partial class FormEstr59Bis : Form
 	{
 		/// <summary>
-		/// Keeps only the care plans whose Codice is in BkptkVUJie and replaces the list with a new
+		/// Keeps only the care plans whose Codice is in ListaCodici and replaces the list with a new
 		/// one. When Ppips is null it stays null rather than becoming empty.
 		/// </summary>
 		private void checkPpip(Assistito59Bis a)
@@ -18,7 +18,7 @@ namespace Flussi59BisCom
 			if (a.Ppips != null)
 			{
 				a.Ppips = (from x in a.Ppips
-				where BkptkVUJie.Contains(x.Codice)
+				where ListaCodici.Contains(x.Codice)
 				select x).ToList();
 			}
 		}
@@ -47,10 +47,10 @@ namespace Flussi59BisCom
 		/// </summary>
 		private int CompareRicoveri(Ricovero a, Ricovero m)
 		{
-			// Both patients must be in LYdthLiNMG; if Find returns null for either one, the
+			// Both patients must be in Assistiti; if Find returns null for either one, the
 			// Cognome access below throws while the list is being sorted.
-			Assistito59Bis assistito59Bis = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)a).IdPaziente.IdEsa);
-			Assistito59Bis assistito59Bis2 = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)m).IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)a).IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)m).IdPaziente.IdEsa);
 			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
 			if (num == 0)
 			{
@@ -71,8 +71,8 @@ namespace Flussi59BisCom
 
 		private int CompareVisite(Visita a, Visita m)
 		{
-			Assistito59Bis assistito59Bis = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == a.IdPaziente.IdEsa);
-			Assistito59Bis assistito59Bis2 = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == m.IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == a.IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == m.IdPaziente.IdEsa);
 			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
 			if (num == 0)
 			{
@@ -91,8 +91,8 @@ namespace Flussi59BisCom
 
 		private int CompareAltreVisite(Visita a, Visita m)
 		{
-			Assistito59Bis assistito59Bis = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == a.IdPaziente.IdEsa);
-			Assistito59Bis assistito59Bis2 = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == m.IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == a.IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == m.IdPaziente.IdEsa);
 			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
 			if (num == 0)
 			{
@@ -111,8 +111,8 @@ namespace Flussi59BisCom
 
 		private int ComparePpip(PPIP a, PPIP m)
 		{
-			Assistito59Bis assistito59Bis = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)a).IdPaziente.IdEsa);
-			Assistito59Bis assistito59Bis2 = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)m).IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)a).IdPaziente.IdEsa);
+			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)m).IdPaziente.IdEsa);
 			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
 			if (num == 0)
 			{
@@ -135,8 +135,8 @@ namespace Flussi59BisCom
 		/// </summary>
 		private int ComparePdta(PDTA a, PDTA m)
 		{
-			Assistito59Bis assistito59Bis = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((PDTABase)a).CodicePaziente.IdEsa);
-			Assistito59Bis assistito59Bis2 = LYdthLiNMG.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((PDTABase)m).CodicePaziente.IdEsa);
+			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((PDTABase)a).CodicePaziente.IdEsa);
+			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((PDTABase)m).CodicePaziente.IdEsa);
 			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
 			if (num == 0)
 			{

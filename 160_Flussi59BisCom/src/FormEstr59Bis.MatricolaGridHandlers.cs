@@ -35,7 +35,7 @@ namespace Flussi59BisCom
                     // The error check runs only for rows that carry a MatricolaM value.
                     if (dgv.Rows[e.RowIndex].Cells["MatricolaM"].Value != null)
                     {
-                        Assistito59Bis assistito = LYdthLiNMG.Find(item => item.MatricolaM.Equals(YEKtDSeMZX.Rows[e.RowIndex].Cells["MatricolaM"].Value.ToString()));
+                        Assistito59Bis assistito = Assistiti.Find(item => item.MatricolaM.Equals(YEKtDSeMZX.Rows[e.RowIndex].Cells["MatricolaM"].Value.ToString()));
                         // The cell turns red only when the patient is flagged with the
                         // missing-access-reason error and the built diagnosis text is empty.
                         if (assistito.Errore && assistito.TipoErrore == tipoErrore.MancanzaMotivoAccesso
@@ -52,7 +52,7 @@ namespace Flussi59BisCom
                 // Any failure while formatting is shown to the user and also logged with this form
                 // as the source.
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
 
@@ -62,8 +62,8 @@ namespace Flussi59BisCom
                 return;
             try
             {
-                if (!BkptkVUJie.Contains("326778")
-                    && !BkptkVUJie.Contains(((DataGridView)sender).Rows[e.RowIndex].Cells["MatricolaM"].Value.ToString()))
+                if (!ListaCodici.Contains("326778")
+                    && !ListaCodici.Contains(((DataGridView)sender).Rows[e.RowIndex].Cells["MatricolaM"].Value.ToString()))
                 {
                     e.CellStyle.BackColor = System.Drawing.Color.LightYellow;
                     ((DataGridView)sender).Rows[e.RowIndex].Cells[e.ColumnIndex].ToolTipText = "Errore!";
@@ -77,7 +77,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
         private void tabPageDettagli_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -107,7 +107,7 @@ namespace Flussi59BisCom
                         // exactly "yyyy-MM-dd", for example "2020-03-05". Any other shape throws
                         // FormatException, which ends in the catch below. The parsed date has a
                         // zero time of day, so Data matches only if it also has no time part.
-                        _index = H37tGwLa9g.IndexOf(H37tGwLa9g.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -115,7 +115,7 @@ namespace Flussi59BisCom
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = j8ttb4a4fe.IndexOf(j8ttb4a4fe.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -126,7 +126,7 @@ namespace Flussi59BisCom
                         // Hospital stays are matched on the admission date (_dataRicovero) rather
                         // than a Data field. The equality still needs a midnight time to match the
                         // parsed date.
-                        _index = H5sty05CnS.IndexOf(H5sty05CnS.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                           && item.Matricola == hDat8XXsHs.MatricolaA
                                                                           && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -135,28 +135,28 @@ namespace Flussi59BisCom
                     if (chOtx7NAqO.Count > 0)
                     {
                         // This list is matched on Matricola and date only, without the patient id.
-                        _index = pyftssT3tK.IndexOf(pyftssT3tK?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
                     }
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = WUotSwnJge.IndexOf(WUotSwnJge.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
                     }
-                    // These two sources are synced only while y08tBFAbEq is set. Otherwise they
+                    // These two sources are synced only while m_CalledByStoricizzazioneDati is set. Otherwise they
                     // keep their current position.
-                    if (y08tBFAbEq && oypHvArELM.Count > 0)
+                    if (m_CalledByStoricizzazioneDati && oypHvArELM.Count > 0)
                     {
                         _index = UPgtvDFqxs.IndexOf(UPgtvDFqxs.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             oypHvArELM.Position = _index;
                     }
-                    if (y08tBFAbEq && CexH3PZU3b.Count > 0)
+                    if (m_CalledByStoricizzazioneDati && CexH3PZU3b.Count > 0)
                     {
                         _index = aH9t3koU3t.IndexOf(aH9t3koU3t.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
                                                                             && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
@@ -168,7 +168,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
 
@@ -188,7 +188,7 @@ namespace Flussi59BisCom
 
                     // The patient list is matched on Matricola alone, so the first entry with that
                     // Matricola is selected whatever the date.
-                    int _index = LYdthLiNMG.IndexOf(LYdthLiNMG.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
 
@@ -196,14 +196,14 @@ namespace Flussi59BisCom
                     {
                         // From the errors tab, this source is matched on patient and date only,
                         // not on Matricola.
-                        _index = j8ttb4a4fe.IndexOf(j8ttb4a4fe.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             P0lexho5o4.Position = _index;
                     }
                     if (UPttuw2QJu.Count > 0)
                     {
-                        _index = H5sty05CnS.IndexOf(H5sty05CnS.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                           && item.Matricola == hDat8XXsHs.MatricolaA
                                                                           && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -211,15 +211,15 @@ namespace Flussi59BisCom
                     }
                     if (chOtx7NAqO.Count > 0)
                     {
-                        _index = pyftssT3tK.IndexOf(pyftssT3tK?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
                     }
-                    // iuAtAOuE9X is moved to the index of the matching row in H37tGwLa9g.
+                    // iuAtAOuE9X is moved to the index of the matching row in Visita.
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = H37tGwLa9g.IndexOf(H37tGwLa9g.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -227,7 +227,7 @@ namespace Flussi59BisCom
                     }
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = WUotSwnJge.IndexOf(WUotSwnJge.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
@@ -237,7 +237,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
 
@@ -255,13 +255,13 @@ namespace Flussi59BisCom
                 {
                     hDat8XXsHs = _tmpId;
 
-                    int _index = LYdthLiNMG.IndexOf(LYdthLiNMG.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
 
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = H37tGwLa9g.IndexOf(H37tGwLa9g.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -269,7 +269,7 @@ namespace Flussi59BisCom
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = j8ttb4a4fe.IndexOf(j8ttb4a4fe.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -277,7 +277,7 @@ namespace Flussi59BisCom
                     }
                     if (chOtx7NAqO.Count > 0)
                     {
-                        _index = pyftssT3tK.IndexOf(pyftssT3tK?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
@@ -285,7 +285,7 @@ namespace Flussi59BisCom
 
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = WUotSwnJge.IndexOf(WUotSwnJge.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
@@ -295,7 +295,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
 
@@ -313,13 +313,13 @@ namespace Flussi59BisCom
                 {
                     hDat8XXsHs = _tmpId;
 
-                    int _index = LYdthLiNMG.IndexOf(LYdthLiNMG.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
 
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = H37tGwLa9g.IndexOf(H37tGwLa9g.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -327,7 +327,7 @@ namespace Flussi59BisCom
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = j8ttb4a4fe.IndexOf(j8ttb4a4fe.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -335,7 +335,7 @@ namespace Flussi59BisCom
                     }
                     if (UPttuw2QJu.Count > 0)
                     {
-                        _index = H5sty05CnS.IndexOf(H5sty05CnS.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                           && item.Matricola == hDat8XXsHs.MatricolaA
                                                                           && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -344,7 +344,7 @@ namespace Flussi59BisCom
 
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = WUotSwnJge.IndexOf(WUotSwnJge.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
@@ -354,7 +354,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
 
@@ -380,12 +380,12 @@ namespace Flussi59BisCom
                 {
                     hDat8XXsHs = _tmpId;
 
-                    int _index = LYdthLiNMG.IndexOf(LYdthLiNMG.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = H37tGwLa9g.IndexOf(H37tGwLa9g.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -393,7 +393,7 @@ namespace Flussi59BisCom
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = j8ttb4a4fe.IndexOf(j8ttb4a4fe.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                         && item.Matricola == hDat8XXsHs.MatricolaA
                                                                         && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -401,7 +401,7 @@ namespace Flussi59BisCom
                     }
                     if (UPttuw2QJu.Count > 0)
                     {
-                        _index = H5sty05CnS.IndexOf(H5sty05CnS.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
                                                                           && item.Matricola == hDat8XXsHs.MatricolaA
                                                                           && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
@@ -409,7 +409,7 @@ namespace Flussi59BisCom
                     }
                     if (chOtx7NAqO.Count > 0)
                     {
-                        _index = pyftssT3tK.IndexOf(pyftssT3tK?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
                                                                          && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
@@ -433,7 +433,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
 
@@ -482,7 +482,7 @@ namespace Flussi59BisCom
 
                 if (dgv.Rows[e.RowIndex].Cells["MatricolaM"].Value != null)
                 {
-                    Assistito59Bis assistito = LYdthLiNMG.Find(item => item.MatricolaM.Equals(dgv.Rows[e.RowIndex].Cells["MatricolaM"].Value.ToString()));
+                    Assistito59Bis assistito = Assistiti.Find(item => item.MatricolaM.Equals(dgv.Rows[e.RowIndex].Cells["MatricolaM"].Value.ToString()));
                     // The whole row is marked, not one column, and the tooltip carries the
                     // patient's own error description.
                     if (assistito.Errore && assistito.TipoErrore == tipoErrore.DatiPDTA)
@@ -495,7 +495,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
 
@@ -514,7 +514,7 @@ namespace Flussi59BisCom
             catch (Exception _ex)
             {
                 MessageBox.Show("Criticità riscontrata!" + System.Environment.NewLine + _ex.Message, "Errore!", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                eTZtZsBJoG.Error(this, _ex);
+                m_logger.Error(this, _ex);
             }
         }
     }

@@ -29,7 +29,6 @@ namespace Flussi59BisCom
 
         // The host connection.
         private IMillewin m_millewin;
-        private IMillewin mpBtwGJ4sl => m_millewin;
         private IMillewin _mwApi => m_millewin;
         private IMillewin _mwProxy => m_millewin;
         private IMillewin _millewin => m_millewin;
@@ -38,7 +37,6 @@ namespace Flussi59BisCom
 
         // The district code (ASL Veneto before the merger) the extraction and the flow are built for.
         private string m_AslVenetoPreAccorpamento;
-        private string c5stfwC93N => m_AslVenetoPreAccorpamento;
         private string tipoExport => m_AslVenetoPreAccorpamento;
         private string _dbSuffix => m_AslVenetoPreAccorpamento;
         private string _tp => m_AslVenetoPreAccorpamento;
@@ -48,7 +46,6 @@ namespace Flussi59BisCom
         private ILog _log => m_logger;
         private ILog log => m_logger;
         private ILog logger => m_logger;
-        private ILog eTZtZsBJoG => m_logger;
 
         private Utility.DBConnectionParams m_availableConnParams;
         private Utility.DBConnectionParams _ConnectionParams => m_availableConnParams;
@@ -57,13 +54,10 @@ namespace Flussi59BisCom
 
         // Set when the form is opened by data archiving: Estrai then imports instead of extracting.
         private bool m_CalledByStoricizzazioneDati;
-        private bool y08tBFAbEq => m_CalledByStoricizzazioneDati;
 
         // The period of the last extraction.
         private System.DateTime? extractStartDate;
         private System.DateTime? extractEndDate;
-        private System.DateTime? y9YtEg1eI4 { get => extractStartDate; set => extractStartDate = value; }
-        private System.DateTime? FO6t4ulDd1 { get => extractEndDate; set => extractEndDate = value; }
         private System.DateTime? _dDa => extractStartDate;
         private System.DateTime? _dA => extractEndDate;
         private System.DateTime? Da => extractStartDate;
@@ -74,28 +68,22 @@ namespace Flussi59BisCom
 
         // The extracted patients and the per-category lists the grids show.
         private List<Assistito59Bis> Assistiti;
-        private List<Assistito59Bis> LYdthLiNMG => Assistiti;
         private List<Assistito59Bis> assistiti => Assistiti;
         private List<Assistito59Bis> _listaAssistiti { get => Assistiti; set => Assistiti = value; }
         private List<Assistito59Bis> _presenti { get => Assistiti; set => Assistiti = value; }
         private List<Ricovero> Ricoveri;
-        private List<Ricovero> H5sty05CnS => Ricoveri;
         private List<Ricovero> listRicoveri => Ricoveri;
         private List<Ricovero> ricoveri => Ricoveri;
         private List<Beans.Visita> Visita;
-        private List<Beans.Visita> H37tGwLa9g => Visita;
         private List<Beans.Visita> listVisiteSpec => Visita;
         // The provisional visits.
         private List<Beans.Visita> Visita2;
-        private List<Beans.Visita> j8ttb4a4fe => Visita2;
         private List<Beans.Visita> listVisiteGen => Visita2;
         private List<Beans.Visita> visite => Visita2;
         private List<Beans.PPIP> PPIP;
-        private List<Beans.PPIP> pyftssT3tK => PPIP;
         private List<Beans.PPIP> pPIP => PPIP;
         private List<Beans.PPIP> ppip => PPIP;
         private List<Beans.PDTA> PDTA;
-        private List<Beans.PDTA> WUotSwnJge => PDTA;
         private List<Beans.PDTA> PDTAs => PDTA;
         private List<Beans.PDTA> pdta => PDTA;
         // The pathways imported by data archiving (Import, ImportTrasferiti).
@@ -114,17 +102,14 @@ namespace Flussi59BisCom
 
         // The PPIP codes the flow requires (RequiredPpipFromAssistito), also handed to the report.
         private List<string> ListaCodici = new List<string>();
-        private List<string> BkptkVUJie { get => ListaCodici; set => ListaCodici = value; }
 
         // The doctor chosen in the combo (or the logged-in one).
         private IUser utente;
-        private IUser DtetVSW62O { get => utente; set => utente = value; }
         private IdMwPatient pazienteCorrente;
 
         // bw extracts, bw2 sends.
         private BackgroundWorker bw;
         private BackgroundWorker bw2;
-        private BackgroundWorker BLOt0oVf2n => bw;
         private BackgroundWorker _backgroundJob => bw2;
 
         private List<string> considerDateRange;
@@ -167,13 +152,9 @@ namespace Flussi59BisCom
         }
 
         private void FineEstrazione() => Populate();
-        private void jketOvmLq7() => Populate();
         private void RestoreForm() => RefreshWindow();
-        private void mNyt1NxGIM() => RefreshWindow();
         private void ElaboraAssistiti(List<Assistito59Bis> lista, Beans.User user) => AssegnaPDTA(lista, user);
         private void GestisciHdC(List<Assistito59Bis> lista, Beans.User user) => CompilaListaPpip(lista, user);
-        private List<string> fPRYqO2nTU() => GetCodRegMV();
-        private List<string> DZIYZDZu6u() => GetCodRegAltri();
         private void AggiornaDati() => ForzaSort();
 
         private static void PreparaAssistito(Assistito59Bis a)
@@ -223,20 +204,20 @@ namespace Flussi59BisCom
         }
 
         /// <summary>Reads the required PPIP codes and, with "Filtra esportati" checked, leaves out the patients already exported ("X").</summary>
-        private List<Assistito59Bis> TXKYjA9AJJ(List<Assistito59Bis> lista)
+        private List<Assistito59Bis> FiltraEsportati(List<Assistito59Bis> lista)
         {
             RequiredPpipFromAssistito();
             return wiG7olHcDM.Checked ? lista.FindAll(o => o.IsDeceduto != "X") : lista;
         }
 
         /// <summary>Orders the per-category lists by patient, with the Compare* methods.</summary>
-        private void CHjYhijpJ3()
+        private void OrdinaListePerAssistito()
         {
-            H5sty05CnS.Sort(CompareRicoveri);
-            H37tGwLa9g.Sort(CompareVisite);
-            j8ttb4a4fe.Sort(CompareAltreVisite);
-            pyftssT3tK?.Sort(ComparePpip);
-            WUotSwnJge.Sort(ComparePdta);
+            Ricoveri.Sort(CompareRicoveri);
+            Visita.Sort(CompareVisite);
+            Visita2.Sort(CompareAltreVisite);
+            PPIP?.Sort(ComparePpip);
+            PDTA.Sort(ComparePdta);
         }
 
         /// <summary>Checks the PDTA15 data and shows the patients and their pathways.</summary>

@@ -27,12 +27,12 @@ namespace Flussi59BisCom
         private void RefreshListUtenti()
         {
             Qr5ebjLJIm.Items.Clear();
-            List<User> uts = mpBtwGJ4sl.GetListaAssocianti(mpBtwGJ4sl.User.IdMw);
+            List<User> uts = m_millewin.GetListaAssocianti(m_millewin.User.IdMw);
 
             User currentUser = null;
             foreach (User u in uts)
             {
-                if (u.IdMw.IdEsa.Equals(mpBtwGJ4sl.User.IdMw.IdEsa))
+                if (u.IdMw.IdEsa.Equals(m_millewin.User.IdMw.IdEsa))
                 {
                     currentUser = u;
                 }
@@ -68,24 +68,24 @@ namespace Flussi59BisCom
 				return;
 			}
 
-            this.y9YtEg1eI4 = SCBeNOFIPQ.Value;
-            this.FO6t4ulDd1 = g9DemLeo8X.Value;
+            this.extractStartDate = SCBeNOFIPQ.Value;
+            this.extractEndDate = g9DemLeo8X.Value;
 
             try
             {
-                this.DtetVSW62O = (User)Qr5ebjLJIm.SelectedItem;
+                this.utente = (User)Qr5ebjLJIm.SelectedItem;
             }
             catch { }
 
-            if (this.DtetVSW62O == null && this.mpBtwGJ4sl != null)
+            if (this.utente == null && this.m_millewin != null)
             {
-                this.DtetVSW62O = mpBtwGJ4sl.User;
+                this.utente = m_millewin.User;
             }
 
-            // The date order is checked only when y08tBFAbEq is set.
-            if (y08tBFAbEq)
+            // The date order is checked only when m_CalledByStoricizzazioneDati is set.
+            if (m_CalledByStoricizzazioneDati)
             {
-                if (y9YtEg1eI4 > FO6t4ulDd1)
+                if (extractStartDate > extractEndDate)
                 {
                     MessageBox.Show("Le date non sono coerenti");
                     return;
@@ -94,17 +94,17 @@ namespace Flussi59BisCom
             // The filter box is reset before the lists are cleared, so a new run starts
             // unfiltered.
             wiG7olHcDM.Checked = false;
-            // The clearing block only runs when LYdthLiNMG already exists, which is not the case
+            // The clearing block only runs when Assistiti already exists, which is not the case
             // before the first extraction. The lists are cleared in place, so bindings that share
             // them see them empty once each CurrencyManager is refreshed.
-            if (this.LYdthLiNMG != null)
+            if (this.Assistiti != null)
             {
-                this.LYdthLiNMG?.Clear();
-                this.H5sty05CnS?.Clear();
-                this.H37tGwLa9g?.Clear();
-                this.j8ttb4a4fe?.Clear();
-                this.pyftssT3tK?.Clear();
-                this.WUotSwnJge?.Clear();
+                this.Assistiti?.Clear();
+                this.Ricoveri?.Clear();
+                this.Visita?.Clear();
+                this.Visita2?.Clear();
+                this.PPIP?.Clear();
+                this.PDTA?.Clear();
 
                 oPgeskxgqh.CurrencyManager.Refresh();
                 UPttuw2QJu.CurrencyManager.Refresh();
@@ -113,7 +113,7 @@ namespace Flussi59BisCom
                 chOtx7NAqO.CurrencyManager.Refresh();
                 ojaeKUXbdZ.CurrencyManager.Refresh();
 
-                if (c5stfwC93N == "X5" && y08tBFAbEq)
+                if (m_AslVenetoPreAccorpamento == "X5" && m_CalledByStoricizzazioneDati)
                 {
                     this.aH9t3koU3t?.Clear();
                     if (Q0btnbKmEA != null)
@@ -132,9 +132,9 @@ namespace Flussi59BisCom
                     QubJQE9I5R.DataSource = null;
                     QubJQE9I5R.CurrencyManager.Refresh();
                 }
-                else if (c5stfwC93N == "X3" || c5stfwC93N == "X3X" || c5stfwC93N == "X3A")
+                else if (m_AslVenetoPreAccorpamento == "X3" || m_AslVenetoPreAccorpamento == "X3X" || m_AslVenetoPreAccorpamento == "X3A")
                 {
-                    if (y08tBFAbEq)
+                    if (m_CalledByStoricizzazioneDati)
                     {
                         this.UPgtvDFqxs.Clear();
                         if (vh7tQiOM3m != null)
@@ -156,16 +156,16 @@ namespace Flussi59BisCom
 
             // A click while the worker is still running is ignored, but by this point the lists
             // have already been cleared.
-            if (!BLOt0oVf2n.IsBusy)
+            if (!bw.IsBusy)
             {
                 Cursor = Cursors.WaitCursor;
-                Qj6vNDpkYZ4mmkFqj1Z workerArguments = new Qj6vNDpkYZ4mmkFqj1Z();
-                workerArguments.G89p4pyohJ((User)Qr5ebjLJIm.SelectedItem);
-                workerArguments.nnCpw2gMoW(b);
+                EstrazioneArgs workerArguments = new EstrazioneArgs();
+                workerArguments.SetUser((User)Qr5ebjLJIm.SelectedItem);
+                workerArguments.SetConIdentificazione(b);
                 // The pathway tab's presence is passed to the worker. ShowCfg uses the same test
                 // to decide whether to show the pathway count.
-                workerArguments.VlvpUHuVKl(DIBtgU3xMY.TabPages.Contains(qmOtokDNPG));
-                BLOt0oVf2n.RunWorkerAsync(workerArguments);
+                workerArguments.SetElaboraAssistiti(DIBtgU3xMY.TabPages.Contains(qmOtokDNPG));
+                bw.RunWorkerAsync(workerArguments);
             }
         }
 
@@ -178,7 +178,7 @@ namespace Flussi59BisCom
         {
             if (this.InvokeRequired)
             {
-                BeginInvoke(new MethodInvoker(jketOvmLq7));
+                BeginInvoke(new MethodInvoker(Populate));
             }
             else
             {
@@ -186,19 +186,19 @@ namespace Flussi59BisCom
 
                 try
                 {
-                    if (LYdthLiNMG != null)
+                    if (Assistiti != null)
                     {
-                        if (!y08tBFAbEq)
+                        if (!m_CalledByStoricizzazioneDati)
                         {
-                            if (LYdthLiNMG.Count > 0)
+                            if (Assistiti.Count > 0)
                             {
-                                LYdthLiNMG.Sort((a, b) => string.Compare(a.Cognome, b.Cognome));
+                                Assistiti.Sort((a, b) => string.Compare(a.Cognome, b.Cognome));
                             }
-                            oPgeskxgqh.DataSource = TXKYjA9AJJ(LYdthLiNMG);
+                            oPgeskxgqh.DataSource = FiltraEsportati(Assistiti);
 
                             // Iterates the list now bound to the main grid, which is the output of
-                            // TXKYjA9AJJ. The per-category lists are therefore built from that
-                            // result and can differ from LYdthLiNMG.
+                            // FiltraEsportati. The per-category lists are therefore built from that
+                            // result and can differ from Assistiti.
                             foreach (Assistito59Bis assistito in (List<Assistito59Bis>)oPgeskxgqh.DataSource)
                             {
                                 // The region decides the split. Obdalin gets every admission and
@@ -206,51 +206,51 @@ namespace Flussi59BisCom
                                 // Toscana gets no admissions and no definitive visits, only
                                 // provisional ones. Any other region puts definitive visits in one
                                 // list and provisional visits in the other.
-                                if (CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+                                if (CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
                                 {
-                                    H5sty05CnS.AddRange(assistito.Ricoveri);
-                                    H37tGwLa9g.AddRange(assistito.Visite);
+                                    Ricoveri.AddRange(assistito.Ricoveri);
+                                    Visita.AddRange(assistito.Visite);
                                 }
                                 else
                                 {
-                                    if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+                                    if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
                                     {
-                                        H5sty05CnS.AddRange(assistito.Ricoveri);
-                                        H37tGwLa9g.AddRange(assistito.Visite.FindAll(v => !v.Provvisoria));
+                                        Ricoveri.AddRange(assistito.Ricoveri);
+                                        Visita.AddRange(assistito.Visite.FindAll(v => !v.Provvisoria));
                                     }
-                                    j8ttb4a4fe.AddRange(assistito.Visite.FindAll(v => v.Provvisoria));
+                                    Visita2.AddRange(assistito.Visite.FindAll(v => v.Provvisoria));
                                 }
-                                pyftssT3tK?.AddRange(assistito.Ppips);
+                                PPIP?.AddRange(assistito.Ppips);
                                 // A care pathway is kept only when it carries a patient code, so a
                                 // patient without one adds nothing to the pathway count.
                                 if (assistito.PDTA != null && assistito.PDTA.CodicePaziente != null)
                                 {
-                                    WUotSwnJge.Add(assistito.PDTA);
+                                    PDTA.Add(assistito.PDTA);
                                 }
                             }
 
-                            UPttuw2QJu.DataSource = H5sty05CnS;
+                            UPttuw2QJu.DataSource = Ricoveri;
                             UPttuw2QJu.CurrencyManager.Refresh();
-                            iuAtAOuE9X.DataSource = H37tGwLa9g;
+                            iuAtAOuE9X.DataSource = Visita;
                             iuAtAOuE9X.CurrencyManager.Refresh();
-                            P0lexho5o4.DataSource = j8ttb4a4fe;
+                            P0lexho5o4.DataSource = Visita2;
                             P0lexho5o4.CurrencyManager.Refresh();
-                            chOtx7NAqO.DataSource = pyftssT3tK;
+                            chOtx7NAqO.DataSource = PPIP;
                             chOtx7NAqO.CurrencyManager.Refresh();
-                            ojaeKUXbdZ.DataSource = WUotSwnJge;
+                            ojaeKUXbdZ.DataSource = PDTA;
                             ojaeKUXbdZ.CurrencyManager.Refresh();
                             TNptlR35X5.DataSource = oPgeskxgqh;
                             oPgeskxgqh.CurrencyManager.Refresh();
-                            CHjYhijpJ3();
+                            OrdinaListePerAssistito();
                             // Lets the grids repaint before the buttons are enabled below.
                             Application.DoEvents();
 
-                            jNU7LwUKQS.Enabled = LYdthLiNMG.Count > 0;
+                            jNU7LwUKQS.Enabled = Assistiti.Count > 0;
                             // A patient flagged "X" counts as already exported. When any is
                             // present, VaGeJWEq0g stays disabled and the filter box wiG7olHcDM is
                             // shown, and the finally block then warns that the totals may include
                             // exported items.
-                            if (LYdthLiNMG.Exists(o => o.IsDeceduto == "X"))
+                            if (Assistiti.Exists(o => o.IsDeceduto == "X"))
                             {
                                 VaGeJWEq0g.Enabled = false;
                                 wiG7olHcDM.Visible = true;
@@ -259,7 +259,7 @@ namespace Flussi59BisCom
                             else
                             {
                                 wiG7olHcDM.Visible = false;
-                                VaGeJWEq0g.Enabled = LYdthLiNMG.Count > 0;
+                                VaGeJWEq0g.Enabled = Assistiti.Count > 0;
                             }
 
                             ShowCfg();
@@ -267,29 +267,29 @@ namespace Flussi59BisCom
 
                         else
                         {
-                            if (LYdthLiNMG.Count > 0)
+                            if (Assistiti.Count > 0)
                             {
-                                LYdthLiNMG.Sort((a, b) => string.Compare(a.Cognome, b.Cognome));
+                                Assistiti.Sort((a, b) => string.Compare(a.Cognome, b.Cognome));
                             }
-                            if ("X5".Equals(c5stfwC93N))
+                            if ("X5".Equals(m_AslVenetoPreAccorpamento))
                             {
-                                oPgeskxgqh.DataSource = LYdthLiNMG;
+                                oPgeskxgqh.DataSource = Assistiti;
                                 oPgeskxgqh.CurrencyManager.Refresh();
 
                                 CexH3PZU3b.DataSource = aH9t3koU3t;
                                 CexH3PZU3b.CurrencyManager.Refresh();
 
-                                jNU7LwUKQS.Enabled = LYdthLiNMG.Count > 0;
+                                jNU7LwUKQS.Enabled = Assistiti.Count > 0;
                             }
-                            else if ("X3".Equals(c5stfwC93N) || "X3X".Equals(c5stfwC93N) || "X3A".Equals(c5stfwC93N))
+                            else if ("X3".Equals(m_AslVenetoPreAccorpamento) || "X3X".Equals(m_AslVenetoPreAccorpamento) || "X3A".Equals(m_AslVenetoPreAccorpamento))
                             {
-                                oPgeskxgqh.DataSource = LYdthLiNMG;
+                                oPgeskxgqh.DataSource = Assistiti;
                                 oPgeskxgqh.CurrencyManager.Refresh();
 
                                 oypHvArELM.DataSource = UPgtvDFqxs;
                                 oypHvArELM.CurrencyManager.Refresh();
 
-                                jNU7LwUKQS.Enabled = LYdthLiNMG.Count > 0;
+                                jNU7LwUKQS.Enabled = Assistiti.Count > 0;
                             }
 
                             ACfet65bNH.Enabled = true;
@@ -300,7 +300,7 @@ namespace Flussi59BisCom
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message, "Errore", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    eTZtZsBJoG.Error(e);
+                    m_logger.Error(e);
                     return;
                 }
                 finally
@@ -310,7 +310,7 @@ namespace Flussi59BisCom
                     // is not empty.
                     RefreshWindow();
                     Cursor.Current = Cursors.Default;
-                    if (LYdthLiNMG != null && LYdthLiNMG.Count == 0)
+                    if (Assistiti != null && Assistiti.Count == 0)
                     {
                         MessageBox.Show("Non ci sono assistiti associati da estrarre!",
                             "Nessun assititio trovato", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -337,7 +337,7 @@ namespace Flussi59BisCom
         {
             if(this.InvokeRequired)
             {
-                BeginInvoke(new MethodInvoker(mNyt1NxGIM));
+                BeginInvoke(new MethodInvoker(RefreshWindow));
             }
             else
             {
@@ -362,29 +362,29 @@ namespace Flussi59BisCom
         {
             pkNHfnNRC5.Text = "";
             pkNHfnNRC5.Text += "Tot. assistiti " + oPgeskxgqh.Count.ToString();
-            if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+            if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
             {
-                pkNHfnNRC5.Text += " ricoveri " + H5sty05CnS.Count.ToString();
+                pkNHfnNRC5.Text += " ricoveri " + Ricoveri.Count.ToString();
             }
-            if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+            if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
             {
-                pkNHfnNRC5.Text += " amb. spec. " + H37tGwLa9g.Count.ToString();
+                pkNHfnNRC5.Text += " amb. spec. " + Visita.Count.ToString();
             }
-            if (!CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+            if (!CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
             {
-                pkNHfnNRC5.Text += " amb. prov. " + j8ttb4a4fe.Count.ToString();
+                pkNHfnNRC5.Text += " amb. prov. " + Visita2.Count.ToString();
             }
-            // With a null pyftssT3tK this appends only the label and no number.
-            pkNHfnNRC5.Text += " ppip " + pyftssT3tK?.Count.ToString();
+            // With a null PPIP this appends only the label and no number.
+            pkNHfnNRC5.Text += " ppip " + PPIP?.Count.ToString();
             if (DIBtgU3xMY.TabPages.Contains(qmOtokDNPG))
             {
-                pkNHfnNRC5.Text += " pdta " + WUotSwnJge.Count.ToString();
+                pkNHfnNRC5.Text += " pdta " + PDTA.Count.ToString();
             }
-            if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione) && !CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+            if (!CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)m_millewin.User).CodiceRegione) && !CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
             {
                 // Only regions other than Toscana and Obdalin show the count of patients flagged
                 // "X".
-                pkNHfnNRC5.Text += " esportati " + LYdthLiNMG.FindAll(o => o.IsDeceduto == "X").Count.ToString();
+                pkNHfnNRC5.Text += " esportati " + Assistiti.FindAll(o => o.IsDeceduto == "X").Count.ToString();
             }
             pkNHfnNRC5.Visible = true;
         }
@@ -392,28 +392,28 @@ namespace Flussi59BisCom
         /// <summary>
         /// Determines whether the ppip data is required. Toscana and Obdalin each use their own
         /// rule. Any other region asks the XML manager for its send mode, and when no manager is
-        /// returned BkptkVUJie keeps its previous value.
+        /// returned ListaCodici keeps its previous value.
         /// </summary>
         private void RequiredPpipFromAssistito()
         {
-            if (CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+            if (CODICE_REGIONE.TOSCANA.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
             {
-                BkptkVUJie = fPRYqO2nTU();
+                ListaCodici = GetCodRegMV();
                 return;
             }
-            if (CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)mpBtwGJ4sl.User).CodiceRegione))
+            if (CODICE_REGIONE.OBDALIN.Equals(((INorvatecUser)m_millewin.User).CodiceRegione))
             {
-                BkptkVUJie = DZIYZDZu6u();
+                ListaCodici = GetCodRegAltri();
                 return;
             }
 
-            using (Estrazione59BisManager em = new Estrazione59BisManager(mpBtwGJ4sl, c5stfwC93N))
+            using (Estrazione59BisManager em = new Estrazione59BisManager(m_millewin, m_AslVenetoPreAccorpamento))
             {
                 LACN.IXmlManager xm = null;
-                xm = em.GetXmlManager(c5stfwC93N, em.GetSendMode());
+                xm = em.GetXmlManager(m_AslVenetoPreAccorpamento, em.GetSendMode());
                 if (xm != null)
                 {
-                    BkptkVUJie = xm.RequiredPpip();
+                    ListaCodici = xm.RequiredPpip();
                 }
             }
         }
