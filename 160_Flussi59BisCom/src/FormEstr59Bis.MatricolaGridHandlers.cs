@@ -92,9 +92,9 @@ namespace Flussi59BisCom
                 // binding sources changes the selection in their grids, which can raise their own
                 // SelectedIndexChanged handlers. Those handlers then read the same IdEsa and do
                 // nothing more.
-                if (hDat8XXsHs == null || _tmpId.IdEsa != hDat8XXsHs.IdEsa)
+                if (pazienteCorrente == null || _tmpId.IdEsa != pazienteCorrente.IdEsa)
                 {
-                    hDat8XXsHs = _tmpId;
+                    pazienteCorrente = _tmpId;
 
                     int _index;
                     // Setting Position is skipped on an empty source, because there is no row to
@@ -107,17 +107,17 @@ namespace Flussi59BisCom
                         // exactly "yyyy-MM-dd", for example "2020-03-05". Any other shape throws
                         // FormatException, which ends in the catch below. The parsed date has a
                         // zero time of day, so Data matches only if it also has no time part.
-                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             iuAtAOuE9X.Position = _index;
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             P0lexho5o4.Position = _index;
                     }
@@ -126,24 +126,24 @@ namespace Flussi59BisCom
                         // Hospital stays are matched on the admission date (_dataRicovero) rather
                         // than a Data field. The equality still needs a midnight time to match the
                         // parsed date.
-                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                          && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                          && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                          && item.Matricola == pazienteCorrente.MatricolaA
+                                                                          && item._dataRicovero == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             UPttuw2QJu.Position = _index;
                     }
                     if (chOtx7NAqO.Count > 0)
                     {
                         // This list is matched on Matricola and date only, without the patient id.
-                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
                     }
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
                     }
@@ -151,15 +151,15 @@ namespace Flussi59BisCom
                     // keep their current position.
                     if (m_CalledByStoricizzazioneDati && oypHvArELM.Count > 0)
                     {
-                        _index = UPgtvDFqxs.IndexOf(UPgtvDFqxs.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
-                                                                        && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = UPgtvDFqxs.IndexOf(UPgtvDFqxs.Find(item => item.MatricolaA == pazienteCorrente.MatricolaA
+                                                                        && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             oypHvArELM.Position = _index;
                     }
                     if (m_CalledByStoricizzazioneDati && CexH3PZU3b.Count > 0)
                     {
-                        _index = aH9t3koU3t.IndexOf(aH9t3koU3t.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
-                                                                            && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = aH9t3koU3t.IndexOf(aH9t3koU3t.Find(item => item.MatricolaA == pazienteCorrente.MatricolaA
+                                                                            && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             CexH3PZU3b.Position = _index;
                     }
@@ -182,13 +182,13 @@ namespace Flussi59BisCom
                 IdMwPatient _tmpId = (IdMwPatient)CFTt5DFofA.Rows[CFTt5DFofA.SelectedRows[0].Index].Cells["id"].Value;
                 // This is the same IdEsa guard as in the details handler, so a selection this
                 // handler causes in another grid does not start a second round of syncing.
-                if (hDat8XXsHs == null || _tmpId.IdEsa != hDat8XXsHs.IdEsa)
+                if (pazienteCorrente == null || _tmpId.IdEsa != pazienteCorrente.IdEsa)
                 {
-                    hDat8XXsHs = _tmpId;
+                    pazienteCorrente = _tmpId;
 
                     // The patient list is matched on Matricola alone, so the first entry with that
                     // Matricola is selected whatever the date.
-                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(pazienteCorrente.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
 
@@ -196,39 +196,39 @@ namespace Flussi59BisCom
                     {
                         // From the errors tab, this source is matched on patient and date only,
                         // not on Matricola.
-                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             P0lexho5o4.Position = _index;
                     }
                     if (UPttuw2QJu.Count > 0)
                     {
-                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                          && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                          && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                          && item.Matricola == pazienteCorrente.MatricolaA
+                                                                          && item._dataRicovero == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             UPttuw2QJu.Position = _index;
                     }
                     if (chOtx7NAqO.Count > 0)
                     {
-                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
                     }
                     // iuAtAOuE9X is moved to the index of the matching row in Visita.
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             iuAtAOuE9X.Position = _index;
                     }
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
                     }
@@ -251,42 +251,42 @@ namespace Flussi59BisCom
                 IdMwPatient _tmpId = (IdMwPatient)YEKtDSeMZX.Rows[YEKtDSeMZX.SelectedRows[0].Index].Cells["id"].Value;
                 // This is the same IdEsa guard, so repositioning the other grids does not call
                 // back into this handler with a new patient.
-                if (hDat8XXsHs == null || _tmpId.IdEsa != hDat8XXsHs.IdEsa)
+                if (pazienteCorrente == null || _tmpId.IdEsa != pazienteCorrente.IdEsa)
                 {
-                    hDat8XXsHs = _tmpId;
+                    pazienteCorrente = _tmpId;
 
-                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(pazienteCorrente.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
 
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             iuAtAOuE9X.Position = _index;
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             P0lexho5o4.Position = _index;
                     }
                     if (chOtx7NAqO.Count > 0)
                     {
-                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
                     }
 
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
                     }
@@ -309,43 +309,43 @@ namespace Flussi59BisCom
                 IdMwPatient _tmpId = (IdMwPatient)XUHtXDX6b4.Rows[XUHtXDX6b4.SelectedRows[0].Index].Cells["id"].Value;
                 // This is the same IdEsa guard that keeps the linked grids from re-triggering each
                 // other.
-                if (hDat8XXsHs == null || _tmpId.IdEsa != hDat8XXsHs.IdEsa)
+                if (pazienteCorrente == null || _tmpId.IdEsa != pazienteCorrente.IdEsa)
                 {
-                    hDat8XXsHs = _tmpId;
+                    pazienteCorrente = _tmpId;
 
-                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(pazienteCorrente.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
 
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             iuAtAOuE9X.Position = _index;
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             P0lexho5o4.Position = _index;
                     }
                     if (UPttuw2QJu.Count > 0)
                     {
-                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                          && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                          && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                          && item.Matricola == pazienteCorrente.MatricolaA
+                                                                          && item._dataRicovero == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             UPttuw2QJu.Position = _index;
                     }
 
                     if (ojaeKUXbdZ.Count > 0)
                     {
-                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PDTA.IndexOf(PDTA.Find(item => item.MatricolaA == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             ojaeKUXbdZ.Position = _index;
                     }
@@ -376,41 +376,41 @@ namespace Flussi59BisCom
                 IdMwPatient _tmpId = (IdMwPatient)NNmtzoOxML.Rows[NNmtzoOxML.SelectedRows[0].Index].Cells["col_idMwPatJ"].Value;
                 // This is the same IdEsa guard. The PDTA child lists below are rebound even when
                 // the patient has not changed.
-                if (hDat8XXsHs == null || _tmpId.IdEsa != hDat8XXsHs.IdEsa)
+                if (pazienteCorrente == null || _tmpId.IdEsa != pazienteCorrente.IdEsa)
                 {
-                    hDat8XXsHs = _tmpId;
+                    pazienteCorrente = _tmpId;
 
-                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(hDat8XXsHs.MatricolaA)));
+                    int _index = Assistiti.IndexOf(Assistiti.Find(item => item.Matricola.Equals(pazienteCorrente.MatricolaA)));
                     if (_index >= 0)
                         oPgeskxgqh.Position = _index;
                     if (iuAtAOuE9X.Count > 0)
                     {
-                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita.IndexOf(Visita.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             iuAtAOuE9X.Position = _index;
                     }
                     if (P0lexho5o4.Count > 0)
                     {
-                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                        && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                        && item.Data == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Visita2.IndexOf(Visita2.Find(item => item.Paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                        && item.Matricola == pazienteCorrente.MatricolaA
+                                                                        && item.Data == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             P0lexho5o4.Position = _index;
                     }
                     if (UPttuw2QJu.Count > 0)
                     {
-                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == hDat8XXsHs.IdPaziente
-                                                                          && item.Matricola == hDat8XXsHs.MatricolaA
-                                                                          && item._dataRicovero == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = Ricoveri.IndexOf(Ricoveri.Find(item => item._paziente.IdPaziente == pazienteCorrente.IdPaziente
+                                                                          && item.Matricola == pazienteCorrente.MatricolaA
+                                                                          && item._dataRicovero == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             UPttuw2QJu.Position = _index;
                     }
                     if (chOtx7NAqO.Count > 0)
                     {
-                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == hDat8XXsHs.MatricolaA
-                                                                         && item.DataEseguita == DateTime.ParseExact(hDat8XXsHs.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                        _index = PPIP.IndexOf(PPIP?.Find(item => item.Matricola == pazienteCorrente.MatricolaA
+                                                                         && item.DataEseguita == DateTime.ParseExact(pazienteCorrente.DataEseguita, "yyyy-MM-dd", CultureInfo.InvariantCulture)));
                         if (_index >= 0)
                             chOtx7NAqO.Position = _index;
                     }
