@@ -51,82 +51,82 @@ namespace Flussi59BisCom
 			// Cognome access below throws while the list is being sorted.
 			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)a).IdPaziente.IdEsa);
 			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)m).IdPaziente.IdEsa);
-			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
-			if (num == 0)
+			int comparison = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
+			if (comparison == 0)
 			{
-				num = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
-				if (num == 0)
+				comparison = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
+				if (comparison == 0)
 				{
 					// Earlier dates come first within the same patient, for example 3 March sorts
 					// before 10 March.
-					num = ((Visita)a).DataEffettuazione.CompareTo(((Visita)m).DataEffettuazione);
-					if (num == 0)
+					comparison = ((Visita)a).DataEffettuazione.CompareTo(((Visita)m).DataEffettuazione);
+					if (comparison == 0)
 					{
-						num = ((Visita)a).IdPaziente.IdEsa.CompareTo(((Visita)m).IdPaziente.IdEsa);
+						comparison = ((Visita)a).IdPaziente.IdEsa.CompareTo(((Visita)m).IdPaziente.IdEsa);
 					}
 				}
 			}
-			return num;
+			return comparison;
 		}
 
 		private int CompareVisite(Visita a, Visita m)
 		{
 			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == a.IdPaziente.IdEsa);
 			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == m.IdPaziente.IdEsa);
-			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
-			if (num == 0)
+			int comparison = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
+			if (comparison == 0)
 			{
-				num = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
-				if (num == 0)
+				comparison = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
+				if (comparison == 0)
 				{
-					num = a.DataEffettuazione.CompareTo(m.DataEffettuazione);
-					if (num == 0)
+					comparison = a.DataEffettuazione.CompareTo(m.DataEffettuazione);
+					if (comparison == 0)
 					{
-						num = a.IdPaziente.IdEsa.CompareTo(m.IdPaziente.IdEsa);
+						comparison = a.IdPaziente.IdEsa.CompareTo(m.IdPaziente.IdEsa);
 					}
 				}
 			}
-			return num;
+			return comparison;
 		}
 
 		private int CompareAltreVisite(Visita a, Visita m)
 		{
 			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == a.IdPaziente.IdEsa);
 			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == m.IdPaziente.IdEsa);
-			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
-			if (num == 0)
+			int comparison = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
+			if (comparison == 0)
 			{
-				num = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
-				if (num == 0)
+				comparison = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
+				if (comparison == 0)
 				{
-					num = a.DataEffettuazione.CompareTo(m.DataEffettuazione);
-					if (num == 0)
+					comparison = a.DataEffettuazione.CompareTo(m.DataEffettuazione);
+					if (comparison == 0)
 					{
-						num = a.IdPaziente.IdEsa.CompareTo(m.IdPaziente.IdEsa);
+						comparison = a.IdPaziente.IdEsa.CompareTo(m.IdPaziente.IdEsa);
 					}
 				}
 			}
-			return num;
+			return comparison;
 		}
 
 		private int ComparePpip(PPIP a, PPIP m)
 		{
 			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)a).IdPaziente.IdEsa);
 			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((Visita)m).IdPaziente.IdEsa);
-			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
-			if (num == 0)
+			int comparison = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
+			if (comparison == 0)
 			{
-				num = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
-				if (num == 0)
+				comparison = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
+				if (comparison == 0)
 				{
-					num = ((Visita)a).DataEffettuazione.CompareTo(((Visita)m).DataEffettuazione);
-					if (num == 0)
+					comparison = ((Visita)a).DataEffettuazione.CompareTo(((Visita)m).DataEffettuazione);
+					if (comparison == 0)
 					{
-						num = ((Visita)a).IdPaziente.IdEsa.CompareTo(((Visita)m).IdPaziente.IdEsa);
+						comparison = ((Visita)a).IdPaziente.IdEsa.CompareTo(((Visita)m).IdPaziente.IdEsa);
 					}
 				}
 			}
-			return num;
+			return comparison;
 		}
 
 		/// <summary>
@@ -137,12 +137,12 @@ namespace Flussi59BisCom
 		{
 			Assistito59Bis assistito59Bis = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((PDTABase)a).CodicePaziente.IdEsa);
 			Assistito59Bis assistito59Bis2 = Assistiti.Find((Assistito59Bis m1) => ((PazienteBase)m1).IdMw.IdEsa == ((PDTABase)m).CodicePaziente.IdEsa);
-			int num = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
-			if (num == 0)
+			int comparison = ((PazienteBase)assistito59Bis).Cognome.CompareTo(((PazienteBase)assistito59Bis2).Cognome);
+			if (comparison == 0)
 			{
-				num = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
+				comparison = ((PazienteBase)assistito59Bis).Nome.CompareTo(((PazienteBase)assistito59Bis2).Nome);
 			}
-			return num;
+			return comparison;
 		}
 
 		/// <summary>
