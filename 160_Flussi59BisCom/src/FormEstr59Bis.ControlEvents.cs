@@ -36,53 +36,53 @@ namespace Flussi59BisCom
 					this.pazienteCorrente = idMwPatient;
 					// Find returns null when no item matches, and IndexOf(null) then gives -1, so
 					// a patient missing from the list leaves that position untouched.
-					int num = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
-					if (num >= 0)
+					int index = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
+					if (index >= 0)
 					{
-						this.bsAssistiti.Position = num;
+						this.bsAssistiti.Position = index;
 					}
 					// Each list is searched only while its binding source has rows, so an empty
 					// tab keeps position 0.
 					if (this.bsVisite.Count > 0)
 					{
-						num = this.visite.IndexOf(this.visite.Find(x => x.Equals(idMwPatient)));
-						if (num >= 0)
+						index = this.visite.IndexOf(this.visite.Find(x => x.Equals(idMwPatient)));
+						if (index >= 0)
 						{
-							this.bsVisite.Position = num;
+							this.bsVisite.Position = index;
 						}
 					}
 					if (this.bsRicoveri.Count > 0)
 					{
-						num = this.ricoveri.IndexOf(this.ricoveri.Find(x => x.Equals(idMwPatient)));
-						if (num >= 0)
+						index = this.ricoveri.IndexOf(this.ricoveri.Find(x => x.Equals(idMwPatient)));
+						if (index >= 0)
 						{
-							this.bsRicoveri.Position = num;
+							this.bsRicoveri.Position = index;
 						}
 					}
 					if (this.bsPpip.Count > 0)
 					{
-						num = this.ppip.IndexOf(this.ppip?.Find(x => x.Equals(idMwPatient)));
-						if (num >= 0)
+						index = this.ppip.IndexOf(this.ppip?.Find(x => x.Equals(idMwPatient)));
+						if (index >= 0)
 						{
-							this.bsPpip.Position = num;
+							this.bsPpip.Position = index;
 						}
 					}
 					// This block searches assistiti and moves bsAssistiti, so the assistiti
 					// position set above is kept at the patient's index in assistiti.
 					if (this.bsAssistiti.Count > 0)
 					{
-						num = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
-						if (num >= 0)
+						index = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
+						if (index >= 0)
 						{
-							this.bsAssistiti.Position = num;
+							this.bsAssistiti.Position = index;
 						}
 					}
 					if (this.bsPdta.Count > 0)
 					{
-						num = this.pdta.IndexOf(this.pdta.Find(x => x.Equals(idMwPatient)));
-						if (num >= 0)
+						index = this.pdta.IndexOf(this.pdta.Find(x => x.Equals(idMwPatient)));
+						if (index >= 0)
 						{
-							this.bsPdta.Position = num;
+							this.bsPdta.Position = index;
 						}
 					}
 				}
@@ -210,12 +210,12 @@ namespace Flussi59BisCom
 		/// </summary>
 		private bool VerificaMese()
 		{
-			bool flag = FlussiUtils.CheckIfValidMonth(this.dataInizio, this.dataFine);
-			if (!flag)
+			bool isValidMonth = FlussiUtils.CheckIfValidMonth(this.dataInizio, this.dataFine);
+			if (!isValidMonth)
 			{
 				MessageBox.Show("Il mese deve essere compreso tra 1 e 12.", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
-			return flag;
+			return isValidMonth;
 		}
 		
 		/// <summary>
@@ -235,22 +235,22 @@ namespace Flussi59BisCom
 					// The stream is rewound so the zip reads the XML from its start; without it
 					// the entry would be empty.
 					memoryStream.Position = 0L;
-					string text = Path.GetFileName(percorso);
-					if (!string.IsNullOrEmpty(text))
+					string entryName = Path.GetFileName(percorso);
+					if (!string.IsNullOrEmpty(entryName))
 					{
-						// The entry name is the chosen file name with its extension replaced; num
+						// The entry name is the chosen file name with its extension replaced; dotIndex
 						// > 0 keeps a name that only starts with a dot from losing everything.
-						int num = text.LastIndexOf('.');
-						if (num > 0)
+						int dotIndex = entryName.LastIndexOf('.');
+						if (dotIndex > 0)
 						{
-							text = text.Substring(0, num) + "";
+							entryName = entryName.Substring(0, dotIndex) + "";
 						}
 						else
 						{
-							text += "";
+							entryName += "";
 						}
 					}
-					Utility.Zip.ZipFile(memoryStream, text, percorso, "");
+					Utility.Zip.ZipFile(memoryStream, entryName, percorso, "");
 				}
 			}
 			catch (Exception ex)
@@ -379,10 +379,10 @@ namespace Flussi59BisCom
 				if (this.pazienteCorrente == null || idMwPatient.IdEsa != this.pazienteCorrente.IdEsa)
 				{
 					this.pazienteCorrente = idMwPatient;
-					int num = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
-					if (num >= 0)
+					int index = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
+					if (index >= 0)
 					{
-						this.bsAssistiti.Position = num;
+						this.bsAssistiti.Position = index;
 					}
 				}
 				// The detail grids always follow bsPdta3.Current, even when the patient has not
@@ -427,10 +427,10 @@ namespace Flussi59BisCom
 				if (this.pazienteCorrente == null || idMwPatient.IdEsa != this.pazienteCorrente.IdEsa)
 				{
 					this.pazienteCorrente = idMwPatient;
-					int num = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
-					if (num >= 0)
+					int index = this.assistiti.IndexOf(this.assistiti.Find(x => x.Equals(idMwPatient)));
+					if (index >= 0)
 					{
-						this.bsAssistiti.Position = num;
+						this.bsAssistiti.Position = index;
 					}
 				}
 				// Same as the PDTA grid: the four detail lists are rebound from bsPdta15.Current
