@@ -139,16 +139,16 @@ namespace Plugin_IVAQC
 		{
 			// The default folder is created under the user's Documents folder if missing. The user
 			// may still choose any other location.
-			string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "IVAQC");
-			if (!Directory.Exists(text))
+			string pdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "IVAQC");
+			if (!Directory.Exists(pdfFolder))
 			{
-				Directory.CreateDirectory(text);
+				Directory.CreateDirectory(pdfFolder);
 			}
 			SaveFileDialog saveFileDialog = new SaveFileDialog();
 			saveFileDialog.Title = "Save Pdf File";
 			saveFileDialog.FileName = "IVAQC_" + DateTime.Now.ToString("yyyyMMdd_HHmm");
 			saveFileDialog.Filter = "PDF files|*.pdf";
-			saveFileDialog.InitialDirectory = text;
+			saveFileDialog.InitialDirectory = pdfFolder;
 			if (saveFileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
@@ -157,7 +157,7 @@ namespace Plugin_IVAQC
 			// After the PDF is written it is opened with the program associated with .pdf files.
 			if (!string.IsNullOrEmpty(saveFileDialog.FileName))
 			{
-				string text2 = saveFileDialog.FileName;
+				string pdfPath = saveFileDialog.FileName;
 				// A UTF-8 meta tag is prepended once, and only if the HTML lacks it, so accented
 				// text survives the PDF conversion. The field itself is updated, so later saves
 				// skip this step.
@@ -165,8 +165,8 @@ namespace Plugin_IVAQC
 				{
 					_htmlIVAQC = "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=UTF-8\">" + _htmlIVAQC;
 				}
-				GenericUtils.HtmlToPdf(_htmlIVAQC, text2);
-				Process.Start(text2);
+				GenericUtils.HtmlToPdf(_htmlIVAQC, pdfPath);
+				Process.Start(pdfPath);
 			}
 			Cursor.Current = Cursors.Default;
 		}
@@ -268,7 +268,7 @@ namespace Plugin_IVAQC
 		/// </summary>
 		public void CallFlussoIXRIVEXService(string serviceAudience)
 		{
-			string text = string.Empty;
+			string message = string.Empty;
 			string msg_add = Environment.NewLine + "Calcola nuovamente l'indice per effettuare un nuovo invio.";
 			// The endpoint is read per region from the mw_gate properties. The built-in URL is
 			// used when the property is null or empty.
@@ -277,10 +277,10 @@ namespace Plugin_IVAQC
 			{
 				configByKeyAndRegion = "https://sar.regione.veneto.it/IXRIVEX";
 			}
-			bool flag;
+			bool retry;
 			do
 			{
-				flag = false;
+				retry = false;
 				SoapSecurityToken token;
                 try
                 {
@@ -345,12 +345,12 @@ namespace Plugin_IVAQC
 						}
 						// This generic text is used only when no faultstring node exists under
 						// Body/Fault.
-						string text3 = "Ricevuto errore imprevisto dal server.";
+						string faultText = "Ricevuto errore imprevisto dal server.";
 						if (xmlDocument.SelectSingleNode("//soap:Envelope/soap:Body/soap:Fault/faultstring", xmlNamespaceManager) != null)
 						{
-							text3 = xmlDocument.SelectSingleNode("//soap:Envelope/soap:Body/soap:Fault/faultstring", xmlNamespaceManager).InnerXml;
+							faultText = xmlDocument.SelectSingleNode("//soap:Envelope/soap:Body/soap:Fault/faultstring", xmlNamespaceManager).InnerXml;
 						}
-						throw new Exception(text3);
+						throw new Exception(faultText);
 					}
 					// A reply that is neither a SOAP fault nor a receipt is raised as an exception
 					// carrying the raw reply. That reply then goes through the error mapping in
@@ -368,17 +368,17 @@ namespace Plugin_IVAQC
 					case "0000":
 						// The id is read from the request that was sent, not from the receipt. It
 						// only exists after InsertAuthentication has added the addressing header.
-						text = SalvaMessageID(text2);
+						message = SalvaMessageID(text2);
 						break;
 					case "0001":
 					case "9999":
 						if (flussoIVAQCRicevuta.codEsito == "0001")
 						{
-							text = SalvaMessageID(text2);
+							message = SalvaMessageID(text2);
 						}
 						else
 						{
-							text = "Errore durante l'invio del flusso." + msg_add;
+							message = "Errore durante l'invio del flusso." + msg_add;
 						}
 						// From here the variable no longer holds the request. It collects the
 						// receipt notices, one per line, and only entries with a non-empty message
@@ -400,14 +400,14 @@ namespace Plugin_IVAQC
 						}
 						if (!string.IsNullOrEmpty(text2))
 						{
-							text = text + Environment.NewLine + Environment.NewLine + "Ricevute le seguenti segnalazioni:" + Environment.NewLine + text2;
+							message = message + Environment.NewLine + Environment.NewLine + "Ricevute le seguenti segnalazioni:" + Environment.NewLine + text2;
 						}
 						break;
 					default:
-						text = "Codice Esito del servizio di invio IXRIVEX non gestito : " + flussoIVAQCRicevuta.codEsito + msg_add;
+						message = "Codice Esito del servizio di invio IXRIVEX non gestito : " + flussoIVAQCRicevuta.codEsito + msg_add;
 						break;
 					}
-					MessageBox.Show(text, "Invio Flusso IVAQC", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(message, "Invio Flusso IVAQC", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 				catch (Exception ex2)
 				{
@@ -415,7 +415,7 @@ namespace Plugin_IVAQC
 					// The decision to retry comes from the two-factor check on the exception text.
 					// A true result repeats the send after the message below; every error is
 					// mapped to a message.
-					flag = ((IAuth)new MwinAuth2F()).VerifyNotValidAuth2F(ex2.Message, "VENETO", "IXRIVEX", _millewin.User.CodiceRegione, _millewin.User.CodiceFiscale);
+					retry = ((IAuth)new MwinAuth2F()).VerifyNotValidAuth2F(ex2.Message, "VENETO", "IXRIVEX", _millewin.User.CodiceRegione, _millewin.User.CodiceFiscale);
 					// The matching is case-insensitive and the first matching phrase wins. For
 					// example, a text containing both "unauthorized" and "timeout" gets the
 					// authentication message.
@@ -423,41 +423,41 @@ namespace Plugin_IVAQC
 					{
 						if (ex2.Message.ToLower().Contains("rejected by policy"))
 						{
-							text = IVAQCMessage.MSG_SERV_AUTHENTICATION_ERROR;
+							message = IVAQCMessage.MSG_SERV_AUTHENTICATION_ERROR;
 						}
 						else if (ex2.Message.ToLower().Contains("password scaduta"))
 						{
-							text = IVAQCMessage.MSG_SERV_PASSW_EXPIRED;
+							message = IVAQCMessage.MSG_SERV_PASSW_EXPIRED;
 						}
 						else if (ex2.Message.ToLower().Contains("utente scaduto"))
 						{
-							text = IVAQCMessage.MSG_SERV_USER_DISABLED;
+							message = IVAQCMessage.MSG_SERV_USER_DISABLED;
 						}
 						else if (ex2.Message.ToLower().Contains("credenziali invalide"))
 						{
-							text = IVAQCMessage.MSG_SERV_CRED_NOT_VALID;
+							message = IVAQCMessage.MSG_SERV_CRED_NOT_VALID;
 						}
 						else if (ex2.Message.ToLower().Contains("utente non valido"))
 						{
-							text = IVAQCMessage.MSG_SERV_CRED_NOT_VALID;
+							message = IVAQCMessage.MSG_SERV_CRED_NOT_VALID;
 						}
 						else if (ex2.Message.ToLower().Contains("unauthorized"))
 						{
-							text = IVAQCMessage.MSG_SERV_AUTHENTICATION_ERROR;
+							message = IVAQCMessage.MSG_SERV_AUTHENTICATION_ERROR;
 						}
 						else if (ex2.Message.ToLower().Contains("timeout"))
 						{
-							text = IVAQCMessage.MSG_SERV_NON_RAGG_TIMEOUT;
+							message = IVAQCMessage.MSG_SERV_NON_RAGG_TIMEOUT;
 						}
 						else
 						{
-							text = "Errore imprevisto: " + ex2.Message;
+							message = "Errore imprevisto: " + ex2.Message;
 						}
 					}
-					MessageBox.Show(text + msg_add, "Invio Flusso IVAQC", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBox.Show(message + msg_add, "Invio Flusso IVAQC", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
-			while (flag);
+			while (retry);
 		}
 		/// <summary>
 		/// Extracts the WS-Addressing MessageID from the signed request and saves it as a central
