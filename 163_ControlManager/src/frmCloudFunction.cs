@@ -418,14 +418,14 @@ namespace ControlManager
         /// <returns></returns>
         private Boolean VerificaAbilitazioneCloud()
         {
-            Boolean flag = false;
+            Boolean cloudEnabled = false;
             using(var gigiDb = new MilleDbStorage(dbLocal))
             {
                 bool isEnableCloud = DAO.Millewin.CloudUtility.ReadCloudEnabled();
 
-                flag = gigiDb.IsCloudEnabled(_utenteCorrente.IdMw.IdStr, isEnableCloud);
+                cloudEnabled = gigiDb.IsCloudEnabled(_utenteCorrente.IdMw.IdStr, isEnableCloud);
             }
-            return flag;
+            return cloudEnabled;
         }
         #endregion Verifica Cloud Abilitato
 
@@ -559,7 +559,7 @@ namespace ControlManager
                     return;
                 }
                 //
-                Boolean flag = chk_Enable_Sync.Checked;
+                Boolean syncWasEnabled = chk_Enable_Sync.Checked;
                 chk_Enable_Sync.Checked = false;
                 chk_Enable_Sync.Enabled = false;
                 using (var gigiDb = new MilleDbStorage(dbLocal))
@@ -576,7 +576,7 @@ namespace ControlManager
                         MessageBox.Show(@"Errore rimuovendo l'attivazione del Cloud, ripetere l'operazione.", "Impostazioni Cloud", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
-                    if (flag)
+                    if (syncWasEnabled)
                     {
                         //elimina anche flag della Nuova Sincronizzazione
                         gigiDb.SetUserOpzioni(_utenteCorrente.IdMw.IdStr, Convert.ToString(false), "syncenabled");
