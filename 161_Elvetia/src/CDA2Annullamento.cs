@@ -116,17 +116,17 @@ namespace Elvetia
       List<Consenso> listaConsensi)
     {
       StrucDocTbody strucDocTbody = new StrucDocTbody();
-      int num = 0;
+      int consensoNumber = 0;
       foreach (Consenso listaConsenso in listaConsensi)
       {
         if (listaConsenso.DaInviare)
         {
-          ++num;
+          ++consensoNumber;
           StrucDocTr structuredDocoItem = new StrucDocTr();
           StrucDocTd structuredDocdItem = new StrucDocTd();
           StrucDocTh structuredDochItem = new StrucDocTh();
           StrucDocContent structuredDocnItem = new StrucDocContent();
-          structuredDocnItem.XmlId = "Consenso" + num.ToString();
+          structuredDocnItem.XmlId = "Consenso" + consensoNumber.ToString();
           structuredDocnItem.Items.Add((object) listaConsenso.Descrizione);
           structuredDochItem.Items.Add((object) structuredDocnItem);
           structuredDocdItem.Items.Add((object) (listaConsenso.Attiva ? "Attivo" : "Disattivo"));
@@ -216,9 +216,9 @@ namespace Elvetia
 
     private void CreaRecordTarget(ClinicalDocument document, XmlDocument xmlDoc)
     {
-      // num is 1 only when Sesso is exactly "Maschio". In that case the birthplace and the name
+      // maskPersonalData is 1 only when Sesso is exactly "Maschio". In that case the birthplace and the name
       // below are sent with nullFlavor MSK instead of their values.
-      int num = Utility.ValueNull(xmlDoc.SelectSingleNode("//Sesso")) == "Maschio" ? 1 : 0;
+      int maskPersonalData = Utility.ValueNull(xmlDoc.SelectSingleNode("//Sesso")) == "Maschio" ? 1 : 0;
       string idPaziente = Utility.ValueNull(xmlDoc.SelectSingleNode("//CodiceFiscale"));
       RecordTarget recordTarget = new RecordTarget();
       recordTarget.PatientRole.Id.Add((III) new II()
@@ -258,7 +258,7 @@ namespace Elvetia
       // from the gender code system.
       recordTarget.PatientRole.Patient.AdministrativeGenderCode.Code = Utility.ValueNull(xmlDoc.SelectSingleNode("//Sesso"));
       AD ad2 = new AD();
-      if (num == 0)
+      if (maskPersonalData == 0)
       {
         IADXPCollection items7 = ad2.Items;
         adxpcity adxpcity2 = new adxpcity();
@@ -280,7 +280,7 @@ namespace Elvetia
       DateTime dateTime = DateTime.ParseExact(Utility.ValueNull(xmlDoc.SelectSingleNode("//DataNascita")), "yyyyMMdd", (IFormatProvider) null);
       recordTarget.PatientRole.Patient.BirthTime.AsDateTime = dateTime;
       PN pn = new PN();
-      if (num == 0)
+      if (maskPersonalData == 0)
       {
         IENXPCollection items10 = pn.Items;
         enfamily enfamily1 = new enfamily();
