@@ -272,7 +272,7 @@ namespace Plugin_IVAQC
 			string msg_add = Environment.NewLine + "Calcola nuovamente l'indice per effettuare un nuovo invio.";
 			// The endpoint is read per region from the mw_gate properties. The built-in URL is
 			// used when the property is null or empty.
-			string configByKeyAndRegion = (string)(object)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_flusso_IXRIVEX", _millewin.User.CodiceRegione);
+			string configByKeyAndRegion = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("mw_gate", "VENETO_url_invia_flusso_IXRIVEX", _millewin.User.CodiceRegione);
 			if (string.IsNullOrEmpty(configByKeyAndRegion))
 			{
 				configByKeyAndRegion = "https://sar.regione.veneto.it/IXRIVEX";
