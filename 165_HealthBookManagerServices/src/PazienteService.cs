@@ -48,8 +48,7 @@ namespace HealthBook.Manager.Services
             // Only INR results are loaded into the summary. SetINRPaziente stores readings under
             // the same code "2631".
             cdgs.Add("2631"); // richiediamo INR
-            var accertamenti = ad.GetAccertamenti(idMwPatient.IdStr, null, null, cdgs, false, false, true);
-            return accertamenti;
+            return ad.GetAccertamenti(idMwPatient.IdStr, null, null, cdgs, false, false, true);
         }
 
         private string GetGruppoSanguigno(IdMwPatient idMwPatient)
@@ -83,8 +82,7 @@ namespace HealthBook.Manager.Services
         /// </summary>
         private List<Terapia> GetTerapiePaziente(IdMwPatient idMwPatient)
         {
-            List<Terapia> lista = new TerapiaAdapter(this._connectionParams).GetTerapieByPatient(idMwPatient.IdStr, null, null, true, true);
-            return lista;
+            return new TerapiaAdapter(this._connectionParams).GetTerapieByPatient(idMwPatient.IdStr, null, null, true, true);
         }
 
 

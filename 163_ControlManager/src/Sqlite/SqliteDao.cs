@@ -128,8 +128,7 @@ namespace ControlManager.Sqlite
         private string DecodeHeaderPatient(DbDataReader reader)
         {
             string result = string.Empty;
-            string codice = Reader_getValue_s(reader, "CODICE");
-            return codice;
+            return Reader_getValue_s(reader, "CODICE");
         }
 
         private string Reader_getValue_s(DbDataReader reader, string fieldName)
