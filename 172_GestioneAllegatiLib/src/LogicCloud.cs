@@ -678,27 +678,27 @@ namespace GestioneAllegatiLib
             {
                 return null;
             }
-            byte[] array = null;
+            byte[] documentBytes = null;
             try
             {
                 if (cloudEnabled) // vado avanti solo se il cloud è abilitato
                 {
-                    array = libCloud.GetDocumentBytes(idDocumento);
-                    if (array == null)
+                    documentBytes = libCloud.GetDocumentBytes(idDocumento);
+                    if (documentBytes == null)
                     {
                         logger.Error("Errore cloud: " + getLastError());
                     }
                 }
                 else
                 {
-                    array = null;
+                    documentBytes = null;
                 }
             }
             catch (Exception ex)
             {
                 logger.Error(ex);
             }
-            return array;
+            return documentBytes;
         }
 
         /// <summary>
