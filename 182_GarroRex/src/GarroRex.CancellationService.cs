@@ -101,7 +101,7 @@ namespace GarroRex
             string timeOut = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("ws_host_annullarichetta_v1_pa_doc_timeout", "endpoint_url", codiceRegioneForLoadConfiguration);
             // The configured timeout is in milliseconds. If it is missing or not an integer, 10000
             // (10 s) is used.
-            client.Timeout = int.TryParse(timeOut, out int num) ? num : 10000;
+            client.Timeout = int.TryParse(timeOut, out int configuredTimeout) ? configuredTimeout : 10000;
 
             // imposta assertion saml
             try
@@ -344,7 +344,7 @@ namespace GarroRex
                 // though both read the same configuration key.
                 urlService = "https://secure-vci.azienda-zero.it/fse/RetePortaliOn/erettedb/AnnullaPrescrbRicettaBianca";
             }
-            int timeout = (int.TryParse((string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("ws_host_annullarichetta_v1_pa_doc_timeout", "endpoint_url", codiceRegioneForLoadConfiguration), out int num)) ? num : 10000;
+            int timeout = (int.TryParse((string)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion("ws_host_annullarichetta_v1_pa_doc_timeout", "endpoint_url", codiceRegioneForLoadConfiguration), out int configuredTimeout)) ? configuredTimeout : 10000;
 
             string assertion;
             // imposta assertion saml
