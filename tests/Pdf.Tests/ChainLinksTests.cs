@@ -1,5 +1,5 @@
 using DictionaryMerging;
-using MilleText.text.pdf;
+using iTextSharp.text.pdf;
 using Xunit;
 
 namespace Pdf.Tests

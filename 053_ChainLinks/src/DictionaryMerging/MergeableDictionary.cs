@@ -1,4 +1,4 @@
-using MilleText.text.pdf;
+using iTextSharp.text.pdf;
 
 namespace DictionaryMerging
 {

@@ -47,16 +47,6 @@ namespace MilleText.text.pdf
     {
         private readonly Dictionary<PdfName, PdfObject> _hashMap = new Dictionary<PdfName, PdfObject>();
 
-        public int Size
-        {
-            get { return _hashMap.Count; }
-        }
-
-        public ICollection<PdfName> Keys
-        {
-            get { return _hashMap.Keys; }
-        }
-
         /// <summary>
         /// A null value removes the key, as in a PDF file where a null entry is no entry.
         /// </summary>
@@ -66,26 +56,6 @@ namespace MilleText.text.pdf
                 _hashMap.Remove(key);
             else
                 _hashMap[key] = value;
-        }
-
-        public PdfObject Get(PdfName key)
-        {
-            PdfObject value;
-            return _hashMap.TryGetValue(key, out value) ? value : null;
-        }
-
-        public PdfDictionary GetAsDict(PdfName key)
-        {
-            return Get(key) as PdfDictionary;
-        }
-
-        /// <summary>
-        /// Copies every entry of other into this dictionary; other's values win on equal keys.
-        /// </summary>
-        public void Merge(PdfDictionary other)
-        {
-            foreach (KeyValuePair<PdfName, PdfObject> entry in other._hashMap)
-                _hashMap[entry.Key] = entry.Value;
         }
     }
 }
