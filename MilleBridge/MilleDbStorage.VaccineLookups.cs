@@ -1,6 +1,6 @@
 namespace MilleBridge
 {
-    // Added for issue 24 (097 Jalvebex.FSE): the vaccine lookups by a drug's AIC code. The two text
+    // The vaccine lookups by a drug's AIC code (097 Jalvebex.FSE). The two text
     // arguments reach these methods encoded by the caller (its own hex helper) and are not read here.
     public partial class MilleDbStorage
     {

@@ -688,10 +688,10 @@ ALTER TABLE cart_impegnative ADD COLUMN tipo_demat text, ADD COLUMN nre text, AD
 ALTER TABLE cart_incent ADD COLUMN stato text, ADD COLUMN esecutore text, ADD COLUMN prezzo text, ADD COLUMN id_concessione text;
 
 GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA public TO millewin;
--- The NORVATEC queue store (145 AdoQueueDao) binds app_queue.id as a uuid; the column is text (issue 12).
+-- The NORVATEC queue store (145 AdoQueueDao) binds app_queue.id as a uuid; the column is text.
 CREATE CAST (uuid AS text) WITH INOUT AS IMPLICIT;
 
--- NewRRS sync (issue 22: 146 MilleRRS, Synchro): the doctor's sync id, the token's subject, the
+-- NewRRS sync (146 MilleRRS, Synchro): the doctor's sync id, the token's subject, the
 -- agenda/address-book tables it exchanges and the data_upd/time_last stamps its merge compares.
 ALTER TABLE users ADD COLUMN id_sincro text, ADD COLUMN provvisoria_pwd text;
 ALTER TABLE gettoni ADD COLUMN info_id text;

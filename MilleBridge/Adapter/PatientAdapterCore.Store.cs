@@ -5,7 +5,7 @@ using Npgsql;
 
 namespace MilleBridge.Adapter
 {
-    // Added for issue 6 (DAO's DaoTools, 050 and 199 save a patient's changed contacts with it).
+    // DAO's DaoTools, 050 and 199 save a patient's changed contacts with it.
     public abstract partial class PatientAdapterCore<T>
     {
         /// <summary>
