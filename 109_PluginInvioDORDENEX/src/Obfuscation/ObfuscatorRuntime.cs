@@ -1,4 +1,4 @@
-// The obfuscator's runtime helpers that hNiSONAROVRRNx7yj5 calls; not in the repo. Called signatures only:
+// The obfuscator's runtime helpers that PassMaker calls; not in the repo. Called signatures only:
 // the string lookup decodes nothing and returns string.Empty, the initialiser does nothing.
 namespace vLifLX77Hr3Dksoish0
 {
