@@ -1,6 +1,6 @@
 namespace PCS
 {
-    /// <summary>Added: the option keys and values CorePCS.5 names for the PCS subscription.</summary>
+    /// <summary>Added: the option keys and values CorePCS.DoNotPerformAndQuestionnaire names for the PCS subscription.</summary>
     internal static class PCScfDizionario
     {
         public const string USER_OPZIONE_CHIAVE_PCS_SUBSCRIBE = "PCS_SUBSCRIBE";

@@ -1,5 +1,6 @@
-// Added: these namespaces are named by using directives in CorePCS.3/.4, CorePCS.5 and GpcProxy,
-// which use no type from them; the declarations alone let those lines compile.
+// Added: these namespaces are named by using directives in CorePCS.CarePlanSerialization,
+// .CarePlanSync, .DoNotPerformAndQuestionnaire and GpcProxy, which use no type from them; the
+// declarations alone let those lines compile.
 namespace PCS.Config
 {
 }

@@ -5,8 +5,9 @@ using Hl7.Fhir.Model;
 namespace PCS
 {
     /// <summary>
-    /// Added: members CorePCS.3/.5 call and no file holds. The care-plan settings and the three
-    /// main-service codes are read from the region's "PCS" settings, as UpdatePAI reads "Location".
+    /// Added: members CorePCS.CarePlanSerialization and .DoNotPerformAndQuestionnaire call and no
+    /// file holds. The care-plan settings and the three main-service codes are read from the
+    /// region's "PCS" settings, as UpdatePAI reads "Location".
     /// </summary>
     public partial class CorePCS
     {
