@@ -1,6 +1,6 @@
 using Dao.PCS;
 
-namespace t09cW04UAwQpf9WMbd
+namespace PcsIntegration
 {
     /// <summary>
     /// Handles login and care context switching, and keeps the PCS and PAI identifiers that are
