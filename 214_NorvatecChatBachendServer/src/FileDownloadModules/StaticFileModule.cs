@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 using Utility;
 using csC2X2CstF5dMJLjyc;
 
-namespace lrw6Nb0MNWnjmhf0VW
+namespace FileDownloadModules
 {
 	/// <summary>
 	/// Serves files under realPath for request URIs that contain uriPath.
