@@ -222,7 +222,6 @@ namespace Elvetia.NORVATEC.Gate {
             // resolved before the tax code node is edited.
             xDocMwPrescription.LoadXml(MilleUtils.TransformXml(xmlMwPrescription, mwToSogeiXsl_FullyQualifiedResourceName, slr));
 
-            // ISSUE-1279
             XmlNode rootCfAss = xDocMwPrescription.SelectSingleNode("//RicettaDemat/CodiceAss");
             // A missing or empty patient tax code is left untouched, because encrypting an empty
             // value would send an encrypted blank.

@@ -454,7 +454,6 @@ namespace Plugin_PridaDex
             }
         }
 
-        //aggiunto 20/1/2022 per MWIN-10391
         private void SendAllPatientsData()
         {
             Logger.Debug($"SendAllPatientsData - invio dei dati clinici per i pazienti che hanno completato la registrazione su invito del medico (MWIN-10391)");

@@ -134,9 +134,6 @@ namespace PrescriptionGate
         /// </summary>
         /// <param name="prescription">Ricetta da spedire</param>
         /// <returns>Nome della stampante</returns>
-        /// <remarks>
-        /// #NORVATEC-87
-        /// </remarks>
         public virtual string SendPrescription(QueueRow prescription, ref GateParameters gateParameters, bool isOldPrinting, params string[] paramenters)
         {
             LOG.Debug("JcerSP4Pcq9G");
@@ -200,7 +197,6 @@ namespace PrescriptionGate
                         var freeOfCharge = prescription.ConcessoSSN == "N" ? true : false;
                         // imposto il DataManager all'utility per poter
                         // leggere i parametri configurati, ad esempio dataSourceId
-                        // (see #NORVATEC-91)
                         Printer.SetDataManager = dataManager;
 
                         // An empty driver string is passed when no "printer_driver" parameter
@@ -230,7 +226,6 @@ namespace PrescriptionGate
                     }
 
                     //RiabilitaStampatePerData: (non è parametro di plugin perché è globale!)
-                    //#NORVATEC-674:
                     //il parametro verrà impostato in farmacia in base ai plugin invocati; se quindi è presente non c'è bisogno di sovrascrivere i plugin!
                     //se non ho parametri passati in input, la data ext del QRow viene resettata e i parametri vanno
                     //ricaricati dalla data base! 
@@ -255,7 +250,7 @@ namespace PrescriptionGate
                     // for M3 without an impegnativa. The checks below must run after it.
                     isOldPrinting = NoOldPrinting(norvaTecConnectionParams, prescription, isOldPrinting, parameters, isPrinting);
 
-                    //#NORVATEC-516 bypassa la direzione
+                    //bypassa la direzione
                     if (prescription.Iup != String.Empty && !isOldPrinting && !_ok)
                     {
                         // Raised only when an IUP exists, old printing is off and the dataset is
@@ -333,12 +328,10 @@ namespace PrescriptionGate
                         EnqueuePrescription(prescription.ProjectName, prescription, paramExtIn, paramStr);
                     }
 
-                    #region #NORVATEC-300:
                     //inizializzo il dataext della prescription solo se il progetto è avanzato o specialistica, non se
-                    //principale (es: bugfix #NORVATEC-528 in sviluppo per specialistica)
+                    //principale
                     if (prescription.ProjectName.StartsWith("avanzato"))
                         prescription.DataExt = paramStr;
-                    #endregion
                 }
             }
             catch (Exception ex)
@@ -430,8 +423,6 @@ namespace PrescriptionGate
         }
 
         /// <summary>
-        /// #NORVATEC-87
-        /// 
         /// DataExt campo parametri 
         /// 
         /// 
@@ -518,7 +509,7 @@ namespace PrescriptionGate
                     //controlli smart card sono da fare solo per le ricette concesse con impegnativa e di tipo cartaceo
                     else if (prescription.DataSetVersion.StartsWith("M3")) {
 
-                        //#NORVATEC-549: ho fatto in modo che se la ricetta è DM nazionale non viene controllata la presenza della smart card,
+                        //ho fatto in modo che se la ricetta è DM nazionale non viene controllata la presenza della smart card,
                         //ma directly viene messa in DEXPIL!;
                         if (dataManager !=null && dataManager.EsisteImpegnativa(Utility.Tools.ConvertToHexIfNeeded(prescription.PatientId, 22), prescription.PrescriptionId.StringToHex())) {
                             prescription.Note = "DEXPIL " + projectname;
@@ -532,7 +523,7 @@ namespace PrescriptionGate
                             prescription.Status = PrescriptionStatus.PrescriptionDownloadNotDoneOffline;
                         }
                     }
-                    //#NORVATEC-468:MK bypassa lo smart solo se prescritta da DM!
+                    //MK bypassa lo smart solo se prescritta da DM!
                     else if (prescription.DataSetVersion.Equals("MK"))
                     {
                         // "MK" always gets "EXCD", prefixed only when printing, and carries no
@@ -631,7 +622,7 @@ namespace PrescriptionGate
                 insertInQueueForSecondaryProject = true;
                 if (!String.IsNullOrEmpty(prescription.Nre))
                 {
-                    //#NORVATEC-519: avanzata e de possono ricevere il campo nre direttamente dalla ricetta!
+                    //avanzata e de possono ricevere il campo nre direttamente dalla ricetta!
                     parametri.AddParameter("nre", prescription.Nre);
                     // par is re-encoded after each AddParameter so the caller's paramStr matches
                     // the dictionary.

@@ -277,7 +277,7 @@ namespace SistGate
                         queueDao.Push(qRows);
                         // Set on the in-memory row too so later steps see the code without reading
                         // the queue.
-                        row.Iup = autForceSending; // NST-540 Fast IUP
+                        row.Iup = autForceSending; // Fast IUP
 
                     }
                     // Without a code the base class sends only locally, and the print is left

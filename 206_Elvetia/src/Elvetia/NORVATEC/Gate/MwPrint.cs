@@ -198,7 +198,7 @@ namespace Elvetia.NORVATEC.Gate
                 printerProm.Default.Name = sDefaultPrinterName;
 
             //Verifica carta
-            // MEV DMA-007: Risoluzione baco in doppia stampa
+            // Risoluzione baco in doppia stampa
             // la stampa in MM di Bianca e Rosso vengono ricevute come istruzioni distinte, è quindi necessario tenerne traccia per evitare il doppio prelievo
 
             try
