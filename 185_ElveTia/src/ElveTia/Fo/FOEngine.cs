@@ -106,8 +106,8 @@ public class FOEngine : IDocumentRenderer
 	/// </summary>
 	public void Render(string xsl_path, string xml_path, string pdf_path, bool FontEmbedded)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string xslText = string.Empty;
+		string xmlText = string.Empty;
 		Stream stream = null;
 		Stream stream2 = null;
 		using (StreamReader streamReader = new StreamReader(xsl_path))
@@ -116,12 +116,12 @@ public class FOEngine : IDocumentRenderer
 			{
 				using (FileStream fileStream = File.Create(pdf_path))
 				{
-					text = streamReader.ReadToEnd();
-					text2 = streamReader2.ReadToEnd();
+					xslText = streamReader.ReadToEnd();
+					xmlText = streamReader2.ReadToEnd();
 				}
 			}
 		}
-		string xmlmessage = RunPipeline(text, text2);
+		string xmlmessage = RunPipeline(xslText, xmlText);
 		try
 		{
 			// These fixed arguments only drive the option objects below. The parser's remaining
@@ -163,15 +163,15 @@ public class FOEngine : IDocumentRenderer
 			string[] args2 = resolveCommandLine.GetRemainingArguments();
 			if (args2.Length != 0)
 			{
-				string text3 = args2[0];
+				string outputPath = args2[0];
 				try
 				{
 					// FileMode.Create truncates an existing file.
-					stream2 = new FileStream(text3, FileMode.Create);
+					stream2 = new FileStream(outputPath, FileMode.Create);
 				}
 				catch (Exception ex2)
 				{
-					throw new FonetException(string.Format(Resources.OutputFile_NotOpen, text3), ex2);
+					throw new FonetException(string.Format(Resources.OutputFile_NotOpen, outputPath), ex2);
 				}
 			}
 			else
@@ -197,11 +197,11 @@ public class FOEngine : IDocumentRenderer
 	/// </summary>
 	public void Render(string xsl, string xml, bool FontEmbedded)
 	{
-		string text = xsl;
+		string xslText = xsl;
 		string xml2 = xml;
 		Stream stream = null;
 		Stream stream2 = null;
-		string text2 = RunPipeline(text, xml2);
+		string foText = RunPipeline(xslText, xml2);
 		try
 		{
 			string[] args = new string[4] { "-q", "-c", "-o", "-" };
@@ -216,7 +216,7 @@ public class FOEngine : IDocumentRenderer
 			resolveCommandLine.Parse(args);
 			if (InputOption.IsSet)
 			{
-				stream = new MemoryStream(Encoding.Unicode.GetBytes(text2));
+				stream = new MemoryStream(Encoding.Unicode.GetBytes(foText));
 			}
 			else
 			{
@@ -234,14 +234,14 @@ public class FOEngine : IDocumentRenderer
 			string[] args2 = resolveCommandLine.GetRemainingArguments();
 			if (args2.Length != 0)
 			{
-				string text3 = args2[0];
+				string outputPath = args2[0];
 				try
 				{
-					stream2 = new FileStream(text3, FileMode.Create);
+					stream2 = new FileStream(outputPath, FileMode.Create);
 				}
 				catch (Exception ex2)
 				{
-					throw new FonetException(string.Format(Resources.OutputFile_NotOpen, text3), ex2);
+					throw new FonetException(string.Format(Resources.OutputFile_NotOpen, outputPath), ex2);
 				}
 			}
 			else
@@ -342,14 +342,14 @@ public class FOEngine : IDocumentRenderer
 			string[] args2 = resolveCommandLine.GetRemainingArguments();
 			if (args2.Length != 0)
 			{
-				string text = args2[0];
+				string outputPath = args2[0];
 				try
 				{
-					stream2 = new FileStream(text, FileMode.Create);
+					stream2 = new FileStream(outputPath, FileMode.Create);
 				}
 				catch (Exception ex2)
 				{
-					throw new FonetException(string.Format(Resources.OutputFile_NotOpen, text), ex2);
+					throw new FonetException(string.Format(Resources.OutputFile_NotOpen, outputPath), ex2);
 				}
 			}
 			else
@@ -374,17 +374,17 @@ public class FOEngine : IDocumentRenderer
 	/// </summary>
 	public byte[] RenderToStream(string xsl_path, byte[] xml_stream)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string xslText = string.Empty;
+		string xmlText = string.Empty;
 		Stream stream = null;
 		MemoryStream memoryStream = null;
 		using (StreamReader streamReader = new StreamReader(xsl_path))
 		{
-			text = streamReader.ReadToEnd();
+			xslText = streamReader.ReadToEnd();
 		}
 		// The XML bytes are read as UTF-8, whatever encoding their declaration names.
-		text2 = Encoding.UTF8.GetString(xml_stream);
-		string xmlmessage = RunPipeline(text, text2);
+		xmlText = Encoding.UTF8.GetString(xml_stream);
+		string xmlmessage = RunPipeline(xslText, xmlText);
 		try
 		{
 			string[] args = new string[4] { "-q", "-c", "-o", "-" };
@@ -423,13 +423,13 @@ public class FOEngine : IDocumentRenderer
 
 	public string Render(string xsl_text, string xml_text)
 	{
-		string text = string.Empty;
+		string xslText = string.Empty;
 		string xml = string.Empty;
 		Stream stream = null;
 		MemoryStream memoryStream = null;
 		xml = xml_text;
-		text = xsl_text;
-		string xmlmessage = RunPipeline(text, xml);
+		xslText = xsl_text;
+		string xmlmessage = RunPipeline(xslText, xml);
 		try
 		{
 			string[] args = new string[4] { "-q", "-c", "-o", "-" };
@@ -471,13 +471,13 @@ public class FOEngine : IDocumentRenderer
 	/// </summary>
 	public string RenderBase64(string xsl_text, string xml_text)
 	{
-		string text = string.Empty;
+		string xslText = string.Empty;
 		string xml = string.Empty;
 		Stream stream = null;
 		MemoryStream memoryStream = null;
 		xml = xml_text;
-		text = xsl_text;
-		string xmlmessage = RunPipeline(text, xml);
+		xslText = xsl_text;
+		string xmlmessage = RunPipeline(xslText, xml);
 		try
 		{
 			string[] args = new string[4] { "-q", "-c", "-o", "-" };
@@ -647,7 +647,7 @@ public class FOEngine : IDocumentRenderer
 	/// </summary>
 	private string MergeTransformations(string xslt_second, string xslt_first)
 	{
-		string text = string.Empty;
+		string merged = string.Empty;
 		using (StringReader input = new StringReader(xslt_first))
 		{
 			using (XmlReader xmlReader = XmlReader.Create(input))
@@ -661,12 +661,12 @@ public class FOEngine : IDocumentRenderer
 						XslCompiledTransform xslCompiledTransform = new XslCompiledTransform();
 						xslCompiledTransform.Load(xmlReader2);
 						xslCompiledTransform.Transform(xmlReader, xmlWriter);
-						text = output.ToString();
+						merged = output.ToString();
 					}
 				}
 			}
 		}
-		return text;
+		return merged;
 	}
 
 	/// <summary>
