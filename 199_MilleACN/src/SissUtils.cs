@@ -743,71 +743,71 @@ namespace MilleACN
         /// </summary>
         public static bool IsErrore(string Value)
         {
-            int num = 0;
+            int errorCode = 0;
             try
             {
-                num = Convert.ToInt32(Value);
+                errorCode = Convert.ToInt32(Value);
             }
             catch { }
 
-            if (num == 2091) return true;
-            if (num == 2092) return true;
-            if (num == 2093) return true;
-            if (num == 2094) return true;
-            if (num == 2095) return true;
+            if (errorCode == 2091) return true;
+            if (errorCode == 2092) return true;
+            if (errorCode == 2093) return true;
+            if (errorCode == 2094) return true;
+            if (errorCode == 2095) return true;
 
-            if (num == 2101) return true;
-            if (num == 2102) return true;
-            if (num == 2103) return true;
-            if (num == 2104) return true;
-            if (num == 2105) return true;
-            if (num == 2106) return true;
-            if (num == 2107) return true;
-            if (num == 2108) return true;
-            if (num == 2109) return true;
-            if (num == 2110) return true;
-            if (num == 2111) return true;
-            if (num == 2112) return true;
-            if (num == 2113) return true;
-            if (num == 2114) return true;
-            if (num == 2115) return true;
-            if (num == 2116) return true;
+            if (errorCode == 2101) return true;
+            if (errorCode == 2102) return true;
+            if (errorCode == 2103) return true;
+            if (errorCode == 2104) return true;
+            if (errorCode == 2105) return true;
+            if (errorCode == 2106) return true;
+            if (errorCode == 2107) return true;
+            if (errorCode == 2108) return true;
+            if (errorCode == 2109) return true;
+            if (errorCode == 2110) return true;
+            if (errorCode == 2111) return true;
+            if (errorCode == 2112) return true;
+            if (errorCode == 2113) return true;
+            if (errorCode == 2114) return true;
+            if (errorCode == 2115) return true;
+            if (errorCode == 2116) return true;
 
-            if (num == 2120) return true;
-            if (num == 2121) return true;
-            if (num == 2122) return true;
+            if (errorCode == 2120) return true;
+            if (errorCode == 2121) return true;
+            if (errorCode == 2122) return true;
 
-            if (num == 2150) return true;
+            if (errorCode == 2150) return true;
 
-            if (num == 2201) return true;
-            if (num == 2213) return true;
-            if (num == 2214) return true;
+            if (errorCode == 2201) return true;
+            if (errorCode == 2213) return true;
+            if (errorCode == 2214) return true;
 
-            if (num == 2221) return true;
+            if (errorCode == 2221) return true;
 
-            if (num == 2231) return true;
+            if (errorCode == 2231) return true;
 
-            if (num == 2302) return true;
+            if (errorCode == 2302) return true;
 
-            if (num == 2981) return true;
-            if (num == 2982) return true;
-            if (num == 2983) return true;
-            if (num == 2984) return true;
+            if (errorCode == 2981) return true;
+            if (errorCode == 2982) return true;
+            if (errorCode == 2983) return true;
+            if (errorCode == 2984) return true;
 
-            if (num == 2990) return true;
+            if (errorCode == 2990) return true;
 
-            if (num == 2993) return true;
-            if (num == 2994) return true;
+            if (errorCode == 2993) return true;
+            if (errorCode == 2994) return true;
 
-            if (num == 2997) return true;
+            if (errorCode == 2997) return true;
 
-            if (num == 2999) return true;
-            if (num == 5001) return true;
-            if (num == 5002) return true;
-            if (num == 5012) return true;
+            if (errorCode == 2999) return true;
+            if (errorCode == 5001) return true;
+            if (errorCode == 5002) return true;
+            if (errorCode == 5012) return true;
 
-            if (num == 4) return true;
-            if (num == 5) return true;
+            if (errorCode == 4) return true;
+            if (errorCode == 5) return true;
           
             return false;
         }
