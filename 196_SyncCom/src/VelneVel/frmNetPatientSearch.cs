@@ -164,14 +164,14 @@ namespace SyncCom.VelneVel
             Cursor = Cursors.WaitCursor;
             try
             {
-                string text = textBoxPatientName.Text;
-                string text2 = textBoxLastName.Text;
-                string text3 = textBoxFiscalCode.Text;
+                string firstName = textBoxPatientName.Text;
+                string lastName = textBoxLastName.Text;
+                string fiscalCode = textBoxFiscalCode.Text;
                 // The web registry radio button sets onlyMine. With the practice-patients button
                 // checked, onlyMine is false.
                 bool searchMyPatient = rbAnagraficaWeb.Checked ? true : false;
                 int key = ((KeyValuePair<int, string>)cbSearchLimit.SelectedItem).Key;
-                Ricerca(text, text2, text3, searchMyPatient, key);
+                Ricerca(firstName, lastName, fiscalCode, searchMyPatient, key);
             }
             catch (Exception ex)
             {
@@ -593,19 +593,19 @@ namespace SyncCom.VelneVel
         private int LarghezzaMassimaColonna()
         {
             Font font = listBox1.Font;
-            int num = 0;
+            int maxWidth = 0;
             foreach (object item in listBox1.Items)
             {
                 // Width is the measured text plus 15 pixels of margin. For example, a 120-pixel
                 // name gives a column of 135.
-                int num2 = TextRenderer.MeasureText(((PazienteNet)item).ToString(), font).Width + 15;
-                if (num2 > num)
+                int itemWidth = TextRenderer.MeasureText(((PazienteNet)item).ToString(), font).Width + 15;
+                if (itemWidth > maxWidth)
                 {
-                    num = num2;
+                    maxWidth = itemWidth;
                 }
             }
 
-            return num;
+            return maxWidth;
         }
 
         /// <summary>
