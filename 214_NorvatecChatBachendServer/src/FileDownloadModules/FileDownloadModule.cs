@@ -51,11 +51,11 @@ namespace FileDownloadModules
 					if (request.Method != StringDecoding.StringDecryptor.vJFIhuoeUE(1690300830 ^ 1690300644) && response.Status != HttpStatusCode.NotModified)
 					{
 						byte[] buffer = new byte[8192];
-						int num = stream.Read(buffer, 0, 8192);
-						while (num > 0)
+						int bytesRead = stream.Read(buffer, 0, 8192);
+						while (bytesRead > 0)
 						{
-							response.SendBody(buffer, 0, num);
-							num = stream.Read(buffer, 0, 8192);
+							response.SendBody(buffer, 0, bytesRead);
+							bytesRead = stream.Read(buffer, 0, 8192);
 						}
 					}
 				}

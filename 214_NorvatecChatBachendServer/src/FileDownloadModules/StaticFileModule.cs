@@ -73,12 +73,12 @@ namespace FileDownloadModules
                         // The file is streamed in 8192-byte chunks until Read returns 0; for a
                         // 20000-byte file that means three chunks of 8192, 8192 and 3616 bytes.
                         byte[] buffer = new byte[8192];
-                        int num = fileStream.Read(buffer, 0, 8192);
+                        int bytesRead = fileStream.Read(buffer, 0, 8192);
 
-                        while (num > 0)
+                        while (bytesRead > 0)
                         {
-                            response.SendBody(buffer, 0, num);
-                            num = fileStream.Read(buffer, 0, 8192);
+                            response.SendBody(buffer, 0, bytesRead);
+                            bytesRead = fileStream.Read(buffer, 0, 8192);
                         }
                     }
                 }
