@@ -340,8 +340,8 @@ namespace SyncCom.VelneVel
             // Results are reset before any early return. A search that stops at the titolare check
             // therefore leaves an empty list, not the previous results.
             resultsPatientSearch = new List<PazienteNet>();
-            string text = IDMWUTENTE;
-            bool flag = false;
+            string idUser = IDMWUTENTE;
+            bool titolareHasRrsnetUser = false;
             if (mTipoUtente == TipoUtente.Collaboratore_Di_Studio || mTipoUtente == TipoUtente.Sostituto)
             {
                 if (listBox3.CheckedItems.Count < 1)
@@ -355,7 +355,7 @@ namespace SyncCom.VelneVel
                 // search. AccessoPazienteConsentito then compares against the chosen titolare's
                 // tax code, not the logged-in user's.
                 mUserCf = user.CodiceFiscale;
-                text = user.IdMw.IdStr;
+                idUser = user.IdMw.IdStr;
                 if (string.IsNullOrEmpty(user.RrsnetUsername))
                 {
                     MessageBox.Show("Non è possibile effettuare ricerche sul web per il titolare di riferimento selezionato." + Environment.NewLine + "Per effettuare ricerche web, selezionare un titolare contenuto in elenco con codice utente rrsnet associato.", "Operazione non autorizzata", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -363,14 +363,14 @@ namespace SyncCom.VelneVel
                 else
                 {
                     mpJsonCPK = GetJsonConnectionParameters(user.RrsnetUsername, user.CodiceFiscale).ToString();
-                    flag = true;
+                    titolareHasRrsnetUser = true;
                 }
             }
 
             // The remote search runs when a titolare with an rrsnet username was chosen, or when
             // the user is neither a Collaboratore_Di_Studio nor a Sostituto. A collaboratore or
             // sostituto whose chosen titolare has no rrsnet username gets the warning and no search.
-            if (flag || (mTipoUtente != TipoUtente.Collaboratore_Di_Studio && mTipoUtente != TipoUtente.Sostituto))
+            if (titolareHasRrsnetUser || (mTipoUtente != TipoUtente.Collaboratore_Di_Studio && mTipoUtente != TipoUtente.Sostituto))
             {
                 // With basic credentials, the token is checked and renewed before each request.
                 // This uses motoreSync, which only the constructor taking a Sync assigns.
@@ -390,10 +390,10 @@ namespace SyncCom.VelneVel
                     syncMLNetPatientRequestSearch.cognomeSearch = cognomeSearch.ToUpperInvariant();
                     syncMLNetPatientRequestSearch.codiceFiscaleSearch = cf.ToUpperInvariant();
                     syncMLNetPatientRequestSearch.onlyMine = onlyMine;
-                    syncMLNetPatientRequestSearch.idUser = text;
+                    syncMLNetPatientRequestSearch.idUser = idUser;
                     syncMLNetPatientRequestSearch.limit = limit;
                     SyncMLNetPatientRequestSearch request = syncMLNetPatientRequestSearch;
-                    resultsPatientSearch = mSearcher.SearchPatientOnRemoteServer(request, text, webproxy);
+                    resultsPatientSearch = mSearcher.SearchPatientOnRemoteServer(request, idUser, webproxy);
                     MostraResult(chbPatientDeleted.Checked);
                 }
                 catch (Exception ex)
