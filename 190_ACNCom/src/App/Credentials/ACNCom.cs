@@ -32,11 +32,11 @@ namespace App.Credentials
         {
             // Utils.Init runs before LoginManager, which reads Globals.Millewin.
             Utils.Init((IMillewin)new DAO.Millewin.Millewin());
-            bool flag = false;
+            bool accepted = false;
             string message = string.Empty;
             using (LoginManager loginManager = new LoginManager(Globals.Millewin))
-                flag = loginManager.bAccept(MwUsername, MwPassword, ref message, (DBConnectionParams)null);
-            if (!flag)
+                accepted = loginManager.bAccept(MwUsername, MwPassword, ref message, (DBConnectionParams)null);
+            if (!accepted)
                 throw new Exception(message);
             try
             {
@@ -67,11 +67,11 @@ namespace App.Credentials
         public void Start(string MwUsername, string MwPassword)
         {
             Utils.Init((IMillewin)new DAO.Millewin.Millewin());
-            bool flag = false;
+            bool accepted = false;
             string message = string.Empty;
             using (LoginManager loginManager = new LoginManager(Globals.Millewin))
-                flag = loginManager.bAccept(MwUsername, MwPassword, ref message, (DBConnectionParams)null);
-            if (!flag)
+                accepted = loginManager.bAccept(MwUsername, MwPassword, ref message, (DBConnectionParams)null);
+            if (!accepted)
                 throw new Exception(message);
             using (frmGestisciCredenziali gestisciCredenziali = new frmGestisciCredenziali())
             {
