@@ -78,9 +78,9 @@ namespace CyriVan
             System.Security.Cryptography.RSACryptoServiceProvider rsacryptoServiceProvider = (System.Security.Cryptography.RSACryptoServiceProvider)DAO.Millewin.ManagerProxy.getInstance().CertManager.getResourceForRegion(218813552.ToString(), this.User.CodiceRegione).PublicKey.Key;
             // Tax code, surname and first name go out only as Base64 RSA ciphertext made with the
             // region's public key.
-            string text = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, c.CodiceFiscale);
-            string text2 = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, c.Cognome);
-            string text3 = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, c.Nome);
+            string encryptedFiscalCode = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, c.CodiceFiscale);
+            string encryptedSurname = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, c.Cognome);
+            string encryptedName = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, c.Nome);
             // The health-card code is optional. When it is null or empty the field is left unset
             // rather than sent empty.
             if (!string.IsNullOrEmpty(c.CodiceSanitario))
@@ -90,9 +90,9 @@ namespace CyriVan
             result.idPazienteMw = c.IdMw.IdStr;
             result.persona = new Persona
             {
-                codiceFiscale = text,
-                cognome = text2,
-                nomePersona = text3
+                codiceFiscale = encryptedFiscalCode,
+                cognome = encryptedSurname,
+                nomePersona = encryptedName
             };
             return result;
         }
@@ -276,114 +276,114 @@ namespace CyriVan
             this.Inizializza();
             ElencoPip elencoPip = new ElencoPip();
             ElencoPip elencoPip2 = new ElencoPip();
-            List<PrestazioniPaziente> list = new List<PrestazioniPaziente>();
-            List<PrestazioniPaziente> list2 = new List<PrestazioniPaziente>();
+            List<PrestazioniPaziente> visitEntries = new List<PrestazioniPaziente>();
+            List<PrestazioniPaziente> procedureEntries = new List<PrestazioniPaziente>();
             foreach (Assistito59Bis assistito in assistiti)
             {
-                // Procedures list entry. It is added to list2 only when the patient has
+                // Procedures list entry. It is added to procedureEntries only when the patient has
                 // procedures.
                 PrestazioniPaziente prestazioniPaziente = this.CreaPrestazioniPaziente(assistito);
-                // Visits list entry. It is added to list only when the patient has visits.
+                // Visits list entry. It is added to visitEntries only when the patient has visits.
                 PrestazioniPaziente prestazioniPaziente2 = this.CreaPrestazioniPaziente(assistito);
-                int num = 0;
+                int slot = 0;
                 int count = assistito.Visite.Count;
                 if (count > 0)
                 {
-                    List<Visita> list3 = new List<Visita>();
+                    List<Visita> groupedVisits = new List<Visita>();
                     // Visits of the same type on the same date are merged into one entry. For
                     // example, three ECGs on one day become a single entry with Quantita 3. This
                     // changes Quantita on the caller's Visita objects.
                     foreach (Visita visita2 in assistito.Visite)
                     {
-                        Visita visita = list3.Find((x) => x.Tipologia == visita2.Tipologia && x.DataEffettuazione == visita2.DataEffettuazione);
+                        Visita visita = groupedVisits.Find((x) => x.Tipologia == visita2.Tipologia && x.DataEffettuazione == visita2.DataEffettuazione);
                         if (visita == null)
                         {
                             visita2.Quantita = 1;
-                            list3.Add(visita2);
+                            groupedVisits.Add(visita2);
                         }
                         else
                         {
                             visita.Quantita++;
                         }
                     }
-                    num = 0;
-                    count = list3.Count;
+                    slot = 0;
+                    count = groupedVisits.Count;
                     // The array is sized from the grouped count before types are filtered.
                     // Unsupported visit types get no entry, so their slots at the end stay null.
                     prestazioniPaziente2.prestazioniIncentivanti = new PrestazioneIncentivante[count];
-                    foreach (Visita visita3 in list3)
+                    foreach (Visita visita3 in groupedVisits)
                     {
                         PrestazioneIncentivante prestazioneIncentivante = this.GetPrestazioneIncentivante(visita3);
                         if (prestazioneIncentivante != null)
                         {
-                            prestazioniPaziente2.prestazioniIncentivanti[num] = prestazioneIncentivante;
-                            num++;
+                            prestazioniPaziente2.prestazioniIncentivanti[slot] = prestazioneIncentivante;
+                            slot++;
                         }
                     }
-                    list.Add(prestazioniPaziente2);
+                    visitEntries.Add(prestazioniPaziente2);
                 }
                 count = assistito.Ppips.Count;
                 if (count > 0)
                 {
-                    List<PPIP> list4 = new List<PPIP>();
+                    List<PPIP> groupedProcedures = new List<PPIP>();
                     // Procedures are merged when code, description and date all match. Grouping
                     // uses the original description, before GetIDType replaces it.
                     foreach (PPIP ppip in assistito.Ppips)
                     {
-                        PPIP ppip2 = list4.Find((x) => x.Codice == ppip.Codice && x.Descrizione == ppip.Descrizione && x.DataEffettuazione == ppip.DataEffettuazione);
+                        PPIP ppip2 = groupedProcedures.Find((x) => x.Codice == ppip.Codice && x.Descrizione == ppip.Descrizione && x.DataEffettuazione == ppip.DataEffettuazione);
                         if (ppip2 == null)
                         {
                             // Quantita is reset to 1 on the first occurrence, so any value already
                             // on the input is ignored. Later duplicates add to it.
                             ppip.Quantita = 1;
-                            list4.Add(ppip);
+                            groupedProcedures.Add(ppip);
                         }
                         else
                         {
                             ppip2.Quantita++;
                         }
                     }
-                    count = list4.Count;
+                    count = groupedProcedures.Count;
                     // As with visits, codes whose type resolves to null leave trailing null slots
                     // in this array.
                     prestazioniPaziente.prestazioniIncentivanti = new PrestazioneIncentivante[count];
-                    num = 0;
-                    foreach (PPIP ppip3 in list4)
+                    slot = 0;
+                    foreach (PPIP ppip3 in groupedProcedures)
                     {
-                        string text = "";
-                        string text2;
+                        string mappedDescription = "";
+                        string mappedType;
                         // Mapping is per ASL only when the JSON mapping file exists. Otherwise a
                         // built-in table is used that ignores the ASL.
-                        this.GetIDType(ppip3.Codice, out text2, out text, User.CodiceAsl);
+                        this.GetIDType(ppip3.Codice, out mappedType, out mappedDescription, User.CodiceAsl);
                         // A null type means the code is not sent. An empty-string type is still
                         // sent.
-                        if (text2 != null)
+                        if (mappedType != null)
                         {
                             // This overwrites the description on the caller's PPIP with the mapped
                             // one. The overwrite happens even when the mapped description is
                             // empty.
-                            ppip3.Descrizione = text;
-                            PrestazioneIncentivante prestazioneIncentivante2 = this.GetPrestazioneIncentivante(ppip3, text2);
+                            ppip3.Descrizione = mappedDescription;
+                            PrestazioneIncentivante prestazioneIncentivante2 = this.GetPrestazioneIncentivante(ppip3, mappedType);
                             if (prestazioneIncentivante2 != null)
                             {
-                                prestazioniPaziente.prestazioniIncentivanti[num] = prestazioneIncentivante2;
-                                num++;
+                                prestazioniPaziente.prestazioniIncentivanti[slot] = prestazioneIncentivante2;
+                                slot++;
                             }
                         }
                     }
-                    list2.Add(prestazioniPaziente);
+                    procedureEntries.Add(prestazioniPaziente);
                 }
             }
-            if (list.Count > 0)
+            if (visitEntries.Count > 0)
             {
-                elencoPip.prestazioniPaziente = list.ToArray();
+                elencoPip.prestazioniPaziente = visitEntries.ToArray();
                 // Visits and procedures are posted one after another. If the first request throws,
                 // the second is not sent.
                 this.SendRequest(elencoPip, (-2054182664).ToString());
             }
-            if (list2.Count > 0)
+            if (procedureEntries.Count > 0)
             {
-                elencoPip2.prestazioniPaziente = list2.ToArray();
+                elencoPip2.prestazioniPaziente = procedureEntries.ToArray();
                 this.SendRequest(elencoPip2, 855150488.ToString());
             }
         }
