@@ -101,15 +101,15 @@ namespace MilleACN
 				};
 				// The range is passed as a two-element list, with the start date first and the end
 				// date second.
-				List<System.DateTime> value = new List<System.DateTime> {
+				List<System.DateTime> dateRange = new List<System.DateTime> {
 					dpDataDa.Value,
 					dpDataA.Value
 				};
 				// Entries are filtered by subtype MELSARIX, status S or E, response R or X, the current
 				// user's identifier and the picked date range; the other criteria are passed as null.
-				List<QueueEntry> list = queueConsumerDao.Get(subtype, status, response, idUser, null, null, value, null);
-				List<dbgRowQueueEntry> list2 = new List<dbgRowQueueEntry>();
-				foreach (QueueEntry item in list)
+				List<QueueEntry> entries = queueConsumerDao.Get(subtype, status, response, idUser, null, null, dateRange, null);
+				List<dbgRowQueueEntry> rows = new List<dbgRowQueueEntry>();
+				foreach (QueueEntry item in entries)
 				{
 					dbgRowQueueEntry dbgRowQueueEntry = new dbgRowQueueEntry();
 					dbgRowQueueEntry.Protocol = item.Protocol;
@@ -126,24 +126,24 @@ namespace MilleACN
 					}
 					dbgRowQueueEntry.CfAssistito = cfPazienti[item.CertificateName];
 					string idImpegnativaFromCommento = Globals.Millewin.GetIdImpegnativaFromCommento(item.Protocol);
-					list2.Add(dbgRowQueueEntry);
+					rows.Add(dbgRowQueueEntry);
 					// The image key must match a name set on imageListview; an entry without a
 					// protocol shows as "noninviata".
-					ListViewItem value2 = new ListViewItem(dbgRowQueueEntry.Protocol, string.IsNullOrEmpty(dbgRowQueueEntry.Protocol) ? "noninviata" : "inviata");
+					ListViewItem listItem = new ListViewItem(dbgRowQueueEntry.Protocol, string.IsNullOrEmpty(dbgRowQueueEntry.Protocol) ? "noninviata" : "inviata");
 					// The prescription identifier is split into its first five characters and the
 					// rest, e.g. "1234567890" gives "12345" and "67890"; an identifier of five
 					// characters or fewer leaves both columns empty.
-					value2.SubItems.Add((idImpegnativaFromCommento.Length > 5) ? idImpegnativaFromCommento.Substring(0, 5) : string.Empty);
-					value2.SubItems.Add((idImpegnativaFromCommento.Length > 5) ? idImpegnativaFromCommento.Substring(5) : string.Empty);
-					value2.SubItems.Add(dbgRowQueueEntry.CfAssistito);
-					value2.SubItems.Add(dbgRowQueueEntry.Subtype);
-					value2.SubItems.Add(dbgRowQueueEntry.Response);
-					value2.SubItems.Add(dbgRowQueueEntry.DateIns.HasValue ? dbgRowQueueEntry.DateIns.Value.ToString("dd/MM/yyyy HH:mm:ss") : string.Empty);
-					value2.SubItems.Add(dbgRowQueueEntry.DateSend.HasValue ? dbgRowQueueEntry.DateSend.Value.ToString("dd/MM/yyyy HH:mm:ss") : string.Empty);
+					listItem.SubItems.Add((idImpegnativaFromCommento.Length > 5) ? idImpegnativaFromCommento.Substring(0, 5) : string.Empty);
+					listItem.SubItems.Add((idImpegnativaFromCommento.Length > 5) ? idImpegnativaFromCommento.Substring(5) : string.Empty);
+					listItem.SubItems.Add(dbgRowQueueEntry.CfAssistito);
+					listItem.SubItems.Add(dbgRowQueueEntry.Subtype);
+					listItem.SubItems.Add(dbgRowQueueEntry.Response);
+					listItem.SubItems.Add(dbgRowQueueEntry.DateIns.HasValue ? dbgRowQueueEntry.DateIns.Value.ToString("dd/MM/yyyy HH:mm:ss") : string.Empty);
+					listItem.SubItems.Add(dbgRowQueueEntry.DateSend.HasValue ? dbgRowQueueEntry.DateSend.Value.ToString("dd/MM/yyyy HH:mm:ss") : string.Empty);
 					// The row object is kept in Tag so that selection handlers can read its
 					// Protocol.
-					value2.Tag = dbgRowQueueEntry;
-					lvDati.Items.Add(value2);
+					listItem.Tag = dbgRowQueueEntry;
+					lvDati.Items.Add(listItem);
 				}
 			}
 		}
