@@ -889,8 +889,8 @@ namespace IllnessCertificate
             // record.
             if (dataMedico.CodiceRegione == "200")
             {
-                string obj = (String)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SOGEI_Asl_Medico");
-                ret.codiceAsl = string.IsNullOrEmpty(obj) ? dataMedico.CodiceAsl : obj;
+                string configuredAslCode = (String)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", "SOGEI_Asl_Medico");
+                ret.codiceAsl = string.IsNullOrEmpty(configuredAslCode) ? dataMedico.CodiceAsl : configuredAslCode;
             }
             else
             {
