@@ -356,8 +356,7 @@ namespace MWCheck
 			{
 				port="5432";
 			}
-			bool result = check_port_base(ipserver, port, out errMsg);
-			return result;
+			return check_port_base(ipserver, port, out errMsg);
 		}
 		
 		/// <param name="port">porta da verificare</param>

@@ -216,8 +216,7 @@ namespace MyHealthBook.Client
 
             ValidateResponse(response);
 
-            PatientDto4 result = JsonConvert.DeserializeObject<PatientDto4>(response.Content);
-            return result;
+            return JsonConvert.DeserializeObject<PatientDto4>(response.Content);
         }
         private void SetDocumentInt(HbRestClient client, DocumentDto document)
         {
@@ -482,8 +481,7 @@ namespace MyHealthBook.Client
 
             ValidateResponse(response);
 
-            DoctorDto result = JsonConvert.DeserializeObject<DoctorDto>(response.Content);
-            return result;
+            return JsonConvert.DeserializeObject<DoctorDto>(response.Content);
         }
         /// <summary>
         /// Ottiene le misure di un paziente dal cf

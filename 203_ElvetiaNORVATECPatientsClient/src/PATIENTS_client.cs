@@ -682,8 +682,7 @@ namespace Elvetia.NORVATEC.PatientsClient
             if (patientList == null) return string.Empty;
             string patientListXmlPS = patientList?.Serialize();
             var xslType = typeof(MW_ANAGRAFICA_OBJ_to_XML);
-            var xd = patientListXmlPS.TransformXml(xslType, ManagerProxy.getInstance().XmlResolver);
-            return xd;
+            return patientListXmlPS.TransformXml(xslType, ManagerProxy.getInstance().XmlResolver);
         }
         /// <summary>
         /// Data la lista degli oggetti degli exemptionOnPatient del PATIENT_SERVICE la ritorna rappresentata in XML in formato MW

@@ -162,8 +162,7 @@ namespace Elvetia.NORVATEC.Gate {
         }
 
         public string TESTGetExternalPrescription(string xmlMwPrescription, out string notifyMessage, out string internalMessage) {
-            string retValue = GetXmlExternalPrescription(xmlMwPrescription, out notifyMessage, out internalMessage);
-            return retValue;
+            return GetXmlExternalPrescription(xmlMwPrescription, out notifyMessage, out internalMessage);
         }
         /// <summary>
         /// Restituisce l'XML trasformato dal dominio MilleWIN al dominio esterno

@@ -152,8 +152,7 @@ namespace SyncCom.VelneVel
             var jsonSerializerSetting = new JsonSerializerSettings() { TypeNameHandling = TypeNameHandling.All };
             string jsonObj = JsonConvert.SerializeObject(requestData, jsonSerializerSetting);
             // The timeout of 120000 is in milliseconds, that is two minutes.
-            SyncMLResponse response = JsonConvert.DeserializeObject<SyncMLResponse>(breq.HttpPost(url, jsonObj, Constants.Http.CONTENT_TYPE, headerS, null, 120000, proxy));
-            return response;
+            return JsonConvert.DeserializeObject<SyncMLResponse>(breq.HttpPost(url, jsonObj, Constants.Http.CONTENT_TYPE, headerS, null, 120000, proxy));
         }
         #endregion
     }

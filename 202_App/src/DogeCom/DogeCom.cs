@@ -577,8 +577,7 @@ namespace DogeCom
             X509Certificate2 certificateToSignFhir = DAO_BASE.SoapConfigurationManager.GetX509Certificate(projectIdForLoadConfiguration, "", _delegateLog, false);
             // forcedEndpoint receives the URL the token was issued for, and forcedResponseForDebug
             // is passed through unchanged.
-            var res = PATIENTS_client.GetXmlInFormatoMw_ListaAnagrafiche( "VENETO", titolare, cred, certificateToSignFhir, timeout, forcedEndpoint, forcedResponseForDebug, tokenSAML); 
-            return res;
+            return PATIENTS_client.GetXmlInFormatoMw_ListaAnagrafiche( "VENETO", titolare, cred, certificateToSignFhir, timeout, forcedEndpoint, forcedResponseForDebug, tokenSAML);
         }
 
         // service Patients client GetXmlInFormatoMw_ListaScelteERevocheEAssenti
@@ -589,8 +588,7 @@ namespace DogeCom
             Beans.IUser titolare = new Beans.User { CodiceFiscale = cfTitolare };
             Beans.Credenziali cred = null;
             X509Certificate2 certificateToSignFhir = DAO_BASE.SoapConfigurationManager.GetX509Certificate(projectIdForLoadConfiguration, "", _delegateLog, false);
-            var res = PATIENTS_client.GetXmlInFormatoMw_ListaScelteERevocheEAssenti( "VENETO", titolare, cred, certificateToSignFhir, timeout, forcedEndpoint, forcedResponseForDebug, tokenSAML);
-            return res;
+            return PATIENTS_client.GetXmlInFormatoMw_ListaScelteERevocheEAssenti( "VENETO", titolare, cred, certificateToSignFhir, timeout, forcedEndpoint, forcedResponseForDebug, tokenSAML);
         }
 
 

@@ -1114,8 +1114,7 @@ namespace PCS
         List<Beans.Terapia> GetTerapie(string patientId)
         {
             TerapiaAdapter terapiaAda = new TerapiaAdapter(_dbConnectionParams);
-            List<Beans.Terapia> terapie = terapiaAda.GetTerapieByPatient(patientId, null, null, true, true);
-            return terapie;
+            return terapiaAda.GetTerapieByPatient(patientId, null, null, true, true);
         }
 
         Dictionary<DateTime, List<object>> GetMisurazioni(string patientId)

@@ -15,8 +15,7 @@ namespace Elvetia.NORVATEC.Gate
     {
         public override string SendPrescription(QueueRow prescription, ref GateParameters glb_params, bool printOnly = false, params string[] paramenters)
         {
-            string result = base.SendPrescription(prescription, ref glb_params, true);
-            return result;
+            return base.SendPrescription(prescription, ref glb_params, true);
         }
     }
 }
