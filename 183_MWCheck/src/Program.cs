@@ -457,12 +457,12 @@ namespace MWCheck
                 {
                     // A non-zero exit of the child maps to PGCommandError, a start failure to
                     // ExecuteCommandError.
-                    return 50003;
+                    return (int)ExitCode.PGCommandError;
                 }
             }
             catch
             {
-                return 50004;
+                return (int)ExitCode.ExecuteCommandError;
             }
             finally
             {
@@ -694,7 +694,7 @@ namespace MWCheck
                             errMsg=ex.Message;
                             Console.WriteLine(errMsg);
                             userErrorMessage="Accesso al registro di sistema negato. Avvia l'applicazione come amministratore.";
-                            erroreAnalitico = 50006;
+                            erroreAnalitico = (int)ExitCode.RegistryAccessDenied;
                         }
 					}
 					else
@@ -720,7 +720,7 @@ namespace MWCheck
 						errMsg+=ex.Message;
                         Console.WriteLine(errMsg);
                         userErrorMessage = "Accesso al registro di sistema negato. Avviare l'aplicazione come amministratore.";
-                        erroreAnalitico = 50006;
+                        erroreAnalitico = (int)ExitCode.RegistryAccessDenied;
 					}
 
 
@@ -771,7 +771,7 @@ namespace MWCheck
 				if(!strServerODBC.ToLower().Equals("localhost"))
 				{
 					errMsg = "IP recuperato non valido.";
-					erroreAnalitico = 104;
+					erroreAnalitico = (int)ExitCode.IPNotValid;
 					userErrorMessage = "Il valore recuperato da registro non è un indirizzo ip valido. Il valore deve essere un indirizzo ip numerico.";
 					Console.WriteLine(errMsg);
 				}
