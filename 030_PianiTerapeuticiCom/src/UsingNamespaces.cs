@@ -1,5 +1,5 @@
-// Added: these namespaces are named by using directives (and aliases) in PianiTerapeutici.3.cs and
-// PianiTerapeutici.5.cs, which use no type from them; the declarations alone let those lines compile.
+// Added: these namespaces are named by using directives (and aliases) in PianiTerapeutici.ElencoPT.cs and
+// PianiTerapeutici.VisualizzaPT.cs, which use no type from them; the declarations alone let those lines compile.
 namespace AssemblyUtility
 {
 }
