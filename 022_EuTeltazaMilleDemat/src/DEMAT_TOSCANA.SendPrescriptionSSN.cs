@@ -53,10 +53,10 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
             ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             // GetIntSSNTimeout returns milliseconds, or -1 when SSN_TIMEOUT is configured as -1.
-            // In that case the call runs with 8000 ms and flag is set.
-            int num = GetIntSSNTimeout();
-            bool flag = num == -1;
-            num = ((num == -1) ? 8000 : num);
+            // In that case the call runs with 8000 ms and forceTestException is set.
+            int timeout = GetIntSSNTimeout();
+            bool forceTestException = timeout == -1;
+            timeout = ((timeout == -1) ? 8000 : timeout);
             // The prescription is built before the try block. A failure in CreateERicetta
             // therefore propagates to the caller unmapped, and the transmission id in input is set
             // here for use by the timeout branch.
@@ -75,7 +75,7 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                     {
                         gestionePrescription_Service.ClientCertificates.Add(ycNPK1ldT);
                     }
-                    gestionePrescription_Service.Timeout = num;
+                    gestionePrescription_Service.Timeout = timeout;
                     string proxyServer = null;
                     string proxyUsername = null;
                     string proxyPassword = null;
@@ -105,7 +105,7 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                 // With SSN_TIMEOUT = -1 the request is still sent, and then this exception forces
                 // the catch path. The reply already received is discarded and the outcome becomes
                 // Failure.
-                if (flag)
+                if (forceTestException)
                 {
                     throw new Exception("flag di test eccezione");
                 }
@@ -150,7 +150,7 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                     {
                         ((Dictionary<string, object>)sessionParameters).Add("IDTRASMISSIONE", input);
                     }
-                    LogError("Timeout rilevato. Valore corrente:" + num, null);
+                    LogError("Timeout rilevato. Valore corrente:" + timeout, null);
                     internalMessage = "E' stato ricevuto un errore di timeout, la ricetta NON e' inviata al server sac. Annotare l'identificativo locale, verificare poi che la prescrizione inviata non sia giunta a buon fine";
                     xmlInternalResponse = "";
                     notifyMessage = "E' stato ricevuto un errore di timeout, la ricetta NON e' inviata al server sac. Annotare l'identificativo locale, verificare poi che la prescrizione inviata non sia giunta a buon fine";
@@ -277,31 +277,31 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
         /// </summary>
         private int GetIntSSNTimeout()
         {
-            int num = 8000;
+            int timeout = 8000;
             string parameter = responseMetadata.RegionalParameters.GetParameter("SSN_TIMEOUT");
-            int num2 = 0;
+            int seconds = 0;
             try
             {
                 if (!string.IsNullOrEmpty(parameter))
                 {
-                    num2 = Convert.ToInt32(parameter);
+                    seconds = Convert.ToInt32(parameter);
                 }
             }
             catch (Exception)
             {
             }
-            if (num2 != 0)
+            if (seconds != 0)
             {
-                if (num2 == -1)
+                if (seconds == -1)
                 {
-                    num = num2;
+                    timeout = seconds;
                 }
                 else
                 {
-                    num = num2 * 1000;
+                    timeout = seconds * 1000;
                 }
             }
-            return num;
+            return timeout;
         }
 
         /// <summary>
@@ -309,31 +309,31 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
         /// </summary>
         private int GetIntConfirmTimeout()
         {
-            int num = 8000;
+            int timeout = 8000;
             string parameter = responseMetadata.RegionalParameters.GetParameter("CONFERMA_SSN_TIMEOUT");
-            int num2 = 0;
+            int seconds = 0;
             try
             {
                 if (!string.IsNullOrEmpty(parameter))
                 {
-                    num2 = Convert.ToInt32(parameter);
+                    seconds = Convert.ToInt32(parameter);
                 }
             }
             catch (Exception)
             {
             }
-            if (num2 != 0)
+            if (seconds != 0)
             {
-                if (num2 == -1)
+                if (seconds == -1)
                 {
-                    num = num2;
+                    timeout = seconds;
                 }
                 else
                 {
-                    num = num2 * 1000;
+                    timeout = seconds * 1000;
                 }
             }
-            return num;
+            return timeout;
         }
         /// <summary>
         /// Scans every observationEvent. The result is OKInviato if any event is marked as success;
@@ -349,9 +349,9 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
             xmlNamespaceManager.AddNamespace("re", "urn:hl7-org:repe");
             xmlNamespaceManager.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
             xmlNamespaceManager.AddNamespace("an", "urn:hl7-org/v3/annotations");
-            bool flag = false;
-            string text = "";
-            string text2 = "";
+            bool success = false;
+            string messages = "";
+            string otherMessages = "";
             foreach (XmlNode item in xmlDocument.SelectNodes("//hl7:observationEvent", xmlNamespaceManager))
             {
                 // Every observationEvent must have a code child with a code attribute; otherwise
@@ -368,13 +368,13 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                 {
                     if (innerXml == "OK_SYNCHR")
                     {
-                        flag = true;
+                        success = true;
                         continue;
                     }
 
                     if (innerXml == "PRESAINCARICO")
                     {
-                        flag = true;
+                        success = true;
                         continue;
                     }
                 }
@@ -395,64 +395,64 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
 
                         // innerXml4 is lower-cased before the comparison with an upper-case
                         // literal, so this test never matches. Annotation messages are always
-                        // appended to text as "code-text".
+                        // appended to messages as "code-text".
                         if ("DOCSACATTIVO".Equals(innerXml4.ToLower()))
                         {
-                            if (!string.IsNullOrEmpty(text2))
+                            if (!string.IsNullOrEmpty(otherMessages))
                             {
-                                text2 += "\r\n";
+                                otherMessages += "\r\n";
                             }
 
-                            text2 = text2 + innerXml2 + ":" + innerXml3;
+                            otherMessages = otherMessages + innerXml2 + ":" + innerXml3;
                         }
                         else
                         {
-                            if (!string.IsNullOrEmpty(text))
+                            if (!string.IsNullOrEmpty(messages))
                             {
-                                text += "\r\n";
+                                messages += "\r\n";
                             }
 
-                            text = text + innerXml2 + "-" + innerXml3;
+                            messages = messages + innerXml2 + "-" + innerXml3;
                         }
                     }
                     else
                     {
-                        // Without an Annotation, the event value is collected in text2, which is
+                        // Without an Annotation, the event value is collected in otherMessages, which is
                         // never returned.
-                        if (!string.IsNullOrEmpty(text2))
+                        if (!string.IsNullOrEmpty(otherMessages))
                         {
-                            text2 += "\r\n";
+                            otherMessages += "\r\n";
                         }
-                        text2 += innerXml;
+                        otherMessages += innerXml;
                     }
                 }
                 else if (value.StartsWith("AN_ESITO_WARNING"))
                 {
                     if (value == "AN_ESITO_WARNING_1")
                     {
-                        flag = true;
+                        success = true;
                     }
                     else
                     {
-                        if (!string.IsNullOrEmpty(text))
+                        if (!string.IsNullOrEmpty(messages))
                         {
-                            text += "\r\n";
+                            messages += "\r\n";
                         }
 
-                        text += "WARNING:";
-                        text += innerXml;
+                        messages += "WARNING:";
+                        messages += innerXml;
                     }
                 }
             }
             // A single success event overrides any errors that were collected.
-            if (flag)
+            if (success)
             {
                 ret = string.Empty;
                 res = string.Empty;
                 return ServerResponseStatusType.OKInviato;
             }
-            ret = text;
-            res = text;
+            ret = messages;
+            res = messages;
             return ServerResponseStatusType.KONonInviato;
         }
 }
