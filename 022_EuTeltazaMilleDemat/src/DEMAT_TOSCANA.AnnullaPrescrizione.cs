@@ -34,20 +34,20 @@ namespace Eu.Teltaza.MilleDemat
             // only when there are no SSL policy errors.
             ServicePointManager.ServerCertificateValidationCallback = ((object o, X509Certificate c, X509Chain ch, SslPolicyErrors e) => e == SslPolicyErrors.None);
             ServicePointManager.SecurityProtocol = (SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13);
-            MCCI_MT000200UV01AcknowledgementDetail[] array = null;
-            Dictionary<string, string> dictionary = null;
+            MCCI_MT000200UV01AcknowledgementDetail[] acknowledgementDetails = null;
+            Dictionary<string, string> headers = null;
             ServerResponseStatusType result2;
             try
             {
                 using (GestionePrescription_Service gestionePrescription_Service = new GestionePrescription_Service())
                 {
-                    string text = this.responseMetadata.RegionalParameters.GetParameter("HTTP_CALL_URL");
-                    if (string.IsNullOrEmpty(text))
+                    string url = this.responseMetadata.RegionalParameters.GetParameter("HTTP_CALL_URL");
+                    if (string.IsNullOrEmpty(url))
                     {
                         // With no URL configured, the call goes to the production endpoint.
-                        text = DEMAT_BASE.Prod_Call_URL;
+                        url = DEMAT_BASE.Prod_Call_URL;
                     }
-                    gestionePrescription_Service.Url = text;
+                    gestionePrescription_Service.Url = url;
                     // The token is cleared first, so an empty parameter never leaves an earlier
                     // value in place.
                     gestionePrescription_Service.AccessToken = string.Empty;
@@ -85,106 +85,106 @@ namespace Eu.Teltaza.MilleDemat
                     RCMR_IN000023UV02 rcmr_IN000023UV = this.getXmlAnnullamentoPrescrizione(cfmedico, nre, utente, test);
                     // Only the details of the first acknowledgement are examined. Any further
                     // acknowledgements are ignored.
-                    array = gestionePrescription_Service.GestioneAnnullamentoPrescrizione(rcmr_IN000023UV).acknowledgement.FirstOrDefault<MCCI_MT000200UV01Acknowledgement>()?.acknowledgementDetail;
+                    acknowledgementDetails = gestionePrescription_Service.GestioneAnnullamentoPrescrizione(rcmr_IN000023UV).acknowledgement.FirstOrDefault<MCCI_MT000200UV01Acknowledgement>()?.acknowledgementDetail;
                     // The headers are read inside the using block so the finally block can still
                     // log them after the service is disposed.
-                    dictionary = gestionePrescription_Service.Headers;
+                    headers = gestionePrescription_Service.Headers;
                 }
-                // The first text of the FATAL_STD001 detail becomes the outcome code (text5),
+                // The first text of the FATAL_STD001 detail becomes the outcome code, outcomeCode,
                 // which is compared against OK, OK_WARNING and KO below.
-                MCCI_MT000200UV01AcknowledgementDetail fatalDetail = array.FirstOrDefault((MCCI_MT000200UV01AcknowledgementDetail x) => x.code.code.Equals("FATAL_STD001"));
-                string text2;
+                MCCI_MT000200UV01AcknowledgementDetail fatalDetail = acknowledgementDetails.FirstOrDefault((MCCI_MT000200UV01AcknowledgementDetail x) => x.code.code.Equals("FATAL_STD001"));
+                string fatalText;
                 if (fatalDetail == null)
                 {
-                    text2 = null;
+                    fatalText = null;
                 }
                 else
                 {
-                    ED text3 = fatalDetail.text;
-                    if (text3 == null)
+                    ED fatalTextElement = fatalDetail.text;
+                    if (fatalTextElement == null)
                     {
-                        text2 = null;
+                        fatalText = null;
                     }
                     else
                     {
-                        string[] text4 = text3.Text;
-                        text2 = ((text4 == null) ? null : text4.FirstOrDefault<string>());
+                        string[] fatalTexts = fatalTextElement.Text;
+                        fatalText = ((fatalTexts == null) ? null : fatalTexts.FirstOrDefault<string>());
                     }
                 }
-                string text5 = text2;
-                string text6 = string.Empty;
-                // Type "I" details are gathered into text6, except those whose PARENT_CODE equals
-                // DATA_INFO_PARENT_CODE_VALUE. text6 reaches the user only in the OK_WARNING case.
-                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail in (from s in array.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
+                string outcomeCode = fatalText;
+                string infoMessages = string.Empty;
+                // Type "I" details are gathered into infoMessages, except those whose PARENT_CODE equals
+                // DATA_INFO_PARENT_CODE_VALUE. infoMessages reaches the user only in the OK_WARNING case.
+                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail in (from s in acknowledgementDetails.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
                 where s.type.Equals("I")
                 select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
                 {
-                    string text7 = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
-                    if (!DATA_INFO_PARENT_CODE_VALUE.Equals(text7))
+                    string parentCode = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
+                    if (!DATA_INFO_PARENT_CODE_VALUE.Equals(parentCode))
                     {
-                        string text8 = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
-                        text6 += string.Format("Errore: {0} - Description: {1}\n", text7, text8);
+                        string detail = mcci_MT000200UV01AcknowledgementDetail.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
+                        infoMessages += string.Format("Errore: {0} - Description: {1}\n", parentCode, detail);
                     }
                 }
-                string text9 = string.Empty;
-                // Type "W" details whose PARENT_CODE is not "OK" are gathered into text9, which
+                string warningsAndErrors = string.Empty;
+                // Type "W" details whose PARENT_CODE is not "OK" are gathered into warningsAndErrors, which
                 // also feeds the KO message.
-                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail2 in (from s in array.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
+                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail2 in (from s in acknowledgementDetails.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
                 where s.type.Equals("W")
                 select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
                 {
-                    string text10 = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
-                    if (!"OK".Equals(text10))
+                    string parentCode = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("PARENT_CODE"))?.Value;
+                    if (!"OK".Equals(parentCode))
                     {
-                        string text11 = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
-                        text9 += string.Format("Warning: {0} - Description: {1}\n", text10, text11);
+                        string detail = mcci_MT000200UV01AcknowledgementDetail2.dataInfo.FirstOrDefault((DataInfoType x) => x.Name.Equals("DETAIL"))?.Value;
+                        warningsAndErrors += string.Format("Warning: {0} - Description: {1}\n", parentCode, detail);
                     }
                 }
-                bool flag = false;
+                bool hasErrorDetails = false;
                 // Type "E" details count only when no outcome code was found. Their code and first
-                // text go into text9, and the outcome is forced to KO.
-                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail3 in (from s in array.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
+                // text go into warningsAndErrors, and the outcome is forced to KO.
+                foreach (MCCI_MT000200UV01AcknowledgementDetail mcci_MT000200UV01AcknowledgementDetail3 in (from s in acknowledgementDetails.ToList<MCCI_MT000200UV01AcknowledgementDetail>()
                 where s.type.Equals("E")
                 select s).ToList<MCCI_MT000200UV01AcknowledgementDetail>())
                 {
-                    if (string.IsNullOrEmpty(text5))
+                    if (string.IsNullOrEmpty(outcomeCode))
                     {
-                        text9 += string.Format("Error: {0} - Description: {1}\n", mcci_MT000200UV01AcknowledgementDetail3.code.code, mcci_MT000200UV01AcknowledgementDetail3.text.Text[0]);
-                        flag = true;
+                        warningsAndErrors += string.Format("Error: {0} - Description: {1}\n", mcci_MT000200UV01AcknowledgementDetail3.code.code, mcci_MT000200UV01AcknowledgementDetail3.text.Text[0]);
+                        hasErrorDetails = true;
                     }
                 }
-                if (flag)
+                if (hasErrorDetails)
                 {
-                    text5 = "KO";
+                    outcomeCode = "KO";
                 }
                 // A newline that prefixes the detail message.
-                string text12 = "\n";
-                // OK and OK_WARNING count as success. KO is an error explained by text9. Any other
+                string detailPrefix = "\n";
+                // OK and OK_WARNING count as success. KO is an error explained by warningsAndErrors. Any other
                 // value, including none, is an error that echoes the raw code.
-                if (!(text5 == "OK") && !(text5 == "OK_WARNING"))
+                if (!(outcomeCode == "OK") && !(outcomeCode == "OK_WARNING"))
                 {
-                    if (!(text5 == "KO"))
+                    if (!(outcomeCode == "KO"))
                     {
-                        dematDetailMessage = "ERROR: " + text5;
+                        dematDetailMessage = "ERROR: " + outcomeCode;
                         dematStringMessage = dematDetailMessage;
                         dematStringCode = string.Empty;
                         result = ServerResponseStatusType.ERROR;
                     }
                     else
                     {
-                        if (string.IsNullOrWhiteSpace(text9))
+                        if (string.IsNullOrWhiteSpace(warningsAndErrors))
                         {
-                            dematStringMessage = "Esito negativo da Regione; dettaglio non disponibile; Codice esito: " + text12 + " .";
+                            dematStringMessage = "Esito negativo da Regione; dettaglio non disponibile; Codice esito: " + detailPrefix + " .";
                         }
                         else
                         {
-                            dematStringMessage = ((text9 != null) ? text9 : "");
+                            dematStringMessage = ((warningsAndErrors != null) ? warningsAndErrors : "");
                         }
                         dematDetailMessage = string.Concat(new string[]
                         {
-                            text12,
+                            detailPrefix,
                             ") Errore intercettato. Codice esito: ",
-                            (!string.IsNullOrWhiteSpace(text9)) ? string.Concat("dettaglio avviso: ", text9) : string.Empty
+                            (!string.IsNullOrWhiteSpace(warningsAndErrors)) ? string.Concat("dettaglio avviso: ", warningsAndErrors) : string.Empty
                         });
                         dematStringCode = string.Empty;
                         result = ServerResponseStatusType.ERROR;
@@ -195,34 +195,34 @@ namespace Eu.Teltaza.MilleDemat
                     dematDetailMessage = string.Empty;
                     dematStringMessage = string.Empty;
                     result = ServerResponseStatusType.OK;
-                    if (text5.Equals("OK_WARNING"))
+                    if (outcomeCode.Equals("OK_WARNING"))
                     {
                         // Warnings come first, then info lines. Blank parts are skipped so no
                         // empty line appears between them.
-                        string text14 = string.Join(Environment.NewLine, new string[] { text9, text6 }.Where((string x) => !string.IsNullOrWhiteSpace(x)));
-                        if (string.IsNullOrWhiteSpace(text14))
+                        string warningsAndInfo = string.Join(Environment.NewLine, new string[] { warningsAndErrors, infoMessages }.Where((string x) => !string.IsNullOrWhiteSpace(x)));
+                        if (string.IsNullOrWhiteSpace(warningsAndInfo))
                         {
-                            dematStringMessage = "Esito negativo da Regione; dettaglio non disponibile; Codice esito: " + text12 + " .";
+                            dematStringMessage = "Esito negativo da Regione; dettaglio non disponibile; Codice esito: " + detailPrefix + " .";
                         }
                         else
                         {
-                            dematStringMessage = ((text14 != null) ? text14 : "");
+                            dematStringMessage = ((warningsAndInfo != null) ? warningsAndInfo : "");
                         }
                         dematDetailMessage = string.Concat(new string[]
                         {
-                            text12,
+                            detailPrefix,
                             ") Avviso intercettato. Codice esito: ",
-                            (!string.IsNullOrWhiteSpace(text14)) ? string.Concat("dettaglio avviso: ", text14) : string.Empty
+                            (!string.IsNullOrWhiteSpace(warningsAndInfo)) ? string.Concat("dettaglio avviso: ", warningsAndInfo) : string.Empty
                         });
                         result = ServerResponseStatusType.OK_WITH_ERROR;
                     }
                     Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
                     // Both entries take the same value: the first text of the first detail whose
                     // code is "OK", or null if there is none.
-                    dictionary2.Add("esitoValidazione", (from x in array
+                    dictionary2.Add("esitoValidazione", (from x in acknowledgementDetails
                     where x.code.code.Equals("OK")
                     select x).FirstOrDefault<MCCI_MT000200UV01AcknowledgementDetail>()?.text?.Text?.FirstOrDefault<string>());
-                    dictionary2.Add("esitoValidazioneDescrizione", (from x in array
+                    dictionary2.Add("esitoValidazioneDescrizione", (from x in acknowledgementDetails
                     where x.code.code.Equals("OK")
                     select x).FirstOrDefault<MCCI_MT000200UV01AcknowledgementDetail>()?.text?.Text?.FirstOrDefault<string>());
                     // Local time in the sortable "s" format, yyyy-MM-ddTHH:mm:ss, with no offset.
@@ -327,16 +327,16 @@ namespace Eu.Teltaza.MilleDemat
                     base.LogRequest(TraceExtension.TraceExtension.XmlRequest.InnerXml, "ePresScrittura", "NRE=");
                     this.SaveDebugOutput(utente, "ANNULLA", PRIORITY.PRIORITY_LOW, TraceExtension.TraceExtension.XmlRequest.InnerXml, false);
                 }
-                string text13 = string.Empty;
-                // dictionary stays null if the call failed before the headers were read. The
+                string headerText = string.Empty;
+                // headers stays null if the call failed before the headers were read. The
                 // swallowed exception then lets logging go on with an empty header text.
                 try
                 {
-                    foreach (KeyValuePair<string, string> keyValuePair in dictionary)
+                    foreach (KeyValuePair<string, string> keyValuePair in headers)
                     {
-                        text13 = string.Concat(new string[]
+                        headerText = string.Concat(new string[]
                         {
-                            text13,
+                            headerText,
                             keyValuePair.Key,
                             ": ",
                             keyValuePair.Value,
@@ -349,7 +349,7 @@ namespace Eu.Teltaza.MilleDemat
                 }
                 // Headers are saved under the current user's CodiceFiscale, while the request and
                 // response are saved under utente.
-                this.SaveDebugOutput(this.utenteCorrente.CodiceFiscale, "ANNULLA", PRIORITY.PRIORITY_MEDIUM, text13, false);
+                this.SaveDebugOutput(this.utenteCorrente.CodiceFiscale, "ANNULLA", PRIORITY.PRIORITY_MEDIUM, headerText, false);
                 if (TraceExtension.TraceExtension.XmlResponse != null)
                 {
                     base.LogResponse(TraceExtension.TraceExtension.XmlResponse.InnerXml, "ePresScrittura", "NRE=");
