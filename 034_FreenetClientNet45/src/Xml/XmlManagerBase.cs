@@ -54,47 +54,47 @@ namespace FreenetClient.Net45.Xml
         {
             // Known errors map to codes 1 to 8 and overwrite any custom message; the custom text
             // is kept only for the 999 default.
-            int num = 0;
+            int errorCode = 0;
             switch (err)
             {
                 case Errore.OK_no_error:
-                    num = 0;
+                    errorCode = 0;
                     msg_personalizzato_999 = "";
                     break;
                 case Errore.E001_Xml_non_correttamente_formattato:
-                    num = 1;
+                    errorCode = 1;
                     msg_personalizzato_999 = "Xml non correttamente formattato";
                     break;
                 case Errore.E002_Xml_parametri_di_ricerca_insufficienti:
-                    num = 2;
+                    errorCode = 2;
                     msg_personalizzato_999 = "Xml parametri di ricerca insufficienti";
                     break;
                 case Errore.E003_Versione_non_compatibile_del_server:
-                    num = 3;
+                    errorCode = 3;
                     msg_personalizzato_999 = "Versione non compatibile del server";
                     break;
                 case Errore.E004_Utente_non_autorizzato:
-                    num = 4;
+                    errorCode = 4;
                     msg_personalizzato_999 = "Utente non autorizzato";
                     break;
                 case Errore.E005_Codice_Fiscale_del_destinatario_non_riconosciuto:
-                    num = 5;
+                    errorCode = 5;
                     msg_personalizzato_999 = "Codice Fiscale del destinatario non riconosciuto";
                     break;
                 case Errore.E006_Metodo_non_riconosciuto:
-                    num = 6;
+                    errorCode = 6;
                     msg_personalizzato_999 = "Metodo non riconosciuto";
                     break;
                 case Errore.E007_IDCartella_non_valido:
-                    num = 7;
+                    errorCode = 7;
                     msg_personalizzato_999 = "IDCartella non valido";
                     break;
                 case Errore.E008_IDCartella_non_identificato:
-                    num = 8;
+                    errorCode = 8;
                     msg_personalizzato_999 = "IDCartella non identificato";
                     break;
                 default:
-                    num = 999;
+                    errorCode = 999;
                     // An empty custom message becomes a generic description.
                     msg_personalizzato_999 = (string.IsNullOrEmpty(msg_personalizzato_999) ? "Errore non specificato" : msg_personalizzato_999);
                     break;
@@ -110,8 +110,8 @@ namespace FreenetClient.Net45.Xml
             AppendXmlChild(xmlDocument, xmlElement2, "versione", "1.0");
             AppendXmlChild(xmlDocument, xmlElement2, "metodo", metodo);
             // Code 0 means OK with an empty errorecodice; every other code means KO.
-            AppendXmlChild(xmlDocument, xmlElement2, "esito", num == 0 ? "OK" : "KO");
-            AppendXmlChild(xmlDocument, xmlElement2, "errorecodice", num == 0 ? "" : num.ToString());
+            AppendXmlChild(xmlDocument, xmlElement2, "esito", errorCode == 0 ? "OK" : "KO");
+            AppendXmlChild(xmlDocument, xmlElement2, "errorecodice", errorCode == 0 ? "" : errorCode.ToString());
             AppendXmlChild(xmlDocument, xmlElement2, "erroredescrizione", msg_personalizzato_999);
             // InnerXml yields the declaration and the freenet root in a single string.
             return xmlDocument.InnerXml;
