@@ -260,17 +260,17 @@ namespace IntegrazioneFENRATRA
             }
         }
 
-        private void IncrementProgressBarImpegnative(int num)
+        private void IncrementProgressBarImpegnative(int amount)
         {
             if (this.InvokeRequired)
             {
                 object[] os = new object[1];
-                os[0] = num;
+                os[0] = amount;
                 Invoke(new IntConsumer(IncrementProgressBarImpegnative), os);
             }
             else
             {
-                progressBarImpegnative.Increment(num);
+                progressBarImpegnative.Increment(amount);
             }
         }
 
@@ -476,18 +476,18 @@ namespace IntegrazioneFENRATRA
         }
 
 
-        private void incrementa(int num)
+        private void incrementa(int amount)
         {
             if (this.InvokeRequired)
             {
                 object[] os = new object[1];
-                os[0] = num;
+                os[0] = amount;
                 Invoke(new IntConsumer(incrementa), os);
             }
             else
             {
                 totPazienti++;
-                progressBarPazienti.Increment(num);
+                progressBarPazienti.Increment(amount);
                 labelMax.Text = totPazienti.ToString() + " / " + maxPazienti.ToString();
                 Application.DoEvents();
             }
