@@ -224,10 +224,10 @@ namespace Lanvedor.AVACS
             // empty one, throws instead of returning an error text.
             if (risposta.Contains(ResourceStrings.pIYcQVl4Z6(-1900816646 ^ -1900815998)))
             {
-                var obj = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-                if (obj.Success)
+                var reply = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+                if (reply.Success)
                 {
-                    return obj.IdAssociazione;
+                    return reply.IdAssociazione;
                 }
                 else
                 {
@@ -237,7 +237,7 @@ namespace Lanvedor.AVACS
                     // execution date and the AIC code, and no local vaccination already carries
                     // that id. This stops one registry record from being linked to two local
                     // vaccinations.
-                    if(obj.Message.Contains(ResourceStrings.pIYcQVl4Z6(-1628454502 << 4 ^ -285469142)))
+                    if(reply.Message.Contains(ResourceStrings.pIYcQVl4Z6(-1628454502 << 4 ^ -285469142)))
                     {
                         try
                         {
@@ -263,7 +263,7 @@ namespace Lanvedor.AVACS
                     }
                     // The registry's own message is appended after a fixed prefix. Callers look
                     // for that prefix to tell an error from an id.
-                    return ResourceStrings.pIYcQVl4Z6(unchecked(-373920049 + 1073577419) ^ 699654324) + obj.Message;
+                    return ResourceStrings.pIYcQVl4Z6(unchecked(-373920049 + 1073577419) ^ 699654324) + reply.Message;
                 }
             }
             else
@@ -631,8 +631,8 @@ namespace Lanvedor.AVACS
             ManagerProxy.getInstance().DebugLogManager.LogResponse(risposta, ResourceStrings.pIYcQVl4Z6(~-151829372 ^ 151828229), ResourceStrings.pIYcQVl4Z6(942317158 ^ 942313114), ResourceStrings.pIYcQVl4Z6(~-1844478881 ^ 1844481814), false);
             if (risposta.Contains(ResourceStrings.pIYcQVl4Z6(-1397845481 >> 1 ^ -698923405)))
             {
-                var obj = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-                if (obj.Success)
+                var reply = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+                if (reply.Success)
                 {
                     // The registry id does not change on update, so the request's own id is
                     // returned.
@@ -644,7 +644,7 @@ namespace Lanvedor.AVACS
                     {
                         return ResourceStrings.pIYcQVl4Z6(unchecked(-(-1127273425)) ^ 1127275739);
                     }
-                    return ResourceStrings.pIYcQVl4Z6(unchecked(1450450932 - 735161368) ^ 715292658) + obj.Message;
+                    return ResourceStrings.pIYcQVl4Z6(unchecked(1450450932 - 735161368) ^ 715292658) + reply.Message;
                 }
             }
             else
@@ -868,8 +868,8 @@ namespace Lanvedor.AVACS
             ManagerProxy.getInstance().DebugLogManager.LogResponse(risposta, ResourceStrings.pIYcQVl4Z6(716018107 ^ 716021189), ResourceStrings.pIYcQVl4Z6(1362157392 ^ -1330792117 ^ -509773857), ResourceStrings.pIYcQVl4Z6(unchecked(-(1517709038)) ^ -1517709916), false);
             if (risposta.Contains(ResourceStrings.pIYcQVl4Z6(1606885694 ^ 1606889030)))
             {
-                var obj = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-                if (obj.Success)
+                var reply = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+                if (reply.Success)
                 {
                     TopMostMessageBox.Show(ResourceStrings.pIYcQVl4Z6(unchecked(-(-1829444622)) ^ 1829441144), ResourceStrings.pIYcQVl4Z6(525044976 ^ 525041806), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return true;
@@ -926,14 +926,14 @@ namespace Lanvedor.AVACS
                 ManagerProxy.getInstance().DebugLogManager.LogResponse(risposta, ResourceStrings.pIYcQVl4Z6(232574704 >> 2 ^ 58146754), ResourceStrings.pIYcQVl4Z6(unchecked(-(1790292254)) ^ -1790288574), ResourceStrings.pIYcQVl4Z6(-7823571 ^ -7826533), false);
                 if (risposta.Contains(ResourceStrings.pIYcQVl4Z6(961327297 ^ 961331129)))
                 {
-                    var obj = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-                    if (obj.Success)
+                    var reply = JsonConvert.DeserializeObject<VaccinazioneResponse>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+                    if (reply.Success)
                     {
-                        return obj.Certificato;
+                        return reply.Certificato;
                     }
                     else
                     {
-                        throw new Exception(obj.Message);
+                        throw new Exception(reply.Message);
                     }
                 }
             }
@@ -991,12 +991,12 @@ namespace Lanvedor.AVACS
 
                 if (risposta.Contains(ResourceStrings.pIYcQVl4Z6(401620769 << 1 ^ 803238202)))
                 {
-                    var obj = JsonConvert.DeserializeObject<DatiVaccinaliExport>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-                    if (obj.Success)
+                    var reply = JsonConvert.DeserializeObject<DatiVaccinaliExport>(risposta, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+                    if (reply.Success)
                     {
                         return risposta;
                     }
-                    throw new Exception(obj.Message);
+                    throw new Exception(reply.Message);
                 }
             }
             catch (Exception ex)
