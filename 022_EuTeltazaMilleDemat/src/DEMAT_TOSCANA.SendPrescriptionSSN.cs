@@ -217,7 +217,7 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
             string retNumeroUnivocoAccettazione = null;
             string retDataAccettazione = null;
             string retIdentificativoRicetta = null;
-            Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
+            Dictionary<string, string> acceptanceValues = new Dictionary<string, string>();
             try
             {
                 // ParseResponseMessageElettronico is called with the service reply object, so this
@@ -225,11 +225,11 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                 retType = ParseResponseMessageElettronico(mCCI_IN000002UV, out notifyMessage, out internalMessage, out retPresaInCarico, out retNumeroRicetta, out retDataPrescrizione, out retMessaggio, out retMessaggioEsteso, out retNumeroUnivocoAccettazione, out retDataAccettazione, out retIdentificativoRicetta);
                 // Dictionary.Add rejects duplicate keys, and each key here is added once.
                 // identificativoRicetta is included only when the value is non-empty.
-                dictionary2.Add("numeroUnivocoAccettazione", retNumeroUnivocoAccettazione);
-                dictionary2.Add("dataAccettazione", retDataAccettazione);
+                acceptanceValues.Add("numeroUnivocoAccettazione", retNumeroUnivocoAccettazione);
+                acceptanceValues.Add("dataAccettazione", retDataAccettazione);
                 if (!string.IsNullOrEmpty(retIdentificativoRicetta))
                 {
-                    dictionary2.Add("identificativoRicetta", retIdentificativoRicetta);
+                    acceptanceValues.Add("identificativoRicetta", retIdentificativoRicetta);
                 }
             }
             catch (Exception ex2)
@@ -243,7 +243,7 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                 // still passed into the response XML. The OK and maintenance replies use different
                 // date formats, for example "2024-01-31T10:15:00" and "20240131".
                 DateTime.TryParseExact(retDataPrescrizione, "yyyy-MM-ddTHH:mm:ss", null, DateTimeStyles.None, out var result);
-                xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(retPresaInCarico, retNumeroRicetta, result, string.Empty, retMessaggio, retMessaggioEsteso, dictionary2);
+                xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(retPresaInCarico, retNumeroRicetta, result, string.Empty, retMessaggio, retMessaggioEsteso, acceptanceValues);
                 notifyMessage = string.Empty;
                 internalMessage = string.Empty;
                 return retType;
@@ -253,7 +253,7 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
             if (retType == ServerResponseStatusType.OKInviatoInMaintenanceElettronico)
             {
                 DateTime.TryParseExact(retDataPrescrizione, "yyyyMMdd", null, DateTimeStyles.None, out var result2);
-                xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(retPresaInCarico, retNumeroRicetta, result2, string.Empty, retMessaggio, retMessaggioEsteso, dictionary2);
+                xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(retPresaInCarico, retNumeroRicetta, result2, string.Empty, retMessaggio, retMessaggioEsteso, acceptanceValues);
                 return retType;
             }
             if (retType == ServerResponseStatusType.KONonInviato)
