@@ -36,7 +36,7 @@ namespace Eu.Teltaza.MilleDemat
             ServicePointManager.SecurityProtocol = (SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13);
             MCCI_MT000200UV01AcknowledgementDetail[] acknowledgementDetails = null;
             Dictionary<string, string> headers = null;
-            ServerResponseStatusType result2;
+            ServerResponseStatusType failureResult;
             try
             {
                 using (GestionePrescription_Service gestionePrescription_Service = new GestionePrescription_Service())
@@ -252,33 +252,33 @@ namespace Eu.Teltaza.MilleDemat
                     dematDetailMessage = string.Empty;
                     // For Type2 a failure is also reported as OK, with all three messages cleared,
                     // so the caller sees no error.
-                    result2 = ServerResponseStatusType.OK;
+                    failureResult = ServerResponseStatusType.OK;
                 }
                 else if (ex.Message.ToLower().Contains("timeout"))
                 {
                     dematDetailMessage = ex.Message;
-                    result2 = ServerResponseStatusType.ERROR;
+                    failureResult = ServerResponseStatusType.ERROR;
                 }
                 else if (ex.Message.ToLower().Contains("http"))
                 {
                     dematDetailMessage = ex.Message;
-                    result2 = ServerResponseStatusType.ERROR;
+                    failureResult = ServerResponseStatusType.ERROR;
                 }
                 else if (ex.Message.ToLower().Contains("named expression is not found"))
                 {
                     dematDetailMessage = ex.Message;
-                    result2 = ServerResponseStatusType.ERROR;
+                    failureResult = ServerResponseStatusType.ERROR;
                 }
                 else if (ex.Message.ToLower().Contains("no such host is known") || ex.Message.ToLower().Contains("name resolution failure"))
                 {
                     dematDetailMessage = ex.Message;
-                    result2 = ServerResponseStatusType.ERROR;
+                    failureResult = ServerResponseStatusType.ERROR;
                 }
                 else if (ex.Message.ToLower().Contains("element has mixed"))
                 {
                     // This message text maps to Timeout_Second rather than ERROR.
                     dematDetailMessage = ex.Message;
-                    result2 = ServerResponseStatusType.Timeout_Second;
+                    failureResult = ServerResponseStatusType.Timeout_Second;
                 }
                 else if (ex.Message.ToLower().Contains("internal server error"))
                 {
@@ -301,21 +301,21 @@ namespace Eu.Teltaza.MilleDemat
                     if (xmlDocument.SelectSingleNode("//soap:Fault", xmlNamespaceManager) != null)
                     {
                         dematStringMessage = (dematDetailMessage = xmlDocument.SelectSingleNode("//soap:Detail", xmlNamespaceManager).InnerXml);
-                        result2 = ServerResponseStatusType.ERROR;
+                        failureResult = ServerResponseStatusType.ERROR;
                     }
                     else
                     {
                         dematDetailMessage = ex.Message;
                         // Keeps a null message from reaching the caller on internal errors.
                         dematStringMessage = dematStringMessage ?? string.Empty;
-                        result2 = ServerResponseStatusType.INTERNAL_ERROR;
+                        failureResult = ServerResponseStatusType.INTERNAL_ERROR;
                     }
                 }
                 else
                 {
                     dematDetailMessage = ex.Message;
                     dematStringMessage = dematStringMessage ?? string.Empty;
-                    result2 = ServerResponseStatusType.INTERNAL_ERROR;
+                    failureResult = ServerResponseStatusType.INTERNAL_ERROR;
                 }
             }
             finally
@@ -356,8 +356,8 @@ namespace Eu.Teltaza.MilleDemat
                     this.SaveDebugOutput(utente, "ANNULLA", PRIORITY.PRIORITY_HIGH, TraceExtension.TraceExtension.XmlResponse.InnerXml, false);
                 }
             }
-            // Only the catch block assigns result2; the try block always returns on its own.
-            return result2;
+            // Only the catch block assigns failureResult; the try block always returns on its own.
+            return failureResult;
         }
     }
 }
