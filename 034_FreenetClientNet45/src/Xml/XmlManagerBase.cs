@@ -104,15 +104,15 @@ namespace FreenetClient.Net45.Xml
             // Declaration reads version 1.0, encoding utf-8, standalone no.
             XmlDeclaration newChild = xmlDocument.CreateXmlDeclaration("1.0", Encoding.UTF8.WebName, "no");
             xmlDocument.AppendChild(newChild);
-            XmlElement xmlElement = xmlDocument.CreateElement("", "freenet", "");
-            xmlDocument.AppendChild(xmlElement);
-            XmlElement xmlElement2 = AppendXmlChild(xmlDocument, xmlElement, "header", "");
-            AppendXmlChild(xmlDocument, xmlElement2, "versione", "1.0");
-            AppendXmlChild(xmlDocument, xmlElement2, "metodo", metodo);
+            XmlElement root = xmlDocument.CreateElement("", "freenet", "");
+            xmlDocument.AppendChild(root);
+            XmlElement header = AppendXmlChild(xmlDocument, root, "header", "");
+            AppendXmlChild(xmlDocument, header, "versione", "1.0");
+            AppendXmlChild(xmlDocument, header, "metodo", metodo);
             // Code 0 means OK with an empty errorecodice; every other code means KO.
-            AppendXmlChild(xmlDocument, xmlElement2, "esito", errorCode == 0 ? "OK" : "KO");
-            AppendXmlChild(xmlDocument, xmlElement2, "errorecodice", errorCode == 0 ? "" : errorCode.ToString());
-            AppendXmlChild(xmlDocument, xmlElement2, "erroredescrizione", msg_personalizzato_999);
+            AppendXmlChild(xmlDocument, header, "esito", errorCode == 0 ? "OK" : "KO");
+            AppendXmlChild(xmlDocument, header, "errorecodice", errorCode == 0 ? "" : errorCode.ToString());
+            AppendXmlChild(xmlDocument, header, "erroredescrizione", msg_personalizzato_999);
             // InnerXml yields the declaration and the freenet root in a single string.
             return xmlDocument.InnerXml;
         }
