@@ -57,7 +57,7 @@ namespace Eu.Teltaza.MilleDemat
                     }
                     else
                     {
-                        gestionePrescription_Service.ClientCertificates.Add(this.ycNPK1ldT);
+                        gestionePrescription_Service.ClientCertificates.Add(this.clientCertificateForWS);
                     }
                     gestionePrescription_Service.Timeout = this.GetTimeout();
                     string proxyServer = null;

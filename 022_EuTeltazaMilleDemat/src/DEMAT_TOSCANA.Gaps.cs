@@ -9,8 +9,7 @@ namespace Eu.Teltaza.MilleDemat
     // does the work (the pieces come from different versions of the gate).
     public partial class DEMAT_TOSCANA : DEMAT_BASE
     {
-        // The client certificate the calls attach, under its obfuscated and its other names.
-        private X509Certificate ycNPK1ldT => certificatoMdWebService;
+        // The client certificate the calls attach.
         private X509Certificate clientCertificateForWS => certificatoMdWebService;
 
         // Obfuscated member (a text put in the sender's software name): decoded nowhere, empty.

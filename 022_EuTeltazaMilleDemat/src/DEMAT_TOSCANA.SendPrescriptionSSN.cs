@@ -73,7 +73,7 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                     }
                     else
                     {
-                        gestionePrescription_Service.ClientCertificates.Add(ycNPK1ldT);
+                        gestionePrescription_Service.ClientCertificates.Add(clientCertificateForWS);
                     }
                     gestionePrescription_Service.Timeout = timeout;
                     string proxyServer = null;

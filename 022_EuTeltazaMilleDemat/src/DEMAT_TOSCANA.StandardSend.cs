@@ -244,7 +244,7 @@ namespace Eu.Teltaza.MilleDemat
                 // Without a bearer token the request authenticates by client certificate instead;
                 // the two modes are exclusive, so a non-empty jwt means no certificate is
                 // presented.
-                webRequest.ClientCertificates.Add(ycNPK1ldT);
+                webRequest.ClientCertificates.Add(clientCertificateForWS);
             }
             webRequest.KeepAlive = true;
             webRequest.Timeout = timeoutInMillisec;
