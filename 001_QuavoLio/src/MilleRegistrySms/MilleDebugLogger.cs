@@ -30,7 +30,7 @@ namespace MilleRegistrySms
                 {
                     unchecked
                     {
-                        DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(((object)lastParameter.Value).ToString(), 
+                        DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(lastParameter.Value.ToString(), 
                             StringDecoder.vcTMDBHVZ5gZU0Pe4cM.yOL2mb6Cqk(-2112899018 << 2 ^ 138339584), StringDecoder.vcTMDBHVZ5gZU0Pe4cM.yOL2mb6Cqk(-(573897552) ^ -573896650), StringDecoder.vcTMDBHVZ5gZU0Pe4cM.yOL2mb6Cqk(933397579 - 946619179 ^ -13218420), false);
                     }
                 }

@@ -14,7 +14,7 @@ namespace QuavoLio
         }
         public override string GetSMS_forced_provider(string regionCode)
         {
-            return (string)(object)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(
+            return (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(
                 StringDecoder.vcTMDBHVZ5gZU0Pe4cM.yOL2mb6Cqk(unchecked(-(-1965345875)) ^ 1965342997),StringDecoder.vcTMDBHVZ5gZU0Pe4cM.yOL2mb6Cqk(1857209565 << 4 ^ -349421432));
         }
 

@@ -35,7 +35,7 @@ namespace WebQuavoLio2
         }
         public override string GetDefaultUrl()
         {
-            return (string)(object)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(
+            return (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(
                 StringDecoder.vcTMDBHVZ5gZU0Pe4cM.yOL2mb6Cqk(-411628912 ^ -1339172113 ^ 1465572665), StringDecoder.vcTMDBHVZ5gZU0Pe4cM.yOL2mb6Cqk(unchecked(-(-1058614349)) ^ 1058612907));
         }
         /// <summary>
