@@ -383,58 +383,58 @@ namespace IXRIVEX.Resources
         /// rounds to a whole number and pads it to at least two digits: 7.6 becomes "08" and 123.4
         /// becomes "123".
         /// </summary>
-        public string GetIxrivex() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.ivaqc);
+        public string GetIxrivex() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.ivaqc);
 
-        public string GetIgen() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.igen);
+        public string GetIgen() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.igen);
 
-        public string GetPeso() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.peso);
+        public string GetPeso() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.peso);
 
-        public string GetFumo() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.fumo);
+        public string GetFumo() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.fumo);
 
-        public string GetH() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.h);
+        public string GetH() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.h);
 
-        public string GetPress() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.press);
+        public string GetPress() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.press);
 
-        public string GetAlcol() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.alcol);
+        public string GetAlcol() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.alcol);
 
-        public string GetRcv() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.rcv);
+        public string GetRcv() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.rcv);
 
-        public string GetIprob() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.iprob);
+        public string GetIprob() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.iprob);
 
-        public string GetRegTerap() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.regTerap);
+        public string GetRegTerap() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.regTerap);
 
-        public string GetRegAcc() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.regAcc);
+        public string GetRegAcc() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.regAcc);
 
         /// <summary>
         /// This one reads the property rather than the field, but both give the same value.
         /// </summary>
-        public string GetRegProb() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.RegProb);
+        public string GetRegProb() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.RegProb);
 
         /// <summary>
         /// The Get methods cover only the main scores; the prev and measurement-rate values have no
         /// text form.
         /// </summary>
-        public string GetIprev() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.iprev);
+        public string GetIprev() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.iprev);
 
-        public string GetCompDiab() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.compDiab);
+        public string GetCompDiab() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.compDiab);
 
-        public string GetCompBpco40() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.compBpco40);
+        public string GetCompBpco40() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.compBpco40);
 
-        public string GetCompIper() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.compIper);
+        public string GetCompIper() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.compIper);
 
-        public string GetCompSco() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.compSco);
+        public string GetCompSco() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.compSco);
 
-        public string GetCompOnco() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.compOnco);
+        public string GetCompOnco() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.compOnco);
 
-        public string GetIpdta() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.ipdta);
+        public string GetIpdta() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.ipdta);
 
-        public string GetPdtaDiab() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.pdtaDiab);
+        public string GetPdtaDiab() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.pdtaDiab);
 
-        public string GetPdtaBpco() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.pdtaBpco);
+        public string GetPdtaBpco() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.pdtaBpco);
 
-        public string GetPdtaIper() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.pdtaIper);
+        public string GetPdtaIper() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.pdtaIper);
 
-        public string GetPdtaSco() => string.Format((IFormatProvider)CultureInfo.InvariantCulture, "{0:00}", (object)this.pdtaSco);
+        public string GetPdtaSco() => string.Format(CultureInfo.InvariantCulture, "{0:00}", this.pdtaSco);
     }
 }
 #pragma warning restore CS1591, CS1573, CS0168, CS0219
