@@ -2028,7 +2028,7 @@ namespace Elvetia.Selrivo
                     }
                     catch (Exception ex)
                     {
-                        frmFlussi.Logger.Error((object)ex);
+                        frmFlussi.Logger.Error(ex);
                     }
                 });
             }
