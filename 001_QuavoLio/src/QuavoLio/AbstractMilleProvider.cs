@@ -116,8 +116,7 @@ namespace QuavoLio
                     // filter page replacing the dispatcher answer.
                     if (rest_response.Content.Contains("\"Id\":"))
                     {
-                        String sms_id = rest_response.Content;
-                        return sms_id;
+                        return rest_response.Content;
                     }
                     else
                     {
