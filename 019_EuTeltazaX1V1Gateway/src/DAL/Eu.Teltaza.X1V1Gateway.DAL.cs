@@ -335,8 +335,7 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             // On success the connection stays open for the reader. Unless it was created just for
             // this call, DataReader.Close closes only the reader, so closing the connection is up
             // to the caller.
-            DataReader dr = new DataReader(dataReader, this);
-			return dr;
+            return new DataReader(dataReader, this);
 		}
 
         public DataReader ExecuteReader(string text)

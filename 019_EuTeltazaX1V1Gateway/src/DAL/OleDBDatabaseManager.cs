@@ -324,14 +324,12 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
        
         public override DbDataAdapter CreateDataAdapter()
         {
-            OleDbDataAdapter da = new OleDbDataAdapter();
-            return da;
+            return new OleDbDataAdapter();
         }
        
         public override DbDataAdapter CreateDataAdapter(string SqlCommand)
         {
-            OleDbDataAdapter da = new OleDbDataAdapter(SqlCommand, (OleDbConnection)Connection);
-            return da;
+            return new OleDbDataAdapter(SqlCommand, (OleDbConnection)Connection);
 
         }
 

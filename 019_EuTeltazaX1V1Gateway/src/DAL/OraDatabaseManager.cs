@@ -396,8 +396,7 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
         /// </summary>
         public override DbDataAdapter CreateDataAdapter()
         {
-            OracleDataAdapter da = new OracleDataAdapter();
-            return da;
+            return new OracleDataAdapter();
         }
 
         /// <summary>
@@ -405,8 +404,7 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
         /// </summary>
         public override DbDataAdapter CreateDataAdapter(string SqlCommand)
         {
-            OracleDataAdapter da = new OracleDataAdapter(SqlCommand, (OracleConnection)Connection);
-            return da;
+            return new OracleDataAdapter(SqlCommand, (OracleConnection)Connection);
         }
 
         /// <summary>

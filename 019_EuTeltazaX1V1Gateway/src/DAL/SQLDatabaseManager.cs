@@ -295,8 +295,7 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
         /// </summary>
         public override DbDataAdapter CreateDataAdapter()
         {
-            DbDataAdapter da = new SqlDataAdapter();
-            return da;
+            return new SqlDataAdapter();
         }
 
         /// <summary>
@@ -304,8 +303,7 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
         /// </summary>
         public override DbDataAdapter CreateDataAdapter(string SqlCommand)
         {
-            DbDataAdapter da = new SqlDataAdapter(SqlCommand, (SqlConnection)Connection);
-            return da;
+            return new SqlDataAdapter(SqlCommand, (SqlConnection)Connection);
         }
 
         /// <summary>
