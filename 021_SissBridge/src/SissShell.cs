@@ -50,8 +50,7 @@ namespace Siss.Bridge
         }
 
         public String SendData(String param) {
-            string onReturn = SendHttp(param);
-            return onReturn;
+            return SendHttp(param);
         }
 
         private string SendHttp(string param)
