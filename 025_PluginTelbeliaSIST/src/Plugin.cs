@@ -626,8 +626,7 @@ namespace Plugin_Telbelia_SIST
             codFisMed = codice_fisc_medico.Value;
             XDocument xDocMalattia = XDocument.Parse(row.Data);
             byte[] firmatoDigit = PridaLix.Main.firmaCDA2(System.Text.Encoding.UTF8.GetBytes(xDocMalattia.ToString()));            
-            string OidDocumento = SIST.Servizi.RegistraCertificato(firmatoDigit);
-            return OidDocumento;
+            return SIST.Servizi.RegistraCertificato(firmatoDigit);
         }
 
         /// <summary>
@@ -806,8 +805,7 @@ namespace Plugin_Telbelia_SIST
                 xmlCda = XDocument.Parse(cda);
                 cdaSenzaFirma = System.Text.Encoding.UTF8.GetBytes(xmlCda.ToString());
             }
-            byte[] firmatoDigit = PridaLix.Main.firmaCDA2(cdaSenzaFirma);
-            return firmatoDigit;
+            return PridaLix.Main.firmaCDA2(cdaSenzaFirma);
         }
 
         /// <summary>
