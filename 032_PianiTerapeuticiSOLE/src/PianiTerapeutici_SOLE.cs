@@ -525,8 +525,7 @@ namespace PianiTerapeutici_SOLE
             // The code is region + ASL + "00" + two-digit year + tax code + four-digit counter.
             // Example: region "080", ASL "101" and year 2024 with counter "0007" give "080101" +
             // "00" + "24" + tax code + "0007".
-            var compositeProg = $"{utente.CodiceRegione}{utente.CodiceAsl}00{DateTime.Today.ToString("yy")}{utente.CodiceFiscale}{lastProg}";
-            return compositeProg;
+            return $"{utente.CodiceRegione}{utente.CodiceAsl}00{DateTime.Today.ToString("yy")}{utente.CodiceFiscale}{lastProg}";
         }
 
         private static string GetXmlRequest(string xsltName, IUser utente, IPaziente paziente, Dictionary<string, string> filtri, string xmlDatiAggiuntivi = "")
