@@ -905,8 +905,7 @@ namespace FreenetClient.Net45.Xml
             xmldecl = xmldoc.CreateXmlDeclaration("1.0", System.Text.Encoding.UTF8.WebName, "no");
             xmldoc.AppendChild(xmldecl);
 
-            XmlElement root = xmldoc.CreateElement("", "inpsmalattia", "");
-            return root;
+            return xmldoc.CreateElement("", "inpsmalattia", "");
         }
 
         /// <summary>
@@ -920,8 +919,7 @@ namespace FreenetClient.Net45.Xml
             xmldecl = xmldoc.CreateXmlDeclaration("1.0", System.Text.Encoding.UTF8.WebName, "no");
             xmldoc.AppendChild(xmldecl);
 
-            XmlElement root = xmldoc.CreateElement("", tipo_accesso, "");
-            return root;
+            return xmldoc.CreateElement("", tipo_accesso, "");
         }
 
         /// <summary>
@@ -934,8 +932,7 @@ namespace FreenetClient.Net45.Xml
             xmldecl = xmldoc.CreateXmlDeclaration("1.0", System.Text.Encoding.UTF8.WebName, "no");
             xmldoc.AppendChild(xmldecl);
 
-            XmlElement root = xmldoc.CreateElement("", "visite", "");
-            return root;
+            return xmldoc.CreateElement("", "visite", "");
         }
 
         /// <summary>
