@@ -157,8 +157,7 @@ namespace MilleAuth
                 // Decodifico il token e ritorno l'ID di Sessione
                 var jwtToken = new JwtSecurityToken(authToken2F);
                 var decodedValue = jwtToken.Payload;
-                var decodedID_Sessione = (string)decodedValue["id_sessione"];
-                return decodedID_Sessione;
+                return (string)decodedValue["id_sessione"];
             }
             else
             {
