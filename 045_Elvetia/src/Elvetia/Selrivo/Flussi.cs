@@ -671,8 +671,7 @@ namespace Elvetia.Selrivo
         code = "A03";
         display = "Accesso senza visita medica";
       }
-      Tuple<string, string> tuple = new Tuple<string, string>(code, display);
-      return tuple;
+      return new Tuple<string, string>(code, display);
     }
 
 
@@ -714,8 +713,7 @@ namespace Elvetia.Selrivo
           display = "Programmato";
         }
       }
-      Tuple<string, string> tuple = new Tuple<string, string>(code, display);
-      return tuple;
+      return new Tuple<string, string>(code, display);
     }
     private T Get<T>(Dictionary<string, object> parameters, JsonReference references)
     {
