@@ -12,7 +12,7 @@ namespace Eu.Teltaza.MilleDemat
         /// null, because Contains is called on it twice. idErogante becomes the patient id and
         /// cfMedico the author id. The caller sends the returned object; nothing is sent from here.
         /// </summary>
-        RCMR_IN000023UV02 generateMDRequest(String idPrescrizione, String idErogante, String cfMedico, Boolean bla)
+        RCMR_IN000023UV02 generateMDRequest(String idPrescrizione, String idErogante, String cfMedico, Boolean test)
         {
 
             // The interaction id and the "P"/"T"/"AL" codes are fixed for every call; only the ids
@@ -187,7 +187,7 @@ namespace Eu.Teltaza.MilleDemat
                 {
                     new II()
                     {
-                        root = (bla ?"1.3.88.88" : "2.16.840.1.113883.3.5202" ),
+                        root = (test ?"1.3.88.88" : "2.16.840.1.113883.3.5202" ),
                         extension = idPrescrizione
                     }
                 };
@@ -195,14 +195,14 @@ namespace Eu.Teltaza.MilleDemat
             else
             {
                 // With a temporary id, the parent reference gets only constant values and
-                // idPrescrizione is not sent in it. The bla flag swaps both root and extension
+                // idPrescrizione is not sent in it. The test flag swaps both root and extension
                 // here, whereas in the final-id branch it changes only the root.
                 request.controlActProcess.subject[0].clinicalDocument.relatedDocument[0].parentDocument.id = new II[]
                 {
                     new II()
                     {
-                        root = bla ? "1.3.88.88" : "2.16.840.1.113883.3.5202",
-                        extension = bla ? "1" : "1.3.88.88"
+                        root = test ? "1.3.88.88" : "2.16.840.1.113883.3.5202",
+                        extension = test ? "1" : "1.3.88.88"
                     }
                 };
             }
