@@ -1,5 +1,6 @@
-// Pieces of DEMAT_TOSCANA_to_PROMEMORIA that no first-commit file holds (the DEMAT_TORNERIX_to_PROMEMORIA.*
-// files are pieces of this same transform: they share its name table and call each other's templates).
+// Pieces of DEMAT_TOSCANA_to_PROMEMORIA that no first-commit file holds (ItemTable and AddressRowAndBarcodeCell,
+// once named DEMAT_TORNERIX_to_PROMEMORIA, are pieces of this same transform: they share its name table and
+// call each other's templates).
 // ac is the apply-templates dispatcher Root calls, on the pattern of the sibling memos. l, v and w are
 // called by the pieces, but nothing says what they wrote, so they write nothing.
 using System.Xml.XPath;
