@@ -5,7 +5,7 @@ namespace Utility
     /// <summary>
     /// Address of the host program's local bus (/bs/osm/Func.do), used by MW_SessionParams and
     /// NorvatecNotificationHelper: the app setting "HostBusUrl", else the host's own
-    /// http://127.0.0.1:10101. Added for issue 6 so that runs and tests point at the stand-in.
+    /// http://127.0.0.1:10101, so that runs and tests can point at the stand-in.
     /// </summary>
     public static class HostBusSettings
     {

@@ -4,7 +4,7 @@ using System.Xml.Xsl;
 
 namespace Utility
 {
-    // Added for issue 6: DAO's DaoTools.XsltTransformWithEnableDocumentFunction hands the stylesheet as a reader.
+    // DAO's DaoTools.XsltTransformWithEnableDocumentFunction hands the stylesheet as a reader.
     public static partial class Tools
     {
         /// <summary>Applies the stylesheet read from xslt, with the document() function enabled.</summary>
