@@ -128,20 +128,20 @@ namespace DAO.Millewin
                     professionista.Password = string.Empty;
                     professionista.Username = string.Empty;
                     professionista.Qualifica = millepat.LeggiAttributo(newObject, "qualifica");
-                    string str = millepat.LeggiAttributo(newObject, "tipo_mille");
-                    if (str.Equals("T"))
+                    string tipoMille = millepat.LeggiAttributo(newObject, "tipo_mille");
+                    if (tipoMille.Equals("T"))
                     {
                         professionista.Tipo = Eu.Teltaza.MilleCommons.Beans.TipoUtente.Collaboratore;
                     }
-                    if (str.Equals("S"))
+                    if (tipoMille.Equals("S"))
                     {
                         professionista.Tipo = Eu.Teltaza.MilleCommons.Beans.TipoUtente.Sostituto;
                     }
-                    if (str.Equals("C"))
+                    if (tipoMille.Equals("C"))
                     {
                         professionista.Tipo = Eu.Teltaza.MilleCommons.Beans.TipoUtente.Proprietario;
                     }
-                    if (str.Equals("I"))
+                    if (tipoMille.Equals("I"))
                     {
                         professionista.Tipo = Eu.Teltaza.MilleCommons.Beans.TipoUtente.Proprietario;
                     }
@@ -150,36 +150,36 @@ namespace DAO.Millewin
                     professionista.SonoOspite = millepat.LeggiAttributo(newObject, "sono_ospite").ToUpper() == "S" ? true : false;
                     // An unrecognised contract code leaves Contratto at its default, and the check
                     // below then falls to the empty structure code.
-                    string str2 = millepat.LeggiAttributo(newObject, "contratto");
-                    if (str2.Equals("MMG"))
+                    string contratto = millepat.LeggiAttributo(newObject, "contratto");
+                    if (contratto.Equals("MMG"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.Minore;
                     }
-                    else if (str2.Equals("PLS"))
+                    else if (contratto.Equals("PLS"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.Pediatra;
                     }
-                    else if (str2.Equals("MCA"))
+                    else if (contratto.Equals("MCA"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.MedicoAmbulatoriale;
                     }
-                    else if (str2.Equals("MSP"))
+                    else if (contratto.Equals("MSP"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.Specialistica;
                     }
-                    else if (str2.Equals("MSA"))
+                    else if (contratto.Equals("MSA"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.AltraSpecialistica;
                     }
-                    else if (str2.Equals("MTI"))
+                    else if (contratto.Equals("MTI"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.CureDomiciliari;
                     }
-                    else if (str2.Equals("MSZ"))
+                    else if (contratto.Equals("MSZ"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.Salute;
                     }
-                    else if (str2.Equals("MKA"))
+                    else if (contratto.Equals("MKA"))
                     {
                         professionista.Contratto = Eu.Teltaza.MilleCommons.Beans.TipoContratto.BusinessTransformation;
                     }
@@ -269,22 +269,22 @@ namespace DAO.Millewin
             var tabella = millepat.LeggiDataTable("annotazione_problema", filtro, arrAttributi);
             foreach (System.Data.DataRow row in tabella.Rows)
             {
-                Beans.SOVP obj = new Beans.SOVP();
+                Beans.SOVP sovp = new Beans.SOVP();
                 if (!row.IsNull("testo_annotazione"))
-                    obj.Descrizione = (string)row["testo_annotazione"];
+                    sovp.Descrizione = (string)row["testo_annotazione"];
                 if (!row.IsNull("data_registrazione"))
-                    obj.DataOpen = Convert.ToDateTime(DataRow_Value_S(row, "data_registrazione"));
+                    sovp.DataOpen = Convert.ToDateTime(DataRow_Value_S(row, "data_registrazione"));
                 if (!row.IsNull("tipo_annotazione"))
-                    obj.Tipo = Beans.Utils.StringToSovpType((string)row["tipo_annotazione"]);
+                    sovp.Tipo = Beans.Utils.StringToSovpType((string)row["tipo_annotazione"]);
                 if (!row.IsNull("id_problema_mw"))
-                    obj.CodiceProblema = (string)row["id_problema_mw"];
+                    sovp.CodiceProblema = (string)row["id_problema_mw"];
                 // Patient and doctor ids are copied from the arguments, not from the rows, so they
                 // stay unset when not used as filters.
                 if (idPaziente != null)
-                    obj.IdPazienteMw = idPaziente;
+                    sovp.IdPazienteMw = idPaziente;
                 if (idMedico != null)
-                    obj.IdMedico = idMedico;
-                lista.Add(obj);
+                    sovp.IdMedico = idMedico;
+                lista.Add(sovp);
             }
             return lista;
         }

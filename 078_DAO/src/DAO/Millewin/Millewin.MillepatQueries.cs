@@ -81,7 +81,7 @@ namespace DAO.Millewin
             foreach (DataRow row in dt.Rows)
             {
                 // Rows without an id or an ICD-9 code are dropped. So the code tested below is
-                // never null, and obj.Icd9 is always set.
+                // never null, and problema.Icd9 is always set.
                 if (row.IsNull("id_problema_mw") || row.IsNull("codice_icd9_cm")) continue;
                 string icd9 = (string)row["codice_icd9_cm"];
                 // These problems are left out of the list by ICD-9 prefix or exact code. The V45.x
@@ -98,23 +98,23 @@ namespace DAO.Millewin
                     || (icd9 == "V45.3")
                     || (icd9 == "V45.4")) continue;
 
-                Problema obj = new Problema();
-                obj.IdPazienteMw = idPaziente;
-                obj.Id = GetValueFromRow(row, "id_problema_mw");
-                if (!row.IsNull("data_inizio")) obj.DataInizio = Convert.ToDateTime(row["data_inizio"]);
-                if (!row.IsNull("nome_problema")) obj.Descrizione = (string)row["nome_problema"];
-                if (!row.IsNull("codice_icd9_cm")) obj.Icd9 = icd9;
-                if (!row.IsNull("codice_mw_estensione_icd9")) obj.Icd9_sub = (string)row["codice_mw_estensione_icd9"];
-                if (!row.IsNull("stato")) obj.Stato = (string)row["stato"];
+                Problema problema = new Problema();
+                problema.IdPazienteMw = idPaziente;
+                problema.Id = GetValueFromRow(row, "id_problema_mw");
+                if (!row.IsNull("data_inizio")) problema.DataInizio = Convert.ToDateTime(row["data_inizio"]);
+                if (!row.IsNull("nome_problema")) problema.Descrizione = (string)row["nome_problema"];
+                if (!row.IsNull("codice_icd9_cm")) problema.Icd9 = icd9;
+                if (!row.IsNull("codice_mw_estensione_icd9")) problema.Icd9_sub = (string)row["codice_mw_estensione_icd9"];
+                if (!row.IsNull("stato")) problema.Stato = (string)row["stato"];
                 // When codice_mw_attivo is present it overwrites Stato taken from the stato
                 // column. The order of these two lines decides which value wins.
-                if (!row.IsNull("codice_mw_attivo")) obj.Stato = (string)row["codice_mw_attivo"];
-                if (!row.IsNull("certezza")) obj.Certezza = (string)row["certezza"];
-                if (!row.IsNull("modalita")) obj.Modalita = (string)row["modalita"];
+                if (!row.IsNull("codice_mw_attivo")) problema.Stato = (string)row["codice_mw_attivo"];
+                if (!row.IsNull("certezza")) problema.Certezza = (string)row["certezza"];
+                if (!row.IsNull("modalita")) problema.Modalita = (string)row["modalita"];
                 // Evidenza is true only for depth "I". When profondita is null the property keeps
                 // its default.
-                if (!row.IsNull("profondita")) obj.Evidenza = ((string)row["profondita"] == "I");
-                lista.Add(obj);
+                if (!row.IsNull("profondita")) problema.Evidenza = ((string)row["profondita"] == "I");
+                lista.Add(problema);
             }
             return lista;
         }
@@ -519,10 +519,10 @@ namespace DAO.Millewin
             {
                 if (!row.IsNull("icd9"))
                 {
-                    Nosologico obj = new Nosologico();
-                    obj.Codice = (string)row["icd9"];
-                    obj.Descrizione = (string)row["denominazione"];
-                    lista.Add(obj);
+                    Nosologico nosologico = new Nosologico();
+                    nosologico.Codice = (string)row["icd9"];
+                    nosologico.Descrizione = (string)row["denominazione"];
+                    lista.Add(nosologico);
                 }
             }
             return lista;
