@@ -97,8 +97,7 @@ namespace Elvetia.NORVATEC.ThinChatClient
             {
                 func = JsonConvert.DeserializeObject<RGRegoleFuncProt>(raw);
                 raw = func.RetValue.ToString();
-                var res = JObject.Parse(raw);
-                return res;
+                return JObject.Parse(raw);
             }
             else
             {

@@ -428,8 +428,8 @@ namespace Elvetia.NORVATEC.ThinChatClient
                 
                 string key = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation(string.Empty, "GestioneStudio_chiave_crittazione_cf_utente");
                 key = string.IsNullOrEmpty(key) ? "PLACEHOLDER_CRYPT_KEY" : Eu.Teltaza.MilleCommons.Beans.Beans.GenericExtensionMethods.HexToString(key);
-                string cfDbOwner = NorvatecFramework.Decrypt(((object)parameters[cryptKeyOwnerParam]).ToString(), key);
-                cfDbOwner = cfDbOwner.Equals(((object)parameters[cryptKeyOwnerParam]).ToString()) ? string.Empty : cfDbOwner;
+                string cfDbOwner = NorvatecFramework.Decrypt(parameters[cryptKeyOwnerParam].ToString(), key);
+                cfDbOwner = cfDbOwner.Equals(parameters[cryptKeyOwnerParam].ToString()) ? string.Empty : cfDbOwner;
                 if (string.IsNullOrEmpty(cfDbOwner) || (!((Beans.INorvatecUser)((Elvetia.NORVATEC.Framework.Core)this.NorvatecFramework).DataManager.Base.User).CodiceFiscale.Equals(cfDbOwner) && !((Elvetia.NORVATEC.Framework.Core)this.NorvatecFramework).DataManager.Base.User.TitolariAssociati.Contains(cfDbOwner)))
                 {
                     // CF mancante o non corrispondente con l'utente Norvatec/titolari associati
