@@ -8,8 +8,7 @@ namespace MilleUpdater
         /// Throws for strings that are not a dotted numeric version of two to four parts.
         /// </summary>
         public static Version StrToVersion(string V) {
-            Version ver = new Version(V);
-            return ver;
+            return new Version(V);
         }
         /// <summary>
         /// Built from the file-version fields, not the product version. The file must exist.

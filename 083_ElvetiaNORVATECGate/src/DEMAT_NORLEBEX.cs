@@ -202,8 +202,7 @@ namespace Elvetia.NORVATEC.Gate
         {
             var cardDataStream = new MemoryStream(Encoding.ASCII.GetBytes(datiTessera));
             var x = new XmlSerializer(typeof(CardData));
-            var res = (CardData)x.Deserialize(cardDataStream);
-            return res;
+            return (CardData)x.Deserialize(cardDataStream);
         }
 
         private void ReinizializzaServizi()

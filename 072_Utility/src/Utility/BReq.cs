@@ -159,8 +159,7 @@ namespace Utility
                 throw new Exception(this._CheckWebResponseError(response));
 
                 var reader = new StreamReader(response.GetResponseStream());
-                string rHtml = reader.ReadToEnd();
-                return rHtml;
+                return reader.ReadToEnd();
             }
         }
 
@@ -321,8 +320,7 @@ namespace Utility
             // Unlike HttpPost, error statuses throw WebException here instead of being returned.
             var WEBResponse = (HttpWebResponse)WEBClient.GetResponse();
             var reader = new StreamReader(WEBResponse.GetResponseStream());
-            string html = reader.ReadToEnd();
-            return html;
+            return reader.ReadToEnd();
         }
 
         /// <summary>

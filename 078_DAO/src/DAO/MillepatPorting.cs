@@ -1960,8 +1960,7 @@ namespace DAO
         public static string GetIdTitolareFromIdPaziente(IIdMw id, DBConnectionParams backEnd)
         {
             // This throws if the patient is not found.
-            string idTitolare = GetPaziente(id, backEnd).IDTitolare.IdEsa;
-            return idTitolare;
+            return GetPaziente(id, backEnd).IDTitolare.IdEsa;
         }
 
         public static WebProxy GetProxy(DBConnectionParams backEnd)

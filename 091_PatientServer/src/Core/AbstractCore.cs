@@ -193,8 +193,7 @@ namespace PatientServer.Core
                                 try
                                 {
                                     var ser = new XmlSerializer(typeof(T));
-                                    var responseTypeInstancce = (T)ser.Deserialize(strReader);
-                                    return responseTypeInstancce;
+                                    return (T)ser.Deserialize(strReader);
                                 }
                                 catch (System.Exception serializationException)
                                 {

@@ -14,8 +14,7 @@ namespace DAO.Millewin
         #region OE-20
         public string GeneraPublImpegnativaString(Beans.Interface.IIdMw idPaziente, string idImpegnativa) {
             
-            string xmlImpegnativa = millepat.GeneraPublImpegnativaString(idPaziente.IdEsa,idImpegnativa);
-            return xmlImpegnativa;
+            return millepat.GeneraPublImpegnativaString(idPaziente.IdEsa,idImpegnativa);
         }
         public string GeneraXmlImpegnativaString(string idPaziente, string idImpegnativa)
         {
@@ -27,8 +26,7 @@ namespace DAO.Millewin
             // Loads the patient without date filtering and including deceased patients, so the
             // referral can be generated for any of them.
             millepat.Carica("non_filtrare_per_data|" + "anche_deceduti|" + "id=" + idPaziente.IdEsa, "");
-						string xmlImpegnativa = millepat.GeneraXmlString("Publ_Impegnativa", "rowid=" + idImpegnativa);
-						return xmlImpegnativa;
+						return millepat.GeneraXmlString("Publ_Impegnativa", "rowid=" + idImpegnativa);
 					}
 
 
@@ -46,8 +44,7 @@ namespace DAO.Millewin
 						{
 							millepat.SelectSingleLight(idPaziente.IdEsa);
 						}
-            string xmlImpegnativa = millepat.GeneraXmlString("Publ_Paziente", "rowid=" + idPaziente.IdEsa);
-            return xmlImpegnativa;
+            return millepat.GeneraXmlString("Publ_Paziente", "rowid=" + idPaziente.IdEsa);
         }
 
 

@@ -50,8 +50,7 @@ namespace DAO.ProjectsManager
         public string  GetInfoProgettoWrap(string nomeprogetto, string nomeattributo)
         {
             object[] param = new object[] { nomeprogetto, nomeattributo };
-            string result = (string)this.ole_gestoreprogettiType.InvokeMember("getInfoProgettoWrap", BindingFlags.InvokeMethod, null, this.ole_gestoreprogetti, param);
-            return result;
+            return (string)this.ole_gestoreprogettiType.InvokeMember("getInfoProgettoWrap", BindingFlags.InvokeMethod, null, this.ole_gestoreprogetti, param);
         }
 
         public void Dispose()

@@ -23,8 +23,7 @@ namespace RemoteServicesCommons.Json
             {
                 return null;
             }
-            string value = valueGetterFunction(rawValue.ToString());
-            return value;
+            return valueGetterFunction(rawValue.ToString());
         }
 
         public void SetValue(object target, object value)
