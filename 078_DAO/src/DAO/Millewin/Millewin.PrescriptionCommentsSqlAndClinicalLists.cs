@@ -11,7 +11,6 @@ namespace DAO.Millewin
 {
     public partial class Millewin : IMillewin
     {
-        #region OE-20
         public string GeneraPublImpegnativaString(Beans.Interface.IIdMw idPaziente, string idImpegnativa) {
             
             return millepat.GeneraPublImpegnativaString(idPaziente.IdEsa,idImpegnativa);
@@ -121,9 +120,6 @@ namespace DAO.Millewin
             commentoOldAndNew += commento;
             millepat.ScriviAttributo(handle, commentoPath, commentoOldAndNew);
         }
-        #endregion
-        #region MIF STORY-73
-        //OE-20
         public void SalvaCommentoImpegnativaById(string idPaziente, string IdImpegnativa, string commento)
         {
             Beans.Interface.IIdMw _idPaz = new Beans.IdMwPatient(idPaziente);
@@ -164,7 +160,6 @@ namespace DAO.Millewin
             millepat.ImpostaIdentificativoPrivatoFonte(idFonte);
             return millepat.LeggiAttributo("identificativo_privato\\identificativo");
         }
-        #endregion
 
         #region RICERCHE MILLEWIN
         public string GetIdPazienteByCodiceFiscale(string codiceFiscale)
@@ -334,7 +329,7 @@ namespace DAO.Millewin
         }
         #endregion
 
-        #region ricerca ipotesi tabella pazienti MIF STORY-103
+        #region ricerca ipotesi tabella pazienti
 
         public string GetIdImpegnativaFromCommento(String commento)
         {
@@ -908,7 +903,6 @@ namespace DAO.Millewin
         }
         #endregion
 
-        //STORY-1373
         public bool UpdateCartImmagini(Beans.cart_immagini img)
         {
             // Connects only if needed and disconnects afterwards only in that case, leaving an
