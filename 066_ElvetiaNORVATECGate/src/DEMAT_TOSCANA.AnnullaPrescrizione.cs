@@ -26,7 +26,7 @@ namespace Elvetia.NORVATEC.Gate
         /// acknowledgement to a status. The out parameters are always assigned before return, and a
         /// Spoolable genesis always reports Success, on both the normal and the exception path.
         /// </summary>
-        private ServerResponseStatusType wjCXYsHAM(string prescriptionNumber, string prescriptionData, string logKey, GenesisType genesisType, out string internalResponse, out string message, out string errorMessage, bool requestFlag)
+        private ServerResponseStatusType AnnullaPrescrizione(string prescriptionNumber, string prescriptionData, string logKey, GenesisType genesisType, out string internalResponse, out string message, out string errorMessage, bool requestFlag)
         {
             internalResponse = null;
             message = null;
