@@ -1,5 +1,6 @@
-// Pieces of DEMAT_VENETO_to_PROMEMORIA that no first-commit file holds (the DEMAT_SELRIVO_to_PROMEMORIA.*
-// files are pieces of this same transform: they share its name table and call each other's templates).
+// Pieces of DEMAT_VENETO_to_PROMEMORIA that no first-commit file holds (the pieces whose base URIs name
+// DEMAT_SELRIVO_to_PROMEMORIA.xsl belong to this same transform: they share its name table and call each
+// other's templates).
 // aa is the apply-templates dispatcher Root calls, on the pattern of the sibling memos. h is the template
 // g hands the validity heading, type code and exemption to; the templates it led to are all in the pieces
 // (the summary row, the prescription table, the legal notice), so h writes the two tables around their
