@@ -221,7 +221,7 @@ namespace Beans
         AIC = 0,
         ICD9 = 1,
         MINISTERIALE = 2,
-        // Names the DAO uses for the same codes (issue 6)
+        // Names the DAO uses for the same codes
         MINSAN = AIC,
         ICD9CM = ICD9,
     }
@@ -299,7 +299,7 @@ namespace Beans
         IpotesiDiagnostica = 0,
 		DiagnosiAccertata = 1,
 		Problema = 2,
-        // Kinds of the hospital and rehabilitation entries the DAO reads (issue 6)
+        // Kinds of the hospital and rehabilitation entries the DAO reads
         Principale = 3,
         Secondaria = 4,
         Riabilitazione = 5,
@@ -365,7 +365,7 @@ namespace Beans
         SoloMedico = 1,
         MedicoECollaboratori = 2,
         Tutti = 3,
-        // Names the DAO gives the patient's privacy code (0 = none, 1-3 as stored; issue 6)
+        // Names the DAO gives the patient's privacy code (0 = none, 1-3 as stored)
         PrivacyNonCaricata = Nessuno,
         PrivacyNonFirmata = Nessuno,
         PrivacyAperta = SoloMedico,
@@ -545,7 +545,7 @@ namespace Beans
         rowid6_per_scadenza_piano = 47,
         codice_tipo_prodotto = 48,
 
-        // The DAO's names for the details (issue 6): the short ones of MillepatPorting's direct
+        // The DAO's names for the details: the short ones of MillepatPorting's direct
         // reading and the long ones of Millewin, each the detail it reads (by its comment); the
         // details with no numbered member above get numbers from 2001.
         ll = atc,

@@ -61,7 +61,7 @@ namespace Beans
         ACC,
         TER,
         RIA,
-        // Longer names the DAO and plug-ins use for the same kinds (issue 6)
+        // Longer names the DAO and plug-ins use for the same kinds
         Specialistica = ACC,
         Ambulatoriale = ACC,
         Farmaceutica = TER,

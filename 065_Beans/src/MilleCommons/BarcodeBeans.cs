@@ -1,7 +1,7 @@
 namespace Eu.Teltaza.MilleCommons.Beans
 {
     /// <summary>
-    /// Constants of the prescription-pad barcode client and store (Barcode.Client, issue 12): the
+    /// Constants of the prescription-pad barcode client and store (Barcode.Client): the
     /// address parts of the server's Func.do call, its session cookie, and the provider and
     /// connection-string parts of the local SQLite store (the provider name is mapped to
     /// Mono.Data.Sqlite by the program's app.config).

@@ -282,7 +282,7 @@ namespace Eu.Teltaza.MilleCommons.Beans
         USER,
         UtenteDoppioRuolo,
         medico,
-        // Roles the NORVATEC user and figure tables use (issue 12)
+        // Roles the NORVATEC user and figure tables use
         Admin,
         Committente,
         Ospite,
@@ -368,7 +368,7 @@ namespace Eu.Teltaza.MilleCommons.Beans
         Male = M,
         MALE = M,
         Female = F,
-        // Names the NORVATEC queue uses (issue 12)
+        // Names the NORVATEC queue uses
         maschio = M,
         femmina = F
     }

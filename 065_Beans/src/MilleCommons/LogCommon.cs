@@ -6,7 +6,7 @@ namespace Eu.Teltaza.MilleCommons.Beans
     /// Names shared by the log writers (DAO_BASE.DebugLogManager, DebugMessageManager and the
     /// gates): the gate settings key, the "yes" value, and the request/response file names
     /// "&lt;service&gt;_request&lt;ext&gt;" / "&lt;service&gt;_response&lt;ext&gt;", prefixed by the project
-    /// as "&lt;project&gt;_&lt;file&gt;". Written from its callers (added for issue 6).
+    /// as "&lt;project&gt;_&lt;file&gt;". Written from its callers.
     /// </summary>
     public static class LogCommon
     {
