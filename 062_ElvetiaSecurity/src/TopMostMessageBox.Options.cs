@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Elvetia.Security
 {
-    // Added for issue 6: the choice dialog DAO's DaoTools shows to pick or type a contact.
+    // The choice dialog DAO's DaoTools shows to pick or type a contact.
     public static partial class TopMostMessageBox
     {
         /// <summary>
