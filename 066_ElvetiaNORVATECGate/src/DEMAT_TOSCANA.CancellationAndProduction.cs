@@ -48,7 +48,7 @@ namespace Elvetia.NORVATEC.Gate
                     // prescription is already taken in charge.
                     if (errore.Descrizione.Contains("Impossibile eliminare il promemoria"))
                     {
-                        //ticket 197897 - forzo il messaggio di errore
+                        //forzo il messaggio di errore
                         //noi proviamo a eliminare il promemoria solo se è documentato, quindi se esiste l'informazione che è presa in carico allora è un errore. 
                         errore.Codice = "F030";
                         errore.Descrizione = "Annullare la ricetta presso il SAC.";

@@ -297,7 +297,6 @@ namespace Elvetia.NORVATEC.Gate
                 // log troncamento
                 SetLogDematEntry(cfMedico, "SendPrescription", "TOSCANA", e.Message, false);
 
-                // CR 75350
                 DAO_BASE.DematLogManager.LogResponse(e.Message, this.projectId, "E", true, "");
 
                 // Each recognised message fragment maps to ERNO. The checks run in order, and the
