@@ -240,10 +240,10 @@ namespace FileTransfer
                 {
                     string[] single = File.ReadAllLines(this.registro.path + "_utentemillewin.dat");
 
-                    int num = single[0].IndexOf(";;");
+                    int separatorIndex = single[0].IndexOf(";;");
 
-                    if (num > 0)
-                        numeroJob = single[0].Substring(num + 2).Trim();
+                    if (separatorIndex > 0)
+                        numeroJob = single[0].Substring(separatorIndex + 2).Trim();
                     
                 }
                 else
@@ -304,8 +304,8 @@ namespace FileTransfer
                     logger.Debug("FileInfo.Extension : " + FileInfo.Extension);
 
                     FileStream fileStream = new FileStream(text, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                    byte[] array = memoryStream.ToArray();
-                    fileStream.Write(array, 0, array.Length);
+                    byte[] fileBytes = memoryStream.ToArray();
+                    fileStream.Write(fileBytes, 0, fileBytes.Length);
                     fileStream.Close();
                     
                     Utility.Zip.ZipFileB(text);
@@ -321,13 +321,13 @@ namespace FileTransfer
                 {
                     logger.Debug("Trasferimento cartella");
                     DirectoryInfo sourceDirectoryName = new DirectoryInfo(this.registro.path);
-                    string text2 = this.registro.workfolder + sourceDirectoryName.Name;
-                    DirectoryInfo parent = Directory.CreateDirectory(text2);
+                    string folderPath = this.registro.workfolder + sourceDirectoryName.Name;
+                    DirectoryInfo parent = Directory.CreateDirectory(folderPath);
                     var guid = Guid.NewGuid().ToString().ToUpper();
                     FileInfo[] searchPattern = sourceDirectoryName.GetFiles();
                     if (searchPattern.Length != 0)
                     {
-                        string text3 = "";
+                        string encryptedFilePath = "";
                         foreach (FileInfo fileInfo2 in searchPattern)
                         {
                             MemoryStream memoryStream2 = new MemoryStream();
@@ -335,9 +335,9 @@ namespace FileTransfer
 
                             if (Path.GetFileNameWithoutExtension(fileInfo2.Name).Equals(sourceDirectoryName.Name))
                             {
-                                text3 = string.Format("{0}\\{1}{2}.{3}", new object[]
+                                encryptedFilePath = string.Format("{0}\\{1}{2}.{3}", new object[]
                                 {
-                                    text2,
+                                    folderPath,
                                     guid,
                                     Path.GetExtension(fileInfo2.Name),
                                     "enc"
@@ -345,11 +345,11 @@ namespace FileTransfer
                             }
                             else
                             {
-                                text3 = text2 + "\\" + fileInfo2.Name + ".enc";
+                                encryptedFilePath = folderPath + "\\" + fileInfo2.Name + ".enc";
                             }
-                            FileStream fileStream2 = new FileStream(text3, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                            byte[] array2 = memoryStream2.ToArray();
-                            fileStream2.Write(array2, 0, array2.Length);
+                            FileStream fileStream2 = new FileStream(encryptedFilePath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+                            byte[] encryptedBytes = memoryStream2.ToArray();
+                            fileStream2.Write(encryptedBytes, 0, encryptedBytes.Length);
                             fileStream2.Close();
                         }
                     }
@@ -357,17 +357,17 @@ namespace FileTransfer
 
                     result.guid = guid;
 
-                    text2 = parent.Parent.FullName + "\\" + guid;
-                    parent.MoveTo(text2);
-                    zipfile = text2 + ".zip";
+                    folderPath = parent.Parent.FullName + "\\" + guid;
+                    parent.MoveTo(folderPath);
+                    zipfile = folderPath + ".zip";
                     
-                    Utility.Zip.ZipFolder(text2, "", zipfile, "");
+                    Utility.Zip.ZipFolder(folderPath, "", zipfile, "");
  
-                    DirectoryInfo directoryInfo = new DirectoryInfo(text2);
+                    DirectoryInfo directoryInfo = new DirectoryInfo(folderPath);
                     if (directoryInfo.Exists)
                     {
-                        FileInfo[] array3 = directoryInfo.GetFiles();
-                        foreach (FileInfo fileInfo3 in array3)
+                        FileInfo[] folderFiles = directoryInfo.GetFiles();
+                        foreach (FileInfo fileInfo3 in folderFiles)
                         {
                             if ((File.GetAttributes(fileInfo3.FullName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                             {
@@ -473,32 +473,32 @@ namespace FileTransfer
                 stringBuilder.Append(' ');
             }
 
-            char[] array = stringBuilder.ToString().ToCharArray();
+            char[] decryptedChars = stringBuilder.ToString().ToCharArray();
 
-            int num = 0;
+            int keyIndex = 0;
 
             for (int j = 0; j < sStringa.Length; j++)
             {
-                if (num > key.Length - 1)
+                if (keyIndex > key.Length - 1)
                 {
-                    num = 0;
+                    keyIndex = 0;
                 }
-                char c = key.ToCharArray()[num];
+                char c = key.ToCharArray()[keyIndex];
                 char c2 = sStringa.ToCharArray()[j];
-                int num2 = (int)c2;
-                char c3 = Convert.ToChar(c ^ num2);
-                array[j] = c3;
-                if (array[j] == '\0')
+                int charCode = (int)c2;
+                char c3 = Convert.ToChar(c ^ charCode);
+                decryptedChars[j] = c3;
+                if (decryptedChars[j] == '\0')
                 {
-                    array[j] = c2;
+                    decryptedChars[j] = c2;
                 }
-                num++;
+                keyIndex++;
             }
 
             stringBuilder.Remove(0, stringBuilder.Length);
             for (int k = 0; k < sStringa.Length; k++)
             {
-                stringBuilder.Append(array[k]);
+                stringBuilder.Append(decryptedChars[k]);
             }
 
             return stringBuilder.ToString();
@@ -518,32 +518,32 @@ namespace FileTransfer
 
             if (directoryInfo.Exists)
             {
-                int num = 0;
+                int pendingCount = 0;
                 DirectoryInfo[] directories = directoryInfo.GetDirectories();
 
                 foreach (DirectoryInfo directoryInfo2 in directories)
                 {
                     if (directoryInfo2.Name.StartsWith("EXP", StringComparison.Ordinal) && directoryInfo2.GetDirectories().Length != 0)
                     {
-                        num += directoryInfo2.GetDirectories().Length;
+                        pendingCount += directoryInfo2.GetDirectories().Length;
                         list.Add(directoryInfo2);
                     }
                 }
-                if (num > 0)
+                if (pendingCount > 0)
                 {
                     string str = "";
-                    string text2 = "";
-                    if (num == 1)
+                    string messageSuffix = "";
+                    if (pendingCount == 1)
                     {
                         str = "E' PRESENTE ";
-                        text2 = " da inviare";
+                        messageSuffix = " da inviare";
                     }
                     else
                     {
-                        str = "SONO PRESENTI " + num.ToString();
-                        text2 = " da inviare";
+                        str = "SONO PRESENTI " + pendingCount.ToString();
+                        messageSuffix = " da inviare";
                     }
-                    if (MessageBox.Show(str + " cliccare su si per procedere alla spedizione" + text2, "INVIO", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBox.Show(str + " cliccare su si per procedere alla spedizione" + messageSuffix, "INVIO", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         FormInvioBatch libretto = new FormInvioBatch(this.registro, logger);
 
@@ -602,8 +602,8 @@ namespace FileTransfer
                             memoryStream = new JamSecurityV04(fileInfo2.FullName, memoryStream).cipher();
 
                             FileStream fileStream = new FileStream(path + "\\" + fileInfo2.Name + ".enc", FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                            byte[] array = memoryStream.ToArray();
-                            fileStream.Write(array, 0, array.Length);
+                            byte[] fileBytes = memoryStream.ToArray();
+                            fileStream.Write(fileBytes, 0, fileBytes.Length);
                             fileStream.Close();
                         }
                     }
@@ -615,11 +615,11 @@ namespace FileTransfer
                     if (Directory.Exists(path))
                     {
                         string[] fileSystemEntries = Directory.GetFileSystemEntries(path);
-                        foreach (string text2 in fileSystemEntries)
+                        foreach (string entryPath in fileSystemEntries)
                         {
-                            if ((File.GetAttributes(text2) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                            if ((File.GetAttributes(entryPath) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                             {
-                                File.SetAttributes(text2, FileAttributes.Normal);
+                                File.SetAttributes(entryPath, FileAttributes.Normal);
                             }
                         }
                         //usa Directory.Delete
