@@ -137,8 +137,8 @@ namespace GestoreInvioXDE
                     // sent a second time as a leftover in the same run.
                     DirectoryInfo[] directories = directoryInfo2.GetDirectories();
                     int length = directories.Length;
-                    string str2 = "";
-                    int num1 = 0;
+                    string replyMessage = "";
+                    int sentCount = 0;
                     if (!string.IsNullOrEmpty(this._reg.path))
                     {
                         Directory.CreateDirectory(str);
@@ -182,7 +182,7 @@ namespace GestoreInvioXDE
                             else
                             {
                                 int val2;
-                                bool sent = this.SendFile(path8, fileInfo1, ref str2);
+                                bool sent = this.SendFile(path8, fileInfo1, ref replyMessage);
                                 // The new file counts as one more send, so the percentages below
                                 // divide by leftovers plus one. The increment runs before any
                                 // division, so length is at least 1 here and the division cannot
@@ -197,15 +197,15 @@ namespace GestoreInvioXDE
                                 else
                                 {
                                     val2 = 0;
-                                    resultMsg = str2;
+                                    resultMsg = replyMessage;
                                 }
-                                num1 = val2;
+                                sentCount = val2;
                                 // Percentage of completed sends over all sends, where length
                                 // counts the leftover folders plus the new file (incremented just
                                 // above). With 3 leftovers and the new file sent, 1 * 100 / 4
                                 // gives 25.
-                                int num4 = num1 * 100 / length;
-                                this.backgroundWorker1.ReportProgress(num4, (object)resultMsg);
+                                int percentage = sentCount * 100 / length;
+                                this.backgroundWorker1.ReportProgress(percentage, (object)resultMsg);
                             }
                         }
                     }
@@ -214,9 +214,9 @@ namespace GestoreInvioXDE
                         // Without a current path, length is only the number of leftover folders.
                         // This block runs only when that number is non-zero, so the division is
                         // safe.
-                        int num5 = num1 * 100 / length;
+                        int percentage = sentCount * 100 / length;
                         BackgroundWorker backgroundWorker2 = this.backgroundWorker1;
-                        int ProgressPercentage = num5;
+                        int ProgressPercentage = percentage;
                         string prefix = StringLookup.Entries.GetString(2011614661 ^ -1082737714 ^ -930056917);
                         int num6 = directories.Length;
                         string str5 = num6.ToString();
@@ -237,22 +237,22 @@ namespace GestoreInvioXDE
                                 return;
                             }
                             int val2;
-                            string str8;
-                            if (this.SendFile(directoryInfo3.FullName, files[0], ref str2))
+                            string resultMsg;
+                            if (this.SendFile(directoryInfo3.FullName, files[0], ref replyMessage))
                             {
                                 val2 = 1;
-                                str8 = StringLookup.Entries.GetString(879276712 ^ 879276112) + directoryInfo3.Name;
+                                resultMsg = StringLookup.Entries.GetString(879276712 ^ 879276112) + directoryInfo3.Name;
                             }
                             else
                             {
                                 val2 = 0;
-                                str8 = str2;
+                                resultMsg = replyMessage;
                             }
-                            // num1 keeps adding sends, so the percentage keeps rising. It reaches
+                            // sentCount keeps adding sends, so the percentage keeps rising. It reaches
                             // 100 only when every send, including the new file, succeeded.
-                            num1 += val2;
-                            int num5 = num1 * 100 / length;
-                            this.backgroundWorker1.ReportProgress(num5, (object)str8);
+                            sentCount += val2;
+                            int percentage = sentCount * 100 / length;
+                            this.backgroundWorker1.ReportProgress(percentage, (object)resultMsg);
                         }
                     }
                     // Pause before the worker completes, leaving time for the last progress
@@ -282,8 +282,8 @@ namespace GestoreInvioXDE
                     // Substring(4) from running on a name too short for it.
                     this._reg.leggiConfigurazioneProgetto(buffer.Name.Substring(4));
                     DirectoryInfo[] directories = buffer.GetDirectories();
-                    int num1 = directories.Length;
-                    int num2 = 0;
+                    int directoryCount = directories.Length;
+                    int attemptCount = 0;
                     foreach (DirectoryInfo directoryInfo in directories)
                     {
                         FileInfo[] files = directoryInfo.GetFiles(StringLookup.Entries.GetString(-407319614 << 1 ^ -814639894));
@@ -296,12 +296,12 @@ namespace GestoreInvioXDE
                             }
                             string str = "";
                             this.SendFile(directoryInfo.FullName, files[0], ref str);
-                            ++num2;
-                            // The percentage counts attempts, not successes, because num2 rises
-                            // whether or not SendFile returned true. num1 is non-zero here because
+                            ++attemptCount;
+                            // The percentage counts attempts, not successes, because attemptCount rises
+                            // whether or not SendFile returned true. directoryCount is non-zero here because
                             // the loop body runs only when directories exist.
-                            int num3 = num2 * 100 / num1;
-                            this.backgroundWorker1.ReportProgress(num3, (object)str);
+                            int percentage = attemptCount * 100 / directoryCount;
+                            this.backgroundWorker1.ReportProgress(percentage, (object)str);
                         }
                     }
                 }
