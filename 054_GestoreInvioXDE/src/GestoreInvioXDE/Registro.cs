@@ -216,12 +216,12 @@ namespace GestoreInvioXDE
 					text = "500";
 				}
 				DebugLevel debugLevel = DebugLevel.off;
-				int num = int.Parse(text);
+				int levelValue = int.Parse(text);
 				// Thresholds map any parsed value to a level: 500 and above gives all, 400 to 499
 				// debug, 0 to 399 info, negatives off. For example 450 becomes debug and 99
 				// becomes info. A missing or empty value was defaulted to 500, so it yields all; a
 				// non-numeric value makes int.Parse throw.
-				debugLevel = ((num < 500) ? ((num < 400) ? ((num >= 0) ? DebugLevel.info : DebugLevel.off) : DebugLevel.debug) : DebugLevel.all);
+				debugLevel = ((levelValue < 500) ? ((levelValue < 400) ? ((levelValue >= 0) ? DebugLevel.info : DebugLevel.off) : DebugLevel.debug) : DebugLevel.all);
 				mDebugLevel = debugLevel;
 				// The working folder is derived from the install folder. For example, C:\Prog
 				// gives C:\Prog\millexde\workfolder\.
@@ -549,8 +549,8 @@ namespace GestoreInvioXDE
 			{
 				string name = "SOFTWARE\\AusiliariDiRete";
 				millewinloc = (string)Registry.LocalMachine.OpenSubKey(name, writable: false).GetValue("MilleLoc");
-				int num = millewinloc.IndexOf("\\Millewin");
-				millewinloc = millewinloc.Substring(0, num);
+				int millewinIndex = millewinloc.IndexOf("\\Millewin");
+				millewinloc = millewinloc.Substring(0, millewinIndex);
 			}
 			return millewinloc;
 		}
