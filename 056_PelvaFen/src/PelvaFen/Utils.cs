@@ -124,10 +124,10 @@ namespace PelvaFen
             Bitmap bitmap = null;
             // Divides by the larger of the two ratios so the result fits both box dimensions, e.g.
             // 800x600 into 400x400: ratios 2 and 1.5, so 2, giving 400x300.
-            double num = (double)image.Width / (double)picBox.Width;
-            double num2 = (double)image.Height / (double)picBox.Height;
-            double num3 = (num < num2) ? num2 : num;
-            bitmap = new Bitmap((int)((double)image.Width / num3), (int)((double)image.Height / num3));
+            double widthRatio = (double)image.Width / (double)picBox.Width;
+            double heightRatio = (double)image.Height / (double)picBox.Height;
+            double scale = (widthRatio < heightRatio) ? heightRatio : widthRatio;
+            bitmap = new Bitmap((int)((double)image.Width / scale), (int)((double)image.Height / scale));
             bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
             Graphics graphics = Graphics.FromImage(bitmap);
             graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -167,9 +167,9 @@ namespace PelvaFen
                 inputStream.Seek(0L, SeekOrigin.Begin);
             }
             // Length needs a seekable stream, and the buffer is filled by a single Read call.
-            byte[] array = new byte[inputStream.Length];
-            inputStream.Read(array, 0, array.Length);
-            return array;
+            byte[] buffer = new byte[inputStream.Length];
+            inputStream.Read(buffer, 0, buffer.Length);
+            return buffer;
         }
 
         public static Stream RtfToPdfStream(string plain_tetx)
@@ -227,30 +227,30 @@ namespace PelvaFen
 
         public static Image ResizeImage(Image image, Size size, bool preserveAspectRatio = true)
         {
-            int num;
-            int num2;
+            int newWidth;
+            int newHeight;
             if (preserveAspectRatio)
             {
                 int width = image.Width;
                 int height = image.Height;
-                float num3 = (float)size.Width / (float)width;
-                float num4 = (float)size.Height / (float)height;
+                float widthRatio = (float)size.Width / (float)width;
+                float heightRatio = (float)size.Height / (float)height;
                 // Takes the smaller ratio so both sides fit, e.g. 1000x500 into 200x50: 0.2 and
                 // 0.1, so 0.1, giving 100x50. A zero ratio keeps the original size.
-                float num5 = (num4 < num3) ? num4 : num3;
-                num = (int)((float)width * ((num5 == 0f) ? 1f : num5));
-                num2 = (int)((float)height * ((num5 == 0f) ? 1f : num5));
+                float scale = (heightRatio < widthRatio) ? heightRatio : widthRatio;
+                newWidth = (int)((float)width * ((scale == 0f) ? 1f : scale));
+                newHeight = (int)((float)height * ((scale == 0f) ? 1f : scale));
             }
             else
             {
-                num = size.Width;
-                num2 = size.Height;
+                newWidth = size.Width;
+                newHeight = size.Height;
             }
-            Image image2 = new Bitmap(num, num2);
+            Image image2 = new Bitmap(newWidth, newHeight);
             using (Graphics graphics = Graphics.FromImage(image2))
             {
                 graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                graphics.DrawImage(image, 0, 0, num, num2);
+                graphics.DrawImage(image, 0, 0, newWidth, newHeight);
             }
             return image2;
         }
@@ -302,15 +302,15 @@ namespace PelvaFen
                 bitmapData = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
                 uint* ptr = (uint*)(void*)bitmapData.Scan0;
                 // Stride divided by 4 is the row pitch in pixels, including any padding.
-                int num = bitmapData.Stride / 4;
+                int rowPixels = bitmapData.Stride / 4;
                 for (int i = 0; i < height; i++)
                 {
-                    int num2 = i * num;
+                    int rowOffset = i * rowPixels;
                     for (int j = 0; j < width; j++)
                     {
                         // Any value below 0xFF000000 has alpha below 255, so the image is not
                         // opaque.
-                        if (ptr[j + num2] < 4278190080u)
+                        if (ptr[j + rowOffset] < 4278190080u)
                         {
                             return false;
                         }
