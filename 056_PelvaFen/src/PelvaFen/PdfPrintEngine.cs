@@ -141,16 +141,16 @@ namespace PelvaFen
 					{
 						 int startPage;
 						startPage = 1;
-						 int num2;
+						 int pageCount;
 						// The page count is read while the file is selected and later becomes the
 						// end page, so every page is printed.
-						num2 = _PdfLibrary.PageCount();
+						pageCount = _PdfLibrary.PageCount();
 						_PdfLibrary.RemoveDocument(num);
 						_PdfLibrary.SetOrigin(1);
 						 byte[] source;
 						source = _PdfLibrary.SaveToString();
 						// Reprints through the byte overload without the A4-to-A5 fold.
-						Print(printerName, fileName, source, password, paper_size, orientaton, tray_source, startPage, num2, pageScaling, false);
+						Print(printerName, fileName, source, password, paper_size, orientaton, tray_source, startPage, pageCount, pageScaling, false);
 						return;
 					}
 					throw new PdfPrintEngineException(PdfPrintEngineErrorCode.ERR_LOADING_FILE, "<unreadable>" + fileName + "<unreadable>");
@@ -166,13 +166,13 @@ namespace PelvaFen
 
 		private void DeletePageAndDraw()
 		{
-			 int num;
-			num = _PdfLibrary.SelectedDocument();
+			 int sourceDocumentId;
+			sourceDocumentId = _PdfLibrary.SelectedDocument();
 			_PdfLibrary.NewDocument();
-			_PdfLibrary.CopyPageRanges(num, "<unreadable>");
+			_PdfLibrary.CopyPageRanges(sourceDocumentId, "<unreadable>");
 			_PdfLibrary.SetOrigin(1);
 			_PdfLibrary.SetMeasurementUnits(1);
-			_PdfLibrary.CopyPageRanges(num, "<unreadable>");
+			_PdfLibrary.CopyPageRanges(sourceDocumentId, "<unreadable>");
 			_PdfLibrary.SetOrigin(1);
 			_PdfLibrary.SetMeasurementUnits(1);
 			_PdfLibrary.DeletePages(1, 1);
@@ -188,18 +188,18 @@ namespace PelvaFen
 			// Sets the page box on page 1 to one 210x148 half of the A4 sheet, captures it and
 			// draws it full-size onto page 2.
 			_PdfLibrary.SetPageBox(2, 0d, 0d, 210d, 148d);
-			 int num2;
-			num2 = _PdfLibrary.CapturePageEx(_PdfLibrary.SelectedPage(), 1);
+			 int topHalfCaptureId;
+			topHalfCaptureId = _PdfLibrary.CapturePageEx(_PdfLibrary.SelectedPage(), 1);
 			_PdfLibrary.SelectPage(2);
-			_PdfLibrary.DrawCapturedPage(num2, 0d, 0d, 210d, 148d);
+			_PdfLibrary.DrawCapturedPage(topHalfCaptureId, 0d, 0d, 210d, 148d);
 			_PdfLibrary.SelectPage(1);
 			// Moves the box 148 units down to capture the other half, then draws it onto page 3
 			// the same way.
 			_PdfLibrary.SetPageBox(2, 0d, 148d, 210d, 148d);
-			 int num3;
-			num3 = _PdfLibrary.CapturePageEx(_PdfLibrary.SelectedPage(), 1);
+			 int bottomHalfCaptureId;
+			bottomHalfCaptureId = _PdfLibrary.CapturePageEx(_PdfLibrary.SelectedPage(), 1);
 			_PdfLibrary.SelectPage(3);
-			_PdfLibrary.DrawCapturedPage(num3, 0d, 0d, 210d, 148d);
+			_PdfLibrary.DrawCapturedPage(bottomHalfCaptureId, 0d, 0d, 210d, 148d);
 		}
 
 		public void Print(string printerName, string title, byte[] source, string password, PaperSize paper_size, PageOrientation orientaton, int tray_source, int StartPage, int EndPage, int pageScaling, bool transformA4toA5)
