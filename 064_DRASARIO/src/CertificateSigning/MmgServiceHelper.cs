@@ -178,7 +178,7 @@ namespace CertificateSigning
 
 		internal static string RequestPassword(this DRASARIO.QUAVETIA_mmg_services.MMGService service, string userName)
 		{
-			string text = null;
+			string password = null;
 			PasswordForm dialog = new PasswordForm(userName);
 			// The dialog is shown again until a verify succeeds, a password change returns a
 			// certificate, or an empty entry ends the loop. A reset, whether it succeeds or fails,
@@ -200,44 +200,44 @@ namespace CertificateSigning
 					}
 					continue;
 				}
-				text = dialog.GetPassword();
+				password = dialog.GetPassword();
 				// An empty or whitespace entry is returned as it is, and the caller has to handle
 				// it as a cancel.
-				if (string.IsNullOrWhiteSpace(text))
+				if (string.IsNullOrWhiteSpace(password))
 				{
 					MessageBox.Show("Valore inserito non valido.\n\nL'applicazione verrà chiusa e dovrà essere riavviata.", "Avviso", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-					return text;
+					return password;
 				}
 				// The header password is updated before the verify or change call, so that call
 				// authenticates with what the user just typed.
-				service.SecurityHeader.UsernameToken.Password = text;
+				service.SecurityHeader.UsernameToken.Password = password;
 				if (dialog.GetSelectedAction().Equals(PasswordFormAction.Verify))
 				{
-					if (service.VerifyPassword(userName, text))
+					if (service.VerifyPassword(userName, password))
 					{
-						return text;
+						return password;
 					}
 					MessageBox.Show("Password immessa è errata.", "Avviso", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					continue;
 				}
-				string text2 = dialog.GetNewPassword();
-				byte[] array = service.ChangePassword(userName, text, text2);
+				string newPassword = dialog.GetNewPassword();
+				byte[] certificateBytes = service.ChangePassword(userName, password, newPassword);
 				// A null certificate means the change failed; ChangePassword has already shown the
 				// error, and the dialog opens again.
-				if (array != null)
+				if (certificateBytes != null)
 				{
 					// The header token is replaced so that later calls on this client use the new
 					// password.
 					service.SecurityHeader.UsernameToken = new DRASARIO.QUAVETIA_mmg_services.UsernameToken
 					{
 						Username = userName,
-						Password = text2
+						Password = newPassword
 					};
-					text = text2;
+					password = newPassword;
 					// The certificate returned by the change is stored under the new password,
 					// which must also be used to open it.
-					SaveCertificate(userName, text, array);
-					return text;
+					SaveCertificate(userName, password, certificateBytes);
+					return password;
 				}
 			}
 			while (true);
@@ -256,10 +256,10 @@ namespace CertificateSigning
 				// SerialNumber is a hex string parsed into a signed 64-bit value. A serial longer
 				// than 16 hex digits throws OverflowException, which is not caught here. For
 				// example, "1A" gives 26.
-				long num = Convert.ToInt64(x509Certificate.SerialNumber, 16);
+				long serialNumber = Convert.ToInt64(x509Certificate.SerialNumber, 16);
 				// A certificate the service reports as invalid is dropped, so
 				// GetOrFetchCertificate falls back to downloading a new one.
-				if (!service.CheckCertificate(userName, num))
+				if (!service.CheckCertificate(userName, serialNumber))
 				{
 					x509Certificate = null;
 				}
@@ -270,15 +270,15 @@ namespace CertificateSigning
 		private static X509Certificate2 DownloadCertificate(this DRASARIO.QUAVETIA_mmg_services.MMGService service, string userName, string password, string aslCode, string resourceKey)
 		{
 			X509Certificate2 x509Certificate = null;
-			byte[] array = service.GetCertificate(userName);
+			byte[] certificateBytes = service.GetCertificate(userName);
 			// A null array means the service reported an error and has already shown it; no file
 			// is written in that case.
-			if (array != null)
+			if (certificateBytes != null)
 			{
-				x509Certificate = new X509Certificate2(array, password, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+				x509Certificate = new X509Certificate2(certificateBytes, password, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
 				if (x509Certificate != null)
 				{
-					SaveCertificate(userName, password, array);
+					SaveCertificate(userName, password, certificateBytes);
 				}
 			}
 			return x509Certificate;
