@@ -32,12 +32,12 @@ namespace App.Security
             string result;
             try
             {
-                byte[] array;
+                byte[] digest;
                 using (SHA256Managed sHA256Managed = new SHA256Managed())
                 {
-                    array = sHA256Managed.ComputeHash(c);
+                    digest = sHA256Managed.ComputeHash(c);
                 }
-                result = BitConverter.ToString(array).Replace("Ⓛ푊㩜䚗", string.Empty).ToLower();
+                result = BitConverter.ToString(digest).Replace("Ⓛ푊㩜䚗", string.Empty).ToLower();
             }
             catch (Exception ex)
             {
