@@ -108,7 +108,7 @@ namespace GestoreInvioXDE
             }
             catch (Exception ex)
             {
-                (sender as BackgroundWorker).ReportProgress(0, (object)ex.Message);
+                (sender as BackgroundWorker).ReportProgress(0, ex.Message);
             }
         }
 
@@ -116,7 +116,7 @@ namespace GestoreInvioXDE
         {
             try
             {
-                this._logger.Debug((object)"InvioFile");
+                this._logger.Debug("InvioFile");
                 BackgroundWorker backgroundWorker = sender as BackgroundWorker;
                 if (backgroundWorker.CancellationPending)
                 {
@@ -167,7 +167,7 @@ namespace GestoreInvioXDE
                             string projectDescription = this._reg.projectDescription;
                             string str3 = StringLookup.Entries.GetString(-1497423086 ^ -1497423438);
                             string str4 = StringLookup.Entries.GetString(1028589212 ^ 1028588592);
-                            string fileLog = string.Format(format, (object)sendInfo.guid, (object)timeStr, (object)this._reg.str_id_progetto, (object)fileInfo1.FullName, (object)tipofile, (object)traceForPracticeId, (object)sylenorUser, (object)projectDescription, (object)str3, (object)str4);
+                            string fileLog = string.Format(format, sendInfo.guid, timeStr, this._reg.str_id_progetto, fileInfo1.FullName, tipofile, traceForPracticeId, sylenorUser, projectDescription, str3, str4);
                             // The log line is written with Encoding.Default, the machine's ANSI
                             // code page, so the file's bytes depend on the system locale.
                             StreamWriter streamWriter = new StreamWriter((Stream)File.Open(path8 + StringLookup.Entries.GetString(1239564323 ^ 1239564951), FileMode.Create), Encoding.Default);
@@ -205,7 +205,7 @@ namespace GestoreInvioXDE
                                 // above). With 3 leftovers and the new file sent, 1 * 100 / 4
                                 // gives 25.
                                 int percentage = sentCount * 100 / length;
-                                this.backgroundWorker1.ReportProgress(percentage, (object)resultMsg);
+                                this.backgroundWorker1.ReportProgress(percentage, resultMsg);
                             }
                         }
                     }
@@ -222,7 +222,7 @@ namespace GestoreInvioXDE
                         string str5 = num6.ToString();
                         string str6 = StringLookup.Entries.GetString(-1907579339 ^ -1907579529);
                         string str7 = prefix + str5 + str6;
-                        backgroundWorker2.ReportProgress(ProgressPercentage, (object)str7);
+                        backgroundWorker2.ReportProgress(ProgressPercentage, str7);
                     }
                     foreach (DirectoryInfo directoryInfo3 in directories)
                     {
@@ -252,13 +252,13 @@ namespace GestoreInvioXDE
                             // 100 only when every send, including the new file, succeeded.
                             sentCount += val2;
                             int percentage = sentCount * 100 / length;
-                            this.backgroundWorker1.ReportProgress(percentage, (object)resultMsg);
+                            this.backgroundWorker1.ReportProgress(percentage, resultMsg);
                         }
                     }
                     // Pause before the worker completes, leaving time for the last progress
                     // message to show.
                     Thread.Sleep(500);
-                    this._logger.Debug((object)"InvioFile END");
+                    this._logger.Debug("InvioFile END");
                 }
             }
             catch (Exception ex)
@@ -270,7 +270,7 @@ namespace GestoreInvioXDE
 
         private void InvioFilesBufferizzati(object sender, DoWorkEventArgs e)
         {
-            this._logger.Debug((object)"InvioFileBuffers");
+            this._logger.Debug("InvioFileBuffers");
             BackgroundWorker backgroundWorker = sender as BackgroundWorker;
             foreach (DirectoryInfo buffer in this._buffers)
             {
@@ -301,20 +301,20 @@ namespace GestoreInvioXDE
                             // whether or not SendFile returned true. directoryCount is non-zero here because
                             // the loop body runs only when directories exist.
                             int percentage = attemptCount * 100 / directoryCount;
-                            this.backgroundWorker1.ReportProgress(percentage, (object)str);
+                            this.backgroundWorker1.ReportProgress(percentage, str);
                         }
                     }
                 }
                 Thread.Sleep(500);
             }
-            this._logger.Debug((object)"InvioFileBuffers END");
+            this._logger.Debug("InvioFileBuffers END");
         }
 
         private bool SendFile(string path, FileInfo fi, ref string repMsg)
         {
             try
             {
-                this._logger.Debug((object)("SendFile " + fi.Name));
+                this._logger.Debug("SendFile " + fi.Name);
                 string[,] strArray = new string[4, 2]
                 {
           {
@@ -366,7 +366,7 @@ namespace GestoreInvioXDE
                     this.UpdatenOkCnt(1);
                 }
                 Thread.Sleep(500);
-                this._logger.Debug((object)"SendFile END");
+                this._logger.Debug("SendFile END");
                 return flag;
             }
             catch (Exception ex)
@@ -423,7 +423,7 @@ namespace GestoreInvioXDE
 
         private bool UploadFiles(string strSite, byte[] b, ref string sResponse)
         {
-            this._logger.Debug((object)"UploadFiles");
+            this._logger.Debug("UploadFiles");
             bool res = true;
             WebRequest request = WebRequest.Create(strSite);
             request.ContentType = StringLookup.Entries.GetString(2064954835 ^ 2064954079);
@@ -526,7 +526,7 @@ namespace GestoreInvioXDE
                     return false;
                 }
             }
-            this._logger.Debug((object)"UploadFiles END");
+            this._logger.Debug("UploadFiles END");
             return res;
         }
 
