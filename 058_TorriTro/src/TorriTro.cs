@@ -1158,8 +1158,7 @@ namespace TorriTro
             }
             sb.AppendLine("</tbody></table></body></html>");
 
-            var content = sb.ToString();
-            return content;
+            return sb.ToString();
         }
 
 
