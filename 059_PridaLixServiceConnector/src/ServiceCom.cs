@@ -112,8 +112,7 @@ namespace PridaLix.ServiceConnector
                             // binder exception, which the catch turns into JSON like any other
                             // error.
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.SetVaccinazione(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.SetVaccinazione(request));
                         }
                         catch (Exception ex)
                         {
@@ -123,8 +122,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.UpdateDocument(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.UpdateDocument(request));
                         }
                         catch (Exception ex)
                         {
@@ -134,8 +132,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.GetVaccinazioni(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.GetVaccinazioni(request));
                         }
                         catch (Exception ex)
                         {
@@ -145,8 +142,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.DeleteVaccinazione(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.DeleteVaccinazione(request));
                         }
                         catch (Exception ex)
                         {
@@ -156,8 +152,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.UpdateVaccinazione(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.UpdateVaccinazione(request));
                         }
                         catch (Exception ex)
                         {
@@ -167,8 +162,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.SetRegistraPrescrizione(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.SetRegistraPrescrizione(request));
                         }
                         catch (Exception ex)
                         {
@@ -190,8 +184,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.GetAssistibileInAnagrafe(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.GetAssistibileInAnagrafe(request));
                         }
                         catch (Exception ex)
                         {
@@ -267,8 +260,7 @@ namespace PridaLix.ServiceConnector
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
                             // The connector method name here starts with a lowercase letter,
                             // unlike most of the other methods.
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.getPrescrizioniIdentificate(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.getPrescrizioniIdentificate(request));
                         }
                         catch (Exception ex)
                         {
@@ -278,8 +270,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.getPrescrizioneIdentificata(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.getPrescrizioneIdentificata(request));
                         }
                         catch (Exception ex)
                         {
@@ -289,8 +280,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.getPrescrizioneIdentificataNSSN(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.getPrescrizioneIdentificataNSSN(request));
                         }
                         catch (Exception ex)
                         {
@@ -402,8 +392,7 @@ namespace PridaLix.ServiceConnector
                         try
                         {
                             var request = Utility.DeserializeObjectFromJson<dynamic>(dati);
-                            var _dati = Utility.SerializeObjectToJson(ServiceConnector.SetAnnullaPrescrizione(request));
-                            return _dati;
+                            return Utility.SerializeObjectToJson(ServiceConnector.SetAnnullaPrescrizione(request));
                         }
                         catch (Exception ex)
                         {
@@ -429,8 +418,7 @@ namespace PridaLix.ServiceConnector
                             // Unlike the other cases, the connector's result is returned as is
                             // without JSON serialization, so the caller receives whatever string
                             // SendSoap produces.
-                            var _dati = ServiceConnector.SendSoap(request);
-                            return _dati;
+                            return ServiceConnector.SendSoap(request);
                         }
                         catch (Exception ex)
                         {

@@ -103,8 +103,7 @@ namespace PridaLix.ServiceConnector
                     GetDatiOperatore<AAGCServiceNew.datiOperatore>(ref datiOperatore);
                     var datiApplicativo = new AAGCServiceNew.datiApplicativo();
                     GetDatiApplicazione<AAGCServiceNew.datiApplicativo>(ref datiApplicativo);
-                    var response = SistClient.getPianoTerapeuticoDem(datiOperatore, datiApplicativo, request);
-                    return response;
+                    return SistClient.getPianoTerapeuticoDem(datiOperatore, datiApplicativo, request);
                 }
                 catch (Exception ex)
                 {
@@ -345,8 +344,7 @@ namespace PridaLix.ServiceConnector
                     GetDatiOperatore<AAGCServiceNew.datiOperatore>(ref datiOperatore);
                     var datiApplicativo = new AAGCServiceNew.datiApplicativo();
                     GetDatiApplicazione<AAGCServiceNew.datiApplicativo>(ref datiApplicativo);
-                    var response = SistClient.setAnnullaPianoTerapeuticoDem(datiOperatore, datiApplicativo, request);
-                    return response;
+                    return SistClient.setAnnullaPianoTerapeuticoDem(datiOperatore, datiApplicativo, request);
                 }
                 catch (Exception ex)
                 {
@@ -385,8 +383,7 @@ namespace PridaLix.ServiceConnector
                     GetDatiOperatore<AAGCServiceNew.datiOperatore>(ref datiOperatore);
                     var datiApplicativo = new AAGCServiceNew.datiApplicativo();
                     GetDatiApplicazione<AAGCServiceNew.datiApplicativo>(ref datiApplicativo);
-                    var response = SistClient.setPianoTerapeuticoDem(datiOperatore, datiApplicativo, request);
-                    return response;
+                    return SistClient.setPianoTerapeuticoDem(datiOperatore, datiApplicativo, request);
                 }
                 catch (Exception ex)
                 {

@@ -55,8 +55,7 @@ namespace PridaLix.ServiceConnector
             // From outermost to innermost: fallback, breaker, timeout, retry. The 15 s pessimistic
             // timeout spans up to four attempts plus 3.5 s of waits, and the breaker counts one
             // failure per execution.
-            var wrapped = fallbackPolicy.Wrap(circuitBreakerPolicy).Wrap(timeoutPolicy).Wrap(retryPolicy);
-            return wrapped;
+            return fallbackPolicy.Wrap(circuitBreakerPolicy).Wrap(timeoutPolicy).Wrap(retryPolicy);
         }
 
         // convenience method: esegue "op" tramite worker con policy

@@ -54,8 +54,7 @@ namespace PridaLix.ServiceConnector
 			{
 				using (var key = Registry.LocalMachine.OpenSubKey(subKeyName))
 				{
-					var develop_log = key?.GetValue("develop_log")?.ToString() == "yes";
-					return develop_log;
+					return key?.GetValue("develop_log")?.ToString() == "yes";
 				}
 			}
 			catch (Exception e)
