@@ -165,8 +165,7 @@ namespace MilleFSE
                 {
                     result= shaM.ComputeHash(data);
                 }
-                var res= BitConverter.ToString(result).Replace("-", String.Empty).ToLower();
-                return res;
+                return BitConverter.ToString(result).Replace("-", String.Empty).ToLower();
             }
             catch (Exception exc)
             {

@@ -404,8 +404,7 @@ namespace SoapManager
             xmlDoc.LoadXml(bodyContent);
 
             var xmlNodeReader = new XmlNodeReader(xmlDoc.DocumentElement);
-            Message message = Message.CreateMessage(soapVersion, null, xmlNodeReader);
-            return message;
+            return Message.CreateMessage(soapVersion, null, xmlNodeReader);
         }
 
         private static XmlElement GetSignedAssertionString(System.IdentityModel.Tokens.Saml2Assertion assertion,

@@ -228,8 +228,7 @@ namespace FSEINI.Cores
             string certificate_buffer = enc.GetString(File.ReadAllBytes(sPath_Cert_file));
             // The cast assumes the certificate holds an RSA key; any other key type throws
             // InvalidCastException.
-            string encryptedCrypted = MilleUtils.EncryptBase64((RSACryptoServiceProvider)cert.PublicKey.Key, pinCode);
-            return encryptedCrypted;
+            return MilleUtils.EncryptBase64((RSACryptoServiceProvider)cert.PublicKey.Key, pinCode);
         }
 
         /// <summary>
