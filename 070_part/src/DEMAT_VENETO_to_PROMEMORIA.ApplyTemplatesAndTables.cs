@@ -1,9 +1,9 @@
 // Pieces of DEMAT_VENETO_to_PROMEMORIA that no first-commit file holds (the pieces whose base URIs name
 // DEMAT_SELRIVO_to_PROMEMORIA.xsl belong to this same transform: they share its name table and call each
 // other's templates).
-// aa is the apply-templates dispatcher Root calls, on the pattern of the sibling memos. h is the template
-// g hands the validity heading, type code and exemption to; the templates it led to are all in the pieces
-// (the summary row, the prescription table, the legal notice), so h writes the two tables around their
+// ApplyTemplates is the apply-templates dispatcher Root calls, on the pattern of the sibling memos. WriteTablesAndNotice is the template
+// WritePrescriptionTypeRow hands the validity heading, type code and exemption to; the templates it led to are all in the pieces
+// (the summary row, the prescription table, the legal notice), so WriteTablesAndNotice writes the two tables around their
 // bodies and then the notice. x and z are called by the pieces, but nothing says what they wrote, so they
 // write nothing.
 using System.Xml.XPath;
@@ -13,7 +13,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
 
     // The document element (QName 60/1) goes to Element_0, which writes the whole fo:root; every other
     // node follows the built-in rules.
-    private static void aa(XmlQueryRuntime runtime, XPathNavigator context) {
+    private static void ApplyTemplates(XmlQueryRuntime runtime, XPathNavigator context) {
         XmlQueryOutput output = runtime.Output;
         if (context.NodeType == XPathNodeType.Element && runtime.IsQNameEqual(context, 60, 1)) {
             XPathNavigator parent = default(XPathNavigator);
@@ -27,20 +27,20 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
             ContentIterator children = default(ContentIterator);
             children.Create(context);
             while (children.MoveNext()) {
-                aa(runtime, children.Current);
+                ApplyTemplates(runtime, children.Current);
             }
         } else if ((1 << (int)(context.NodeType) & 395) == 0) {
             output.WriteString(context.Value);
         }
     }
 
-    private static void h(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator intestazionePrescrizione, XPathNavigator tipo_impegnativa, XPathNavigator esenzione) {
+    private static void WriteTablesAndNotice(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator intestazionePrescrizione, XPathNavigator tipo_impegnativa, XPathNavigator esenzione) {
         XmlQueryOutput output = runtime.Output;
         WriteTableStart(output, 4);
         WriteSummaryTableBody(runtime, context, esenzione, tipo_impegnativa, intestazionePrescrizione);
         output.WriteEndElement();
         WriteTableStart(output, 3);
-        n(runtime, context, intestazionePrescrizione, tipo_impegnativa, esenzione);
+        WritePrescriptionTableBody(runtime, context, intestazionePrescrizione, tipo_impegnativa, esenzione);
         output.WriteEndElement();
         WriteLegalNoticeAndNotes(runtime, context, intestazionePrescrizione, tipo_impegnativa, esenzione);
     }

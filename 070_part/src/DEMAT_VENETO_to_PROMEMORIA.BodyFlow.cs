@@ -6,11 +6,11 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// element opened with the checked WriteStartElement. Every Unchecked call skips the writer's
     /// own state and duplicate checks, so each start needs exactly one matching end.
     /// </summary>
-    private static void d(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current) {
+    private static void WriteBodyFlow(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current) {
         System.Xml.Xsl.Runtime.XmlQueryOutput output = runtime.Output;
         // This uses the checked WriteStartElement because it is closed by the plain
         // WriteEndElement at the bottom of the method. Both the flow and the outer block opened
-        // below stay open around the calls to y and e, so those calls write inside them.
+        // below stay open around the calls to WriteRegionCell and WritePatientData, so those calls write inside them.
         output.WriteStartElement("fo", "flow", "http://www.w3.org/1999/XSL/Format");
         output.WriteNamespaceDeclarationUnchecked("rx", "http://www.renderx.com/XSL/Extensions");
         output.WriteNamespaceDeclarationUnchecked("o", "urn:schemas-microsoft-com:office:office");
@@ -306,18 +306,18 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         output.WriteStringUnchecked("0pt");
         output.WriteEndAttributeUnchecked();
         // The row is opened with the checked call and has a fixed height of 42.55pt. The row's
-        // contents are left to y. The plain WriteEndElement right after y closes this row, so y
+        // contents are left to WriteRegionCell. The plain WriteEndElement right after WriteRegionCell closes this row, so WriteRegionCell
         // has to leave the element nesting balanced.
         output.WriteStartElement("fo", "table-row", "http://www.w3.org/1999/XSL/Format");
         output.WriteStartAttributeUnchecked("height");
         output.WriteStringUnchecked("42.55pt");
         output.WriteEndAttributeUnchecked();
-        // y writes into the open table-row, after its height attribute.
-        y(runtime, current);
+        // WriteRegionCell writes into the open table-row, after its height attribute.
+        WriteRegionCell(runtime, current);
         output.WriteEndElement();
         output.WriteEndElementUnchecked("fo", "table-body", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "table", "http://www.w3.org/1999/XSL/Format");
-        // This is a spacer block between the details table and the content written by e. It holds
+        // This is a spacer block between the details table and the content written by WritePatientData. It holds
         // only an empty leader, at 6pt.
         output.WriteStartElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
         output.WriteNamespaceDeclarationUnchecked("st1", "urn:schemas-microsoft-com:office:smarttags");
@@ -348,14 +348,14 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "leader", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
-        // e writes inside the outer 10pt block opened at the top of the method, so it inherits
+        // WritePatientData writes inside the outer 10pt block opened at the top of the method, so it inherits
         // that block's font size, line height, widows/orphans and white-space settings.
-        e(runtime, current);
+        WritePatientData(runtime, current);
         // This closes the outer block opened just after the flow, not the spacer block, which is
         // already closed.
         output.WriteEndElement();
         // An id has to be unique in the whole formatting-object document. This empty block is
-        // written once per call, so running d more than once in a single output gives duplicate
+        // written once per call, so running WriteBodyFlow more than once in a single output gives duplicate
         // ids.
         output.WriteStartElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
         output.WriteStartAttributeUnchecked("id");

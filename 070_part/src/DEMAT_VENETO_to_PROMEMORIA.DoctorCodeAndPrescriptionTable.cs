@@ -11,7 +11,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// atomized name 25. If none of them has text, the value is read from the children with
     /// atomized name 26 instead. Only runtime and current are read here.
     /// </summary>
-    private static void m(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current, System.Xml.XPath.XPathNavigator tipoAssistitoRicetta, System.Xml.XPath.XPathNavigator esenzione, System.Xml.XPath.XPathNavigator tipo_impegnativa, System.Xml.XPath.XPathNavigator intestazionePrescrizione) {
+    private static void WriteDoctorCodeCell(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current, System.Xml.XPath.XPathNavigator tipoAssistitoRicetta, System.Xml.XPath.XPathNavigator esenzione, System.Xml.XPath.XPathNavigator tipo_impegnativa, System.Xml.XPath.XPathNavigator intestazionePrescrizione) {
         System.Xml.Xsl.Runtime.ElementContentIterator checkIterator = default(System.Xml.Xsl.Runtime.ElementContentIterator), fallbackIterator = default(System.Xml.Xsl.Runtime.ElementContentIterator), valueIterator = default(System.Xml.Xsl.Runtime.ElementContentIterator);
         System.Xml.Xsl.Runtime.XmlQueryOutput output = runtime.Output;
         // This is the only checked start in the method. It pairs with the plain WriteEndElement at
@@ -149,13 +149,13 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// <summary>
     /// Writes the fo:table-body of the prescription table. It begins with a header row of three
     /// bordered cells: the text of intestazionePrescrizione, then "QTA", then "NOTA". The rest of
-    /// the body is written by o before the table-body is closed. intestazionePrescrizione must be
+    /// the body is written by ForwardToPrescriptionRows before the table-body is closed. intestazionePrescrizione must be
     /// non-null, because its Value is read directly.
     /// </summary>
-    private static void n(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current, System.Xml.XPath.XPathNavigator intestazionePrescrizione, System.Xml.XPath.XPathNavigator tipo_impegnativa, System.Xml.XPath.XPathNavigator esenzione) {
+    private static void WritePrescriptionTableBody(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current, System.Xml.XPath.XPathNavigator intestazionePrescrizione, System.Xml.XPath.XPathNavigator tipo_impegnativa, System.Xml.XPath.XPathNavigator esenzione) {
         System.Xml.Xsl.Runtime.XmlQueryOutput output = runtime.Output;
         // This checked start pairs with the plain WriteEndElement at the end of the method.
-        // Anything o writes lands inside this table-body, after the header row.
+        // Anything ForwardToPrescriptionRows writes lands inside this table-body, after the header row.
         output.WriteStartElement("fo", "table-body", "http://www.w3.org/1999/XSL/Format");
         output.WriteNamespaceDeclaration("st1", "urn:schemas-microsoft-com:office:smarttags");
         output.WriteNamespaceDeclaration("svg", "http://www.w3.org/2000/svg");
@@ -451,24 +451,24 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         output.WriteEndElementUnchecked("fo", "inline", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");
-        // The header row is closed before o is called, so that the rows written by o follow it as
+        // The header row is closed before ForwardToPrescriptionRows is called, so that the rows written by ForwardToPrescriptionRows follow it as
         // siblings rather than being nested inside it.
         output.WriteEndElementUnchecked("fo", "table-row", "http://www.w3.org/1999/XSL/Format");
         // This call must come after the header row and before the body is closed. The arguments
-        // are passed in o's own parameter order: esenzione, then tipo_impegnativa, then
+        // are passed in ForwardToPrescriptionRows's own parameter order: esenzione, then tipo_impegnativa, then
         // intestazionePrescrizione.
-        o(runtime, current, esenzione, tipo_impegnativa, intestazionePrescrizione);
+        ForwardToPrescriptionRows(runtime, current, esenzione, tipo_impegnativa, intestazionePrescrizione);
         output.WriteEndElement();
     }
     
     /// <summary>
-    /// This only forwards to p and writes nothing itself. p takes its parameters in a different
+    /// This only forwards to WritePrescriptionRows and writes nothing itself. WritePrescriptionRows takes its parameters in a different
     /// order, intestazionePrescrizione, tipo_impegnativa, esenzione, so the arguments are reordered
     /// here. Swapping two of these navigators would not be caught by the compiler, since they share
     /// one type.
     /// </summary>
-    private static void o(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current, System.Xml.XPath.XPathNavigator esenzione, System.Xml.XPath.XPathNavigator tipo_impegnativa, System.Xml.XPath.XPathNavigator intestazionePrescrizione) {
+    private static void ForwardToPrescriptionRows(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current, System.Xml.XPath.XPathNavigator esenzione, System.Xml.XPath.XPathNavigator tipo_impegnativa, System.Xml.XPath.XPathNavigator intestazionePrescrizione) {
         System.Xml.Xsl.Runtime.XmlQueryOutput output = runtime.Output;
-        p(runtime, current, intestazionePrescrizione, tipo_impegnativa, esenzione);
+        WritePrescriptionRows(runtime, current, intestazionePrescrizione, tipo_impegnativa, esenzione);
     }
 }

@@ -1,9 +1,9 @@
 public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// <summary>
     /// This writes a thin bottom-bordered separator, the four-column exemption table, and then
-    /// hands off to g. The table body is left to u, which receives the exemption text.
+    /// hands off to WritePrescriptionTypeRow. The table body is left to WriteExemptionRow, which receives the exemption text.
     /// </summary>
-    private static void f(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator context) {
+    private static void WriteExemptionTable(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator context) {
         System.Xml.Xsl.Runtime.ElementContentIterator flagIterator = default, codeIterator = default;
         System.Xml.Xsl.Runtime.XmlQueryOutput output = runtime.Output;
         // The namespace declarations repeat on each top-level fo element because every one is
@@ -98,7 +98,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
             codeIterator.Create(context, runtime.GetAtomizedName(9), runtime.GetAtomizedName(1));
             esenzioneText = !codeIterator.MoveNext() ? "" : codeIterator.Current.Value;
         }
-        // The exemption text is frozen into a text result-tree fragment here so u and g both
+        // The exemption text is frozen into a text result-tree fragment here so WriteExemptionRow and WritePrescriptionTypeRow both
         // receive the same value. A "1" in any flag element wins over any code: with flags "0","1"
         // and code "E01", the text is "NON ESENTE".
         System.Xml.XPath.XPathNavigator esenzione = runtime.TextRtfConstruction(esenzioneText, "file:///c:/Users/developer/source/repos/MilleCommons/MilleCommons.Utility/Sources/DEMAT_SELRIVO_to_PROMEMORIA.xsl");
@@ -161,7 +161,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         output.WriteEndAttributeUnchecked();
         output.StartElementContentUnchecked();
         output.WriteEndElementUnchecked("fo", "table-column", "http://www.w3.org/1999/XSL/Format");
-        // The checked WriteStartElement is paired with the checked WriteEndElement after u. The
+        // The checked WriteStartElement is paired with the checked WriteEndElement after WriteExemptionRow. The
         // start and end indents are reset to 0pt so the table's own start-indent does not carry
         // into the cell content.
         output.WriteStartElement("fo", "table-body", "http://www.w3.org/1999/XSL/Format");
@@ -171,17 +171,17 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         output.WriteStartAttributeUnchecked("end-indent");
         output.WriteStringUnchecked("0pt");
         output.WriteEndAttributeUnchecked();
-        u(runtime, context, esenzione);
+        WriteExemptionRow(runtime, context, esenzione);
         output.WriteEndElement();
         output.WriteEndElement();
-        g(runtime, context, esenzione);
+        WritePrescriptionTypeRow(runtime, context, esenzione);
     }
     /// <summary>
-    /// This writes the prescription-type and "other" row, delegating its remaining cells to t.
-    /// After the table it computes the validity heading and passes it to h with the type code and
+    /// This writes the prescription-type and "other" row, delegating its remaining cells to WritePriorityCell.
+    /// After the table it computes the validity heading and passes it to WriteTablesAndNotice with the type code and
     /// the exemption text.
     /// </summary>
-    private static void g(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator context, System.Xml.XPath.XPathNavigator esenzione) {
+    private static void WritePrescriptionTypeRow(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator context, System.Xml.XPath.XPathNavigator esenzione) {
         System.Xml.Xsl.Runtime.ElementContentIterator suggIterator = default, ricovIterator = default, altroIterator = default, tipoRicettaIterator = default;
         System.Xml.Xsl.Runtime.XmlQueryOutput output = runtime.Output;
         output.WriteStartElement("fo", "table", "http://www.w3.org/1999/XSL/Format");
@@ -272,7 +272,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         System.Xml.XPath.XPathNavigator tipologia = runtime.EndRtfConstruction(out output);
         // This cell is opened with the checked WriteStartElement, unlike its siblings, as the
         // first write after the writer swap. The first two cells hold the type label and the
-        // "other" marker; t writes the rest of the same row.
+        // "other" marker; WritePriorityCell writes the rest of the same row.
         output.WriteStartElement("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");
         output.WriteStartAttributeUnchecked("padding-top");
         output.WriteStringUnchecked("0pt");
@@ -412,9 +412,9 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         output.WriteEndElementUnchecked("fo", "inline", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");
-        // t adds the remaining cells of this row and needs both the type fragment and the
+        // WritePriorityCell adds the remaining cells of this row and needs both the type fragment and the
         // exemption fragment. It must run before the row, body and table are closed below.
-        t(runtime, context, tipologia, esenzione);
+        WritePriorityCell(runtime, context, tipologia, esenzione);
         // These three closes end, in order, the row, the body and the table opened above. The
         // middle one is written unchecked because the body was opened with the unchecked call.
         output.WriteEndElement();
@@ -429,6 +429,6 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         // Any value other than exactly "F", including the empty string, gets the 180-day booking
         // notice. Only "F" gets the bare heading. The comparison is case-sensitive, so "f" also
         // gets the notice.
-        h(runtime, context, runtime.TextRtfConstruction(!string.Equals(tipoRicetta.Value, "F") ? "PRESCRIZIONE VALIDA 180 GIORNI AI FINI DELLA PRENOTAZIONE" : "PRESCRIZIONE", "file:///c:/Users/developer/source/repos/MilleCommons/MilleCommons.Utility/Sources/DEMAT_SELRIVO_to_PROMEMORIA.xsl"), tipoRicetta, esenzione);
+        WriteTablesAndNotice(runtime, context, runtime.TextRtfConstruction(!string.Equals(tipoRicetta.Value, "F") ? "PRESCRIZIONE VALIDA 180 GIORNI AI FINI DELLA PRENOTAZIONE" : "PRESCRIZIONE", "file:///c:/Users/developer/source/repos/MilleCommons/MilleCommons.Utility/Sources/DEMAT_SELRIVO_to_PROMEMORIA.xsl"), tipoRicetta, esenzione);
     }
 }

@@ -5,7 +5,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// block and inline styling, and only the last one is right-aligned. The caller must have an
     /// open parent that can hold a table row, because nothing here opens a table or table-body.
     /// </summary>
-    private static void u(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator contextNode, System.Xml.XPath.XPathNavigator esenzione) {
+    private static void WriteExemptionRow(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator contextNode, System.Xml.XPath.XPathNavigator esenzione) {
         System.Xml.Xsl.Runtime.XmlQueryOutput output = runtime.Output;
         // This is the only start of an element here that goes through the checked call. All later
         // element starts use the unchecked calls and rely on being nested inside this row.

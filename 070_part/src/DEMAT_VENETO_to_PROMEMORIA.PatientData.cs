@@ -8,7 +8,7 @@ using System.CodeDom.Compiler;
 public static partial class DEMAT_VENETO_to_PROMEMORIA {
     
     // Methods
-    private static void e(XmlQueryRuntime runtime, XPathNavigator input) {
+    private static void WritePatientData(XmlQueryRuntime runtime, XPathNavigator input) {
         // Each iterator is a struct that is only usable after its Create call, so every lookup
         // below calls Create right before MoveNext. None of them is shared between two lookups.
         ElementContentIterator _0_0_ElementContentIterator = default(ElementContentIterator);
@@ -709,8 +709,8 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
             // This closes the second fo:table.
             output.WriteEndElement();
         }
-        // f runs after either layout and writes after the last closed table, at the same level as
+        // WriteExemptionTable runs after either layout and writes after the last closed table, at the same level as
         // the tables.
-        f(runtime, input);
+        WriteExemptionTable(runtime, input);
     }
 }

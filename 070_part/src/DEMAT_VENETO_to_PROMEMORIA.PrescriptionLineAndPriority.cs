@@ -13,7 +13,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA
     /// service text. Any other value, including empty, gives the access type instead. A non-empty
     /// suffix value is appended in both cases.
     /// </summary>
-    private static void s(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator codiceAccorpamento, XPathNavigator codAccorpamento, XPathNavigator codicePrestazione, XPathNavigator codiceGruppoEquival, XPathNavigator height_empty_row, XPathNavigator num_prescrizioni, XPathNavigator is_fascia_c, XPathNavigator esenzione, XPathNavigator tipo_impegnativa, XPathNavigator intestazionePrescrizione)
+    private static void WritePrescriptionLine(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator codiceAccorpamento, XPathNavigator codAccorpamento, XPathNavigator codicePrestazione, XPathNavigator codiceGruppoEquival, XPathNavigator height_empty_row, XPathNavigator num_prescrizioni, XPathNavigator is_fascia_c, XPathNavigator esenzione, XPathNavigator tipo_impegnativa, XPathNavigator intestazionePrescrizione)
     {
         XmlQueryOutput output = runtime.Output;
         // The namespace declarations are repeated on each root element this method writes, so the
@@ -274,7 +274,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA
     /// Writes the priority cell, right-aligned at 8pt. The label is always written. The deadline
     /// text follows only when a recognised code is present.
     /// </summary>
-    private static void t(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator indicazionePrescrizione, XPathNavigator esenzione)
+    private static void WritePriorityCell(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator indicazionePrescrizione, XPathNavigator esenzione)
     {
         XmlQueryOutput output = runtime.Output;
         output.WriteStartElement("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");

@@ -9,10 +9,10 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// Emits one fo:table-row per item under each matched prescription node, then calls q once
     /// after all rows. Each row's text depends on tipo_impegnativa: the "F" layout differs from
     /// every other value, and the comparison is exact and case-sensitive. The three RTF values
-    /// built in the loop are passed by reference to s and r, so those helpers see the current
+    /// built in the loop are passed by reference to WritePrescriptionLine and r, so those helpers see the current
     /// item's values.
     /// </summary>
-    private static void p(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator intestazionePrescrizione, XPathNavigator tipo_impegnativa, XPathNavigator esenzione) {
+    private static void WritePrescriptionRows(XmlQueryRuntime runtime, XPathNavigator context, XPathNavigator intestazionePrescrizione, XPathNavigator tipo_impegnativa, XPathNavigator esenzione) {
         XmlQueryOutput output = runtime.Output;
         ElementContentIterator separatorIter = default(ElementContentIterator);
         ElementContentIterator countPrescrizioneIter = default(ElementContentIterator);
@@ -136,7 +136,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
                 // An empty program gives an empty suffix, so no stray " ()" appears. Otherwise
                 // "PROG" gives " (PROG)".
                 programSuffixRtf = runtime.TextRtfConstruction(string.Equals(programRtf.Value, "") ? "" : string.Concat(" (", programRtf.Value, ")"), "file:///c:/Users/user1/source/repos/MilleCommons/Eu.Teltaza.MilleCommons.Utility/Sources/DEMAT_VENETO_to_PROMEMORIA.xsl");
-                // The prefixes are declared again on each row, so that s and r can write elements
+                // The prefixes are declared again on each row, so that WritePrescriptionLine and r can write elements
                 // in those namespaces inside the row.
                 output.WriteStartElement("fo", "table-row", "http://www.w3.org/1999/XSL/Format");
                 output.WriteNamespaceDeclaration("st1", "urn:schemas-microsoft-com:office:smarttags");
@@ -308,9 +308,9 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
                 output.WriteStringUnchecked(description);
                 output.WriteEndElementUnchecked("fo", "inline", "http://www.w3.org/1999/XSL/Format");
                 output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
-                // s runs while the first cell is still open, after its block has closed, so
+                // WritePrescriptionLine runs while the first cell is still open, after its block has closed, so
                 // anything it writes goes inside that cell. WriteEndElement then closes the cell.
-                s(runtime, itemIter.Current, programSuffixRtf, programRtf, prioritaRtf, qtaRtf, fillerHeightRtf, rowCountRtf, hasSeparatorRtf, esenzione, tipo_impegnativa, intestazionePrescrizione);
+                WritePrescriptionLine(runtime, itemIter.Current, programSuffixRtf, programRtf, prioritaRtf, qtaRtf, fillerHeightRtf, rowCountRtf, hasSeparatorRtf, esenzione, tipo_impegnativa, intestazionePrescrizione);
                 output.WriteEndElement();
                 output.WriteStartElementUnchecked("fo", "table-cell", "http://www.w3.org/1999/XSL/Format");
                 output.WriteStartAttributeUnchecked("padding-top");

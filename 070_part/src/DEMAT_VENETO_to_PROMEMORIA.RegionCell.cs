@@ -3,7 +3,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// Writes one fo:table-cell for the region line. Two layouts: text only, or a two-column nested
     /// table with the badge image. Hands on to z with the same context once the cell is closed.
     /// </summary>
-    private static void y(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator context) {
+    private static void WriteRegionCell(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator context) {
         const string foNamespace = "http://www.w3.org/1999/XSL/Format";
         System.Xml.Xsl.Runtime.ElementContentIterator flagIterator = default(System.Xml.Xsl.Runtime.ElementContentIterator);
         System.Xml.Xsl.Runtime.ElementContentIterator regionIterator = default(System.Xml.Xsl.Runtime.ElementContentIterator);

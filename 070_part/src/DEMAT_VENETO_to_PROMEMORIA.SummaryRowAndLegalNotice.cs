@@ -510,6 +510,6 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     /// in a different order, so keep the order of arguments when editing.
     /// </summary>
     private static void WriteRemainingSummaryCells(System.Xml.Xsl.Runtime.XmlQueryRuntime runtime, System.Xml.XPath.XPathNavigator current, System.Xml.XPath.XPathNavigator tipoAssistitoRicetta, System.Xml.XPath.XPathNavigator intestazionePrescrizione, System.Xml.XPath.XPathNavigator tipo_impegnativa, System.Xml.XPath.XPathNavigator esenzione) {
-        m(runtime, current, tipoAssistitoRicetta, esenzione, tipo_impegnativa, intestazionePrescrizione);
+        WriteDoctorCodeCell(runtime, current, tipoAssistitoRicetta, esenzione, tipo_impegnativa, intestazionePrescrizione);
     }
 }

@@ -16,7 +16,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
     private static void Root(XmlQueryRuntime runtime) {
         XmlQueryOutput output = runtime.Output;
         output.WriteStartRoot();
-        aa(runtime, runtime.ExternalContext.DefaultDataSource);
+        ApplyTemplates(runtime, runtime.ExternalContext.DefaultDataSource);
         output.WriteEndRoot();
     }
     
@@ -267,7 +267,7 @@ public static partial class DEMAT_VENETO_to_PROMEMORIA {
         output.WriteEndElementUnchecked("fo", "leader", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "block", "http://www.w3.org/1999/XSL/Format");
         output.WriteEndElementUnchecked("fo", "static-content", "http://www.w3.org/1999/XSL/Format");
-        d(runtime, VarPar0);
+        WriteBodyFlow(runtime, VarPar0);
         output.WriteEndElement();
     }
     
