@@ -634,7 +634,7 @@ namespace Elvetia.NORVATEC.Gate
                         }
                     }
 
-                    // #4769 Popolare codProdPrest e qta quando il codice TS è bigenerico 
+                    // Popolare codProdPrest e qta quando il codice TS è bigenerico 
                     string prestazioniGeneriche = string.Empty;
                     string regPrest = string.Empty;
                     string qtaPrest = string.Empty;

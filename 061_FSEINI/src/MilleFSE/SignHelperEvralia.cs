@@ -19,7 +19,7 @@ namespace MilleFSE
     public static class SignHelperEvralia
     {
         /// <summary>
-        /// MDCSB-1378 - Firma del PDF su Protocollo OTP per Provincia di Evralia
+        /// Firma del PDF su Protocollo OTP per Provincia di Evralia
         /// Per Evralia la firma attualmente avviene con otp statico recuperato da URL
         /// </summary>
         /// <param name="pdfByteArray"></param>

@@ -105,7 +105,7 @@ namespace MilleImporter
 
             try
             {
-                // MTT-2430 attivazione luogo vaccinazione.
+                // Attivazione luogo vaccinazione.
                 if (!vaccino.Luogo.HasValue && !string.IsNullOrWhiteSpace(vaccination.Codice_fiscale_prescrittore_vaccino))
                 {
                     // Per indicare che un vaccino è stato eseguito dal medico Prescrittore la struttura sanitaria 
