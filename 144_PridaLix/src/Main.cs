@@ -489,23 +489,23 @@ namespace PridaLix
         private static string getCertificatoFirma(string codFis)
         {
             string result = string.Empty;
-            string text;
+            string certificatoFirma;
             if (new FileInfo("NORVATEC\\SIST\\" + codFis + "_firma.tmp").Exists)
             {
                 try
                 {
-                    text = System.IO.File.ReadAllText("NORVATEC\\SIST\\" + codFis + "_firma.tmp");
+                    certificatoFirma = System.IO.File.ReadAllText("NORVATEC\\SIST\\" + codFis + "_firma.tmp");
                 }
                 catch (Exception)
                 {
-                    text = string.Empty;
+                    certificatoFirma = string.Empty;
                 }
             }
             else
             {
                 return string.Empty;
             }
-            return text;
+            return certificatoFirma;
         }
 
         public static byte[] firmaCDA2(byte[] hl7)
@@ -578,11 +578,11 @@ namespace PridaLix
 
         public static byte[] SignCda(string cda)
         {
-            string text = string.Empty;
-            text = cda;
+            string cdaXml = string.Empty;
+            cdaXml = cda;
 
-            DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(text, ProjectId, "Prescrizione_CDA2", ".xml", false);
-            return Main.firmaCDA2(Encoding.UTF8.GetBytes(text));
+            DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(cdaXml, ProjectId, "Prescrizione_CDA2", ".xml", false);
+            return Main.firmaCDA2(Encoding.UTF8.GetBytes(cdaXml));
         }
 
         /// <summary>
@@ -635,8 +635,8 @@ namespace PridaLix
             // 1234.
             if (nre.Contains("-"))
             {
-                string[] array = nre.Split(new char[] { '-' });
-                nre = array[0].ToString();
+                string[] nreParts = nre.Split(new char[] { '-' });
+                nre = nreParts[0].ToString();
             }
             xmlNode2.Attributes["id_aggiuntivo"].Value = nre;
             XmlAttribute xmlAttribute = xmlDocument.CreateAttribute("id_autenticazione");
