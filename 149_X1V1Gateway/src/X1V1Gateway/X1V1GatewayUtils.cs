@@ -976,7 +976,7 @@ namespace X1V1Gateway
 
     public static string GetRegkeySuffixByParametroChiamataAsl(string parametroChiamataAsl)
     {
-      string str = string.Empty;
+      string regkeySuffix = string.Empty;
       try
       {
         // Takes the name of the public static field on X1V1Common whose constant value equals the
@@ -987,20 +987,20 @@ namespace X1V1Gateway
         {
           if (field.GetRawConstantValue().Equals(parametroChiamataAsl))
           {
-            str = field.Name;
+            regkeySuffix = field.Name;
             break;
           }
         }
         // No matching constant means the raw parameter is the suffix, so the key becomes e.g.
         // "Ws_Endpoint_2.2.99".
-        if (string.IsNullOrEmpty(str))
-          str = parametroChiamataAsl;
+        if (string.IsNullOrEmpty(regkeySuffix))
+          regkeySuffix = parametroChiamataAsl;
       }
       catch (Exception ex)
       {
         throw ex;
       }
-      return str;
+      return regkeySuffix;
     }
 
     public static bool GetSSLForceSsl3Protocol(string projectId, string regionCode)
@@ -1068,11 +1068,11 @@ namespace X1V1Gateway
 
     public static string GetEndpointDetailForSecurity(string projectId, string regionCode)
     {
-      string str = (string) X1V1GatewayUtils.GetX1V1Resource("WsImpl", "Ws_EndpointDetail_Security", projectId, regionCode);
-      if (string.IsNullOrEmpty(str))
-        str = "X1V1GatewaySecurityService.asmx";
+      string endpointDetail = (string) X1V1GatewayUtils.GetX1V1Resource("WsImpl", "Ws_EndpointDetail_Security", projectId, regionCode);
+      if (string.IsNullOrEmpty(endpointDetail))
+        endpointDetail = "X1V1GatewaySecurityService.asmx";
       // Only a leading slash is ensured here; no trailing slash is added.
-      return (str.StartsWith("/") ? "" : "/") + str;
+      return (endpointDetail.StartsWith("/") ? "" : "/") + endpointDetail;
     }
 
     public static string GetEndpointDetailForWebServices(string projectId, string regionCode)
@@ -1095,7 +1095,7 @@ namespace X1V1Gateway
 
     public static string GetEndpointBaseFromFileForSecurity()
     {
-      string str = string.Empty;
+      string endpointBase = string.Empty;
       try
       {
         // Any failure to read or parse the file is swallowed and yields empty, which sends the
@@ -1111,18 +1111,18 @@ namespace X1V1Gateway
           XmlDocument xmlDocument = new XmlDocument();
           xmlDocument.Load(xmlReader);
           XmlNode documentElement = xmlDocument.DocumentElement;
-          str = MilleUtils.GetValue(xmlDocument, documentElement.Name + "/" + "ws_EndpointBase_Security");
+          endpointBase = MilleUtils.GetValue(xmlDocument, documentElement.Name + "/" + "ws_EndpointBase_Security");
         }
       }
       catch (Exception)
       {
       }
-      return str;
+      return endpointBase;
     }
 
     public static string GetEndpointBaseFromFileForWebService()
     {
-      string str = string.Empty;
+      string endpointBase = string.Empty;
       try
       {
         string path = Path.GetDirectoryName(Application.ExecutablePath) + "\\" + "X1V1GatewayUtils" + ".cfg";
@@ -1136,13 +1136,13 @@ namespace X1V1Gateway
           XmlDocument xmlDocument = new XmlDocument();
           xmlDocument.Load(xmlReader);
           XmlNode documentElement = xmlDocument.DocumentElement;
-          str = MilleUtils.GetValue(xmlDocument, documentElement.Name + "/" + "ws_EndpointBase_WebService");
+          endpointBase = MilleUtils.GetValue(xmlDocument, documentElement.Name + "/" + "ws_EndpointBase_WebService");
         }
       }
       catch (Exception)
       {
       }
-      return str;
+      return endpointBase;
     }
 
     public static string GetEndpointByParametroChiamataAsl(
