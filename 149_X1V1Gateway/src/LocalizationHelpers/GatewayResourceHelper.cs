@@ -55,12 +55,12 @@ namespace LocalizationHelpers
 
 		internal static string GetLocalizedString(string key)
 		{
-			string str;
+			string localizedString;
 			try
 			{
 				// A null culture makes the lookup use the current UI culture of the thread,
 				// falling back to the neutral resources.
-				str = GatewayResourceHelper.GetResourceManager().GetString(key, GatewayResourceHelper.culture);
+				localizedString = GatewayResourceHelper.GetResourceManager().GetString(key, GatewayResourceHelper.culture);
 			}
 			catch (Exception exception)
 			{
@@ -68,11 +68,11 @@ namespace LocalizationHelpers
 			}
 			// A missing or empty template is treated as an error here instead of returning null or
 			// empty to the caller.
-			if (string.IsNullOrEmpty(str))
+			if (string.IsNullOrEmpty(localizedString))
 			{
 				throw new Exception((StringCatalog.Decoder.mNEa5nfUpZ(unchecked(-1263805848) ^ -1263825870) + key + StringCatalog.Decoder.mNEa5nfUpZ(unchecked(-761093376) ^ -761072230)));
 			}
-			return str;
+			return localizedString;
 		}
 
 		internal static string GetAssemblyDirectory()
