@@ -81,14 +81,14 @@ namespace PianiTerapeutici_TOSCANA
 		{
 			// An empty notification result means no token is available, and the code falls back to
 			// the smart-card certificate; a non-empty result is used as the token.
-			string text = Utility.NorvatecNotificationHelper.NotificaEvento(StringStore.Strings.Get(unchecked(-1517594443 - 2036171045) ^ 741201808), StringStore.Strings.Get(-(1164510047) ^ -1164510017), "", 10000);
+			string authToken = Utility.NorvatecNotificationHelper.NotificaEvento(StringStore.Strings.Get(unchecked(-1517594443 - 2036171045) ^ 741201808), StringStore.Strings.Get(-(1164510047) ^ -1164510017), "", 10000);
 			// LoadCertificate either returns true or throws, so this throw is reached only if that
 			// contract changes.
-			if (string.IsNullOrEmpty(text) && !LoadCertificate())
+			if (string.IsNullOrEmpty(authToken) && !LoadCertificate())
 			{
 				throw new Exception(StringStore.Strings.Get(unchecked(-(-1214955544)) ^ 1214955572));
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(authToken))
 			{
 				// A failure to set the token on the client is swallowed, so the client continues
 				// without it and the URL, timeout and proxy are still applied below.
@@ -102,7 +102,7 @@ namespace PianiTerapeutici_TOSCANA
 							CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, null)
 						}));
 					}
-					CallSiteCache.SetTokenCallSite.Target(CallSiteCache.SetTokenCallSite, client, text);
+					CallSiteCache.SetTokenCallSite.Target(CallSiteCache.SetTokenCallSite, client, authToken);
 				}
 				catch (Exception)
 				{
@@ -313,12 +313,12 @@ namespace PianiTerapeutici_TOSCANA
 		{
 			// The log target is named per user, so every user's exchanges go to a separate file;
 			// with an empty fiscal code all entries share one name.
-			string text = fiscalCode + StringStore.Strings.Get(unchecked(-(-1652953149)) ^ 1652954235) + logSuffix;
-			global::log4net.ThreadContext.Properties[StringStore.Strings.Get(unchecked(-2098287701 + 254376649) ^ -1843912136)] = text;
-			string text2 = System.IO.Path.Combine(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, StringStore.Strings.Get(1413005112 << 5 ^ -2028477596)), StringStore.Strings.Get(-498943165 ^ 734253119 ^ -914264312));
+			string logName = fiscalCode + StringStore.Strings.Get(unchecked(-(-1652953149)) ^ 1652954235) + logSuffix;
+			global::log4net.ThreadContext.Properties[StringStore.Strings.Get(unchecked(-2098287701 + 254376649) ^ -1843912136)] = logName;
+			string logConfigPath = System.IO.Path.Combine(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, StringStore.Strings.Get(1413005112 << 5 ^ -2028477596)), StringStore.Strings.Get(-498943165 ^ 734253119 ^ -914264312));
 			// Logger configuration is reloaded on every write, since the context property above
 			// must be set before the appender resolves its file name.
-			LoggerManager.AddToLogger(StringStore.Strings.Get(-1871366035 >> 5 ^ -58479275), new System.IO.FileInfo(text2));
+			LoggerManager.AddToLogger(StringStore.Strings.Get(-1871366035 >> 5 ^ -58479275), new System.IO.FileInfo(logConfigPath));
 			global::log4net.ILog logger = global::log4net.LogManager.GetLogger(StringStore.Strings.Get(~-1109690748 ^ 1109691885), StringStore.Strings.Get(291541722 ^ 291542604));
 			try
 			{
