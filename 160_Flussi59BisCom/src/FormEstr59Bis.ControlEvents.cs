@@ -128,19 +128,19 @@ namespace Flussi59BisCom
 						this.opzioniPdf = frmOpzioniPDF.Opzioni;
 					}
 					Cursor.Current = Cursors.WaitCursor;
-					List<string> list = new List<string>();
+					List<string> opzioniDiStampa = new List<string>();
 					// Extra report sections are chosen from the user's region and ASL: VALDERA-RE for
 					// EMR outside aslEscluse, SCOMPENSO for EMR with ASL RE. An EMR user of ASL RE
 					// gets both unless RE is in aslEscluse.
 					if ("EMR".Equals(((INorvatecUser)this.storage.User).CodiceRegione) && !this.aslEscluse.Contains(((INorvatecUser)this.storage.User).CodiceAsl))
 					{
-						list.Add("VALDERA-RE");
+						opzioniDiStampa.Add("VALDERA-RE");
 					}
 					if ("EMR".Equals(((INorvatecUser)this.storage.User).CodiceRegione) && ((INorvatecUser)this.storage.User).CodiceAsl.Equals("RE"))
 					{
-						list.Add("SCOMPENSO");
+						opzioniDiStampa.Add("SCOMPENSO");
 					}
-					PrintFlussi.PrintReport(this.assistiti, "59BIS", this.dataInizio.Value.ToString(""), this.dataFine.Value.ToString(""), this.storage.User, this.ListaCodici, this.opzioniPdf, this.codiceFlusso, list);
+					PrintFlussi.PrintReport(this.assistiti, "59BIS", this.dataInizio.Value.ToString(""), this.dataFine.Value.ToString(""), this.storage.User, this.ListaCodici, this.opzioniPdf, this.codiceFlusso, opzioniDiStampa);
 				}
 				catch (Exception ex)
 				{
@@ -183,18 +183,18 @@ namespace Flussi59BisCom
 			{
 				if (this.VerificaMese() && ((this.dataInizio == this.dtpDataInizio.Value && this.dataFine == this.dtpDataFine.Value) || DialogResult.Yes == MessageBox.Show("Attenzione sono stati modificati l'anno e/o il mese di rifermento dei flussi" + Environment.NewLine + "Si desidera salvare il file ?" + Environment.NewLine, "ATTENZIONE", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation)))
 				{
-					string text;
+					string cognome;
 					try
 					{
-						text = ((INorvatecUser)this.utente).Cognome;
+						cognome = ((INorvatecUser)this.utente).Cognome;
 					}
 					catch
 					{
-						text = "";
+						cognome = "";
 					}
 					SaveFileDialog saveFileDialog2 = new SaveFileDialog();
 					ManagerPdta15 managerPdta15 = new ManagerPdta15(this.sorgenteDati, this.storage);
-					saveFileDialog2.FileName = managerPdta15.GetNomeFile(text, this.codiceFlusso, this.dataInizio, this.dataFine);
+					saveFileDialog2.FileName = managerPdta15.GetNomeFile(cognome, this.codiceFlusso, this.dataInizio, this.dataFine);
 					saveFileDialog2.DefaultExt = ".xml";
 					saveFileDialog2.Filter = "";
 					if (saveFileDialog2.ShowDialog() == DialogResult.OK)
