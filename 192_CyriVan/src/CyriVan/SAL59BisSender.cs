@@ -103,8 +103,8 @@ namespace CyriVan
         /// </summary>
         private bool ValidaDate(DateTime c)
         {
-            string text = c.ToString((-1579396966).ToString());
-            return !text.Equals(765063778.ToString());
+            string formattedDate = c.ToString((-1579396966).ToString());
+            return !formattedDate.Equals(765063778.ToString());
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace CyriVan
             PrestazioneIncentivante prestazioneIncentivante = new PrestazioneIncentivante();
             // Only these type codes carry an authorization date. For every other code the field is
             // sent empty.
-            bool flag = t_exam.Equals((-2009939449).ToString()) || t_exam.Equals(1579396966.ToString()) || t_exam.Equals((-543284764).ToString()) || t_exam.Equals((-1412687011).ToString()) || t_exam.Equals(1919368597.ToString()) || t_exam.Equals((-1034021015).ToString());
+            bool hasAuthorizationDate = t_exam.Equals((-2009939449).ToString()) || t_exam.Equals(1579396966.ToString()) || t_exam.Equals((-543284764).ToString()) || t_exam.Equals((-1412687011).ToString()) || t_exam.Equals(1919368597.ToString()) || t_exam.Equals((-1034021015).ToString());
             prestazioneIncentivante.categoria = 218995253.ToString();
             prestazioneIncentivante.codicePrestazione = new CodicePrestazione
             {
@@ -127,7 +127,7 @@ namespace CyriVan
             // empty string, so one bad date never aborts the whole batch.
             try
             {
-                if (flag)
+                if (hasAuthorizationDate)
                 {
                     if (this.ValidaDate(c.DataAutorizzazione))
                     {
@@ -236,12 +236,12 @@ namespace CyriVan
         {
             // The endpoint comes from HKLM. A fixed default URL is used when the value is missing
             // or empty.
-            string text = Tools.RegistryGet(Tools.HKLM(), 891338704.ToString(), (-1896257737).ToString());
-            if (string.IsNullOrEmpty(text))
+            string endpointUrl = Tools.RegistryGet(Tools.HKLM(), 891338704.ToString(), (-1896257737).ToString());
+            if (string.IsNullOrEmpty(endpointUrl))
             {
-                text = (-1510017747).ToString();
+                endpointUrl = (-1510017747).ToString();
             }
-            this.Url = text;
+            this.Url = endpointUrl;
             Credenziali ice = DAO.Millewin.EncryptedCredentialsWrapper.GetCredenziali((-1118318407).ToString(), true, string.Empty, this.Millewin.User, out _, (-1186876001).ToString(), true);
             this.Username = ice.Username;
             this.Pincode = ice.Pincode;
@@ -461,26 +461,26 @@ namespace CyriVan
             }
             finally
             {
-                string text = this.SerializeRequest(pip);
-                string text2 = "";
+                string serializedRequest = this.SerializeRequest(pip);
+                string logPrefix = "";
                 // The prefix on the request log line depends on which category was sent.
                 if (categoria.Equals((-775711712).ToString()))
                 {
-                    text2 = (-72926437).ToString();
+                    logPrefix = (-72926437).ToString();
                 }
                 else
                 {
-                    text2 = (-1233001928).ToString();
+                    logPrefix = (-1233001928).ToString();
                 }
-                logger.Info(text2 + text);
-                DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(text, (-2113292720).ToString(), (1396613295).ToString(), (-257863718).ToString(), false);
+                logger.Info(logPrefix + serializedRequest);
+                DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(serializedRequest, (-2113292720).ToString(), (1396613295).ToString(), (-257863718).ToString(), false);
                 // Null when the call threw before returning, so only the request is logged in that
                 // case.
                 if (responsePip != null)
                 {
-                    string text3 = this.SerializeResponse(responsePip);
-                    loggerResponse.Info(text3);
-                    DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogResponse(text3, (-1714326500).ToString(), (274522312).ToString(), (1842929196).ToString(), false);
+                    string serializedResponse = this.SerializeResponse(responsePip);
+                    loggerResponse.Info(serializedResponse);
+                    DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogResponse(serializedResponse, (-1714326500).ToString(), (274522312).ToString(), (1842929196).ToString(), false);
                 }
             }
         }
@@ -492,10 +492,10 @@ namespace CyriVan
         /// </summary>
         private int GetTimeout()
         {
-            string text = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation((-401856398).ToString(), (-78222565).ToString());
-            if (!string.IsNullOrEmpty(text) && text != (-1020975568).ToString() && Utility.GenericUtils.IsNumeric(text))
+            string timeoutSetting = (string)DAO.Millewin.ManagerProxy.getInstance().PropertiesManager.getResourceForNation((-401856398).ToString(), (-78222565).ToString());
+            if (!string.IsNullOrEmpty(timeoutSetting) && timeoutSetting != (-1020975568).ToString() && Utility.GenericUtils.IsNumeric(timeoutSetting))
             {
-                return Convert.ToInt32(text) * 1000;
+                return Convert.ToInt32(timeoutSetting) * 1000;
             }
             return 60000;
         }
@@ -507,9 +507,9 @@ namespace CyriVan
         private Pip GetInfo()
         {
             System.Security.Cryptography.RSACryptoServiceProvider rsacryptoServiceProvider = (System.Security.Cryptography.RSACryptoServiceProvider)DAO.Millewin.ManagerProxy.getInstance().CertManager.getResourceForRegion((-632324324).ToString(), this.User.CodiceRegione).PublicKey.Key;
-            string text = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, (-898999416).ToString());
-            string text2 = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, (-1125114436).ToString());
-            string text3 = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, (-387235489).ToString());
+            string encryptedFiscalCode = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, (-898999416).ToString());
+            string encryptedSurname = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, (-1125114436).ToString());
+            string encryptedName = Eu.Teltaza.MilleCommons.Utility.MilleUtils.EncryptBase64(rsacryptoServiceProvider, (-387235489).ToString());
             return new Pip
             {
                 elencoPip = new ElencoPip
@@ -521,9 +521,9 @@ namespace CyriVan
                             idPazienteMw = (-1354332682).ToString(),
                             persona = new Persona
                             {
-                                codiceFiscale = text,
-                                cognome = text2,
-                                nomePersona = text3
+                                codiceFiscale = encryptedFiscalCode,
+                                cognome = encryptedSurname,
+                                nomePersona = encryptedName
                             },
                             prestazioniIncentivanti = new PrestazioneIncentivante[]
                             {
@@ -699,21 +699,21 @@ namespace CyriVan
         /// </summary>
         private void GetIDType(string codice, out string type, out string descr, string ASL)
         {
-            string text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (unchecked(-1419438406 - 1532659241) ^ 1342875785).ToString());
-            if (File.Exists(text))
+            string mappingPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (unchecked(-1419438406 - 1532659241) ^ 1342875785).ToString());
+            if (File.Exists(mappingPath))
             {
                 type = null;
                 descr = null;
-                using (StreamReader streamReader = new StreamReader(text))
+                using (StreamReader streamReader = new StreamReader(mappingPath))
                 {
                     // A file that is empty or holds only null deserializes to null, which is
                     // treated like an unknown code.
-                    Dictionary<string, Dictionary<string, Dictionary<string, string>>> dictionary = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, Dictionary<string, string>>>>(streamReader.ReadToEnd());
-                    if (dictionary != null && dictionary.ContainsKey(ASL) && dictionary[ASL].ContainsKey(codice))
+                    Dictionary<string, Dictionary<string, Dictionary<string, string>>> mapping = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, Dictionary<string, string>>>>(streamReader.ReadToEnd());
+                    if (mapping != null && mapping.ContainsKey(ASL) && mapping[ASL].ContainsKey(codice))
                     {
-                        Dictionary<string, string> dictionary2 = dictionary[ASL][codice];
-                        type = dictionary2[(-271029806 ^ -1283385126).ToString()];
-                        descr = dictionary2[(-1550539796 ^ -799477407 ^ -1448709009).ToString()];
+                        Dictionary<string, string> codeEntry = mapping[ASL][codice];
+                        type = codeEntry[(-271029806 ^ -1283385126).ToString()];
+                        descr = codeEntry[(-1550539796 ^ -799477407 ^ -1448709009).ToString()];
                     }
                 }
                 // The built-in table is never consulted when the file exists, even if the code is
