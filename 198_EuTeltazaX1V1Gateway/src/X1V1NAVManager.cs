@@ -146,23 +146,23 @@ namespace Eu.Teltaza.X1V1Gateway
 				// Se le url non sono configurate, dai errore
 				if (String.IsNullOrEmpty(RegistryEndpoint.Url) || String.IsNullOrEmpty(RepositoryEndpoint.Url))
 				{
-					string str = "Le URL di RegistryStoredQuery e DocumentRepositoryRetrieveDocumentSet devono essere configurate per poter usare questo metodo.";
-					throw new X1V1GatewayException(str);
+					string errorMessage = "Le URL di RegistryStoredQuery e DocumentRepositoryRetrieveDocumentSet devono essere configurate per poter usare questo metodo.";
+					throw new X1V1GatewayException(errorMessage);
 				}
 
 				// Se non e` stata passata la SAML assertion, dai errore
 				if (securityToken == null)
 				{
-					string str = "La SAML assertion (security token) non e` stata valorizzata.";
-					throw new X1V1GatewayException(str);
+					string errorMessage = "La SAML assertion (security token) non e` stata valorizzata.";
+					throw new X1V1GatewayException(errorMessage);
 				}
 
 				// Leggi le notifiche
 				Collection<X1V1Notification> notificationList = InnerGetNotifications(maxNotifications, persistOnDatabase);
 				if (notificationList==null)
 				{
-					string str = "Errore durante la lettura delle notifiche: GetNotifications() ha ritornato null.";
-					throw new X1V1GatewayException(str);
+					string errorMessage = "Errore durante la lettura delle notifiche: GetNotifications() ha ritornato null.";
+					throw new X1V1GatewayException(errorMessage);
 				}
 
 				// Recupera i documenti associati a ciascuna notifica
@@ -174,8 +174,8 @@ namespace Eu.Teltaza.X1V1Gateway
 					var documentList=notification.DocumentList;
 					if (documentList == null)
 					{ 
-						string str = "Errore durante la lettura delle notifiche: DocumentList e` null.";
-						throw new X1V1GatewayException(str);
+						string errorMessage = "Errore durante la lettura delle notifiche: DocumentList e` null.";
+						throw new X1V1GatewayException(errorMessage);
 					}
 
 					foreach (var document in documentList)
@@ -193,8 +193,8 @@ namespace Eu.Teltaza.X1V1Gateway
 
 							if (metadataList == null)
 							{
-								string str = "Errore durante la lettura dei documenti: docIdList e` null o vuota.";
-								throw new X1V1GatewayException(str);
+								string errorMessage = "Errore durante la lettura dei documenti: docIdList e` null o vuota.";
+								throw new X1V1GatewayException(errorMessage);
 							}
 
 							xdsbManager.WebServiceEndpoint.Clone(RepositoryEndpoint);
@@ -247,16 +247,16 @@ namespace Eu.Teltaza.X1V1Gateway
 
 				if (notificationIdList == null)
 				{
-					string str = "La lista delle notifiche e` null.";
-					throw new X1V1GatewayException(str);
+					string errorMessage = "La lista delle notifiche e` null.";
+					throw new X1V1GatewayException(errorMessage);
 				}
 				// Evita l'utilizzo di questa funzione se non ci sono messaggi o se sono stati richiesti troppi messaggi
 				if (notificationIdList.Count == 0 || notificationIdList.Count > Notifications_MaxNotificationsLimit)
 				{
-					string str = String.Format(
+					string errorMessage = String.Format(
 						"Sono state richieste {0} notifiche. E` possibile richiedere da 1 a {1} notifiche alla volta.",
 						notificationIdList.Count, Notifications_MaxNotificationsLimit);
-					throw new X1V1GatewayException(str);
+					throw new X1V1GatewayException(errorMessage);
 				}
 
 				MailExceptionWrapper(0, false, notificationIdList);
@@ -288,17 +288,17 @@ namespace Eu.Teltaza.X1V1Gateway
 				!String.IsNullOrEmpty(Pop3Password))
 			)
 			{
-				string str = "Errore: gli estremi per la connessione al mail server non sono configurati correttamente.";
-				throw new X1V1GatewayException(str);
+				string errorMessage = "Errore: gli estremi per la connessione al mail server non sono configurati correttamente.";
+				throw new X1V1GatewayException(errorMessage);
 			}
 
 			// Evita l'utilizzo di questa funzione se sono stati richiesti troppi messaggi
 			if (maxNotifications>Notifications_MaxNotificationsLimit)
 			{ 
-				string str = String.Format(
+				string errorMessage = String.Format(
 					"Sono state richieste {0} notifiche. E` possibile richiedere al massimo {1} notifiche alla volta.",
 					maxNotifications, Notifications_MaxNotificationsLimit);
-				throw new X1V1GatewayException(str);
+				throw new X1V1GatewayException(errorMessage);
 			}
 
 			// Connesso alla mail, leggi le mail
@@ -382,8 +382,8 @@ namespace Eu.Teltaza.X1V1Gateway
 			// se e` richiesta la scrittura su DB locale, verifica che la stringa di conn sia valorizzata.
 			if (persistOnDatabase && Notifications_LocalDbConnectionStringBuilder == null)
 			{
-				string str = "Errore: e` stato richiesto il salvataggio su DB locale ma non e` stata configurata la stringa di connessione.";
-				throw new X1V1GatewayException(str);
+				string errorMessage = "Errore: e` stato richiesto il salvataggio su DB locale ma non e` stata configurata la stringa di connessione.";
+				throw new X1V1GatewayException(errorMessage);
 			}
 
 			Collection<X1V1Notification> notificationList = new Collection<X1V1Notification>();
@@ -406,17 +406,17 @@ namespace Eu.Teltaza.X1V1Gateway
 					// Content-Type: multipart/mixed
 					if (!message.MessagePart.ContentType.MediaType.StartsWith("multipart/mixed"))
 					{
-						string str = String.Format(
+						string errorMessage = String.Format(
 							"Errore: la mail con MessageId={0} non e` nel formato richiesto multipart/mixed.",
 							message.Headers.MessageId);
-						throw new X1V1GatewayException(str);
+						throw new X1V1GatewayException(errorMessage);
 					}
 					if (message.MessagePart.MessageParts==null)
 					{
-						string str = String.Format(
+						string errorMessage = String.Format(
 							"Errore: la mail con MessageId={0} non contiene sezioni MIME.",
 							message.Headers.MessageId);
-						throw new X1V1GatewayException(str);
+						throw new X1V1GatewayException(errorMessage);
 					}
 
 					bool notificationFound = false;
@@ -473,10 +473,10 @@ namespace Eu.Teltaza.X1V1Gateway
 					// Validazione
 					if (!notificationFound)
 					{
-						string str = String.Format(
+						string errorMessage = String.Format(
 							"Errore: la mail con MessageId={0} non contiene la sezione richiesta application/xml.",
 								message.Headers.MessageId);
-						throw new X1V1GatewayException(str);
+						throw new X1V1GatewayException(errorMessage);
 					}
 				}
 				catch (Exception ex)
@@ -541,8 +541,8 @@ namespace Eu.Teltaza.X1V1Gateway
 				OleDbConnection conn = new OleDbConnection(LocalDbConnectionString);
 				if (conn == null)
 				{
-					string str = "Errore durante la connessione al DB locale.";
-					throw new X1V1GatewayException(str);
+					string errorMessage = "Errore durante la connessione al DB locale.";
+					throw new X1V1GatewayException(errorMessage);
 				}
 
 				bool databaseIsOracle = false;
@@ -587,8 +587,8 @@ namespace Eu.Teltaza.X1V1Gateway
 				// Se non c'e` stato problemi, e` stato scritto la notifica quindi prosegui con il dettaglio
 				if (notification.DatabaseId==null)
 				{
-					string str = "Errore durante la scrittura su DB locale: id univoco del record non trovato.";
-					throw new X1V1GatewayException(str);
+					string errorMessage = "Errore durante la scrittura su DB locale: id univoco del record non trovato.";
+					throw new X1V1GatewayException(errorMessage);
 				}
 
 				// Inserisci i documenti della notifica
