@@ -1408,15 +1408,15 @@ namespace GestioneAllegatiLib
 
                     string newValue = "";
 
-                    foreach (string str in paths)
+                    foreach (string path in paths)
 
                     {
 
-                        if (!string.IsNullOrEmpty(str))
+                        if (!string.IsNullOrEmpty(path))
 
                         {
 
-                            newValue += str + ";";
+                            newValue += path + ";";
 
                         }
 
@@ -1627,11 +1627,11 @@ namespace GestioneAllegatiLib
                     // reseeds.
                     string newValue = "";
 
-                    foreach (string str in newPaths)
+                    foreach (string path in newPaths)
 
                     {
 
-                        newValue += str + ";";
+                        newValue += path + ";";
 
                     }
 
