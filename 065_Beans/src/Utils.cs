@@ -232,50 +232,50 @@ namespace Beans
             {
                 return null;
             }
-            string str = "";
+            string codice = "";
             switch (luogo.Value)
             {
                 case LuogoEsecuzioneVaccino.InOffice:
                     if (EseguitoInAsl.Value)
                     {
-                        str = "D";
+                        codice = "D";
                         break;
                     }
-                    str = "A";
+                    codice = "A";
                     break;
 
                 case LuogoEsecuzioneVaccino.Domicilio:
                     if (EseguitoInAsl.Value)
                     {
-                        str = "E";
+                        codice = "E";
                         break;
                     }
-                    str = "B";
+                    codice = "B";
                     break;
 
                 case LuogoEsecuzioneVaccino.Rsa:
                     if (EseguitoInAsl.Value)
                     {
-                        str = "F";
+                        codice = "F";
                         break;
                     }
-                    str = "C";
+                    codice = "C";
                     break;
 
                 case LuogoEsecuzioneVaccino.NonEseguito:
-                    str = "X";
+                    codice = "X";
                     break;
 
                 case LuogoEsecuzioneVaccino.Altro_esecutore:
                     if (EseguitoInAsl.HasValue && EseguitoInAsl.Value)
                     {
-                        str = "H";
+                        codice = "H";
                         break;
                     }
-                    str = "G";
+                    codice = "G";
                     break;
             }
-            return str;
+            return codice;
         }
 
         /// <summary>
@@ -286,61 +286,61 @@ namespace Beans
         /// </summary>
         public static KeyValuePair<LuogoEsecuzioneVaccino?, bool?> StringToLuogoEsecuzioneVaccino(string fattoIo)
         {
-            LuogoEsecuzioneVaccino? nullable = null;
-            bool? nullable2 = false;
+            LuogoEsecuzioneVaccino? luogo = null;
+            bool? eseguitoInAsl = false;
             if (string.IsNullOrEmpty(fattoIo))
             {
-                return new KeyValuePair<LuogoEsecuzioneVaccino?, bool?>(nullable, nullable2);
+                return new KeyValuePair<LuogoEsecuzioneVaccino?, bool?>(luogo, eseguitoInAsl);
             }
             // The match ignores case, so "d" and "D" both give InOffice inside the ASL.
             switch (fattoIo.ToUpper())
             {
                 case "A":
-                    nullable = LuogoEsecuzioneVaccino.InOffice;
-                    nullable2 = false;
+                    luogo = LuogoEsecuzioneVaccino.InOffice;
+                    eseguitoInAsl = false;
                     break;
 
                 case "B":
-                    nullable = LuogoEsecuzioneVaccino.Domicilio;
-                    nullable2 = false;
+                    luogo = LuogoEsecuzioneVaccino.Domicilio;
+                    eseguitoInAsl = false;
                     break;
 
                 case "C":
-                    nullable = LuogoEsecuzioneVaccino.Rsa;
-                    nullable2 = false;
+                    luogo = LuogoEsecuzioneVaccino.Rsa;
+                    eseguitoInAsl = false;
                     break;
 
                 case "D":
-                    nullable = LuogoEsecuzioneVaccino.InOffice;
-                    nullable2 = true;
+                    luogo = LuogoEsecuzioneVaccino.InOffice;
+                    eseguitoInAsl = true;
                     break;
 
                 case "E":
-                    nullable = LuogoEsecuzioneVaccino.Domicilio;
-                    nullable2 = true;
+                    luogo = LuogoEsecuzioneVaccino.Domicilio;
+                    eseguitoInAsl = true;
                     break;
 
                 case "F":
-                    nullable = LuogoEsecuzioneVaccino.Rsa;
-                    nullable2 = true;
+                    luogo = LuogoEsecuzioneVaccino.Rsa;
+                    eseguitoInAsl = true;
                     break;
 
                 case "G":
-                    nullable = LuogoEsecuzioneVaccino.Altro_esecutore;
-                    nullable2 = false;
+                    luogo = LuogoEsecuzioneVaccino.Altro_esecutore;
+                    eseguitoInAsl = false;
                     break;
 
                 case "H":
-                    nullable = LuogoEsecuzioneVaccino.Altro_esecutore;
-                    nullable2 = true;
+                    luogo = LuogoEsecuzioneVaccino.Altro_esecutore;
+                    eseguitoInAsl = true;
                     break;
 
                 case "X":
-                    nullable = LuogoEsecuzioneVaccino.NonEseguito;
-                    nullable2 = false;
+                    luogo = LuogoEsecuzioneVaccino.NonEseguito;
+                    eseguitoInAsl = false;
                     break;
             }
-            return new KeyValuePair<LuogoEsecuzioneVaccino?, bool?>(nullable, nullable2);
+            return new KeyValuePair<LuogoEsecuzioneVaccino?, bool?>(luogo, eseguitoInAsl);
         }
 
         /// <summary>
@@ -351,82 +351,82 @@ namespace Beans
         /// </summary>
         public static string TipoDurataTerapiaToString(TipoDurataTerapia durata)
         {
-            string str = null;
+            string codice = null;
             switch (durata)
             {
                 case TipoDurataTerapia.Giorni_tutti:
-                    str = "G";
+                    codice = "G";
                     break;
 
                 case TipoDurataTerapia.Giorni_altro:
-                    str = "1";
+                    codice = "1";
                     break;
 
                 case TipoDurataTerapia.Giorni_ogni_2:
-                    str = "2";
+                    codice = "2";
                     break;
 
                 case TipoDurataTerapia.Giorni_ogni_30:
-                    str = "3";
+                    codice = "3";
                     break;
 
                 case TipoDurataTerapia.Giorni_ogni_15:
-                    str = "5";
+                    codice = "5";
                     break;
 
                 case TipoDurataTerapia.Giorni_ogni_7:
-                    str = "7";
+                    codice = "7";
                     break;
 
                 case TipoDurataTerapia.Continuativa:
-                    str = "T";
+                    codice = "T";
                     break;
 
                 case TipoDurataTerapia.Continuativa_ogni_2:
-                    str = "A";
+                    codice = "A";
                     break;
 
                 case TipoDurataTerapia.Continuativa_ogni_7:
-                    str = "B";
+                    codice = "B";
                     break;
 
                 case TipoDurataTerapia.Continuativa_ogni_15:
-                    str = "D";
+                    codice = "D";
                     break;
 
                 case TipoDurataTerapia.Continuativa_ogni_30:
-                    str = "E";
+                    codice = "E";
                     break;
 
                 case TipoDurataTerapia.Continuativa_altro:
-                    str = "F";
+                    codice = "F";
                     break;
 
                 case TipoDurataTerapia.Esaurimento_Confezioni:
-                    str = "C";
+                    codice = "C";
                     break;
 
                 case TipoDurataTerapia.Esaurimento_Confezioni_ogni_2:
-                    str = "H";
+                    codice = "H";
                     break;
 
                 case TipoDurataTerapia.Esaurimento_Confezioni_ogni_7:
-                    str = "I";
+                    codice = "I";
                     break;
 
                 case TipoDurataTerapia.Esaurimento_Confezioni_ogni_15:
-                    str = "L";
+                    codice = "L";
                     break;
 
                 case TipoDurataTerapia.Esaurimento_Confezioni_ogni_30:
-                    str = "M";
+                    codice = "M";
                     break;
 
                 case TipoDurataTerapia.Esaurimento_Confezioni_altro:
-                    str = "N";
+                    codice = "N";
                     break;
             }
-            return str;
+            return codice;
         }
 
         /// <summary>
@@ -439,82 +439,82 @@ namespace Beans
             {
                 return null;
             }
-            TipoDurataTerapia? nullable = null;
+            TipoDurataTerapia? durata = null;
             switch (tipo_durata)
             {
                 case "G":
-                    nullable = TipoDurataTerapia.Giorni_tutti;
+                    durata = TipoDurataTerapia.Giorni_tutti;
                     break;
 
                 case "1":
-                    nullable = TipoDurataTerapia.Giorni_altro;
+                    durata = TipoDurataTerapia.Giorni_altro;
                     break;
 
                 case "2":
-                    nullable = TipoDurataTerapia.Giorni_ogni_2;
+                    durata = TipoDurataTerapia.Giorni_ogni_2;
                     break;
 
                 case "3":
-                    nullable = TipoDurataTerapia.Giorni_ogni_30;
+                    durata = TipoDurataTerapia.Giorni_ogni_30;
                     break;
 
                 case "5":
-                    nullable = TipoDurataTerapia.Giorni_ogni_15;
+                    durata = TipoDurataTerapia.Giorni_ogni_15;
                     break;
 
                 case "7":
-                    nullable = TipoDurataTerapia.Giorni_ogni_7;
+                    durata = TipoDurataTerapia.Giorni_ogni_7;
                     break;
 
                 case "T":
-                    nullable = TipoDurataTerapia.Continuativa;
+                    durata = TipoDurataTerapia.Continuativa;
                     break;
 
                 case "A":
-                    nullable = TipoDurataTerapia.Continuativa_ogni_2;
+                    durata = TipoDurataTerapia.Continuativa_ogni_2;
                     break;
 
                 case "B":
-                    nullable = TipoDurataTerapia.Continuativa_ogni_7;
+                    durata = TipoDurataTerapia.Continuativa_ogni_7;
                     break;
 
                 case "D":
-                    nullable = TipoDurataTerapia.Continuativa_ogni_15;
+                    durata = TipoDurataTerapia.Continuativa_ogni_15;
                     break;
 
                 case "E":
-                    nullable = TipoDurataTerapia.Continuativa_ogni_30;
+                    durata = TipoDurataTerapia.Continuativa_ogni_30;
                     break;
 
                 case "F":
-                    nullable = TipoDurataTerapia.Continuativa_altro;
+                    durata = TipoDurataTerapia.Continuativa_altro;
                     break;
 
                 case "C":
-                    nullable = TipoDurataTerapia.Esaurimento_Confezioni;
+                    durata = TipoDurataTerapia.Esaurimento_Confezioni;
                     break;
 
                 case "H":
-                    nullable = TipoDurataTerapia.Esaurimento_Confezioni_ogni_2;
+                    durata = TipoDurataTerapia.Esaurimento_Confezioni_ogni_2;
                     break;
 
                 case "I":
-                    nullable = TipoDurataTerapia.Esaurimento_Confezioni_ogni_7;
+                    durata = TipoDurataTerapia.Esaurimento_Confezioni_ogni_7;
                     break;
 
                 case "L":
-                    nullable = TipoDurataTerapia.Esaurimento_Confezioni_ogni_15;
+                    durata = TipoDurataTerapia.Esaurimento_Confezioni_ogni_15;
                     break;
 
                 case "M":
-                    nullable = TipoDurataTerapia.Esaurimento_Confezioni_ogni_30;
+                    durata = TipoDurataTerapia.Esaurimento_Confezioni_ogni_30;
                     break;
 
                 case "N":
-                    nullable = TipoDurataTerapia.Esaurimento_Confezioni_altro;
+                    durata = TipoDurataTerapia.Esaurimento_Confezioni_altro;
                     break;
             }
-            return nullable;
+            return durata;
         }
 
         /// <summary>
@@ -523,22 +523,22 @@ namespace Beans
         /// </summary>
         public static string ConvertTipoAllegato(TipoAllegato tipo)
         {
-            string str = null;
+            string codice = null;
             switch (tipo)
             {
                 case TipoAllegato.Dato:
-                    str = "d";
+                    codice = "d";
                     break;
 
                 case TipoAllegato.Immagine:
-                    str = "i";
+                    codice = "i";
                     break;
 
                 case TipoAllegato.Blob:
-                    str = "X";
+                    codice = "X";
                     break;
             }
-            return str;
+            return codice;
         }
 
         /// <summary>
@@ -547,22 +547,22 @@ namespace Beans
         /// </summary>
         public static TipoAllegato? ConvertTipoAllegato(string tabella)
         {
-            TipoAllegato? nullable = null;
+            TipoAllegato? tipo = null;
             switch (tabella)
             {
                 case "d":
-                    nullable = TipoAllegato.Dato;
+                    tipo = TipoAllegato.Dato;
                     break;
 
                 case "i":
-                    nullable = TipoAllegato.Immagine;
+                    tipo = TipoAllegato.Immagine;
                     break;
 
                 case "X":
-                    nullable = TipoAllegato.Blob;
+                    tipo = TipoAllegato.Blob;
                     break;
             }
-            return nullable;
+            return tipo;
         }
 
         /// <summary>
@@ -574,22 +574,22 @@ namespace Beans
             {
                 return null;
             }
-            TipoImpegnativa? nullable = null;
+            TipoImpegnativa? tipo = null;
             switch (tipo_operaz.ToUpper())
             {
                 case "ACC":
-                    nullable = TipoImpegnativa.ACC;
+                    tipo = TipoImpegnativa.ACC;
                     break;
 
                 case "TER":
-                    nullable = TipoImpegnativa.TER;
+                    tipo = TipoImpegnativa.TER;
                     break;
 
                 case "RIA":
-                    nullable = TipoImpegnativa.RIA;
+                    tipo = TipoImpegnativa.RIA;
                     break;
             }
-            return nullable;
+            return tipo;
         }
 
         /// <summary>
@@ -602,25 +602,25 @@ namespace Beans
             {
                 return null;
             }
-            string str = null;
+            string codice = null;
             if (tipo_operaz.HasValue)
             {
                 switch (tipo_operaz.GetValueOrDefault())
                 {
                     case TipoImpegnativa.ACC:
-                        str = "ACC";
+                        codice = "ACC";
                         break;
 
                     case TipoImpegnativa.TER:
-                        str = "TER";
+                        codice = "TER";
                         break;
 
                     case TipoImpegnativa.RIA:
-                        str = "RIA";
+                        codice = "RIA";
                         break;
                 }
             }
-            return str;
+            return codice;
         }
 
         /// <summary>
@@ -742,90 +742,90 @@ namespace Beans
         /// </summary>
         public static string GetPrefissoRegione(string codiceRegione)
         {
-            string str = "";
+            string prefisso = "";
             switch (codiceRegione)
             {
                 case "130":
-                    str = "IZ";
+                    prefisso = "IZ";
                     break;
 
                 case "170":
-                    str = "NB";
+                    prefisso = "NB";
                     break;
 
                 case "041":
-                    str = "CB";
+                    prefisso = "CB";
                     break;
 
                 case "150":
-                    str = "CC";
+                    prefisso = "CC";
                     break;
 
                 case "080":
-                    str = "IS";
+                    prefisso = "IS";
                     break;
 
                 case "060":
-                    str = "FV";
+                    prefisso = "FV";
                     break;
 
                 case "120":
-                    str = "LA";
+                    prefisso = "LA";
                     break;
 
                 case "070":
-                    str = "IL";
+                    prefisso = "IL";
                     break;
 
                 case "030":
-                    str = "LS";
+                    prefisso = "LS";
                     break;
 
                 case "110":
-                    str = "CM";
+                    prefisso = "CM";
                     break;
 
                 case "140":
-                    str = "CL";
+                    prefisso = "CL";
                     break;
 
                 case "010":
-                    str = "CP";
+                    prefisso = "CP";
                     break;
 
                 case "160":
-                    str = "PU";
+                    prefisso = "PU";
                     break;
 
                 case "200":
-                    str = "SA";
+                    prefisso = "SA";
                     break;
 
                 case "190":
-                    str = "NS";
+                    prefisso = "NS";
                     break;
 
                 case "090":
-                    str = "CT";
+                    prefisso = "CT";
                     break;
 
                 case "042":
-                    str = "IA";
+                    prefisso = "IA";
                     break;
 
                 case "100":
-                    str = "IU";
+                    prefisso = "IU";
                     break;
 
                 case "020":
-                    str = "VD";
+                    prefisso = "VD";
                     break;
 
                 case "050":
-                    str = "CV";
+                    prefisso = "CV";
                     break;
             }
-            return str;
+            return prefisso;
         }
 
         /// <summary>
@@ -834,29 +834,29 @@ namespace Beans
         /// </summary>
         public static string ConvertAssociabilita(TipoAssociabilita? tass)
         {
-            string str = null;
+            string codice = null;
             if (tass.HasValue)
             {
                 switch (tass.Value)
                 {
                     case TipoAssociabilita.Associabile:
-                        str = "A";
+                        codice = "A";
                         break;
 
                     case TipoAssociabilita.UsoInterno:
-                        str = "X";
+                        codice = "X";
                         break;
 
                     case TipoAssociabilita.NonAssociabile:
-                        str = "N";
+                        codice = "N";
                         break;
 
                     case TipoAssociabilita.StampaSingola:
-                        str = "S";
+                        codice = "S";
                         break;
                 }
             }
-            return str;
+            return codice;
         }
 
         /// <summary>
@@ -864,29 +864,29 @@ namespace Beans
         /// </summary>
         public static TipoAssociabilita? ConvertAssociabilita(string tass)
         {
-            TipoAssociabilita? nullable = null;
+            TipoAssociabilita? associabilita = null;
             if (!string.IsNullOrEmpty(tass))
             {
                 switch (tass.ToUpperInvariant())
                 {
                     case "A":
-                        nullable = TipoAssociabilita.Associabile;
+                        associabilita = TipoAssociabilita.Associabile;
                         break;
 
                     case "X":
-                        nullable = TipoAssociabilita.UsoInterno;
+                        associabilita = TipoAssociabilita.UsoInterno;
                         break;
 
                     case "N":
-                        nullable = TipoAssociabilita.NonAssociabile;
+                        associabilita = TipoAssociabilita.NonAssociabile;
                         break;
 
                     case "S":
-                        nullable = TipoAssociabilita.StampaSingola;
+                        associabilita = TipoAssociabilita.StampaSingola;
                         break;
                 }
             }
-            return nullable;
+            return associabilita;
         }
 
         /// <summary>
@@ -896,42 +896,42 @@ namespace Beans
         /// </summary>
         public static string ConvertPrivacySole(PrivacySole sole)
         {
-            string str = string.Empty;
+            string codice = string.Empty;
             switch (sole)
             {
                 case PrivacySole.NonRegistrata:
-                    str = "";
+                    codice = "";
                     break;
 
                 case PrivacySole.Negato:
-                    str = "0";
+                    codice = "0";
                     break;
 
                 case PrivacySole.Revocato:
-                    str = "1";
+                    codice = "1";
                     break;
 
                 case PrivacySole.RevocatoConCancellazione:
-                    str = "2";
+                    codice = "2";
                     break;
 
                 case PrivacySole.Scaduto:
-                    str = "3";
+                    codice = "3";
                     break;
 
                 case PrivacySole.Livello0:
-                    str = "4";
+                    codice = "4";
                     break;
 
                 case PrivacySole.Livello1:
-                    str = "5";
+                    codice = "5";
                     break;
 
                 case PrivacySole.Livello2:
-                    str = "6";
+                    codice = "6";
                     break;
             }
-            return str;
+            return codice;
         }
 
         /// <summary>
@@ -941,42 +941,42 @@ namespace Beans
         /// </summary>
         public static PrivacySole? ConvertPrivacySole(string sole)
         {
-            PrivacySole? nullable = null;
+            PrivacySole? privacySole = null;
             if (string.IsNullOrEmpty(sole))
             {
-                nullable = new PrivacySole?(PrivacySole.NonRegistrata);
+                privacySole = new PrivacySole?(PrivacySole.NonRegistrata);
             }
             switch (sole)
             {
                 case "0":
-                    nullable = PrivacySole.Negato;
+                    privacySole = PrivacySole.Negato;
                     break;
 
                 case "1":
-                    nullable = PrivacySole.Revocato;
+                    privacySole = PrivacySole.Revocato;
                     break;
 
                 case "2":
-                    nullable = PrivacySole.RevocatoConCancellazione;
+                    privacySole = PrivacySole.RevocatoConCancellazione;
                     break;
 
                 case "3":
-                    nullable = PrivacySole.Scaduto;
+                    privacySole = PrivacySole.Scaduto;
                     break;
 
                 case "4":
-                    nullable = PrivacySole.Livello0;
+                    privacySole = PrivacySole.Livello0;
                     break;
 
                 case "5":
-                    nullable = PrivacySole.Livello1;
+                    privacySole = PrivacySole.Livello1;
                     break;
 
                 case "6":
-                    nullable = PrivacySole.Livello2;
+                    privacySole = PrivacySole.Livello2;
                     break;
             }
-            return nullable;
+            return privacySole;
         }
 
         /// <summary>
@@ -985,26 +985,26 @@ namespace Beans
         /// </summary>
         public static string CauseMenopausaToString(MenopausaCause menopausa)
         {
-            string str = null;
+            string codice = null;
             switch (menopausa)
             {
                 case MenopausaCause.Chirurgica:
-                    str = "C";
+                    codice = "C";
                     break;
 
                 case MenopausaCause.Farmacologica:
-                    str = "R";
+                    codice = "R";
                     break;
 
                 case MenopausaCause.Fisiologica:
-                    str = "F";
+                    codice = "F";
                     break;
 
                 case MenopausaCause.Non_specificato:
-                    str = "N";
+                    codice = "N";
                     break;
             }
-            return str;
+            return codice;
         }
 
         /// <summary>
@@ -1013,30 +1013,30 @@ namespace Beans
         /// </summary>
         public static MenopausaCause? StringToCauseMenopausa(string menopausa)
         {
-            MenopausaCause? nullable = null;
+            MenopausaCause? causa = null;
             if (string.IsNullOrWhiteSpace(menopausa))
             {
-                return nullable;
+                return causa;
             }
             switch (menopausa.ToUpperInvariant())
             {
                 case "C":
-                    nullable = MenopausaCause.Chirurgica;
+                    causa = MenopausaCause.Chirurgica;
                     break;
 
                 case "R":
-                    nullable = MenopausaCause.Farmacologica;
+                    causa = MenopausaCause.Farmacologica;
                     break;
 
                 case "F":
-                    nullable = MenopausaCause.Fisiologica;
+                    causa = MenopausaCause.Fisiologica;
                     break;
 
                 case "N":
-                    nullable = MenopausaCause.Non_specificato;
+                    causa = MenopausaCause.Non_specificato;
                     break;
             }
-            return nullable;
+            return causa;
         }
     }
 }
