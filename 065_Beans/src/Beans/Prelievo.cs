@@ -101,8 +101,8 @@ namespace Beans.Beans
 			if (prelievo.StartsWith("prel: "))
 			{
 				prelievo = prelievo.Substring(6);
-				string[] list = prelievo.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
-				foreach(string voce in list)
+				string[] voci = prelievo.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+				foreach(string voce in voci)
 				{
 					string item = voce.Trim();
 					// Entries are recognised by their first six characters, e.g. "venoso 3" gives
