@@ -67,8 +67,8 @@ namespace Utility
                 {
                     if (k == null) return null;
                     string driver;
-                    using (var list = root.OpenSubKey(OdbcIni + "ODBC Data Sources"))
-                        driver = list?.GetValue(dsnName)?.ToString() ?? k.GetValue("Driver")?.ToString();
+                    using (var dataSources = root.OpenSubKey(OdbcIni + "ODBC Data Sources"))
+                        driver = dataSources?.GetValue(dsnName)?.ToString() ?? k.GetValue("Driver")?.ToString();
                     return new ODBCDSN(dsnName, driver, k.GetValueNames().ToDictionary(n => n, n => k.GetValue(n)?.ToString() ?? string.Empty));
                 }
             }
