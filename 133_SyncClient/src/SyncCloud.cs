@@ -45,14 +45,14 @@ namespace SyncClient
             json_par.Add("2", user);
             json_par.Add("3", "true");
 
-            string str = BsRestApiCaller("CountPrescriptionFromCloud", json_par, timeout);
+            string reply = BsRestApiCaller("CountPrescriptionFromCloud", json_par, timeout);
 
-            if (!GenericUtils.IsValidJSON(str))
+            if (!GenericUtils.IsValidJSON(reply))
             {
-                throw new Exception("CountPrescriptionFromCloud failed: " + str);
+                throw new Exception("CountPrescriptionFromCloud failed: " + reply);
             }
 
-            JObject jsonObj = JObject.Parse(str);
+            JObject jsonObj = JObject.Parse(reply);
 
             if (jsonObj.TryGetValue("count", out JToken tok))
             {
@@ -84,14 +84,14 @@ namespace SyncClient
             json_par.Add("3", "true");
 
             int timeout = 60 * 1000;
-            string str = BsRestApiCaller("CountPrescriptionFromCloud", json_par, timeout);
+            string reply = BsRestApiCaller("CountPrescriptionFromCloud", json_par, timeout);
 
-            if (!GenericUtils.IsValidJSON(str))
+            if (!GenericUtils.IsValidJSON(reply))
             {
-                throw new Exception("CountPrescriptionFromCloud failed: " + str);
+                throw new Exception("CountPrescriptionFromCloud failed: " + reply);
             }
 
-            JObject jsonObj = JObject.Parse(str);
+            JObject jsonObj = JObject.Parse(reply);
 
             if (jsonObj.TryGetValue("count", out JToken tok))
             {
@@ -121,24 +121,24 @@ namespace SyncClient
             json_par.Add("3", "true");
 
             int timeout = 60 * 1000;
-            string str = BsRestApiCaller("MultiCountPrescriptionFromCloud", json_par, timeout);
+            string reply = BsRestApiCaller("MultiCountPrescriptionFromCloud", json_par, timeout);
 
-            if (!GenericUtils.IsValidJSON(str))
+            if (!GenericUtils.IsValidJSON(reply))
             {
-                throw new Exception("MultiCountPrescriptionFromCloud failed: " + str);
+                throw new Exception("MultiCountPrescriptionFromCloud failed: " + reply);
             }
 
-            JObject jsonObj = JObject.Parse(str);
+            JObject jsonObj = JObject.Parse(reply);
 
             // Only the presence of "waiting" is checked here, not the key's meaning.
             if (jsonObj.TryGetValue("waiting", out JToken tok))
             {
                 if (tok.ToString() == "ReadTimeOut")
-                    str = "ReadTimeOut";
+                    reply = "ReadTimeOut";
                 else
-                    str = "Error";
+                    reply = "Error";
             }
-            return str;
+            return reply;
         }
 
         /// <summary>
@@ -169,14 +169,14 @@ namespace SyncClient
                 json_par.Add("6", false);
 
                 int timeout = 60 * 1000;
-                string str = BsRestApiCaller("GetPrescriptionFromCloud", json_par, timeout);
+                string reply = BsRestApiCaller("GetPrescriptionFromCloud", json_par, timeout);
 
-                if (!GenericUtils.IsValidJSON(str))
+                if (!GenericUtils.IsValidJSON(reply))
                 {
-                    throw new Exception("GetPrescriptionFromCloud failed: " + str);
+                    throw new Exception("GetPrescriptionFromCloud failed: " + reply);
                 }
 
-                JObject jsonObj = JObject.Parse(str);
+                JObject jsonObj = JObject.Parse(reply);
                 get_res = jsonObj["stream"].ToString();
             }
             catch { }
@@ -195,20 +195,20 @@ namespace SyncClient
             json_par.Add("4", "false");
             json_par.Add("5", status.ToString());
             json_par.Add("6", false);
-            string str = BsRestApiCaller("GetPrescriptionFromCloud", json_par, timeout);
+            string reply = BsRestApiCaller("GetPrescriptionFromCloud", json_par, timeout);
 
-            if (!GenericUtils.IsValidJSON(str))
+            if (!GenericUtils.IsValidJSON(reply))
             {
-                throw new Exception("GetPrescriptionFromCloud failed: " + str);
+                throw new Exception("GetPrescriptionFromCloud failed: " + reply);
             }
 
-            JObject jsonObj = JObject.Parse(str);
+            JObject jsonObj = JObject.Parse(reply);
             string stream = jsonObj["stream"].ToString();
 
             // The stream arrives compressed and must be decompressed before its JSON can be
             // parsed.
-            str = Utility.CompressionExtensions.UncompressedString(stream);
-            JObject jsonString = JObject.Parse(str);
+            reply = Utility.CompressionExtensions.UncompressedString(stream);
+            JObject jsonString = JObject.Parse(reply);
             List<object> listOfObj = new List<object>();
             List<Guid> appQueueIds = new List<Guid>();
             try
@@ -414,11 +414,11 @@ namespace SyncClient
                 {
                     for (int i = 0; i < 3; i++)
                     {
-                        string str = BsRestApiCaller("UpdatePrescriptionOnCloud", json_par, timeout);
+                        string reply = BsRestApiCaller("UpdatePrescriptionOnCloud", json_par, timeout);
 
                         saveBeanSuccess = false;
                         // A reply that does not parse as a bool counts as a failed attempt.
-                        bool.TryParse(str, out saveBeanSuccess);
+                        bool.TryParse(reply, out saveBeanSuccess);
 
                         if (saveBeanSuccess)
                             break;
@@ -488,7 +488,7 @@ namespace SyncClient
         /// </summary>
         public bool SendPrescriptionToCloud(string user, string user_rrs, string user_cf, int status, int limit)
         {
-            string str = "activate backend rest error";
+            string reply = "activate backend rest error";
             try
             {
                 string presStream = string.Empty;
@@ -516,21 +516,21 @@ namespace SyncClient
                     // also replies "[]", that reply goes on to the checks below.
                     for (int i = 0; i < 3; i++)
                     {
-                        str = BsRestApiCaller("SendPrescriptionsToCloud", json_par, timeout);
+                        reply = BsRestApiCaller("SendPrescriptionsToCloud", json_par, timeout);
 
-                        if (!str.Equals("[]"))
+                        if (!reply.Equals("[]"))
                         {
                             break;
                         }
                     }
 
 
-                    if (!GenericUtils.IsValidJSON(str))
+                    if (!GenericUtils.IsValidJSON(reply))
                     {
-                        throw new Exception("SendPrescriptionToCloud failed: " + str);
+                        throw new Exception("SendPrescriptionToCloud failed: " + reply);
                     }
 
-                    JObject jsonObj = JObject.Parse(str);
+                    JObject jsonObj = JObject.Parse(reply);
                     if (jsonObj.ContainsKey("error"))
                     {
                         throw new Exception(jsonObj["error"].ToString());
@@ -539,12 +539,12 @@ namespace SyncClient
                     // against "Success".
                     if (jsonObj.ContainsKey("resultText"))
                     {
-                        str = jsonObj["resultText"].ToString();
+                        reply = jsonObj["resultText"].ToString();
                     }
 
 
 
-                    if (str == "Success")
+                    if (reply == "Success")
                         _dbs.UpdateAppQueueData(appQueueIds, null, 9);
                 }
             }
@@ -552,7 +552,7 @@ namespace SyncClient
             {
                 throw ex;
             }
-            return str == "Success";
+            return reply == "Success";
         }
         #endregion
     }
