@@ -555,14 +555,14 @@ namespace SyncClient
 				SyncMLResponse syncMLResponse = PostWithCredential(url, _header.Credential, userid, 60000);
 				if (syncMLResponse.Status == 200)
 				{
-					string text = syncEngine.FullUserDo(SyncMethod.PUT, userid, syncMLResponse.Data, insertNewPatient);
+					string outcome = syncEngine.FullUserDo(SyncMethod.PUT, userid, syncMLResponse.Data, insertNewPatient);
 					// The first check is overwritten by the if/else below. In the end only
 					// "Param.Any.2" gives false.
-					if (text == "Param.Any.1")
+					if (outcome == "Param.Any.1")
 					{
 						result = true;
 					}
-					if (text == "Param.Any.2")
+					if (outcome == "Param.Any.2")
 					{
 						result = false;
 					}
