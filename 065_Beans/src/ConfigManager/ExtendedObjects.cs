@@ -28,7 +28,7 @@ namespace Beans.ConfigManager
 			XmlDocument doc = new XmlDocument ();
 			doc.LoadXml (Xml);
 
-			Configurazione obj = new Configurazione ();
+			Configurazione configurazione = new Configurazione ();
 
 			// The header date is optional; when absent, Data stays at DateTime.MinValue.
 			XmlNode intestazione = doc.SelectSingleNode ("//Configurazione/Intestazione/data");
@@ -36,7 +36,7 @@ namespace Beans.ConfigManager
 				// Exact format with invariant culture, so "05/03/2021 14:07:00" parses as 5 March
 				// regardless of machine locale; any other layout throws FormatException.
 				DateTime dt = DateTime.ParseExact (intestazione.InnerText, "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None);
-				obj.Data = dt;
+				configurazione.Data = dt;
 			}
 
 			// Users and figures are appended in document order; duplicates are kept as separate
@@ -44,21 +44,21 @@ namespace Beans.ConfigManager
 			XmlNodeList utenti = doc.SelectNodes ("//Configurazione/Elenco_utenti/UTENTE");
 			foreach (XmlNode nodo in utenti) {
 				Utente u = DecodeUtente (nodo);
-				obj.Utenti.Add (u);
+				configurazione.Utenti.Add (u);
 			}
 
 			XmlNodeList figure = doc.SelectNodes ("//Configurazione/Elenco_figure/FIGURE");
 			foreach (XmlNode nodo in figure) {
 				Figura f = DecodeFigura (nodo);
-				obj.Figure.Add (f);
+				configurazione.Figure.Add (f);
 			}
 
 			// The printer section is required: if Elenco_stampanti is missing, DecodeStampanti
 			// receives null and the foreach throws.
 			XmlNode stampanti = doc.SelectSingleNode("//Configurazione/Elenco_stampanti");
-			obj.Stampanti = DecodeStampanti(stampanti);
+			configurazione.Stampanti = DecodeStampanti(stampanti);
 
-			return obj;
+			return configurazione;
 		}
 
 		/// <summary>
