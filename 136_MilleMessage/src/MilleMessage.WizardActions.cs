@@ -348,8 +348,8 @@ namespace MilleMessage
                 {
                     // Only spaces and tabs count here; other whitespace such as newlines is not
                     // detected.
-                    string text = control.Text.Replace(" ", "").Replace("\t", "");
-                    if (text != control.Text)
+                    string withoutSpaces = control.Text.Replace(" ", "").Replace("\t", "");
+                    if (withoutSpaces != control.Text)
                     {
                         goNext = false;
                         errMsg += Environment.NewLine + $" - il campo '{GetFirstFieldRequirement(control, WizardFieldRequirement.VERIFY_NOT_WHITE_SPACES).Value}' non può contenere spazi";
