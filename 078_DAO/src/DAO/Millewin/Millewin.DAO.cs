@@ -197,10 +197,10 @@ namespace DAO.Millewin
                     // The attribute is a pipe-separated list of tax codes. The professional's own
                     // code and the empty entries are removed, so "A|B||C" read by B gives [A, C].
                     // Remove drops only the first occurrence of each.
-                    List<string> list = Elvetia.Millewin.Contract.Utils.StringToList(millepat.LeggiAttributo(newObject, "lista_titolari_associanti_codice_fiscale").Split(new char[] { '|' }));
-                    list.Remove(professionista.CodiceFiscale);
-                    list.Remove("");
-                    professionista.TitolariAssociati = list;
+                    List<string> titolariAssociati = Elvetia.Millewin.Contract.Utils.StringToList(millepat.LeggiAttributo(newObject, "lista_titolari_associanti_codice_fiscale").Split(new char[] { '|' }));
+                    titolariAssociati.Remove(professionista.CodiceFiscale);
+                    titolariAssociati.Remove("");
+                    professionista.TitolariAssociati = titolariAssociati;
                     Beans.Timbro timbro = new Beans.Timbro();
                     // The six stamp lines are read per tax code, so CodiceFiscale must already be
                     // set above.
@@ -331,7 +331,7 @@ namespace DAO.Millewin
                 "origine_spesa_indotto"
             };
             var tabella = LeggiDataTable("prescrizione_farmaco", filtro, arrAttributi);
-            List<Beans.Terapia> list = new List<Beans.Terapia>();
+            List<Beans.Terapia> terapie = new List<Beans.Terapia>();
             int counter = 0;
             foreach (System.Data.DataRow row in tabella.Rows)
             {
@@ -389,10 +389,10 @@ namespace DAO.Millewin
                     // … in table order.
                     terapia.RigaId = counter.ToString();
                     terapia.TipoProdotto = GetDettaglioFarmaco(Beans.DettaglioFarmaco.TipoProdotto, terapia.CodiceMinsan);
-                    list.Add(terapia);
+                    terapie.Add(terapia);
                 }
             }
-            return list;
+            return terapie;
         }
 
         private Beans.Paziente LeggiAttributiBasePazienteMillepat()
@@ -609,7 +609,7 @@ namespace DAO.Millewin
         {
             get
             {
-                string str = null;
+                string ultimoUtente = null;
                 RegistryKey localMachine = Registry.LocalMachine;
                 // Returns null when the key is missing. A missing value also yields null through
                 // the cast.
@@ -618,9 +618,9 @@ namespace DAO.Millewin
                 {
                     return null;
                 }
-                str = (string)key.GetValue("ultimo_utente");
+                ultimoUtente = (string)key.GetValue("ultimo_utente");
                 key.Close();
-                return str;
+                return ultimoUtente;
             }
         }
 
