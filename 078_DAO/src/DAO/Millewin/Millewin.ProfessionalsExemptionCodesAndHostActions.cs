@@ -671,8 +671,8 @@ namespace DAO.Millewin
                 {
                     // Each dump line comes quoted; the quotes are stripped before hex encoding, so
                     // an embedded quote in the data is also lost.
-                    var str = line.Replace("\"", "").StringToHex();
-                    res += str + "|";
+                    var hexLine = line.Replace("\"", "").StringToHex();
+                    res += hexLine + "|";
                 }
             }
 
@@ -697,18 +697,18 @@ namespace DAO.Millewin
             }
 
             var lista = this.millepat.sql_dump_large_string("", query);
-            var list = new List<string>();
+            var hexIds = new List<string>();
             using (StringReader reader = new StringReader(lista))
             {
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
                     var hexId = line.Replace("\"", "").StringToHex();
-                    list.Add(hexId);
+                    hexIds.Add(hexId);
                 }
             }
 
-            foreach (string item in list)
+            foreach (string item in hexIds)
             {
                 Beans.Paziente p = GetPaziente(item);
 
