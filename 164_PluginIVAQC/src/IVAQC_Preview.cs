@@ -682,16 +682,16 @@ namespace Plugin_IVAQC
 		/// </summary>
 		private string CreateSoapMessageFlussoIXRIVEX(FlussoIVAQC flussoIXRIVEX)
 		{
-			string text = ManagerProxy.getInstance().DebugMessageManager.GetForcedExchangeFile("IXRIVEX", "InvioFlussoIXRIVEX", false, 2);
-			if (string.IsNullOrEmpty(text))
+			string soapMessage = ManagerProxy.getInstance().DebugMessageManager.GetForcedExchangeFile("IXRIVEX", "InvioFlussoIXRIVEX", false, 2);
+			if (string.IsNullOrEmpty(soapMessage))
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.Append("<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
 				stringBuilder.Append("<soap:Header>");
 				stringBuilder.Append("</soap:Header>");
 				stringBuilder.Append("<soap:Body>");
-				string text2 = ManagerProxy.getInstance().DebugMessageManager.GetForcedExchangeFile("IXRIVEX", "InvioFlussoIXRIVEX_Body", false, 2);
-				if (string.IsNullOrEmpty(text2))
+				string soapBody = ManagerProxy.getInstance().DebugMessageManager.GetForcedExchangeFile("IXRIVEX", "InvioFlussoIXRIVEX_Body", false, 2);
+				if (string.IsNullOrEmpty(soapBody))
 				{
 					XmlSerializer xmlSerializer = new XmlSerializer(typeof(FlussoIVAQC));
 					StringWriter stringWriter = new StringWriter();
@@ -703,14 +703,14 @@ namespace Plugin_IVAQC
 					// inside the envelope, where a declaration would not be allowed.
 					XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings);
 					xmlSerializer.Serialize(xmlWriter, flussoIXRIVEX);
-					text2 = stringWriter.ToString();
+					soapBody = stringWriter.ToString();
 				}
-				stringBuilder.Append(text2);
+				stringBuilder.Append(soapBody);
 				stringBuilder.Append("</soap:Body>");
 				stringBuilder.Append("</soap:Envelope>");
-				text = stringBuilder.ToString();
+				soapMessage = stringBuilder.ToString();
 			}
-			return text;
+			return soapMessage;
 		}
 		/// <summary>
 		/// Wraps an already serialized body in the same envelope as the overload above, without any
