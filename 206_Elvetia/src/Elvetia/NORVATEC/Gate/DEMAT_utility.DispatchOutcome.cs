@@ -173,8 +173,8 @@ namespace Elvetia.NORVATEC.Gate
         private static void UpdateDbMw(string dataExt, IMillewin millewin, (string, string)[] values)
         {
             var parameters = QueueUtils.DecodeParameters(dataExt);
-            var list = values.Where(v => !string.IsNullOrEmpty(v.Item2)).Select(v => new KeyValuePair<string, string>(v.Item1, v.Item2)).ToList();
-            millewin.SetExtendedImpegnativa(new IdMwPatient(QueueUtils.GetParametro(parameters, "IdAssistitoMw")), QueueUtils.GetParametro(parameters, "IdImpegnativaMw"), list);
+            var nonEmptyValues = values.Where(v => !string.IsNullOrEmpty(v.Item2)).Select(v => new KeyValuePair<string, string>(v.Item1, v.Item2)).ToList();
+            millewin.SetExtendedImpegnativa(new IdMwPatient(QueueUtils.GetParametro(parameters, "IdAssistitoMw")), QueueUtils.GetParametro(parameters, "IdImpegnativaMw"), nonEmptyValues);
         }
     }
 }
