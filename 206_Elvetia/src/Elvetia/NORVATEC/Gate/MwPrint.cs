@@ -1048,15 +1048,15 @@ namespace Elvetia.NORVATEC.Gate
             {
                 if (ret.ToUpper().Contains(vMargin))
                 {
-                    string str = System.Text.RegularExpressions.Regex.Replace(ret, "[^0-9]", "");
-                    double a = Convert.ToDouble(str);
+                    string marginDigits = System.Text.RegularExpressions.Regex.Replace(ret, "[^0-9]", "");
+                    double a = Convert.ToDouble(marginDigits);
                     sVert = (a / 566.7).ToString();
                 }
                 else
                     if (ret.ToUpper().Contains(hMargin))
                     {
-                        string str = System.Text.RegularExpressions.Regex.Replace(ret, "[^0-9]", "");
-                        double a = Convert.ToDouble(str);
+                        string marginDigits = System.Text.RegularExpressions.Regex.Replace(ret, "[^0-9]", "");
+                        double a = Convert.ToDouble(marginDigits);
                         sHoriz = (a / 566.7).ToString();
                     }
             }
