@@ -176,7 +176,7 @@ namespace Elvetia.NORVATEC.Gate
                     int x = Utility.GenericUtils.string2integer(t.x);
                     int y = Utility.GenericUtils.string2integer(t.y);
                     int interspazio_eventuale = Utility.GenericUtils.string2integer(t.interspazio_eventuale);
-                    string str = t.contenuto.esa2string();
+                    string testoDaStampare = t.contenuto.esa2string();
                     int larghezzaMax = Utility.GenericUtils.string2integer(t.larghezza);
                     x += (int)_margineLeft;
                     y += (int)_margineTop;
@@ -188,19 +188,19 @@ namespace Elvetia.NORVATEC.Gate
                     if (interspazio_eventuale > 0)
                     {
                         //caratteri distanziati
-                        for (int ch = 0; ch < str.Length; ch++)
+                        for (int ch = 0; ch < testoDaStampare.Length; ch++)
                         {
-                            StampaTesto(g, x, y, str.Substring(ch, 1), f);
+                            StampaTesto(g, x, y, testoDaStampare.Substring(ch, 1), f);
                             x += (int)interspazio_eventuale;
                         }
                     }
                     else if (larghezzaMax > 0)
                     {
-                        StampaTestoConLarghezzaMassima(g, x, y, str, f, larghezzaMax);
+                        StampaTestoConLarghezzaMassima(g, x, y, testoDaStampare, f, larghezzaMax);
                     }
                     else
                     {
-                        StampaTesto(g, x, y, str, f);
+                        StampaTesto(g, x, y, testoDaStampare, f);
                     }
                 }
             }
