@@ -28,10 +28,10 @@ namespace PCS
                 dbStorage = new MilleDbStorage(connectionParams);
             }
 
-            var list = dbStorage.GetGenericUserOpzioni(GetUser().IdMw.IdStr, PCScfDizionario.USER_OPZIONE_CHIAVE_PCS_SUBSCRIBE);
+            var opzioniUtente = dbStorage.GetGenericUserOpzioni(GetUser().IdMw.IdStr, PCScfDizionario.USER_OPZIONE_CHIAVE_PCS_SUBSCRIBE);
             // Subscription goes ahead only when the stored option is absent or not set to the
             // "true" value, so a successful subscription happens once per user.
-            if (list.Count == 0 || list.Find(u => u.chiave == PCScfDizionario.USER_OPZIONE_CHIAVE_PCS_SUBSCRIBE).valore != PCScfDizionario.USER_OPZIONE_VALORE_PCS_SUBSCRIBE_TRUE)
+            if (opzioniUtente.Count == 0 || opzioniUtente.Find(u => u.chiave == PCScfDizionario.USER_OPZIONE_CHIAVE_PCS_SUBSCRIBE).valore != PCScfDizionario.USER_OPZIONE_VALORE_PCS_SUBSCRIBE_TRUE)
             {
                 var jsonString = string.Empty;
                 // The cf argument is overwritten: the subscription always uses the logged-in
