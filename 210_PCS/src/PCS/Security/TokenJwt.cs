@@ -94,8 +94,8 @@ namespace PCS.Security
                 // The timeout is in milliseconds, so 5000 is five seconds before GetResponse
                 // throws a WebException.
                 request.Timeout = 5000;
-                string str = "Bearer " + token;
-                request.Headers.Add("Authorization", str);
+                string authorizationHeader = "Bearer " + token;
+                request.Headers.Add("Authorization", authorizationHeader);
                 request.Method = "GET";
                 HttpTraceLogger.LogOutgoingRequest("", request, "");
                 using (HttpWebResponse wrsp = (HttpWebResponse)request.GetResponse())
@@ -140,8 +140,8 @@ namespace PCS.Security
                 // Basic credentials are Base64 of "user:pass" in UTF-8. For example, "a" and "b"
                 // become "Basic YTpi". A colon inside the username makes the split on the server
                 // ambiguous.
-                string str = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
-                request.Headers.Add("Authorization", str);
+                string authorizationHeader = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(username + ":" + password), Base64FormattingOptions.None);
+                request.Headers.Add("Authorization", authorizationHeader);
                 request.Method = "GET";
                 HttpTraceLogger.LogOutgoingRequest("", request, "");
                 using (HttpWebResponse wrsp = (HttpWebResponse)request.GetResponse())
@@ -179,8 +179,8 @@ namespace PCS.Security
                     serverUrl = "https://tokens.example/pcstokenjwtserverinterface/api/tokenjwt";
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serverUrl + "/custom-with-profile");
                 request.Timeout = 5000;
-                string str = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(Username + ":" + Password), Base64FormattingOptions.None);
-                request.Headers.Add("Authorization", str);
+                string authorizationHeader = "Basic " + Convert.ToBase64String(new UTF8Encoding().GetBytes(Username + ":" + Password), Base64FormattingOptions.None);
+                request.Headers.Add("Authorization", authorizationHeader);
                 request.Method = "GET";
                 HttpTraceLogger.LogOutgoingRequest("", request, "");
                 using (HttpWebResponse wrsp = (HttpWebResponse)request.GetResponse())
