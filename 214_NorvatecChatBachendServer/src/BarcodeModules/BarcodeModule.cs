@@ -58,10 +58,10 @@ namespace BarcodeModules
 		{
 			string result = string.Empty;
 			string value = string.Empty;
-			var list = new XmlParser(xml).GetVisualNodeList();
-			if (list.Count == 2)
+			var visualNodes = new XmlParser(xml).GetVisualNodeList();
+			if (visualNodes.Count == 2)
 			{
-				value = list[1].NodeName.Trim();
+				value = visualNodes[1].NodeName.Trim();
 			}
 			if (!string.IsNullOrEmpty(value))
 			{
