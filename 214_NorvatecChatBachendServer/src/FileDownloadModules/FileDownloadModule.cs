@@ -84,14 +84,14 @@ namespace FileDownloadModules
 
 		private string GetFilePath(Uri uri)
 		{
-			string text = Uri.UnescapeDataString(uri.LocalPath);
-			text = Path.Combine(rootDirectory, text.Substring(uriPrefix.Length));
-			text = text.Replace('/', Path.DirectorySeparatorChar);
-			if (!IsInsideDirectory(text, rootDirectory))
+			string filePath = Uri.UnescapeDataString(uri.LocalPath);
+			filePath = Path.Combine(rootDirectory, filePath.Substring(uriPrefix.Length));
+			filePath = filePath.Replace('/', Path.DirectorySeparatorChar);
+			if (!IsInsideDirectory(filePath, rootDirectory))
 			{
 				throw new UnauthorizedAccessException(uri.LocalPath);
 			}
-			return text;
+			return filePath;
 		}
 
 		private static bool IsInsideDirectory(string path, string directory)
