@@ -118,12 +118,12 @@ namespace JsonFunctionModules
 
 		private string ExecuteFunction(RGRegoleFuncProt message)
 		{
-			string text = string.Empty;
+			string result = string.Empty;
 			log.Debug(StringDecoding.StringDecryptor.vJFIhuoeUE(-852663219 ^ -852662853) + message.FuncName + StringDecoding.StringDecryptor.vJFIhuoeUE(576077895 << 3 ^ 313655350));
 			string funcName = message.FuncName;
 			if (funcName == StringDecoding.StringDecryptor.vJFIhuoeUE(unchecked(-99987217 - 202503975) ^ -302490658))
 			{
-				text = BuildRegistryResponse(message);
+				result = BuildRegistryResponse(message);
 			}
 			else if (funcName == StringDecoding.StringDecryptor.vJFIhuoeUE(unchecked(-460642934 - 78884985) ^ -539527371))
 			{
@@ -133,7 +133,7 @@ namespace JsonFunctionModules
 			{
 				log.Info(StringDecoding.StringDecryptor.vJFIhuoeUE(1888955019 >> 5 ^ 59030330));
 			}
-			return text;
+			return result;
 		}
 
 		private JObject ParseFirstParameter(RGRegoleFuncProt message)
@@ -143,20 +143,20 @@ namespace JsonFunctionModules
 
 		public string ProcessJsonRequest(string json)
 		{
-			string text = string.Empty;
+			string responseJson = string.Empty;
 			try
 			{
 				RGRegoleFuncProt rGRegoleFuncProt = JsonConvert.DeserializeObject<RGRegoleFuncProt>(json);
 				log.Info(StringDecoding.StringDecryptor.vJFIhuoeUE(1309639424 ^ 1309639084) + rGRegoleFuncProt.FuncName);
 				rGRegoleFuncProt = InvokeFunction(rGRegoleFuncProt);
-				text = JsonConvert.SerializeObject(rGRegoleFuncProt);
-				log.Info(StringDecoding.StringDecryptor.vJFIhuoeUE(1689603658 ^ 1689603302) + rGRegoleFuncProt.FuncName + StringDecoding.StringDecryptor.vJFIhuoeUE(-1553665069 >> 3 ^ -194208600) + text + StringDecoding.StringDecryptor.vJFIhuoeUE(-1510378246 ^ -1510377478));
+				responseJson = JsonConvert.SerializeObject(rGRegoleFuncProt);
+				log.Info(StringDecoding.StringDecryptor.vJFIhuoeUE(1689603658 ^ 1689603302) + rGRegoleFuncProt.FuncName + StringDecoding.StringDecryptor.vJFIhuoeUE(-1553665069 >> 3 ^ -194208600) + responseJson + StringDecoding.StringDecryptor.vJFIhuoeUE(-1510378246 ^ -1510377478));
 			}
 			catch (Exception ex)
 			{
 				log.Error(this, ex);
 			}
-			return text;
+			return responseJson;
 		}
 	}
 }
