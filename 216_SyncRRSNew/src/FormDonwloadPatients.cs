@@ -362,7 +362,7 @@ namespace SyncRRS_New
                             // stream, header included, with its fields in the column order listed
                             // above; checked is not in that list, so new rows start unchecked.
                             // Disposing the writer ends the COPY.
-                            byte[] list = result.Data["list_patients"].ToByteArray(); writer.Write(list, 0, list.Length);
+                            byte[] copyData = result.Data["list_patients"].ToByteArray(); writer.Write(copyData, 0, copyData.Length);
                             //riprendiamo e ordiniamo i dati
                         }
                         // A patient who is already checked may come back in the new results. The
