@@ -66,17 +66,17 @@ namespace DAO
         /// <returns></returns>
         public static string DecodificaCatastaleDaComune(string nome, DBConnectionParams backEnd)
         {
-            List<ICity> list = ((IComuniAdapter<ICity>)new ComuniAdapter(backEnd)).GetComuniFromDescrizione(nome, true);
+            List<ICity> comuni = ((IComuniAdapter<ICity>)new ComuniAdapter(backEnd)).GetComuniFromDescrizione(nome, true);
 
             // No match gives null. With several matches, the first one returned by the adapter is
             // used.
-            if(list.Count == 0)
+            if(comuni.Count == 0)
             {
                 return null;
             }
             else
             {
-                return list[0].CodiceCatastale;
+                return comuni[0].CodiceCatastale;
             }
         }
 
