@@ -1506,13 +1506,13 @@ namespace HealthBook
         private static bool ControllaPendenze(MMGAuthentication _mmgAuth, bool isSegretaria = false)
         {
             MMGCheck mmgCheck = new MMGCheck();
-            List<PendingRequestSummaryDto> list = mmgCheck.CheckPendingRequests(_mmgAuth);
+            List<PendingRequestSummaryDto> pendenze = mmgCheck.CheckPendingRequests(_mmgAuth);
             if (isSegretaria)
             {
-              return list.FindAll(item => item.Appuntamenti > 0 || item.Prescrizioni > 0).Count> 0;
+              return pendenze.FindAll(item => item.Appuntamenti > 0 || item.Prescrizioni > 0).Count> 0;
             }
 
-            return list.Count > 0;
+            return pendenze.Count > 0;
         }
 
 
