@@ -43,9 +43,9 @@ namespace MilleACN
                 List<IdMwUser> IdUserList = new List<IdMwUser> ();
                 IdUserList.Add (Globals.User.IdMw);
 
-                List<QueueEntry> list = dao.Get (null, null, recordType, IdUserList);
+                List<QueueEntry> queueEntries = dao.Get (null, null, recordType, IdUserList);
                 XmlSerializer serializer = new XmlSerializer (typeof (IllnessCertificateData));
-                foreach (QueueEntry item in list) {
+                foreach (QueueEntry item in queueEntries) {
                     try {
                         using (StringReader s = new StringReader (item.Data)) {
                             using ( IllnessCertificateData data = (IllnessCertificateData)serializer.Deserialize (s)) {
@@ -63,10 +63,10 @@ namespace MilleACN
 
                 serializer = null;
                 recordType.Clear ();
-                list.Clear ();
+                queueEntries.Clear ();
                 IdUserList.Clear ();
                 recordType = null;
-                list = null;
+                queueEntries = null;
                 IdUserList = null;
                 GC.Collect ();
             }
