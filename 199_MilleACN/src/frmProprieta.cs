@@ -123,11 +123,11 @@ namespace MilleACN
             chkAbilitaErogabilita.Enabled = false;
             if(Globals.Millewin.User.Tipo == TipoUtente.MEDICO_SOSTITUTO)
             {
-                List<User> list = Globals.Millewin.GetListaAssocianti(((User)Globals.User).IdMw);
+                List<User> associanti = Globals.Millewin.GetListaAssocianti(((User)Globals.User).IdMw);
                 // Every associated holder is checked. Any one sending to MELSARIX by project hides the
                 // demat checkbox, and any one not doing so enables the erogability option; both
                 // can happen.
-                foreach(User u in list)
+                foreach(User u in associanti)
                 {
                     if (AcnUtils.SendToMelsarixByProject(u.CodiceFiscale, Globals.Millewin))
                     {
