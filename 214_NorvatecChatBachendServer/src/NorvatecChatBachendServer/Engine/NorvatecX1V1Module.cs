@@ -64,10 +64,10 @@ namespace NorvatecChatBachendServer.Engine
             String param = String.Empty;
 
             XmlParser xlmParser = new XmlParser(message_xml);
-            List<VisualNode> list = xlmParser.GetVisualNodeList();
-            if (2 == list.Count)
+            List<VisualNode> visualNodes = xlmParser.GetVisualNodeList();
+            if (2 == visualNodes.Count)
             {
-                param = list[1].NodeName.Trim();
+                param = visualNodes[1].NodeName.Trim();
             }
 
             if (String.IsNullOrEmpty(param) == false)
