@@ -129,8 +129,8 @@ namespace GestoreInvioXDE
                     DirectoryInfo directoryInfo1 = new DirectoryInfo(string.Format(StringLookup.Entries.GetString(unchecked(-(-957118360)) ^ 957117916), (object)this._reg.millexdefolder, (object)this._reg.m_sMillewinUser));
                     if (!directoryInfo1.Exists)
                         directoryInfo1.Create();
-                    string str = string.Format(StringLookup.Entries.GetString(-1497423086 ^ -1497423500), (object)directoryInfo1.FullName, (object)this._reg.str_id_progetto);
-                    DirectoryInfo directoryInfo2 = new DirectoryInfo(str);
+                    string projectFolder = string.Format(StringLookup.Entries.GetString(-1497423086 ^ -1497423500), (object)directoryInfo1.FullName, (object)this._reg.str_id_progetto);
+                    DirectoryInfo directoryInfo2 = new DirectoryInfo(projectFolder);
                     if (!directoryInfo2.Exists)
                         directoryInfo2.Create();
                     // Listed before the new upload folder is created, so the new file is never
@@ -141,16 +141,16 @@ namespace GestoreInvioXDE
                     int sentCount = 0;
                     if (!string.IsNullOrEmpty(this._reg.path))
                     {
-                        Directory.CreateDirectory(str);
+                        Directory.CreateDirectory(projectFolder);
                         // The prepared file is moved into its own subfolder named by its guid,
                         // together with a log file. If the send fails, that subfolder stays and is
                         // picked up as a leftover on a later run, because directories was listed
                         // before it was created.
                         SendInfo sendInfo = this.GetCurrentFile().PrepareFileForSending();
                         FileInfo fileInfo1 = new FileInfo(sendInfo.filename);
-                        string path8 = str + sendInfo.guid + StringLookup.Entries.GetString(~-78836078 ^ 78836719);
-                        Directory.CreateDirectory(path8);
-                        fileInfo1.MoveTo(path8 + fileInfo1.Name);
+                        string uploadFolder = projectFolder + sendInfo.guid + StringLookup.Entries.GetString(~-78836078 ^ 78836719);
+                        Directory.CreateDirectory(uploadFolder);
+                        fileInfo1.MoveTo(uploadFolder + fileInfo1.Name);
                         if (backgroundWorker.CancellationPending)
                         {
                             e.Cancel = true;
@@ -170,7 +170,7 @@ namespace GestoreInvioXDE
                             string fileLog = string.Format(format, sendInfo.guid, timeStr, this._reg.str_id_progetto, fileInfo1.FullName, tipofile, traceForPracticeId, sylenorUser, projectDescription, str3, str4);
                             // The log line is written with Encoding.Default, the machine's ANSI
                             // code page, so the file's bytes depend on the system locale.
-                            StreamWriter streamWriter = new StreamWriter((Stream)File.Open(path8 + StringLookup.Entries.GetString(1239564323 ^ 1239564951), FileMode.Create), Encoding.Default);
+                            StreamWriter streamWriter = new StreamWriter((Stream)File.Open(uploadFolder + StringLookup.Entries.GetString(1239564323 ^ 1239564951), FileMode.Create), Encoding.Default);
                             streamWriter.WriteLine(fileLog.ToString());
                             streamWriter.Close();
                             this.backgroundWorker1.ReportProgress(0, (object)(StringLookup.Entries.GetString(-1714596213 << 6 ^ 1934991372) + sendInfo.guid));
@@ -182,7 +182,7 @@ namespace GestoreInvioXDE
                             else
                             {
                                 int val2;
-                                bool sent = this.SendFile(path8, fileInfo1, ref replyMessage);
+                                bool sent = this.SendFile(uploadFolder, fileInfo1, ref replyMessage);
                                 // The new file counts as one more send, so the percentages below
                                 // divide by leftovers plus one. The increment runs before any
                                 // division, so length is at least 1 here and the division cannot
@@ -218,11 +218,11 @@ namespace GestoreInvioXDE
                         BackgroundWorker backgroundWorker2 = this.backgroundWorker1;
                         int ProgressPercentage = percentage;
                         string prefix = StringLookup.Entries.GetString(2011614661 ^ -1082737714 ^ -930056917);
-                        int num6 = directories.Length;
-                        string str5 = num6.ToString();
+                        int leftoverCount = directories.Length;
+                        string leftoverCountText = leftoverCount.ToString();
                         string str6 = StringLookup.Entries.GetString(-1907579339 ^ -1907579529);
-                        string str7 = prefix + str5 + str6;
-                        backgroundWorker2.ReportProgress(ProgressPercentage, str7);
+                        string progressMessage = prefix + leftoverCountText + str6;
+                        backgroundWorker2.ReportProgress(ProgressPercentage, progressMessage);
                     }
                     foreach (DirectoryInfo directoryInfo3 in directories)
                     {
@@ -294,14 +294,14 @@ namespace GestoreInvioXDE
                                 e.Cancel = true;
                                 return;
                             }
-                            string str = "";
-                            this.SendFile(directoryInfo.FullName, files[0], ref str);
+                            string replyMessage = "";
+                            this.SendFile(directoryInfo.FullName, files[0], ref replyMessage);
                             ++attemptCount;
                             // The percentage counts attempts, not successes, because attemptCount rises
                             // whether or not SendFile returned true. directoryCount is non-zero here because
                             // the loop body runs only when directories exist.
                             int percentage = attemptCount * 100 / directoryCount;
-                            this.backgroundWorker1.ReportProgress(percentage, str);
+                            this.backgroundWorker1.ReportProgress(percentage, replyMessage);
                         }
                     }
                 }
@@ -342,15 +342,15 @@ namespace GestoreInvioXDE
                 // The URL scheme is chosen by comparing the configured port against a fixed value.
                 // The host, a separator, the port and the script page are then concatenated in
                 // that order.
-                string str1 = this._reg.m_UPLOADPort.Equals(StringLookup.Entries.GetString(448748311 ^ 448749559)) ? StringLookup.Entries.GetString(315772505 ^ 315771557) : StringLookup.Entries.GetString(unchecked(-(-957118360)) ^ 957117298);
-                string strSite = str1 + uploadIpAddress + StringLookup.Entries.GetString(-1046840678 << 3 ^ 215208384) + UploadPort + UPLOADScriptPage;
+                string urlScheme = this._reg.m_UPLOADPort.Equals(StringLookup.Entries.GetString(448748311 ^ 448749559)) ? StringLookup.Entries.GetString(315772505 ^ 315771557) : StringLookup.Entries.GetString(unchecked(-(-957118360)) ^ 957117298);
+                string strSite = urlScheme + uploadIpAddress + StringLookup.Entries.GetString(-1046840678 << 3 ^ 215208384) + UploadPort + UPLOADScriptPage;
                 // Cleared before the upload so that an error text set by UploadFiles is not mixed
                 // with an older message.
                 repMsg = string.Empty;
-                bool flag = this.UploadFiles(strSite, bytes, ref repMsg);
+                bool uploaded = this.UploadFiles(strSite, bytes, ref repMsg);
                 // Only after a successful upload are the folder's files and the folder itself
                 // deleted. On failure everything stays for a retry.
-                if (flag)
+                if (uploaded)
                 {
                     DirectoryInfo directoryInfo = new DirectoryInfo(path);
                     foreach (FileInfo file in directoryInfo.GetFiles())
@@ -367,7 +367,7 @@ namespace GestoreInvioXDE
                 }
                 Thread.Sleep(500);
                 this._logger.Debug("SendFile END");
-                return flag;
+                return uploaded;
             }
             catch (Exception ex)
             {
@@ -438,15 +438,15 @@ namespace GestoreInvioXDE
                 {
                     if (string.IsNullOrEmpty(this._reg.mstrUsername_Millecloud))
                     {
-                        string str = StringLookup.Entries.GetString(1673725949 ^ 1673724049);
-                        int num = (int)MessageBox.Show(str, StringLookup.Entries.GetString(642116276 ^ 642116874), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                        throw new Exception(str);
+                        string errorMessage = StringLookup.Entries.GetString(1673725949 ^ 1673724049);
+                        int num = (int)MessageBox.Show(errorMessage, StringLookup.Entries.GetString(642116276 ^ 642116874), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        throw new Exception(errorMessage);
                     }
                     if (string.IsNullOrEmpty(this._reg.mstrPassword_Millecloud))
                     {
-                        string str = StringLookup.Entries.GetString(-486809727 ^ -486811569);
-                        int num = (int)MessageBox.Show(str, StringLookup.Entries.GetString(2064954835 ^ 2064953965), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                        throw new Exception(str);
+                        string errorMessage = StringLookup.Entries.GetString(-486809727 ^ -486811569);
+                        int num = (int)MessageBox.Show(errorMessage, StringLookup.Entries.GetString(2064954835 ^ 2064953965), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        throw new Exception(errorMessage);
                     }
                     request.PreAuthenticate = true;
                     this.SetBasicAuthHeader(request, this._reg.mstrUsername_Millecloud, this._reg.mstrPassword_Millecloud);
@@ -542,8 +542,8 @@ namespace GestoreInvioXDE
             if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(userPassword))
                 return;
             string s = userName + StringLookup.Entries.GetString(unchecked(758066904 + -936215044) ^ -178148924) + userPassword;
-            string str = Convert.ToBase64String(Encoding.Default.GetBytes(s));
-            req.Headers[StringLookup.Entries.GetString(-1427694876 ^ -1427697102)] = StringLookup.Entries.GetString(-1007531649 ^ -1007533685) + str;
+            string encodedCredentials = Convert.ToBase64String(Encoding.Default.GetBytes(s));
+            req.Headers[StringLookup.Entries.GetString(-1427694876 ^ -1427697102)] = StringLookup.Entries.GetString(-1007531649 ^ -1007533685) + encodedCredentials;
         }
 
         private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
