@@ -210,13 +210,13 @@ namespace GestoreInvioXDE
 				OttieniDatiUtenteMillewinInviante();
 				string name = "SOFTWARE\\AusiliariDiRete";
 				m_RegProject = registryKey.OpenSubKey(name);
-				string text = (string)m_RegProject.GetValue("nDebugLevel");
-				if (string.IsNullOrEmpty(text))
+				string debugLevelText = (string)m_RegProject.GetValue("nDebugLevel");
+				if (string.IsNullOrEmpty(debugLevelText))
 				{
-					text = "500";
+					debugLevelText = "500";
 				}
 				DebugLevel debugLevel = DebugLevel.off;
-				int levelValue = int.Parse(text);
+				int levelValue = int.Parse(debugLevelText);
 				// Thresholds map any parsed value to a level: 500 and above gives all, 400 to 499
 				// debug, 0 to 399 info, negatives off. For example 450 becomes debug and 99
 				// becomes info. A missing or empty value was defaulted to 500, so it yields all; a
@@ -243,13 +243,13 @@ namespace GestoreInvioXDE
 			try
 			{
 				oLoggerEsterno.Debug("leggiConfigurazioneProgetto - START");
-				string str = "PROG_" + id_progetto;
+				string projectKeyName = "PROG_" + id_progetto;
 				RegistryKey registryKey = Registry.LocalMachine;
 				StringBuilder stringBuilder = new StringBuilder();
 				// The path is built with no separator between the base key and "PROG_" plus the
 				// id, so the project key is a sibling of AusiliariDiRete rather than a child. Its
 				// lookup must match readUserRegistryValue and writeRegistryValue.
-				stringBuilder.Append("SOFTWARE\\AusiliariDiRete" + str);
+				stringBuilder.Append("SOFTWARE\\AusiliariDiRete" + projectKeyName);
 				// OpenSubKey returns null when the key is absent; every SafeReadKey call below
 				// then fails and the catch logs and rethrows.
 				m_RegProject = registryKey.OpenSubKey(stringBuilder.ToString());
@@ -351,12 +351,12 @@ namespace GestoreInvioXDE
 		/// </summary>
 		private string SafeReadKey(string sChiave, string sDefault)
 		{
-			string text = (string)m_RegProject.GetValue(sChiave);
-			if (string.IsNullOrEmpty(text))
+			string valore = (string)m_RegProject.GetValue(sChiave);
+			if (string.IsNullOrEmpty(valore))
 			{
-				text = sDefault;
+				valore = sDefault;
 			}
-			return text;
+			return valore;
 		}
 
 		/// <summary>
@@ -365,37 +365,37 @@ namespace GestoreInvioXDE
 		/// </summary>
 		internal string readUserRegistryValue(string id_progetto)
 		{
-			string str = "PROG_" + id_progetto;
-			string str2 = "NHKB1\\" + m_sMillewinUser;
+			string projectKeyName = "PROG_" + id_progetto;
+			string userKeyName = "NHKB1\\" + m_sMillewinUser;
 			RegistryKey localMachine = Registry.LocalMachine;
 			// This call replaces m_RegProject, so the next SafeReadKey or projectkey access sees
 			// this per-user key, or null if it is absent.
-			m_RegProject = localMachine.OpenSubKey("SOFTWARE\\AusiliariDiRete" + str + str2, writable: false);
+			m_RegProject = localMachine.OpenSubKey("SOFTWARE\\AusiliariDiRete" + projectKeyName + userKeyName, writable: false);
 			if (m_RegProject == null)
 			{
 				return "";
 			}
-			string text = (string)m_RegProject.GetValue("RepUseConnection");
-			if (string.IsNullOrEmpty(text))
+			string repUseConnection = (string)m_RegProject.GetValue("RepUseConnection");
+			if (string.IsNullOrEmpty(repUseConnection))
 			{
-				text = "";
+				repUseConnection = "";
 			}
-			return text;
+			return repUseConnection;
 		}
 
 		internal void writeRegistryValue(string id_progetto, string valore)
 		{
 			try
 			{
-				string str = "PROG_" + id_progetto;
-				string str2 = "NHKB1\\" + m_sMillewinUser;
+				string projectKeyName = "PROG_" + id_progetto;
+				string userKeyName = "NHKB1\\" + m_sMillewinUser;
 				RegistryKey localMachine = Registry.LocalMachine;
-				m_RegProject = localMachine.OpenSubKey("SOFTWARE\\AusiliariDiRete" + str + str2, writable: true);
+				m_RegProject = localMachine.OpenSubKey("SOFTWARE\\AusiliariDiRete" + projectKeyName + userKeyName, writable: true);
 				if (m_RegProject == null)
 				{
 					// CreateSubKey under LocalMachine needs write rights; any failure is only
 					// logged at Debug level and the flag stays unchanged.
-					m_RegProject = localMachine.CreateSubKey("SOFTWARE\\AusiliariDiRete" + str + str2);
+					m_RegProject = localMachine.CreateSubKey("SOFTWARE\\AusiliariDiRete" + projectKeyName + userKeyName);
 				}
 				m_RegProject.SetValue("RepUseConnection", valore);
 			}
