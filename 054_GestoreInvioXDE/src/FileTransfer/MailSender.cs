@@ -297,21 +297,21 @@ namespace FileTransfer
 
                     result.guid = guid;
 
-                    string text = string.Format("{0}\\{1}{2}", this.registro.workfolder, guid, FileInfo.Extension);
+                    string cipheredFilePath = string.Format("{0}\\{1}{2}", this.registro.workfolder, guid, FileInfo.Extension);
                  
                     logger.Debug("Percorso Working Folder: " + this.registro.workfolder);
                     logger.Debug("Guid Generato: " + guid);
                     logger.Debug("FileInfo.Extension : " + FileInfo.Extension);
 
-                    FileStream fileStream = new FileStream(text, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+                    FileStream fileStream = new FileStream(cipheredFilePath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                     byte[] fileBytes = memoryStream.ToArray();
                     fileStream.Write(fileBytes, 0, fileBytes.Length);
                     fileStream.Close();
                     
-                    Utility.Zip.ZipFileB(text);
+                    Utility.Zip.ZipFileB(cipheredFilePath);
                                 
-                    new FileInfo(text).Delete();
-                    string sourceFileName = text + ".zip";
+                    new FileInfo(cipheredFilePath).Delete();
+                    string sourceFileName = cipheredFilePath + ".zip";
 
                     zipfile = string.Format("{0}\\{1}.zip", this.registro.workfolder, guid);
                     FileInfo fileInfo = new FileInfo(sourceFileName.ToString());
@@ -509,12 +509,12 @@ namespace FileTransfer
         {
             logger.Debug("Getione Libretto Completo");
             this.registro = regg;
-            List<DirectoryInfo> list = new List<DirectoryInfo>();
-            string text = string.Format("{0}\\{1}", this.registro.millexdefolder, this.registro.m_sMillewinUser);
+            List<DirectoryInfo> pendingBuffers = new List<DirectoryInfo>();
+            string userFolder = string.Format("{0}\\{1}", this.registro.millexdefolder, this.registro.m_sMillewinUser);
 
-            logger.Debug("Percorso: " + text);
+            logger.Debug("Percorso: " + userFolder);
 
-            DirectoryInfo directoryInfo = new DirectoryInfo(text);
+            DirectoryInfo directoryInfo = new DirectoryInfo(userFolder);
 
             if (directoryInfo.Exists)
             {
@@ -526,30 +526,30 @@ namespace FileTransfer
                     if (directoryInfo2.Name.StartsWith("EXP", StringComparison.Ordinal) && directoryInfo2.GetDirectories().Length != 0)
                     {
                         pendingCount += directoryInfo2.GetDirectories().Length;
-                        list.Add(directoryInfo2);
+                        pendingBuffers.Add(directoryInfo2);
                     }
                 }
                 if (pendingCount > 0)
                 {
-                    string str = "";
+                    string messagePrefix = "";
                     string messageSuffix = "";
                     if (pendingCount == 1)
                     {
-                        str = "E' PRESENTE ";
+                        messagePrefix = "E' PRESENTE ";
                         messageSuffix = " da inviare";
                     }
                     else
                     {
-                        str = "SONO PRESENTI " + pendingCount.ToString();
+                        messagePrefix = "SONO PRESENTI " + pendingCount.ToString();
                         messageSuffix = " da inviare";
                     }
-                    if (MessageBox.Show(str + " cliccare su si per procedere alla spedizione" + messageSuffix, "INVIO", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBox.Show(messagePrefix + " cliccare su si per procedere alla spedizione" + messageSuffix, "INVIO", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         FormInvioBatch libretto = new FormInvioBatch(this.registro, logger);
 
                         libretto.SetCurrentFile(this);
                         libretto.frominviobuffersonly = true;
-                        libretto.buffers = list;
+                        libretto.buffers = pendingBuffers;
                         libretto.ShowDialog();
                     }
                 }
@@ -566,7 +566,7 @@ namespace FileTransfer
             {
                 logger.Debug("In Function PackageSendInfo");
 
-                string text = "";
+                string zipPath = "";
 
                 DirectoryInfo directoryInfo = new DirectoryInfo(this.registro.workfolder);
                 if (!directoryInfo.Exists)
@@ -607,8 +607,8 @@ namespace FileTransfer
                             fileStream.Close();
                         }
                     }
-                    text = path + ".zip";
-                    Utility.Zip.ZipFolder(path, "", text, "");
+                    zipPath = path + ".zip";
+                    Utility.Zip.ZipFolder(path, "", zipPath, "");
 
                     logger.Debug("cartella da spedire: " + path);
 
@@ -626,13 +626,13 @@ namespace FileTransfer
                         Directory.Delete(path, true);
 
                     }
-                    if (text.Substring(0, 6).Equals("ERRORE"))
+                    if (zipPath.Substring(0, 6).Equals("ERRORE"))
                     {
-                        throw new Exception(text);
+                        throw new Exception(zipPath);
                     }
                 }
 
-                result.filename = text;
+                result.filename = zipPath;
 
                 logger.Debug("Out Function PackageSendInfo");
                 return result;
