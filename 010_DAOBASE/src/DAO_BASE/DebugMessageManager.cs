@@ -157,17 +157,17 @@ namespace DAO_BASE
         {
             string forced_fileName = String.Empty;
             string responseJSoninfo = null;
-            string str1 = getResponseType ? "response" : "request";
-            string str2 = getResponseType ? "risposta" : "invio";
+            string exchangeType = getResponseType ? "response" : "request";
+            string exchangeTypeLabel = getResponseType ? "risposta" : "invio";
 
             try
             {
                 // Reads the "mw_gate" key "<projectId>_forced_response" (or "_request"). Only a
                 // case-insensitive "yes" opens the dialog.
-                string razza_response = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", projectId + "_forced_" + str1);
+                string razza_response = (string)ManagerProxy.getInstance().PropertiesManager.getResourceForNation("mw_gate", projectId + "_forced_" + exchangeType);
                 if (!string.IsNullOrEmpty(razza_response) && razza_response.ToLower().Equals("yes"))
                 {
-                    forced_fileName = DialogOpen("Seleziona xml_" + str1 + " per simulare " + str2 + " del servizio " + servizio,
+                    forced_fileName = DialogOpen("Seleziona xml_" + exchangeType + " per simulare " + exchangeTypeLabel + " del servizio " + servizio,
                                                 "JSON files (*.json)|*.json|XML files (*.xml)|*.xml|All files (*.*)|*.*",
                                                 filterIndex);
                     // If the dialog is cancelled, the result is null, meaning the caller should
@@ -180,7 +180,7 @@ namespace DAO_BASE
             }
             catch (Exception ex)
             {
-                MsgDbg("eccezione nella forced " + str1 + ": " + ex.Message, LogLevel.ERROR);
+                MsgDbg("eccezione nella forced " + exchangeType + ": " + ex.Message, LogLevel.ERROR);
             }
             // Returns the file content, not its path. The result is null when the option is off,
             // the dialog is cancelled or reading fails.
