@@ -134,8 +134,8 @@ namespace DAO_BASE
                 using (var response = (HttpWebResponse)request.GetResponse())
                 using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
                 {
-                    string text = reader.ReadToEnd();
-                    return string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
+                    string responseText = reader.ReadToEnd();
+                    return string.IsNullOrWhiteSpace(responseText) ? new JObject() : JObject.Parse(responseText);
                 }
             }
             catch (WebException ex) when (ex.Response is HttpWebResponse refused)
@@ -144,9 +144,9 @@ namespace DAO_BASE
                 {
                     return null;
                 }
-                string text = new StreamReader(refused.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                string error = text;
-                try { error = (string)JObject.Parse(text)["error"] ?? text; } catch (JsonException) { }
+                string responseText = new StreamReader(refused.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                string error = responseText;
+                try { error = (string)JObject.Parse(responseText)["error"] ?? responseText; } catch (JsonException) { }
                 throw new Exception(error, ex);
             }
         }
