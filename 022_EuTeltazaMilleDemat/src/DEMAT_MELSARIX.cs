@@ -181,7 +181,7 @@ namespace Eu.Teltaza.MilleDemat
                 var res = service.invioPrescritto(req);
 
                 string note = string.Empty, nomeMedico = string.Empty, cognomeMedico = string.Empty;
-                var dictionary = new Dictionary<string, string>();
+                var otherValues = new Dictionary<string, string>();
                 if (res.ElencoComunicazioni != null)
                 {
                     foreach (var comunicazione in res.ElencoComunicazioni)
@@ -200,10 +200,10 @@ namespace Eu.Teltaza.MilleDemat
                         codProd += nota.codProdPrest + MessageSeparator;
                         tipoAmb += nota.tipoAmbulatorio + MessageSeparator;
                     }
-                    dictionary.Add("ProgrPrescrList", progr);
-                    dictionary.Add("CodProdPrestList", codProd);
-                    dictionary.Add("TipoAmbulatorioList", tipoAmb);
-                    dictionary.Add("RegionalInformation", note);
+                    otherValues.Add("ProgrPrescrList", progr);
+                    otherValues.Add("CodProdPrestList", codProd);
+                    otherValues.Add("TipoAmbulatorioList", tipoAmb);
+                    otherValues.Add("RegionalInformation", note);
                 }
 
                 DateTime dt;
@@ -211,7 +211,7 @@ namespace Eu.Teltaza.MilleDemat
                 {
                     case "0000":
                         DateTime.TryParseExact(res.dataInserimento, "yyyy-MM-dd HH:mm:ss", null, DateTimeStyles.None, out dt);
-                        xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(res.codAutenticazione, res.nre, dt, string.Empty, cognomeMedico, nomeMedico, dictionary);
+                        xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(res.codAutenticazione, res.nre, dt, string.Empty, cognomeMedico, nomeMedico, otherValues);
                         responseMetadata.ReturnedNre = res.nre;
                         return ServerResponseStatusType.OK;
                     case "0001":
@@ -221,7 +221,7 @@ namespace Eu.Teltaza.MilleDemat
                                 notifyMessage += (notifyMessage.Length == 0 ? string.Empty : "\r\n") + errore.codEsito + " - " + errore.esito;
                         internalMessage = notifyMessage;
                         DateTime.TryParseExact(res.dataInserimento, "yyyy-MM-dd HH:mm:ss", null, DateTimeStyles.None, out dt);
-                        xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(res.codAutenticazione, res.nre, dt, string.Empty, cognomeMedico, nomeMedico, dictionary);
+                        xmlInternalResponse = MilleUtils.GetXmlInternalResponseEx(res.codAutenticazione, res.nre, dt, string.Empty, cognomeMedico, nomeMedico, otherValues);
                         responseMetadata.ReturnedNre = res.nre;
                         return ServerResponseStatusType.OK;
                     case "9999":
