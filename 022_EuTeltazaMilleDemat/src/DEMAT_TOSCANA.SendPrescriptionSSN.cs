@@ -183,20 +183,20 @@ public partial class DEMAT_TOSCANA : DEMAT_BASE
                     LogRequest(TraceExtension.TraceExtension.XmlRequest.InnerXml);
                     WriteLogBilanciamento(codiceFiscale, comuneAssistiti.CodiceISTAT, "0", TraceExtension.TraceExtension.XmlRequest.InnerXml, success: true);
                 }
-                string text = string.Empty;
+                string logText = string.Empty;
                 try
                 {
                     // dictionary is never assigned, so the loop throws and the empty catch
-                    // swallows it. text stays empty and an empty entry is logged.
+                    // swallows it. logText stays empty and an empty entry is logged.
                     foreach (KeyValuePair<string, string> item in dictionary)
                     {
-                        text = text + item.Key + ":" + item.Value + "\r\n";
+                        logText = logText + item.Key + ":" + item.Value + "\r\n";
                     }
                 }
                 catch (Exception)
                 {
                 }
-                WriteLogBilanciamento(utenteCorrente.CodiceFiscale, comuneAssistiti.CodiceISTAT, "0", text, success: false);
+                WriteLogBilanciamento(utenteCorrente.CodiceFiscale, comuneAssistiti.CodiceISTAT, "0", logText, success: false);
                 if (TraceExtension.TraceExtension.XmlResponse != null)
                 {
                     LogResponse(TraceExtension.TraceExtension.XmlResponse.InnerXml);
