@@ -98,25 +98,25 @@ namespace PelvaFen
 			{
 				 string printerBins;
 				printerBins = _PdfLibrary.GetPrinterBins(printer_name);
-				char[] array = new char[2];
-				array[0] = '\r';
-				array[1] = '\n';
+				char[] lineBreaks = new char[2];
+				lineBreaks[0] = '\r';
+				lineBreaks[1] = '\n';
 				// Bin data comes one entry per line as "number,name". Lines without exactly two
 				// fields, or with a blank name, are skipped; a non-numeric number makes
 				// Convert.ToInt32 throw.
-				string[] array2 = printerBins.Split(array, StringSplitOptions.RemoveEmptyEntries);
-				string[] array3 = array2;
+				string[] binLines = printerBins.Split(lineBreaks, StringSplitOptions.RemoveEmptyEntries);
+				string[] array3 = binLines;
 				for (int i = 0; i < array3.Length; i++)
 				{
-					 string text;
-					text = array3[i];
+					 string binLine;
+					binLine = array3[i];
 					char[] separator = new char[] { ',' };
-					 string[] array4;
-					array4 = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-					if (array4.Length == 2 && array4[1].Replace("<unreadable>", "").Trim() != string.Empty)
+					 string[] binFields;
+					binFields = binLine.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+					if (binFields.Length == 2 && binFields[1].Replace("<unreadable>", "").Trim() != string.Empty)
 					{
 						 PrinterBin item;
-						item = new PrinterBin(System.Convert.ToInt32(array4[0]), array4[1].Replace("<unreadable>", "").Trim());
+						item = new PrinterBin(System.Convert.ToInt32(binFields[0]), binFields[1].Replace("<unreadable>", "").Trim());
 						list.Add(item);
 					}
 				}
@@ -135,9 +135,9 @@ namespace PelvaFen
 			{
 				try
 				{
-					 int num;
-					num = _PdfLibrary.LoadFromFile(fileName, password);
-					if (num == 1)
+					 int loadResult;
+					loadResult = _PdfLibrary.LoadFromFile(fileName, password);
+					if (loadResult == 1)
 					{
 						 int startPage;
 						startPage = 1;
@@ -145,7 +145,7 @@ namespace PelvaFen
 						// The page count is read while the file is selected and later becomes the
 						// end page, so every page is printed.
 						pageCount = _PdfLibrary.PageCount();
-						_PdfLibrary.RemoveDocument(num);
+						_PdfLibrary.RemoveDocument(loadResult);
 						_PdfLibrary.SetOrigin(1);
 						 byte[] source;
 						source = _PdfLibrary.SaveToString();
@@ -208,11 +208,11 @@ namespace PelvaFen
 			{
 				try
 				{
-					 int num;
-					num = _PdfLibrary.LoadFromString(source, password);
+					 int loadResult;
+					loadResult = _PdfLibrary.LoadFromString(source, password);
 					checked
 					{
-						if (num == 0)
+						if (loadResult == 0)
 						{
 							throw new PdfPrintEngineException(PdfPrintEngineErrorCode.ERR_LOADING_STREAM, "<unreadable>");
 						}
@@ -247,7 +247,7 @@ namespace PelvaFen
 						_PdfLibrary.PrintDocument(printerHandle, StartPage, EndPage, printOptions);
 						// The document is removed only after a successful print; if an exception
 						// occurs it stays loaded.
-						_PdfLibrary.RemoveDocument(num);
+						_PdfLibrary.RemoveDocument(loadResult);
 					}
 				}
 				catch (Exception source2)
