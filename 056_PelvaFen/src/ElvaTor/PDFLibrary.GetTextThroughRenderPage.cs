@@ -182,11 +182,11 @@ namespace ElvaTor
             int length = functionTable.AnsiStringResultLength.Invoke(handle);
             // When the length is zero, this yields an empty array, and Marshal.Copy with a count
             // of zero copies nothing.
-            byte[] array = new byte[length];
+            byte[] result = new byte[length];
             // The bytes are copied into managed memory because the engine's pointer stays valid
             // only until the engine produces another result. The caller keeps the copy after that.
-            System.Runtime.InteropServices.Marshal.Copy(pointer, array, 0, length);
-            return array;
+            System.Runtime.InteropServices.Marshal.Copy(pointer, result, 0, length);
+            return result;
         }
         public int GlobalJavaScriptCount()
         {
