@@ -83,7 +83,7 @@ namespace MilleFSE
                 var nowUtc = DateTimeOffset.Now.ToUnixTimeSeconds();
                 // 28800 s = 8 h; for example, iat 1000 gives exp 29800.
                 var expiryUtc = nowUtc + 28800L;  //8h
-                var list = new Dictionary<string, object>
+                var claims = new Dictionary<string, object>
                 {
                     {"iss", ((type.Equals(TokenEnum.Auth)) ? "auth:" : "integrity:")+signCertificate.GetNameInfo(X509NameType.SimpleName, false)},
                     {"nbf", nowUtc},
@@ -94,13 +94,13 @@ namespace MilleFSE
                     {"aud", audience}
                 };
 
-                list.ToList().ForEach(c => payload.Add(c.Key, c.Value));
+                claims.ToList().ForEach(c => payload.Add(c.Key, c.Value));
 
                 // Integrity-token claims are added on top of the standard ones; a key already
                 // present in the payload would clash.
                 if (type.Equals(TokenEnum.Signature))
                 {
-                    var listSig = new Dictionary<string, object>
+                    var signatureClaims = new Dictionary<string, object>
                 {
                     {"subject_organization_id", senderRegion},
                     {"subject_organization", MilleFSE.REGION_NAMES[senderRegion] },
@@ -116,11 +116,11 @@ namespace MilleFSE
                     {"subject_application_vendor", senderApp.Item2},
                     {"subject_application_version",senderApp.Item3 }
                 };
-                    listSig.ToList().ForEach(c => payload.Add(c.Key, c.Value));
+                    signatureClaims.ToList().ForEach(c => payload.Add(c.Key, c.Value));
                     // Serialised copies of both claim sets; they are not used in building the
                     // token.
-                    String info1 = JsonConvert.SerializeObject(list);
-                    String info2 = JsonConvert.SerializeObject(listSig);
+                    String info1 = JsonConvert.SerializeObject(claims);
+                    String info2 = JsonConvert.SerializeObject(signatureClaims);
                 }
                 var secToken = new JwtSecurityToken(header, payload);
                 result = new JwtSecurityTokenHandler().WriteToken(secToken);
