@@ -149,19 +149,19 @@ namespace CertificateSigning
 		internal static InfoUserAuthentication LoadUserAuthentication(string userName)
 		{
 			InfoUserAuthentication result = null;
-			string text = GetFullPath("cer" + Path.DirectorySeparatorChar + "autenticazione_info", userName);
-			if (File.Exists(text))
+			string authFilePath = GetFullPath("cer" + Path.DirectorySeparatorChar + "autenticazione_info", userName);
+			if (File.Exists(authFilePath))
 			{
 				// Returns null when no cached file exists for the user. The file holds encrypted
 				// serialized data.
-				result = Crypto.DecryptText(File.ReadAllText(text), false).Deserialize<InfoUserAuthentication>();
+				result = Crypto.DecryptText(File.ReadAllText(authFilePath), false).Deserialize<InfoUserAuthentication>();
 			}
 			return result;
 		}
 
 		internal static void SaveUserAuthentication(string userName, string password, X509Certificate2 certificate, int validityMinutes)
 		{
-			string s = Crypto.EncryptText(new InfoUserAuthentication
+			string encryptedInfo = Crypto.EncryptText(new InfoUserAuthentication
 			{
 				UserName = userName,
 				Password = password,
@@ -171,9 +171,9 @@ namespace CertificateSigning
 				CertNotAfter = certificate.NotAfter,
 				ExpireDate = DateTime.Now.AddMinutes(validityMinutes)
 			}.Serialize<InfoUserAuthentication>());
-			string text = GetFullPath("cer" + Path.DirectorySeparatorChar + "autenticazione_info", userName);
-			new FileInfo(text).Directory.Create();
-			File.WriteAllText(text, s);
+			string authFilePath = GetFullPath("cer" + Path.DirectorySeparatorChar + "autenticazione_info", userName);
+			new FileInfo(authFilePath).Directory.Create();
+			File.WriteAllText(authFilePath, encryptedInfo);
 		}
 
 		internal static string RequestPassword(this DRASARIO.QUAVETIA_mmg_services.MMGService service, string userName)
