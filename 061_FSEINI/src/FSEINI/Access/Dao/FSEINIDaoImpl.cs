@@ -407,13 +407,13 @@ namespace FSEINI.Access.Dao
 
             // Only LanvedorCore exposes these endpoint properties. The cast throws
             // InvalidCastException for any other core when a forced endpoint is configured.
-            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_DocumentRetrieval", out object obj) && !string.IsNullOrWhiteSpace(obj as string))
+            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_DocumentRetrieval", out object forcedEndpoint) && !string.IsNullOrWhiteSpace(forcedEndpoint as string))
             {
-                ((LanvedorCore)core).DocumentRetrievalEndpoint = (string)obj;
+                ((LanvedorCore)core).DocumentRetrievalEndpoint = (string)forcedEndpoint;
             }
-            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_DocumentsSearch", out obj) && !string.IsNullOrWhiteSpace(obj as string))
+            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_DocumentsSearch", out forcedEndpoint) && !string.IsNullOrWhiteSpace(forcedEndpoint as string))
             {
-                ((LanvedorCore)core).DocumentsSearchEndpoint = (string)obj;
+                ((LanvedorCore)core).DocumentsSearchEndpoint = (string)forcedEndpoint;
             }
 
             logger.Debug("Additional info for core (patientIdentifier=" + patientIdentifier + ", documentId=" + documentId + ", repositoryId=" + repositoryId + ", organizationId=" + organizationId + ")");
@@ -472,9 +472,9 @@ namespace FSEINI.Access.Dao
             }
             IFSEINICore core = BuildCore(countyId);
             logger.Info("FSEINICore instance retrieved");
-            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_GetFseStatus", out object obj) && !string.IsNullOrWhiteSpace(obj as string))
+            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_GetFseStatus", out object forcedEndpoint) && !string.IsNullOrWhiteSpace(forcedEndpoint as string))
             {
-                ((LanvedorCore)core).GetFseStatusEndpoint = (string)obj;
+                ((LanvedorCore)core).GetFseStatusEndpoint = (string)forcedEndpoint;
             }
 
             logger.Debug("Additional info for core (patientIdentifier=" + patientIdentifier + ")");
@@ -555,9 +555,9 @@ namespace FSEINI.Access.Dao
             }
             IFSEINICore core = BuildCore(countyId);
             logger.Info("FSEINICore instance retrieved");
-            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_DocumentsSearch", out object obj) && !string.IsNullOrWhiteSpace(obj as string))
+            if (this.RegionalParams_And_ExtraInfo.TryGetValue("forcedEndpoint_DocumentsSearch", out object forcedEndpoint) && !string.IsNullOrWhiteSpace(forcedEndpoint as string))
             {
-                ((LanvedorCore)core).DocumentsSearchEndpoint = (string)obj;
+                ((LanvedorCore)core).DocumentsSearchEndpoint = (string)forcedEndpoint;
             }
 
             logger.Debug("Additional info for core (patientIdentifier=" + patientIdentifier + ", start=" + start + ", finish=" + finish + ", documentTypeFilter=" + documentTypeFilter + ")");
