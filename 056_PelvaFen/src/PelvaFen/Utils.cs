@@ -79,7 +79,7 @@ namespace PelvaFen
             {
                 // Standard luminance weights copied into R, G and B give a grey image, which
                 // SetThreshold then splits into pure black and white.
-                float[][] array = new float[][]
+                float[][] greyscaleMatrix = new float[][]
                 {
                     new float[]{0.299f, 0.299f, 0.299f, 0f, 0f},
                     new float[]{0.587f, 0.587f, 0.587f, 0f, 0f},
@@ -90,7 +90,7 @@ namespace PelvaFen
                 try
                 {
                     ImageAttributes imageAttributes = new ImageAttributes();
-                    imageAttributes.SetColorMatrix(new ColorMatrix(array));
+                    imageAttributes.SetColorMatrix(new ColorMatrix(greyscaleMatrix));
                     imageAttributes.SetThreshold(threshold);
                     Rectangle destRect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
                     // Draws the clone onto itself. Any GDI+ failure is swallowed and the greyscale
