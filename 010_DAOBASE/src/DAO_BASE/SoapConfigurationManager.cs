@@ -625,10 +625,10 @@ namespace DAO_BASE
         public static string ReadSyncServer(string projectId, string codiceRegione)
         {
             string url = null;
-            String str = (String)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(@"mw_gate\" + projectId, "ntp_url", codiceRegione);
-            if (!string.IsNullOrEmpty(str))
+            String ntpUrl = (String)ManagerProxy.getInstance().PropertiesManager.getResourceForRegion(@"mw_gate\" + projectId, "ntp_url", codiceRegione);
+            if (!string.IsNullOrEmpty(ntpUrl))
             {
-                url = str;
+                url = ntpUrl;
             }
             return url;
         }
