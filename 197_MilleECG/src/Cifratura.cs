@@ -72,7 +72,7 @@ namespace MilleECG
             {
                 bigInt = (bigInt * 36) + "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ".IndexOf(c);
             }
-            return Enumerable.Reverse(bigInt.ToByteArray()).Skip(1).ToArray();
+            return bigInt.ToByteArray().Concat(new byte[16]).Take(16).ToArray();
         }
     }
 }
