@@ -234,6 +234,37 @@ namespace SyncRRS.Tests
         }
 
         [Fact]
+        public void emit_patients_selects_prescriptions_by_the_serving_ends_status_setting()
+        {
+            // A request for a patient's data with prescriptions, changed since a time, from a
+            // client whose own status setting is empty: the serving end's setting chooses the
+            // prescriptions.
+            Sql(Local, "DELETE FROM app_queue WHERE id = 'RRSQ011'; INSERT INTO app_queue(id, patient_id, status, date_upd, time_last) VALUES ('RRSQ011', encode('RRSP011', 'hex'), 0, now(), now())");
+            string setting = Settings.global.NEWRRS_APPQUEUE_STATUS;
+            Settings.global.NEWRRS_APPQUEUE_STATUS = "status <> 9";
+            try
+            {
+                foreach (string since in new[] { "2000-01-01 00:00:00" })
+                    using (var connection = new NpgsqlConnection(Local))
+                    {
+                        connection.Open();
+                        MillewinDB.GetIstance(connection, null, NullLogger.Instance);
+                        var box = new Box();
+                        box.Codes["RRSP011"] = since;
+                        box.Parameters["SyncPrescriptionsEnabled"] = "yes";
+                        box.Parameters["NEWRRS_APPQUEUE_STATUS"] = "";
+                        byte[] rows = new MilleRRS(connection, false, NullLogger.Instance).emit_patients(box).Result.Data["app_queue"].ToByteArray();
+                        Assert.Contains("RRSQ011", System.Text.Encoding.UTF8.GetString(rows));
+                    }
+            }
+            finally
+            {
+                Settings.global.NEWRRS_APPQUEUE_STATUS = setting;
+                Sql(Local, "DELETE FROM app_queue WHERE id = 'RRSQ011'");
+            }
+        }
+
+        [Fact]
         public void Synchro_Doctor_stops_when_another_workstation_holds_the_doctors_sync_token()
         {
             Clean();
