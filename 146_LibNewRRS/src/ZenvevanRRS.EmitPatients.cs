@@ -278,7 +278,7 @@ public partial class MilleRRS
                             // il campo patient_id è il codice criptato
                             string columns_filtered = columns;
                             columns_filtered = columns_filtered.Replace("time_last", " now()::timestamptz AT TIME ZONE 'Europe/Rome'");
-                            string app_queue_status = b.Parameters.ContainsKey("NEWRRS_APPQUEUE_STATUS") == true ? b.Parameters["NEWRRS_APPQUEUE_STATUS"] : Settings.global.NEWRRS_APPQUEUE_STATUS;
+                            string app_queue_status = Settings.global.NEWRRS_APPQUEUE_STATUS;
                             select = $@"WITH codice_filtri (codice_filtrato) AS (VALUES {string.Join(",", b.Codes.Select(code => $"('{code.Key.StringToHex()}')"))}) 
                                                                 SELECT {columns_filtered}
                                                                 FROM 

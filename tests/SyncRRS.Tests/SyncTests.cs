@@ -236,15 +236,15 @@ namespace SyncRRS.Tests
         [Fact]
         public void emit_patients_selects_prescriptions_by_the_serving_ends_status_setting()
         {
-            // A request for a patient's data with prescriptions, changed since a time, from a
-            // client whose own status setting is empty: the serving end's setting chooses the
-            // prescriptions.
+            // A request for a patient's data with prescriptions, changed since a time or all of it,
+            // from a client whose own status setting is empty: the serving end's setting chooses
+            // the prescriptions.
             Sql(Local, "DELETE FROM app_queue WHERE id = 'RRSQ011'; INSERT INTO app_queue(id, patient_id, status, date_upd, time_last) VALUES ('RRSQ011', encode('RRSP011', 'hex'), 0, now(), now())");
             string setting = Settings.global.NEWRRS_APPQUEUE_STATUS;
             Settings.global.NEWRRS_APPQUEUE_STATUS = "status <> 9";
             try
             {
-                foreach (string since in new[] { "2000-01-01 00:00:00" })
+                foreach (string since in new[] { "2000-01-01 00:00:00", "" })
                     using (var connection = new NpgsqlConnection(Local))
                     {
                         connection.Open();
