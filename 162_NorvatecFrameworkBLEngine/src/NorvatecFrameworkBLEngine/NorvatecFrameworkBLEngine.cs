@@ -845,7 +845,7 @@ namespace NorvatecFrameworkBLEngine
                 QueueRow Row = null;
                 using (var conn = new MilleBridge.Queue.AdoQueueDao(cnnParameters))
                 {
-                    Row = conn.SelectSingleByField("id", appqueue_id, System.Data.DbType.Guid);
+                    Row = conn.FindById(appqueue_id);
                     if (Row != null)
                     {
                         // Only the prescriber, or the user whose hex-encoded id matches the row's
