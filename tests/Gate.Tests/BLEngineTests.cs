@@ -59,5 +59,30 @@ namespace Gate.Tests
                 Clean();
             }
         }
+
+        // A prescription's deletion from the server: the user must be the row's sender or the
+        // prescriber the row holds, not merely name himself as its prescriber.
+        [Fact]
+        public void PrescriptionDeleteLight_DeletesOnlyForTheRowsPrescriber()
+        {
+            Clean();
+            try
+            {
+                string id = Guid.NewGuid().ToString();
+                Sql("INSERT INTO app_queue (id, patient_id, prescription_id, dataset_version, status, receiver_id, sender_id, data_ext, info, date_upd, time_last) " +
+                    "VALUES ('" + id + "', 'GTP0000000000000000001', 'GTI0001', '2.0', 0, 'GT00001', 'GT00002', '', 'da inviare', now(), now())");
+                var engine = new NorvatecFrameworkBLEngine.NorvatecFrameworkBLEngine("key");
+                string other = Beans.Utils.ConvertToHex("GT00003"), prescriber = Beans.Utils.ConvertToHex("GT00001");
+
+                Assert.False(engine.PrescriptionDeleteLight(BackEnd, other, id, "GTI0001", other, "errata"));
+                Assert.Equal(1, engine.GetPrescriptionCount(BackEnd, "GT00001", "0", 0));
+                Assert.True(engine.PrescriptionDeleteLight(BackEnd, prescriber, id, "GTI0001", prescriber, "errata"));
+                Assert.Equal(0, engine.GetPrescriptionCount(BackEnd, "GT00001", "0", 0));
+            }
+            finally
+            {
+                Clean();
+            }
+        }
     }
 }

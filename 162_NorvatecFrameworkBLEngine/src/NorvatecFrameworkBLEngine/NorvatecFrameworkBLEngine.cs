@@ -848,9 +848,9 @@ namespace NorvatecFrameworkBLEngine
                     Row = conn.FindById(appqueue_id);
                     if (Row != null)
                     {
-                        // Only the prescriber, or the user whose hex-encoded id matches the row's
-                        // sender, may mark the row as deleted.
-                        if ((user_id == prescriptor_id) || (user_id == Row.SenderId.StringToHex()))
+                        // Only the row's prescriber (its receiver), or the user whose hex-encoded id
+                        // matches the row's sender, may mark the row as deleted.
+                        if ((user_id == prescriptor_id && prescriptor_id == Row.ReceiverId.StringToHex()) || (user_id == Row.SenderId.StringToHex()))
                         {
                             Row.Status = PrescriptionStatus.Deleted;
                             Row.Info = "";
