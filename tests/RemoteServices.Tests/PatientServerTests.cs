@@ -50,6 +50,16 @@ namespace RemoteServices.Tests
         }
 
         [Fact]
+        public void ServiceInfo_RefusesCredentialsThatTheirTypesCheckRejects()
+        {
+            var credentials = new Credentials { Credentialtype = "MELSARIX", Username = "mrossi", Password = "segreta" };
+            var check = ServiceInfoManagerFactory.getInstance(new Practitioner { CountyCode = "140", Credentials = credentials });
+            Assert.Throws<InvalidParameterException>(() => check.CheckCredentials());
+            credentials.Pincode = "1234";
+            check.CheckCredentials();
+        }
+
+        [Fact]
         public void ExceptionFilter_AnswersBadRequestWithTheRemoteServiceCode()
         {
             var context = new HttpActionExecutedContext(new HttpActionContext { ControllerContext = new HttpControllerContext { Request = new HttpRequestMessage() } },

@@ -1,5 +1,6 @@
 using RemoteServicesCommons.Models;
 using RemoteServicesCommons.Checks;
+using RemoteServicesCommons.Exceptions;
 
 namespace CommonUtils.Utils
 {
@@ -19,7 +20,8 @@ namespace CommonUtils.Utils
         {
             // The factory picks the check helper from the credentials themselves, not from the
             // subclass type.
-            CredentialsCheckHelperFactory.Instance(Credentials).CheckCredentials(Credentials);
+            if (!CredentialsCheckHelperFactory.Instance(Credentials).CheckCredentials(Credentials))
+                throw new InvalidParameterException("Invalid practitioner credentials");
         }
     }
 
