@@ -138,7 +138,7 @@ using LazioCom;
 
                     LazioMesirCom lazioConnection = new LazioMesirCom();
                     string documento = cda2.Xml;
-                    string response = lazioConnection.InviaDocumento(documento, "$SISMED/XXXXXX01A01H501X", "PASSWORD_PLACEHOLDER");
+                    string response = lazioConnection.InviaDocumento(documento, string.IsNullOrEmpty(uidOpt) ? "$SISMED/XXXXXX01A01H501X" : uidOpt, string.IsNullOrEmpty(pwdOpt) ? "PASSWORD_PLACEHOLDER" : pwdOpt);
                     // A null response leaves any earlier row.Response in place.
                     if (response != null)
                     {
