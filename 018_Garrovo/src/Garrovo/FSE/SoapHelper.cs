@@ -135,8 +135,8 @@ namespace Garrovo.FSE
             else
             {
                 const string codiceRegione = "RVA";
-                string fileName = $"\\SIAVR_{Guid.NewGuid()}.html";
-                string filePath = Path.GetDirectoryName(Application.ExecutablePath) + "\\ClinicalDecisionSupport" + fileName;
+                string fileName = $"SIAVR_{Guid.NewGuid()}.html";
+                string filePath = Path.Combine(Path.GetTempPath(), fileName);
 
                 if (File.Exists(filePath))
                     File.Delete(filePath);
@@ -192,6 +192,7 @@ namespace Garrovo.FSE
                 System.Threading.Thread.Sleep(2000);
                 try
                 {
+                    File.Delete(filePath);
                     string logContent = string.IsNullOrEmpty(this.passwordFSE) ? content : content.Replace(this.passwordFSE, "********");
                     DAO.Millewin.ManagerProxy.getInstance().DebugLogManager.LogRequest(logContent, "GARROVO", "OpenSIAVR", ".html", false);
                     Array.ForEach(Directory.GetFiles(Path.GetDirectoryName(Application.ExecutablePath) + "\\ClinicalDecisionSupport"), path => File.Delete(path));
