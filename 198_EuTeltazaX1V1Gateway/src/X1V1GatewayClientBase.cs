@@ -593,8 +593,7 @@ namespace Eu.Teltaza.X1V1Gateway
                 xmlSig.LoadXml(SignatureSamlNode);
 
                 //prelevo il secondo nodo (Signature) dall'assertion                       
-                UTF8Encoding utf8 = new UTF8Encoding();
-                byte[] x509Bytes = utf8.GetBytes(xmlSamlMessage.SelectSingleNode(".//*[local-name()='X509Certificate']").InnerText);
+                byte[] x509Bytes = Convert.FromBase64String(xmlSamlMessage.SelectSingleNode(".//*[local-name()='X509Certificate']").InnerText);
                 X509Certificate2 x509Cert = new X509Certificate2(x509Bytes);
 
                 if (x509Cert == null)
