@@ -599,7 +599,7 @@ namespace Eu.Teltaza.X1V1Gateway
                 if (x509Cert == null)
                     return false;
 
-                return xmlSig.CheckSignature(x509Cert, verifySignatureOnly: true);
+                return xmlSig.CheckSignature(x509Cert, verifySignatureOnly: false);
             }
             catch (Exception x)
             {

@@ -1,4 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Cryptography.Xml;
+using System.Xml;
 using Eu.Teltaza.X1V1Gateway;
 using X1V1GatewayServer;
 using Xunit;
@@ -74,6 +79,24 @@ namespace X1V1.Tests
                 Assert.Equal("<ClinicalDocument/>", System.Text.Encoding.UTF8.GetString(retrieved.FileByteStream));
                 Assert.Equal("text/xml", retrieved.mimeType);
             }
+        }
+
+        [Fact]
+        public void AssertionSignedWithAnUntrustedCertificateIsNotValid()
+        {
+            // A self-signed certificate that no authority issued and no store trusts, carried in the signature's KeyInfo.
+            var certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "untrusted.pfx"), "");
+            var assertion = new XmlDocument { PreserveWhitespace = true };
+            assertion.LoadXml("<saml:Assertion xmlns:saml=\"urn:oasis:names:tc:SAML:2.0:assertion\" ID=\"A1\"><saml:Subject><saml:NameID>RSSMRA80A01H501U</saml:NameID></saml:Subject></saml:Assertion>");
+            var signed = new SignedXml(assertion) { SigningKey = certificate.PrivateKey, KeyInfo = new KeyInfo() };
+            var reference = new Reference("");
+            reference.AddTransform(new XmlDsigEnvelopedSignatureTransform());
+            signed.AddReference(reference);
+            signed.KeyInfo.AddClause(new KeyInfoX509Data(certificate));
+            signed.ComputeSignature();
+            assertion.DocumentElement.AppendChild(assertion.ImportNode(signed.GetXml(), true));
+
+            Assert.False(X1V1GatewayClientBase.CheckSignature(assertion.OuterXml));
         }
     }
 }
