@@ -428,7 +428,7 @@ namespace Eu.Teltaza.BrisaRex
                 signed.LoadXml(signatureNode);
 
                 // Get the certificate from the XML signature
-                System.Security.Cryptography.X509Certificates.X509Certificate2 certificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(new System.Text.UTF8Encoding().GetBytes(xmlDocument.SelectSingleNode(".//*[local-name()='X509Certificate']").InnerText));
+                System.Security.Cryptography.X509Certificates.X509Certificate2 certificate = new System.Security.Cryptography.X509Certificates.X509Certificate2(System.Convert.FromBase64String(xmlDocument.SelectSingleNode(".//*[local-name()='X509Certificate']").InnerText));
                 if (certificate == null)
                 {
                     return false; // no cert
