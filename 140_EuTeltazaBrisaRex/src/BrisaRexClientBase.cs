@@ -433,8 +433,8 @@ namespace Eu.Teltaza.BrisaRex
                 {
                     return false; // no cert
                 }
-                // Check the signature and return the result.
-                return signed.CheckSignature(certificate, true);
+                // Check the signature and the certificate, and return the result.
+                return signed.CheckSignature(certificate, false);
             }
             catch (Exception ex)
             {
