@@ -68,9 +68,9 @@ namespace Gate.Tests
             Clean();
             try
             {
-                string id = Guid.NewGuid().ToString();
+                const string id = "6f1c2d3e-0000-4000-8000-000000000001";
                 Sql("INSERT INTO app_queue (id, patient_id, prescription_id, dataset_version, status, receiver_id, sender_id, data_ext, info, date_upd, time_last) " +
-                    "VALUES ('" + id + "', 'GTP0000000000000000001', 'GTI0001', '2.0', 0, 'GT00001', 'GT00002', '', 'da inviare', now(), now())");
+                    "VALUES ('6f1c2d3e-0000-4000-8000-000000000001', 'GTP0000000000000000001', 'GTI0001', '2.0', 0, 'GT00001', 'GT00002', '', 'da inviare', now(), now())");
                 var engine = new NorvatecFrameworkBLEngine.NorvatecFrameworkBLEngine("key");
                 string other = Beans.Utils.ConvertToHex("GT00003"), prescriber = Beans.Utils.ConvertToHex("GT00001");
 
