@@ -51,13 +51,13 @@ namespace Elvetia.Scheduler
                 return new ScheduledTask[0];
             }
 
-            // A window across midnight is split in two: begin to 23:59 on begin's day, then 00:00
-            // to end on end's day. A window longer than a day only looks at those two dates.
-            // Because 23:59 is exclusive, a task set at 23:59 is never picked by this branch.
+            // A window across midnight is split in two: begin to the end of begin's day (23:59
+            // included), then 00:00 to end on end's day. A window longer than a day only looks at
+            // those two dates.
             if (begin.Date != end.Date) {
                 List<ScheduledTask> list = new List<ScheduledTask>();
-                AddArrayToList(list,
-                    GetTasks(begin.ToString("HH:mm"), "23:59", begin.DayOfWeek));
+                AddArrayToList(list, Array.FindAll(this.Tasks,
+                    task => TimeUtils.LessOrEquals(begin.ToString("HH:mm"), task.Time) && task.MustRunOn(begin.DayOfWeek)));
                 AddArrayToList(list,
                     GetTasks("00:00", end.ToString("HH:mm"), end.DayOfWeek));
 

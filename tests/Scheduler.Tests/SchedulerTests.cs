@@ -33,6 +33,15 @@ namespace Scheduler.Tests
         }
 
         [Fact]
+        public void TaskAtTheLastMinuteIsDueInAWindowAcrossMidnight()
+        {
+            var db = new SchedulerDatabase();
+            db.Add(Task("last", "23:59"));
+            var found = db.GetTasks(new DateTime(2026, 12, 13, 23, 58, 0), new DateTime(2026, 12, 14, 0, 1, 0));
+            Assert.Equal(new[] { "last" }, Array.ConvertAll(found, t => t.Description));
+        }
+
+        [Fact]
         public void TimesAreValidatedAndCompared()
         {
             Assert.True(TimeUtils.LessOrEquals("08.30", "08:30"));
