@@ -14,7 +14,7 @@ namespace Lifecycle
             syncRoot = new object();
         }
 
-        public static void GetInstance()
+        public static SharedResource GetInstance()
         {
             object syncRoot = SharedResource.syncRoot;
             lock (syncRoot)
@@ -25,6 +25,7 @@ namespace Lifecycle
                 {
                     instance = new SharedResource();
                 }
+                return instance;
             }
         }
 
