@@ -14,15 +14,16 @@ namespace Singleton {
 		private bool disposed;
 		
 		/// <summary>
-		/// Creates the single instance if it does not exist yet.
+		/// Returns the single instance, creating it if it does not exist yet.
 		/// </summary>
-		public static void GetInstance() {
+		public static LazySingleton GetInstance() {
 			// Checking and creating under one lock means concurrent callers open the handle only
 			// once.
 			lock (syncRoot) {
 				if (instance == null) {
 					instance = new LazySingleton();
 				}
+				return instance;
 			}
 		}
 		
