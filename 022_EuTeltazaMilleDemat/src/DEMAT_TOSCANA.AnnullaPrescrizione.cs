@@ -296,11 +296,11 @@ namespace Eu.Teltaza.MilleDemat
                     }
                     XmlNamespaceManager xmlNamespaceManager = new XmlNamespaceManager(xmlDocument.NameTable);
                     xmlNamespaceManager.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
-                    // When a SOAP Fault is present, the inner XML of its Detail becomes both the
+                    // When a SOAP Fault is present, the inner XML of its detail becomes both the
                     // user message and the detail message.
                     if (xmlDocument.SelectSingleNode("//soap:Fault", xmlNamespaceManager) != null)
                     {
-                        dematStringMessage = (dematDetailMessage = xmlDocument.SelectSingleNode("//soap:Detail", xmlNamespaceManager).InnerXml);
+                        dematStringMessage = (dematDetailMessage = xmlDocument.SelectSingleNode("//soap:Fault/detail", xmlNamespaceManager).InnerXml);
                         failureResult = ServerResponseStatusType.ERROR;
                     }
                     else
