@@ -73,9 +73,9 @@ namespace Eu.Teltaza.MilleDemat
 
             var dematPasswordType = acknowledgementDetails.FirstOrDefault(detail => detail.type.Equals(HHTaZodhlo6obPl6ad1.IkXdl0LbQn(-1380752897)));
             dematPassword = dematPasswordType?.text?.Text?.FirstOrDefault();
-            // A non-empty password shorter than 100 characters is handed back as an empty string;
-            // a null or empty value passes through unchanged.
-            if (!string.IsNullOrEmpty(dematPassword) && dematPassword.Length < 100) dematPassword = string.Empty;
+            // A password of 100 characters or more is handed back as an empty string; a shorter,
+            // null or empty value passes through unchanged.
+            if (!string.IsNullOrEmpty(dematPassword) && dematPassword.Length >= 100) dematPassword = string.Empty;
 
             var tupDateType = acknowledgementDetails.FirstOrDefault(detail => detail.type.Equals(HHTaZodhlo6obPl6ad1.IkXdl0LbQn(1155850353)));
             // The TUP date and TUP end values are read from named data entries, and a fixed
