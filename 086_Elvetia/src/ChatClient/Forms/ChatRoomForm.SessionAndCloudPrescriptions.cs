@@ -57,12 +57,11 @@ namespace ChatClient.Forms
                     if (titolariAssociati.Count > 0)
                     {
                         // If the current user already saved a choice of inherited printers, reuse
-                        // it and skip the selection dialog. FirstOrDefault matches on
-                        // CodiceFiscale while FindAll uses IsCurrentUserSetting, so both must
-                        // select the same entry or the dialog shows up again.
-                        if (Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FindAll(IsCurrentUserSetting).Count > 0 && !string.IsNullOrEmpty(Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FirstOrDefault(x => x.UserId == norvatecFramework.DataManager.Base.User.CodiceFiscale).InheritedUserSettings))
+                        // it and skip the selection dialog. FindAll and FirstOrDefault both
+                        // use IsCurrentUserSetting, so both select the same entry.
+                        if (Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FindAll(IsCurrentUserSetting).Count > 0 && !string.IsNullOrEmpty(Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FirstOrDefault(IsCurrentUserSetting).InheritedUserSettings))
                         {
-                            Elvetia.NORVATEC.Contract.GlobalsNorvatec.UserIdPrinterSettings = Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FirstOrDefault(x => x.UserId == norvatecFramework.DataManager.Base.User.CodiceFiscale).InheritedUserSettings;
+                            Elvetia.NORVATEC.Contract.GlobalsNorvatec.UserIdPrinterSettings = Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FirstOrDefault(IsCurrentUserSetting).InheritedUserSettings;
                         }
                         else
                         {
@@ -99,7 +98,10 @@ namespace ChatClient.Forms
                                     // only when a choice was made.
                                     if (!string.IsNullOrEmpty(frmSostituto.selectedUserIdPrinters))
                                     {
-                                        Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FirstOrDefault(x => x.UserId == norvatecFramework.DataManager.Base.User.CodiceFiscale).InheritedUserSettings = frmSostituto.selectedUserIdPrinters;
+                                        NorvatecUserPrinterSettings currentUserSetting = Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.FirstOrDefault(IsCurrentUserSetting);
+                                        if (currentUserSetting == null)
+                                            Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.UserSelectedPrinters.Add(currentUserSetting = new NorvatecUserPrinterSettings { UserId = norvatecFramework.DataManager.Base.User.IdMw.IdStr });
+                                        currentUserSetting.InheritedUserSettings = frmSostituto.selectedUserIdPrinters;
                                         Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.SaveXml(Elvetia.NORVATEC.Contract.GlobalsNorvatec.PrinterSettings.FileName);
                                     }
                                 }
