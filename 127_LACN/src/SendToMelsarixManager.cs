@@ -783,6 +783,8 @@ namespace LACN
 
         private string SendToMelsarix(string filename)
         {
+            if (filename == null)
+                return null;
             // prelevo l'url del server da usare
             string endpointAddress = millewin.GetOpzione(TipoOpzione.Global, "mw_gate\\SOGEI_urltest_invio_telematico");
 
@@ -897,6 +899,8 @@ namespace LACN
         }
         private string SendToBRINORIA(string filename)
         {            
+            if (filename == null)
+                return null;
             string endpointAddress = "http://203.0.113.10:12345/SogeiToMMG.asmx";
 
             SogeiToMMGSoapClient clientInvioMelsarix = new SogeiToMMGSoapClient();
@@ -985,6 +989,8 @@ namespace LACN
                     docTot.DocumentElement.AppendChild(imported);                    
                 }
             }
+            if (first && !generate_stream)
+                return null; // nothing left to send (none pending, or all annulled): no file, and the send skips it
             docTot.InnerXml = docTot.InnerXml.Replace("encoding=\"utf-16\"", "");
 
             if (generate_stream)
@@ -1396,6 +1402,8 @@ namespace LACN
             }
 
             transCod.Dispose();
+            if (first && !generate_stream)
+                return null; // nothing left to send (none pending, or all annulled): no file, and the send skips it
             docTot.InnerXml = docTot.InnerXml.Replace("encoding=\"utf-16\"", "");
 
             if (generate_stream)
