@@ -66,7 +66,8 @@ namespace Demat.Tests
                 var gate = LoadGate("EVRALIA", out assembly);
                 SetSetting(assembly, "DEMAT_EVRALIA_AnnullaDematServiceRefernce_demAnnullaPrescritto", prefix);
                 SetSetting(assembly, "DEMAT_EVRALIA_VisualizzaDematServiceReference_demVisualizzaPrescritto", prefix);
-                var sent = new InvioPrescrittoService { Url = prefix }.invioPrescritto(new InvioPrescrittoRichiesta
+                SetSetting(typeof(InvioPrescrittoService).Assembly, "DEMAT_EVRALIA_InvioDematServiceReference_InvioPrescrittoService", prefix);
+                var sent = new InvioPrescrittoService().invioPrescritto(new InvioPrescrittoRichiesta
                 {
                     cfMedico1 = Doctor, codiceAss = "PZNPZN80A01H501X", codRegione = "080",
                     ElencoDettagliPrescrizioni = new[] { new dettaglioPrescrizioneType { codProdPrest = "89.7", quantita = "1" } },

@@ -101,6 +101,7 @@ namespace Elvetia.NORVATEC.Gate.InvioDematServiceReference {
 
         public InvioPrescrittoService()
         {
+            this.Url = global::Elvetia.NORVATEC.Gate.Properties.Settings.Default.DEMAT_EVRALIA_InvioDematServiceReference_InvioPrescrittoService;
             if ((this.IsLocalFileSystemWebService(this.Url) == true))
             {
                 this.UseDefaultCredentials = true;
