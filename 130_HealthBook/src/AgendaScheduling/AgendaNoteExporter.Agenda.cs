@@ -4,16 +4,16 @@ namespace AgendaScheduling {
     using RestSharp;
 
     internal static partial class AgendaNoteExporter {
-        public static string GetByUrlSegment(string jwtToken, string resourceName) {
+        public static string GetByUrlSegment(string jwtToken, string resourceName, string id) {
             string result = "";
             string messageType = "|RSR^R04^RSR_R04|";
             RestClient client = CreateClient(W1Has0bI6Q, jwtToken, 60000);
             string resource = "^WebRSR/rest/v1.0/Resources/{ResourceName}/{Id}";
             RestRequest request = new RestRequest(resource, Method.Get);
-            // Only {ResourceName} is filled; {Id} stays in the template, so the path sent depends
-            // on how RestSharp treats an unset segment.
+            // Both placeholders are filled when the request is built.
             request.AddUrlSegment("ResourceName", resourceName, true);
-            // Resource is reassigned to the same template, which still holds both placeholders.
+            request.AddUrlSegment("Id", id, true);
+            // Resource is reassigned to the same template; the segments above still fill it.
             request.Resource = resource;
             request.RequestFormat = DataFormat.Json;
             RestResponse response = ExecuteOrLoadFromFile(ref client, ref request, resource, messageType, "", true);
