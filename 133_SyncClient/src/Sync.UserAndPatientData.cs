@@ -556,10 +556,11 @@ namespace SyncClient
                 syncMLRequest.TokenIdentifier = tokenIdentifier;
                 syncMLRequest.ForcedInsert = forcedInsert;
                 // The call path is detected by looking at the stack trace, so renaming the method
-                // named there silently stops this tag from being set. Header is the shared
-                // _header object, so the SessionID change stays on it for every later request.
+                // named there silently stops this tag from being set. The tag goes on a copy of
+                // the shared _header, so later requests keep its SessionID.
                 if (time_rilascio == new DateTime(1900, 1, 1) && System.Environment.StackTrace.ToLower().Contains("trackfilecreateandgetcontent"))
                 { // SE SONO FILES DEL PAZIENTE e il time_rilascio è 1900
+                    syncMLRequest.Header = new SyncMLHdr { VerDTD = _header.VerDTD, VerProt = _header.VerProt, Target = _header.Target, Source = _header.Source, Credential = _header.Credential };
                     syncMLRequest.Header.SessionID = "NOT PATIENTS BUT FILES OF THE PATIENT";
                 }
 
