@@ -396,12 +396,11 @@ namespace SyncClient
                     {
                         foreach (MilleBridge.DBModel.delstory entry in merged)
                         {
-                            // checkPassed is changed only for entries that pass ChenkOnMaster, and
-                            // each such entry overwrites it. The value that counts is the one from
-                            // the last entry that reached ChenkOnSlave.
+                            // checkPassed is changed only for entries that pass ChenkOnMaster; one
+                            // entry failing ChenkOnSlave leaves it false for the whole list.
                             if (engine.ChenkOnMaster(new System.Collections.Generic.List<MilleBridge.DBModel.delstory>() { entry }, entry.accorpato_su, true))
                             {
-                                checkPassed = engine.ChenkOnSlave(new System.Collections.Generic.List<MilleBridge.DBModel.delstory>() { entry });
+                                checkPassed &= engine.ChenkOnSlave(new System.Collections.Generic.List<MilleBridge.DBModel.delstory>() { entry });
                             }
                         }
                     }
