@@ -256,7 +256,7 @@ namespace Eu.Teltaza.BrisaRex
                     if (Provide)
                     {
                         DocumentRequests += string.Format("<tns:DocumentRequest><tns:RepositoryUniqueId>{0}</tns:RepositoryUniqueId><tns:DocumentUniqueId>{1}</tns:DocumentUniqueId></tns:DocumentRequest>",
-                                                   ItemExtrinsicObjectId, String.IsNullOrEmpty(DocumentRequests) ? string.Empty : ",");
+                                                   RepositoryUniqueId, XDSDoc.DocumentUniqueId);
                     }
                     else
                     {
