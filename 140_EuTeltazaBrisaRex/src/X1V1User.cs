@@ -48,7 +48,10 @@ namespace Eu.Teltaza.BrisaRex
     /// <summary>
     /// Classe contenente gli attributi descrittivi dell'utente
     /// </summary>
+    [Serializable]
     public class X1V1UserProperties : Dictionary<string, string>
     {
+        public X1V1UserProperties() { }
+        protected X1V1UserProperties(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
     }
 }

@@ -45,6 +45,10 @@ namespace Eu.Teltaza.X1V1Gateway
     /// <summary>
     /// Proprietà di un utente
     /// </summary>
+    [Serializable]
     public class X1V1UserProperties : Dictionary<string, string>
-    { }
+    {
+        public X1V1UserProperties() { }
+        protected X1V1UserProperties(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+    }
 }

@@ -82,6 +82,23 @@ namespace X1V1.Tests
         }
 
         [Fact]
+        public void UserWithItsPropertiesSurvivesBinarySerialization()
+        {
+            // As X1V1UserManager fills a user from the server's reply.
+            var user = new X1V1User { dn = "cn=RSSMRA80A01H501U" };
+            user.Properties.Add("mail", "mario.rossi@example.it");
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, user);
+                stream.Position = 0;
+                var copy = (X1V1User)formatter.Deserialize(stream);
+
+                Assert.Equal("mario.rossi@example.it", copy.Properties["mail"]);
+            }
+        }
+
+        [Fact]
         public void AssertionSignedWithAnUntrustedCertificateIsNotValid()
         {
             // A self-signed certificate that no authority issued and no store trusts, carried in the signature's KeyInfo.
