@@ -84,10 +84,10 @@ namespace Elvetia
             //Id
             string sCodiceDocumento = Utility.GeneraUID(sCodiceAzienda, sUsing, sCodiceComune);
 			document.Id.Extension = sCodiceDocumento;
-			document.Id.Root = "2.16.840.1.113883.2.9.2.{0}.{1}".Replace("{0}", sUsing);
+			document.Id.Root = "2.16.840.1.113883.2.9.2.{0}.{1}".Replace("{0}", sUsing).Replace("{1}", sCodiceComune);
 			//Identificatore fisso del documento
 			document.SetId.Extension = sCodiceDocumento;
-			document.SetId.Root = "2.16.840.1.113883.2.9.3.{0}.{1}".Replace("{0}", sUsing);
+			document.SetId.Root = "2.16.840.1.113883.2.9.3.{0}.{1}".Replace("{0}", sUsing).Replace("{1}", sCodiceComune);
 			//Versione fissa del documento
 			document.VersionNumber.Value = 1;
 
