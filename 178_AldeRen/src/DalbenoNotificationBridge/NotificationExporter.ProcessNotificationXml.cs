@@ -125,7 +125,6 @@ namespace DalbenoNotificationBridge
 
             sb.Remove(0, sb.Length);
             sb.Append(sb2.ToString().Replace("XXX1", sMessage));
-            sb.Append("' />");
             log.Debug("Res" + " " + Environment.NewLine + sb.ToString() + Environment.NewLine);
             return sb.ToString();
 
