@@ -54,7 +54,7 @@ namespace GarroRex
             res.cfMedico1 = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.ElettronicaEnums._Eltag_Cf_Medico);
             res.codRegione = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.ElettronicaEnums._Eltag_Cf_Medico_codRegione);
             res.codASLAo = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.InformazioniPresc.CodAslAssistito);
-            res.codSpecializzazione = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.ElettronicaEnums._Eltag_Cf_Medico_codRegione);
+            res.codSpecializzazione = MilleUtils.GetCaseInsensitiveItemValue(xmlDoc, xpathPrescrizione, Eu.Teltaza.MilleDemat.DEMAT_BASE.DAO.MetadatiEnums.ElettronicaEnums._Eltag_Cf_Medico_codSpecializzazione);
 
             // value is reused by every lookup below; each test assigns and checks it in one
             // expression. A field whose tag is missing or empty keeps its default, null for
