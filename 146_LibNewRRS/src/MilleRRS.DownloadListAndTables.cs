@@ -42,7 +42,7 @@ public partial class MilleRRS : RRS
             try
             {
                 using (NpgsqlCommand cmd = new NpgsqlCommand(
-                "SELECT COALESCE(valore, '0') FROM user_opzioni WHERE userid = @userid and valore = 'rete_autorizza_non_registrati' LIMIT 1", connection))
+                "SELECT COALESCE(valore, '0') FROM user_opzioni WHERE userid = @userid and opzione = 'rete_autorizza_non_registrati' LIMIT 1", connection))
                 {
                     cmd.Parameters.AddWithValue("userid", b.Parameters["pa_medi"]);
 

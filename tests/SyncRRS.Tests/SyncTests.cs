@@ -81,7 +81,8 @@ namespace SyncRRS.Tests
             foreach (string cs in new[] { Local, Cloud, Ws2 })
                 Sql(cs, "DELETE FROM gettoni WHERE info_id LIKE 'RRS%'; DELETE FROM nos_002 WHERE codice LIKE 'RRSP%'; " +
                         "DELETE FROM pazienti WHERE codice LIKE 'RRSP%'; DELETE FROM users WHERE userid LIKE 'RRS%' OR userid = '0000008'; " +
-                        "DELETE FROM figure WHERE fi_medi LIKE 'RRS%'; DELETE FROM delstory WHERE userid LIKE 'RRS%'; DELETE FROM autorizzazioni WHERE codice LIKE 'RRSP%'");
+                        "DELETE FROM figure WHERE fi_medi LIKE 'RRS%'; DELETE FROM delstory WHERE userid LIKE 'RRS%'; DELETE FROM autorizzazioni WHERE codice LIKE 'RRSP%'; " +
+                        "DELETE FROM user_opzioni WHERE userid LIKE 'RRS%'");
         }
 
         private static string Sync(NewRRSCloudStub cloud, string db, string doctor)
@@ -299,6 +300,29 @@ namespace SyncRRS.Tests
                     box.Parameters[p.Item1] = p.Item2;
                 byte[] list = remote.get_download_patients_list(box).Result.Data["list_patients"].ToByteArray();
                 remote.Close();
+                Assert.Contains("Rossi Anna", System.Text.Encoding.UTF8.GetString(list));
+            }
+            Clean();
+        }
+
+        [Fact]
+        public void The_download_search_lists_patients_without_authorisations_for_a_doctor_whose_network_option_allows_them()
+        {
+            // The doctor's user option rete_autorizza_non_registrati = 1: his patients are listed without an authorisation row.
+            const string doctor = "RRS0012", patient = "RRSP012";
+            Clean();
+            Sql(Cloud, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
+                       "VALUES (@p0, 'Anna', 'Rossi', 'T', 'RSSNNA70A41H501X', now(), now(), now(), now(), now()); " +
+                       "INSERT INTO pazienti(codice, cognome, nome, nascita, pa_convenzione, data_upd, time_last) VALUES (@p1, 'Bianchi', 'Luca', '1980-05-01', 'S', now(), now()); " +
+                       "INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES (@p1, @p0, now(), now()); " +
+                       "INSERT INTO user_opzioni(userid, opzione, valore) VALUES (@p0, 'rete_autorizza_non_registrati', '1')", doctor, patient);
+            using (var cloud = new NpgsqlConnection(Cloud))
+            {
+                cloud.Open();
+                var box = new Box();
+                foreach (var p in new[] { ("cognome", "BIAN"), ("nome", ""), ("codice_fiscale", ""), ("pa_medi", doctor), ("LP", "NO"), ("H12", "YES") })
+                    box.Parameters[p.Item1] = p.Item2;
+                byte[] list = new MilleRRS(cloud, false, NullLogger.Instance).get_download_patients_list(box).Result.Data["list_patients"].ToByteArray();
                 Assert.Contains("Rossi Anna", System.Text.Encoding.UTF8.GetString(list));
             }
             Clean();
