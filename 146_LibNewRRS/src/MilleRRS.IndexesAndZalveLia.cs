@@ -438,6 +438,7 @@ public partial class MilleRRS : RRS
 				box.Parameters["Codice"] = codice = b.Parameters["Codice"];
 				Box r1 = await ClassRRS.get_user_data(box);
 				r1.Parameters["pa_medi"] = pa_medi = r1.Parameters["userid"];
+				await this.set_user_data(r1);
 
 				_logger.LogDebug("emit_patients");
 				box.Codes[b.Parameters["Codice"]] = "";

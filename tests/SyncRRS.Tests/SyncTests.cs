@@ -329,6 +329,42 @@ namespace SyncRRS.Tests
         }
 
         [Fact]
+        public void UploadPatientsForZalveLia_writes_the_doctor_here_with_his_patient()
+        {
+            // The desktop database (millewin_ws2) holds the doctor and his patient; the doctor's code comes from Asso's registry.
+            const string doctor = "RRS0013", patient = "RRSP013";
+            Clean();
+            Sql(Ws2, "INSERT INTO users(userid, nomeuser, cognomeuser, tipo_utente, ut_cf, data_upd, time_last, datalog, datapass, time_accesso) " +
+                     "VALUES (@p0, 'Marco', 'Neri', 'T', 'NREMRC60B02F205Y', now(), now(), now(), now(), now()); " +
+                     "INSERT INTO pazienti(codice, cognome, nome, nascita, data_upd, time_last) VALUES (@p1, 'Gialli', 'Sara', '1975-02-03', now(), now()); " +
+                     "INSERT INTO nos_002(codice, pa_medi, data_upd, time_last) VALUES (@p1, @p0, now(), now()); " +
+                     "CREATE TABLE IF NOT EXISTS tblanagrafica(codicefiscale text, mwcodmg text); DELETE FROM tblanagrafica; " +
+                     "INSERT INTO tblanagrafica VALUES ('NREMRC60B02F205Y', @p0)", doctor, patient);
+            var settings = (Settings.global.NEWRRS_MILLEWINDB_CONNECTIONSTRING, Settings.global.NEWRRS_ASSO_CONNECTIONSTRING, Settings.global.NEWRRS_APPQUEUE_STATUS);
+            Settings.global.NEWRRS_MILLEWINDB_CONNECTIONSTRING = Settings.global.NEWRRS_ASSO_CONNECTIONSTRING = Ws2;
+            Settings.global.NEWRRS_APPQUEUE_STATUS = "status <> 9";
+            try
+            {
+                using (var cloud = new NpgsqlConnection(Cloud))
+                {
+                    cloud.Open();
+                    MillewinDB.GetIstance(cloud, null, NullLogger.Instance);
+                    var box = new Box();
+                    box.Parameters["ut_cf"] = "NREMRC60B02F205Y";
+                    box.Parameters["Codice"] = patient;
+                    new MilleRRS(cloud, false, NullLogger.Instance).UploadPatientsForZalveLia(box).Wait();
+                }
+                Assert.Equal("Neri", Scalar(Cloud, "SELECT cognomeuser FROM users WHERE userid = @p0", doctor));
+                Assert.Equal("Gialli", Scalar(Cloud, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
+            }
+            finally
+            {
+                (Settings.global.NEWRRS_MILLEWINDB_CONNECTIONSTRING, Settings.global.NEWRRS_ASSO_CONNECTIONSTRING, Settings.global.NEWRRS_APPQUEUE_STATUS) = settings;
+            }
+            Clean();
+        }
+
+        [Fact]
         public void ClientNewRRS_turns_a_cloud_error_reply_into_an_exception()
         {
             using (var cloud = new NewRRSCloudStub("http://127.0.0.1:5083/", Cloud))
