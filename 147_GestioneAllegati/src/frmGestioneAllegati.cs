@@ -566,15 +566,18 @@ namespace GestioneAllegati
                     {
                         BackupAllegatiPrimaDellaCifratura(allegati);
 
-                        if (medicoLoggato == null || titolare == null)
+                        if (medicoLoggato == null)
                         {
-                            File.WriteAllText(Path.Combine(logicUtils.GetMainPath(), "Gestore_Allegati_Cifratura.txt"), "MedicoLoggato o titolare null");
+                            File.WriteAllText(Path.Combine(logicUtils.GetMainPath(), "Gestore_Allegati_Cifratura.txt"), "MedicoLoggato null");
                             return;
                         }
 
-                        //Assegno il medico loggato ed il titolare al logic delle cloud
-                        cloudLogica.SetMedicoLoggato(medicoLoggato);
-                        cloudLogica.setMedicoTitolare(titolare);
+                        //Assegno il medico loggato ed il titolare al logic delle cloud, se Load ha già trovato il titolare
+                        if (titolare != null)
+                        {
+                            cloudLogica.SetMedicoLoggato(medicoLoggato);
+                            cloudLogica.setMedicoTitolare(titolare);
+                        }
 
                         //richiamo cifraturaallegati per allegati locali e di cloud
                         int errorCount;

@@ -95,6 +95,27 @@ namespace Attachments.Tests
         }
 
         [Fact]
+        public void TheWindowEncryptsTheDoctorsAttachmentsOnceWhileLoadHasNotYetFoundTheCloudOwner()
+        {
+            string user, patient;
+            NewDoctorAndPatient("C", out user, out patient);
+            string file = Path.Combine(TestSettings.ImgDir, "referto_" + patient + ".txt");
+            File.WriteAllText(file, "esito");
+            Assert.True(new AllegatiAdapter(TestSettings.Db).Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato
+            {
+                Id = "C" + patient.Substring(0, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(user), Riferimento = "cart_immagini",
+                Tipo = Beans.TipoAllegato.generico, FullPathName = file, NomeFile = Path.GetFileName(file), DataInserimento = DateTime.Now,
+            } }, true));
+            // the one-time encryption starts in the background as the window is made, before Load sets the patient's cloud owner
+            string marker = Path.Combine(TestSettings.ImgDir, "Gestore_Allegati_Cifratura.txt");
+            File.Delete(marker);
+            using (new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), new PazienteAdapter(TestSettings.Db).GetPatientFromId(patient)))
+                for (int i = 0; i < 300 && !(File.Exists(marker) && new FileInfo(marker).Length > 0); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal("Cifratura allegati completata senza errori", File.ReadAllText(marker));
+            Assert.NotEqual("esito", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void ThePlainWindowOpensFromAFolderWhosePathBeginsLikeASwitch()
         {
             string user, patient;
