@@ -62,11 +62,11 @@ namespace Flussi59BisCom
                     ManagerProxy.InitMW();
                 }
 
+                dbAAS = GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString());
                 // Login happens only when no user is logged in yet. The credentials passed on
                 // later calls are then ignored.
                 if (mw.User == null)
                 {
-                    dbAAS = GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString());
                     mw.Connetti("1.01", string.Empty, MwUsername, MwPassword, dbAAS);
                 }
                 // The per-associate option takes precedence. The user's own CodiceAsl is used only

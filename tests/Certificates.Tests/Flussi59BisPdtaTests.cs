@@ -122,6 +122,18 @@ namespace Certificates.Tests
         }
 
         [Fact]
+        public void StartAfterTheLifestyleWindowsLoginHandsTheExtractionWindowTheDatabase()
+        {
+            // Start_StiliVita has logged the component's connection in, without connection parameters; then Start opens the 59-bis window
+            var component = new Flussi59Bis();
+            typeof(Flussi59Bis).GetField("mw", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(component, new Flussi59BisTests.HostEngine(Host(), Medico).GetTransparentProxy());
+            WithBoxes(() => component.Start("", "", "", ""));
+            using (var form = Application.OpenForms.OfType<FormEstr59Bis>().Single())
+                Assert.Equal("millewin", ((Utility.DBConnectionParams)Field(form, "m_availableConnParams"))?.DataBaseName);
+        }
+
+        [Fact]
         public void ThePdfReportStopsAtTheEnginesLicenceCheck()
         {
             // the engine stand-in knows no vendor key: the report is refused before a page is drawn
