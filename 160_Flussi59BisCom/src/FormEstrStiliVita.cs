@@ -278,18 +278,18 @@ namespace Flussi59BisCom
 
                         foreach (Accertamento oldAccertamento in this._PazientiMWconAccertamenti[Accertamento.IdPazienteMw.IdStr].Accertamenti)
                         {
-                            // Matching is by CodiceAccertamento only. The first entry with the
-                            // same code and an older DataRegistrazione is replaced, and the loop
-                            // stops there. In every other case, including an equal or later
-                            // registration already stored, the new examination is appended.
+                            // Matching is by CodiceAccertamento only. The entry with the same
+                            // code is replaced when its DataRegistrazione is older, else the new
+                            // examination is dropped; the loop stops there. Only an examination
+                            // of a code not yet stored is appended.
                             if (oldAccertamento.CodiceAccertamento == Accertamento.CodiceAccertamento)
                             {
                                 if (Accertamento.DataRegistrazione > oldAccertamento.DataRegistrazione)
                                 {
                                     this._PazientiMWconAccertamenti[Accertamento.IdPazienteMw.IdStr].Accertamenti[index] = Accertamento;
-                                    inserisci = false;
-                                    break;
                                 }
+                                inserisci = false;
+                                break;
                             }
                             ++index;
                         }
