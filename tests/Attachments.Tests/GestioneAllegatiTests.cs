@@ -33,6 +33,19 @@ namespace Attachments.Tests
                 });
         }
 
+        /// <summary>A text report of the patient's in the images folder, stored as his generic attachment with an id beginning with the given letter.</summary>
+        private static string StoreReport(string letter, string user, string patient)
+        {
+            string file = Path.Combine(TestSettings.ImgDir, "referto_" + patient + ".txt");
+            File.WriteAllText(file, "esito");
+            Assert.True(new AllegatiAdapter(TestSettings.Db).Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato
+            {
+                Id = letter + patient.Substring(0, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(user), Riferimento = "cart_immagini",
+                Tipo = Beans.TipoAllegato.generico, FullPathName = file, NomeFile = Path.GetFileName(file), DataInserimento = DateTime.Now,
+            } }, true));
+            return file;
+        }
+
         [Fact]
         public void AFileImportedInTheWindowIsListedAndShown()
         {
@@ -99,13 +112,7 @@ namespace Attachments.Tests
         {
             string user, patient;
             NewDoctorAndPatient("C", out user, out patient);
-            string file = Path.Combine(TestSettings.ImgDir, "referto_" + patient + ".txt");
-            File.WriteAllText(file, "esito");
-            Assert.True(new AllegatiAdapter(TestSettings.Db).Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato
-            {
-                Id = "C" + patient.Substring(0, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(user), Riferimento = "cart_immagini",
-                Tipo = Beans.TipoAllegato.generico, FullPathName = file, NomeFile = Path.GetFileName(file), DataInserimento = DateTime.Now,
-            } }, true));
+            string file = StoreReport("C", user, patient);
             // the one-time encryption starts in the background as the window is made, before Load sets the patient's cloud owner
             string marker = Path.Combine(TestSettings.ImgDir, "Gestore_Allegati_Cifratura.txt");
             File.Delete(marker);
@@ -158,13 +165,7 @@ namespace Attachments.Tests
                     form.Show();
                 Assert.Contains("Millewin/CF" + user, server.Folders.Values);
 
-                string file = Path.Combine(TestSettings.ImgDir, "referto_" + patient + ".txt");
-                File.WriteAllText(file, "esito");
-                Assert.True(new AllegatiAdapter(TestSettings.Db).Store(new System.Collections.Generic.List<Beans.Allegato> { new Beans.Allegato
-                {
-                    Id = "B" + patient.Substring(0, 5), IdPazienteMw = new Beans.IdMwPatient(patient), IdMedico = new Beans.IdMwUser(user), Riferimento = "cart_immagini",
-                    Tipo = Beans.TipoAllegato.generico, FullPathName = file, NomeFile = Path.GetFileName(file), DataInserimento = DateTime.Now,
-                } }, true));
+                string file = StoreReport("B", user, patient);
                 new frmGestioneAllegati(new UserAdapter(TestSettings.Db).GetUserFromId(user), DateTime.Today.ToString("yyyyMMdd"), DateTime.Today.AddDays(1).ToString("yyyyMMdd"), "B").Dispose();
 
                 Assert.Equal("esito", System.Text.Encoding.UTF8.GetString(server.Documents.Values.Single().ContentRets[0].ContentBytes));
