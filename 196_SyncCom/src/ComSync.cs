@@ -147,7 +147,8 @@ namespace SyncCom
             {
                 this._dbcp = GenericUtils.GetParamsFromMillePs_dsn(GenericUtils.MilleDbCnnString());
             }
-            if (IsValidUserForDbName4SyncWithUserid(userid, this._dbcp))
+            // Init passes no userid: with none there is no user to check, so the account alone decides.
+            if (string.IsNullOrEmpty(userid) || IsValidUserForDbName4SyncWithUserid(userid, this._dbcp))
             {
                 this._proxy = MillepatPorting.GetProxy(_dbcp);
                 returnValue = _sync.Init(sync_user_name, sync_user_password, this._proxy);

@@ -130,6 +130,13 @@ namespace Sync.Tests
         }
 
         [Fact]
+        public void ComSync_Init_SignsInWithTheAccountAlone()
+        {
+            // 196 Init(user, password), the host's call without a userid.
+            Assert.True(new SyncCom.ComSync().Init("rrsuser", Deda32W0.rrs_pwd_crypt("rrspwd")));
+        }
+
+        [Fact]
         public void ComSync_InitLetsTheSearchWindowRenewItsToken()
         {
             // 196 FindPatient: the search window renews its Basic header's token through the Sync that ComSync's Init built.
