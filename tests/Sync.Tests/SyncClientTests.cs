@@ -146,6 +146,27 @@ namespace Sync.Tests
         }
 
         [Fact]
+        public void NetPatientSearch_BuiltFromAHeader_SearchesWithItsBasicCredential()
+        {
+            // 196's search window built from the user, a Basic header, the searcher and a proxy (no Sync): the search goes out with that header.
+            using (var cloud = new MilleDbStorage(Cloud))
+                Assert.True(cloud.SaveBeans(new List<object> { new pazienti { codice = patient, cognome = "GIALLI", nome = "EVA" }, new nos_002 { codice = patient, pa_medi = doctor } }));
+            using (var local = new MilleDbStorage(SyncMLLibCommonTests.Db))
+                Assert.True(local.SaveBeans(new List<object> { new user_opzioni { userid = doctor, opzione = "cloudenabled", valore = "True" } }));
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus"))
+                key.SetValue("CLOUD_Enabled", "true");
+            var header = new SyncMLContract.SyncMLHdr { Credential = new SyncMLContract.SyncMLHCred { Type = SyncMLContract.SyncMLHCredType.Basic, Data = "rrsuser:rrspwd" } };
+            var user = new MilleBridge.Adapter.UserAdapter(SyncMLLibCommonTests.Db).GetUserFromId(doctor);
+            using (var form = new SyncCom.VelneVel.frmNetPatientSearch(doctor, user, header, new SyncCom.VelneVel.NetSearch(SyncMLLibCommonTests.Db), null))
+            {
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                form.GetType().GetMethod("Ricerca", flags).Invoke(form, new object[] { "", "GIALLI", "", false, -1 });
+                var found = (List<Beans.PazienteNet>)form.GetType().GetField("resultsPatientSearch", flags).GetValue(form);
+                Assert.Equal(patient, found.Single().codice);
+            }
+        }
+
+        [Fact]
         public void ComSync_GetSyncInfo_ReportsTheUsersSyncModes()
         {
             string info = new SyncCom.ComSync().GetSyncInfo(doctor, "", "");

@@ -372,9 +372,10 @@ namespace SyncCom.VelneVel
             // sostituto whose chosen titolare has no rrsnet username gets the warning and no search.
             if (titolareHasRrsnetUser || (mTipoUtente != TipoUtente.Collaboratore_Di_Studio && mTipoUtente != TipoUtente.Sostituto))
             {
-                // With basic credentials, the token is checked and renewed before each request.
-                // This uses motoreSync, which only the constructor taking a Sync assigns.
-                if (mpHeader.Credential.Type == SyncMLHCredType.Basic)
+                // With basic credentials, the token is checked and renewed before each request
+                // through motoreSync; a form built from a header alone has none and sends the
+                // header as it was given.
+                if (mpHeader.Credential.Type == SyncMLHCredType.Basic && motoreSync != null)
                 {
                     mpHeader.Credential.Data = motoreSync.VerifyAndRenewToken(mpHeader.Credential.Data);
                 }
