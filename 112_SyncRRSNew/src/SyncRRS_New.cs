@@ -299,9 +299,9 @@ namespace SyncRRS_New
                 notifyIcon1.ContextMenuStrip.Items.Add("-");
                 notifyIcon1.ContextMenuStrip.Items.Add("Info", null, MenuInfo_Click);
                 notifyIcon1.ContextMenuStrip.ShowCheckMargin = true;
-                // Item 4 ("-" separator, or "Info" when the debug items are absent) starts
-                // disabled; InternaldoWork enables it once a sync has been requested.
-                notifyIcon1.ContextMenuStrip.Items[4].Enabled = false;
+                // Item 3 ("Avvia la Sincro") starts disabled; InternaldoWork enables it once a sync
+                // has been requested.
+                notifyIcon1.ContextMenuStrip.Items[3].Enabled = false;
 
                 // Ping-pong order of 9 frames; OnTimedEvent uses count modulo 9 with matching
                 // resources, so both lists must keep the same length and order.
@@ -806,7 +806,7 @@ namespace SyncRRS_New
                     }
                 }
 
-                notifyIcon1.ContextMenuStrip.Items[4].Enabled = true;
+                notifyIcon1.ContextMenuStrip.Items[3].Enabled = true;
                 int MAX_DIFFERENCE_TIMING = 300;
                 // Despite the name this is seconds; with MAX_DIFFERENCE_TIMING = 300 an unforced
                 // call within 5 minutes of the last unforced run returns early. startTime starts

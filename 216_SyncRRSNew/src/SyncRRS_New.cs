@@ -422,9 +422,9 @@ namespace SyncRRS_New
             this.notifyIcon1.ContextMenuStrip.Items.Add("Info", (System.Drawing.Image)null, new EventHandler(this.MenuInfo_Click));
             // The check margin is needed for the Checked state toggled by MenuStartCheck.
             this.notifyIcon1.ContextMenuStrip.ShowCheckMargin = true;
-            // Starts disabled and is enabled by the first InternaldoWork call. The index relies on
-            // the insertion order above.
-            this.notifyIcon1.ContextMenuStrip.Items[4].Enabled = false;
+            // "Avvia la Sincro" starts disabled and is enabled by the first InternaldoWork call. The
+            // index relies on the insertion order above.
+            this.notifyIcon1.ContextMenuStrip.Items[3].Enabled = false;
 
                       
             // The frames rise 1 to 6 and fall back to 2, which OnTimedEvent repeats. OnTimedEvent
@@ -996,7 +996,7 @@ namespace SyncRRS_New
 
             // This enables "Avvia la Sincro" only after the first call, because until then there
             // is no userid or DSN to sync with.
-            this.notifyIcon1.ContextMenuStrip.Items[4].Enabled = true;
+            this.notifyIcon1.ContextMenuStrip.Items[3].Enabled = true;
 
 
             if (task != null)

@@ -1,6 +1,7 @@
 extern alias SyncRRS216;
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -203,6 +204,21 @@ namespace SyncRRS.Tests
             Assert.Equal("0", component.getState());
             Assert.Equal("Gialli", Scalar(Local, "SELECT cognome FROM pazienti WHERE codice = @p0", patient));
             Clean();
+        }
+
+        [Fact]
+        public void SyncRRS_NewCom_tray_keeps_the_start_item_disabled_before_any_doWork()
+        {
+            // 216's tray menu before any doWork: no user to sync yet, so "Avvia la Sincro" is disabled.
+            SyncRRS216::SyncRRS_New.SyncRRS_New component = null;
+            var created = new ManualResetEventSlim();
+            var tray = new Thread(() => { component = new SyncRRS216::SyncRRS_New.SyncRRS_New(); created.Set(); }) { IsBackground = true };
+            tray.SetApartmentState(ApartmentState.STA);
+            tray.Start();
+            created.Wait();
+            var icon = (System.Windows.Forms.NotifyIcon)component.GetType().GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(component);
+            var start = icon.ContextMenuStrip.Items.Cast<System.Windows.Forms.ToolStripItem>().Single(i => i.Text == "Avvia la Sincro");
+            Assert.False(start.Enabled);
         }
 
         [Fact]
