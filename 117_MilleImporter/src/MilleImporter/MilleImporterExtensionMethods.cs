@@ -376,9 +376,8 @@ namespace MilleImporter
             // listed below return null.
             switch ((ResourceType)Enum.Parse(typeof(ResourceType), resourceRow["tipo_risorsa"]))
             {
-                // ANAGRAFICA rows are materialised as Vaccination objects.
                 case ResourceType.ANAGRAFICA:
-                    return resourceRow.GetResource<Vaccination>();
+                    return resourceRow.GetResource<Patient>();
                 case ResourceType.REFERTO:
                     return resourceRow.GetResource<Diagnostic>();
                 case ResourceType.VACCINAZIONE:
