@@ -262,7 +262,7 @@ namespace MilleECG
                         string acCode = string.Empty; string acDes = string.Empty;
                         // Only ecg12 and abpm are mapped to an exam code. Other measure types are
                         // logged and skipped before any file is written.
-                        switch (((RefertoDaCentraleDiRefertazione)referto).Measure_Type)
+                        switch (referto is RefertoDaCentraleDiRefertazione ? ((RefertoDaCentraleDiRefertazione)referto).Measure_Type : ((RefertoDaCentraleConErrore)referto).Measure_Type)
                         {
                             case "ecg12":
                                 acCode = "7167";
@@ -273,7 +273,7 @@ namespace MilleECG
                                 acDes = "Holter pressorio - da centrale di refertazione";
                                 break;
                             default:
-                                LogHelper?.LogError("Tipo misuratore non gestito: " + ((RefertoDaCentraleDiRefertazione)referto).Measure_Type);
+                                LogHelper?.LogError("Tipo misuratore non gestito: " + (referto is RefertoDaCentraleDiRefertazione ? ((RefertoDaCentraleDiRefertazione)referto).Measure_Type : ((RefertoDaCentraleConErrore)referto).Measure_Type));
                                 continue;
                         }
 

@@ -73,5 +73,6 @@ namespace MilleECG.GIMA
         public Int64 Report_Time { get; set; }
         public string Report_Text { get; set; }
         public string Patient_Id { get; set; }
+        public string Measure_Type { get; set; }
     }
 }
