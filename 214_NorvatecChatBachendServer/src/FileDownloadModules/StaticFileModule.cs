@@ -86,14 +86,17 @@ namespace FileDownloadModules
             catch (FileNotFoundException ex)
             {
                 log.Error(this, ex);
-                // Reads the first uploaded file's name, which throws if the request has no
-                // uploads.
-                log.Error(Obfuscation.LCYFrizwaufHEle8SQ(@"RE}AOWVACxctxE$&~% ) TX") + request.Form.Files[0].UploadFilename);
+                log.Error(Obfuscation.LCYFrizwaufHEle8SQ(@"RE}AOWVACxctxE$&~% ) TX") + request.Uri.LocalPath);
+                response.Status = HttpStatusCode.NotFound;
             }
             catch (Exception ex)
             {
                 log.Error(this, ex);
-                log.Error(Obfuscation.LCYFrizwaufHEle8SQ(@"3K[IoptctM!neT") + request.Form.Files[0].UploadFilename);
+                log.Error(Obfuscation.LCYFrizwaufHEle8SQ(@"3K[IoptctM!neT") + request.Uri.LocalPath);
+                if (ex is DirectoryNotFoundException)
+                {
+                    response.Status = HttpStatusCode.NotFound;
+                }
             }
 
             return true;
