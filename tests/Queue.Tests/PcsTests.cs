@@ -1,4 +1,10 @@
 using System;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Hl7.Fhir.Model;
+using Microsoft.Win32;
 using Npgsql;
 using PCS;
 using Xunit;
@@ -31,6 +37,35 @@ namespace Queue.Tests
             }
         }
 
+        // The GPG gateway (GpcProxy's "PCS_PageWrapper.resources" address), answering each request with the next reply.
+        static HttpListener Gateway(params string[] replies)
+        {
+            const string Url = "http://127.0.0.1:18961/";
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus"))
+                key.SetValue("PCS_PageWrapper.resources", Url);
+            var listener = new HttpListener();
+            listener.Prefixes.Add(Url);
+            listener.Start();
+            new Thread(() =>
+            {
+                foreach (string reply in replies)
+                {
+                    HttpListenerContext ctx = listener.GetContext();
+                    byte[] body = Encoding.UTF8.GetBytes(reply);
+                    ctx.Response.ContentType = "application/xml";
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+
+        static GpcProxy Gpc()
+        {
+            var medico = new Beans.User { RrsnetUsername = "pcs", RrsnetPassword = Convert.ToBase64String(Encoding.UTF8.GetBytes("segreta")) };
+            return new GpcProxy(medico, log4net.LogManager.GetLogger(typeof(PcsTests)));
+        }
+
         [Fact]
         public void GetPaiIdReturnsThePatientsStoredPaiOption()
         {
@@ -49,6 +84,27 @@ namespace Queue.Tests
             Assert.Equal("CTX-9", new CorePCS().GetPcsId(patient, Doctor));
             Sql("DELETE FROM cart_immagini WHERE codice = @c", ("c", patient));
             Assert.Equal("CTX-9", new CorePCS().GetPcsId(patient, Doctor));
+        }
+
+        // GPG pull (GpcProxy, as CorePCS reads the care plans): a message with an empty or unreadable payload is
+        // pulled with the others, each message giving its care plan.
+        [Fact]
+        public void PullFromServerKeepsEveryMessageBesideOneWithABadPayload()
+        {
+            string[] replies =
+            {
+                "<pdtaMessaggi><pdtaMessaggio><pdtaCodFiscale>RSSMRA80A01H501U</pdtaCodFiscale><pdtaBlob></pdtaBlob></pdtaMessaggio>" +
+                "<pdtaMessaggio><pdtaCodFiscale>BNCLRA75B42F205X</pdtaCodFiscale><pdtaBlob>" + Convert.ToBase64String(Encoding.UTF8.GetBytes("non xml")) + "</pdtaBlob></pdtaMessaggio>" +
+                "<pdtaMessaggio><pdtaCodFiscale>VRDLGU70A01H501X</pdtaCodFiscale><pdtaBlob>" + Convert.ToBase64String(Encoding.UTF8.GetBytes("<ALTRO/>")) + "</pdtaBlob></pdtaMessaggio></pdtaMessaggi>",
+                "<pdtaMessaggi/>",
+            };
+            using (Gateway(replies))
+            {
+                Bundle bundle = Gpc().PullFromServer("MDCPCS80A01H501U");
+
+                Assert.Equal(new[] { "RSSMRA80A01H501U", "BNCLRA75B42F205X", "VRDLGU70A01H501X" },
+                    bundle.Entry.Select(e => e.Resource).OfType<CarePlan>().Select(c => c.Subject.Reference));
+            }
         }
     }
 }

@@ -324,8 +324,16 @@ namespace PCS
 
                     // The blob type is the name of the root element of the decoded XML, and it
                     // alone picks which of the two branches below parses the content.
-                    HemaParser.Entities.Blob blob = GetBlob(message.Blob64);
-                    if (blob.Type == DecoderTable.Decode(-1744168375 >> 4 ^ -109004256))
+                    HemaParser.Entities.Blob blob = null;
+                    try
+                    {
+                        blob = GetBlob(message.Blob64);
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.Error(e);
+                    }
+                    if (blob?.Type == DecoderTable.Decode(-1744168375 >> 4 ^ -109004256))
                     {
                         try
                         {
@@ -354,7 +362,7 @@ namespace PCS
                             Logger.Error(e);
                         }
                     }
-                    if (blob.Type == DecoderTable.Decode(-1144090137 ^ -1144091153))
+                    if (blob?.Type == DecoderTable.Decode(-1144090137 ^ -1144091153))
                     {
                         try
                         {
