@@ -106,5 +106,35 @@ namespace Queue.Tests
                     bundle.Entry.Select(e => e.Resource).OfType<CarePlan>().Select(c => c.Subject.Reference));
             }
         }
+
+        // A prescription's priority code (PAI plug-in) reaches a medication request of the care plan with the meaning
+        // it has for a procedure: U (urgent) is Stat, B (short-term) Asap.
+        [Fact]
+        public void UpdatePaiGivesAMedicationThePriorityOfItsCode()
+        {
+            Sql("INSERT INTO pazienti (codice, cognome, nome, codice_fiscale) VALUES (@c, 'ROSSI', 'LUCIA', 'RSSLCU80A41H501Y'); INSERT INTO nos_002 (codice) VALUES (@c)", ("c", patient));
+            Sql("INSERT INTO cart_immagini (codice, rowid, numero, tabella, tipo, dati) VALUES (@c, 'pcs', 0, 'pcs', 'testo', @d)", ("c", patient),
+                ("d", "{\"ExternalData\":\"<PRESCRIZIONI_REQUEST><anagraficaAssistito><prestazione><RIF_CM_PRESTAZIONE>X</RIF_CM_PRESTAZIONE></prestazione></anagraficaAssistito></PRESCRIZIONI_REQUEST>\"}"));
+            // GpcProxy finds a resource in the bundle by its location less the type name and a separator, a hidden string (empty here).
+            var urgent = new MedicationRequest { Id = "/M1" };
+            var shortTerm = new MedicationRequest { Id = "/M2" };
+            var bundle = new Bundle();
+            foreach (Resource resource in new Resource[] { new Patient { Id = patient }, new CarePlan { Id = "/P1" }, urgent, shortTerm })
+                bundle.Entry.Add(new Bundle.EntryComponent { Resource = resource });
+            var pcs = new CorePCS();
+
+            using (Gateway("OK"))
+            {
+                typeof(CorePCS).GetField("proxy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pcs, Gpc());
+                Assert.True(pcs.UpdatePAI("P1", new System.Collections.Generic.Dictionary<string, PCS.Interfaces.ReturningValues>
+                {
+                    { "MedicationRequest/M1", new PCS.Interfaces.ReturningValues { NreCode = "NRE1", CodPriorità = "U" } },
+                    { "MedicationRequest/M2", new PCS.Interfaces.ReturningValues { NreCode = "NRE2", CodPriorità = "B" } },
+                }, bundle));
+            }
+
+            Assert.Equal(RequestPriority.Stat, urgent.Priority);
+            Assert.Equal(RequestPriority.Asap, shortTerm.Priority);
+        }
     }
 }

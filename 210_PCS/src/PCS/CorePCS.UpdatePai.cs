@@ -149,10 +149,10 @@ namespace PCS
                                         case "D":
                                             medReq.Priority = RequestPriority.Urgent;
                                             break;
-                                        case "B":
+                                        case "U":
                                             medReq.Priority = RequestPriority.Stat;
                                             break;
-                                        case "U":
+                                        case "B":
                                             medReq.Priority = RequestPriority.Asap;
                                             break;
                                         default:
