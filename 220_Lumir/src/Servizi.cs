@@ -65,12 +65,10 @@ namespace Lumir
             iid1.Attributes["extension"].Value = idContatto;
 
             string newFile = DAO.Millewin.ManagerProxy.getInstance().XsltManager.getResource("Lumir/Models/cda2.xslt");
-            // Order matters: TO_BE_REPLACED0 is replaced before TO_BE_REPLACED01, so any
-            // "TO_BE_REPLACED01" in the template has its prefix consumed first and becomes the
-            // fiscal code followed by "1"; likewise TO_BE_REPLACED1 would hit any remaining
-            // "TO_BE_REPLACED1x".
-            newFile = newFile.Replace("TO_BE_REPLACED0", codiceFiscaleSpecialista);
+            // Order matters: TO_BE_REPLACED01 is replaced before TO_BE_REPLACED0, which is its
+            // prefix; TO_BE_REPLACED1 would still hit any "TO_BE_REPLACED1x".
             newFile = newFile.Replace("TO_BE_REPLACED01", codiceRegSpec);
+            newFile = newFile.Replace("TO_BE_REPLACED0", codiceFiscaleSpecialista);
             newFile = newFile.Replace("TO_BE_REPLACED1", cognomeSpec);
             newFile = newFile.Replace("TO_BE_REPLACED2", nomeSpec);
             newFile = newFile.Replace("TO_BE_REPLACED3", codiceAziendaSanitaria);

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using Lumir;
 using LumirServer;
 using Xunit;
@@ -64,6 +66,31 @@ namespace PluginBase.Tests
             Assert.NotNull(reply);
             Assert.Equal("4", reply.CodiceEsito);
             Assert.Equal("Assistito mancante", reply.MessaggioEsito);
+        }
+
+        // The CDA that CreaMessaggio attaches: the doctor's data go into the template's placeholders, the regional
+        // code into its own.
+        [Fact]
+        public void CreaCda2PutsTheRegionalCodeInItsPlaceholder()
+        {
+            string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xslt", "Lumir", "Models", "cda2.xslt");
+            Directory.CreateDirectory(Path.GetDirectoryName(template));
+            File.WriteAllText(template, "<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\" xmlns=\"urn:hl7-org:v3\">" +
+                "<xsl:template match=\"/\"><ClinicalDocument><code code=\"57833-6\" displayName=\"Prescrizione\"/>" +
+                "<author cf=\"TO_BE_REPLACED0\" reg=\"TO_BE_REPLACED01\" cognome=\"TO_BE_REPLACED1\"/></ClinicalDocument></xsl:template></xsl:stylesheet>");
+            try
+            {
+                Intestazione_Type intestazione = Message("ID1", "").Intestazione;
+                intestazione.InfoMittente.Autore.CodiceRegionale = "R0042";
+
+                AllegatoHL7_Type cda = new Servizi().CreaCda2(intestazione, "ID1", "<impegnativa><aut><assignedAutInfo extension=\"\"/></aut></impegnativa>");
+
+                Assert.Contains("cf=\"VRDMRA70A01H501Z\" reg=\"R0042\" cognome=\"Verdi\"", Encoding.Unicode.GetString(cda.HL7CDADoc));
+            }
+            finally
+            {
+                File.Delete(template);
+            }
         }
     }
 }
