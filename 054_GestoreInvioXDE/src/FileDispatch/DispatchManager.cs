@@ -52,7 +52,7 @@ namespace FileDispatch
 					this.InvioBatch();
 				}
 			}
-			else if (this.registro.str_id_progetto == "KFCKD4IAY")
+			else if (this.registro.str_id_progetto == "KFCKD4IAZ")
 			{
 				if (this.registro.strModalita == "00")
 				{
