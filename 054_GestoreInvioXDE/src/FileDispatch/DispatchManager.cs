@@ -306,7 +306,7 @@ namespace FileDispatch
 			bool result = false;
 			try
 			{
-				if (this.registro.str_id_progetto.Equals("KFCKD4IAZ") && this.registro.strModalita.Equals("11"))
+				if (this.registro.str_id_progetto.Equals("KFCKD4IAZ") && this.registro.strModalita.Equals("03"))
 				{
 					DispatchManager.log.Debug("開始のㇼートの作成チェック");
 					string text = this.registro.m_fpt_pw;
