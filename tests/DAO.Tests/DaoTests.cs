@@ -106,6 +106,47 @@ namespace DAO.Tests
             Assert.Null(millewin.SetExtendedImpegnativa(paz, "mancante", "NRE", "x"));
         }
 
+        // The host engine (Millewin.Server, COM), which Mono cannot create: its incentive dataset holds
+        // one service of type P per code given.
+        public class IncentiveEngine
+        {
+            private readonly string[] codes;
+            private int row;
+            public IncentiveEngine(params string[] codes) { this.codes = codes; }
+            public string get_error() => "";
+            public string new_object(string classe, string parametro) => "h1";
+            public string call_method_pipe(string handle, string metodo, string parametri) => "";
+            public void destroy_object(string handle) { }
+            public string call_method(string handle, string metodo, string parametro)
+            {
+                if (metodo == "rowcount") return codes.Length.ToString();
+                if (metodo == "setrow") { row = int.Parse(parametro) - 1; return ""; }
+                switch (parametro)
+                {
+                    case "data_esecuzione": return "2026-03-02";
+                    case "codice_mw_tipo_pip": return "P";
+                    case "id_paziente_mw": return "PAZ1";
+                    case "codice_mw_pip": return codes[row];
+                    default: return "";
+                }
+            }
+        }
+
+        [Fact]
+        public void Millewin_IncentiveVisits_TakeTheTypeOfTheirCode()
+        {
+            var millewin = new DAO.Millewin.Millewin();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            object millepat = typeof(DAO.Millewin.Millewin).GetField("millepat", flags).GetValue(millewin);
+            millepat.GetType().GetField("ole_millepat", flags).SetValue(millepat, new IncentiveEngine("0000313", "0000312", "0000024", "0000289"));
+            millepat.GetType().GetField("ole_millepatType", flags).SetValue(millepat, typeof(IncentiveEngine));
+
+            var visite = millewin.GetListaPPIPAdiADp(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), new IdMwUser("MED0001"));
+
+            Assert.Equal(new[] { Tipologia.RSADomiciliare, Tipologia.ADInternistico, Tipologia.ADPalliativaIntegrato, Tipologia.ADIntegrato },
+                visite.Select(v => v.Tipologia).ToArray());
+        }
+
         [Fact]
         public void MilleApp_DrivesTheRunningHostOverItsBus()
         {

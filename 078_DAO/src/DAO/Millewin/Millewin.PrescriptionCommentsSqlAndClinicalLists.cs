@@ -594,7 +594,7 @@ namespace DAO.Millewin
                         var ad = new Visita();
                         ad.IdPaziente = new Beans.IdMwPatient(paziente);
                         ad.DataEffettuazione = Convert.ToDateTime(data);
-                        ad.Tipologia = Beans.Tipologia.ADInternistico;
+                        ad.Tipologia = Beans.Tipologia.RSADomiciliare;
                         ad.IdPrestazioneOvisita = idPrest;
                         if (dataAut != null)
                         {
@@ -608,7 +608,7 @@ namespace DAO.Millewin
                         var ad = new Visita();
                         ad.IdPaziente = new Beans.IdMwPatient(paziente);
                         ad.DataEffettuazione = Convert.ToDateTime(data);
-                        ad.Tipologia = Beans.Tipologia.RSADomiciliare;
+                        ad.Tipologia = Beans.Tipologia.ADInternistico;
                         ad.IdPrestazioneOvisita = idPrest;
                         if (dataAut != null)
                         {
