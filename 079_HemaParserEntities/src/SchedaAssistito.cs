@@ -49,6 +49,7 @@ public class SchedaAssistito
     [System.Xml.Serialization.XmlArrayItemAttribute("trxPrescrizioneVisitaSpec")]
     public prescrizioniVisiteSpecialistiche[] PrescrizioniVisiteSpecialistiche { get; set; }
 
+    [XmlElementAttribute(ElementName = "trxStileVita")]
     public stileDiVita StileDiVita { get; set; }
 
     [System.Xml.Serialization.XmlArrayItemAttribute("trxVisitaMMG")]

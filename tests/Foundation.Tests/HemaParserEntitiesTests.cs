@@ -35,6 +35,22 @@ namespace Foundation.Tests
         }
 
         [Fact]
+        public void PatientRecordReadsItsLifestyleElement()
+        {
+            var xml = "<trxCartellaPDTA><trxStileVita><trxAttivitaFisica>2</trxAttivitaFisica><trxStatoFumatore>1</trxStatoFumatore>"
+                + "<trxAlcol>3</trxAlcol></trxStileVita></trxCartellaPDTA>";
+
+            SchedaAssistito scheda;
+            using (var reader = new StringReader(xml))
+                scheda = (SchedaAssistito)new XmlSerializer(typeof(SchedaAssistito)).Deserialize(reader);
+
+            Assert.NotNull(scheda.StileDiVita);
+            Assert.Equal((sbyte)2, scheda.StileDiVita.trxAttivitaFisica);
+            Assert.Equal((sbyte)1, scheda.StileDiVita.trxStatoFumatore);
+            Assert.Equal((sbyte)3, scheda.StileDiVita.trxAlcol);
+        }
+
+        [Fact]
         public void EmptyBlobGivesNoContentAndBadBase64Throws()
         {
             Assert.Null(new Message { Blob64 = "" }.Content);
