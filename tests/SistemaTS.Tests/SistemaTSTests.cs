@@ -186,6 +186,21 @@ namespace SistemaTS.Tests
         }
 
         [Fact]
+        public void Esenzione_AddDialog_LabelsTheIncomeAndPathologyBoxes()
+        {
+            using (var add = new SistemaTS_Esenzione.gui.frmAdd())
+            {
+                foreach (var field in new[] { new[] { "txtReddito", "Reddito" }, new[] { "txtPatologia", "Patologia" } })
+                {
+                    var box = add.Controls.Find(field[0], true).Single();
+                    // the label on the box's row, to its left, as the user reads it
+                    var label = box.Parent.Controls.OfType<System.Windows.Forms.Label>().Single(l => l.Left < box.Left && Math.Abs(l.Top - box.Top) < box.Height);
+                    Assert.Equal(field[1], label.Text);
+                }
+            }
+        }
+
+        [Fact]
         public void SistemaTS_MenuItems_NameTheEntryMethods()
         {
             Assert.Equal("COVID-19->Invio Test Rapidi per emergenza COVID-19#SendTestRapidiCOVID|COVID-19->Certificati di guarigione#SendCertificatoGuarigione|COVID-19->Certificati di esenzione#SendCertificatoEsenzione",

@@ -162,7 +162,7 @@ namespace SistemaTS_Esenzione.gui
 
             // lblRedditoCompl
             lblRedditoCompl.AutoSize = true;
-            lblRedditoCompl.Location = new Point(16, 85);
+            lblRedditoCompl.Location = new Point(16, 115);
             lblRedditoCompl.Name = "lblRedditoCompl";
             lblRedditoCompl.Size = new Size(47, 13);
             lblRedditoCompl.TabIndex = 9;
@@ -170,7 +170,7 @@ namespace SistemaTS_Esenzione.gui
 
             // lblPatologia
             lblPatologia.AutoSize = true;
-            lblPatologia.Location = new Point(16, 115);
+            lblPatologia.Location = new Point(16, 85);
             lblPatologia.Name = "lblPatologia";
             lblPatologia.Size = new Size(32, 13);
             lblPatologia.TabIndex = 8;
