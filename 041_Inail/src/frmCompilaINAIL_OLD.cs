@@ -115,12 +115,15 @@ namespace Inail
             {
                 if (!string.IsNullOrEmpty(patient_id))
                 {
+                    _idmw = new Beans.IdMwPatient(patient_id);
+
                     // The pages must be in the panel before SetAndShowPage makes the first one
                     // visible and brings it to front.
                     this.panel1.Controls.Add(tabPage1);
                     this.panel1.Controls.Add(tabPage2);
                     this.panel1.Controls.Add(tabPage3);
                     FillMedici();
+                    FillPazienti(null);
                     SetAndShowPage();
                     res = true;
                 }
