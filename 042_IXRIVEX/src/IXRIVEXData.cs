@@ -172,7 +172,7 @@ namespace IXRIVEX
             // SUM over no matching rows gives NULL, which GetIntScalar turns into 0.
             string sqlCmd = "SELECT SUM(risultato) AS risultato FROM registry.IXRIVEX_stats WHERE id_medico = '" + Sanitize(idMedico) + "'";
             // With a null or empty code there is no codice filter, so the sum covers every
-            // indicator row of the doctor. Paz14 relies on this.
+            // indicator row of the doctor.
             if (!string.IsNullOrEmpty(strver))
                 sqlCmd += " AND codice = " + Quote(strver);
 
@@ -201,7 +201,7 @@ namespace IXRIVEX
             // written by the fill commands, or the count comes back as 0.
             IXRIVEXStats ixrivex = new IXRIVEXStats
             {
-                Paz14 = GetConteggio(null, idMedico)
+                Paz14 = GetConteggio("paz14", idMedico)
                                                     ,
                 Paz18 = GetConteggio("paz18", idMedico)
                                                     ,

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using IXRIVEX;
 using Npgsql;
 using Xunit;
@@ -83,6 +86,32 @@ namespace Certificates.Tests
 
             Assert.Equal("7.1", pdta.DiabetePdtaList.Single().RegGlicata);
             Assert.Equal("I67.8", pdta.TaoNaoList.Single().CodiceTao);
+        }
+
+        // The host's connection after the indicators' fill (its SQL is not in the code): the doctor's rows of
+        // registry.IXRIVEX_stats, one per indicator code, summed as each select asks.
+        private class StatsConnection : RealProxy
+        {
+            private readonly Dictionary<string, int> rows;
+            public StatsConnection(Dictionary<string, int> rows) : base(typeof(Elvetia.Millewin.Contract.IMillewin)) { this.rows = rows; }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                string sql = call.MethodName == "ExecuteSelect" ? (string)call.Args[0] : null;
+                object ret = sql == null ? (object)true
+                    : new List<string> { rows.Where(r => !sql.Contains(" AND codice = ") || sql.EndsWith(" AND codice = '" + r.Key + "'")).Sum(r => r.Value).ToString() };
+                return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void StatsCountThePatientsOverFourteenByTheirOwnCode()
+        {
+            var rows = new Dictionary<string, int> { ["paz14"] = 50, ["paz18"] = 45, ["paz40"] = 30, ["hba1c"] = 7 };
+            var stats = new IXRIVEXData((Elvetia.Millewin.Contract.IMillewin)new StatsConnection(rows).GetTransparentProxy()).GetIXRIVEXStats(new DateTime(2025, 12, 31), "IX042M5");
+
+            Assert.Equal(50, stats.Paz14);
+            Assert.Equal(45, stats.Paz18);
         }
 
         [Fact]
