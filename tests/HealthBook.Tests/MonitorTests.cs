@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using Beans;
 using MilleBridge.Adapter;
@@ -52,6 +55,32 @@ namespace HealthBook.Tests
                     var grid = (DataGridView)monitor.Controls.Find("dataGridView_pendenze", true)[0];
                     Assert.Equal("TACHIPIRINA", ((MyHealthBook.Web.Api.Dto.PrescriptionRequest)grid.Rows[0].DataBoundItem).FARMACO);
                 }
+            }
+        }
+
+        // The host's session, signed in as a doctor.
+        private class DoctorSession : RealProxy
+        {
+            public DoctorSession() : base(typeof(Elvetia.Millewin.Contract.IMillewin)) { }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                return new ReturnMessage(call.MethodName == "get_User" ? new User { Tipo = Eu.Teltaza.MilleCommons.Beans.TipoUtente.Medico } : null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void PermissionsDialog_EnablesConfirmOnlyOnceTheDoctorChangesASetting()
+        {
+            var permessi = new List<MyHealthBook.Web.Api.Dto.Permesso> { new MyHealthBook.Web.Api.Dto.Permesso("RICETTE"), new MyHealthBook.Web.Api.Dto.Permesso("AVVIO"), new MyHealthBook.Web.Api.Dto.Permesso("CICLO900") };
+            using (var frm = new HealthBook.Forms.frmPermessiUtente((Elvetia.Millewin.Contract.IMillewin)new DoctorSession().GetTransparentProxy(), false, false) { PermessiMedico = permessi })
+            {
+                frm.Show();
+                var conferma = (Button)frm.Controls.Find("btnConferma", true)[0];
+                Assert.False(conferma.Enabled);
+
+                ((CheckBox)frm.Controls.Find("chk_singolo_paziente", true)[0]).Checked = true;
+                Assert.True(conferma.Enabled);
             }
         }
     }

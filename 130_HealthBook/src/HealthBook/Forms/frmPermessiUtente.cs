@@ -234,13 +234,6 @@ namespace HealthBook.Forms
 
         private void frmPermessiUtente_Load(object sender, EventArgs e)
         {
-            // Handlers are attached before the settings are loaded, so loading them fires
-            // c_ControlChanged. For a non-doctor this leaves Confirm disabled.
-            foreach (Control c in grpb_controllo_pendenze.Controls)
-            {
-                _set_changed_event(c);
-            }
-
             // A new user starts from AVVIO, CICLO900 and SINGOLOPAZIENTE and cannot cancel.
             // Confirm takes the Cancel button's place so that it is the only way out.
             if (_nuovoUtente)
@@ -258,10 +251,14 @@ namespace HealthBook.Forms
                 btnConferma.Enabled = false;
             }
 
-            // The user control is filled before the handler below is attached, so loading the
-            // defaults does not count as a patient-permission change.
+            // The user control and the pending-checks group are filled before the handlers below
+            // are attached, so loading the settings does not count as a change.
             grbPermessiNuovoUtente.SetDefaultSettings(PermessiMedico, String.Empty);
             SetUserSettings();
+            foreach (Control c in grpb_controllo_pendenze.Controls)
+            {
+                _set_changed_event(c);
+            }
 
             //Aggiungo controllo per cambiamento impostazioni user control 
             grbPermessiNuovoUtente.OnUserControl_ControlChanged += new grbPermessi.ControlChangedEventHandler(OngrbPermessiControlChanged);
