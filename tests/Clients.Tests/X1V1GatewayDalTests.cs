@@ -22,5 +22,23 @@ namespace Clients.Tests
             Assert.Equal(" CONVERT( datetime, '2024-03-15 08:05:09', 120) ", sql.FormatDateTimeAsString(new DateTime(2024, 3, 15, 8, 5, 9)));
             Assert.Null(DatabaseFactory.GetDatabaseManager("Host=x", "Npgsql"));
         }
+
+        // A date parameter that holds a date as text (or a provider date) reaches the server as given.
+        [Fact]
+        public void PrepareCommandKeepsADateGivenAsText()
+        {
+            DatabaseManager ora = DatabaseFactory.GetDatabaseManager("Data Source=gw;User Id=u;Password=p", "System.Data.OracleClient");
+            DatabaseManager sql = DatabaseFactory.GetDatabaseManager("Data Source=127.0.0.1;Initial Catalog=gw", "System.Data.SqlClient");
+            foreach (DatabaseManager db in new[] { ora, sql })
+            {
+                var command = db.CreateCommand();
+                command.CommandText = "SELECT Nome FROM Pazienti WHERE DataNascita = " + db.GetParameterName("d");
+                command.Parameters.Add(db.GetParameter(db.GetParameterName("d"), System.Data.DbType.DateTime, 0, System.Data.ParameterDirection.Input, "1980-01-01"));
+
+                db.PrepareCommand(command);
+
+                Assert.Equal("1980-01-01", command.Parameters[0].Value);
+            }
+        }
     }
 }

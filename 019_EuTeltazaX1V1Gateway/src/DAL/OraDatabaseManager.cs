@@ -342,9 +342,9 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
                     try
                     {
                         // null, DBNull and DateTime.MinValue are all sent as a null
-                        // OracleDateTime. CompareTo throws when the value is not a DateTime, and
-                        // the catch then also stores a null date.
-                        if (par.Value == null || par.Value == DBNull.Value || DateTime.MinValue.CompareTo(par.Value) == 0)
+                        // OracleDateTime. A value that is not a DateTime (an OracleDateTime, a
+                        // date as text) is sent as it is.
+                        if (par.Value == null || par.Value == DBNull.Value || DateTime.MinValue.Equals(par.Value))
                         {
                             par.Value = new OracleDateTime();
                         }

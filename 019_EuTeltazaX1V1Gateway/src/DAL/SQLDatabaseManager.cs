@@ -266,14 +266,14 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             foreach (SqlParameter par in command.Parameters)
             {
                 // DBNull or DateTime.MinValue becomes a null SqlDateTime, since MinValue lies
-                // below the range SQL Server's datetime accepts.
+                // below the range SQL Server's datetime accepts; any other value is sent as it is.
                 if (par.SqlDbType == SqlDbType.DateTime)
-                    if (par.Value == DBNull.Value || DateTime.MinValue.CompareTo(par.Value) == 0)
+                    if (par.Value == DBNull.Value || DateTime.MinValue.Equals(par.Value))
                     {
                         par.Value = new SqlDateTime();      //assegno una value null
                     }
                 // Unlike the Oracle version, a null Value is checked only here and not before
-                // CompareTo.
+                // the MinValue test.
                 if (par.Value == null)
                     par.Value = System.DBNull.Value;
             }
