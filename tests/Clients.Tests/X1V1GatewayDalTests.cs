@@ -40,5 +40,17 @@ namespace Clients.Tests
                 Assert.Equal("1980-01-01", command.Parameters[0].Value);
             }
         }
+
+        [Fact]
+        public void OraclePrepareCommandDropsOnlyTheDboSchemaPrefix()
+        {
+            DatabaseManager ora = DatabaseFactory.GetDatabaseManager("Data Source=gw;User Id=u;Password=p", "System.Data.OracleClient");
+            var command = ora.CreateCommand();
+            command.CommandText = "SELECT IdboxA FROM dbo.Pazienti";
+
+            ora.PrepareCommand(command);
+
+            Assert.Equal("SELECT IdboxA FROM  Pazienti", command.CommandText);
+        }
     }
 }

@@ -311,9 +311,8 @@ namespace Eu.Teltaza.X1V1Gateway.DAL
             command.CommandText = command.CommandText.Replace("YEAR(", "EXTRACT(YEAR FROM ");
             command.CommandText = command.CommandText.Replace("MONTH(", "EXTRACT(MONTH FROM ");
             command.CommandText = command.CommandText.Replace("DAY(", "EXTRACT(DAY FROM ");
-            // The "." is a regex wildcard, so any "dbo" followed by any character is replaced by a
-            // space, not only the literal "dbo.".
-            command.CommandText = Regex.Replace(command.CommandText, "dbo.", " ", RegexOptions.IgnoreCase);
+            // Only the literal "dbo." schema prefix is replaced by a space.
+            command.CommandText = Regex.Replace(command.CommandText, "dbo\\.", " ", RegexOptions.IgnoreCase);
             // Square brackets are removed outright, unquoting any identifier that was bracketed.
             command.CommandText = command.CommandText.Replace("[", "");
             command.CommandText = command.CommandText.Replace("]", "");
