@@ -320,11 +320,11 @@ public static partial class PrilaVia
                     _iterCtor_35.Create(_iterCtor_32.Current, runtime.GetAtomizedName(65), runtime.GetAtomizedName(1));
                     while (_iterCtor_35.MoveNext())
                     {
-                        // A "PNEOMO" value is also mapped to "INFLUENZA". It is checked only when
-                        // no "ANTINFLUENZALE" was found, so either value writes the same name.
+                        // A "PNEOMO" value is mapped to "PNEUMOCOCCO". It is checked only when
+                        // no "ANTINFLUENZALE" was found, so influenza wins when both are present.
                         if (string.Equals(_iterCtor_35.Current.Value, "PNEOMO"))
                         {
-                            vaccineName = "INFLUENZA";
+                            vaccineName = "PNEUMOCOCCO";
                             break;
                         }
                     }
