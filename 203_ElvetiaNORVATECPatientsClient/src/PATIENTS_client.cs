@@ -157,7 +157,7 @@ namespace Elvetia.NORVATEC.PatientsClient
                 var localMpiList = new List<string> { mpiAssistito };
                 var regionCode = "020";
                 var codiceFontePerSalvataggioIdAnagrafico = "020MPI";
-                xmlString = PatientServer_GetListaEsenzioni(projectId, regionCode, codiceFontePerSalvataggioIdAnagrafico, titolare, cred, localMpiList);
+                xmlString = PatientServer_GetListaEsenzioni(projectId, regionCode, codiceFontePerSalvataggioIdAnagrafico, titolare, cred, localMpiList, forcedEndpoint);
             }
             else
             {
@@ -282,9 +282,11 @@ namespace Elvetia.NORVATEC.PatientsClient
         /// <param name="regionCode">
         /// es. per Valle d'Garrovo = 0) 020</param>
         private static string PatientServer_GetListaEsenzioni(string projectId, string regionCode, string codiceFontePerSalvataggioIdAnagrafico,
-            IUser titolare, ICredentials cred, List<string> localMpiList)
+            IUser titolare, ICredentials cred, List<string> localMpiList, string forcedEndpoint = "")
         {
             var core = PatientServer_GetInstance(projectId, regionCode);
+            // A forced endpoint replaces the configured exemption service for this call.
+            if (!string.IsNullOrWhiteSpace(forcedEndpoint)) ConfigurationManager.AppSettings["brinoria.exemptions"] = forcedEndpoint;
             var patientServicePractitioner = GetPatientServicePractitioner(titolare, projectId, cred);
             List<AnagPatient> patientList = null;
             try

@@ -120,6 +120,18 @@ namespace RemoteServices.Tests
             Assert.Equal("2030-01-10", (string)e.Element("data_scadenza_esenzione"));
         }
 
+        // The host forces the exemption service's address: the query goes there, not to the configured base.
+        [Fact]
+        public void Garrovo_GetEsenzione_AsksTheForcedExemptionEndpoint()
+        {
+            ManagerProxy.getInstance().PropertiesManager.setResourceForNation("mw_gate", "GARROVO_FSE_url_base", "http://127.0.0.1:1");
+
+            var xml = XDocument.Parse(new Garrovo.FSE.SoapHelper().GetEsenzione(cfDoctor, "020", "101", "medico", "segreta", "1234", "MPI" + patient,
+                "", url + "sa4rest/mba/getAssistito", ""));
+
+            Assert.Equal("048", (string)xml.Descendants("ESENZIONE").Single().Element("codice_nazionale_esenzione"));
+        }
+
         [Fact]
         public void Esenzione_OfAnMpiTheRegistryDoesNotKnow_Throws()
         {

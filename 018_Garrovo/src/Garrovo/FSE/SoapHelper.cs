@@ -228,7 +228,8 @@ namespace Garrovo.FSE
             IUser user = new User() { CodiceFiscale = cfTitolare, CodiceRegione = codiceRegione, CodiceAsl = codiceAsl };
             Credenziali credenziali = new Credenziali() { Username = username, Password = password, Pincode = pin };
 
-            return PATIENTS_client.GetXmlInFormatoMw_Esenzione("GARROVO_FSE", user, credenziali, null, mpiAssistito, 0);
+            // The exemption lookup calls only the exemption service, so only its forced endpoint applies.
+            return PATIENTS_client.GetXmlInFormatoMw_Esenzione("GARROVO_FSE", user, credenziali, null, mpiAssistito, 0, forcedEndpoint_SAAEC);
         }
 
         public string GetListaEsenzioni(string cfTitolare, string codiceRegione, string codiceAsl, string username, string password, string pin)
