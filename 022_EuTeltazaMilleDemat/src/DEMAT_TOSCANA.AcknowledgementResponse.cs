@@ -174,11 +174,11 @@ namespace Eu.Teltaza.MilleDemat
                 outDematUser = string.Empty;
                 outDematPassword = string.Empty;
 
-                response = responseSuccessMessage;
-                outMessage = responseSuccessMessage;
+                response = responseErrorMessage + responseSuccessMessage;
+                outMessage = responseErrorMessage + responseSuccessMessage;
                 // When the acknowledgement is not genuine, every output is set to an empty string
-                // rather than null, and the caller receives the success messages gathered from the
-                // second group of details.
+                // rather than null, and the caller receives the error text followed by the success
+                // messages gathered from the second group of details.
                 return ServerResponseStatusType.ERROR_UNKNOWN;
             }
         }
