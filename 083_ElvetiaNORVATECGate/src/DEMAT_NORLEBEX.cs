@@ -294,10 +294,9 @@ namespace Elvetia.NORVATEC.Gate
                 if (!this.sessionParameters.ContainsKey(ESA_CNS_AUTH.SessionParameters.CARDDATAXML))
                 {
                     // Relative path, so it resolves against the process working directory rather
-                    // than the application base directory used for the certificate file.
-                    // File.ReadAllText throws if the file is missing, so a missing file does not
-                    // reach the false return.
-                    cardData = File.ReadAllText(@"config\" + module_cm_path);
+                    // than the application base directory used for the certificate file. A missing
+                    // file leaves no card data and so reaches the false return.
+                    cardData = File.Exists(@"config\" + module_cm_path) ? File.ReadAllText(@"config\" + module_cm_path) : null;
                     if (!String.IsNullOrEmpty(cardData))
                     {
                         // Caching the loaded XML in the session lets later calls skip the file

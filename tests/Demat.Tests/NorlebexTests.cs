@@ -63,5 +63,47 @@ namespace Demat.Tests
                 url.DeleteValue("DEMAT_NORLEBEX_URL");
             }
         }
+
+        // No card file for the doctor and no card in the session: the card of the regional parameter signs the cancellation.
+        [Fact]
+        public void Main_TakesTheCardOfTheRegionalParameterWhenTheDoctorHasNoCardFile()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(Path.Combine(bin, "CertificatiLocali"));
+            File.Copy(Path.Combine(bin, "norlebex.p12"), Path.Combine(bin, @"CertificatiLocali\" + Doctor + ".p12"), true);
+            File.WriteAllText(Path.Combine(bin, @"CertificatiLocali\" + Doctor + ".pin"), "prova");
+            string prefix = TorlatixTests.FreePrefix();
+            using (new DematStub(prefix, true))
+            using (RegistryKey fse = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Elvetia-Dedalus\Fse"))
+            using (RegistryKey url = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\DaldeVel\TalvaZo_Desktop"))
+            {
+                fse.SetValue("usaCertificatiLocali", "SI");
+                url.SetValue("DEMAT_NORLEBEX_URL", prefix);
+                var sent = new demInvioPrescritto { Url = prefix }.invioPrescritto(new InvioPrescrittoRichiesta
+                {
+                    cfMedico1 = Doctor, codiceAss = "PZNPZN80A01H501X", codRegione = "030",
+                    ElencoDettagliPrescrizioni = new[] { new dettaglioPrescrizioneType { codProdPrest = "89.7", quantita = "1" } },
+                });
+                var gate = (IDemat)Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(bin, "DEMAT_NORLEBEX.dll")).GetType("Elvetia.NORVATEC.Gate.DEMAT_NORLEBEX"));
+                gate.Init("NORLEBEX", new Dictionary<string, object>());
+
+                var response = gate.Main(new PrescriptionDemat
+                {
+                    PrescriptionMetadata = new PrescriptionMetadata
+                    {
+                        IsCancellation = true,
+                        NreForCancellation = sent.nre,
+                        RegionalParameters = new Dictionary<string, string>
+                        {
+                            { "PublImpegnativa", Convert.ToBase64String(Encoding.UTF8.GetBytes("<ricetta><cfMedico>" + Doctor + "</cfMedico><nre>" + sent.nre + "</nre></ricetta>")) },
+                            { "CODICETESSERA", "<CardData><SerialNumber>1</SerialNumber><Pin>prova</Pin></CardData>" },
+                        },
+                    },
+                    Actors = new Actors { UtenteCorrente = new Practitioner { CodiceFiscale = Doctor, CodiceAsl = "101" } },
+                });
+                url.DeleteValue("DEMAT_NORLEBEX_URL");
+                Assert.Equal(PrescriptionStatus.DELETED, response.ResponseMetadata.Status);
+            }
+        }
     }
 }
