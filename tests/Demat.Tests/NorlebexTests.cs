@@ -70,6 +70,7 @@ namespace Demat.Tests
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(Path.Combine(bin, "CertificatiLocali"));
+            Directory.CreateDirectory(Path.Combine(bin, "Fse"));
             File.Copy(Path.Combine(bin, "norlebex.p12"), Path.Combine(bin, @"CertificatiLocali\" + Doctor + ".p12"), true);
             File.WriteAllText(Path.Combine(bin, @"CertificatiLocali\" + Doctor + ".pin"), "prova");
             string prefix = TorlatixTests.FreePrefix();
