@@ -260,9 +260,10 @@ namespace MilleECG
                     try
                     {
                         string acCode = string.Empty; string acDes = string.Empty;
+                        string measureType = referto is RefertoDaCentraleDiRefertazione ? ((RefertoDaCentraleDiRefertazione)referto).Measure_Type : ((RefertoDaCentraleConErrore)referto).Measure_Type;
                         // Only ecg12 and abpm are mapped to an exam code. Other measure types are
                         // logged and skipped before any file is written.
-                        switch (referto is RefertoDaCentraleDiRefertazione ? ((RefertoDaCentraleDiRefertazione)referto).Measure_Type : ((RefertoDaCentraleConErrore)referto).Measure_Type)
+                        switch (measureType)
                         {
                             case "ecg12":
                                 acCode = "7167";
@@ -273,7 +274,7 @@ namespace MilleECG
                                 acDes = "Holter pressorio - da centrale di refertazione";
                                 break;
                             default:
-                                LogHelper?.LogError("Tipo misuratore non gestito: " + (referto is RefertoDaCentraleDiRefertazione ? ((RefertoDaCentraleDiRefertazione)referto).Measure_Type : ((RefertoDaCentraleConErrore)referto).Measure_Type));
+                                LogHelper?.LogError("Tipo misuratore non gestito: " + measureType);
                                 continue;
                         }
 
