@@ -71,6 +71,8 @@ namespace RegionalCom.Tests
                     // The host keeps the registry's id on the vaccination: the next send updates it.
                     Sql("INSERT INTO cart_virtual (rowid, codice, virtual_id, virtual_sub_id, item_id, valore, data_open) VALUES ('VACCTX1', @p, 'vaccino', 'VACCTV1', 'id_vaccino_esterno', @id, now())", id);
                     Assert.Equal(id, com.InvioVaccinazione(xml.Replace("L123", "L456"), "medico", "pw"));
+                    // The update keeps a vaccination given in the surgery (ADOMICILIO N) as not given at home.
+                    Assert.Equal("False", (string)stub.Vaccinazioni.Single(v => v.Id == id).Dati.GetValue("ADomicilio", StringComparison.OrdinalIgnoreCase));
                     Assert.Contains("\"CodiceLotto\":\"L456\"", com.RecuperoDatiVaccinali(Cf, "VRDMRA70A01H501Z", "U01", "pw"));
 
                     Assert.True(com.CancellaVaccinazione(xml, "medico", "pw"));

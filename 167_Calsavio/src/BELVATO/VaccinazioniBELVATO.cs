@@ -493,12 +493,12 @@ namespace Calsavio.BELVATO
 
                 var nomeCommerciale = GetCodiceVaccino(aicFarmaco);
 
-                // Unlike the insert, ADomicilio here is true when the value is "N", and "S" for
-                // previous COVID is mapped to "1" inside this object.
+                // As in the insert, ADomicilio is true when the value is "S"; "S" for previous
+                // COVID is mapped to "1" inside this object.
                 VaccinazioneModifica vac = new VaccinazioneModifica()
                 {
                     IdAssociazione = vaccino.IdEsterno,
-                    ADomicilio = luogoSomministrazione == "N",
+                    ADomicilio = luogoSomministrazione == "S",
                     CodiceCondizioneRischio = categoriaRischioVaccinazione,
                     CodiceCondizioneSanitaria = codizioneRischioVaccinazione,
                     CodiceFiscalePaziente = paziente.CodiceFiscale,
