@@ -490,7 +490,7 @@ namespace CyriVan
             if (codiceFiscalePaziente == "Note presenti" || codiceFiscalePaziente == "NO_NOTES")
             {
                 Dictionary<string, string> dictValue = new Dictionary<string, string>();
-                getIdPazienteByCodRicetta(idPazInMw, dictValue);
+                getIdPazienteByCodRicetta(codRicetta, dictValue);
 
                 // When the lookup finds no row, DefaultIfEmpty supplies an empty ID_PAZIENTE. This
                 // makes any result count as different from the stored one.
