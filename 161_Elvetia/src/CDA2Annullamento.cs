@@ -63,9 +63,9 @@ namespace Elvetia
       document.ConfidentialityCode.CodeSystem = "2.16.840.1.113883.5.25";
       document.ConfidentialityCode.CodeSystemName = "Confidentiality";
       // ParseExact throws FormatException when the joined DataProgressivo and OraProgressivo text
-      // does not match the format built here. The result feeds effectiveTime, the author time and
-      // the legal authenticator time.
-      DateTime dateTime = DateTime.ParseExact(Utility.ValueNull(node.SelectSingleNode("DataProgressivo")) + Utility.ValueNull(node.SelectSingleNode("OraProgressivo")), "yyyyMMdd" + Utility.ValueNull(node.SelectSingleNode("OraProgressivo")), (IFormatProvider) null);
+      // does not match yyyyMMddHH:mm:ss (the time as the consent's OraInvio). The result feeds
+      // effectiveTime, the author time and the legal authenticator time.
+      DateTime dateTime = DateTime.ParseExact(Utility.ValueNull(node.SelectSingleNode("DataProgressivo")) + Utility.ValueNull(node.SelectSingleNode("OraProgressivo")), "yyyyMMddHH:mm:ss", (IFormatProvider) null);
       document.EffectiveTime.Value = dateTime.ToString("yyyyMMddHHmmss");
       document.LanguageCode.Code = "it-IT";
       this.CreaRecordTarget(document, xmlDocument1);
