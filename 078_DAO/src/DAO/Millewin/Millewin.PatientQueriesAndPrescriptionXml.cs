@@ -436,8 +436,8 @@ namespace DAO.Millewin
         /// <returns></returns>
         public string CreaPaziente(string user_id, Beans.Paziente paziente)
         {
-            // out_id stays empty only if carica_nuovo throws. Any later exception is swallowed, so
-            // a non-empty id can come back while birthplace or address fields were never written.
+            // An exception from carica_nuovo or from the follow-up updates reaches the caller, so an
+            // id comes back only once birthplace and address fields are written.
             string out_id = string.Empty;
             // DataNascita must have a value; otherwise .Value throws InvalidOperationException
             // outside the try block, and that exception reaches the caller.
@@ -452,14 +452,14 @@ namespace DAO.Millewin
                 // through out_id. If the later updates fail, the patient still remains created.
                 this.ExecuteCommand("commit");
                 // Null ComuneNascita or ProvinciaNascita makes Quote throw, which skips both this
-                // update and the address update.
+                // update and the address update and reaches the caller.
                 string cmd_pati = " UPDATE pazienti SET comune_di_nascita = " + Quote(paziente.ComuneNascita);
                 cmd_pati += " ,provincia_nascita = " + Quote(paziente.ProvinciaNascita);
                 cmd_pati += " WHERE codice = " + Quote(out_id);
                 this.ExecuteCommand(cmd_pati);
                 this.ExecuteCommand("commit");
                 // Domicilio, Residenza and both Comune objects must be non-null; otherwise the
-                // address update is skipped without notice.
+                // address update is skipped and the exception reaches the caller.
                 string cmd_nos002 = " UPDATE nos_002 SET pa_ind = " + Quote(paziente.Domicilio.Via);
                 cmd_nos002 += " ,domi_civico = " + Quote(paziente.Domicilio.Numero);
                 cmd_nos002 += " ,pa_pro = " + Quote(paziente.Domicilio.Provincia);
@@ -486,7 +486,7 @@ namespace DAO.Millewin
                 this.ExecuteCommand("commit");
             }
             catch
-            { }
+            { throw; }
 
             return out_id;
         }
@@ -525,8 +525,8 @@ namespace DAO.Millewin
         {
             // Single quotes are doubled so that the value stays inside one SQL literal. For
             // example, l'Aquila becomes 'l''Aquila'. A null Value throws NullReferenceException,
-            // and in the callers shown that exception is caught and the whole operation is
-            // silently abandoned.
+            // and AggiuntiUtenteinUt_Story catches it and silently abandons the insert;
+            // CreaPaziente passes it to its caller.
             return "'" + Value.Replace("'", "''") + "'";
         } // :: Quote()
 
