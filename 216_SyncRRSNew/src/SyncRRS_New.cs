@@ -971,8 +971,17 @@ namespace SyncRRS_New
                 
 
             }
-            // The statics are set before the busy check below, so a call dropped because a job is
-            // running still changes userid, MilleDSN and pa_medi.
+            // A call that arrives while a job is running is dropped before the statics are set, so
+            // the running job keeps its userid, MilleDSN and pa_medi.
+            if (task != null)
+            {
+                // Controlla se il task è in corso, altrimenti esce
+                if (!task.IsCompleted)
+                {
+                    return;
+                }
+
+            }
             SyncRRS_New.userid = userid;
             SyncRRS_New.MilleDSN = MIlleDSN;
 
@@ -998,16 +1007,6 @@ namespace SyncRRS_New
             // is no userid or DSN to sync with.
             this.notifyIcon1.ContextMenuStrip.Items[3].Enabled = true;
 
-
-            if (task != null)
-            {
-                // Controlla se il task è in corso, altrimenti esce
-                if (!task.IsCompleted)
-                {
-                    return;
-                }
-
-            }
 
             // Global throttle: an unforced call within MAX_DIFFERENCE_TIMING seconds of the last
             // unforced run does nothing. startTime begins at DateTime.MinValue, so the first call

@@ -222,6 +222,36 @@ namespace SyncRRS.Tests
         }
 
         [Fact]
+        public void SyncRRS_NewCom_doWork_for_another_doctor_while_a_job_runs_leaves_the_running_jobs_doctor()
+        {
+            // 216: the host calls doWork for RRS0008 while a cloud sync job for RRS0007 is still running.
+            SyncRRS216::SyncRRS_New.SyncRRS_New component = null;
+            var created = new ManualResetEventSlim();
+            var tray = new Thread(() => { component = new SyncRRS216::SyncRRS_New.SyncRRS_New(); created.Set(); System.Windows.Forms.Application.Run(); }) { IsBackground = true };
+            tray.SetApartmentState(ApartmentState.STA);
+            tray.Start();
+            created.Wait();
+            var type = component.GetType();
+            Func<string, FieldInfo> field = name => type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+            var running = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            field("userid").SetValue(null, "RRS0007");
+            field("pa_medi").SetValue(null, "RRS0007");
+            field("MilleDSN").SetValue(null, "millewin");
+            field("task").SetValue(null, running.Task);
+            try
+            {
+                component.doWork("RRS0008", "millewin_ws2");
+                Assert.Equal("RRS0007", field("pa_medi").GetValue(null));
+                Assert.Equal("millewin", field("MilleDSN").GetValue(null));
+            }
+            finally
+            {
+                running.SetResult(true);
+                field("task").SetValue(null, null);
+            }
+        }
+
+        [Fact]
         public void A_received_patient_deletion_removes_only_a_patient_of_its_doctor()
         {
             // The cloud's deletion of RRSP010 sent for doctor RRS0009, who has another patient here.
