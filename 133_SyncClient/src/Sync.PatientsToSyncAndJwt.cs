@@ -91,8 +91,12 @@ namespace SyncClient
 							}
 						}
 						// The batch is applied from the still-compressed Data. The deserialized
-						// list is used only for the page count and the debug log.
-						syncEngine.PrescriptionDo(SyncMethod.PUT, userid, timeStart, timeStartSyncroPatientFilter, null, 0, syncMLResponse.Data, UpdateTimeLast, out recordSyncEnd);
+						// list is used only for the page count and the debug log. A batch not
+						// stored here ends paging with 500, so the caller keeps its token.
+						if (syncEngine.PrescriptionDo(SyncMethod.PUT, userid, timeStart, timeStartSyncroPatientFilter, null, 0, syncMLResponse.Data, UpdateTimeLast, out recordSyncEnd) != "1")
+						{
+							return 500;
+						}
 						timeStartSyncroFilter = recordSyncEnd;
 						// A batch shorter than the limit is the last one. With the default limit
 						// of 200, a page of 150 ends the loop and a page of 200 asks again.
@@ -137,8 +141,8 @@ namespace SyncClient
 								ChangePwdLog.Debug(app_queue.prescription_id + "  prescription_id(Hex) :" + app_queue.prescription_id.HexToString());
 							}
 						}
-						// The cursor is moved on before the upload. If the Set call fails, the
-						// next page is still read from the new cursor.
+						// The cursor is moved on before the upload. If the Set call fails, paging
+						// ends with 500 below, so the caller keeps its token and the batch is sent again.
 						timeStartSyncroFilter = recordSyncEnd;
 						SyncMLUserRequestPut syncMLUserRequestPut = new SyncMLUserRequestPut();
 						syncMLUserRequestPut.UserId = userid;
@@ -147,10 +151,13 @@ namespace SyncClient
 						syncMLUserRequestPut.UpdateTimeLast = UpdateTimeLast;
 						syncMLUserRequestPut.JsonConnectionParameters = jsonConnectionParameters;
 						syncMLUserRequestPut.Header = _header;
-						// The upload status is not checked per page. Only the last one reaches the
-						// caller, and only when the loop ends on the 1900-01-01 cursor.
 						syncMLResponse = ExecuteSyncCall(MethodClass.PATIENT, MethodCommand.PUT, syncMLUserRequestPut, 60000);
-						// A short batch returns 200 no matter what the Set call answered.
+						// A page the cloud did not store (any status but 200) is a failure.
+						if (syncMLResponse.Status != 200)
+						{
+							return 500;
+						}
+						// A short batch is the last one.
 						if (rows.Count < pageSize)
 						{
 							return 200;
