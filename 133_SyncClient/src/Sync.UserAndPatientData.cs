@@ -490,9 +490,9 @@ namespace SyncClient
                     //gestione errori sql
                     if (errorMsg == Resources.Unspecified)
                     {
-                        // Unspecified is mapped to 204 on this path, while SyncUserData maps it to
-                        // 500.
-                        return Common.Constants.NOCONTENT_204;
+                        // Unspecified is an SQL failure: 500, as in SyncUserData, so the caller
+                        // saves no token and the changes are downloaded again.
+                        return Common.Constants.SERVERERROR_500;
                     }
                     else if (errorMsg == Resources.CompletePatientAlreadyExists)
                     {
