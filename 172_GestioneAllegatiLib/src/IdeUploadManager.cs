@@ -259,13 +259,13 @@ namespace GestioneAllegatiLib
                     {
                         logger.Warn("Allegato " + aConv.Id + " errore nell'aggiunta dell'id cloud su database");
                     }
-                    // After the delete, duplicates below still get the deleted document id, and
-                    // retVal stays false.
+                    // After the delete, retVal stays false and the duplicates below are left
+                    // without the deleted document id.
                     cLogic.DeleteDocument(documentIdToElab);
                 }
                 try
                 {
-                    if (duplicatiConvertiti != null)
+                    if (retVal && duplicatiConvertiti != null)
                     {
                         foreach (Allegato duplicato in duplicatiConvertiti)
                         {
