@@ -146,10 +146,6 @@ namespace ControlManager
 			else
 				database = new Elvetia.Scheduler.SchedulerDatabase();
 
-			// With no tasks, the service is left untouched.
-			if (database.Tasks.Length == 0)
-				return;
-
 			System.ServiceProcess.ServiceController schedulerController = null;
 			try
 			{
@@ -161,6 +157,10 @@ namespace ControlManager
 					schedulerController.Stop();
 					schedulerController.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped, TimeSpan.FromMilliseconds(5000));
 				}
+				// With no tasks, the service is stopped and not started again, so it runs none of
+				// the deleted tasks; adding a task starts it again.
+				if (database.Tasks.Length == 0)
+					return;
 				schedulerController.Start();
 				schedulerController.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, TimeSpan.FromMilliseconds(5000));
 			}

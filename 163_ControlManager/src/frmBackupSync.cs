@@ -106,8 +106,8 @@ namespace ControlManager
         }
         
         /// <summary>
-        /// Deleting writes the file right away and restarts the service. The list is refreshed even
-        /// when no matching task was found.
+        /// Deleting writes the file right away and restarts the service, or stops it when no task
+        /// is left. The list is refreshed even when no matching task was found.
         /// </summary>
         private void btn_del_task_Click(object sender, System.EventArgs e)
         {
@@ -129,10 +129,6 @@ namespace ControlManager
         
         private void _restart_scheduler_service()
         {
-            // With no tasks left, the service is not restarted. Deleting the last task saves the
-            // file but leaves the service running as it was.
-            if (_database.Tasks.Length == 0)
-                return;
             ServiceController objSrv = null;
             try {
                 objSrv = new ServiceController("MillewinTaskService");
@@ -144,6 +140,10 @@ namespace ControlManager
                     objSrv.Stop();
                     objSrv.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped, TimeSpan.FromMilliseconds(5000));
                 }
+                // With no tasks left, the service is stopped and not started again, so it runs
+                // none of the deleted tasks; adding a task starts it again.
+                if (_database.Tasks.Length == 0)
+                    return;
                 objSrv.Start();
                 objSrv.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, TimeSpan.FromMilliseconds(5000));
             } catch (Exception ex) {
