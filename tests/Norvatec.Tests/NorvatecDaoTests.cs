@@ -81,6 +81,21 @@ namespace Norvatec.Tests
         }
 
         [Fact]
+        public void QueueStore_UpdatesTheNamedColumnsWithTheRowsValues()
+        {
+            GlobalsNorvatec.BackEnd = BackEnd();
+            var row = NewRow();
+            using (var dao = DaoFactory.getQueueDao())
+            {
+                dao.Push(row);
+                row.Nre = "080A12345678901";
+                dao.Update(row, new System.Collections.Generic.Dictionary<string, System.Data.DbType> { { "nre", System.Data.DbType.String } });
+
+                Assert.Equal("080A12345678901", dao.FindById(row.Id).Nre);
+            }
+        }
+
+        [Fact]
         public void DaoEngine_RoutesPushAndFindCalls()
         {
             GlobalsNorvatec.BackEnd = BackEnd();

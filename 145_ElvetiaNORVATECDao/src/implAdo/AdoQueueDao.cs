@@ -84,12 +84,15 @@ namespace Elvetia.NORVATEC.Dao.implAdo
                 using (DbCommand command = connection.CreateCommand())
                 {
                     string sets = string.Empty;
+                    // Each column's value is the one AddParameters stores for it from queueRow.
+                    DbCommand values = connection.CreateCommand();
+                    AddParameters(values, queueRow, false);
                     foreach (KeyValuePair<string, System.Data.DbType> column in columns)
                     {
                         // Each column name is checked before it is concatenated into the SET list.
                         CheckColumnName(column.Key);
                         sets += (sets.Length > 0 ? ", " : "") + column.Key + " = @" + column.Key + " ";
-                        DbManager.AddParameter(command, "@" + column.Key, column.Value, queueRow.Id);
+                        DbManager.AddParameter(command, "@" + column.Key, column.Value, values.Parameters["@" + column.Key].Value);
                     }
 
                     DbManager.AddParameter(command, "@id", System.Data.DbType.Guid, new Guid(queueRow.Id));
