@@ -284,7 +284,7 @@ namespace NewRRS
             UpdatedCount += other.UpdatedCount;
             ErrorCount += other.ErrorCount;
             // Messages are appended in batch order, and duplicates are kept.
-            PelvaFen.AddRange(other.ErrorMessages);
+            ErrorMessages.AddRange(other.ErrorMessages);
         }
     }
 }
