@@ -19,9 +19,11 @@ namespace NewRRS
         NpgsqlConnection _connection;
 
         public PatientMigrationService(NpgsqlConnection sourceConnection,
+            IMillePatientsIndex targetRepository,
             ILogger _l)
         {
             _connection = sourceConnection;
+            _targetRepository = targetRepository;
             _logger = _l;
         }
 
@@ -59,9 +61,10 @@ namespace NewRRS
             {
             };
 
-            // Disposing at the end of the using block closes the connection returned by
-            // GetConnection, which is also held in _connection.
-            using (var sourceConn = GetConnection())
+            // Disposing at the end of the using block closes the connection that GetConnection
+            // built from the connection string; a connection given to the constructor stays open.
+            var sourceConn = GetConnection();
+            using (_sourceConnectionString != null ? sourceConn : null)
             {
                 var hasMoreData = true;
                 var userid = "";
