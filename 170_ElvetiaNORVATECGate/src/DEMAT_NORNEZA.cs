@@ -265,9 +265,8 @@ namespace Elvetia.NORVATEC.Gate
                 #endregion
 
                 // The optical-signal parameter is expected to hold at least five '|'-separated
-                // fields. With fewer, the index access throws, the outer catch swallows it, and
-                // the method carries on with the XML only partly filled and not transformed by the
-                // first stylesheet.
+                // fields. With fewer, the index access throws and the outer catch returns no
+                // request, so the prescription is not sent.
                 string[] campiSegnalazioneOttica = _segnalazioneOttica.Split('|');
 
                 xmlMwPrescription = MilleUtils.SetValue(xmlMwPrescription, rootPre + "/SistemaDiPuntamento", _codiceSistemaDiPuntamento);
@@ -304,8 +303,11 @@ namespace Elvetia.NORVATEC.Gate
                 }
 
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                internalMessage = ex.Message;
+                return string.Empty;
+            }
 
             // The XML declaration is stripped so that the document can be wrapped in a new root
             // element without leaving a declaration in the middle of the text.

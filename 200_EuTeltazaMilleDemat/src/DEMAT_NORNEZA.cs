@@ -196,8 +196,8 @@ namespace Eu.Teltaza.MilleDemat
                 }
 
                 // The protocol-date parameter is expected to hold at least five pipe-separated
-                // parts. With fewer parts, the indexing below throws into the outer catch and the
-                // remaining fields keep their earlier values.
+                // parts. With fewer parts, the indexing below throws and the outer catch returns
+                // no request, so the prescription is not sent.
                 string[] regCodAislSplit = dataProt.Split('|');
 
                 xmlMwPrescription = MilleUtils.SetValue(xmlMwPrescription, root + "Impegnativa/DataNecessitaForm", regData);
@@ -230,7 +230,11 @@ namespace Eu.Teltaza.MilleDemat
                     return String.Empty;
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                internalMessage = ex.Message;
+                return String.Empty;
+            }
 
             // Strips characters that XML 1.0 does not allow so the next transform can load the
             // text. Lone surrogate code units are also removed.

@@ -51,5 +51,32 @@ namespace Demat.Tests
                 }
             }
         }
+
+        // A send whose optical-signal parameter has fewer than its five fields cannot be made up: the gate
+        // suspends it rather than wrapping and sending it half filled.
+        [Fact]
+        public void SendWithAShortOpticalSignalIsSuspended()
+        {
+            var assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DEMAT_NORNEZA.dll"));
+            var gate = (IDemat)Activator.CreateInstance(assembly.GetType("Elvetia.NORVATEC.Gate.DEMAT_NORNEZA"));
+            gate.Init("NORNEZA", new Dictionary<string, object>());
+            var response = gate.Main(new PrescriptionDemat
+            {
+                PrescriptionMetadata = new PrescriptionMetadata
+                {
+                    NreForDemat = "030A00000001",
+                    DataSetVersion = "17.0.0",
+                    RegionalParameters = new Dictionary<string, string>
+                    {
+                        { "PublImpegnativa", Convert.ToBase64String(Encoding.UTF8.GetBytes("<Publ_Impegnativa><Esercente>ASL</Esercente><PrestazioniRichieste/></Publ_Impegnativa>")) },
+                        { "datiSegnalazioneOttica", "NOK" },
+                    },
+                },
+                PrescriptionData = new PrescriptionData { Impegnativa = new ImpegnativaDemat { Concesso_ssn = "S" } },
+                Actors = new Actors { UtenteCorrente = new Practitioner { CodiceFiscale = "RSSMRA70A01H501U" } },
+            });
+            Assert.Equal(PrescriptionStatus.Sospesa, response.ResponseMetadata.Status);
+            Assert.Null(response.ResponseMetadata.SentRequestMessage);
+        }
     }
 }
