@@ -393,8 +393,13 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
             var codUoErogatriceTmp = codUoErogatrice.Substring(0, 5);
             var codStrutturaErogatriceTmp = codUoErogatrice.Substring(5);
             System.Xml.XmlDocument xmlDoc = GetXmlExternalPrescriptionForMemo(strXmlDocSoleServizio, xslGetXml);
+            // The ns2 and urn1 prefixes of the paths below are the ones the stylesheet's output
+            // declares on its root element.
+            XmlNamespaceManager xmlnsManager = new XmlNamespaceManager(xmlDoc.NameTable);
+            xmlnsManager.AddNamespace("ns2", xmlDoc.DocumentElement.GetNamespaceOfPrefix("ns2"));
+            xmlnsManager.AddNamespace("urn1", xmlDoc.DocumentElement.GetNamespaceOfPrefix("urn1"));
 
-            var node = xmlDoc.SelectSingleNode("//ns2:prescription/ns2:entry/ns2:supply/urn1:repeatNumber");
+            var node = xmlDoc.SelectSingleNode("//ns2:prescription/ns2:entry/ns2:supply/urn1:repeatNumber", xmlnsManager);
             if (node != null)
             {
                 // This replaces repeatNumber with the full unit code. The NRE fallback below reads
@@ -402,7 +407,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
                 node.InnerText = codUoErogatrice;
             }
 
-            node = xmlDoc.SelectSingleNode("//ns2:prescription/ns2:entry/ns2:supply/ns2:product/ns2:manufacturedProduct/urn1:playingEntity/urn1:code");
+            node = xmlDoc.SelectSingleNode("//ns2:prescription/ns2:entry/ns2:supply/ns2:product/ns2:manufacturedProduct/urn1:playingEntity/urn1:code", xmlnsManager);
             if (node != null)
             {
                 node.InnerText = codStrutturaErogatrice;
@@ -429,7 +434,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
             if (codiceRepartoBarCode.InnerText.Contains("Ã"))
                 codiceRepartoBarCode.InnerText = MilleUtils.Code128(codStrutturaErogatriceTmp, MilleUtils.C128StartType.CodeSetC);
 
-            node = xmlDoc.SelectSingleNode("//ns2:supplyRequest/urn1:identifier");
+            node = xmlDoc.SelectSingleNode("//ns2:supplyRequest/urn1:identifier", xmlnsManager);
             if (node != null)
             {
                 var strIdentifier = node.InnerText;
@@ -440,12 +445,12 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
                     barCodeRicetta.InnerText = MilleUtils.Code128(strIdentifier, MilleUtils.C128StartType.CodeSetC);
             }
 
-            node = xmlDoc.SelectSingleNode("//ns2:supplyRequest/ns2:reason");
+            node = xmlDoc.SelectSingleNode("//ns2:supplyRequest/ns2:reason", xmlnsManager);
             // An empty or missing reason falls back to repeatNumber, which holds codUoErogatrice
             // since the step above.
             if (node == null || string.IsNullOrEmpty(node.InnerText))
             {
-                node = xmlDoc.SelectSingleNode("//ns2:supply/urn1:repeatNumber");
+                node = xmlDoc.SelectSingleNode("//ns2:supply/urn1:repeatNumber", xmlnsManager);
             }
 
             if (node != null)
@@ -459,21 +464,21 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
 
             // Every new element goes under the first healthCareFacility node, in the order
             // created.
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(codiceTessera);
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(codiceReparto);
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(codiceTesseraBarCode);
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(codiceRepartoBarCode);
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(identifierRicetta);
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(barCodeRicetta);
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(identifierNRE);
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(barCodeNRE);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(codiceTessera);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(codiceReparto);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(codiceTesseraBarCode);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(codiceRepartoBarCode);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(identifierRicetta);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(barCodeRicetta);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(identifierNRE);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(barCodeNRE);
             XmlNode prescriptorCodiceFiscale = xmlDoc.CreateElement("urn1:prescriptorCodiceFiscale");
             prescriptorCodiceFiscale.InnerText = cognome + "^" + nome;
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(prescriptorCodiceFiscale);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(prescriptorCodiceFiscale);
 
             var nodePrescriptorRelatedPartyFunctionRole = xmlDoc.CreateElement("urn1:prescriptorRelatedPartyFunctionRole");
             nodePrescriptorRelatedPartyFunctionRole.InnerText = "MMG";
-            xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(nodePrescriptorRelatedPartyFunctionRole);
+            xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(nodePrescriptorRelatedPartyFunctionRole);
 
             // userId is added only when the registry value is non-empty.
             if (!String.IsNullOrEmpty(Utility.Tools.RegistryGet(Utility.Tools.HKLM(), Utility.Tools.RegistryMwGateKey(), "UserId")))
@@ -481,7 +486,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
                 XmlNode userIdXNode = xmlDoc.CreateElement("urn1:userId");
                 userIdXNode.InnerText = Utility.Tools.RegistryGet(Utility.Tools.HKLM(), Utility.Tools.RegistryMwGateKey(), "UserId");
 
-                xmlDoc.SelectSingleNode("//urn1:healthCareFacility").AppendChild(userIdXNode);
+                xmlDoc.SelectSingleNode("//urn1:healthCareFacility", xmlnsManager).AppendChild(userIdXNode);
             }
 
             
@@ -505,7 +510,7 @@ namespace Elvetia.Queueconsumer.Plugins.Plugin_X1V1_GARROVO_FSE
             var objRepartoId = ambulatorio.Split('|');
             var objRepartoDesc = reparto.Split('|');
             
-            var nodeProducts = xmlDoc.SelectSingleNode("//ns2:prescription/ns2:entry/ns2:supply");
+            var nodeProducts = xmlDoc.SelectSingleNode("//ns2:prescription/ns2:entry/ns2:supply", xmlnsManager);
             var productCount = 0;
             // productCount is the 1-based position of each child of supply. Each child gets the
             // description at index i of the first numeric ambulatorio entry that equals its
