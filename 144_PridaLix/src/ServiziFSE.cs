@@ -79,9 +79,9 @@ namespace PridaLix
             dynamic soapParameters = new { serviceName = "getAgreements", xmlBody = messageBuilder.ToString(), codiceFiscalePaziente, assertionAttributes, endpoint };
             // The timeout is 30000 ms, so a slow service makes this call fail rather than wait.
             string responseString = NorvatecNotificationHelper.NotificaEvento("SIST_FSE_SendSoap", Utility.SerializeObjectToJson(soapParameters), "", 30000);
-            // Any reply that contains the word "exception", in any letter case, is treated as a
-            // serialized exception and rethrown. XML parsing only happens after this check.
-            if (responseString.ToLower().Contains("exception"))
+            // A reply that is a serialized exception is rethrown. XML parsing only happens after
+            // this check.
+            if (Utility.IsExceptionJson(responseString))
             {
                 throw Utility.DeserializeExceptionFromJson(responseString);
             }
@@ -165,10 +165,8 @@ namespace PridaLix
             );
 
             dynamic soapParameters = new { serviceName = "setAgreements", xmlBody = messageBuilder.ToString(), codiceFiscalePaziente, assertionAttributes, endpoint };
-            // The reply to this call is not checked for "exception" text before parsing; the parse
-            // and the result check below run on the raw reply.
             string responseString = NorvatecNotificationHelper.NotificaEvento("SIST_FSE_SendSoap", Utility.SerializeObjectToJson(soapParameters), "", 30000);
-            if (responseString.ToLower().Contains("exception"))
+            if (Utility.IsExceptionJson(responseString))
             {
                 throw Utility.DeserializeExceptionFromJson(responseString);
             }
@@ -285,7 +283,7 @@ namespace PridaLix
             dynamic soapParameters = new { serviceName = "queryDocument", xmlBody = messageBuilder.ToString(), codiceFiscalePaziente, assertionAttributes, endpoint };
             // Searches get a 60 s timeout, twice the 30 s used by the other calls.
             string responseString = NorvatecNotificationHelper.NotificaEvento("SIST_FSE_SendSoap", Utility.SerializeObjectToJson(soapParameters), "", 60_000);
-            if (responseString.ToLower().Contains("exception"))
+            if (Utility.IsExceptionJson(responseString))
             {
                 throw Utility.DeserializeExceptionFromJson(responseString);
             }

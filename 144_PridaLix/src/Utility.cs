@@ -1,6 +1,7 @@
 namespace PridaLix
 {
     using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
     using System;
     using System.Data;
     using System.IO;
@@ -34,16 +35,21 @@ namespace PridaLix
         {
             ManagerProxy.getInstance().DebugLogManager.LogResponse(json, "TELBELIA_Connector", MethodBase.GetCurrentMethod().Name, ".xml", false);
 
-            // Any payload whose text contains "exception" in any case is treated as a serialized
-            // error and thrown instead of returned, so a normal response holding that word in a
-            // field value will also be thrown.
-            if (json.ToLower().Contains("exception"))
+            // Only a serialized exception is thrown instead of returned; a normal response holding
+            // the word "exception" in a field value is returned as data.
+            if (IsExceptionJson(json))
             {
                 throw DeserializeExceptionFromJson(json);
 
             }
 
             return JsonConvert.DeserializeObject<T>(json);
+        }
+
+        /// <summary>Vero se il testo è un'eccezione serializzata: un oggetto JSON con il nome della sua classe.</summary>
+        public static bool IsExceptionJson(string json)
+        {
+            return json.ToLower().Contains("exception") && json.TrimStart().StartsWith("{") && JObject.Parse(json)["ClassName"] != null;
         }
 
         /// <summary>Converte il JSON che descrive un'eccezione in un'istanza del tipo Exception.</summary>

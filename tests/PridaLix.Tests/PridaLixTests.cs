@@ -17,6 +17,18 @@ namespace PridaLix.Tests
             Assert.Equal("42", PridaLix.Transcode.GetBrancaSIST("42", true));
         }
 
+        // SIST replies through the connector: one whose text holds the word "exception" is read as its data; a
+        // serialized exception is thrown as its own class.
+        [Fact]
+        public void ReplyMentioningAnExceptionIsDataAndASerializedExceptionIsThrown()
+        {
+            var reply = PridaLix.Utility.DeserializeObjectFromJson<PridaLix.ServiceConnector.AAGCServiceNew.updatePianoTerapeuticoDemResponse>(
+                "{\"codEsito\":\"0\",\"elencoComunicazioni\":[{\"codice\":\"W1\",\"messaggio\":\"Piano registrato in exception alla nota AIFA\"}]}");
+            Assert.Equal("0", reply.codEsito);
+            Assert.Throws<InvalidOperationException>(() => PridaLix.Utility.DeserializeObjectFromJson<object>(
+                PridaLix.Utility.SerializeObjectToJson(new InvalidOperationException("Sessione scaduta"))));
+        }
+
         // Sender job 2: while one holder has the token, a second caller times out.
         [Fact]
         public void TokenAccessIsExclusiveAcrossThreads()
