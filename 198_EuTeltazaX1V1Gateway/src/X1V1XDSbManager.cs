@@ -870,10 +870,9 @@ namespace Eu.Teltaza.X1V1Gateway
                 storedQuerySlots += GenerateSlot(kv.Key, kv.Value);
 
             // String.Replace is case-sensitive, unlike the Regex replacements used for
-            // submissions. The return type is always LeafClass here, whatever returnType is
-            // passed, and returnType is used only for parsing.
+            // submissions. The return type asked is the one the reply is parsed for.
             currentEnvelope = currentEnvelope.Replace("PLACEHOLDER_ADHOCQUERY", QueryId);
-            currentEnvelope = currentEnvelope.Replace("PLACEHOLDER_RETTYPE", "LeafClass");
+            currentEnvelope = currentEnvelope.Replace("PLACEHOLDER_RETTYPE", returnType.ToString());
             // The slots.
             currentEnvelope = currentEnvelope.Replace("PLACEHOLDER_STOREDQUERYSLOTS", storedQuerySlots);
 

@@ -11,7 +11,8 @@
 // - an ITI-43 RetrieveDocumentSetRequest: answers with the kept document (its MTOM attachment, inline base64) whose
 //   unique id is asked;
 // - an ITI-18 AdhocQueryRequest (registry stored query): answers with the kept document entries whose patient id
-//   equals the query's $XDSDocumentEntryPatientId (and, when given, whose unique id is in $XDSDocumentEntryUniqueId);
+//   equals the query's $XDSDocumentEntryPatientId (and, when given, whose unique id is in $XDSDocumentEntryUniqueId),
+//   whole (LeafClass) or, when the query's ResponseOption asks ObjectRef, as ObjectRefs with their ids;
 // - a demat NRECancellationRequest (the national gate's cancellation, 015 DEMAT_X1V1): answers with the cancellation
 //   receipt (AnnullaPrescrittoRicevuta) for the NRE it names: outcome 0 when a kept document carries that NRE (its entry
 //   is then deprecated and the document dropped), 48 with an error when it names none or an NRE no document carries;
@@ -254,6 +255,8 @@ namespace X1V1GatewayServer
                 found = entries.Where(e => (patient == null || Identifier(e, PatientIdScheme) == patient)
                                         && (uniqueIds == null || uniqueIds.Contains("'" + Identifier(e, UniqueIdScheme) + "'")))
                                .Select(e => new XElement(e)).ToList();
+            if (content.Descendants(Query + "ResponseOption").Any(o => (string)o.Attribute("returnType") == "ObjectRef"))
+                found = found.Select(e => new XElement(Rim + "ObjectRef", e.Attribute("id"))).ToList();
             Reply(ctx, 200, Envelope(soap, new XElement(Query + "AdhocQueryResponse",
                 new XAttribute("status", "urn:oasis:names:tc:ebxml-regrep:ResponseStatusType:Success"),
                 new XElement(Rim + "RegistryObjectList", found))));
