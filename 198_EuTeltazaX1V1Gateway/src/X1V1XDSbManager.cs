@@ -1029,9 +1029,9 @@ namespace Eu.Teltaza.X1V1Gateway
 
             // Stored query action.
             string response = SendSoapMessage(currentEnvelope, "urn:ihe:iti:2007:RegistryStoredQuery", this.WebServiceEndpoint, null);
-            // The response is parsed as LeafClass whatever returnType was requested, so full
-            // metadata is extracted from ExtrinsicObject nodes.
-            List<XDSbDocumentMetadata> lstRetDocMetadata = StoredQueryParseResponse(response, GetAssociations, XDSbQueryReturnType.LeafClass, out Associations, out xdsReturnToken);
+            // The response is parsed for the returnType requested: full metadata from
+            // ExtrinsicObject nodes for LeafClass, the ids of ObjectRef nodes for ObjectRef.
+            List<XDSbDocumentMetadata> lstRetDocMetadata = StoredQueryParseResponse(response, GetAssociations, returnType, out Associations, out xdsReturnToken);
 
             // Only the first document is returned; this is null when nothing matched.
             if (lstRetDocMetadata != null && lstRetDocMetadata.Count > 0)

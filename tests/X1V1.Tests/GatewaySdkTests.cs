@@ -67,8 +67,9 @@ namespace X1V1.Tests
                 filter.XDSDocumentEntryPatientId.ID = "VRDLGU70B02F205X";
                 filter.XDSDocumentEntryPatientId.AuthorityDomainId = "2.16.840.1.113883.2.9.4.3.2";
                 var found = client.FindDocuments(filter);
-                // The stored query asked for ObjectRefs answers each matching entry's id.
+                // A stored query, and GetDocuments, asked for ObjectRefs answer each matching entry's id.
                 var refs = client.RegistryStoredQuery(filter, "urn:uuid:14d4debf-8f97-4251-9a74-a90016b0af0d", XDSbQueryReturnType.ObjectRef);
+                var reference = client.GetDocuments(new XDSbStoredQueryFilter { XDSDocumentEntryUniqueId = "2.16.840.1.113883.2.9.2.80.4.4^DOC0001" }, null, XDSbQueryReturnType.ObjectRef);
                 filter.XDSDocumentEntryPatientId.ID = "BNCGVN75C41L219Y";
                 var none = client.FindDocuments(filter);
                 XDSbDocument retrieved = client.RetrieveDocumentSet("2.16.840.1.113883.2.9.2.80.4.4^DOC0001", "2.16.840.1.113883.2.9.2.80.4.2");
@@ -77,6 +78,7 @@ namespace X1V1.Tests
                 Assert.Equal("2.16.840.1.113883.2.9.2.80.4.4^DOC0001", found[0].DocumentUniqueId);
                 Assert.Equal(XDSbStatus.Approved, found[0].Status);
                 Assert.Equal(found[0].extrinsicObjectId, Assert.Single(refs).extrinsicObjectId);
+                Assert.Equal(found[0].extrinsicObjectId, reference.extrinsicObjectId);
                 // No document: the SDK answers null, not an empty list.
                 Assert.Null(none);
                 Assert.Equal("<ClinicalDocument/>", System.Text.Encoding.UTF8.GetString(retrieved.FileByteStream));
