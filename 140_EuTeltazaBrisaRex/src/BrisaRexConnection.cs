@@ -20,8 +20,9 @@ namespace Eu.Teltaza.BrisaRex {
 		}
 
 		/// <summary>
-		/// Accepted providers map to SqlServer, OleDb, Odbc or DataAccessClient; any other value
-		/// throws a client-side error.
+		/// Accepted providers map to the full provider names the database factory is given
+		/// (System.Data.SqlClient, System.Data.OleDb, System.Data.Odbc, Oracle.DataAccess); any other
+		/// value throws a client-side error.
 		/// </summary>
 		public BrisaRexConnection (DbConnectionStringBuilder builder) {
 			_username = String.Empty;
@@ -49,13 +50,13 @@ namespace Eu.Teltaza.BrisaRex {
 			
 			//find what kind of provider it is
 			if (providerGuid.Contains("SYSTEM.DATA.SQLCLIENT"))
-				parName = "SqlServer";
+				parName = "System.Data.SqlClient";
 			else if (providerGuid.Contains("MICROSOFT.JET.OLEDB.4.0"))
-				parName = "OleDb";
+				parName = "System.Data.OleDb";
 			else if (providerGuid.Contains("SYSTEM.DATA.ODBC"))
-				parName = "Odbc";
+				parName = "System.Data.Odbc";
 			else if (providerGuid.Contains("ORACLE.DATAACCESS.CLIENT"))
-				parName = "DataAccessClient";
+				parName = "Oracle.DataAccess";
 			else
 				throw new BrisaRexException(ExceptionLevel.Error, ExceptionOrigin.Client, "Wrong information into connectionstring.");
 
@@ -63,7 +64,7 @@ namespace Eu.Teltaza.BrisaRex {
 			foreach (string key in builder.Keys) {
 				// Every key except the provider is copied back as "key=value;", so the database
 				// manager never sees the provider entry, except for OleDb, whose connection string needs it.
-				if (String.Compare(key.ToLower(), "provider") != 0 || parName == "OleDb")
+				if (String.Compare(key.ToLower(), "provider") != 0 || parName == "System.Data.OleDb")
 					connectionInfos += String.Format("{0}={1};", key, builder[(String)key]);
 			}
 
