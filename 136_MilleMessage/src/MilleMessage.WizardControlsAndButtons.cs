@@ -484,12 +484,13 @@ namespace MilleMessage
             // The summary is built as RTF. Colour table entry 1 is blue and is used for section
             // titles.
             StringBuilder sbReport = new StringBuilder("{\\rtf1\\ansi{\\colortbl; \\red0\\green0\\blue255;}");
-            // Empty values are let through when showEmptyFields is set. The other two flags let
-            // through anything that is not the matching marker. Note that r.Value is dereferenced
-            // here even when it is null.
-            IEnumerable<KeyValuePair<string, string>> qry = _wizardEnqueuedReports.Values.Where(r => !string.IsNullOrWhiteSpace(r.Value) ||
-                    (showEmptyFields && !r.Value.Equals("false", StringComparison.InvariantCultureIgnoreCase)) || (showUncheckedFields && !r.Value.StartsWith("WZD_DONTEXEC", StringComparison.InvariantCultureIgnoreCase))
-                    || (showDontExecFields && !r.Value.Equals("ACTION_DISABLED")));
+            // Empty values are let through only when showEmptyFields is set, "false" values only
+            // when showUncheckedFields is set and the WZD_DONTEXEC markers only when
+            // showDontExecFields is set; ACTION_DISABLED rows are always left out. A null value
+            // let through by showEmptyFields is dereferenced.
+            IEnumerable<KeyValuePair<string, string>> qry = _wizardEnqueuedReports.Values.Where(r => (showEmptyFields || !string.IsNullOrWhiteSpace(r.Value)) &&
+                    (showUncheckedFields || !r.Value.Equals("false", StringComparison.InvariantCultureIgnoreCase)) && (showDontExecFields || !r.Value.StartsWith("WZD_DONTEXEC", StringComparison.InvariantCultureIgnoreCase))
+                    && !r.Value.Equals("ACTION_DISABLED"));
             foreach (KeyValuePair<string, string> report in qry)
             {
                 if (report.Value?.Equals("WZD_TITLE") ?? false)
