@@ -64,8 +64,7 @@ namespace MilleACN
         /// <summary>
         /// Returns the PDF as a string built with Encoding.Default, so a caller must encode it back
         /// with the same code page to recover the original bytes. An exception thrown while laying
-        /// out is caught here, and whatever has been produced up to that point is still flushed and
-        /// returned.
+        /// out reaches the caller, and no partial PDF is returned.
         /// </summary>
         public string Print(InvaliditaCertificateData data)
         {
@@ -80,6 +79,7 @@ namespace MilleACN
                 }
                 catch
                 {
+                    throw;
                 }
                 pdf.Flush();
                 theString = Encoding.Default.GetString(stream.ToArray());

@@ -202,5 +202,14 @@ namespace Certificates.Tests
                     Assert.ThrowsAny<Exception>(() => new StreamReader(locked.GetInputStream(locked[0])).ReadToEnd());
             }
         }
+
+        // A certificate the layout cannot print (no birth province) is an error for the caller, not a cut-off PDF.
+        [Fact]
+        public void TheInvalidityCertificateThatFailsToLayOutIsNotReturnedAsAPdf()
+        {
+            var data = new InvaliditaCertificateData { TipoCertificato = "0", PazienteCognome = "Rossi", PazienteNome = "Mario", PazienteProvincianascita = null };
+
+            Assert.Throws<NullReferenceException>(() => new InvaliditaCertificatePrinter().Print(data));
+        }
     }
 }
