@@ -94,8 +94,7 @@ namespace Elvetia.NORVATEC.Framework
 		public WMain(string filePath)
 		{
 			InitializeForm();
-			// A missing file closes the form while it is still being constructed. The caller then
-			// gets a form that has already been closed.
+			// A missing file closes the form as soon as the caller shows it, so it never appears.
 			if (File.Exists(filePath))
 			{
 				OpenDocument(filePath);
@@ -112,7 +111,7 @@ namespace Elvetia.NORVATEC.Framework
 			}
 			else
 			{
-				Close();
+				Load += (sender, e) => Close();
 			}
 		}
 

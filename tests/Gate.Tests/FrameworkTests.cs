@@ -45,5 +45,12 @@ namespace Gate.Tests
 
             Assert.True(StaticApi.isFasciaC(publ, string.Empty));
         }
+
+        // The viewer asked for a file that is not there shows nothing and hands back an empty answer.
+        [Fact]
+        public void NorvatecPreview_MissingFileClosesTheViewer()
+        {
+            Assert.Equal(string.Empty, new NorvatecViewer().NorvatecPreview(Path.Combine(Path.GetTempPath(), "manca.pdf"), "B64"));
+        }
     }
 }
