@@ -200,7 +200,7 @@ namespace Elvetia.Security.SmartcardLibrary {
                 int bufferSize = GetReaderListBufferSize();
                 // The buffer holds NUL-separated names ending in a double NUL. For example
                 // "A\0B\0\0" yields A and B.
-                string message = new string('\0', bufferSize);
+                char[] message = new char[bufferSize];
                 _lastErrorCode = (SmartcardErrorCode)UnsafeNativeMethods.ListReaders(
                                     _context,
                                     null,

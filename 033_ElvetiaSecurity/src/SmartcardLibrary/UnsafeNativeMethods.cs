@@ -42,7 +42,7 @@ namespace Elvetia.Security.SmartcardLibrary {
         internal static extern uint ListReaders(
             SmartcardContextSafeHandle context,
             string groups,
-            string readers,
+            [Out] char[] readers,
             ref int size
             );
 
